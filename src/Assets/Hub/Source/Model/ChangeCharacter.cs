@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace BlackSurvival.Model
+{
+	public class ChangeCharacter
+	{
+        public Character character;
+        public List<int> perkIdList;
+        public int titleCode;
+	}
+}

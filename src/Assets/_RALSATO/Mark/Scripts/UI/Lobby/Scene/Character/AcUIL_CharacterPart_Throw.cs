@@ -1,0 +1,21 @@
+using UnityEngine;
+using BlackSurvival.Model;
+
+//-----------------------------------------------------------------------------------------------------
+public class AcUIL_CharacterPart_Throw : AcUIPart
+{
+    public override void _ChangePart()
+    {
+        (p_scene as AcUIL_Character).UpdateData(AcE_WEAPON_TYPE.THROW);
+    }
+
+    public override void _ClosePart()
+    {
+    }
+
+    public override bool _OnBack()
+    {
+        return false;
+    }
+
+}

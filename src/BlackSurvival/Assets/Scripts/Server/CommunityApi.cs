@@ -1,0 +1,4 @@
+public class CommunityRequsetResult
+{
+    public bool newRequestArrived;
+}

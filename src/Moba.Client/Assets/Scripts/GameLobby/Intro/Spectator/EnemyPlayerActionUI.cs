@@ -1,0 +1,15 @@
+using BlackSurvival.Spectator;
+using BlackSurvival.Spectator.Model;
+using UnityEngine;
+
+public class EnemyPlayerActionUI : PlayerActionUI
+{
+    public UIWidget nameWidget;
+    public UILabel nameLabel;
+
+    public override void Reset()
+    {
+        base.Reset();
+        nameWidget.alpha = 0;
+    }
+}

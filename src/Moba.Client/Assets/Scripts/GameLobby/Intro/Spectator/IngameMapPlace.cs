@@ -1,0 +1,7 @@
+using UnityEngine;
+using BlackSurvival.Model.Spectator;
+
+public class IngameMapPlace : MonoBehaviour
+{
+    private ButtonProperty property;
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace BlackSurvival.Model
+{
+    public class DisplayCutoutInfo
+    {
+        [JsonProperty("dvm")]
+        public string deviceModel;
+    }
+}

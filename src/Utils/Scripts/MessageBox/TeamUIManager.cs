@@ -1,0 +1,9 @@
+using UnityEngine;
+using BlackSurvival.Model;
+
+public class TeamUIManager : MonoBehaviour
+{
+    public TeamUIManager()
+    {
+    }
+}
