@@ -1,0 +1,1 @@
+namespace Host { static class Program { static int Main() { return 0; } } }
