@@ -1,0 +1,22 @@
+namespace BlackSurvival.Model
+{
+    // 유저가 보유한(또는 대기실에 입장한) 실험체
+    public class Character
+    {
+        public long characterNum;
+        public long userNum;
+        public string userNickname;
+        public int characterClass;
+        public CharacterGrade characterGrade;
+        public int enhanceExp;
+        public int activeCharacterSkinType;
+        public CharacterPurchaseType characterPurchaseType;
+        public CharacterStatus characterStatus;
+        public int potentialSkillId;
+        public int teamNumber;
+        public League league;
+        public int leagueBorder;
+        public int researcherTitleCode;
+        public bool host;
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BlackSurvival.Model
+{
+    // 실험체가 장착한 장비 (부위별 한 개)
+    public class Equipments
+    {
+        public Dictionary<ItemType, FieldItem> equips = new Dictionary<ItemType, FieldItem>();
+
+        public FieldItem GetEquipItem(ItemType itemType)
+        {
+            FieldItem item;
+            return equips.TryGetValue(itemType, out item) ? item : null;
+        }
+
+        public void RemoveEquipItem(int itemType)
+        {
+            equips.Remove((ItemType)itemType);
+        }
+
+        public List<FieldItem> GetAllItems()
+        {
+            return equips.Values.Where(x => x != null).ToList();
+        }
+
+        public bool HaveItem(int itemCode)
+        {
+            return equips.Values.Any(x => x != null && x.item == itemCode);
+        }
+
+        public AcE_WEAPON_TYPE GetEquipedWeaponType()
+        {
+            FieldItem weapon = GetEquipItem(ItemType.WEAPON);
+            return weapon != null && weapon.ItemData != null ? weapon.ItemData.weaponType : AcE_WEAPON_TYPE.PUNCH;
+        }
+
+        public bool IsWeaponAlmostBroken()
+        {
+            FieldItem weapon = GetEquipItem(ItemType.WEAPON);
+            return weapon != null && weapon.weaponAlmostBroken;
+        }
+
+        // 무기에 장전된 탄/화살 수
+        public int GetProjectileQuantity()
+        {
+            FieldItem weapon = GetEquipItem(ItemType.WEAPON);
+            return weapon != null ? weapon.loadingQuantity : 0;
+        }
+
+        // 무기에 장전할 수 있는 최대 수
+        public int LoadableProjectileQuantity()
+        {
+            FieldItem weapon = GetEquipItem(ItemType.WEAPON);
+            return weapon != null && weapon.ItemData != null ? weapon.ItemData.loadingCapacity : 0;
+        }
+    }
+}

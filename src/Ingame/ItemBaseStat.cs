@@ -1,0 +1,14 @@
+using BlackSurvival.Model;
+
+// 아이템 능력치 한 줄 (능력 종류와 수치)
+public class ItemBaseStat
+{
+    public ItemBaseAbility baseAbility;
+    public float value;
+    public ItemOptionData optionData;
+
+    public (string, string) GetItemOptionLable()
+    {
+        return (optionData.GetPropertyName(), optionData.GetValueText(value));
+    }
+}
