@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		bool _isDone;
 
-		public virtual bool isDone { get { return _isDone; } }
+		public bool isDone { get { return _isDone; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public bool allowSceneActivation { get; set; } = true;
 		public event Action<AsyncOperation> completed;

@@ -25,10 +25,12 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
+		public static Object Instantiate(Object original) { return Clone(original, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
 
-		public static Object Instantiate(Object original, Transform parent = null)
+		static Object Clone(Object original, Transform parent)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;

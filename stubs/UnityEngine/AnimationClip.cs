@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AnimationClip (Unity engine): a clip placeholder.
+namespace UnityEngine
+{
+	public class AnimationClip : Object
+	{
+	}
+}

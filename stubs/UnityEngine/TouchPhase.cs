@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.TouchPhase (Unity engine).
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began
+	}
+}
