@@ -18,6 +18,12 @@ namespace UnityEngine
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			extents = (max - min) * 0.5f;
+			center = min + extents;
+		}
+
 		public void Encapsulate(Vector3 point)
 		{
 			Vector3 lo = new Vector3(Mathf.Min(min.x, point.x), Mathf.Min(min.y, point.y), Mathf.Min(min.z, point.z));

@@ -21,7 +21,8 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> _invokes = new List<Invocation>();
-		internal static readonly List<(Task task, AsyncOperation op)> _pending = new List<(Task, AsyncOperation)>();
+		internal static readonly List<Task> _pending = new List<Task>();
+		internal static readonly List<(Task task, AsyncOperation op)> _operations = new List<(Task, AsyncOperation)>();
 		static readonly List<(Object obj, float at)> _destroy = new List<(Object, float)>();
 
 		internal static void DestroyLater(Object obj, float delay)
@@ -33,12 +34,13 @@ namespace UnityEngine
 		{
 			lock (_pending)
 			{
-				if (_pending.Count > 0 && !_pending.Any(p => p.task.IsCompleted))
-					Task.WaitAny(_pending.Select(p => p.task).ToArray(), (int)(FrameTime * 1000));
-				foreach (var p in _pending.Where(p => p.task.IsCompleted).ToList())
+				_pending.RemoveAll(t => t.IsCompleted);
+				Task[] waiting = _pending.Concat(_operations.Select(o => o.task)).ToArray();
+				if (waiting.Length > 0 && !waiting.Any(t => t.IsCompleted)) Task.WaitAny(waiting, (int)(FrameTime * 1000));
+				foreach (var o in _operations.Where(o => o.task.IsCompleted).ToList())
 				{
-					_pending.Remove(p);
-					p.op.Finish();
+					_operations.Remove(o);
+					o.op.Finish();
 				}
 			}
 			SceneManagement.SceneManager.LoadPending();

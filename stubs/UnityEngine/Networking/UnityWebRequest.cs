@@ -71,7 +71,7 @@ namespace UnityEngine.Networking
 		{
 			_operation = new UnityWebRequestAsyncOperation(this);
 			Task task = Send();
-			lock (EngineLoop._pending) EngineLoop._pending.Add((task, _operation));
+			lock (EngineLoop._pending) EngineLoop._operations.Add((task, _operation));
 			return _operation;
 		}
 
