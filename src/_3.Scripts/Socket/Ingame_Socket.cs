@@ -2631,7 +2631,7 @@ public class Ingame_Socket : MonoBehaviour
 
     //입장시 몹을 때리면 이벤트버스에 노티가 갑니다. 
     //그래서 로딩을 게임이 아닌곳에서 하면 발생하는 문제 => 미리 노티 인스턴스를 만들어준다.
-    public void Notification(BlackSurvival.Model.PlayMode mode, bool observer)
+    public void Notification(PlayMode mode, bool observer)
     {
         if (notification == null)
         {
@@ -2656,7 +2656,7 @@ public class Ingame_Socket : MonoBehaviour
         AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.SetObserver(false, "", 0);
         return false;
     }
-    public void CreatePrivateRoom(BattleOptionParam battleOption ,BlackSurvival.Model.PlayMode playMode)
+    public void CreatePrivateRoom(BattleOptionParam battleOption ,PlayMode playMode)
     {
         AcSingleton<AcUIManager>.Instance.p_loading.Show(true);
         RequestDelegate.request(IngameApi.RequestCreatePrivateRoom(battleOption, playMode), (err, res) =>
@@ -2689,7 +2689,7 @@ public class Ingame_Socket : MonoBehaviour
             });
         });
     }
-    public void CreateReadyRoom(BroadcastReadyRoom readyRoom, IngameServerInfo serverInfo, BlackSurvival.Model.PlayMode playMode, bool isChatRestricted)
+    public void CreateReadyRoom(BroadcastReadyRoom readyRoom, IngameServerInfo serverInfo, PlayMode playMode, bool isChatRestricted)
     {
         AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_isBlockChat = isChatRestricted;
         AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
@@ -2711,7 +2711,7 @@ public class Ingame_Socket : MonoBehaviour
             });
         });
     }
-    public void JoinPrivateRoom(BattleOptionParam battleOption, string roomKey, BlackSurvival.Model.PlayMode playMode)
+    public void JoinPrivateRoom(BattleOptionParam battleOption, string roomKey, PlayMode playMode)
     {
         RequestDelegate.request(IngameApi.RequestJoinPrivateRoom(battleOption, playMode, roomKey), (err, res) =>
         {
@@ -2743,7 +2743,7 @@ public class Ingame_Socket : MonoBehaviour
             });
         });
     }
-    public void JoinReadyRoom(IngameServerInfo serverInfo, string roomKey, BlackSurvival.Model.PlayMode playMode, bool isChatRestricted)
+    public void JoinReadyRoom(IngameServerInfo serverInfo, string roomKey, PlayMode playMode, bool isChatRestricted)
     {
         AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_isBlockChat = isChatRestricted;
         AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
@@ -2766,7 +2766,7 @@ public class Ingame_Socket : MonoBehaviour
             });
         });
     }
-    void HandlePrivateRoom(List<Character> chracters, Dictionary<long,List<int>> perkList , Dictionary<long,int> userTitleListMap, string roomKey, BlackSurvival.Model.PlayMode playMode ,bool observer)
+    void HandlePrivateRoom(List<Character> chracters, Dictionary<long,List<int>> perkList , Dictionary<long,int> userTitleListMap, string roomKey, PlayMode playMode ,bool observer)
     {
         BanExitResult = false;
         AcSingleton<AcSoundManager>.Instance.StopBgm();
@@ -2882,7 +2882,7 @@ public class Ingame_Socket : MonoBehaviour
         });
     }
 
-    public void JoinScenario(int taskNum, BlackSurvival.Model.PlayMode playMode)
+    public void JoinScenario(int taskNum, PlayMode playMode)
     {
         RequestDelegate.request(ScenarioApi.ScenarioStart(taskNum), (err, res) =>
         {

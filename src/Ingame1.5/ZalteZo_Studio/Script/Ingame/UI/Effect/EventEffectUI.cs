@@ -1,5 +1,4 @@
 using System;
-using AC.Utility;
 using DG.Tweening;
 using LitJson;
 using UnityEngine;
@@ -668,7 +667,7 @@ public class EventEffectUI
     }
     public void PlaySound(EventEffectType _event)
     {
-        AC.Utility.AcE_SOUND_FX_TYPE sound = AC.Utility.AcE_SOUND_FX_TYPE.NONE;
+        AcE_SOUND_FX_TYPE sound = AcE_SOUND_FX_TYPE.NONE;
         switch (_event)
         {
             case EventEffectType.NOISY:

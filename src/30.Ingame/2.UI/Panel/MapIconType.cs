@@ -1,0 +1,19 @@
+public enum MapIconType
+{
+	Azael,
+	Azael_Team,
+	BurnZone,
+	HieAndSeek,
+	Marionette,
+	NoItemSearchZone,
+	Observer_Wickline,
+	Octagon,
+	PeaceZone,
+	RandomBox,
+	SuperEye,
+	TEAM_1,
+	TEAM_3,
+	TEAM_Monster,
+	TimeTrail,
+	Torso
+}

@@ -1,0 +1,6 @@
+public enum AcE_CDN_PATH_TYPE
+{
+	live,
+	qa,
+	dev
+}

@@ -1,0 +1,6 @@
+public enum AcE_CDN_Type
+{
+	AWS,
+	CHINA,
+	LORDETO
+}

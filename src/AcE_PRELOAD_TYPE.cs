@@ -1,0 +1,4 @@
+public enum AcE_PRELOAD_TYPE
+{
+	None
+}

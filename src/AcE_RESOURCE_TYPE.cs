@@ -1,0 +1,4 @@
+public enum AcE_RESOURCE_TYPE
+{
+	GameObject
+}

@@ -1,0 +1,6 @@
+public enum SkillColor
+{
+	BLUE,
+	GREEN,
+	RED
+}

@@ -1,0 +1,4 @@
+public static class BsConstants
+{
+    public const string appVersion = "1.0.0";
+}

@@ -1,0 +1,7 @@
+public enum BoosterIconType
+{
+	NONE,
+	BONUS,
+	BOOSTER,
+	BOOSTER_BONUS
+}

@@ -1,0 +1,6 @@
+public enum RewardEntryType
+{
+	Count,
+	Gage,
+	Text
+}

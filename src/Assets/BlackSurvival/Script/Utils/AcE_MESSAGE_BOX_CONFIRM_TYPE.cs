@@ -1,0 +1,10 @@
+public enum AcE_MESSAGE_BOX_CONFIRM_TYPE
+{
+	CANCEL,
+	CONFIRM,
+	ERROR_OK,
+	MBC_OK,
+	OK,
+	RIGHT,
+	YES
+}

@@ -1,0 +1,10 @@
+public enum ErrorAction
+{
+	NONE,
+	BATTLE_RESUME,
+	CHECK,
+	FORCEUPDATE,
+	LOGIN,
+	SERVER_ERROR,
+	UPDATE_REQUIRED
+}

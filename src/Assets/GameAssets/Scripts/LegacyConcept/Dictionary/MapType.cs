@@ -1,0 +1,8 @@
+public enum MapType
+{
+	ALL,
+	LUMIA,
+	MAIN,
+	SEOUL,
+	TEAM
+}

@@ -1,0 +1,7 @@
+public enum FieldSoundType
+{
+	NONE,
+	GUN,
+	NOISY,
+	SCREAM
+}

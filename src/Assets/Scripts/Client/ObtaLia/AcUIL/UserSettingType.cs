@@ -1,0 +1,7 @@
+public enum UserSettingType
+{
+	AppLanguage,
+	LastWord,
+	VoiceLanguage,
+	WatchWord
+}

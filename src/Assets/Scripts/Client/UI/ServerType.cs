@@ -1,0 +1,6 @@
+public enum ServerType
+{
+	LIVE,
+	QA,
+	DEV
+}

@@ -1,0 +1,5 @@
+public enum AuthProvider
+{
+	NONE,
+	GOOGLE
+}

@@ -1,0 +1,6 @@
+public enum AcE_TUTORIAL_STATE
+{
+	Ready,
+	Running,
+	Success
+}

@@ -1,0 +1,9 @@
+public enum BackKeyStatus
+{
+	NONE,
+	CANCEL,
+	CLOSE,
+	CONFIRM,
+	QUIT,
+	SUICIDE
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_AGENT_TYPE
+	{
+		INVINCIBLE_MONSTER
+	}
+}

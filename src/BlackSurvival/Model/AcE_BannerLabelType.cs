@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_BannerLabelType
+	{
+		DESCRIPTION,
+		PROMOTION,
+		TITLE,
+		WORTH
+	}
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_FIELD_TYPE
+	{
+		POW_CAMP
+	}
+}

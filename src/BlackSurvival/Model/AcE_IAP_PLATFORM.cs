@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_IAP_PLATFORM
+	{
+		BELROBEX,
+		GOOGLE
+	}
+}

@@ -1,0 +1,20 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_Item
+	{
+		NONE,
+		ARROW,
+		BOOTS_OF_ZEPHYRUS,
+		BULLET,
+		HEARTBIT_SENSOR,
+		JEOMHYEOLBUB,
+		NAIL,
+		NETWORK_PC,
+		OPG,
+		QUEEN_OF_HEART,
+		RADAR,
+		STIMULANT,
+		SYSTEM_PASSCODE,
+		WHETSTONE
+	}
+}

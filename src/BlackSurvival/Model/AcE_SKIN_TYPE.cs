@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_SKIN_TYPE
+	{
+		BASIC
+	}
+}

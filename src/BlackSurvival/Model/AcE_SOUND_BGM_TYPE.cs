@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_SOUND_BGM_TYPE
+	{
+		SPEC_NORMAL
+	}
+}

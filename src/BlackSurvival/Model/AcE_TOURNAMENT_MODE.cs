@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_TOURNAMENT_MODE
+	{
+		None,
+		Nadja,
+		Tomas,
+		Angelica,
+		Mage
+	}
+}

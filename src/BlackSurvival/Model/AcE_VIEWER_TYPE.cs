@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_VIEWER_TYPE
+	{
+		NONE,
+		AVATAR,
+		BACKGROUND,
+		FURNITURE
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum AcE_VoicePackFilteringType
+	{
+		ALL,
+		BUY,
+		OWN
+	}
+}

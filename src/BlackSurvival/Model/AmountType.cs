@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum AmountType
+	{
+		NONE,
+		COUNT,
+		PERIOD_DAYS,
+		PERSIST
+	}
+}

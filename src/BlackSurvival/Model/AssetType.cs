@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum AssetType
+	{
+		BEARPOINT,
+		EXPERIMENT_MEMORY,
+		GEM,
+		GOLD
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum BroadcastLanguage
+	{
+		ko = 1,
+		en,
+		ja
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum BroadcastSettingInput
+	{
+		ADDRESS,
+		PLATFORM,
+		TITLE
+	}
+}

@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum CharacterPurchaseType
+	{
+		NONE,
+		FREE,
+		ORIGINAL,
+		PURCHASED,
+		TRIAL
+	}
+}

@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum CharacterStatus
+	{
+		DEAD,
+		NORMAL
+	}
+}

@@ -1,0 +1,12 @@
+namespace BlackSurvival.Model
+{
+	public enum ColorType
+	{
+		CharacterSkillName,
+		ItemSkillName,
+		MonsterName,
+		Normal,
+		Noun,
+		UserNickname
+	}
+}

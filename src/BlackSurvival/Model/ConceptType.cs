@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum ConceptType
+	{
+		CHAT,
+		RANK,
+		FUN
+	}
+}

@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum FieldStatus
+	{
+		Ban,
+		ForeverBan,
+		Normal,
+		PreBan
+	}
+}

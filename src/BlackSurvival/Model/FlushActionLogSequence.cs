@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum FlushActionLogSequence
+	{
+		UseField,
+		UsePassive
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum GameStatus
+	{
+		NONE,
+		OPEN,
+		CLOSE
+	}
+}

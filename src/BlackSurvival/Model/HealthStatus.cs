@@ -1,0 +1,12 @@
+namespace BlackSurvival.Model
+{
+	public enum HealthStatus
+	{
+		NONE,
+		CRITICAL,
+		NORMAL,
+		SCRATCHED,
+		SERIOUS,
+		SLIGHT
+	}
+}

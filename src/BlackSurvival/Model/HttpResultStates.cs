@@ -1,0 +1,12 @@
+namespace BlackSurvival.Model
+{
+	public enum HttpResultStates
+	{
+		Aborted,
+		ClientError,
+		Exception,
+		Redirected,
+		ServerError,
+		TimedOut
+	}
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public enum InstantType
+	{
+		CHARACTER_EXP_25
+	}
+}

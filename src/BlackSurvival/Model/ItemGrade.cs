@@ -1,0 +1,12 @@
+namespace BlackSurvival.Model
+{
+	public enum ItemGrade
+	{
+		EPIC,
+		HERO,
+		LEGEND,
+		RARE,
+		SILVER,
+		UNCOMMON
+	}
+}

@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum ItemPopupStatus
+	{
+		NONE,
+		CALL,
+		FAILED,
+		OPENED,
+		SUCCESS
+	}
+}

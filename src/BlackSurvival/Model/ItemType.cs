@@ -1,0 +1,20 @@
+namespace BlackSurvival.Model
+{
+	public enum ItemType
+	{
+		NONE,
+		WEAPON,
+		HEAD_PROTECTOR,
+		CHEST_PROTECTOR,
+		ARM_PROTECTOR,
+		LEG_PROTECTOR,
+		TRINKET,
+		AMMO,
+		HEALTH_FOOD,
+		STAMINA_FOOD,
+		TRAP,
+		MATERIAL,
+		SPECIAL,
+		ENHANCEMENT
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum LabType
+	{
+		NONE,
+		AVATAR,
+		NORMAL
+	}
+}

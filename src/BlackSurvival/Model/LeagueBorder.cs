@@ -1,0 +1,12 @@
+namespace BlackSurvival.Model
+{
+	public enum LeagueBorder
+	{
+		NONE,
+		FOX,
+		WOLF,
+		LION,
+		BEAR,
+		DRAGON
+	}
+}

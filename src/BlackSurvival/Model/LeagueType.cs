@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum LeagueType
+	{
+		CARNIVOROUS,
+		HERBIVOROUS
+	}
+}

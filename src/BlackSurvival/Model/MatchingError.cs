@@ -1,0 +1,18 @@
+namespace BlackSurvival.Model
+{
+	public enum MatchingError
+	{
+		AlreadyJoinedMatching,
+		CannotFindRoom,
+		CannotFindUser,
+		CannotJoinBanUser,
+		EmptyMatchingToken,
+		InvalidCommand,
+		InvalidMatchingMode,
+		InvalidRoomKey,
+		NoMoreJoinRoom,
+		NotMatchingUser,
+		ParameterEmpty,
+		Unknown
+	}
+}

@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum MatchingStatus
+	{
+		Exited,
+		Idle,
+		Matched,
+		Matching,
+		WaitingExit
+	}
+}

@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum MembershipType
+	{
+		EXPERT_RESEARCH_SUPPORT,
+		REVIVE
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum MonsterClass
+	{
+		NONE,
+		WILD_DOG,
+		WICKLINE
+	}
+}

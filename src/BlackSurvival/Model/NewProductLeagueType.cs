@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum NewProductLeagueType
+	{
+		ALL,
+		CARNIVORE,
+		CARNIVOROUS,
+		HERBIVORE,
+		HERBIVOROUS
+	}
+}

@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum NewProductType
+	{
+		EASY,
+		NEW,
+		SPECIAL,
+		UPDATED
+	}
+}

@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum NoticeType
+	{
+		AGLAIA_PASS,
+		PROMOTION
+	}
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public enum OfflineType
+	{
+		NONE
+	}
+}

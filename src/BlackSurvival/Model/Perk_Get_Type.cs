@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum Perk_Get_Type
+	{
+		NORMAL_0,
+		NORMAL_1
+	}
+}

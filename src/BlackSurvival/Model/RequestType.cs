@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum RequestType
+	{
+		FRIEND_ADD,
+		GAME_INVITE
+	}
+}

@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+	public enum Reward
+	{
+		None,
+		Gem
+	}
+}

@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum SkillHolder
+	{
+		CHARACTER,
+		ITEM,
+		POTENTIAL
+	}
+}

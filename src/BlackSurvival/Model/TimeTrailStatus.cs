@@ -1,0 +1,10 @@
+namespace BlackSurvival.Model
+{
+	public enum TimeTrailStatus
+	{
+		NONE,
+		FILMING,
+		FILMING_COMPLETE,
+		FILMING_READY
+	}
+}

@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum TournamentMode
+	{
+		None,
+		Nadja,
+		Tomas,
+		Angelica,
+		Mage
+	}
+}

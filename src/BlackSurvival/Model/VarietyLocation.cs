@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum VarietyLocation
+	{
+		NONE,
+		None = NONE,
+		PublicMark
+	}
+}

@@ -1,0 +1,11 @@
+namespace BlackSurvival.Model
+{
+	public enum WoundType
+	{
+		NONE,
+		ARM,
+		CHEST,
+		HEAD,
+		LEG
+	}
+}

@@ -1,0 +1,8 @@
+public enum AcE_LOBBY_BGM_TYPE
+{
+	NONE,
+	AVATAR,
+	GACHA,
+	LOBBY,
+	RANK
+}

@@ -1,0 +1,27 @@
+public enum AcE_TOOGLE_GROUP
+{
+	NONE,
+	None = NONE,
+	L_Character,
+	L_Character_Detail_Stat_Popup,
+	L_Character_Detail_Story_Popup,
+	L_Collection,
+	L_Community,
+	L_Community_FriendTab,
+	L_Dictionary,
+	L_Dictionary_Area,
+	L_Dictionary_Item,
+	L_Dictionary_ItemSub,
+	L_Dictionary_MobArea,
+	L_Experiment,
+	L_Experiment_Preset_Group,
+	L_Experiment_Preset_Popup_Item,
+	L_Experiment_Preset_Popup_ItemSub,
+	L_GameReady,
+	L_Profile_League,
+	L_Profile_Record,
+	L_Setting,
+	L_Shop,
+	L_TournamentRank,
+	L_TournamentRank_League
+}

@@ -1,0 +1,4 @@
+public enum AcE_ANNOUNCE_KILL
+{
+	NUM_8 = 8
+}

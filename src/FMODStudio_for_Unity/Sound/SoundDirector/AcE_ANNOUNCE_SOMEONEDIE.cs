@@ -1,0 +1,4 @@
+public enum AcE_ANNOUNCE_SOMEONEDIE
+{
+	DIE
+}

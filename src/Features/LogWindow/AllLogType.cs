@@ -1,0 +1,5 @@
+public enum AllLogType
+{
+	EMOJI,
+	LOG
+}

@@ -1,0 +1,20 @@
+public enum TeamAlertType
+{
+	None,
+	Assist,
+	DeadTeamPlayer,
+	Enemy,
+	FallowMe,
+	GetBuff,
+	Help,
+	Installed_Trap,
+	Kill,
+	KillUser,
+	MadeItem,
+	Monster,
+	RequestItem,
+	ReviveStart,
+	RunAway,
+	SkillUse,
+	UsePotentialSkill
+}

@@ -1,0 +1,7 @@
+public enum SkillActivateType
+{
+	Combat,
+	Field,
+	Passive,
+	Potential
+}

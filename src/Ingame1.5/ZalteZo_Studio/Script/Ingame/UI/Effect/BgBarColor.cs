@@ -1,0 +1,6 @@
+public enum BgBarColor
+{
+	BLUE,
+	RED,
+	YELLOW
+}

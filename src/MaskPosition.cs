@@ -1,0 +1,12 @@
+public enum MaskPosition
+{
+	Dictionary,
+	Frame,
+	MailBox,
+	MainCharacter,
+	PopUp,
+	Record,
+	Revival,
+	SelectCharacter1,
+	Upgrade
+}

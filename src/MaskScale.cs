@@ -1,0 +1,11 @@
+public enum MaskScale
+{
+	Frame,
+	LargeButton,
+	MailBox,
+	MiddleButton,
+	PopUp,
+	Profile,
+	Record,
+	SmallButton
+}

@@ -1,0 +1,6 @@
+public enum BigPopupCategory
+{
+	BroadcastReadyView,
+	BroadcastSettingView,
+	MatchingReadyView
+}

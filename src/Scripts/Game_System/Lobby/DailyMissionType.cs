@@ -1,0 +1,6 @@
+public enum DailyMissionType
+{
+	TodayFirstLogin,
+	TodayHighRank,
+	TodayWin
+}

@@ -1,0 +1,6 @@
+public enum ButtonCountType
+{
+	ONE,
+	ONE_BUTTON,
+	TWO
+}

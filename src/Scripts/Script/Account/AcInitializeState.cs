@@ -1,0 +1,5 @@
+public enum AcInitializeState
+{
+	FAILED,
+	SUCCESS
+}

@@ -1,0 +1,6 @@
+public enum AcE_PROFILE_GAME_MODE
+{
+	NORMAL,
+	RANK,
+	TEAM
+}

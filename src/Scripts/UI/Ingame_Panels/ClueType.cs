@@ -1,0 +1,5 @@
+public enum ClueType
+{
+	NONE,
+	PASSCODE
+}

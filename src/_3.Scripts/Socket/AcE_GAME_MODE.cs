@@ -1,0 +1,8 @@
+public enum AcE_GAME_MODE
+{
+	NONE,
+	PASSCODE,
+	PLAYEND,
+	PLAYING,
+	SCENARIO
+}

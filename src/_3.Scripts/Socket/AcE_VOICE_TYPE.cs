@@ -1,0 +1,6 @@
+public enum AcE_VOICE_TYPE
+{
+	CHARACTER,
+	ENEMY,
+	SKILL
+}

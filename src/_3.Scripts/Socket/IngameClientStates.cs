@@ -1,0 +1,5 @@
+public enum IngameClientStates
+{
+	Closed,
+	Connected
+}

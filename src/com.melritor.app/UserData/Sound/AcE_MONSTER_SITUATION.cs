@@ -1,0 +1,8 @@
+public enum AcE_MONSTER_SITUATION
+{
+	NONE,
+	ATTACK,
+	DAMAGED,
+	DIE,
+	MEET
+}

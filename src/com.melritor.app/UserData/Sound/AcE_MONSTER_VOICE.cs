@@ -1,0 +1,8 @@
+public enum AcE_MONSTER_VOICE
+{
+	None,
+	Blood_Hound,
+	Hound,
+	Meiji,
+	Wickline
+}

@@ -1,0 +1,6 @@
+public enum AcE_StorySoundType
+{
+	NONE,
+	EFFECT,
+	TALK
+}

@@ -1,0 +1,5 @@
+public enum SpectatorSceneType
+{
+	DetailView,
+	MinimapView
+}
