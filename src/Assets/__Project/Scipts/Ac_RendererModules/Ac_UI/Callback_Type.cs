@@ -1,0 +1,1 @@
+public delegate void Callback_Type(System.Enum type);

@@ -1,0 +1,1 @@
+public delegate void LoadAsyncCallback(string name, UnityEngine.Object obj, object param);

@@ -1,0 +1,1 @@
+public delegate void PreloadCallback(string name, AcE_PRELOAD_TYPE type, UnityEngine.Object obj);

@@ -1,0 +1,1 @@
+public delegate void Callbcak_Long(long value);

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// 매니저 싱글톤: 처음 부를 때 한 번 만든다. MonoBehaviour 매니저는 씬이 바뀌어도 남는 오브젝트에 붙는다.
+/// </summary>
+public class AcSingleton<T> where T : class, new()
+{
+	private static T _instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				if (typeof(MonoBehaviour).IsAssignableFrom(typeof(T)))
+				{
+					GameObject go = new GameObject(typeof(T).Name);
+					Object.DontDestroyOnLoad(go);
+					_instance = go.AddComponent(typeof(T)) as T;
+				}
+				else
+				{
+					_instance = new T();
+				}
+			}
+			return _instance;
+		}
+	}
+}

@@ -1,0 +1,1 @@
+public delegate void Callback_SceneType(AcE_UI_SCENE type);
