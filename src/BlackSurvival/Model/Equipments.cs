@@ -6,17 +6,30 @@ namespace BlackSurvival.Model
     // 실험체가 장착한 장비 (부위별 한 개)
     public class Equipments
     {
-        public Dictionary<ItemType, FieldItem> equips = new Dictionary<ItemType, FieldItem>();
+        // 키: (int)ItemType
+        public Dictionary<int, FieldItem> equips = new Dictionary<int, FieldItem>();
 
         public FieldItem GetEquipItem(ItemType itemType)
         {
             FieldItem item;
-            return equips.TryGetValue(itemType, out item) ? item : null;
+            return equips.TryGetValue((int)itemType, out item) ? item : null;
+        }
+
+        public void AddEquipItem(ItemType itemType, int itemCode)
+        {
+            ItemData data = GameDB.item.Find(itemCode);
+            equips[(int)itemType] = new FieldItem
+            {
+                item = itemCode,
+                quantity = 1,
+                offence = data != null ? data.baseOffence : 0f,
+                defence = data != null ? data.defence : 0f,
+            };
         }
 
         public void RemoveEquipItem(int itemType)
         {
-            equips.Remove((ItemType)itemType);
+            equips.Remove(itemType);
         }
 
         public List<FieldItem> GetAllItems()
