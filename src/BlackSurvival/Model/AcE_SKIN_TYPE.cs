@@ -1,7 +1,7 @@
 namespace BlackSurvival.Model
 {
-	public enum AcE_SKIN_TYPE
+	public static class AcE_SKIN_TYPE
 	{
-		BASIC
+		public const int BASIC = 0;
 	}
 }

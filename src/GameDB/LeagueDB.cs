@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using BlackSurvival.Model;
+
+/// <summary>
+/// GameDB.league: 리그. 테이블은 점수 순.
+/// </summary>
+public class LeagueDB
+{
+    private readonly List<LeagueData> _leagues;
+
+    public LeagueDB(List<LeagueData> leagues)
+    {
+        _leagues = leagues;
+    }
+
+    public LeagueData Find(League league)
+    {
+        return _leagues.Find(x => x.league == league);
+    }
+
+    /// <summary>점수가 속하는 리그 (League 값).</summary>
+    public int GetLeagueByPoint(int point)
+    {
+        LeagueData data = _leagues.Find(x => point < x.p_rankPointUpperLimit);
+        return (int)(data ?? _leagues[_leagues.Count - 1]).league;
+    }
+
+    public string GetLevelMarkSprite(League league)
+    {
+        LeagueData data = Find(league);
+        return data == null ? string.Empty : data.GetLevelMarkSprite();
+    }
+
+    /// <summary>화면에 보이는 점수: 육식 리그는 초식 리그를 넘어선 만큼.</summary>
+    public int GetPointFromServer(bool isCarnivorous, int point)
+    {
+        if (!isCarnivorous)
+            return point;
+        LeagueData lastHerbivore = _leagues.FindLast(x => x.league.IsHerbivoreLeague());
+        return lastHerbivore == null ? point : point - lastHerbivore.p_rankPointUpperLimit;
+    }
+}
