@@ -22,6 +22,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> _invokes = new List<Invocation>();
 		internal static readonly List<Task> _pending = new List<Task>();
+		internal static readonly List<(Task task, AsyncOperation op)> _operations = new List<(Task, AsyncOperation)>();
 		static readonly List<(Object obj, float at)> _destroy = new List<(Object, float)>();
 
 		internal static void DestroyLater(Object obj, float delay)
@@ -34,7 +35,13 @@ namespace UnityEngine
 			lock (_pending)
 			{
 				_pending.RemoveAll(t => t.IsCompleted);
-				if (_pending.Count > 0) Task.WaitAny(_pending.ToArray(), (int)(FrameTime * 1000));
+				Task[] waiting = _pending.Concat(_operations.Select(o => o.task)).ToArray();
+				if (waiting.Length > 0 && !waiting.Any(t => t.IsCompleted)) Task.WaitAny(waiting, (int)(FrameTime * 1000));
+				foreach (var o in _operations.Where(o => o.task.IsCompleted).ToList())
+				{
+					_operations.Remove(o);
+					o.op.Finish();
+				}
 			}
 			SceneManagement.SceneManager.LoadPending();
 			Time.frameCount++;
