@@ -18,7 +18,7 @@ public class AcGameManager : AcSingleton<AcGameManager>
 	// 종료할 때 커뮤니티를 연다.
 	public bool requestOpencommunity = false;
 
-	public string p_gameVersion { get; private set; } = "1.0.0";
+	public string p_gameVersion { get { return BsConstants.appVersion; } }
 
 	public AcE_GAME_MODE p_modeStatus { get; set; } = AcE_GAME_MODE.NONE;
 

@@ -443,7 +443,7 @@ public class AcBroadcastManager : AcSingleton<AcBroadcastManager>
         });
     }
 
-    private BattleOptionParam CreateBattleOptionParm(bool ishost, bool isObserver = false)
+    public BattleOptionParam CreateBattleOptionParm(bool ishost, bool isObserver = false)
     {
         BattleOptionParam param;
         List<Product> noSupplyList = new List<Product>();

@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Linq;
+using BlackSurvival.Model;
+using UnityEngine;
+
+/// <summary>
+/// 로그인 세션, 매칭/인게임 소켓 생성, 모드 입장 확인
+/// </summary>
+public class AcNetworkManager : AcSingleton<AcNetworkManager>
+{
+    public bool isSigninSession = false;
+    public bool isGameWin = false;
+    public string secretRoomKey = string.Empty;
+    public PlayMode previousPlayMode = PlayMode.NONE;
+
+    public List<MatchingUser> p_teamRoomUserList { get; set; }
+
+    public AuthProvider GetAuthProvider()
+    {
+        UserApi.UserIdentity identity = AcSingleton<AcPlayerInfo>.Instance.p_userIdentity;
+        return identity == null ? AuthProvider.NONE : identity.authProvider;
+    }
+
+    // 인게임 소켓 오브젝트: IngameClient가 먼저 붙어야 Ingame_Socket.Awake에서 찾는다.
+    public Ingame_Socket CreateSocket(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<IngameClient>();
+        return go.AddComponent<Ingame_Socket>();
+    }
+
+    public MatchingSocket CreateMatchingSocket()
+    {
+        if (MatchingSocket.inst != null)
+        {
+            AcLogger.LogWarning("[AcNetworkManager.CreateMatchingSocket] already exists");
+            return null;
+        }
+        return new GameObject("MatchingSocket").AddComponent<MatchingSocket>();
+    }
+
+    public bool CheckMatching()
+    {
+        if (MatchingSocket.inst == null)
+            return false;
+
+        AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("이미 매칭 중입니다.");
+        return true;
+    }
+
+    public BattleOptionParam GetBattleOption()
+    {
+        return AcSingleton<AcBroadcastManager>.Instance.CreateBattleOptionParm(false);
+    }
+
+    public void CheckServerEnable(System.Action callback)
+    {
+        LobbyApi.RequestCheckRunningBattle(callback);
+    }
+
+    public void CheckModeEnable(PlayMode playMode, System.Action<bool> callback)
+    {
+        RequestDelegate.request<List<GameModeStatus>>(BattleApi.IsEnterableBetaMode(), (err, res) =>
+        {
+            GameModeStatus status = (err != null || res == null) ? null : res.Find(x => x.mode == (int)playMode);
+            bool isEnterable = err == null && (status == null || !status.IsExpired());
+            if (!isEnterable)
+                AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("현재 입장할 수 없는 모드입니다.");
+            callback(isEnterable);
+        });
+    }
+
+    // 팀 전용 잠재력은 개인전에 쓸 수 없다.
+    public bool IsActivatedTeamPotential()
+    {
+        int skillId = AcSingleton<AcPlayerInfo>.Instance.p_user.activatedPotentialSkillId;
+        bool isTeam = GameDB.product.FindAllByType(GoodsType.POTENTIAL_SKILL)
+            .Select(x => GameDB.product.FindPotentialSkillData(x.goods.subType))
+            .Any(x => x != null && x.characterSpecialty == skillId && x.playMode == PlayMode.TEAM);
+        if (isTeam)
+            AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("팀 전용 잠재력은 팀 모드에서만 사용할 수 있습니다.");
+        return isTeam;
+    }
+
+    public void ChangeActivatedPotentialSkill(System.Action callback)
+    {
+        int selected = AcSingleton<AcPlayerInfo>.Instance.p_selectPotentialSkillId;
+        if (selected == 0 || selected == AcSingleton<AcPlayerInfo>.Instance.p_user.activatedPotentialSkillId)
+        {
+            callback();
+            return;
+        }
+        UserApi.RequestChangePotentialSkill(selected, res =>
+        {
+            AcSingleton<AcPlayerInfo>.Instance.p_user.activatedPotentialSkillId = selected;
+            callback();
+        });
+    }
+
+    public void CheckingUserStatus()
+    {
+        UserApi.RequestModify(res => AcSingleton<AcPlayerInfo>.Instance.UpdateUserData(res.user));
+    }
+
+    public void DelNotiMessage()
+    {
+        AcLogger.Debug("[AcNetworkManager.DelNotiMessage] notification handled");
+    }
+}
