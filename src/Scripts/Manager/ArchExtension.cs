@@ -30,9 +30,9 @@ public static class ArchExtension
 		AcGameObject.FindComponent(go, name, out comp);
 	}
 
-	public static void FindComponent<T>(this GameObject go, string name, ref T comp) where T : Component
+	public static void FindComponent<T>(this GameObject go, string name, ref T comp, bool isWarning = true) where T : Component
 	{
-		AcGameObject.FindComponent(go, name, ref comp);
+		AcGameObject.FindComponent(go, name, ref comp, isWarning);
 	}
 
 	public static void FindComponent<T>(this GameObject go, out T comp, bool inChildren) where T : Component
