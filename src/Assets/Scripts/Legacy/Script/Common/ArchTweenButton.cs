@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 누르면 살짝 줄어드는 버튼. 막거나 끄면 클릭을 받지 않고, 회색으로 바꿀 수 있다.
+/// </summary>
+public class ArchTweenButton : UIButton
+{
+	private const float PRESSED_SCALE = 0.95f;
+
+	// 버튼이 눌릴 때마다 불린다 (튜토리얼 안내 등).
+	public static List<Action<ArchTweenButton>> handler = new List<Action<ArchTweenButton>>();
+
+	public bool enabledFx = true;
+
+	// 꺼질 때 스프라이트를 회색으로 바꾼다.
+	public bool spriteGrayScale = false;
+
+	private bool _isBlock = false;
+	private bool _isColliderEnabled = true;
+	private Vector3 _baseScale = Vector3.one;
+
+	public bool isColliderEnabled { get { return _isColliderEnabled; } }
+
+	void Awake()
+	{
+		_baseScale = transform.localScale;
+	}
+
+	public void SetClickCallback(EventDelegate callback)
+	{
+		onClick.Clear();
+		onClick.Add(callback);
+	}
+
+	public void AddClickCallback(EventDelegate callback)
+	{
+		onClick.Add(callback);
+	}
+
+	public void IsBlock(bool isBlock)
+	{
+		_isBlock = isBlock;
+	}
+
+	public void isEnable(bool enable, bool grayScale = true)
+	{
+		_isColliderEnabled = enable;
+		if (grayScale || spriteGrayScale)
+			GrayScale(!enable);
+	}
+
+	// includeChildren: 버튼 아래의 위젯까지 회색으로
+	public void GrayScale(bool grayScale, bool includeChildren = true)
+	{
+		if (includeChildren)
+		{
+			foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
+				widget.GrayScale(grayScale);
+		}
+		else
+		{
+			UIWidget widget = GetComponent<UIWidget>();
+			if (widget != null)
+				widget.GrayScale(grayScale);
+		}
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (enabledFx && _isColliderEnabled && !_isBlock)
+			transform.localScale = isPressed ? _baseScale * PRESSED_SCALE : _baseScale;
+	}
+
+	protected override void OnClick()
+	{
+		if (_isBlock || !_isColliderEnabled || !enabled)
+			return;
+
+		foreach (Action<ArchTweenButton> action in handler.ToArray())
+			action(this);
+		base.OnClick();
+	}
+}

@@ -1,0 +1,1 @@
+public delegate void ArchButtonClickEvent(ButtonProperty property);
