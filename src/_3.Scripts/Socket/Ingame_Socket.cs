@@ -2659,7 +2659,7 @@ public class Ingame_Socket : MonoBehaviour
     public void CreatePrivateRoom(BattleOptionParam battleOption ,BlackSurvival.Model.PlayMode playMode)
     {
         AcSingleton<AcUIManager>.Instance.p_loading.Show(true);
-        RequestDelegate.request(IngameApi.RequestCreatePrivateRoom(battleOption, playMode), (err, res) =>
+        RequestDelegate.request<IngameApi.IngameRequestResult>(IngameApi.RequestCreatePrivateRoom(battleOption, playMode), (err, res) =>
         {
             if (err != null)
             {
@@ -2713,7 +2713,7 @@ public class Ingame_Socket : MonoBehaviour
     }
     public void JoinPrivateRoom(BattleOptionParam battleOption, string roomKey, BlackSurvival.Model.PlayMode playMode)
     {
-        RequestDelegate.request(IngameApi.RequestJoinPrivateRoom(battleOption, playMode, roomKey), (err, res) =>
+        RequestDelegate.request<IngameApi.IngameRequestResult>(IngameApi.RequestJoinPrivateRoom(battleOption, playMode, roomKey), (err, res) =>
         {
             if (err != null)
             {
@@ -2884,7 +2884,7 @@ public class Ingame_Socket : MonoBehaviour
 
     public void JoinScenario(int taskNum, BlackSurvival.Model.PlayMode playMode)
     {
-        RequestDelegate.request(ScenarioApi.ScenarioStart(taskNum), (err, res) =>
+        RequestDelegate.request<IngameApi.IngameRequestResult>(ScenarioApi.ScenarioStart(taskNum), (err, res) =>
         {
             if (null != err)
             {

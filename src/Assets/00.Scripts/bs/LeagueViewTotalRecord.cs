@@ -88,7 +88,7 @@ public class LeagueViewTotalRecord : MonoBehaviour
     public void Init()
     {
         AcSingleton<AcUIManager>.Instance.p_loading.Show(true, 10.0f);
-        RequestDelegate.request(BattleApi.AllBattleRecord(GetCurrentSeason(), (int)AcSingleton<AcPlayerInfo>.Instance.p_user.userNum, 30), (err, res) =>
+        RequestDelegate.request<BattleApi.AllBattleRecordResult>(BattleApi.AllBattleRecord(GetCurrentSeason(), (int)AcSingleton<AcPlayerInfo>.Instance.p_user.userNum, 30), (err, res) =>
         {
             AcSingleton<AcUIManager>.Instance.p_loading.Show(false, 10.0f);
             if (err != null)

@@ -145,7 +145,7 @@ public class SDCharacterManager : SingletonMonoBehaviour<SDCharacterManager>
         });
 
         AcSingleton<AcUIManager>.Instance.p_loading.Show(true);
-        RequestDelegate.request(InvenApi.SaveLab(lab), (err, res) =>
+        RequestDelegate.request<InvenApi.LabResult>(InvenApi.SaveLab(lab), (err, res) =>
         {
             AcSingleton<AcUIManager>.Instance.p_loading.Show(false);
             if (err != null)

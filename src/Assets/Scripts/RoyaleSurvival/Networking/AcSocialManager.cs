@@ -127,7 +127,7 @@ public class AcSocialManager : AcSingleton<AcSocialManager>
     {
         AcLogger.Debug($"[Lobby_Setting.CheckEmail] SUCCEUSS userNum =  {AcSingleton<AcPlayerInfo>.Instance.p_user.userNum} ");
 
-        RequestDelegate.request(
+        RequestDelegate.request<UserApi.UserIdentityResult>(
             UserApi.checkServerEmail(provider, token, AcSingleton<AcPlayerInfo>.Instance.p_user.userNum),
             (err, res) =>
             { 
@@ -241,7 +241,7 @@ public class AcSocialManager : AcSingleton<AcSocialManager>
             }
 
             // 유저 인증
-            RequestDelegate.request(UserApi.authenticate(provider, token, userNum), false,
+            RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(provider, token, userNum), false,
             (err, res) =>
             {
                 if (err != null)

@@ -152,7 +152,7 @@ public class AcUIS_StartSceneUI : AcUIScene
     private IEnumerator RejoinGame()
     {
         yield return new WaitForSeconds(0.3f);
-        RequestDelegate.request(BattleApi.BattleRunning(), false, (err, res) =>
+        RequestDelegate.request<BattleApi.BattleRunningResult>(BattleApi.BattleRunning(), false, (err, res) =>
         {
             if (err != null)
             {

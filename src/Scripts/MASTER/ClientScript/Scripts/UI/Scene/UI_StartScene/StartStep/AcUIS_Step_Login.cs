@@ -74,7 +74,7 @@ public class AcUIS_Step_Login : AcUIS_StepBase
         }
         AcSingleton<AcUserConfig>.Instance.RemoveUserNum();
 
-        RequestDelegate.request(UserApi.checkUserNum(tempUserNum), false,
+        RequestDelegate.request<UserApi.UserIdentityResult>(UserApi.checkUserNum(tempUserNum), false,
             (error, res) =>
             {
                 if (error != null)
@@ -96,7 +96,7 @@ public class AcUIS_Step_Login : AcUIS_StepBase
     /// </summary>
     protected void RequestLogin(AuthProvider authProvider, AcAuthToken token, long userNum)
     {
-        RequestDelegate.request(UserApi.authenticate(authProvider, token, userNum), false,
+        RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(authProvider, token, userNum), false,
             (error, res) =>
             {
                 if (error != null)

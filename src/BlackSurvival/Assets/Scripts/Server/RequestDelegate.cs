@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using Neptune.Http;
+
+// Sends the game's HTTP requests, hands the typed result (or the error) to the caller, keeps the latency figures.
+public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
+{
+    private int _count;
+    private int _max;
+    private int _min;
+    private long _total;
+
+    public static void request<T>(HttpRequest req, Action<RequestDelegateError, T> callback)
+    {
+        request(req, true, callback);
+    }
+
+    public static void request(HttpRequest req, bool isBlock)
+    {
+        request<object>(req, isBlock, null);
+    }
+
+    public static void request<T>(HttpRequest req, bool isBlock, Action<RequestDelegateError, T> callback)
+    {
+        Instance.StartCoroutine(Instance.Process(req, isBlock, callback));
+    }
+
+    private IEnumerator Process<T>(HttpRequest req, bool isBlock, Action<RequestDelegateError, T> callback)
+    {
+        if (isBlock)
+            AcSingleton<AcUIManager>.Instance.p_loading.Show(true);
+        yield return req;
+        if (isBlock)
+            AcSingleton<AcUIManager>.Instance.p_loading.Show(false);
+        Record((int)req.Elapsed.TotalMilliseconds);
+        AcLogger.Log("[API] {0} {1} => {2}", req.Method, req.Url, req.ResponseText);
+
+        RequestDelegateError err = null;
+        T res = default(T);
+        if (!req.ResultState.IsOK())
+        {
+            err = new RequestDelegateError(RequestDelegateError.ErrorType.Http, ErrorType.UNKNOWN_ERROR, ErrorAction.NONE, req.ResultState.ToString());
+            ApiErrorHandler.OnHttpError(req.ResultState, err.message);
+        }
+        else
+        {
+            ApiResultContainer<T> result = null;
+            try
+            {
+                result = req.ResponseJson<ApiResultContainer<T>>();
+            }
+            catch (Exception ex)
+            {
+                AcLogger.LogException(ex);
+            }
+
+            if (result == null)
+                err = new RequestDelegateError(RequestDelegateError.ErrorType.InvalidResponse, ErrorType.UNKNOWN_ERROR, ErrorAction.NONE, req.ResponseText);
+            else if (result.code != 200)
+            {
+                err = new RequestDelegateError(RequestDelegateError.ErrorType.None, (ErrorType)result.code, result.errorAction, result.msg);
+                if (result.errorAction != ErrorAction.NONE)
+                    ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message);
+            }
+            else
+                res = result.results;
+        }
+
+        if (callback != null)
+            callback(err, res);
+    }
+
+    private void Record(int latency)
+    {
+        _max = _count == 0 ? latency : Math.Max(_max, latency);
+        _min = _count == 0 ? latency : Math.Min(_min, latency);
+        _total += latency;
+        _count++;
+    }
+
+    public int GetMax()
+    {
+        return _max;
+    }
+
+    public int GetMin()
+    {
+        return _min;
+    }
+
+    public int GetAvg()
+    {
+        return _count == 0 ? 0 : (int)(_total / _count);
+    }
+
+    public int GetCount()
+    {
+        return _count;
+    }
+
+    public void Clear()
+    {
+        _count = _max = _min = 0;
+        _total = 0;
+    }
+
+    protected override void OnAwakeSingleton()
+    {
+    }
+
+    protected override void OnDestroySingleton()
+    {
+    }
+}
