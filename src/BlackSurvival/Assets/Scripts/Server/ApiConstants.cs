@@ -1,4 +1,5 @@
 using System;
+using BlackSurvival.Model;
 using UnityEngine;
 
 // Where the game's server is: the address comes from the setting BLACKSURVIVAL_SERVER_URL, or from the server's own answer.

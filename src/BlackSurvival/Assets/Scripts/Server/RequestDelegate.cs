@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using BlackSurvival.Model;
 using Neptune.Http;
 
 // Sends the game's HTTP requests, hands the typed result (or the error) to the caller, keeps the latency figures.

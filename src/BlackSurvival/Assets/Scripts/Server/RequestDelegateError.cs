@@ -8,11 +8,11 @@ public class RequestDelegateError
     }
 
     public ErrorType type;
-    public global::ErrorType errorType;
+    public BlackSurvival.Model.ErrorType errorType;
     public ErrorAction errorAction;
     public string message;
 
-    public RequestDelegateError(ErrorType type, global::ErrorType errorType, ErrorAction errorAction, string message)
+    public RequestDelegateError(ErrorType type, BlackSurvival.Model.ErrorType errorType, ErrorAction errorAction, string message)
     {
         this.type = type;
         this.errorType = errorType;
