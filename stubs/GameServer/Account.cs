@@ -1,0 +1,55 @@
+// Stand-in for the BlackSurvival game server: one player's account as the server keeps it (a guest made at sign-in).
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public long userNum;
+        public string playerId;
+        public int authProvider;
+        public string sessionKey;
+        public string nickname = string.Empty;
+        public string watchword = string.Empty;
+        public string lastword = string.Empty;
+        public long gold;
+        public long gem;
+        public int activeCharacterNum;
+        public int activatedPotentialSkillId;
+        public JArray characters = new JArray();
+        public JArray skins = new JArray();
+        public List<long> friends = new List<long>();
+        public List<long> sentRequests = new List<long>();
+        public List<string> hackReports = new List<string>();
+        public JObject runningBattle;
+
+        public JObject User()
+        {
+            return new JObject
+            {
+                ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
+                ["gold"] = gold, ["gem"] = gem, ["activeCharacterNum"] = activeCharacterNum,
+                ["activatedPotentialSkillId"] = activatedPotentialSkillId
+            };
+        }
+
+        public JObject Identity()
+        {
+            return new JObject { ["userNum"] = userNum, ["authProvider"] = authProvider };
+        }
+
+        public JObject Friend()
+        {
+            return new JObject { ["friendUserNum"] = userNum, ["nickname"] = nickname };
+        }
+
+        public JToken ActiveCharacter()
+        {
+            foreach (JToken character in characters)
+                if ((int)character["characterNum"] == activeCharacterNum)
+                    return character;
+            return null;
+        }
+    }
+}

@@ -1,0 +1,279 @@
+// Stand-in for the BlackSurvival game server's HTTP API: the routes the client calls, answered as the game's API does
+// ({"cod", "msg", "eac", "rst"}) from the accounts it holds, the game data shipped in GameData/ and what clients sent.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public class ApiRoutes
+    {
+        private delegate JObject Handler(Match path, Account account, JToken body);
+
+        private class Route
+        {
+            public string method;
+            public Regex path;
+            public bool open;
+            public Handler handler;
+        }
+
+        private readonly Server _server;
+        private readonly List<Route> _routes = new List<Route>();
+        private readonly List<Account> _accounts = new List<Account>();
+        private readonly string _dataFolder = Path.Combine(AppContext.BaseDirectory, "GameData");
+        private long _lastUserNum = 10000;
+
+        public List<string> Requests { get; } = new List<string>();
+
+        public ApiRoutes(Server server)
+        {
+            _server = server;
+            Open("GET", "/init", (p, a, b) => Ok(new JObject
+            {
+                ["assetDownloadUrlBase"] = _server.Url + "/cdn", ["assetDownloadUrlAws"] = _server.Url + "/cdn",
+                ["assetDownloadUrlChn"] = _server.Url + "/cdn", ["latestAssetBundles"] = new JArray(),
+                ["updateRecommended"] = false, ["serverCheck"] = false, ["hideContents"] = false
+            }));
+            Open("GET", "/gamedb", (p, a, b) => Ok(GameDB()));
+            Open("GET", "/gametext", (p, a, b) => Ok(Table("text")));
+            Open("POST", "/users/authenticate", (p, a, b) => Login(b));
+            Open("GET", @"/users/(\d+)/identity", (p, a, b) =>
+            {
+                Account found = Find(long.Parse(p.Groups[1].Value));
+                return found == null ? Error(ErrorCodes.NO_USER_EXISTS, "no user") : Ok(new JObject { ["userIdentity"] = found.Identity() });
+            });
+            Open("POST", "/dmm/session", (p, a, b) => Ok(null));
+
+            On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
+            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = new JArray() }));
+            On("GET", "/battle/running/request", (p, a, b) => a.runningBattle == null ? Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no running battle") : Ok(a.runningBattle));
+            On("GET", "/lobby", (p, a, b) => Ok(new JObject
+            {
+                ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
+                ["questProgressList"] = new JArray(), ["isAdmin"] = false
+            }));
+            On("PUT", @"/users/(\d+)", (p, a, b) =>
+            {
+                foreach (string field in new[] { "watchword", "lastword" })
+                    if (b?[field] != null)
+                        typeof(Account).GetField(field).SetValue(a, (string)b[field]);
+                return Ok(new JObject { ["user"] = a.User() });
+            });
+            On("DELETE", @"/users/(\d+)", (p, a, b) =>
+            {
+                lock (_accounts)
+                    _accounts.Remove(a);
+                return Ok(new JObject { ["user"] = a.User() });
+            });
+            On("POST", @"/users/(\d+)/usehack", (p, a, b) =>
+            {
+                a.hackReports.Add((string)b["process"]);
+                return Ok(null);
+            });
+            On("POST", "/user/latency", (p, a, b) => Ok(null));
+            On("GET", @"/users/nickname/exist/(.+)", (p, a, b) => NicknameTaken(Uri.UnescapeDataString(p.Groups[1].Value))
+                ? Error(ErrorCodes.UNAVAILABLE_NICKNAME, "nickname exists") : Ok(null));
+            On("POST", @"/users/nickname(/shop)?", (p, a, b) =>
+            {
+                string nickname = (string)b["nickname"];
+                if (NicknameTaken(nickname))
+                    return Error(ErrorCodes.UNAVAILABLE_NICKNAME, "nickname exists");
+                a.nickname = nickname;
+                return Ok(new JObject { ["nickname"] = nickname });
+            });
+            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray() }));
+            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = new JArray() }));
+            On("PUT", @"/users/potentialSkills/(\d+)", (p, a, b) =>
+            {
+                a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
+                return Ok(new JObject { ["potentialSkillId"] = a.activatedPotentialSkillId });
+            });
+            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = a.characters }));
+            On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = a.skins }));
+            On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
+            On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));
+            On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
+            {
+                string nickname = Uri.UnescapeDataString(p.Groups[2].Value);
+                Account found;
+                lock (_accounts)
+                    found = _accounts.FirstOrDefault(x => x.nickname == nickname);
+                return found == null ? Error(ErrorCodes.NO_USER_EXISTS, "no user") : Ok(new JObject { ["userFriend"] = found.Friend() });
+            });
+            On("GET", @"/community/(\d+)/requests/send", (p, a, b) => Ok(new JObject
+            {
+                ["userRequestList"] = RequestList(a.userNum, a.sentRequests),
+                ["userFriendList"] = Friends(Others(a).Select(x => x.userNum).Except(a.friends))
+            }));
+            On("POST", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
+            {
+                long friend = long.Parse(p.Groups[2].Value);
+                if (Find(friend) == null)
+                    return Error(ErrorCodes.NO_USER_EXISTS, "no user");
+                if (!a.sentRequests.Contains(friend))
+                    a.sentRequests.Add(friend);
+                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
+            });
+            On("DELETE", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
+            {
+                a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
+                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
+            });
+            On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
+            On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
+            On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
+            On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => Seat(SocketKind.Battle, a, p.Groups[3].Success ? p.Groups[3].Value : null));
+            On("GET", @"/scenario/(\d+)/start", (p, a, b) => Seat(SocketKind.Battle, a, null));
+        }
+
+        private void Open(string method, string path, Handler handler)
+        {
+            _routes.Add(new Route { method = method, path = new Regex("^" + path + "$"), open = true, handler = handler });
+        }
+
+        private void On(string method, string path, Handler handler)
+        {
+            _routes.Add(new Route { method = method, path = new Regex("^" + path + "$"), handler = handler });
+        }
+
+        public string Answer(string method, string path, string session, string body, out int status)
+        {
+            lock (Requests)
+                Requests.Add(method + " " + path);
+            foreach (Route route in _routes)
+            {
+                Match match = route.path.Match(path);
+                if (route.method != method || !match.Success)
+                    continue;
+                Account account = route.open ? null : SessionAccount(session);
+                JObject answer = !route.open && account == null
+                    ? Error(ErrorCodes.SESSION_EXPIRED, "session expired", ErrorCodes.ACTION_LOGIN)
+                    : route.handler(match, account, string.IsNullOrEmpty(body) ? null : JToken.Parse(body));
+                status = 200;
+                return answer.ToString(Formatting.None);
+            }
+            status = 404;
+            return "{}";
+        }
+
+        public Account Find(long userNum)
+        {
+            lock (_accounts)
+                return _accounts.FirstOrDefault(x => x.userNum == userNum);
+        }
+
+        private JObject Login(JToken body)
+        {
+            string playerId = (string)body["playerId"];
+            Account account = Find((long)body["userNum"]);
+            lock (_accounts)
+            {
+                if (account == null && !string.IsNullOrEmpty(playerId))
+                    account = _accounts.FirstOrDefault(x => x.playerId == playerId);
+                if (account == null)
+                {
+                    account = new Account { userNum = ++_lastUserNum, playerId = playerId, authProvider = (int)body["authProvider"], characters = StartCharacters() };
+                    account.activeCharacterNum = account.characters.Count > 0 ? (int)account.characters[0]["characterNum"] : 0;
+                    _accounts.Add(account);
+                }
+                account.sessionKey = Guid.NewGuid().ToString("N");
+            }
+            return Ok(new JObject
+            {
+                ["session"] = new JObject { ["shardNum"] = 1, ["sessionKey"] = account.sessionKey },
+                ["user"] = account.User(), ["userIdentity"] = account.Identity(),
+                ["encryptedUserNum"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(account.userNum.ToString())),
+                ["userStatus"] = "NORMAL", ["serverCheck"] = false
+            });
+        }
+
+        private Account SessionAccount(string session)
+        {
+            if (string.IsNullOrEmpty(session))
+                return null;
+            string key = (string)JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(session)))["sessionKey"];
+            lock (_accounts)
+                return _accounts.FirstOrDefault(x => x.sessionKey != null && x.sessionKey == key);
+        }
+
+        private JArray StartCharacters()
+        {
+            var characters = new JArray();
+            foreach (JToken row in Table("character"))
+                characters.Add(new JObject
+                {
+                    ["characterNum"] = characters.Count + 1, ["characterClass"] = row["characterClass"] ?? row["code"],
+                    ["characterGrade"] = 0, ["enhanceExp"] = 0
+                });
+            return characters;
+        }
+
+        private bool NicknameTaken(string nickname)
+        {
+            lock (_accounts)
+                return _accounts.Any(x => x.nickname == nickname);
+        }
+
+        private IEnumerable<Account> Others(Account account)
+        {
+            lock (_accounts)
+                return _accounts.Where(x => x != account).ToList();
+        }
+
+        private JArray Friends(IEnumerable<long> userNums)
+        {
+            return new JArray(userNums.Select(Find).Where(x => x != null).Select(x => x.Friend()));
+        }
+
+        private JArray RequestList(long from, IEnumerable<long> userNums)
+        {
+            return new JArray(userNums.Select(x => new JObject { ["sendUserNum"] = from, ["recieveUserNum"] = x }));
+        }
+
+        private JObject Seat(SocketKind kind, Account account, string roomKey)
+        {
+            string seat = Guid.NewGuid().ToString("N");
+            _server.Sockets.Seats[seat] = account;
+            return Ok(new JObject
+            {
+                ["isChatRestricted"] = false,
+                ["ingameServerInfo"] = new JObject
+                {
+                    ["address"] = _server.SocketUrl(kind), ["battleSeatKey"] = seat, ["roomKey"] = roomKey
+                }
+            });
+        }
+
+        private JObject GameDB()
+        {
+            var tables = new JObject();
+            if (Directory.Exists(_dataFolder))
+                foreach (string file in Directory.GetFiles(_dataFolder, "*.json"))
+                    if (Path.GetFileNameWithoutExtension(file) != "text")
+                        tables[Path.GetFileNameWithoutExtension(file)] = JToken.Parse(File.ReadAllText(file));
+            return tables;
+        }
+
+        private JArray Table(string name)
+        {
+            string file = Path.Combine(_dataFolder, name + ".json");
+            return File.Exists(file) ? JArray.Parse(File.ReadAllText(file)) : new JArray();
+        }
+
+        private static JObject Ok(JToken result)
+        {
+            return new JObject { ["cod"] = ErrorCodes.OK, ["eac"] = ErrorCodes.ACTION_NONE, ["rst"] = result };
+        }
+
+        private static JObject Error(int code, string message, int action = ErrorCodes.ACTION_NONE)
+        {
+            return new JObject { ["cod"] = code, ["msg"] = message, ["eac"] = action };
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the BlackSurvival game server: the error codes and actions it answers with, as the client's
+// BlackSurvival.Model.ErrorType and ErrorAction number them.
+namespace GameServer
+{
+    public static class ErrorCodes
+    {
+        public const int OK = 200;
+        public const int NO_RUNNING_BATTLE_EXISTS = 57;
+        public const int NO_USER_EXISTS = 58;
+        public const int PAYMENT_INVALID_RECEIPT = 63;
+        public const int SESSION_EXPIRED = 83;
+        public const int UNAVAILABLE_NICKNAME = 96;
+
+        public const int ACTION_NONE = 0;
+        public const int ACTION_LOGIN = 4;
+    }
+}
