@@ -73,6 +73,11 @@ public class SkillData
         return coolTime > 0 ? string.Format("({0})", getCooltimeDesc()) : string.Empty;
     }
 
+    public string GetActionLog()
+    {
+        return LocalizationDB.IgnoreDynamic(string.Format("actionlog/skill/{0}", skillId));
+    }
+
     public string GetCaseByCaseName()
     {
         return caseByCaseName;

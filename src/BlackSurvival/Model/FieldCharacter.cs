@@ -6,6 +6,7 @@ namespace BlackSurvival.Model
     // 게임 중 내 실험체의 전체 상태
     public class FieldCharacter
     {
+        public long userNum;
         public string userNickname;
         public string userWatchword;
         public string userLastword;

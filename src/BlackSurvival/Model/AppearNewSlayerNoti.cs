@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    // 학살자 등장
+    public class AppearNewSlayerNoti
+    {
+        public string newSlayerNickName;
+    }
+}

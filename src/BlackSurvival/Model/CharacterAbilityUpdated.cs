@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    public class CharacterAbilityUpdated
+    {
+        public CharacterAbility characterAbility;
+        public CharacterAbility characterStatUpdate;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+    public class DamagedTeamPlayerNoti
+    {
+        public EnemyInfomation damagedTeamPlayer;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+    public class DeactivateStatusEffect
+    {
+        public int skillId;
+    }
+}

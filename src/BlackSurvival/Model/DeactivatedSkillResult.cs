@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    public class DeactivatedSkillResult
+    {
+        public int skillId;
+        public SkillStatus skillStatus;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+    public class ExceptionResult
+    {
+        public string msg;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    public class FieldMonster
+    {
+        public Monster monster;
+        public int fieldType;
+    }
+}

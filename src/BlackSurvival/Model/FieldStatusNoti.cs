@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+    // 구역 효과가 켜지거나 꺼짐
+    public class FieldStatusNoti
+    {
+        public int fieldType;
+        public FieldStatusSet fieldStatusSet;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+    public class FishingResult
+    {
+        public int item;
+    }
+}

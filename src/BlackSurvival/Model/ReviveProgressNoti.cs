@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+    // 팀원 부활 진행
+    public class ReviveProgressNoti
+    {
+        public string nickName;
+        public float progress;
+    }
+}

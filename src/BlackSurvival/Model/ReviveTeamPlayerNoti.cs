@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    // 팀원 부활
+    public class ReviveTeamPlayerNoti
+    {
+        public string nickName;
+    }
+}

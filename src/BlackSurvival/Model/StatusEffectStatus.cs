@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+    public class StatusEffectStatus
+    {
+        public StatusEffect statusEffect;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+    public class TimeTrailResult
+    {
+        public float exp;
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace BlackSurvival.Model
+{
+    public class UpdateTeamExpNoti
+    {
+        public FieldCharacter fieldCharacter;
+        public List<TeamPlayer> teamPlayers;
+    }
+}

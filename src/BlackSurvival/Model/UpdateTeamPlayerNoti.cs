@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BlackSurvival.Model
+{
+    public class UpdateTeamPlayerNoti
+    {
+        public List<TeamPlayer> teamPlayers;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    public class UpdateTeamReadyNoti
+    {
+        public long userNumber;
+        public bool isReady;
+    }
+}

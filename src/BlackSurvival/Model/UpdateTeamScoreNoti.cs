@@ -1,0 +1,8 @@
+namespace BlackSurvival.Model
+{
+    public class UpdateTeamScoreNoti
+    {
+        public int scoreRed;
+        public int scoreBlue;
+    }
+}

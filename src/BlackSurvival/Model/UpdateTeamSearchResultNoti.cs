@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+    // 팀원의 탐색 결과
+    public class UpdateTeamSearchResultNoti
+    {
+        public long userNum;
+        public BattleSearchResultType searchResultType;
+    }
+}
