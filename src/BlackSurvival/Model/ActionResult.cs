@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace BlackSurvival.Model
+{
+    // 게임 중 행동(이동, 아이템 사용, 제작, 전투 ...) 의 결과
+    public class ActionResult
+    {
+        public FieldCharacter me;
+        public Equipments equipments;
+        public Inventory inventory;
+        public List<FieldItem> items;
+        public List<FightInfo> fightInfoList;
+        public FightInfo myFightResult;
+        public FightInfo enemyFightResult;
+        public string enemyNickname;
+        public EnemyInfomation enemyInformation;
+        public int? monsterClass;
+        public float monsterHealth;
+        public float monsterSignedHealth;
+        public float monsterMaxHealth;
+        public List<FieldItem> monsterDropItems;
+        public int monsterRandomDropCount;
+        public WeaponEnhanceResult? weaponEnhanceResult;
+        public int enhanceAmount;
+        public HackResult? hackResult;
+        public int hackCoolTime;
+        public float increaseHealth;
+        public float increaseStamina;
+        public bool exhaust;
+        public float exhaustDamage;
+        public long restrictRemainSec;
+        public float shiftFieldCoolTime;
+    }
+}
