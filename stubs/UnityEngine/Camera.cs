@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
-		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
+		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
 		public int cullingMask { get; set; } = -1;
 		public float orthographicSize { get; set; } = 1f;

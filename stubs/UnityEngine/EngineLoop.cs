@@ -107,6 +107,7 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_invokes.Clear();
 			_destroy.Clear();
+			_operations.Clear();
 			SceneManagement.SceneManager.Reset();
 			Time._time = Time._unscaledTime = 0;
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;

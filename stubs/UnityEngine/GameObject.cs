@@ -112,12 +112,8 @@ namespace UnityEngine
 			if (name.Contains("/"))
 			{
 				string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in _all.Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == path[0]))
-				{
-					Transform t = root.transform.Find(path[1]);
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
+				return _all.Where(g => g.name == path[0] && g.activeInHierarchy && (!name.StartsWith("/") || g.transform.parent == null))
+					.Select(g => g.transform.Find(path[1])).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 			}
 			return _all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}

@@ -78,7 +78,7 @@ namespace UnityEngine
 		{
 			return GameObject._all.Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.AllObjects())
-				.Where(o => type.IsInstanceOfType(o) && (!(o is Behaviour b) || b.enabled)).ToArray();
+				.Where(type.IsInstanceOfType).ToArray();
 		}
 	}
 }

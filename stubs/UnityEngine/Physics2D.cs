@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public static Collider2D[] OverlapPointAll(Vector2 point)
 		{
-			return Object.FindObjectsOfType<Collider2D>().Where(c => c.OverlapPoint(point)).ToArray();
+			return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.OverlapPoint(point)).ToArray();
 		}
 	}
 }
