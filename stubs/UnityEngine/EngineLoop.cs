@@ -45,7 +45,6 @@ namespace UnityEngine
 			}
 			SceneManagement.SceneManager.LoadPending();
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time._unscaledTime += FrameTime;
 			Time._time += Time.deltaTime;
@@ -110,7 +109,7 @@ namespace UnityEngine
 			_operations.Clear();
 			SceneManagement.SceneManager.Reset();
 			Time._time = Time._unscaledTime = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = 0f;
+			Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 		}

@@ -43,8 +43,6 @@ namespace UnityEngine
 			Activate(this, was);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		internal Component AddComponentRaw(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
@@ -62,9 +60,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return _components.OfType<T>().FirstOrDefault(); }
-		public Component[] GetComponents(Type type) { return _components.Where(type.IsInstanceOfType).ToArray(); }
 		public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
 
 		IEnumerable<GameObject> Descendants(bool includeInactive)
@@ -78,7 +74,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Descendants(includeInactive).SelectMany(g => g._components.OfType<T>()).ToArray(); }
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return Descendants(includeInactive).SelectMany(g => g._components).FirstOrDefault(type.IsInstanceOfType); }
 
 		public T GetComponentInParent<T>()
 		{

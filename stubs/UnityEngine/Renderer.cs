@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public Material material { get; set; }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; }
 	}

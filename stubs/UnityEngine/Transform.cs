@@ -90,25 +90,15 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform parent)
+		void MoveTo(int index)
 		{
-			for (Transform t = this; t != null; t = t._parent)
-				if (t == parent) return true;
-			return false;
+			if (_parent == null) return;
+			_parent._children.Remove(this);
+			_parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
 		}
 
-		List<Transform> Siblings { get { return _parent?._children ?? new List<Transform>(); } }
-		public int GetSiblingIndex() { return Siblings.IndexOf(this); }
-
-		public void SetSiblingIndex(int index)
-		{
-			List<Transform> list = Siblings;
-			list.Remove(this);
-			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		public void SetAsFirstSibling() { MoveTo(0); }
+		public void SetAsLastSibling() { MoveTo(int.MaxValue); }
 
 		public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 	}

@@ -4,6 +4,5 @@ namespace UnityEngine.Networking
 	public class UploadHandler
 	{
 		public byte[] data { get; protected set; }
-		public string contentType { get; set; }
 	}
 }
