@@ -45,7 +45,6 @@ namespace UnityEngine
 			}
 			SceneManagement.SceneManager.LoadPending();
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time._unscaledTime += FrameTime;
 			Time._time += Time.deltaTime;
@@ -107,9 +106,10 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_invokes.Clear();
 			_destroy.Clear();
+			_operations.Clear();
 			SceneManagement.SceneManager.Reset();
 			Time._time = Time._unscaledTime = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = 0f;
+			Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 		}

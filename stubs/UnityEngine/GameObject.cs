@@ -43,8 +43,6 @@ namespace UnityEngine
 			Activate(this, was);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		internal Component AddComponentRaw(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
@@ -62,9 +60,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return _components.OfType<T>().FirstOrDefault(); }
-		public Component[] GetComponents(Type type) { return _components.Where(type.IsInstanceOfType).ToArray(); }
 		public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
 
 		IEnumerable<GameObject> Descendants(bool includeInactive)
@@ -78,7 +74,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Descendants(includeInactive).SelectMany(g => g._components.OfType<T>()).ToArray(); }
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return Descendants(includeInactive).SelectMany(g => g._components).FirstOrDefault(type.IsInstanceOfType); }
 
 		public T GetComponentInParent<T>()
 		{
@@ -112,12 +107,8 @@ namespace UnityEngine
 			if (name.Contains("/"))
 			{
 				string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in _all.Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == path[0]))
-				{
-					Transform t = root.transform.Find(path[1]);
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
+				return _all.Where(g => g.name == path[0] && g.activeInHierarchy && (!name.StartsWith("/") || g.transform.parent == null))
+					.Select(g => g.transform.Find(path[1])).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 			}
 			return _all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}

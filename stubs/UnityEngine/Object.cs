@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 
-		public int GetInstanceID() { return _id; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return this == other as Object; }
 		public override int GetHashCode() { return _id; }
@@ -78,7 +76,7 @@ namespace UnityEngine
 		{
 			return GameObject._all.Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.AllObjects())
-				.Where(o => type.IsInstanceOfType(o) && (!(o is Behaviour b) || b.enabled)).ToArray();
+				.Where(type.IsInstanceOfType).ToArray();
 		}
 	}
 }
