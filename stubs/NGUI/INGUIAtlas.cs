@@ -1,0 +1,7 @@
+// Stand-in for NGUI's INGUIAtlas: what a sprite atlas answers (the names of its sprites).
+using System.Collections.Generic;
+
+public interface INGUIAtlas
+{
+	List<string> GetListOfSprites(string match);
+}

@@ -1,0 +1,24 @@
+// Stand-in for NGUI's UIEventTrigger: runs its lists when its object gets the OnClick/OnPress messages.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIEventTrigger : MonoBehaviour
+{
+	public static UIEventTrigger current;
+
+	public List<EventDelegate> onPress = new List<EventDelegate>();
+	public List<EventDelegate> onRelease = new List<EventDelegate>();
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnPress(bool pressed) { Run(pressed ? onPress : onRelease); }
+
+	void OnClick() { Run(onClick); }
+
+	void Run(List<EventDelegate> list)
+	{
+		if (current != null) return;
+		current = this;
+		EventDelegate.Execute(list);
+		current = null;
+	}
+}

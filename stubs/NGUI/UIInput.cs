@@ -1,0 +1,57 @@
+// Stand-in for NGUI's UIInput: a text field keeping its value, shown on its label (or the default text when
+// empty); a change runs onChange and Submit runs onSubmit.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+	public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+
+	public static UIInput current;
+
+	public UILabel label;
+	public KeyboardType keyboardType = KeyboardType.Default;
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	string mValue = "";
+	string mDefaultText = "";
+
+	public string defaultText
+	{
+		get { return mDefaultText; }
+		set
+		{
+			mDefaultText = value;
+			UpdateLabel();
+		}
+	}
+
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			value = value ?? "";
+			if (mValue == value) return;
+			mValue = value;
+			UpdateLabel();
+			Run(onChange);
+		}
+	}
+
+	public void Submit() { Run(onSubmit); }
+
+	void UpdateLabel()
+	{
+		if (label != null) label.text = string.IsNullOrEmpty(mValue) ? mDefaultText : mValue;
+	}
+
+	void Run(List<EventDelegate> list)
+	{
+		UIInput before = current;
+		current = this;
+		EventDelegate.Execute(list);
+		current = before;
+	}
+}

@@ -1,0 +1,166 @@
+// Stand-in for NGUI's UITweener: moves a value from `from` to `to` over `duration` seconds of the engine clock
+// (after `delay`), once, looping or ping-ponging, and runs onFinished when a one-shot tween ends.
+using System.Collections.Generic;
+using AnimationOrTween;
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public enum Style { Once, Loop, PingPong }
+
+	public static UITweener current;
+
+	public Style style = Style.Once;
+	public AnimationCurve animationCurve;
+	public float delay;
+	public float duration = 1f;
+	public int tweenGroup;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+	bool mStarted;
+	float mStartTime;
+	float mDuration;
+	float mAmountPerDelta = 1000f;
+	float mFactor;
+
+	public float amountPerDelta
+	{
+		get
+		{
+			if (duration == 0f) return 1000f;
+			if (mDuration != duration)
+			{
+				mDuration = duration;
+				mAmountPerDelta = Mathf.Abs(1f / duration) * Mathf.Sign(mAmountPerDelta);
+			}
+			return mAmountPerDelta;
+		}
+	}
+
+	public float tweenFactor
+	{
+		get { return mFactor; }
+		set { mFactor = Mathf.Clamp01(value); }
+	}
+
+	public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
+
+	protected virtual void Update()
+	{
+		float time = Time.time;
+		if (!mStarted)
+		{
+			mStarted = true;
+			mStartTime = time + delay;
+		}
+		if (time < mStartTime) return;
+
+		mFactor += duration == 0f ? 1f : amountPerDelta * Time.deltaTime;
+		if (style == Style.Loop)
+		{
+			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
+		}
+		else if (style == Style.PingPong)
+		{
+			if (mFactor > 1f)
+			{
+				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
+				mAmountPerDelta = -mAmountPerDelta;
+			}
+			else if (mFactor < 0f)
+			{
+				mFactor = -mFactor;
+				mFactor -= Mathf.Floor(mFactor);
+				mAmountPerDelta = -mAmountPerDelta;
+			}
+		}
+
+		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		{
+			mFactor = Mathf.Clamp01(mFactor);
+			Sample(mFactor, true);
+			enabled = false;
+			if (current != this)
+			{
+				UITweener before = current;
+				current = this;
+				EventDelegate.Execute(onFinished);
+				current = before;
+			}
+		}
+		else Sample(mFactor, false);
+	}
+
+	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
+
+	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
+
+	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
+
+	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
+
+	public void Sample(float factor, bool isFinished)
+	{
+		float val = Mathf.Clamp01(factor);
+		OnUpdate(animationCurve != null ? animationCurve.Evaluate(val) : val, isFinished);
+	}
+
+	public void Play(bool forward)
+	{
+		mAmountPerDelta = Mathf.Abs(amountPerDelta);
+		if (!forward) mAmountPerDelta = -mAmountPerDelta;
+		if (!enabled)
+		{
+			enabled = true;
+			mStarted = false;
+		}
+		Update();
+	}
+
+	public void Play() { Play(true); }
+
+	public void PlayForward() { Play(true); }
+
+	public void PlayReverse() { Play(false); }
+
+	public void Toggle()
+	{
+		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
+		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
+		enabled = true;
+	}
+
+	public void ResetToBeginning()
+	{
+		mStarted = false;
+		mFactor = amountPerDelta < 0f ? 1f : 0f;
+		Sample(mFactor, false);
+	}
+
+	protected abstract void OnUpdate(float factor, bool isFinished);
+
+	public static T Begin<T>(GameObject go, float duration, float delay = 0f) where T : UITweener
+	{
+		T comp = go.GetComponent<T>();
+		if (comp == null) comp = go.AddComponent<T>();
+		comp.mStarted = false;
+		comp.duration = duration;
+		comp.mFactor = 0f;
+		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
+		comp.style = Style.Once;
+		comp.animationCurve = null;
+		comp.delay = delay;
+		comp.enabled = true;
+		return comp;
+	}
+
+	protected T Started<T>() where T : UITweener
+	{
+		if (duration <= 0f)
+		{
+			Sample(1f, true);
+			enabled = false;
+		}
+		return this as T;
+	}
+}
