@@ -64,6 +64,13 @@ public class EventDelegate
 		return true;
 	}
 
+	public void Set(MonoBehaviour target, string methodName)
+	{
+		Clear();
+		this.target = target;
+		this.methodName = methodName;
+	}
+
 	public void Clear()
 	{
 		mCallback = null;

@@ -27,7 +27,7 @@ public static class NGUIText
 		return sb.ToString();
 	}
 
-	static bool IsSymbol(string inner)
+	internal static bool IsSymbol(string inner)
 	{
 		if (inner == "-" || inner == "/url") return true;
 		string tag = inner.StartsWith("/") ? inner.Substring(1) : inner;
