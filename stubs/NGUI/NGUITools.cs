@@ -95,7 +95,7 @@ public static class NGUITools
 
 	public static void AddWidgetCollider(GameObject go)
 	{
-		if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
+		if (go.GetComponent<BoxCollider2D>() == null) go.AddComponent<BoxCollider2D>();
 		UpdateWidgetCollider(go);
 	}
 

@@ -10,4 +10,6 @@ public class UIAtlas : MonoBehaviour, INGUIAtlas
 	{
 		return spriteNames.FindAll(n => string.IsNullOrEmpty(match) || n.StartsWith(match));
 	}
+
+	public ArchSprite GetArchSprite(string spriteName) { return new ArchSprite(this, spriteName); }
 }

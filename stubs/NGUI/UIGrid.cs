@@ -34,6 +34,12 @@ public class UIGrid : MonoBehaviour
 
 	public List<Transform> GetChildList() { return ChildList(transform, hideInactive, (int)sorting, onCustomSort); }
 
+	public Transform GetChild(int index)
+	{
+		List<Transform> list = GetChildList();
+		return index < list.Count ? list[index] : null;
+	}
+
 	internal static List<Transform> ChildList(Transform parent, bool hideInactive, int sorting, System.Comparison<Transform> custom)
 	{
 		List<Transform> list = new List<Transform>();

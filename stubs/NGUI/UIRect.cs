@@ -33,6 +33,8 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract float alpha { get; set; }
 
+	public UIRect parent { get { return transform.parent != null ? NGUITools.FindInParents<UIRect>(transform.parent) : null; } }
+
 	protected virtual void OnEnable()
 	{
 		if (updateAnchors == AnchorUpdate.OnEnable)

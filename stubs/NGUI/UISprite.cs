@@ -16,5 +16,13 @@ public class UISprite : UIBasicSprite
 		set { mSpriteName = value; }
 	}
 
-	public bool isValid { get { return mAtlas != null && !string.IsNullOrEmpty(mSpriteName); } }
+	public ArchSprite mainSprite
+	{
+		get { return new ArchSprite(mAtlas, mSpriteName); }
+		set
+		{
+			mAtlas = value != null ? value.atlas : null;
+			mSpriteName = value != null ? value.spriteName : null;
+		}
+	}
 }

@@ -45,7 +45,7 @@ public class UITable : MonoBehaviour
 		for (int i = 0; i < list.Count; ++i)
 		{
 			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(list[i], !hideInactive);
-			b.SetMinMax(Vector3.Scale(b.min, list[i].localScale), Vector3.Scale(b.max, list[i].localScale));
+			b = new Bounds(Vector3.Scale(b.center, list[i].localScale), Vector3.Scale(b.size, list[i].localScale));
 			cells[i] = b;
 			colWidth[i % perRow] = Mathf.Max(colWidth[i % perRow], b.size.x + padding.x * 2f);
 			rowHeight[i / perRow] = Mathf.Max(rowHeight[i / perRow], b.size.y + padding.y * 2f);

@@ -117,8 +117,8 @@ public class UIWidget : UIRect
 
 	public void ResizeCollider()
 	{
-		BoxCollider box = GetComponent<BoxCollider>();
-		if (box != null) box.size = new Vector3(mWidth, mHeight);
+		BoxCollider2D box = GetComponent<BoxCollider2D>();
+		if (box != null) box.size = new Vector2(mWidth, mHeight);
 	}
 
 	public virtual void MarkAsChanged() { }
