@@ -13,12 +13,6 @@ public abstract class UIRect : MonoBehaviour
 
 		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
-
-		public void Set(float relative, float absolute)
-		{
-			this.relative = relative;
-			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-		}
 	}
 
 	public AnchorPoint leftAnchor = new AnchorPoint();
@@ -75,22 +69,4 @@ public abstract class UIRect : MonoBehaviour
 	}
 
 	public void SetAnchor(GameObject go) { SetAnchor(go != null ? go.transform : null); }
-
-	public void SetAnchor(float left, float bottom, float right, float top)
-	{
-		leftAnchor.Set(0f, left);
-		bottomAnchor.Set(0f, bottom);
-		rightAnchor.Set(1f, right);
-		topAnchor.Set(1f, top);
-		ResetAndUpdateAnchors();
-	}
-
-	public void SetAnchor(float left, float leftOffset, float bottom, float bottomOffset, float right, float rightOffset, float top, float topOffset)
-	{
-		leftAnchor.Set(left, leftOffset);
-		bottomAnchor.Set(bottom, bottomOffset);
-		rightAnchor.Set(right, rightOffset);
-		topAnchor.Set(top, topOffset);
-		ResetAndUpdateAnchors();
-	}
 }
