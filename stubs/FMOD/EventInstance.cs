@@ -1,0 +1,98 @@
+// Stand-in for FMOD.Studio.EventInstance (FMOD Studio API): a handle to a playing event. The instance keeps its
+// volume, pause, timeline position and playback state until released; nothing sounds.
+using System;
+using System.Collections.Generic;
+
+namespace FMOD.Studio
+{
+	public struct EventInstance
+	{
+		private class State
+		{
+			public string path;
+			public float volume = 1f;
+			public bool paused;
+			public bool playing;
+			public float timelinePosition;
+		}
+
+		private static readonly Dictionary<IntPtr, State> _states = new Dictionary<IntPtr, State>();
+		private static long _lastHandle;
+
+		public IntPtr handle;
+
+		internal static EventInstance Create(string path)
+		{
+			var instance = new EventInstance { handle = new IntPtr(++_lastHandle) };
+			_states[instance.handle] = new State { path = path };
+			return instance;
+		}
+
+		private State state
+		{
+			get
+			{
+				State s;
+				return _states.TryGetValue(handle, out s) ? s : null;
+			}
+		}
+
+		public bool isValid()
+		{
+			return state != null;
+		}
+
+		private RESULT Apply(Action<State> change)
+		{
+			var s = state;
+			if (s == null)
+				return RESULT.ERR_INVALID_HANDLE;
+			change(s);
+			return RESULT.OK;
+		}
+
+		public RESULT start()
+		{
+			return Apply(s => { s.playing = true; });
+		}
+
+		public RESULT stop(STOP_MODE mode)
+		{
+			return Apply(s => { s.playing = false; });
+		}
+
+		public RESULT release()
+		{
+			return _states.Remove(handle) ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
+		}
+
+		public RESULT setVolume(float volume)
+		{
+			return Apply(s => { s.volume = volume; });
+		}
+
+		public RESULT setPaused(bool paused)
+		{
+			return Apply(s => { s.paused = paused; });
+		}
+
+		public RESULT getPaused(out bool paused)
+		{
+			var s = state;
+			paused = s != null && s.paused;
+			return s == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+		}
+
+		public RESULT setTimelinePositionBySecond(float seconds)
+		{
+			return Apply(s => { s.timelinePosition = seconds; });
+		}
+
+		public RESULT getDescription(out EventDescription description)
+		{
+			var s = state;
+			description = new EventDescription { path = s == null ? null : s.path };
+			return s == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+		}
+	}
+}
