@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SRF;
 using UnityEngine;
 
 public class AcUIL_LobbyApassButton : MonoBehaviour

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BlackSurvival.Consts;
 using BlackSurvival.Model;
 using BlackSurvival.Resource;
-using SRF;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

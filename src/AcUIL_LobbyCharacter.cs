@@ -1,5 +1,4 @@
 using BlackSurvival.Model;
-using SRF;
 using UnityEngine;
 
 public class AcUIL_LobbyCharacter : MonoBehaviour

@@ -1,4 +1,3 @@
-using SRF;
 using UnityEngine;
 
 public class AcUIL_LobbyGlobalUI : AcUIGlobal

@@ -1,4 +1,3 @@
-using SRF;
 using UnityEngine;
 using BlackSurvival.Model;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SRF;
 
 public class AcUIL_BanPopup : AcUIPopup
 {

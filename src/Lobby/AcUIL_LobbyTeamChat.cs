@@ -1,4 +1,3 @@
-using SRF;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;

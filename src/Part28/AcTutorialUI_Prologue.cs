@@ -1,8 +1,6 @@
 using BlackSurvival.Model;
 using System.Collections;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
-using CalsarixUtils;
 using UnityEngine;
 
 public class AcTutorialUI_Prologue : AcTutorialUI

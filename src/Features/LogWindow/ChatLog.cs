@@ -1,9 +1,6 @@
 using Utill;
 using UnityEngine;
-using GameDataEditor;
 using DG.Tweening;
-using ProtocolsForClient;
-using ServerCommonCS.Marshal;
 using BlackSurvival.Model;
 
 public class ChatLog : MonoBehaviour

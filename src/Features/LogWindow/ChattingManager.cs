@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BlackSurvival.Model;
 using Cysharp.Text;
-using GameDataEditor;
 using UnityEngine;
 using Utill;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using ANT;
 using BlackSurvival.Model;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Live2D.Cubism.Rendering;
 using Live2D.Cubism.Framework;
-using Live2D.Cubism.Framework.LookAt;
 
 public class Live2D_Effect : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using Live2D.Cubism.Framework;
 using Live2D.Cubism.Rendering;
 using Live2D.Cubism.Rendering.Masking;
 using BlackSurvival.Cs;
-using Live2D.Cubism.Framework.Expression;
 
 public class Live2D_Title_Resize : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Live2D.Cubism.Core;
 using Live2D.Cubism.Framework;
 using Live2D.Cubism.Rendering;
-using Live2D.Cubism.Framework.HarmonicMotion;
 
 public class Live2D_VertexPosition : MonoBehaviour {
     private CubismDrawable draw;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using WindowsInput;
 
 
 public class ArchInputManager : SingletonMonoBehaviour<ArchInputManager>

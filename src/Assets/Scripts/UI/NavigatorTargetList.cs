@@ -3,7 +3,6 @@ using BlackSurvival.Model;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Games.Inside.HTTP;
 
 /// <summary>
 /// 네비게이션 타겟 슬롯 리스트 스크립트 <br /> 아이템 타겟에 대한 정보가 슬롯에 표시 되며<br/> 슬롯에 제작 가능 여부, 랜덤 드랍 여부가 표시 된다.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityUtil;
 
 namespace Scenario.ScenarioMethods.Intro
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BlackSurvival.Model;
-using LPWasm;
 using BlackSurvival;
 
 public class LobbyRoomCharacter : MonoBehaviour

@@ -2,12 +2,9 @@ using System;
 using BlackSurvival.Model;
 using Neptune.Http;
 using Newtonsoft.Json.Linq;
-using Purchasing;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Extension;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
 
 

@@ -1,4 +1,3 @@
-using Anipang;
 using BlackSurvival.Model;
 using BlackSurvival.Model.Spectator;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RandomSupplyBox;
 using BlackSurvival.Model;
 
 public class AcUIL_GameReady : AcUIScene

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BlackSurvival.Model;
-using ProjectBlackSurvival.Utility;
 using UnityEngine;
 
 public class AcUIL_Guide_Popup : AcUIPopup

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BlackSurvival.Map.Model;
 using BlackSurvival.Model;
-using PathologicalGames;
-using ProjectBlackSurvival.Data.Entities;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using AC;
-using hive.ext;
 
 public interface IKeyController
 {

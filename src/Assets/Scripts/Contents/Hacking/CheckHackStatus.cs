@@ -2,8 +2,6 @@ using UnityEngine;
 using Live2D.Cubism.Core;
 using Live2D.Cubism.Framework;
 using Live2D.Cubism.Rendering;
-using Live2D.Cubism.Framework.MouthMovement;
-using Live2D.Cubism.Framework.HarmonicMotion;
 
 public class CheckHackStatus : MonoBehaviour {
 

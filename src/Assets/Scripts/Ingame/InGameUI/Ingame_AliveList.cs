@@ -1,7 +1,6 @@
 using BlackSurvival.Model;
 using System;
 using System.Collections.Generic;
-using TheraBytes.BetterUi;
 using UnityEngine;
 
 

@@ -1,11 +1,7 @@
 using System;
-using CommonCode;
-using LocalServer;
 using NCalc;
 using UnityEngine;
-using LocalizationSystem;
 using System.Collections;
-using Relay2Core;
 
 /// <summary>
 /// 커스텀 소셜 연동시스템(구글, 페북) 매니저

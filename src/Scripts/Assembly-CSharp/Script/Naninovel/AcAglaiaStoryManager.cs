@@ -6,8 +6,6 @@ using BlackSurvival.Model;
 using DG.Tweening;
 using Naninovel;
 using UnityEngine.Networking;
-using GamePlaying;
-using ModelInjector;
 using static AcConstants;
 
 public class AcAglaiaStoryManager : AcStoryManager<AcAglaiaStoryManager>, AcStoryManagerInterface

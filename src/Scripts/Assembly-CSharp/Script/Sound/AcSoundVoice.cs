@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
-using GamePlaying;
-using ModelInjector;
 
 public class AcSoundVoice : AcSoundBase
 {

@@ -1,5 +1,4 @@
 using System;
-using ClientMiddleLayer;
 
 public class AcUIL_Setting_Game : AcUIL_SettingBase
 {

@@ -1,4 +1,3 @@
-using Protocols;
 
 public class Spectator
 {

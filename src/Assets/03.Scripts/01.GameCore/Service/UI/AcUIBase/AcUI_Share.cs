@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections;
-using ProjectRegression.GrandSurvival;
 using UnityEngine;
 using BlackSurvival.Model;
 

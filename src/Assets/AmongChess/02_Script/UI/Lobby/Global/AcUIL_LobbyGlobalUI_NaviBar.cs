@@ -1,4 +1,3 @@
-using Synchronizer.FrameSynchronizer;
 using System;
 using System.Collections.Generic;
 using System.Linq;

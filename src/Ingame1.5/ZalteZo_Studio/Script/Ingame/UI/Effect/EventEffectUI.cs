@@ -1,7 +1,6 @@
 using System;
 using AC.Utility;
 using DG.Tweening;
-using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using LinqTools;

@@ -1,4 +1,3 @@
-using DI.Updater.Internal;
 using UnityEngine;
 
 class MakeItemStateKeyController : BaseKeyController {

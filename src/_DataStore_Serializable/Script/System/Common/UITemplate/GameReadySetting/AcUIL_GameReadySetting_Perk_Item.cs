@@ -1,5 +1,5 @@
 using BlackSurvival.Model;
-using PerkApi;
+using static PerkApi;
 using EnumDefinition;
 
 public class AcUIL_GameReadySetting_Perk_Item : AcUIScrollViewItem {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PerkApi;
+using static PerkApi;
 
 public class AcUIL_GameReadySetting_Perk_Popup : AcUIPopup
 {

@@ -1,5 +1,4 @@
 using BlackSurvival.Model;
-using SpectateLogProcess;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using BlackSurvival.Model.Spectator;
-using SpectateLogProcess;
 using System;
 using System.Security.Policy;
 using Newtonsoft.Json.Linq;

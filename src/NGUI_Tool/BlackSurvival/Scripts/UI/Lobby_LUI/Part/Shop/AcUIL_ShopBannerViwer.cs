@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using BlackSurvival.Model;
-using CommonUnityTool;
-using UnityCommon;
 
 public class AcUIL_ShopBannerViewer : AcUIL_ShopCategoryItem
 {

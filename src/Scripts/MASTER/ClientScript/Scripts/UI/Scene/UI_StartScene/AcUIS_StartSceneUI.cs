@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using OCMode.OCRelease;
 
 using BlackSurvival.Model;
 using BlackSurvival;
