@@ -58,6 +58,12 @@ namespace DG.Tweening
 				(from, t) => from + (end - from) * t, false);
 		}
 
+		private static float ShortestTurn(float from, float to)
+		{
+			float turn = (to - from) % 360f;
+			return turn > 180f ? turn - 360f : turn < -180f ? turn + 360f : turn;
+		}
+
 		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
 		{
 			return Vector3Tween(target, duration, () => target.localEulerAngles, v => target.localEulerAngles = v,
@@ -65,7 +71,7 @@ namespace DG.Tweening
 				{
 					Vector3 delta = mode == RotateMode.LocalAxisAdd
 						? endValue
-						: new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z));
+						: new Vector3(ShortestTurn(from.x, endValue.x), ShortestTurn(from.y, endValue.y), ShortestTurn(from.z, endValue.z));
 					return from + delta * t;
 				}, false);
 		}

@@ -1,8 +1,0 @@
-// Stand-in for Naninovel.ScriptAsset (Naninovel): a .nani script as a loaded asset, its name and text.
-namespace Naninovel
-{
-	public class ScriptAsset : UnityEngine.ScriptableObject
-	{
-		public string ScriptText;
-	}
-}
