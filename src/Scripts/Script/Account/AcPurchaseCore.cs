@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using Product = UnityEngine.Purchasing.Product;
 using UnityEngine.UI;
 
 
