@@ -1,5 +1,6 @@
 // Stand-in for Neptune.WebSocket.WebSocket (the WebSocket client the matching socket uses): a real client over
-// System.Net.WebSockets whose open, message, binary, error and close events run on the main thread each frame.
+// System.Net.WebSockets whose open, message, binary, error and close events run on the main thread each frame. While
+// it connects or listens, the engine loop's frames wait on it, so the game's timeouts count real time.
 using System;
 using System.IO;
 using System.Net.WebSockets;
@@ -13,7 +14,7 @@ namespace Neptune.WebSocket
 	{
 		private readonly ClientWebSocket _socket = new ClientWebSocket();
 		private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
-		private readonly object _sendLock = new object();
+		private readonly byte[] _buffer = new byte[8192];
 
 		public event Action<WebSocket> OnOpen;
 		public event Action<WebSocket, string> OnMessage;
@@ -30,7 +31,7 @@ namespace Neptune.WebSocket
 			pingHost = uri.Host;
 			State = WebSocketStates.Connecting;
 			WebSocketDispatcher.Ensure();
-			Task.Run(() => Run(uri));
+			Track(Connect(uri));
 		}
 
 		public void Send(string message)
@@ -40,8 +41,7 @@ namespace Neptune.WebSocket
 			var bytes = Encoding.UTF8.GetBytes(message);
 			try
 			{
-				lock (_sendLock)
-					_socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, _cancel.Token).GetAwaiter().GetResult();
+				_socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, _cancel.Token).GetAwaiter().GetResult();
 			}
 			catch (Exception e)
 			{
@@ -67,51 +67,77 @@ namespace Neptune.WebSocket
 			});
 		}
 
-		private async Task Run(Uri uri)
+		private async Task Connect(Uri uri)
 		{
 			try
 			{
 				await _socket.ConnectAsync(uri, _cancel.Token);
-				WebSocketDispatcher.Post(() =>
-				{
-					State = WebSocketStates.Open;
-					OnOpen?.Invoke(this);
-				});
-
-				var buffer = new byte[8192];
-				var message = new MemoryStream();
-				while (true)
-				{
-					var result = await _socket.ReceiveAsync(new ArraySegment<byte>(buffer), _cancel.Token);
-					if (result.MessageType == WebSocketMessageType.Close)
-					{
-						var code = (WebSocketStatusCodes)(int)(result.CloseStatus ?? WebSocketCloseStatus.NormalClosure);
-						var reason = result.CloseStatusDescription;
-						WebSocketDispatcher.Post(() =>
-						{
-							State = WebSocketStates.Closed;
-							OnClose?.Invoke(this, true, code, reason);
-						});
-						return;
-					}
-					message.Write(buffer, 0, result.Count);
-					if (!result.EndOfMessage)
-						continue;
-					var data = message.ToArray();
-					message.SetLength(0);
-					if (result.MessageType == WebSocketMessageType.Text)
-						WebSocketDispatcher.Post(() => OnMessage?.Invoke(this, Encoding.UTF8.GetString(data)));
-					else
-						WebSocketDispatcher.Post(() => OnBinary?.Invoke(this, data));
-				}
 			}
 			catch (Exception e)
 			{
-				if (!_cancel.IsCancellationRequested)
-					Fail(e);
-				else
-					WebSocketDispatcher.Post(() => State = WebSocketStates.Closed);
+				Stopped(e);
+				return;
 			}
+			WebSocketDispatcher.Post(() =>
+			{
+				State = WebSocketStates.Open;
+				OnOpen?.Invoke(this);
+			});
+			Track(Receive());
+		}
+
+		// Receives one message and posts its event, then listens for the next.
+		private async Task Receive()
+		{
+			var message = new MemoryStream();
+			WebSocketReceiveResult result;
+			try
+			{
+				do
+				{
+					result = await _socket.ReceiveAsync(new ArraySegment<byte>(_buffer), _cancel.Token);
+					message.Write(_buffer, 0, result.Count);
+				}
+				while (!result.EndOfMessage && result.MessageType != WebSocketMessageType.Close);
+			}
+			catch (Exception e)
+			{
+				Stopped(e);
+				return;
+			}
+			var data = message.ToArray();
+			if (result.MessageType == WebSocketMessageType.Close)
+			{
+				var code = (WebSocketStatusCodes)(int)(result.CloseStatus ?? WebSocketCloseStatus.NormalClosure);
+				var reason = result.CloseStatusDescription;
+				WebSocketDispatcher.Post(() =>
+				{
+					State = WebSocketStates.Closed;
+					OnClose?.Invoke(this, true, code, reason);
+				});
+				return;
+			}
+			if (result.MessageType == WebSocketMessageType.Text)
+				WebSocketDispatcher.Post(() => OnMessage?.Invoke(this, Encoding.UTF8.GetString(data)));
+			else
+				WebSocketDispatcher.Post(() => OnBinary?.Invoke(this, data));
+			Track(Receive());
+		}
+
+		// After Close the socket just ends; otherwise losing it is an error.
+		private void Stopped(Exception e)
+		{
+			if (_cancel.IsCancellationRequested)
+				WebSocketDispatcher.Post(() => State = WebSocketStates.Closed);
+			else
+				Fail(e);
+		}
+
+		// Frames of the engine loop wait (up to a frame's time) on the socket's pending work.
+		private static void Track(Task task)
+		{
+			lock (UnityEngine.EngineLoop._pending)
+				UnityEngine.EngineLoop._pending.Add(task);
 		}
 
 		private void Fail(Exception e)
