@@ -1,0 +1,6 @@
+public interface AcStoryManagerInterface
+{
+    void ReturnPreviousTask();
+    void FinishStory();
+    string GetScriptName();
+}
