@@ -5,6 +5,7 @@ namespace BlackSurvival.Model
 		Aborted,
 		ClientError,
 		Exception,
+		OK,
 		Redirected,
 		ServerError,
 		TimedOut

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using BlackSurvival.Model;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
 
@@ -13,6 +14,7 @@ namespace Neptune.Http
         private readonly string _body;
         private readonly Dictionary<string, string> _headers;
         private UnityWebRequest _web;
+        private bool _done;
 
         public string Method { get; private set; }
         public string Url { get; private set; }
@@ -39,7 +41,7 @@ namespace Neptune.Http
 
         public bool MoveNext()
         {
-            if (ResultState != HttpResultStates.None)
+            if (_done)
                 return false;
             if (_web == null)
                 return Send();
@@ -66,6 +68,7 @@ namespace Neptune.Http
             {
                 Exception = ex;
                 ResultState = HttpResultStates.Exception;
+                _done = true;
                 return false;
             }
             return true;
@@ -73,6 +76,7 @@ namespace Neptune.Http
 
         private void Finish()
         {
+            _done = true;
             Elapsed = DateTime.UtcNow - RequestTime;
             StatusCode = _web.responseCode;
             ResponseText = _web.downloadHandler.text;

@@ -1,3 +1,5 @@
+using BlackSurvival.Model;
+
 namespace Neptune.Http
 {
     public static class HttpResultStatesExtension

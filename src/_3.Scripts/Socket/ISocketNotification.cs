@@ -1,0 +1,8 @@
+using System.Collections;
+
+public interface ISocketNotification
+{
+    IEnumerator Notification();
+
+    void EndSocketMessage(WebSocketMessage webSocketMsg);
+}

@@ -1,0 +1,4 @@
+public class WebSocketParam<T>
+{
+    public T param;
+}
