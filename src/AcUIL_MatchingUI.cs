@@ -1,0 +1,96 @@
+using BlackSurvival.Model;
+using UnityEngine;
+
+/// <summary>
+/// 로비의 매칭 대기 표시. 대기 중인 모드와 대기 시간을 보여주고, 대기 중에는 다른 기능을 막는다.
+/// </summary>
+public class AcUIL_MatchingUI : MonoBehaviour
+{
+    private UILabel _lblMode;
+    private UILabel _lblTime;
+    private bool _isWaiting;
+    private float _startTime;
+
+    private void Awake()
+    {
+        AcGameObject.FindComponent(gameObject, "Label_Mode", ref _lblMode);
+        AcGameObject.FindComponent(gameObject, "Label_Time", ref _lblTime);
+        AcUIButton.EventClick(gameObject, "Button_Cancel", OnClickStopWaitingMatching, AcE_SOUND_FX_TYPE.UI_BTN);
+    }
+
+    private void Update()
+    {
+        int seconds = (int)(Time.time - _startTime);
+        _lblTime.text = string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
+    }
+
+    public void ChangeScene(AcE_UI_SCENE type, AcE_UI_PART part)
+    {
+    }
+
+    public bool OnBack()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// 매칭 대기 중인지. showPopup 이면 대기 중일 때 이용할 수 없다는 알림을 띄운다.
+    /// </summary>
+    public bool IsWaiting(bool showPopup = true)
+    {
+        if (_isWaiting && showPopup)
+            ShowBlockingPopUp(null);
+        return _isWaiting;
+    }
+
+    public void ShowBlockingPopUp(Callback_MESSAGE_BOX callback)
+    {
+        AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("매칭 중에는 이용할 수 없습니다.", AcE_MESSAGE_BOX_TYPE.OK, callback);
+    }
+
+    public void SetWaiting(bool isWaiting)
+    {
+        _isWaiting = isWaiting;
+    }
+
+    public void SetPlayMode(PlayMode playMode)
+    {
+        _lblMode.text = playMode.GetName();
+    }
+
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Close()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public void OnStartWaiting(PlayMode playMode)
+    {
+        _startTime = Time.time;
+        SetWaiting(true);
+        SetPlayMode(playMode);
+    }
+
+    public void OnSuccessMatching()
+    {
+        SetWaiting(false);
+        Close();
+    }
+
+    public void OnClickStopWaitingMatching()
+    {
+        CancelMatch();
+    }
+
+    public void CancelMatch()
+    {
+        SetWaiting(false);
+        Close();
+        if (MatchingSocket.inst != null)
+            MatchingSocket.inst.ExitMatching(null);
+    }
+}

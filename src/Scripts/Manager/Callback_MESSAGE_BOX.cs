@@ -1,0 +1,1 @@
+public delegate void Callback_MESSAGE_BOX(AcE_MESSAGE_BOX_CONFIRM_TYPE type);
