@@ -1,0 +1,43 @@
+/// <summary>
+/// 아글라이아 패스 상세 화면. 에피소드의 진행과 보상을 받아와 보여주고, 패스 정보가 바뀌면 다시 그린다.
+/// </summary>
+public class AcUIL_AglaiaPassDetail : AcUIScene
+{
+    private AcUIL_AglaiaPassCompensation _compensation;
+
+    public override void _Awake()
+    {
+        AcGameObject.FindComponent(gameObject, "Compensation", ref _compensation);
+        _compensation.Init();
+    }
+
+    public override void _ChangeScene(AcE_UI_PART partType)
+    {
+        AcSingleton<AcAglaiaPassManager>.Instance.OnRefreshScene += SetData;
+    }
+
+    public override void _CloseScene()
+    {
+        AcSingleton<AcAglaiaPassManager>.Instance.OnRefreshScene -= SetData;
+    }
+
+    public void SetData(int episode, AcE_AGLAIA_PASS_STATUS status, bool isForce = true, bool isGoLastStep = true)
+    {
+        AcSingleton<AcAglaiaPassManager>.Instance.RequestAglaiaPassEpisode(episode, (progress, rewardList, err) =>
+        {
+            if (err != null)
+                return;
+            _compensation.SetData(progress, rewardList, status, isGoLastStep);
+        }, isForce);
+    }
+
+    /// <summary>
+    /// isBackToArchive 면 뒤로 가기로 아글라이아 패스 보관함으로 돌아간다.
+    /// </summary>
+    public void SetData(int episode, AcE_AGLAIA_PASS_STATUS status, bool isForce, bool isGoLastStep, bool isBackToArchive)
+    {
+        SetData(episode, status, isForce, isGoLastStep);
+        if (isBackToArchive)
+            AcSingleton<AcUIManager>.Instance.SetReservationScene(AcE_UI_SCENE.L_AglaiaPass_Archive);
+    }
+}

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using BlackSurvival.Model;
+
+/// <summary>
+/// 캐릭터 상세 화면. 고른 캐릭터의 스탯과 스킨 목록을 보여준다.
+/// </summary>
+public class AcUIL_CharacterDetail : AcUIScene
+{
+    private AcUIL_CharacterDetail_Stat _stat;
+    private AcUIL_CharacterDetail_Skin _skin;
+
+    public AcUIL_CharacterDetail_Skin p_characterDetailSkin { get { return _skin; } }
+    public List<Character> p_characters { get { return AcSingleton<AcPlayerInfo>.Instance.p_characters; } }
+    public CharacterClassData p_selectedCharacterClassData { get; private set; }
+
+    public override void _Awake()
+    {
+        AcGameObject.FindComponent(gameObject, "Stat", ref _stat);
+        AcGameObject.FindComponent(gameObject, "Skin", ref _skin);
+    }
+
+    /// <summary>
+    /// 캐릭터를 고른다. isUpdateUI 면 스탯과 스킨을 다시 그리고, isEnterSkin 이면 입장 캐릭터의 스킨을 고른다.
+    /// </summary>
+    public void SelectCharacter(int characterClass, bool isUpdateUI, bool isEnterSkin = false)
+    {
+        SetSelectedCharacterClassData(characterClass);
+        Character character = p_characters.Find(x => x.characterClass == characterClass);
+        int skinType = character != null ? character.activeCharacterSkinType : p_selectedCharacterClassData.defaultSkinCode;
+        if (isEnterSkin)
+            skinType = AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter.activeCharacterSkinType;
+        _skin.p_entrySkinType = skinType;
+        _skin.p_selectedSkinType = skinType;
+
+        if (!isUpdateUI)
+            return;
+
+        _stat.SetData(p_selectedCharacterClassData);
+        _skin.SetData(character, AcSingleton<AcProductManager>.Instance.GetAllSkinList.FindAll(x => GameDB.character.FindSkinData(x.characterSkinType).p_characterClass == characterClass));
+    }
+
+    public void SelectCharacterSkin(int skinType)
+    {
+        _skin.p_selectedSkinType = skinType;
+        _skin.UpdateSkins(skinType);
+        _stat.UpdateSkinName();
+    }
+
+    public void SetSelectedCharacterClassData(int characterClass)
+    {
+        p_selectedCharacterClassData = GameDB.character.Find(characterClass);
+    }
+
+    public void SetDataRequestCharacters(int characterClass)
+    {
+        CharacterApi.RequestAllCharacterList(res => SelectCharacter(characterClass, true));
+    }
+
+    public void UpdateSelectedCharacter(Character character)
+    {
+        int index = p_characters.FindIndex(x => x.characterClass == character.characterClass);
+        if (index >= 0)
+            p_characters[index] = character;
+        SelectCharacter(character.characterClass, true);
+    }
+
+    public bool IsHaveCharacterForSelectedCharacter()
+    {
+        return p_characters.Exists(x => x.characterClass == p_selectedCharacterClassData.characterNum);
+    }
+
+    public CharacterStatus GetEnterCharacterStatus(int characterClass)
+    {
+        return p_characters.Find(x => x.characterClass == characterClass).characterStatus;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// UIL_MailBox 화면.
+/// </summary>
+public class AcUIL_MailBox : AcUIScene
+{
+}

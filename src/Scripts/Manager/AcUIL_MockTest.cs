@@ -1,0 +1,6 @@
+/// <summary>
+/// UIL_MockTest 화면.
+/// </summary>
+public class AcUIL_MockTest : AcUIScene
+{
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using BlackSurvival.Model;
+
+/// <summary>
+/// 퀘스트 화면. 받아온 퀘스트를 일일, 주간, 성장, 아글라이아 패스 파트에 나눠 준다.
+/// </summary>
+public class AcUIL_Quest : AcUIScene
+{
+    private UnityEngine.GameObject _titleObj;
+
+    public AcUIL_QuestPart_Daily p_partDaily { get; private set; }
+    public AcUIL_QuestPart_Weekly p_partWeekly { get; private set; }
+    public AcUIL_QuestPart_Growth p_partGrowth { get; private set; }
+    public AcUIL_QuestPart_Aglaia p_partAglaia { get; private set; }
+
+    public override void _Awake()
+    {
+        p_partDaily = FindPart<AcUIL_QuestPart_Daily>(AcE_UI_PART.L_Quest_Daily, "Part_Daily");
+        p_partWeekly = FindPart<AcUIL_QuestPart_Weekly>(AcE_UI_PART.L_Quest_Weekly, "Part_Weekly");
+        p_partGrowth = FindPart<AcUIL_QuestPart_Growth>(AcE_UI_PART.L_Quest_Growth, "Part_Growth");
+        p_partAglaia = FindPart<AcUIL_QuestPart_Aglaia>(AcE_UI_PART.L_Quest_Aglaia, "Part_Aglaia");
+        _titleObj = AcGameObject.FindChild(gameObject, "Title");
+
+        AcUIButton.EventClick(gameObject, "Btn_TabDaily", () => ChangePart(AcE_UI_PART.L_Quest_Daily), AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_TabWeekly", () => ChangePart(AcE_UI_PART.L_Quest_Weekly), AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_TabGrowth", () => ChangePart(AcE_UI_PART.L_Quest_Growth), AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_TabAglaia", () => ChangePart(AcE_UI_PART.L_Quest_Aglaia), AcE_SOUND_FX_TYPE.UI_BTN);
+    }
+
+    public override void _ChangeScene(AcE_UI_PART partType)
+    {
+        RequestData(false);
+    }
+
+    private void ChangePart(AcE_UI_PART part)
+    {
+        AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Quest, part);
+        SetData();
+    }
+
+    /// <summary>
+    /// 퀘스트를 받아와(isForce 이거나 갱신이 필요할 때) 파트에 채운다.
+    /// </summary>
+    public void RequestData(bool isForce)
+    {
+        if (!isForce && !AcSingleton<AcLobbyQuestManager>.Instance.isRefershRequired())
+        {
+            SetData();
+            return;
+        }
+
+        AcSingleton<AcLobbyQuestManager>.Instance.RequestQuest(success =>
+        {
+            if (success)
+                SetData();
+        });
+    }
+
+    private void SetData()
+    {
+        List<QuestProgress> quests = AcSingleton<AcLobbyQuestManager>.Instance.questProgresses;
+        if (quests == null)
+            return;
+
+        List<QuestProgress> daily = quests.FindAll(x => x.renewalType == QuestRenewalType.DAILY || x.renewalType == QuestRenewalType.DAILY_EVENT);
+        List<QuestProgress> weekly = quests.FindAll(x => x.renewalType == QuestRenewalType.WEEKLY);
+        List<QuestProgress> aglaia = quests.FindAll(x => x.renewalType == QuestRenewalType.AGLAIA_PASS);
+        p_partDaily.SetData(daily);
+        p_partWeekly.SetData(weekly);
+        p_partAglaia.SetData(aglaia);
+        p_partGrowth.SetData(quests.FindAll(x => !daily.Contains(x) && !weekly.Contains(x) && !aglaia.Contains(x)));
+    }
+
+    /// <summary>
+    /// 파트가 갱신되면 탭의 보상 알림을 다시 표시한다.
+    /// </summary>
+    public void UpdateData()
+    {
+        AcLobbyQuestManager quest = AcSingleton<AcLobbyQuestManager>.Instance;
+        AcSingleton<AcUIManager>.Instance.SetGameObjectActive(AcGameObject.FindChild(gameObject, "Btn_TabDaily"), "RedDot", quest.p_DailyQuestClear);
+        AcSingleton<AcUIManager>.Instance.SetGameObjectActive(AcGameObject.FindChild(gameObject, "Btn_TabWeekly"), "RedDot", quest.p_WeeklyQuestClear);
+        AcSingleton<AcUIManager>.Instance.SetGameObjectActive(AcGameObject.FindChild(gameObject, "Btn_TabGrowth"), "RedDot", quest.p_TutorialQuestClear);
+        AcSingleton<AcUIManager>.Instance.SetGameObjectActive(AcGameObject.FindChild(gameObject, "Btn_TabAglaia"), "RedDot", quest.p_APassQuestClear);
+    }
+
+    public void ActiveTitleObj(bool isActive)
+    {
+        _titleObj.SetActive(isActive);
+    }
+
+    /// <summary>
+    /// 보상을 받지 않은 완료 퀘스트 수.
+    /// </summary>
+    public int GetQuestClearCount(AcE_UI_PART part, List<QuestProgress> progresses)
+    {
+        return progresses.FindAll(x => x.cleared && !x.rewarded).Count;
+    }
+
+    public int SortQuestProgressCompare(QuestProgress x, QuestProgress y)
+    {
+        int compare = x.GetCompareFactor().CompareTo(y.GetCompareFactor());
+        return compare != 0 ? compare : x.questId.CompareTo(y.questId);
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// UIL_Ranking 화면.
+/// </summary>
+public class AcUIL_Ranking : AcUIScene
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// UIL_Technology 화면.
+/// </summary>
+public class AcUIL_Technology : AcUIScene
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// UIL_TechnologyBearPoint 화면.
+/// </summary>
+public class AcUIL_TechnologyBearPoint : AcUIScene
+{
+}
