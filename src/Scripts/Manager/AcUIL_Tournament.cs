@@ -7,6 +7,7 @@ public class AcUIL_Tournament : AcUIScene
 {
     private AcUIL_GameReadySetting _gameReadySetting;
     private UnityEngine.GameObject _startBtnObj;
+    private UILabel _timeLabel;
 
     public AcUIL_GameReadySetting p_gameReadySetting { get { return _gameReadySetting; } }
 
@@ -16,6 +17,7 @@ public class AcUIL_Tournament : AcUIScene
         FindPart<AcUIL_TournamentPart_Final>(AcE_UI_PART.L_Tournament_Final, "Part_Final");
         AcGameObject.FindComponent(gameObject, "UIL_GameReadySetting", ref _gameReadySetting);
         _gameReadySetting.Init(AcE_UI_SCENE.L_Tournament);
+        AcGameObject.FindComponent(gameObject, "Label_Time", ref _timeLabel);
         _startBtnObj = AcUIButton.EventClick(gameObject, "Btn_StartMatching", OnClick_Btn_StartMatching, AcE_SOUND_FX_TYPE.UI_BTN);
         ClosedGameReadySetting();
     }
@@ -23,6 +25,14 @@ public class AcUIL_Tournament : AcUIScene
     public override void _CloseScene()
     {
         ClosedGameReadySetting();
+    }
+
+    /// <summary>
+    /// 파트가 바뀔 때 참가 마감까지 남은 시간을 다시 보여준다.
+    /// </summary>
+    public void UpdateData()
+    {
+        _timeLabel.text = AcSingleton<AcTournamentManager>.Instance.GetRemainTimeToString_For_EnterDeadLine(false);
     }
 
     /// <summary>
