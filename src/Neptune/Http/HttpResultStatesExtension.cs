@@ -1,5 +1,3 @@
-using BlackSurvival.Model;
-
 namespace Neptune.Http
 {
     public static class HttpResultStatesExtension
