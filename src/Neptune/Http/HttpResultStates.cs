@@ -1,0 +1,14 @@
+namespace Neptune.Http
+{
+    public enum HttpResultStates
+    {
+        None,
+        OK,
+        Redirected,
+        ClientError,
+        ServerError,
+        Aborted,
+        TimedOut,
+        Exception
+    }
+}
