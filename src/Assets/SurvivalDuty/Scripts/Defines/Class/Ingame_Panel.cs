@@ -15,6 +15,10 @@ public class Ingame_Panel<T> : MonoBehaviour, Ingame_Panel_Interface where T : I
         Closable = 1 << 3,                      // 클릭해서 닫을 수 있는 Panel
         BlockBackEvent = 1 << 4,                // pagebackEvent를 막는 Panel
         ForceOpen = 1 << 5,                     // 게임중 상태에 상관없이 열 수 있는 Pannel
+        KEEP_MINIMIZE = 1 << 6,
+        ALL_ANIMATION_END = 1 << 7,
+        LEVEL1 = 1 << 8,
+        ALL = ~0,
     }
 
     List<EventDelegate> eventOnFinishedFadeList = new List<EventDelegate>();
