@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 누르면 살짝 줄어드는 버튼. 막거나 끄면 클릭을 받지 않고, 회색으로 바꿀 수 있다.
+/// 누르면 살짝 줄어들고 효과음을 내는 버튼. 막거나 끄면 클릭을 받지 않고, 회색으로 바꿀 수 있다.
 /// </summary>
 public class ArchTweenButton : UIButton
 {
@@ -12,7 +12,9 @@ public class ArchTweenButton : UIButton
 	// 버튼이 눌릴 때마다 불린다 (튜토리얼 안내 등).
 	public static List<Action<ArchTweenButton>> handler = new List<Action<ArchTweenButton>>();
 
+	// 클릭 효과음
 	public bool enabledFx = true;
+	public AcE_SOUND_FX_TYPE onclickFXType = AcE_SOUND_FX_TYPE.UI_BTN;
 
 	// 꺼질 때 스프라이트를 회색으로 바꾼다.
 	public bool spriteGrayScale = false;
@@ -23,9 +25,14 @@ public class ArchTweenButton : UIButton
 
 	public bool isColliderEnabled { get { return _isColliderEnabled; } }
 
-	void Awake()
+	protected virtual void Awake()
 	{
 		_baseScale = transform.localScale;
+	}
+
+	protected virtual void OnEnable()
+	{
+		transform.localScale = _baseScale;
 	}
 
 	public void SetClickCallback(EventDelegate callback)
@@ -69,7 +76,7 @@ public class ArchTweenButton : UIButton
 
 	void OnPress(bool isPressed)
 	{
-		if (enabledFx && _isColliderEnabled && !_isBlock)
+		if (_isColliderEnabled && !_isBlock)
 			transform.localScale = isPressed ? _baseScale * PRESSED_SCALE : _baseScale;
 	}
 
@@ -78,6 +85,8 @@ public class ArchTweenButton : UIButton
 		if (_isBlock || !_isColliderEnabled || !enabled)
 			return;
 
+		if (enabledFx)
+			AcSingleton<AcSoundManager>.Instance.PlayFx(onclickFXType);
 		foreach (Action<ArchTweenButton> action in handler.ToArray())
 			action(this);
 		base.OnClick();
