@@ -102,12 +102,14 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in GameObject._all.Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
+			foreach (GameObject go in GameObject._all.ToList()) go.DestroyNow();
 			_behaviours.Clear();
 			_coroutines.Clear();
 			_invokes.Clear();
 			_destroy.Clear();
 			_operations.Clear();
 			SceneManagement.SceneManager.Reset();
+			Resources.Clear();
 			Time._time = Time._unscaledTime = 0;
 			Time.deltaTime = 0f;
 			Time.frameCount = 0;

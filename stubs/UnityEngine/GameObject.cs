@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> _all = new List<GameObject>();
 		internal readonly List<Component> _components = new List<Component>();
 		internal bool _activeSelf = true;
-		internal bool _dontDestroy;
+		internal bool _dontDestroy, _asset;
 		readonly Transform _transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -33,7 +33,7 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf { get { return _activeSelf; } }
-		public bool activeInHierarchy { get { return _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return _activeSelf && !_asset && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
 		{
@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		internal Component AddComponentRaw(Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type);
+			Component c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = this;
 			_components.Add(c);
 			return c;

@@ -1,31 +1,43 @@
-// Stand-in for UnityEngine.Resources (Unity engine): no assets ship here. A prefab load gives an empty GameObject
-// of that name (with the component asked for); a texture, sprite, font, sound or text is a blank placeholder.
+// Stand-in for UnityEngine.Resources (Unity engine): no assets ship here. A prefab load gives an empty, inactive
+// asset GameObject of that name (the same one for the same path, so the host may fill it before the game loads it);
+// a texture, sprite, font, sound or text is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
 	public static class Resources
 	{
-		static readonly Dictionary<(string, Type), Object> _loaded = new Dictionary<(string, Type), Object>();
+		static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
+		static readonly Dictionary<(string, Type), Object> _assets = new Dictionary<(string, Type), Object>();
 
-		internal static Object Placeholder(string path, Type type)
+		static Object Placeholder(string path, Type type)
 		{
-			if (_loaded.TryGetValue((path, type), out Object asset)) return asset;
 			string name = Path.GetFileNameWithoutExtension(path);
 			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
-				GameObject prefab = new GameObject(name, true);
-				GameObject._all.Remove(prefab);
-				asset = !typeof(Component).IsAssignableFrom(type) ? prefab : type == typeof(Transform) ? prefab.transform : prefab.AddComponentRaw(type);
+				if (!_prefabs.TryGetValue(path, out GameObject prefab))
+				{
+					prefab = _prefabs[path] = new GameObject(name, true) { _asset = true };
+					GameObject._all.Remove(prefab);
+				}
+				if (!typeof(Component).IsAssignableFrom(type)) return prefab;
+				return prefab._components.FirstOrDefault(type.IsInstanceOfType) ?? prefab.AddComponent(type);
 			}
-			else
+			if (!_assets.TryGetValue((path, type), out Object asset))
 			{
-				asset = (Object)Activator.CreateInstance(type, true);
+				asset = _assets[(path, type)] = (Object)Activator.CreateInstance(type, true);
 				asset.name = name;
 			}
-			return _loaded[(path, type)] = asset;
+			return asset;
+		}
+
+		internal static void Clear()
+		{
+			_prefabs.Clear();
+			_assets.Clear();
 		}
 
 		public static Object Load(string path) { return Placeholder(path, typeof(Object)); }
