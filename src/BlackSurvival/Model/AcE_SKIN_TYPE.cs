@@ -1,0 +1,7 @@
+namespace BlackSurvival.Model
+{
+	public static class AcE_SKIN_TYPE
+	{
+		public const int BASIC = 0;
+	}
+}
