@@ -14,7 +14,7 @@ namespace Naninovel
 
 		public T GetUI<T>() where T : class
 		{
-			return _root.GetComponentInChildren(typeof(T), true) as T;
+			return _root.GetComponentInChildren<T>(true);
 		}
 	}
 }
