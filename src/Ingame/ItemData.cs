@@ -167,7 +167,7 @@ public class ItemData
 
     public string GetItemSkillIcon()
     {
-        return skillData != null ? skillData.GetIcon() : string.Empty;
+        return skillData != null ? skillData.GetIconSprite() : string.Empty;
     }
 
     public string GetItemSkillDescAdd()
