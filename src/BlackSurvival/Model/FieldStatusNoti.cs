@@ -5,5 +5,14 @@ namespace BlackSurvival.Model
     {
         public int fieldType;
         public FieldStatusSet fieldStatusSet;
+
+        public FieldStatusNoti()
+        {
+        }
+
+        public FieldStatusNoti(FieldStatusSet fieldStatusSet)
+        {
+            this.fieldStatusSet = fieldStatusSet;
+        }
     }
 }
