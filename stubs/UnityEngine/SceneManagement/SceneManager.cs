@@ -10,7 +10,7 @@ namespace UnityEngine.SceneManagement
 	{
 		public static List<string> buildSceneNames = new List<string>();
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		static Scene _active;
+		static Scene? _active;
 		static int? _next;
 		static AsyncOperation _operation;
 
@@ -18,8 +18,7 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene()
 		{
-			if (_active.name == null) _active = Make(0);
-			return _active;
+			return _active ?? Make(0);
 		}
 
 		public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
@@ -38,14 +37,14 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject go in GameObject._all.Where(g => g.transform.parent == null && !g._dontDestroy).ToList()) go.DestroyNow();
 			_active = Make(_next.Value);
 			_next = null;
-			sceneLoaded?.Invoke(_active, LoadSceneMode.Single);
+			sceneLoaded?.Invoke(_active.Value, LoadSceneMode.Single);
 			_operation.Finish();
 		}
 
 		internal static void Reset()
 		{
 			_next = null;
-			_active = default(Scene);
+			_active = null;
 			sceneLoaded = null;
 		}
 	}
