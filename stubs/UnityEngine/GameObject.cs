@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> _all = new List<GameObject>();
 		internal readonly List<Component> _components = new List<Component>();
 		internal bool _activeSelf = true;
-		internal bool _dontDestroy;
+		internal bool _dontDestroy, _asset;
 		readonly Transform _transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -33,7 +33,7 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf { get { return _activeSelf; } }
-		public bool activeInHierarchy { get { return _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return _activeSelf && !_asset && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
 		{
@@ -43,11 +43,9 @@ namespace UnityEngine
 			Activate(this, was);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		internal Component AddComponentRaw(Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type);
+			Component c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = this;
 			_components.Add(c);
 			return c;
@@ -62,9 +60,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return _components.OfType<T>().FirstOrDefault(); }
-		public Component[] GetComponents(Type type) { return _components.Where(type.IsInstanceOfType).ToArray(); }
 		public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
 
 		IEnumerable<GameObject> Descendants(bool includeInactive)
@@ -78,7 +74,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Descendants(includeInactive).SelectMany(g => g._components.OfType<T>()).ToArray(); }
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return Descendants(includeInactive).SelectMany(g => g._components).FirstOrDefault(type.IsInstanceOfType); }
 
 		public T GetComponentInParent<T>()
 		{
