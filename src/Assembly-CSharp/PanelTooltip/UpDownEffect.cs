@@ -29,7 +29,7 @@ public class UpDownEffect : MonoBehaviour
         {
             case Direction.UP:      _axis = Vector3.up; transform.localEulerAngles = new Vector3(0, 0, 180); break;
             case Direction.DOWN:    _axis = Vector3.down; transform.localEulerAngles = Vector3.zero; break;
-            case Direction.LEFT:    _axis = Vector3.left; transform.localEulerAngles = new Vector3(0, 0, -90); break;
+            case Direction.LEFT:    _axis = new Vector3(-1f, 0f, 0f); transform.localEulerAngles = new Vector3(0, 0, -90); break;
             case Direction.RIGHT:   _axis = Vector3.right; transform.localEulerAngles = new Vector3(0, 0, 90); break;
             default:                _axis = Vector3.zero; break;
         }
