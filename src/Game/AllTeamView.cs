@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 /// <summary>
 /// 팀원 전체 보기. 팀원 상태에 더해 팀원별 알림과 부활 시간을 보여준다.
@@ -30,7 +29,7 @@ public class AllTeamView : TeamViewParent
     {
         TeamPlayerViewEntry entry = Find(log.nickName);
         if (entry != null)
-            entry.ShowReviveTime(float.Parse(log.desc, CultureInfo.InvariantCulture));
+            entry.ShowReviveTime(float.Parse(log.desc));
     }
 
     public void ClearTeamPlayerLog()
