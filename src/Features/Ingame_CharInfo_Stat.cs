@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Text;
 using UnityEngine;
-using Utill;
 using ItemOptionPair = System.ValueTuple<string, string>;
 
 public class Ingame_CharInfo_Stat : MonoBehaviour

@@ -1,4 +1,3 @@
-using Utill;
 using UnityEngine;
 using DG.Tweening;
 using BlackSurvival.Model;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BlackSurvival.Model;
 using Cysharp.Text;
 using UnityEngine;
-using Utill;
 
 public class ChattingManager : Ingame_Panel<ChattingManager>
 {

@@ -6,7 +6,6 @@ using Random = UnityEngine.Random;
 using UnityEngine.EventSystems;
 using BlackSurvival;
 using BlackSurvival.Spectator.Enum;
-using LinqTools;
 
 public class SpectateDetailCenterUI : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LinqTools;
 using System.Collections.Generic;
 
 using UnityEngine;

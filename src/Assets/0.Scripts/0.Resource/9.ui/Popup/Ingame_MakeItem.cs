@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using BlackSurvival.Model;
-using ArchUI;
 
 public class Ingame_MakeItem : Ingame_Panel<Ingame_MakeItem>
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using BlackSurvival.Model;
 using BlackSurvival;
 
-using LinqTools;
 using System;
 using System.Security.Cryptography;
 using BlackSurvival.Scenario;
