@@ -21,14 +21,7 @@ namespace BlackSurvival.Model
         public List<FieldItem> monsterDropItems;
         public int monsterRandomDropCount;
         public WeaponEnhanceResult? weaponEnhanceResult;
-        public int enhanceAmount;
-        public HackResult? hackResult;
-        public int hackCoolTime;
-        public float increaseHealth;
-        public float increaseStamina;
         public bool exhaust;
         public float exhaustDamage;
-        public long restrictRemainSec;
-        public float shiftFieldCoolTime;
     }
 }

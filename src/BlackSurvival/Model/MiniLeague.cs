@@ -1,0 +1,26 @@
+namespace BlackSurvival.Model
+{
+    // 미니 리그: 내 참가 정보와 속한 그룹
+    public class MiniLeague
+    {
+        public class LeagueUser
+        {
+            public long? groupId;
+            public int point;
+        }
+
+        public class Group
+        {
+            public long groupId;
+            public bool rewardable;
+
+            public bool IsExistReward()
+            {
+                return rewardable;
+            }
+        }
+
+        public LeagueUser leagueUser;
+        public Group group;
+    }
+}
