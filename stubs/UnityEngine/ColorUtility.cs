@@ -5,6 +5,12 @@ namespace UnityEngine
 {
 	public static class ColorUtility
 	{
+		public static string ToHtmlStringRGB(Color color)
+		{
+			Color32 c = color;
+			return string.Format("{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b);
+		}
+
 		public static bool TryParseHtmlString(string htmlString, out Color color)
 		{
 			color = new Color(0f, 0f, 0f, 1f);

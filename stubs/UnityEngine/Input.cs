@@ -7,6 +7,7 @@ namespace UnityEngine
 		public static bool anyKeyDown { get { return false; } }
 		public static int touchCount { get { return 0; } }
 
+		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return false; }

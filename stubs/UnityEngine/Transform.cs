@@ -90,15 +90,15 @@ namespace UnityEngine
 			return t;
 		}
 
-		void MoveTo(int index)
+		public void SetSiblingIndex(int index)
 		{
 			if (_parent == null) return;
 			_parent._children.Remove(this);
 			_parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
 		}
 
-		public void SetAsFirstSibling() { MoveTo(0); }
-		public void SetAsLastSibling() { MoveTo(int.MaxValue); }
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 	}
