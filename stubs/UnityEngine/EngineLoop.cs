@@ -101,8 +101,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in GameObject._all.Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
-			foreach (GameObject go in GameObject._all.ToList()) go.DestroyNow();
+			foreach (GameObject go in GameObject._all.OrderBy(g => g.transform.parent != null).ToList()) go.DestroyNow();
 			_behaviours.Clear();
 			_coroutines.Clear();
 			_invokes.Clear();
