@@ -3,7 +3,6 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using UnityEngine.EventSystems;
 using BlackSurvival;
 using BlackSurvival.Spectator.Enum;
 using LinqTools;

@@ -1,6 +1,5 @@
 using BlackSurvival.Model;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 public class Ingame
 {

@@ -5,7 +5,6 @@ using BlackSurvival.Model;
 using PathologicalGames;
 using ProjectBlackSurvival.Data.Entities;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 public class AcUIL_NickChangePopup : AcUIPopup
 {

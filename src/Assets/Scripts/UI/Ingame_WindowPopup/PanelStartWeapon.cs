@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using BlackSurvival.Model;
 
 public class PanelStartWeapon : Ingame_Panel<PanelStartWeapon>
