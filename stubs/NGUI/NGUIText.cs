@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Automatic, Left, Center }
 
 	public static string StripSymbols(string text)
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	public enum Side { BottomLeft, Left, TopLeft, TopRight, Right, BottomRight, Center }
 
 	public Camera uiCamera;
 	public Side side = Side.Center;

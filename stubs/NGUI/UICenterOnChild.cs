@@ -10,10 +10,6 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 	public SpringPanel.OnFinished onFinished;
 
-	protected GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
-
 	protected virtual void Start() { Recenter(); }
 
 	public void Recenter()
@@ -48,8 +44,7 @@ public class UICenterOnChild : MonoBehaviour
 		if (!scroll.canMoveHorizontally) offset.x = 0f;
 		if (!scroll.canMoveVertically) offset.y = 0f;
 		offset.z = 0f;
-		mCenteredObject = target.gameObject;
 		SpringPanel.Begin(pt.gameObject, pt.localPosition - offset, springStrength).onFinished = onFinished;
-		onCenter?.Invoke(mCenteredObject);
+		onCenter?.Invoke(target.gameObject);
 	}
 }

@@ -1,11 +1,11 @@
 // Stand-in for NGUI's UIInput: a text field keeping its value, shown on its label (or the default text when
-// empty); a change runs onChange and Submit runs onSubmit.
+// empty); a change runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-	public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum KeyboardType { Default, NumberPad }
 
 	public static UIInput current;
 
@@ -39,8 +39,6 @@ public class UIInput : MonoBehaviour
 			Run(onChange);
 		}
 	}
-
-	public void Submit() { Run(onSubmit); }
 
 	void UpdateLabel()
 	{

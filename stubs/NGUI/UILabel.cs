@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Effect { None, Outline8 }
 
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
@@ -24,8 +24,6 @@ public class UILabel : UIWidget
 	public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
 	public int spacingX;
 	public int spacingY;
-	public int maxLineCount;
-	public bool supportEncoding = true;
 
 	public virtual string text
 	{
@@ -65,8 +63,7 @@ public class UILabel : UIWidget
 	{
 		get
 		{
-			string shown = supportEncoding ? NGUIText.StripSymbols(mText) : mText;
-			return NGUIText.CalculatePrintedSize(shown, fontSize, spacingX, spacingY, overflowMethod == Overflow.ResizeFreely ? overflowWidth : mWidth);
+			return NGUIText.CalculatePrintedSize(NGUIText.StripSymbols(mText), fontSize, spacingX, spacingY, overflowMethod == Overflow.ResizeFreely ? overflowWidth : mWidth);
 		}
 	}
 

@@ -6,7 +6,6 @@ using UnityEngine;
 public class UIPlayTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
-	public int tweenGroup;
 	public Trigger trigger = Trigger.OnClick;
 	public Direction playDirection = Direction.Forward;
 	public bool includeChildren;
@@ -18,8 +17,7 @@ public class UIPlayTween : MonoBehaviour
 
 	void OnPress(bool isPressed)
 	{
-		if (trigger == Trigger.OnPress || (trigger == Trigger.OnPressTrue && isPressed) || (trigger == Trigger.OnPressFalse && !isPressed))
-			Play(isPressed || trigger == Trigger.OnPressFalse);
+		if (trigger == Trigger.OnPress) Play(isPressed);
 	}
 
 	public void Play(bool forward)
@@ -28,9 +26,7 @@ public class UIPlayTween : MonoBehaviour
 		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
 		foreach (UITweener tw in tweens)
 		{
-			if (tw.tweenGroup != tweenGroup) continue;
-			if (playDirection == Direction.Toggle) tw.Toggle();
-			else tw.Play(forward == (playDirection == Direction.Forward));
+			tw.Play(forward == (playDirection == Direction.Forward));
 		}
 	}
 }

@@ -8,7 +8,6 @@ public class UIProgressBar : MonoBehaviour
 	public static UIProgressBar current;
 
 	public UIWidget foregroundWidget;
-	public UIWidget backgroundWidget;
 	public int numberOfSteps;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
@@ -18,16 +17,6 @@ public class UIProgressBar : MonoBehaviour
 	{
 		get { return numberOfSteps > 1 ? Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1) : mValue; }
 		set { Set(value); }
-	}
-
-	public float alpha
-	{
-		get { return foregroundWidget != null ? foregroundWidget.alpha : 1f; }
-		set
-		{
-			if (foregroundWidget != null) foregroundWidget.alpha = value;
-			if (backgroundWidget != null) backgroundWidget.alpha = value;
-		}
 	}
 
 	public void Set(float val, bool notify = true)

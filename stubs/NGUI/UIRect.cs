@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-	public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
+	public enum AnchorUpdate { OnEnable, OnUpdate }
 
 	public class AnchorPoint
 	{

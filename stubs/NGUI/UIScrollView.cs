@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+	public enum Movement { Horizontal, Vertical }
 
 	public Movement movement = Movement.Horizontal;
 	public bool restrictWithinPanel = true;
@@ -43,9 +43,9 @@ public class UIScrollView : MonoBehaviour
 		}
 	}
 
-	public bool canMoveHorizontally { get { return movement == Movement.Horizontal || movement == Movement.Unrestricted; } }
+	public bool canMoveHorizontally { get { return movement == Movement.Horizontal; } }
 
-	public bool canMoveVertically { get { return movement == Movement.Vertical || movement == Movement.Unrestricted; } }
+	public bool canMoveVertically { get { return movement == Movement.Vertical; } }
 
 	public virtual bool shouldMoveHorizontally { get { return canMoveHorizontally && bounds.size.x > panel.GetViewSize().x; } }
 

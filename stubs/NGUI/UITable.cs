@@ -1,23 +1,17 @@
-// Stand-in for NGUI's UITable: lays its (active) children out in rows of `columns` (0: one row), each cell as large
-// as the widgets under it plus padding, rows going down (or up), sorted as set, relative to its pivot.
+// Stand-in for NGUI's UITable: lays its (active) children out top-down in rows of `columns` (0: one row), each cell
+// as large as the widgets under it plus padding, sorted as set, relative to its pivot.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UITable : MonoBehaviour
 {
-	public delegate void OnReposition();
-
-	public enum Direction { Down, Up }
-
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
+	public enum Sorting { None, Alphabetic, Custom }
 
 	public int columns;
-	public Direction direction = Direction.Down;
 	public Sorting sorting = Sorting.None;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 	public bool hideInactive = true;
 	public Vector2 padding = Vector2.zero;
-	public OnReposition onReposition;
 	public System.Comparison<Transform> onCustomSort;
 
 	protected bool mReposition;
@@ -31,7 +25,13 @@ public class UITable : MonoBehaviour
 		if (mReposition) Reposition();
 	}
 
-	public List<Transform> GetChildList() { return UIGrid.ChildList(transform, hideInactive, (int)sorting, onCustomSort); }
+	public List<Transform> GetChildList()
+	{
+		List<Transform> list = UIGrid.ChildList(transform, hideInactive);
+		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		else if (sorting == Sorting.Custom && onCustomSort != null) list.Sort(onCustomSort);
+		return list;
+	}
 
 	public virtual void Reposition()
 	{
@@ -51,29 +51,23 @@ public class UITable : MonoBehaviour
 			rowHeight[i / perRow] = Mathf.Max(rowHeight[i / perRow], b.size.y + padding.y * 2f);
 		}
 
-		float sign = direction == Direction.Down ? -1f : 1f;
-		float y = 0f, totalWidth = 0f;
+		float y = 0f, width = 0f;
 		for (int r = 0; r < rows; ++r)
 		{
 			float x = 0f;
 			for (int c = 0; c < perRow && r * perRow + c < list.Count; ++c)
 			{
-				int i = r * perRow + c;
-				Bounds b = cells[i];
-				float top = direction == Direction.Down ? b.max.y : b.min.y;
-				list[i].localPosition = new Vector3(x + padding.x - b.min.x, y + sign * padding.y - top, list[i].localPosition.z);
+				Bounds b = cells[r * perRow + c];
+				Transform t = list[r * perRow + c];
+				t.localPosition = new Vector3(x + padding.x - b.min.x, y - padding.y - b.max.y, t.localPosition.z);
 				x += colWidth[c];
 			}
-			totalWidth = Mathf.Max(totalWidth, x);
-			y += sign * rowHeight[r];
+			width = Mathf.Max(width, x);
+			y -= rowHeight[r];
 		}
-
-		if (list.Count > 0 && pivot != UIWidget.Pivot.TopLeft)
-		{
-			Vector2 po = NGUIMath.GetPivotOffset(pivot);
-			Vector3 shift = new Vector3(totalWidth * po.x, direction == Direction.Down ? y * (1f - po.y) : y * po.y);
-			foreach (Transform t in list) t.localPosition -= shift;
-		}
-		onReposition?.Invoke();
+		if (list.Count == 0 || pivot == UIWidget.Pivot.TopLeft) return;
+		Vector2 po = NGUIMath.GetPivotOffset(pivot);
+		Vector3 shift = new Vector3(width * po.x, y * (1f - po.y));
+		foreach (Transform t in list) t.localPosition -= shift;
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UITweener: moves a value from `from` to `to` over `duration` seconds of the engine clock
 // (after `delay`), once, looping or ping-ponging, and runs onFinished when a one-shot tween ends.
 using System.Collections.Generic;
-using AnimationOrTween;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -14,7 +13,6 @@ public abstract class UITweener : MonoBehaviour
 	public AnimationCurve animationCurve;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted;
@@ -42,8 +40,6 @@ public abstract class UITweener : MonoBehaviour
 		get { return mFactor; }
 		set { mFactor = Mathf.Clamp01(value); }
 	}
-
-	public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
 
 	protected virtual void Update()
 	{
@@ -97,8 +93,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
 
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-
 	public void Sample(float factor, bool isFinished)
 	{
 		float val = Mathf.Clamp01(factor);
@@ -117,18 +111,9 @@ public abstract class UITweener : MonoBehaviour
 		Update();
 	}
 
-	public void Play() { Play(true); }
-
 	public void PlayForward() { Play(true); }
 
 	public void PlayReverse() { Play(false); }
-
-	public void Toggle()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
-	}
 
 	public void ResetToBeginning()
 	{

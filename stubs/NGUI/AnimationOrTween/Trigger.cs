@@ -1,5 +1,5 @@
 // Stand-in for NGUI's AnimationOrTween.Trigger: which input starts a UIPlayTween/UIPlayAnimation.
 namespace AnimationOrTween
 {
-	public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse }
+	public enum Trigger { OnClick, OnPress }
 }
