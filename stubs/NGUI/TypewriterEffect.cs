@@ -5,8 +5,6 @@ using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
 {
-	public static TypewriterEffect current;
-
 	public int charsPerSecond = 20;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
@@ -41,7 +39,7 @@ public class TypewriterEffect : MonoBehaviour
 			mCurrentOffset = mFullText.Length;
 			mLabel.text = mFullText;
 		}
-		Finished();
+		EventDelegate.Execute(onFinished);
 	}
 
 	void Update()
@@ -69,13 +67,6 @@ public class TypewriterEffect : MonoBehaviour
 		mLabel.text = mFullText.Substring(0, mCurrentOffset);
 		if (mCurrentOffset < mFullText.Length) return;
 		mActive = false;
-		Finished();
-	}
-
-	void Finished()
-	{
-		current = this;
 		EventDelegate.Execute(onFinished);
-		current = null;
 	}
 }

@@ -3,15 +3,10 @@ using System.Collections.Generic;
 
 public class UIButton : UIButtonColor
 {
-	public static UIButton current;
-
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	protected virtual void OnClick()
 	{
-		if (current != null || !enabled) return;
-		current = this;
-		EventDelegate.Execute(onClick);
-		current = null;
+		if (enabled) EventDelegate.Execute(onClick);
 	}
 }

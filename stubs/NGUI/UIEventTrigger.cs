@@ -4,21 +4,11 @@ using UnityEngine;
 
 public class UIEventTrigger : MonoBehaviour
 {
-	public static UIEventTrigger current;
-
 	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
-	void OnPress(bool pressed) { Run(pressed ? onPress : onRelease); }
+	void OnPress(bool pressed) { EventDelegate.Execute(pressed ? onPress : onRelease); }
 
-	void OnClick() { Run(onClick); }
-
-	void Run(List<EventDelegate> list)
-	{
-		if (current != null) return;
-		current = this;
-		EventDelegate.Execute(list);
-		current = null;
-	}
+	void OnClick() { EventDelegate.Execute(onClick); }
 }

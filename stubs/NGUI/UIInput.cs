@@ -7,8 +7,6 @@ public class UIInput : MonoBehaviour
 {
 	public enum KeyboardType { Default, NumberPad }
 
-	public static UIInput current;
-
 	public UILabel label;
 	public KeyboardType keyboardType = KeyboardType.Default;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
@@ -36,20 +34,12 @@ public class UIInput : MonoBehaviour
 			if (mValue == value) return;
 			mValue = value;
 			UpdateLabel();
-			Run(onChange);
+			EventDelegate.Execute(onChange);
 		}
 	}
 
 	void UpdateLabel()
 	{
 		if (label != null) label.text = string.IsNullOrEmpty(mValue) ? mDefaultText : mValue;
-	}
-
-	void Run(List<EventDelegate> list)
-	{
-		UIInput before = current;
-		current = this;
-		EventDelegate.Execute(list);
-		current = before;
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UIScrollView: moves its content inside its panel's clip region. The position is kept as the
 // transform's local position against the panel's clip offset; ResetPosition, SetDragAmount, MoveRelative and Scroll
-// move it, and its scroll bars follow it and drive it.
+// move it, and its vertical scroll bar follows it and drives it.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -11,7 +11,6 @@ public class UIScrollView : MonoBehaviour
 	public bool restrictWithinPanel = true;
 	public float scrollWheelFactor = 0.25f;
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
-	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
 
 	protected Transform mTrans;
@@ -53,7 +52,6 @@ public class UIScrollView : MonoBehaviour
 
 	protected virtual void Start()
 	{
-		if (horizontalScrollBar != null) EventDelegate.Add(horizontalScrollBar.onChange, UpdatePosition);
 		if (verticalScrollBar != null) EventDelegate.Add(verticalScrollBar.onChange, UpdatePosition);
 	}
 
@@ -125,13 +123,11 @@ public class UIScrollView : MonoBehaviour
 
 	public virtual void UpdatePosition()
 	{
-		if (mIgnoreCallbacks || (horizontalScrollBar == null && verticalScrollBar == null)) return;
+		if (mIgnoreCallbacks || verticalScrollBar == null) return;
 		mIgnoreCallbacks = true;
 		mCalculatedBounds = false;
 		Vector2 pv = NGUIMath.GetPivotOffset(contentPivot);
-		float x = horizontalScrollBar != null ? horizontalScrollBar.value : pv.x;
-		float y = verticalScrollBar != null ? verticalScrollBar.value : 1f - pv.y;
-		SetDragAmount(x, y, false);
+		SetDragAmount(pv.x, verticalScrollBar.value, false);
 		mIgnoreCallbacks = false;
 	}
 
@@ -142,7 +138,6 @@ public class UIScrollView : MonoBehaviour
 		Vector4 clip = mPanel.finalClipRegion;
 		Vector2 view = mPanel.GetViewSize();
 		mIgnoreCallbacks = true;
-		if (horizontalScrollBar != null && b.size.x > view.x) horizontalScrollBar.value = (clip.x - view.x * 0.5f - b.min.x) / (b.size.x - view.x);
 		if (verticalScrollBar != null && b.size.y > view.y) verticalScrollBar.value = (b.max.y - clip.y - view.y * 0.5f) / (b.size.y - view.y);
 		mIgnoreCallbacks = false;
 	}

@@ -7,8 +7,6 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 
-	public static UITweener current;
-
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve;
 	public float delay;
@@ -76,13 +74,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			if (current != this)
-			{
-				UITweener before = current;
-				current = this;
-				EventDelegate.Execute(onFinished);
-				current = before;
-			}
+			EventDelegate.Execute(onFinished);
 		}
 		else Sample(mFactor, false);
 	}

@@ -7,8 +7,6 @@ public class UIWidget : UIRect
 
 	public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
 
-	public delegate void OnDimensionsChanged();
-
 	protected Color mColor = Color.white;
 	protected Pivot mPivot = Pivot.Center;
 	protected int mWidth = 100;
@@ -17,12 +15,10 @@ public class UIWidget : UIRect
 	protected bool mGrayScale;
 
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;
 	public bool autoResizeBoxCollider;
 	public bool applyGradient;
 	public Color gradientTop = Color.white;
 	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
-	public OnDimensionsChanged onChange;
 
 	public Color color
 	{
@@ -45,13 +41,13 @@ public class UIWidget : UIRect
 	public int width
 	{
 		get { return mWidth; }
-		set { SetDimensions(value, keepAspectRatio == AspectRatioSource.BasedOnWidth ? Mathf.RoundToInt(value / aspectRatio) : mHeight); }
+		set { SetDimensions(value, mHeight); }
 	}
 
 	public int height
 	{
 		get { return mHeight; }
-		set { SetDimensions(keepAspectRatio == AspectRatioSource.BasedOnHeight ? Mathf.RoundToInt(value * aspectRatio) : mWidth, value); }
+		set { SetDimensions(mWidth, value); }
 	}
 
 	public int depth
@@ -62,13 +58,11 @@ public class UIWidget : UIRect
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
-	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(mPivot); } }
-
 	public Vector3[] localCorners
 	{
 		get
 		{
-			Vector2 offset = pivotOffset;
+			Vector2 offset = NGUIMath.GetPivotOffset(mPivot);
 			float x0 = -offset.x * mWidth;
 			float y0 = -offset.y * mHeight;
 			float x1 = x0 + mWidth;
@@ -107,7 +101,6 @@ public class UIWidget : UIRect
 		mWidth = w;
 		mHeight = h;
 		if (autoResizeBoxCollider) ResizeCollider();
-		onChange?.Invoke();
 		MarkAsChanged();
 	}
 
