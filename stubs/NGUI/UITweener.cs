@@ -23,7 +23,7 @@ public abstract class UITweener : MonoBehaviour
 	{
 		get
 		{
-			if (duration == 0f) return 1000f;
+			if (duration == 0f) return 1000f * Mathf.Sign(mAmountPerDelta);
 			if (mDuration != duration)
 			{
 				mDuration = duration;
@@ -49,7 +49,7 @@ public abstract class UITweener : MonoBehaviour
 		}
 		if (time < mStartTime) return;
 
-		mFactor += duration == 0f ? 1f : amountPerDelta * Time.deltaTime;
+		mFactor += amountPerDelta * Time.deltaTime;
 		if (style == Style.Loop)
 		{
 			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);

@@ -26,7 +26,7 @@ public class UIWrapContent : MonoBehaviour
 	{
 		SortBasedOnScrollMovement();
 		WrapContent();
-		if (mScroll != null) mScroll.GetComponent<UIPanel>().onClipMove += OnMove;
+		if (mPanel != null) mPanel.onClipMove += OnMove;
 		mFirstTime = false;
 	}
 
