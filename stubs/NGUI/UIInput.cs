@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIInput: a text field keeping its value, shown on its label (or the default text when
-// empty); a change runs onChange.
+// empty); a change runs onChange, Submit (the Return key of NGUI) runs onSubmit.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,6 +37,8 @@ public class UIInput : MonoBehaviour
 			EventDelegate.Execute(onChange);
 		}
 	}
+
+	public void Submit() { EventDelegate.Execute(onSubmit); }
 
 	void UpdateLabel()
 	{
