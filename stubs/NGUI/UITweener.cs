@@ -1,20 +1,16 @@
 // Stand-in for NGUI's UITweener: moves a value from `from` to `to` over `duration` seconds of the engine clock
 // (after `delay`), once, looping or ping-ponging, and runs onFinished when a one-shot tween ends.
 using System.Collections.Generic;
-using AnimationOrTween;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 
-	public static UITweener current;
-
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	bool mStarted;
@@ -27,7 +23,7 @@ public abstract class UITweener : MonoBehaviour
 	{
 		get
 		{
-			if (duration == 0f) return 1000f;
+			if (duration == 0f) return 1000f * Mathf.Sign(mAmountPerDelta);
 			if (mDuration != duration)
 			{
 				mDuration = duration;
@@ -43,8 +39,6 @@ public abstract class UITweener : MonoBehaviour
 		set { mFactor = Mathf.Clamp01(value); }
 	}
 
-	public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
-
 	protected virtual void Update()
 	{
 		float time = Time.time;
@@ -55,7 +49,7 @@ public abstract class UITweener : MonoBehaviour
 		}
 		if (time < mStartTime) return;
 
-		mFactor += duration == 0f ? 1f : amountPerDelta * Time.deltaTime;
+		mFactor += amountPerDelta * Time.deltaTime;
 		if (style == Style.Loop)
 		{
 			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
@@ -80,13 +74,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			if (current != this)
-			{
-				UITweener before = current;
-				current = this;
-				EventDelegate.Execute(onFinished);
-				current = before;
-			}
+			EventDelegate.Execute(onFinished);
 		}
 		else Sample(mFactor, false);
 	}
@@ -96,8 +84,6 @@ public abstract class UITweener : MonoBehaviour
 	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
 
 	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
 
 	public void Sample(float factor, bool isFinished)
 	{
@@ -117,18 +103,9 @@ public abstract class UITweener : MonoBehaviour
 		Update();
 	}
 
-	public void Play() { Play(true); }
-
 	public void PlayForward() { Play(true); }
 
 	public void PlayReverse() { Play(false); }
-
-	public void Toggle()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
-	}
 
 	public void ResetToBeginning()
 	{
