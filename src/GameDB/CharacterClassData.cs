@@ -24,6 +24,7 @@ public class CharacterClassData
     public string Story { get { return Text("Story"); } }
     public string[] Guide_play { get { return LocalizationDB.FindKey(Key("Guide_play")).Split('\n'); } }
     public Texture2D DefaultSkin { get { return GameDB.character.GetSkinTexture(defaultSkinCode); } }
+    public Texture2D ProfileTexture { get { return GameDB.character.GetSkinProfileTexture(defaultSkinCode); } }
 
     private string Key(string name)
     {
@@ -38,6 +39,23 @@ public class CharacterClassData
     public CharacterStat GetSelectLevelAbilityData(int grade)
     {
         return grade < ability.Count ? ability[grade] : ability[0];
+    }
+
+    /// <summary>주 무기들: 전 등급 공통 능력치에 숙련도가 있는 무기와 그 숙련도.</summary>
+    public Dictionary<AcE_WEAPON_TYPE, float> FindMainFamiliarities()
+    {
+        CharacterStat stat = ability[0];
+        Dictionary<AcE_WEAPON_TYPE, float> familiarities = new Dictionary<AcE_WEAPON_TYPE, float>
+        {
+            { AcE_WEAPON_TYPE.PUNCH, stat.punchFamiliarity }, { AcE_WEAPON_TYPE.BLADE, stat.bladeFamiliarity },
+            { AcE_WEAPON_TYPE.STAB, stat.stabFamiliarity }, { AcE_WEAPON_TYPE.BLUNT, stat.bluntFamiliarity },
+            { AcE_WEAPON_TYPE.THROW, stat.throwFamiliarity }, { AcE_WEAPON_TYPE.BOW, stat.bowFamiliarity },
+            { AcE_WEAPON_TYPE.GUN, stat.gunFamiliarity }
+        };
+        foreach (AcE_WEAPON_TYPE weaponType in new List<AcE_WEAPON_TYPE>(familiarities.Keys))
+            if (familiarities[weaponType] <= 0f)
+                familiarities.Remove(weaponType);
+        return familiarities;
     }
 
     public List<SkillData> FindSkillData()

@@ -23,4 +23,9 @@ public class CharacterSkinData
     public float p_live2DX { get; set; }
     public float p_live2DY { get; set; }
     public float p_live2DScale { get; set; } = 1f;
+
+    public bool p_defaultSkin
+    {
+        get { return GameDB.character.IsDefaultSkin(p_skinCode); }
+    }
 }

@@ -17,6 +17,11 @@ public class FieldTypeData
     /// <summary>이 지역에 놓인 아이템: 아이템 코드 -> 개수.</summary>
     public Dictionary<int, int> fixedItems = new Dictionary<int, int>();
 
+    public bool IsPowCamp
+    {
+        get { return code == (int)FieldType.POWCAMP; }
+    }
+
     public string Name
     {
         get { return LocalizationDB.FieldName(code); }

@@ -9,7 +9,13 @@ public class LeagueData
     public int p_rankPointUpperLimit;
     public int p_needUpgradePoint;
     public int level;
+    public int winGoldPercent;
     public int minPoint;
+
+    public int UpperLimitPoint
+    {
+        get { return p_rankPointUpperLimit; }
+    }
 
     public string name
     {
@@ -19,6 +25,11 @@ public class LeagueData
     public string GetLevelMarkSprite()
     {
         return "League_Level_" + level;
+    }
+
+    public int GetWinGoldPercent()
+    {
+        return winGoldPercent;
     }
 
     public string GetExpRange()

@@ -1,16 +1,8 @@
-using UnityEngine;
-
 /// <summary>
-/// 독백 상품 (GameDB monologue 테이블의 한 행). p_type 은 상품의 subType.
+/// 독백 상품 (GameDB monologue 테이블의 한 행): 캐릭터의 목소리로 하는 안내 음성.
 /// </summary>
-public class MonologueType
+public class MonologueType : AnnounceType
 {
-    public string p_type { get; set; }
     public int p_characterClass { get; set; }
     public int p_characterSkinType { get; set; }
-
-    public Texture2D p_texture
-    {
-        get { return Resources.Load<Texture2D>("Monologue_" + p_type); }
-    }
 }

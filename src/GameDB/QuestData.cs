@@ -7,6 +7,7 @@ public class QuestData
 {
     public int id;
     public int groupId;
+    public QuestGroupName questGroupName;
     public int count;
     public QuestDifficulty questDifficulty;
     public QuestScenetype questScenetype;

@@ -1,7 +1,7 @@
 namespace BlackSurvival.Model
 {
-	public enum WeaponType
+	public static class WeaponType
 	{
-		NONE
+		public const ItemType NONE = ItemType.NONE;
 	}
 }

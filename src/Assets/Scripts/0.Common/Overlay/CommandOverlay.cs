@@ -237,7 +237,7 @@ public class CommandOverlay : MonoBehaviour
 
                 break;
             case IngameState.BATTLE:
-                if (BattleManager.Instance.GetBattleMode() == BattleManager.BattleMode.Normal)
+                if (BattleManager.Instance.GetBattleMode() == BattleMode.NormalAttack)
                     foreach (KeyValuePair<IngameState, GameObject> item in popupList)
                         if (item.Key == state)
                             item.Value.SetActive(true);

@@ -122,7 +122,7 @@ public class AcPlayerInfo : AcSingleton<AcPlayerInfo>
     public NormalMatchingMode p_SelectedNormalMatching { get; set; } = NormalMatchingMode.SOLO;
 
     public UpgradeLeagueInfo p_upgradeLeagueInfo { get; set; } = null;
-    public PlayMode p_PlayMode { get; set; } = null;
+    public PlayMode p_PlayMode { get; set; } = PlayMode.NONE;
     public bool p_isAdmin { get; set; } = false; // 클라에서 운영자 체크
     public bool p_isDefaultPerk { get; set; } = false; // 기본 능력치 변경됨. 그로인해 반드시 검토해야할 것: 방별 대근성향 추가 가능여부 && 능력조정 화면 내 재화부족 확인
 
