@@ -17,6 +17,11 @@ public class SkillDB
         return _skills.Find(x => x.id == id);
     }
 
+    public List<int> FindRecoveryDebuffs()
+    {
+        return _skills.FindAll(x => x.IsRecoveryDeduff()).ConvertAll(x => x.id);
+    }
+
     public string GetName(int id)
     {
         SkillData data = Find(id);

@@ -5,11 +5,11 @@ namespace BlackSurvival.Model
 		NONE,
 		PUNCH,
 		BLADE,
+		BLADE_STAB,
 		STAB,
 		BLUNT,
 		THROW,
 		BOW,
-		GUN,
-		BLADE_STAB
+		GUN
 	}
 }

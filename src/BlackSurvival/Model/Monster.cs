@@ -1,0 +1,9 @@
+namespace BlackSurvival.Model
+{
+	public enum Monster
+	{
+		NONE,
+		WILD_DOG,
+		WICKLINE
+	}
+}
