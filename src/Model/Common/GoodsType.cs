@@ -114,7 +114,7 @@ namespace BlackSurvival.Model
             return aglaiaPassSortOrder.FindIndex(t => t == x).CompareTo(aglaiaPassSortOrder.FindIndex(t => t == y));
         }
 
-        public static bool IsContainsGoodsTypeInSortOrder(GoodsType type)
+        public static bool IsContainsGoodsTypeInSortOrder(this GoodsType type)
         {
             return sortOrder.Contains(type);
         }

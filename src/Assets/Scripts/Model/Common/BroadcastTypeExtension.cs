@@ -28,7 +28,7 @@ namespace BlackSurvival.Model
             return false;
         }
 
-        public static string ConvertLanguageDesc(int language)
+        public static string ConvertLanguageDesc(this int language)
         {
             //지원하는 언어(들)에 대한 로컬라이징.
             if (SupportLanguageExtension.IsSupportLanguage(language))
@@ -72,7 +72,7 @@ namespace BlackSurvival.Model
             return (int)SupportLanguageExtension.FromAppLanguageCode(languageCode);
         }
 
-        public static int ConvertBroadcastLanguage(SupportLanguage language)
+        public static int ConvertBroadcastLanguage(this SupportLanguage language)
         {
             if (!SupportLanguageExtension.IsSupportLanguage((int)language))
             {
@@ -90,7 +90,7 @@ namespace BlackSurvival.Model
             return 99;
         }
 
-        public static int ConvertBroadcastLanguage(string langCode)
+        public static int ConvertBroadcastLanguage(this string langCode)
         {
             return ConvertBroadcastLanguage(SupportLanguageExtension.FromAppLanguageCode(langCode));
         }

@@ -240,7 +240,7 @@ public class IngmeRewardLeft : IngameRewardWidget
                 {
                     Ingame_Panel<Ingame_Result>.inst.ResultTierState = Ingame_Result.Result_TierState.PROMOTIONSTART;
                     Ingame_Panel<Ingame_Result>.inst.IsPromotionStart = true;
-                    LeagueData pl = GameDB.league.Find(BlackSurvival.Model.LeagueExtension.NextPromotionLeague(result.beforeLeague));
+                    LeagueData pl = GameDB.league.Find(LeagueExtension.NextPromotionLeague(result.beforeLeague));
                     Ingame_Panel<Ingame_Result>.inst.PromotionPoint = pl.p_needUpgradePoint;
                 }
                 else if(result.upgradeLeagueInfo != null)
@@ -249,7 +249,7 @@ public class IngmeRewardLeft : IngameRewardWidget
                     {
                         Ingame_Panel<Ingame_Result>.inst.ResultTierState = Ingame_Result.Result_TierState.PROMOTIONSTART;
                         Ingame_Panel<Ingame_Result>.inst.IsPromotionStart = true;
-                        LeagueData pl = GameDB.league.Find(BlackSurvival.Model.LeagueExtension.NextPromotionLeague(result.beforeLeague));
+                        LeagueData pl = GameDB.league.Find(LeagueExtension.NextPromotionLeague(result.beforeLeague));
                         Ingame_Panel<Ingame_Result>.inst.PromotionPoint = pl.p_needUpgradePoint;
                     }
                     else if(0 < result.upgradeLeagueInfo.playCount)
