@@ -1,13 +1,11 @@
 // Stand-in for NGUI's UIInput: a text field keeping its value, shown on its label (or the default text when
-// empty); a change runs onChange and Submit runs onSubmit.
+// empty); a change runs onChange, Submit (the Return key of NGUI) runs onSubmit.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-	public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-
-	public static UIInput current;
+	public enum KeyboardType { Default, NumberPad }
 
 	public UILabel label;
 	public KeyboardType keyboardType = KeyboardType.Default;
@@ -36,22 +34,14 @@ public class UIInput : MonoBehaviour
 			if (mValue == value) return;
 			mValue = value;
 			UpdateLabel();
-			Run(onChange);
+			EventDelegate.Execute(onChange);
 		}
 	}
 
-	public void Submit() { Run(onSubmit); }
+	public void Submit() { EventDelegate.Execute(onSubmit); }
 
 	void UpdateLabel()
 	{
 		if (label != null) label.text = string.IsNullOrEmpty(mValue) ? mDefaultText : mValue;
-	}
-
-	void Run(List<EventDelegate> list)
-	{
-		UIInput before = current;
-		current = this;
-		EventDelegate.Execute(list);
-		current = before;
 	}
 }
