@@ -31,7 +31,6 @@ public class StatusEffectContext
 	{
 		UpdateStatus(effect);
 		Ingame.inst.eventManager.StatusEffectActivated(this);
-		ReActivate();
 	}
 
 	public void Update(StatusEffect effect)
@@ -40,7 +39,7 @@ public class StatusEffectContext
 		Ingame.inst.eventManager.StatusEffectUpdated(this);
 	}
 
-	// 효과가 살아 있으면 변신 같은 지속 연출을 다시 건다.
+	// 아이콘이 켜질 때: 효과가 살아 있으면 변신 같은 지속 연출을 건다.
 	public void ReActivate()
 	{
 		if (IsActiveTransform())
