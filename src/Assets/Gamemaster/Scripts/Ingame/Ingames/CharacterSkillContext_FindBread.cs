@@ -1,0 +1,4 @@
+public class CharacterSkillContext_FindBread : CharacterSkillContext
+{
+    public CharacterSkillContext_FindBread( SkillData skillData ) : base( skillData ) { }
+}

@@ -1,0 +1,4 @@
+public class CharacterSkillContext_Justice : CharacterSkillContext
+{
+    public CharacterSkillContext_Justice( SkillData skillData ) : base( skillData ) { }
+}

@@ -1,0 +1,4 @@
+public class CharacterSkillContext_KeepPain : CharacterSkillContext
+{
+    public CharacterSkillContext_KeepPain( SkillData skillData ) : base( skillData ) { }
+}

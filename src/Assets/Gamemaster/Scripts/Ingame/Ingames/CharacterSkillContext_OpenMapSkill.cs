@@ -1,0 +1,8 @@
+// 지도를 쓰는 필드 스킬: 이동 대기 중에는 쓸 수 없다.
+public class CharacterSkillContext_OpenMapSkill : CharacterSkillContext
+{
+    public CharacterSkillContext_OpenMapSkill( SkillData skillData ) : base( skillData )
+    {
+        isUsingMap = true;
+    }
+}

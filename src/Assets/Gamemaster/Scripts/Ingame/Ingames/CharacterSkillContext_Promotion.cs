@@ -1,0 +1,4 @@
+public class CharacterSkillContext_Promotion : CharacterSkillContext
+{
+    public CharacterSkillContext_Promotion( SkillData skillData ) : base( skillData ) { }
+}

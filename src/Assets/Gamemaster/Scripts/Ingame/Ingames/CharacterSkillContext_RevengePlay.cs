@@ -1,0 +1,4 @@
+public class CharacterSkillContext_RevengePlay : CharacterSkillContext
+{
+    public CharacterSkillContext_RevengePlay( SkillData skillData ) : base( skillData ) { }
+}

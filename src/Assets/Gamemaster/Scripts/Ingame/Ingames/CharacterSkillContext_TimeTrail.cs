@@ -1,0 +1,4 @@
+public class CharacterSkillContext_TimeTrail : CharacterSkillContext
+{
+    public CharacterSkillContext_TimeTrail( SkillData skillData ) : base( skillData ) { }
+}

@@ -1,0 +1,4 @@
+public class CharacterSkillContext_UseHealth : CharacterSkillContext
+{
+    public CharacterSkillContext_UseHealth( SkillData skillData ) : base( skillData ) { }
+}
