@@ -48,8 +48,18 @@ namespace GameServer
         {
             foreach (JToken character in characters)
                 if ((int)character["characterNum"] == activeCharacterNum)
-                    return character;
+                {
+                    JToken seated = character.DeepClone();
+                    seated["userNickname"] = nickname;
+                    seated["userNum"] = userNum;
+                    return seated;
+                }
             return null;
+        }
+
+        public JObject ChangeCharacter()
+        {
+            return new JObject { ["character"] = ActiveCharacter(), ["perkIdList"] = new JArray(), ["titleCode"] = 0 };
         }
     }
 }

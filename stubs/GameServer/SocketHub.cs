@@ -71,14 +71,17 @@ namespace GameServer
                     return Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
                 case "chat":
                     foreach (SocketSession other in RoomMates(session))
-                        other.Notify("userChat", new JObject { ["userNick"] = session.Account?.nickname, ["message"] = param["message"], ["chatType"] = param["chatType"] }).Wait();
+                        other.Notify("userChat", new JObject { ["userNick"] = session.Account?.nickname, ["message"] = param["message"], ["chatType"] = param["chatType"], ["chatSubType"] = param["chatSubType"] }).Wait();
                     return Reply(new JObject());
                 case "leftRoom":
                 case "gameExit":
                     foreach (SocketSession other in RoomMates(session))
-                        other.Notify("userLeft", new JObject { ["nickname"] = session.Account?.nickname }).Wait();
+                        other.Notify("userLeft", session.Account?.ChangeCharacter()).Wait();
                     session.RoomKey = null;
                     return Reply(new JObject());
+                case "ready":
+                    session.NotifyAfterReply("readyGame", null);
+                    return Reply(new JObject { ["wasStarted"] = false });
                 case "ping":
                     return Reply(new JObject());
             }
@@ -92,7 +95,7 @@ namespace GameServer
             session.RoomKey = roomKey;
             List<SocketSession> room = Sessions(x => x.Kind == SocketKind.Battle && x.RoomKey == roomKey);
             foreach (SocketSession other in room.Where(x => x != session))
-                other.Notify("userJoin", new JObject { ["character"] = session.Account?.ActiveCharacter(), ["nickname"] = session.Account?.nickname }).Wait();
+                other.Notify("userJoin", session.Account?.ChangeCharacter()).Wait();
             return Reply(new JObject
             {
                 ["roomKey"] = roomKey, ["myTeamNumber"] = room.IndexOf(session) + 1,
