@@ -1,4 +1,4 @@
-using PerkApi;
+using static PerkApi;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
-using PerkApi;
+using static PerkApi;
 using UnityEngine;
 
 /// <summary>
