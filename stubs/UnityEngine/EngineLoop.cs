@@ -45,7 +45,6 @@ namespace UnityEngine
 			}
 			SceneManagement.SceneManager.LoadPending();
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time._unscaledTime += FrameTime;
 			Time._time += Time.deltaTime;
@@ -103,13 +102,16 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in GameObject._all.Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
+			foreach (GameObject go in GameObject._all.ToList()) go.DestroyNow();
 			_behaviours.Clear();
 			_coroutines.Clear();
 			_invokes.Clear();
 			_destroy.Clear();
+			_operations.Clear();
 			SceneManagement.SceneManager.Reset();
+			Resources.Clear();
 			Time._time = Time._unscaledTime = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = 0f;
+			Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 		}
