@@ -13,6 +13,7 @@ namespace Neptune.Http
         private readonly string _body;
         private readonly Dictionary<string, string> _headers;
         private UnityWebRequest _web;
+        private bool _done;
 
         public string Method { get; private set; }
         public string Url { get; private set; }
@@ -39,7 +40,7 @@ namespace Neptune.Http
 
         public bool MoveNext()
         {
-            if (ResultState != HttpResultStates.None)
+            if (_done)
                 return false;
             if (_web == null)
                 return Send();
@@ -66,6 +67,7 @@ namespace Neptune.Http
             {
                 Exception = ex;
                 ResultState = HttpResultStates.Exception;
+                _done = true;
                 return false;
             }
             return true;
@@ -73,6 +75,7 @@ namespace Neptune.Http
 
         private void Finish()
         {
+            _done = true;
             Elapsed = DateTime.UtcNow - RequestTime;
             StatusCode = _web.responseCode;
             ResponseText = _web.downloadHandler.text;
