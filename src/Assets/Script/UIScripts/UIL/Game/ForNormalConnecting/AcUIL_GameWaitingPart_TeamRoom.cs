@@ -8,16 +8,17 @@ using UnityEngine;
 /// </summary>
 public class AcUIL_GameWaitingPart_TeamRoom : AcUIPart
 {
-    private readonly List<AcUIL_GameWaiting_TeamRoom_Player_Item> _playerItems = new List<AcUIL_GameWaiting_TeamRoom_Player_Item>();
+    private List<AcUIL_GameWaiting_TeamRoom_Player_Item> _playerItems = new List<AcUIL_GameWaiting_TeamRoom_Player_Item>();
     private AcUIScrollView _characterScrollView;
     private AcUIScrollView _skinScrollView;
     private UILabel _timeLabel;
     private GameObject _readyBtnObj;
     private float _endTime;
+    private AcUIL_Chat _chat;
     private Dictionary<long, int> _titleDic = new Dictionary<long, int>();
     private readonly Dictionary<long, string> _nicknameDic = new Dictionary<long, string>();
 
-    public AcUIL_Chat p_chat { get; private set; }
+    public AcUIL_Chat p_chat { get { return _chat; } }
     public bool p_isReady { get; private set; }
     public int p_enterCharacterClass { get; private set; }
     public int p_enterSkinCode { get; private set; }
@@ -28,7 +29,7 @@ public class AcUIL_GameWaitingPart_TeamRoom : AcUIPart
         AcGameObject.FindComponent(gameObject, "ScrollView_Character", ref _characterScrollView);
         AcGameObject.FindComponent(gameObject, "ScrollView_Skin", ref _skinScrollView);
         AcGameObject.FindComponent(gameObject, "Label_Time", ref _timeLabel);
-        AcGameObject.FindComponent(gameObject, "Chat", ref p_chat);
+        AcGameObject.FindComponent(gameObject, "Chat", ref _chat);
         _readyBtnObj = AcUIButton.EventClick(gameObject, "Btn_Ready", OnClick_Btn_Ready, AcE_SOUND_FX_TYPE.UI_BTN);
     }
 
