@@ -151,7 +151,7 @@ public class SpectatorStatusIconPanel : MonoBehaviour
 
     private static int ProjectileIconId(Equipments equipments)
     {
-        FieldItem weapon = equipments.GetEquipItem(ItemType.WEAPON);
+        var weapon = equipments.GetEquipItem(ItemType.WEAPON);
         ItemData itemData = weapon != null ? weapon.ItemData : null;
         bool isEmpty = equipments.GetProjectileQuantity() == 0;
         switch (equipments.GetEquipedWeaponType())
