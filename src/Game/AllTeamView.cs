@@ -1,4 +1,5 @@
 using System;
+using BlackSurvival.Model;
 
 /// <summary>
 /// 팀원 전체 보기. 팀원 상태에 더해 팀원별 알림과 부활 시간을 보여준다.

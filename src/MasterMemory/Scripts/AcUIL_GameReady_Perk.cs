@@ -1,4 +1,3 @@
-using PerkApi;
 using UnityEngine;
 
 /// <summary>
@@ -18,7 +17,7 @@ public class AcUIL_GameReady_Perk : MonoBehaviour
 
     public void UpdateData()
     {
-        PerkPreset preset = AcSingleton<AcPlayerInfo>.Instance.p_selectPerkPreset;
+        PerkApi.PerkPreset preset = AcSingleton<AcPlayerInfo>.Instance.p_selectPerkPreset;
         _nameLabel.text = preset == null ? string.Empty : preset.GetName();
         _iconSprite.spriteName = preset == null ? string.Empty : preset.GetPerkData().GetPerkIconName_Main();
     }

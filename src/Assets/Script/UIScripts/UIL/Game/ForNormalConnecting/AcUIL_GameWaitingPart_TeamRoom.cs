@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
-using PerkApi;
 using UnityEngine;
 
 /// <summary>
@@ -113,7 +112,7 @@ public class AcUIL_GameWaitingPart_TeamRoom : AcUIPart
         });
     }
 
-    public void SetPerk_My(PerkPreset perk)
+    public void SetPerk_My(PerkApi.PerkPreset perk)
     {
         AcUIL_GameWaiting_TeamRoom_Player_Item item = _playerItems.Find(x => x.IsSamePlayer(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum));
         if (item != null)
