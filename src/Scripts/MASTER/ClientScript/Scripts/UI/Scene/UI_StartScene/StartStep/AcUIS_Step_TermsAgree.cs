@@ -10,7 +10,7 @@ public class AcUIS_Step_TermsAgree : AcUIS_StepBase
     protected override void _Excute()
     {
         SetStateUI("Doing terms agreement");
-        if (PlayerPrefs.GetInt(TERMS_AGREE_KEY, 0) == 1)
+        if (PlayerPrefs.HasKey(TERMS_AGREE_KEY))
         {
             End();
             return;
@@ -18,7 +18,7 @@ public class AcUIS_Step_TermsAgree : AcUIS_StepBase
 
         _scene.p_accessTerms.Show(() =>
         {
-            PlayerPrefs.SetInt(TERMS_AGREE_KEY, 1);
+            PlayerPrefs.SetString(TERMS_AGREE_KEY, "Y");
             End();
         });
     }
