@@ -1,3 +1,7 @@
+<<<<<<< HEAD
+=======
+using static PerkApi;
+>>>>>>> core
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
+<<<<<<< HEAD
+=======
+using static PerkApi;
+>>>>>>> core
 using UnityEngine;
 
 /// <summary>
