@@ -1,7 +1,4 @@
-<<<<<<< HEAD
-=======
 using static PerkApi;
->>>>>>> core
 using UnityEngine;
 
 /// <summary>
@@ -21,7 +18,7 @@ public class AcUIL_GameReady_Perk : MonoBehaviour
 
     public void UpdateData()
     {
-        PerkApi.PerkPreset preset = AcSingleton<AcPlayerInfo>.Instance.p_selectPerkPreset;
+        PerkPreset preset = AcSingleton<AcPlayerInfo>.Instance.p_selectPerkPreset;
         _nameLabel.text = preset == null ? string.Empty : preset.GetName();
         _iconSprite.spriteName = preset == null ? string.Empty : preset.GetPerkData().GetPerkIconName_Main();
     }

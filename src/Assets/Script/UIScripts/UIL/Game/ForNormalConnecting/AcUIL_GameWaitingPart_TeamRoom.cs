@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
-<<<<<<< HEAD
-=======
 using static PerkApi;
->>>>>>> core
 using UnityEngine;
 
 /// <summary>
@@ -116,7 +113,7 @@ public class AcUIL_GameWaitingPart_TeamRoom : AcUIPart
         });
     }
 
-    public void SetPerk_My(PerkApi.PerkPreset perk)
+    public void SetPerk_My(PerkPreset perk)
     {
         AcUIL_GameWaiting_TeamRoom_Player_Item item = _playerItems.Find(x => x.IsSamePlayer(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum));
         if (item != null)
