@@ -5,6 +5,11 @@ using BlackSurvival.Model;
 /// </summary>
 public static class PlayModeExtension
 {
+    public static string GetName(this PlayMode mode)
+    {
+        return LocalizationDB.Dynamic("PlayMode/" + mode);
+    }
+
     public static bool IsTeamMode(this PlayMode mode)
     {
         return mode == PlayMode.TEAM || mode == PlayMode.TEAM_PRIVATE || mode == PlayMode.SQUAD_RAID;
