@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class CharacterClassData
 {
-    public int characterNum;
+    [JsonProperty("characterClass")] public int characterNum;
     public int defaultSkinCode;
     public string Code;
     public string GuideLink;
