@@ -1,4 +1,7 @@
-using PerkApi;
+<<<<<<< HEAD
+=======
+using static PerkApi;
+>>>>>>> ui
 using UnityEngine;
 
 /// <summary>
