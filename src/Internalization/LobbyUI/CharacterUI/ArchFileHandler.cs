@@ -17,6 +17,11 @@ public static class ArchFileHandler
         callback(File.Exists(path) ? File.ReadAllBytes(path) : null);
     }
 
+    public static string ReadFile(string path)
+    {
+        return File.ReadAllText(path);
+    }
+
     public static void WriteFile(string path, string text)
     {
         File.WriteAllText(path, text);

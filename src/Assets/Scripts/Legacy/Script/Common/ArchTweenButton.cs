@@ -10,7 +10,22 @@ public class ArchTweenButton : UIButton
 	private const float PRESSED_SCALE = 0.95f;
 
 	// 버튼이 눌릴 때마다 불린다 (튜토리얼 안내 등).
-	public static List<Action<ArchTweenButton>> handler = new List<Action<ArchTweenButton>>();
+	public class ClickHandler
+	{
+		private List<Action<ArchTweenButton>> _actions = new List<Action<ArchTweenButton>>();
+
+		public void Add(Action<ArchTweenButton> action) { _actions.Add(action); }
+
+		public void Remove(Action<ArchTweenButton> action) { _actions.Remove(action); }
+
+		public void Excute(UIButton button)
+		{
+			foreach (Action<ArchTweenButton> action in _actions.ToArray())
+				action(button as ArchTweenButton);
+		}
+	}
+
+	public static ClickHandler handler = new ClickHandler();
 
 	// 클릭 효과음
 	public bool enabledFx = true;
@@ -24,6 +39,27 @@ public class ArchTweenButton : UIButton
 	private Vector3 _baseScale = Vector3.one;
 
 	public bool isColliderEnabled { get { return _isColliderEnabled; } }
+
+	// 버튼 그림(대상 위젯)의 색
+	public Color color
+	{
+		get
+		{
+			UIWidget widget = GetTargetWidget();
+			return widget != null ? widget.color : Color.white;
+		}
+		set
+		{
+			UIWidget widget = GetTargetWidget();
+			if (widget != null)
+				widget.color = value;
+		}
+	}
+
+	private UIWidget GetTargetWidget()
+	{
+		return (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>();
+	}
 
 	protected virtual void Awake()
 	{
@@ -68,7 +104,7 @@ public class ArchTweenButton : UIButton
 		}
 		else
 		{
-			UIWidget widget = GetComponent<UIWidget>();
+			UIWidget widget = GetTargetWidget();
 			if (widget != null)
 				widget.GrayScale(grayScale);
 		}
@@ -87,8 +123,7 @@ public class ArchTweenButton : UIButton
 
 		if (enabledFx)
 			AcSingleton<AcSoundManager>.Instance.PlayFx(onclickFXType);
-		foreach (Action<ArchTweenButton> action in handler.ToArray())
-			action(this);
+		handler.Excute(this);
 		base.OnClick();
 	}
 }

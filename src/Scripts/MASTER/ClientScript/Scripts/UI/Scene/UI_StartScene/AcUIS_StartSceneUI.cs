@@ -233,7 +233,7 @@ public class AcUIS_StartSceneUI : AcUIScene
 
     private void LoadTutorial()
     {
-        ScenarioLoader.Instance.AddScenario(0);
+        Scenario.ScenarioLoader.Instance.AddScenario(0);
         AcSingleton<AcTutorialManager>.Instance.isTutorial = true;
         AcSingleton<EventLogger>.Instance.LogScenarioStart(GameDB.scenario.GetScenario(0));
         Ingame.InitScenario();
