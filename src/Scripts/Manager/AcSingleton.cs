@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// 매니저 싱글톤: 처음 부를 때 한 번 만든다. MonoBehaviour 매니저는 씬이 바뀌어도 남는 오브젝트에 붙는다.
+/// 매니저는 엔진 오브젝트라서 Instantiate/Destroy/DontDestroyOnLoad를 바로 쓴다.
 /// </summary>
-public class AcSingleton<T> where T : class, new()
+public class AcSingleton<T> : Object where T : class, new()
 {
 	private static T _instance;
 
