@@ -7,6 +7,10 @@ public interface Lobby_Panel_Interface {
 	bool IsBackkeyException();
 	bool IsStaticPanel();
     bool IsBigPopup();
+	void open();
+	void close();
+	bool IsOpened(bool includeFading = true);
+	string Name();
 }
 public class Lobby_Panel<T> : MonoBehaviour, Lobby_Panel_Interface where T : Lobby_Panel<T> {
 	[Flags]
