@@ -10,6 +10,8 @@ public interface ICursorController
     void Select();
     void Cancel();
     void SetNode(string tag);
+    bool CheckNode(string tag);
+    string GetCurrentNodeTag();
 }
 
 // 내비게이션(길찾기)를 수행하는 조이스틱 컨트롤러 구현하는 클래스
