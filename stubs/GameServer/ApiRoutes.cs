@@ -125,6 +125,12 @@ namespace GameServer
                 a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
                 return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
             });
+            On("GET", "/products/all", (p, a, b) => Ok(new JObject
+            {
+                ["productIds"] = new JArray(Table("product").Select(x => x["productId"])), ["ownCharacters"] = a.characters, ["ownSkins"] = a.skins,
+                ["newProduct"] = new JArray(), ["promotions"] = new JArray(), ["userPromotions"] = new JArray(), ["purchaseHistories"] = new JArray()
+            }));
+            On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value));
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
@@ -205,13 +211,42 @@ namespace GameServer
         private JArray StartCharacters()
         {
             var characters = new JArray();
+            var sold = new HashSet<string>(Table("product").Where(x => (string)x["goods"]?["goodsType"] == "CHARACTER").Select(x => (string)x["goods"]["subType"]));
             foreach (JToken row in Table("character"))
-                characters.Add(new JObject
-                {
-                    ["characterNum"] = characters.Count + 1, ["characterClass"] = row["characterClass"] ?? row["code"],
-                    ["characterGrade"] = 0, ["enhanceExp"] = 0
-                });
+                if (!sold.Contains((string)row["characterNum"]))
+                    characters.Add(Character(characters.Count + 1, (int)row["characterNum"]));
             return characters;
+        }
+
+        private static JObject Character(int characterNum, int characterClass)
+        {
+            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 0, ["enhanceExp"] = 0 };
+        }
+
+        // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here.
+        private JObject Purchase(Account account, string productId)
+        {
+            JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
+            string method = (string)product?["purchaseMethod"];
+            if (method != "GEM" && method != "GOLD")
+                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+            long price = (long)product["price"];
+            if ((method == "GEM" ? account.gem : account.gold) < price)
+                return Error(method == "GEM" ? ErrorCodes.RACK_OF_GEM : ErrorCodes.RACK_OF_GOLD, "not enough " + method);
+            if (method == "GEM")
+                account.gem -= price;
+            else
+                account.gold -= price;
+            JToken goods = product["goods"];
+            if ((string)goods["goodsType"] == "CHARACTER")
+                account.characters.Add(Character(account.characters.Count + 1, (int)goods["subType"]));
+            else if ((string)goods["goodsType"] == "CHARACTER_SKIN")
+                account.skins.Add(new JObject { ["characterSkinType"] = (int)goods["subType"] });
+            return Ok(new JObject
+            {
+                ["userAsset"] = new JObject { ["gold"] = account.gold, ["gem"] = account.gem },
+                ["provideResult"] = new JObject { ["goods"] = goods }
+            });
         }
 
         private bool NicknameTaken(string nickname)

@@ -5,9 +5,12 @@ namespace GameServer
     public static class ErrorCodes
     {
         public const int OK = 200;
+        public const int NOT_PURCHASABLE_GOODS = 45;
         public const int NO_RUNNING_BATTLE_EXISTS = 57;
         public const int NO_USER_EXISTS = 58;
         public const int PAYMENT_INVALID_RECEIPT = 63;
+        public const int RACK_OF_GEM = 77;
+        public const int RACK_OF_GOLD = 78;
         public const int SESSION_EXPIRED = 83;
         public const int UNAVAILABLE_NICKNAME = 96;
 
