@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BlackSurvival.Map.Model;
 using BlackSurvival.Model;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 public class AcUIL_NickChangePopup : AcUIPopup
 {
