@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
-<<<<<<< HEAD
-=======
 using static PerkApi;
->>>>>>> ui
 using UnityEngine;
 
 /// <summary>
