@@ -119,7 +119,7 @@ namespace Scenario.ScenarioMethods.Tutorial
 
             IngamePanelManager.Instance.openAllStaticPanel();
             MonoBehaviourInstance<PanelStatusIcon>.inst.InitSkillContext();
-            Ingame_Panel<Ingame_Basic>.inst.SetExpPercent(0);
+            Ingame_Panel<Ingame_Basic>.inst.SetExpPercent(0, false);
 
             MonoBehaviourInstance<SearchManager>.inst.Ready();
 
