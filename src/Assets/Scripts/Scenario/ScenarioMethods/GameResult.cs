@@ -22,11 +22,11 @@ namespace Scenario.ScenarioMethods
             switch (context.GetValue("result"))
             {
                 case "win":
-                    Ingame_Panel<Ingame_Result>.inst.SetResultSenario(true, false);
+                    Ingame_Panel<Ingame_Result>.inst.SetResultSenario(true, false, null);
                     Ingame_Panel<GameWinEffect>.inst.GameWin(null, 1);
                     break;
                 case "lose":
-                    Ingame_Panel<Ingame_Result>.inst.SetResultSenario(false, false);
+                    Ingame_Panel<Ingame_Result>.inst.SetResultSenario(false, false, null);
                     Ingame_Panel<GameOverEffect>.inst.GameLose();
                     break;
                 default:
