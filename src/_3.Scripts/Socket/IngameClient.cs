@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BlackSurvival.Model;
+using BlackSurvival.Model.Spectator;
 using Neptune.WebSocket;
 using Newtonsoft.Json;
 using UnityEngine;
