@@ -213,8 +213,11 @@ namespace GameServer
             var characters = new JArray();
             var sold = new HashSet<string>(Table("product").Where(x => (string)x["goods"]?["goodsType"] == "CHARACTER").Select(x => (string)x["goods"]["subType"]));
             foreach (JToken row in Table("character"))
-                if (!sold.Contains((string)row["characterNum"]))
-                    characters.Add(Character(characters.Count + 1, (int)row["characterNum"]));
+            {
+                JToken characterClass = row["characterClass"] ?? row["characterNum"];
+                if (!sold.Contains((string)characterClass))
+                    characters.Add(Character(characters.Count + 1, (int)characterClass));
+            }
             return characters;
         }
 
