@@ -16,7 +16,6 @@ public class ItemData
     public MapType mapType;
     public int material1;
     public int material2;
-    public List<int> synthesizableItemList;
     public List<int> childItemList;
     public int initialBundleQty = 1;
     public int randomQuantity;
@@ -38,7 +37,7 @@ public class ItemData
 
     public Texture GetIconTexture()
     {
-        return AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("Item_{0}", code), true);
+        return GameDB.item.GetIconTexture(code);
     }
 
     public string GetItemName()
@@ -220,21 +219,17 @@ public class ItemData
     // 이 아이템을 재료로 만들 수 있는 상위 아이템들
     public List<ItemData> GetSynthesizableItems()
     {
-        List<ItemData> list = new List<ItemData>();
-        if (synthesizableItemList == null)
-            return list;
-        foreach (int itemCode in synthesizableItemList)
-        {
-            ItemData data = GameDB.item.Find(itemCode);
-            if (data != null)
-                list.Add(data);
-        }
-        return list;
+        return FindSynthesizableItems(mapType);
     }
 
     public bool IsHighRankItem(MapType map)
     {
-        return GetSynthesizableItems().Exists(x => x.IsExsitMaterial(map));
+        return FindSynthesizableItems(map).Count > 0;
+    }
+
+    private List<ItemData> FindSynthesizableItems(MapType map)
+    {
+        return GameDB.item.FindItemsByTypes(map, ItemType.NONE, AcE_WEAPON_TYPE.NONE).FindAll(x => x.GetMaterial1(map) == code || x.GetMaterial2(map) == code);
     }
 
     // 재료 트리 전체 (treeGrade: 이 아이템의 트리 깊이)
