@@ -7,6 +7,17 @@ public class ItemBaseStat
     public float value;
     public ItemOptionData optionData;
 
+    public ItemBaseStat()
+    {
+    }
+
+    public ItemBaseStat(ItemBaseAbility baseAbility, float value)
+    {
+        this.baseAbility = baseAbility;
+        this.value = value;
+        optionData = new ItemOptionData { baseAbility = baseAbility };
+    }
+
     public (string, string) GetItemOptionLable()
     {
         return (optionData.GetPropertyName(), optionData.GetValueText(value));

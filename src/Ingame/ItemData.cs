@@ -25,6 +25,7 @@ public class ItemData
     public float baseOffence;
     public float defence;
     public float activePoint;
+    public float staminaContribution;
     public float valueScore;
     public int makeMasteryPoint;
     public int skillId;
@@ -60,6 +61,16 @@ public class ItemData
         string[] colors = bright ? GradeColors : GradeColorsDark;
         int grade = (int)itemGrade;
         return colors[grade >= 0 && grade < colors.Length ? grade : 0];
+    }
+
+    public string GetDicItemColorName()
+    {
+        return string.Format("[{0}]{1}[-]", GetGradeColor(), GetDicItemName());
+    }
+
+    public Color GetEquipColor()
+    {
+        return NGUIMath.HexToColor(uint.Parse(GetGradeColor() + "FF", System.Globalization.NumberStyles.HexNumber));
     }
 
     public string GetItemColorName()
@@ -132,6 +143,45 @@ public class ItemData
                 return true;
         }
         return false;
+    }
+
+    public bool IsFoodItem()
+    {
+        return itemType == ItemType.HEALTH_FOOD || itemType == ItemType.STAMINA_FOOD;
+    }
+
+    public TopItemType GetTopCategory()
+    {
+        switch (itemType)
+        {
+            case ItemType.WEAPON:
+                return TopItemType.WEAPON;
+            case ItemType.HEAD_PROTECTOR:
+            case ItemType.CHEST_PROTECTOR:
+            case ItemType.ARM_PROTECTOR:
+            case ItemType.LEG_PROTECTOR:
+            case ItemType.TRINKET:
+                return TopItemType.PROTECTOR;
+            case ItemType.HEALTH_FOOD:
+                return TopItemType.HEALTH_FOOD;
+            case ItemType.STAMINA_FOOD:
+                return TopItemType.STAMINA_FOOD;
+            case ItemType.TRAP:
+                return TopItemType.TRAP;
+            default:
+                return IsExsitMaterial(mapType) ? TopItemType.RECIPE : TopItemType.MISC;
+        }
+    }
+
+    public ItemBaseStat GetItemOption(ItemBaseAbility baseAbility)
+    {
+        return properties == null ? null : properties.Find(x => x.baseAbility == baseAbility);
+    }
+
+    // 같은 맵의 같은 종류 아이템들
+    public List<ItemData> GetFindItemsByTypes()
+    {
+        return GameDB.item.FindItemsByTypes(mapType, itemType, weaponType);
     }
 
     public bool IsStackableItem()

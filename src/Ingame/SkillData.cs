@@ -17,6 +17,7 @@ public class SkillData
     public int UISkillId;
     public int coolTime;
     public float castingTime;
+    public float duration;
     public bool PlayerTarget;
     public bool alwaysHit;
     public bool criticalHappen;

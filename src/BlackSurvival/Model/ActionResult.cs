@@ -23,5 +23,7 @@ namespace BlackSurvival.Model
         public WeaponEnhanceResult? weaponEnhanceResult;
         public bool exhaust;
         public float exhaustDamage;
+        public DeadReasonResult deadReasonResult;
+        public float receiveTime;
     }
 }

@@ -37,6 +37,17 @@ namespace BlackSurvival.Model
             SetEnemyInfomation(info);
         }
 
+        public List<EnemyInfomation> GetEnemies(bool includeDead)
+        {
+            List<EnemyInfomation> list = new List<EnemyInfomation>();
+            foreach (EnemyInfomation info in enemyInfos.Values)
+            {
+                if (includeDead || !info.Dead)
+                    list.Add(info);
+            }
+            return list;
+        }
+
         // 그 구역에서 마지막으로 본 살아있는 실험체들
         public List<EnemyInfomation> GetFieldEnemies(int fieldType)
         {

@@ -36,6 +36,12 @@ namespace BlackSurvival.Model
             return this;
         }
 
+        public BattleOptionParam SetHost(bool host)
+        {
+            this.host = host;
+            return this;
+        }
+
         public void SetLocation(string location)
         {
             this.location = location;

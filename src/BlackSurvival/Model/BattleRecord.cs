@@ -9,5 +9,6 @@ namespace BlackSurvival.Model
         public int characterKill;
         public float averageRank;
         public int bestLeaguePoint;
+        public int carnivBattle;
     }
 }

@@ -18,5 +18,23 @@ namespace BlackSurvival.Model
         public int leagueBorder;
         public int researcherTitleCode;
         public bool host;
+        public int rankPlayCount;
+        public long reviveDtm;
+
+        public CharacterClassData CharData
+        {
+            get { return GameDB.character.Find(characterClass); }
+        }
+
+        public bool IsDead()
+        {
+            return characterStatus == CharacterStatus.DEAD;
+        }
+
+        // 부활까지 남은 시간 (ms)
+        public long GetRemainTimeForFinishRevival()
+        {
+            return System.Math.Max(0L, reviveDtm - System.DateTimeOffset.Now.ToUnixTimeMilliseconds());
+        }
     }
 }

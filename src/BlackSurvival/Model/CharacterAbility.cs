@@ -16,6 +16,11 @@ namespace BlackSurvival.Model
         public float defence;
         public bool isAlreadyUsed;
 
+        public bool isDead
+        {
+            get { return health <= 0f; }
+        }
+
         public void UpdateAbility(UpdateInfoSet info)
         {
             level = info.level;

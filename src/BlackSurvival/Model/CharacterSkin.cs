@@ -7,9 +7,15 @@ namespace BlackSurvival.Model
     {
         public int characterSkinType;
         public int characterClass;
+        public int parentSkin;
         public bool owned;
         public bool activeLive2D;
         public SkinEnableType skinEnableType;
         public DateTime enableDtm;
+
+        public bool IsSameChracter(int characterClass)
+        {
+            return this.characterClass == characterClass;
+        }
     }
 }

@@ -18,6 +18,8 @@ namespace BlackSurvival.Model
         public int exp;
         public float health;
         public float maxHealth;
+        public float signedHealth;
+        public List<int> teamBuffList;
         public int weaponType;
         public VeteranGrade veteranGrade;
         public Equipments equipments;
@@ -33,6 +35,11 @@ namespace BlackSurvival.Model
         public bool isSlayer;
         public bool Dead;
         public bool mute;
+
+        public bool IsHaveTeamBuff()
+        {
+            return teamBuffList != null && teamBuffList.Count > 0;
+        }
 
         // 마지막으로 만난 뒤 지난 초
         public int GetLastTime()

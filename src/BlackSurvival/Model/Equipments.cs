@@ -8,6 +8,7 @@ namespace BlackSurvival.Model
     {
         // 키: (int)ItemType
         public Dictionary<int, FieldItem> equips = new Dictionary<int, FieldItem>();
+        public int silencer;
 
         public FieldItem GetEquipItem(ItemType itemType)
         {
@@ -40,6 +41,31 @@ namespace BlackSurvival.Model
         public bool HaveItem(int itemCode)
         {
             return equips.Values.Any(x => x != null && x.item == itemCode);
+        }
+
+        public bool IsEquip(int itemCode)
+        {
+            return HaveItem(itemCode);
+        }
+
+        // 총에만 소음기를 달 수 있다
+        public bool IsUsableSilencer()
+        {
+            return GetEquipedWeaponType() == AcE_WEAPON_TYPE.GUN;
+        }
+
+        public bool IsAvailableSilencer()
+        {
+            return IsUsableSilencer() && silencer != 0;
+        }
+
+        // 소음기를 단다. 이미 같은 소음기가 달려 있으면 true
+        public bool UseSilencer(int silencerCode)
+        {
+            if (silencer == silencerCode)
+                return true;
+            silencer = silencerCode;
+            return false;
         }
 
         public AcE_WEAPON_TYPE GetEquipedWeaponType()

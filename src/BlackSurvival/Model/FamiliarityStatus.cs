@@ -6,6 +6,12 @@ namespace BlackSurvival.Model
         public AcE_WEAPON_TYPE weaponType;
         public float baseFamiliarity;
         public float addFamiliarity;
+        public int masteryRank;
+
+        public float totalFamiliarity
+        {
+            get { return GetFamiliarity(); }
+        }
 
         public float GetFamiliarity()
         {

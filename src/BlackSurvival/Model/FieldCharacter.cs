@@ -12,6 +12,10 @@ namespace BlackSurvival.Model
         public string userLastword;
         public int characterClass;
         public CharacterGrade characterGrade;
+        public int enhanceExp;
+        public int researcherTitleCode;
+        public int reconCount;
+        public DeadReasonResult deadReasonResult;
         public CharacterStatus characterStatus;
         public CharacterStance characterStance;
         public HealthStatus characterHealthStatus;
@@ -41,6 +45,16 @@ namespace BlackSurvival.Model
         public int assistKillCount;
         public int deadCount;
         public bool isSlayer;
+
+        public CharacterClassData CharData
+        {
+            get { return GameDB.character.Find(characterClass); }
+        }
+
+        public bool isDead
+        {
+            get { return characterStatus == CharacterStatus.DEAD; }
+        }
 
         public void FindSkillStatus(int skillId, Action<SkillStatus> found)
         {

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace BlackSurvival.Model
@@ -58,6 +60,37 @@ namespace BlackSurvival.Model
         public string WaeponName
         {
             get { return weapon != 0 ? GameDB.item.GetItemName(weapon) : weaponType.GetName(); }
+        }
+
+        // 공격에 발동한 스킬 이름들
+        public string GetAddSkillsLog()
+        {
+            return JoinSkillNames(x => x.skillActivateType != SkillActivateType.Passive);
+        }
+
+        // 방어에 발동한 패시브 스킬 이름들
+        public string GetAddDefenceSkillLog()
+        {
+            return JoinSkillNames(x => x.skillActivateType == SkillActivateType.Passive);
+        }
+
+        public void GetAddActionLog(Action<string> addLog)
+        {
+            if (fightAddtionalEffectList == null)
+                return;
+            foreach (FightAddtionalEffect effect in fightAddtionalEffectList)
+            {
+                string log = effect.GetAddActionLog();
+                if (!string.IsNullOrEmpty(log))
+                    addLog(log);
+            }
+        }
+
+        private string JoinSkillNames(Func<SkillData, bool> filter)
+        {
+            if (hitSkillList == null)
+                return string.Empty;
+            return string.Join(", ", hitSkillList.Select(x => GameDB.skill.Find(x)).Where(x => x != null && filter(x)).Select(x => x.GetName()));
         }
 
         public Texture2D GetSkin()

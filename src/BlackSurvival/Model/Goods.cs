@@ -9,6 +9,29 @@ namespace BlackSurvival.Model
         public string subType;
         public int amount;
 
+        public Goods()
+        {
+        }
+
+        public Goods(Goods goods)
+        {
+            goodsType = goods.goodsType;
+            subType = goods.subType;
+            amount = goods.amount;
+        }
+
+        public Goods(GoodsType goodsType, string subType, int amount)
+        {
+            this.goodsType = goodsType;
+            this.subType = subType;
+            this.amount = amount;
+        }
+
+        public bool IsTargetAssetType(AssetType assetType)
+        {
+            return goodsType == GoodsType.ASSET && subType == assetType.ToString();
+        }
+
         public int GetIntSubType()
         {
             int value;

@@ -9,6 +9,14 @@ namespace BlackSurvival.Model
         public bool isActivated;
         public DateTime expireDtm;
 
+        public InvenGoods()
+        {
+        }
+
+        public InvenGoods(GoodsType goodsType, string subType, int amount) : base(goodsType, subType, amount)
+        {
+        }
+
         public bool IsHaveGoods(string goodsSubType)
         {
             return subType == goodsSubType && amount > 0;

@@ -28,6 +28,13 @@ namespace BlackSurvival.Model
             return status == FieldStatus.Ban && remainRestrictionCount == 0;
         }
 
+        // 표시할 스킬 아이콘이 없음
+        public bool IsEmpty()
+        {
+            return corpse.Count == 0 && slayers.Count == 0 && mob.Count == 0 && mob_team == 0 && !seekPlace && !peaceZone && !noItemSearchZone
+                && !burnZone && !octagon && !dolls && !torsoPlace && trailStatus == TimeTrailStatus.NONE;
+        }
+
         public void InitFieldStatusSet(FieldStatusSet set)
         {
             fieldStatusSets.RemoveAll(x => x.skillId == set.skillId);

@@ -6,6 +6,7 @@ namespace BlackSurvival.Model
     public class NavPresetGroup
     {
         public long groupId;
+        public int groupNum;
         public string groupName;
         public List<NavPreset> presets = new List<NavPreset>();
     }

@@ -22,6 +22,11 @@ namespace BlackSurvival.Model
             }
         }
 
+        public Color32 GetLabelColor()
+        {
+            return GetBorderColor();
+        }
+
         public Color GetGlowColor()
         {
             Color color = GetBorderColor();

@@ -5,6 +5,7 @@ namespace BlackSurvival.Model
     {
         public string id;
         public string goal;
+        public string desc;
         public string data;
         public bool cleared;
 

@@ -11,7 +11,8 @@ namespace BlackSurvival.Model
         public string killerNickname;
         public int trap;
         public float damage;
-        public float receiveTime;
+        public int enemySkinType;
+        public HealthStatus monsterHealthStatus;
 
         // 조우한 적이 먼저 공격했는지
         public bool EnemyFirstAttck()

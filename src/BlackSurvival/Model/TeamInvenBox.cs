@@ -7,6 +7,15 @@ namespace BlackSurvival.Model
         public int itemCode;
         public FieldItem fieldItem;
 
+        public TeamInvenBox()
+        {
+        }
+
+        public TeamInvenBox(long userNum)
+        {
+            this.userNum = userNum;
+        }
+
         public bool IsEmpty()
         {
             return itemCode == 0 || fieldItem == null;

@@ -5,5 +5,7 @@ namespace BlackSurvival.Model
     {
         public int stage;
         public int ranking;
+        public LeagueBorder leagueBorder;
+        public int tournamentMode;
     }
 }

@@ -19,6 +19,7 @@ namespace BlackSurvival.Model
         public float aliveTime;
         public float damage;
         public float killMob;
+        public float avgPlaySec;
 
         public float GetValue(ChartCategory category)
         {

@@ -18,6 +18,11 @@ public class QuestProgress
         get { return cleared && !rewarded; }
     }
 
+    public DateTime getExpireDtmInUTC()
+    {
+        return expireDtm.ToUniversalTime();
+    }
+
     public bool isExpired()
     {
         return expireDtm != default(DateTime) && expireDtm <= DateTime.Now;

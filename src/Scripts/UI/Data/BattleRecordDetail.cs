@@ -3,6 +3,7 @@ using UnityEngine;
 // 실험체 하나의 시즌 전적
 public class BattleRecordDetail
 {
+    public int battleMode;
     public int characterClass;
     public int characterSkinType;
     public int playCount;
@@ -17,6 +18,9 @@ public class BattleRecordDetail
     public int shiftFieldCount;
     public int topPlayerKillCount;
     public int topMonsterKillCount;
+    public int topActiveSkillCombat;
+    public int topActiveSkillField;
+    public int topPlayerHitDamage;
     public int gainRankPoint;
     public float averageMastery;
 
