@@ -1,0 +1,7 @@
+namespace BlackSurvival.Resource
+{
+    // 안내 음성 재화
+    public class AcAnnounceGoodsResource : AcThumbnailGoodsResource
+    {
+    }
+}
