@@ -8,7 +8,7 @@ namespace BlackSurvival.Model
         public long userNumber;
         public int characterClass;
         public int skinType;
-        public CharacterGrade grade;
+        public int grade;
         public int potentialSkillId;
         public List<int> perkList;
     }
