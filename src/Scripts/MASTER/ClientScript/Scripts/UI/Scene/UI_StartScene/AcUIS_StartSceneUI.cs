@@ -196,7 +196,7 @@ public class AcUIS_StartSceneUI : AcUIScene
         {
             // 재 로그인하여 시작하는 튜토리얼
             AcSingleton<AcTutorialManager>.Instance.isTutorial = true;
-            BlackSurvival.Scenario.Ingame.InitScenario();
+            Ingame.InitScenario();
             AcSingleton<AcGameManager>.Instance.ChangeScene(AcE_GAMESCENE_TYPE.PrologueTutorial);
         }
         else
