@@ -12,7 +12,7 @@ public static class Korean
 		new[] { "을", "를" }, new[] { "이", "가" }, new[] { "은", "는" }, new[] { "과", "와" }, new[] { "아", "야" }, new[] { "으로", "로" },
 	};
 
-	public static string ReplaceJosa(string text)
+	public static string ReplaceJosa(this string text)
 	{
 		if (string.IsNullOrEmpty(text))
 			return text;
