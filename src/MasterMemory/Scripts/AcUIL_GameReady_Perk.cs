@@ -1,7 +1,4 @@
-<<<<<<< HEAD
-=======
 using static PerkApi;
->>>>>>> ui
 using UnityEngine;
 
 /// <summary>
