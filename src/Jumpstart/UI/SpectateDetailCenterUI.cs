@@ -5,7 +5,6 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 using BlackSurvival;
 using BlackSurvival.Spectator.Enum;
-using LinqTools;
 
 public class SpectateDetailCenterUI : MonoBehaviour
 {

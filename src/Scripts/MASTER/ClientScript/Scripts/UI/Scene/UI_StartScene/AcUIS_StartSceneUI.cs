@@ -5,7 +5,6 @@ using UnityEngine;
 using BlackSurvival.Model;
 using BlackSurvival;
 
-using LinqTools;
 using System;
 using System.Security.Cryptography;
 using BlackSurvival.Scenario;
@@ -197,7 +196,7 @@ public class AcUIS_StartSceneUI : AcUIScene
         {
             // 재 로그인하여 시작하는 튜토리얼
             AcSingleton<AcTutorialManager>.Instance.isTutorial = true;
-            BlackSurvival.Scenario.Ingame.InitScenario();
+            Ingame.InitScenario();
             AcSingleton<AcGameManager>.Instance.ChangeScene(AcE_GAMESCENE_TYPE.PrologueTutorial);
         }
         else
@@ -234,7 +233,7 @@ public class AcUIS_StartSceneUI : AcUIScene
 
     private void LoadTutorial()
     {
-        ScenarioLoader.Instance.AddScenario(0);
+        Scenario.ScenarioLoader.Instance.AddScenario(0);
         AcSingleton<AcTutorialManager>.Instance.isTutorial = true;
         AcSingleton<EventLogger>.Instance.LogScenarioStart(GameDB.scenario.GetScenario(0));
         Ingame.InitScenario();
