@@ -55,6 +55,18 @@ public static class PlayModeExtension
         return mode.IsTeamMode() ? MapType.TEAM : MapType.LUMIA;
     }
 
+    /// <summary>대기실 설정의 방 모드(RoomMode) 순번.</summary>
+    public static int ConvertPlayMode(this PlayMode mode)
+    {
+        return (int)(mode.IsTeamMode() ? RoomMode.Team : RoomMode.Classic);
+    }
+
+    /// <summary>대기실 설정의 방 모드(RoomMode) 순번의 게임 모드.</summary>
+    public static PlayMode ConvertPlayMode(this int roomMode)
+    {
+        return (RoomMode)roomMode == RoomMode.Team ? PlayMode.TEAM : PlayMode.NORMAL;
+    }
+
     /// <summary>탐색 연출의 시간 배율: 스피드 모드는 절반.</summary>
     public static float GetSearchTimeScale(this PlayMode mode)
     {
