@@ -34,6 +34,10 @@ public class ArchTweenButton : UIButton
 	// 꺼질 때 스프라이트를 회색으로 바꾼다.
 	public bool spriteGrayScale = false;
 
+	// 누르는 동안 색을 바꾸지 않는다 (탭 버튼들).
+	public bool disableColorTween = false;
+	private Color _normalColor = Color.white;
+
 	private bool _isBlock = false;
 	private bool _isColliderEnabled = true;
 	private Vector3 _baseScale = Vector3.one;
@@ -112,8 +116,14 @@ public class ArchTweenButton : UIButton
 
 	void OnPress(bool isPressed)
 	{
-		if (_isColliderEnabled && !_isBlock)
-			transform.localScale = isPressed ? _baseScale * PRESSED_SCALE : _baseScale;
+		if (!_isColliderEnabled || _isBlock)
+			return;
+		transform.localScale = isPressed ? _baseScale * PRESSED_SCALE : _baseScale;
+		if (disableColorTween)
+			return;
+		if (isPressed)
+			_normalColor = color;
+		color = isPressed ? hover : _normalColor;
 	}
 
 	protected override void OnClick()
