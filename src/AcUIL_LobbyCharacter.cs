@@ -17,7 +17,7 @@ public class AcUIL_LobbyCharacter : MonoBehaviour
 
     public void RequestActiveCharacter()
     {
-        CharacterApi.request(CharacterApi.activeCharacter(), (err, res) =>
+        RequestDelegate.request<CharacterApi.ActiveCharacterResult>(CharacterApi.activeCharacter(), (err, res) =>
         {
             if (err != null)
             {

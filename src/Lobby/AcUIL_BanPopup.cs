@@ -22,7 +22,7 @@ public class AcUIL_BanPopup : AcUIPopup
     protected override void _SetData(object data)
     {
         AcSingleton<AcUIManager>.Instance.p_loading.Show(true);
-        CharacterApi.request(CharacterApi.characterBanList(), (err, res) =>
+        RequestDelegate.request<CharacterApi.BanListResult>(CharacterApi.characterBanList(), (err, res) =>
         {
             AcSingleton<AcUIManager>.Instance.p_loading.Show(false);
             if (err != null)

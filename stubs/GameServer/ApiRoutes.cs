@@ -96,6 +96,7 @@ namespace GameServer
             });
             On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = a.characters }));
             On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = a.skins }));
+            On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
             On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));
             On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>

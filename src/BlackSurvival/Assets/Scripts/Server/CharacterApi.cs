@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BlackSurvival.Model;
 using Neptune.Http;
 
@@ -130,6 +131,22 @@ public static class CharacterApi
     public class RecoverResult
     {
         public Character character;
+    }
+
+    public class BanListResult
+    {
+        public List<PlayMode> banModes;
+        public List<int> banCharacters;
+
+        public string GetModeBanDesc()
+        {
+            return string.Join(", ", banModes.Select(x => LocalizationDB.Dynamic(x.ToString())));
+        }
+
+        public string GetCharacterBanDesc(int characterClass)
+        {
+            return banCharacters.Contains(characterClass) ? GameDB.character.Find(characterClass).Name : string.Empty;
+        }
     }
 
     public class EnhanceResult
