@@ -5,6 +5,11 @@ using BlackSurvival.Model;
 /// </summary>
 public static class PlayModeExtension
 {
+    public static string GetName(this PlayMode mode)
+    {
+        return LocalizationDB.Dynamic("PlayMode/" + mode);
+    }
+
     public static bool IsTeamMode(this PlayMode mode)
     {
         return mode == PlayMode.TEAM || mode == PlayMode.TEAM_PRIVATE || mode == PlayMode.SQUAD_RAID;
@@ -48,6 +53,18 @@ public static class PlayModeExtension
     public static MapType GetMapType(this PlayMode mode)
     {
         return mode.IsTeamMode() ? MapType.TEAM : MapType.LUMIA;
+    }
+
+    /// <summary>대기실 설정의 방 모드(RoomMode) 순번.</summary>
+    public static int ConvertPlayMode(this PlayMode mode)
+    {
+        return (int)(mode.IsTeamMode() ? RoomMode.Team : RoomMode.Classic);
+    }
+
+    /// <summary>대기실 설정의 방 모드(RoomMode) 순번의 게임 모드.</summary>
+    public static PlayMode ConvertPlayMode(this int roomMode)
+    {
+        return (RoomMode)roomMode == RoomMode.Team ? PlayMode.TEAM : PlayMode.NORMAL;
     }
 
     /// <summary>탐색 연출의 시간 배율: 스피드 모드는 절반.</summary>
