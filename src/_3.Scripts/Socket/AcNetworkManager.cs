@@ -58,14 +58,16 @@ public class AcNetworkManager : AcSingleton<AcNetworkManager>
         LobbyApi.RequestCheckRunningBattle(callback);
     }
 
+    // 모드의 입장 가능 시간 확인
     public void CheckModeEnable(PlayMode playMode, System.Action<bool> callback)
     {
-        RequestDelegate.request<List<GameModeStatus>>(BattleApi.IsEnterableBetaMode(), (err, res) =>
+        RequestDelegate.request<BattleApi.BattleEnterableResult>(BattleApi.IsEnterableBetaMode(), (err, res) =>
         {
-            GameModeStatus status = (err != null || res == null) ? null : res.Find(x => x.mode == (int)playMode);
-            bool isEnterable = err == null && (status == null || !status.IsExpired());
-            if (!isEnterable)
-                AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("현재 입장할 수 없는 모드입니다.");
+            string desc = string.Empty;
+            bool isEnterable = err == null && res != null && res.timeRange != null && res.timeRange.IsEnterableTime(out desc);
+            if (!isEnterable && !string.IsNullOrEmpty(desc))
+                AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText(desc);
+            AcLogger.Log("[AcNetworkManager.CheckModeEnable] {0} : {1}", playMode, isEnterable);
             callback(isEnterable);
         });
     }
