@@ -3,7 +3,6 @@
 /// </summary>
 public class BackgroundType
 {
-    public int p_code { get; set; }
     public string p_type { get; set; }
     public bool p_hasFurniture { get; set; }
 }

@@ -3,6 +3,5 @@
 /// </summary>
 public class BgmType
 {
-    public string p_type { get; set; }
     public string p_fileName { get; set; }
 }

@@ -3,6 +3,5 @@
 /// </summary>
 public class LanternType
 {
-    public string p_type { get; set; }
     public string p_texture { get; set; }
 }

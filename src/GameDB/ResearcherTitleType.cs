@@ -4,7 +4,6 @@
 public class ResearcherTitleType
 {
     public int p_code { get; set; }
-    public string p_type { get; set; }
     public string p_texture { get; set; }
 
     public string GetTitleLabelSpriteName()

@@ -3,7 +3,5 @@ namespace BlackSurvival.Model
     // 서버가 알려주는 최신 에셋 번들
     public class AssetBundle
     {
-        public string name;
-        public int version;
     }
 }

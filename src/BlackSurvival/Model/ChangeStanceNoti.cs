@@ -1,8 +1,7 @@
 namespace BlackSurvival.Model
 {
-    // 서버가 바꾼 내 태세
+    // 서버가 내 태세를 바꿈
     public class ChangeStanceNoti
     {
-        public CharacterStance characterStance;
     }
 }

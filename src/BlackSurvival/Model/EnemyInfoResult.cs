@@ -1,9 +1,7 @@
-using System.Collections.Generic;
-
 namespace BlackSurvival.Model
 {
+    // 적 정보 목록 알림
     public class EnemyInfoResult
     {
-        public List<EnemyInfomation> enemyInfomationList;
     }
 }

@@ -10,7 +10,6 @@ namespace BlackSurvival.Model
             DISAPPEAR,
         }
 
-        public string nickName;
         public TargetDiappearType targetDisappearType;
     }
 }

@@ -3,6 +3,5 @@ namespace BlackSurvival.Model
     public class FieldMonster
     {
         public Monster monster;
-        public int fieldType;
     }
 }

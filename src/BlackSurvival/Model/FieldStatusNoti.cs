@@ -3,7 +3,6 @@ namespace BlackSurvival.Model
     // 구역 효과가 켜지거나 꺼짐
     public class FieldStatusNoti
     {
-        public int fieldType;
         public FieldStatusSet fieldStatusSet;
 
         public FieldStatusNoti()

@@ -1,10 +1,7 @@
 namespace BlackSurvival.Model
 {
-    // 우편함의 우편 한 통
+    // 우편함의 우편 (목록만 받는다)
     public class Mail
     {
-        public long mailNum;
-        public string title;
-        public Goods goods;
     }
 }

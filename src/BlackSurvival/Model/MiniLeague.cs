@@ -6,12 +6,10 @@ namespace BlackSurvival.Model
         public class LeagueUser
         {
             public long? groupId;
-            public int point;
         }
 
         public class Group
         {
-            public long groupId;
             public bool rewardable;
 
             public bool IsExistReward()

@@ -4,7 +4,6 @@ namespace BlackSurvival.Model
     public class Notice
     {
         public int id;
-        public string title;
         public string imageUrl;
     }
 }

@@ -3,7 +3,5 @@ namespace BlackSurvival.Model
     // 팀원 부활 진행
     public class ReviveProgressNoti
     {
-        public string nickName;
-        public float progress;
     }
 }

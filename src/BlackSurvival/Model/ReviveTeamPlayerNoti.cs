@@ -3,6 +3,5 @@ namespace BlackSurvival.Model
     // 팀원 부활
     public class ReviveTeamPlayerNoti
     {
-        public string nickName;
     }
 }

@@ -3,7 +3,5 @@ namespace BlackSurvival.Model
     // 팀원의 탐색 결과
     public class UpdateTeamSearchResultNoti
     {
-        public long userNum;
-        public BattleSearchResultType searchResultType;
     }
 }
