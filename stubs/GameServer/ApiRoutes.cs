@@ -253,6 +253,26 @@ namespace GameServer
             });
         }
 
+        // What a player is told when the game starts: the character in the first area, the first restriction countdown.
+        public JObject StartGame(Account account)
+        {
+            JToken character = account?.ActiveCharacter();
+            JToken classRow = Table("character").FirstOrDefault(x => character != null && (int)(x["characterClass"] ?? x["characterNum"]) == (int)character["characterClass"]);
+            JToken firstField = Table("fieldType").FirstOrDefault();
+            JToken restriction = Table("fieldRestriction").FirstOrDefault();
+            return new JObject
+            {
+                ["userNum"] = account?.userNum, ["userNick"] = account?.nickname,
+                ["fieldType"] = firstField?["code"], ["fieldRestrictRemainSec"] = restriction?["durations"]?.FirstOrDefault(),
+                ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
+                ["fieldCharacter"] = new JObject
+                {
+                    ["userNum"] = account?.userNum, ["userNickname"] = account?.nickname, ["characterClass"] = character?["characterClass"],
+                    ["characterAbility"] = classRow?["ability"]?.FirstOrDefault(), ["skillStatusList"] = new JArray(), ["perkIdList"] = new JArray()
+                }
+            };
+        }
+
         private bool NicknameTaken(string nickname)
         {
             lock (_accounts)

@@ -68,7 +68,16 @@ namespace GameServer
                     return Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
                 case "joinMatchedRoom":
                     session.Account = _server.Api.Find((long)param["userNum"]);
-                    return Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
+                    JObject joined = Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
+                    session.NotifyAfterReply("startGame", _server.Api.StartGame(session.Account));
+                    return joined;
+                case "startRoom":
+                    foreach (SocketSession member in Sessions(x => x.Kind == SocketKind.Battle && x.RoomKey != null && x.RoomKey == session.RoomKey))
+                        if (member == session)
+                            session.NotifyAfterReply("startGame", _server.Api.StartGame(session.Account));
+                        else
+                            member.Notify("startGame", _server.Api.StartGame(member.Account)).Wait();
+                    return Reply(new JObject());
                 case "chat":
                     foreach (SocketSession other in RoomMates(session))
                         other.Notify("userChat", new JObject { ["userNick"] = session.Account?.nickname, ["message"] = param["message"], ["chatType"] = param["chatType"], ["chatSubType"] = param["chatSubType"] }).Wait();
