@@ -273,6 +273,11 @@ namespace GameServer
             };
         }
 
+        public JToken Field(int code)
+        {
+            return Table("fieldType").FirstOrDefault(x => (int)x["code"] == code);
+        }
+
         private bool NicknameTaken(string nickname)
         {
             lock (_accounts)

@@ -1,5 +1,5 @@
 // Stand-in for the BlackSurvival game server: the error codes and actions it answers with, as the client's
-// BlackSurvival.Model.ErrorType and ErrorAction number them.
+// BlackSurvival.Model.ErrorType, BattleActionErrorType and ErrorAction number them.
 namespace GameServer
 {
     public static class ErrorCodes
@@ -13,6 +13,8 @@ namespace GameServer
         public const int RACK_OF_GOLD = 78;
         public const int SESSION_EXPIRED = 83;
         public const int UNAVAILABLE_NICKNAME = 96;
+
+        public const int NOT_ALLOWED_FIELD_TYPE = 23;
 
         public const int ACTION_NONE = 0;
         public const int ACTION_LOGIN = 4;

@@ -69,15 +69,23 @@ namespace GameServer
                 case "joinMatchedRoom":
                     session.Account = _server.Api.Find((long)param["userNum"]);
                     JObject joined = Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
-                    session.NotifyAfterReply("startGame", _server.Api.StartGame(session.Account));
+                    StartGame(session, session);
                     return joined;
                 case "startRoom":
                     foreach (SocketSession member in Sessions(x => x.Kind == SocketKind.Battle && x.RoomKey != null && x.RoomKey == session.RoomKey))
-                        if (member == session)
-                            session.NotifyAfterReply("startGame", _server.Api.StartGame(session.Account));
-                        else
-                            member.Notify("startGame", _server.Api.StartGame(member.Account)).Wait();
+                        StartGame(member, session);
                     return Reply(new JObject());
+                case "moveMap":
+                    int target = (int)param["fieldType"];
+                    if (!(_server.Api.Field(session.FieldType)?["nearField"]?.Values<int>().Contains(target) ?? false))
+                        return new JObject { ["code"] = ErrorCodes.NOT_ALLOWED_FIELD_TYPE, ["msg"] = "not a near field" };
+                    session.FieldType = target;
+                    return Reply(new JObject { ["me"] = Me(session), ["restrictRemainSec"] = 0, ["shiftFieldCoolTime"] = 0 });
+                case "startSearch":
+                    var items = new JArray();
+                    foreach (JProperty item in (_server.Api.Field(session.FieldType)?["fixedItems"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+                        items.Add(new JObject { ["fieldItemCode"] = Guid.NewGuid().ToString("N"), ["item"] = int.Parse(item.Name), ["quantity"] = item.Value });
+                    return Reply(new JObject { ["me"] = Me(session), ["searchResultType"] = items.Count > 0 ? "FIND_FIELD_ITEM" : "NONE", ["itemList"] = items });
                 case "chat":
                     foreach (SocketSession other in RoomMates(session))
                         other.Notify("userChat", new JObject { ["userNick"] = session.Account?.nickname, ["message"] = param["message"], ["chatType"] = param["chatType"], ["chatSubType"] = param["chatSubType"] }).Wait();
@@ -111,6 +119,21 @@ namespace GameServer
                 ["characters"] = new JArray(room.Where(x => x.Account?.ActiveCharacter() != null).Select(x => x.Account.ActiveCharacter())),
                 ["userPerkListMap"] = new JObject(), ["userTitleListMap"] = new JObject()
             });
+        }
+
+        private void StartGame(SocketSession member, SocketSession requester)
+        {
+            JObject myInfo = _server.Api.StartGame(member.Account);
+            member.FieldType = (int?)myInfo["fieldType"] ?? 0;
+            if (member == requester)
+                member.NotifyAfterReply("startGame", myInfo);
+            else
+                member.Notify("startGame", myInfo).Wait();
+        }
+
+        private JToken Me(SocketSession session)
+        {
+            return _server.Api.StartGame(session.Account)["fieldCharacter"];
         }
 
         private List<SocketSession> RoomMates(SocketSession session)

@@ -21,6 +21,7 @@ namespace GameServer
         public SocketKind Kind { get; private set; }
         public Account Account { get; set; }
         public string RoomKey { get; set; }
+        public int FieldType { get; set; }
 
         public SocketSession(SocketKind kind, WebSocket socket)
         {
