@@ -16,7 +16,6 @@ public class ItemData
     public MapType mapType;
     public int material1;
     public int material2;
-    public List<int> synthesizableItemList;
     public List<int> childItemList;
     public int initialBundleQty = 1;
     public int randomQuantity;
@@ -26,6 +25,7 @@ public class ItemData
     public float baseOffence;
     public float defence;
     public float activePoint;
+    public float staminaContribution;
     public float valueScore;
     public int makeMasteryPoint;
     public int skillId;
@@ -38,7 +38,7 @@ public class ItemData
 
     public Texture GetIconTexture()
     {
-        return AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("Item_{0}", code), true);
+        return GameDB.item.GetIconTexture(code);
     }
 
     public string GetItemName()
@@ -61,6 +61,16 @@ public class ItemData
         string[] colors = bright ? GradeColors : GradeColorsDark;
         int grade = (int)itemGrade;
         return colors[grade >= 0 && grade < colors.Length ? grade : 0];
+    }
+
+    public string GetDicItemColorName()
+    {
+        return string.Format("[{0}]{1}[-]", GetGradeColor(), GetDicItemName());
+    }
+
+    public Color GetEquipColor()
+    {
+        return NGUIMath.HexToColor(uint.Parse(GetGradeColor() + "FF", System.Globalization.NumberStyles.HexNumber));
     }
 
     public string GetItemColorName()
@@ -133,6 +143,45 @@ public class ItemData
                 return true;
         }
         return false;
+    }
+
+    public bool IsFoodItem()
+    {
+        return itemType == ItemType.HEALTH_FOOD || itemType == ItemType.STAMINA_FOOD;
+    }
+
+    public TopItemType GetTopCategory()
+    {
+        switch (itemType)
+        {
+            case ItemType.WEAPON:
+                return TopItemType.WEAPON;
+            case ItemType.HEAD_PROTECTOR:
+            case ItemType.CHEST_PROTECTOR:
+            case ItemType.ARM_PROTECTOR:
+            case ItemType.LEG_PROTECTOR:
+            case ItemType.TRINKET:
+                return TopItemType.PROTECTOR;
+            case ItemType.HEALTH_FOOD:
+                return TopItemType.HEALTH_FOOD;
+            case ItemType.STAMINA_FOOD:
+                return TopItemType.STAMINA_FOOD;
+            case ItemType.TRAP:
+                return TopItemType.TRAP;
+            default:
+                return IsExsitMaterial(mapType) ? TopItemType.RECIPE : TopItemType.MISC;
+        }
+    }
+
+    public ItemBaseStat GetItemOption(ItemBaseAbility baseAbility)
+    {
+        return properties == null ? null : properties.Find(x => x.baseAbility == baseAbility);
+    }
+
+    // 같은 맵의 같은 종류 아이템들
+    public List<ItemData> GetFindItemsByTypes()
+    {
+        return GameDB.item.FindItemsByTypes(mapType, itemType, weaponType);
     }
 
     public bool IsStackableItem()
@@ -220,21 +269,17 @@ public class ItemData
     // 이 아이템을 재료로 만들 수 있는 상위 아이템들
     public List<ItemData> GetSynthesizableItems()
     {
-        List<ItemData> list = new List<ItemData>();
-        if (synthesizableItemList == null)
-            return list;
-        foreach (int itemCode in synthesizableItemList)
-        {
-            ItemData data = GameDB.item.Find(itemCode);
-            if (data != null)
-                list.Add(data);
-        }
-        return list;
+        return FindSynthesizableItems(mapType);
     }
 
     public bool IsHighRankItem(MapType map)
     {
-        return GetSynthesizableItems().Exists(x => x.IsExsitMaterial(map));
+        return FindSynthesizableItems(map).Count > 0;
+    }
+
+    private List<ItemData> FindSynthesizableItems(MapType map)
+    {
+        return GameDB.item.FindItemsByTypes(map, ItemType.NONE, AcE_WEAPON_TYPE.NONE).FindAll(x => x.GetMaterial1(map) == code || x.GetMaterial2(map) == code);
     }
 
     // 재료 트리 전체 (treeGrade: 이 아이템의 트리 깊이)
