@@ -5,9 +5,6 @@ using UnityEngine;
 // 아이템 테이블의 한 줄 (GameDB.item)
 public class ItemData
 {
-    private static readonly string[] GradeColors = { "FFFFFF", "FFFFFF", "9CD35B", "4FA5FF", "C77DFF", "FFB43F", "FF5A5A", "D8D8D8" };
-    private static readonly string[] GradeColorsDark = { "505050", "505050", "3E7A1E", "1F5FB3", "7A2FB3", "B36F00", "B31E1E", "7A7A7A" };
-
     public int code;
     public ItemType itemType;
     public ItemSubType itemSubType;
@@ -56,11 +53,24 @@ public class ItemData
         return LocalizationDB.Dynamic(string.Format("Item/Desc/{0}", code));
     }
 
+    // 등급 색 (NGUI 색 코드). bright 가 아니면 어두운 배경용
     public string GetGradeColor(bool bright = true)
     {
-        string[] colors = bright ? GradeColors : GradeColorsDark;
-        int grade = (int)itemGrade;
-        return colors[grade >= 0 && grade < colors.Length ? grade : 0];
+        switch (itemGrade)
+        {
+            case ItemGrade.UNCOMMON:
+                return bright ? "9CD35B" : "3E7A1E";
+            case ItemGrade.RARE:
+                return bright ? "4FA5FF" : "1F5FB3";
+            case ItemGrade.EPIC:
+                return bright ? "C77DFF" : "7A2FB3";
+            case ItemGrade.HERO:
+                return bright ? "FFB43F" : "B36F00";
+            case ItemGrade.LEGEND:
+                return bright ? "FF5A5A" : "B31E1E";
+            default:
+                return bright ? "FFFFFF" : "505050";
+        }
     }
 
     public string GetDicItemColorName()

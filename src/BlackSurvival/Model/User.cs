@@ -61,10 +61,9 @@ namespace BlackSurvival.Model
             }
         }
 
-        // 육식 리그(여우 이상)
         public bool IsCarnivorousLeague()
         {
-            return league >= League.FOX2;
+            return !league.IsHerbivoreLeague();
         }
 
         public SkillData GetActivatedPotentialSkillData()
