@@ -97,7 +97,8 @@ namespace BlackSurvival.Model
 
         public int GetVeteranGradeByWeaponType(AcE_WEAPON_TYPE weaponType)
         {
-            return (int)GameDB.battle.GetMasteryRankDataByWeaponType(weaponType, GetFamiliarity(weaponType)).grade;
+            CharacterMasteryRankData data = GameDB.battle.GetMasteryRankDataByWeaponType(weaponType, GetFamiliarity(weaponType));
+            return data != null ? (int)data.grade : (int)VeteranGrade.NONE;
         }
     }
 }
