@@ -29,8 +29,6 @@ namespace GameServer
         private readonly string _dataFolder = Path.Combine(AppContext.BaseDirectory, "GameData");
         private long _lastUserNum = 10000;
 
-        public List<string> Requests { get; } = new List<string>();
-
         public ApiRoutes(Server server)
         {
             _server = server;
@@ -151,8 +149,6 @@ namespace GameServer
 
         public string Answer(string method, string path, string session, string body, out int status)
         {
-            lock (Requests)
-                Requests.Add(method + " " + path);
             foreach (Route route in _routes)
             {
                 Match match = route.path.Match(path);
