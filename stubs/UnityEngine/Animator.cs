@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Animator (Unity engine): keeps the state played and the parameters set; no clips run
-// here, so a played state counts as finished at once.
+// Stand-in for UnityEngine.Animator (Unity engine): keeps the state played and the parameters set; no controller
+// layers or clips exist here, so a played state counts as finished at once.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -25,6 +25,7 @@ namespace UnityEngine
 		public void StopPlayback() { }
 		public void Rebind() { _state = null; }
 		public void SetLayerWeight(int layerIndex, float weight) { }
+		public int GetLayerIndex(string layerName) { return -1; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(_state); }
 
 		public void SetBool(string name, bool value) { _params[name] = value; }
