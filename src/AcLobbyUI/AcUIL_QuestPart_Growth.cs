@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BlackSurvival;
 using BlackSurvival.Model;
 using UnityEngine;
-using ContextLobby.QuestState.API;
 
 public class AcUIL_QuestPart_Growth : AcUIPart
 {				

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BlackSurvival;
 using BlackSurvival.Model;
 using UnityEngine;
-using ContextLobby.QuestState.API;
 
 public class AcUIL_QuestPart_Weekly : AcUIPart
 {

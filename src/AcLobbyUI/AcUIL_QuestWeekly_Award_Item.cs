@@ -1,5 +1,4 @@
 using BlackSurvival;
-using ContextLobby.QuestState.API;
 using UnityEngine;
 
 public class AcUIL_QuestWeekly_Award_Item : MonoBehaviour

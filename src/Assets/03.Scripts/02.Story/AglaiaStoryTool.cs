@@ -1,4 +1,3 @@
-using AglaiaPass.Story;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using BlackSurvival;
-using BlackSurvival.Game;
 using BlackSurvival.Model;
 using UnityEngine;
 

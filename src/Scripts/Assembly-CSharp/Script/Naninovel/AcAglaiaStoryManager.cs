@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AglaiaPass.Story;
 using BlackSurvival.Model;
 using DG.Tweening;
 using Naninovel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
-using AglaiaPass.Story;
 using BlackSurvival.Model;
 using DG.Tweening;
 using Naninovel;

@@ -1,4 +1,3 @@
-using Scenario.ScenarioUI;
 using UnityEngine;
 
 namespace Scenario.ScenarioMethods.Tutorial

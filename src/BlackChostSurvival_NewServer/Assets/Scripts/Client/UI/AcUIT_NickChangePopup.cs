@@ -1,4 +1,3 @@
-using AglaiaPass.Story;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using BlackSurvival.Model;
 using static PerkApi;
-using EnumDefinition;
 
 public class AcUIL_GameReadySetting_Perk_Item : AcUIScrollViewItem {
     #region Object Define

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EnumDefinition;
 using BlackSurvival.Model;
 
 public class AcUIL_GameReadySetting_Potential_Popup : AcUIPopup
