@@ -120,7 +120,7 @@ public class AcUIL_LobbyBackground : MonoBehaviour
         theme.bgSubType = _roomBackgroundType.p_type;
         
         AcSingleton<AcUIManager>.Instance.p_loading.Show(true);
-        InvenApi.request(InvenApi.SaveLab(theme), (err, res) =>
+        RequestDelegate.request<InvenApi.LabResult>(InvenApi.SaveLab(theme), (err, res) =>
         {
             AcSingleton<AcUIManager>.Instance.p_loading.Show(false);
             if (err != null)

@@ -27,9 +27,9 @@ namespace Neptune.Http
             return Create("GET", url, body);
         }
 
-        public static HttpRequest Post(string url, object body = null)
+        public static HttpRequest Post(string url, object body = null, Dictionary<string, string> headers = null)
         {
-            return Create("POST", url, body);
+            return Create("POST", url, body, headers);
         }
 
         public static HttpRequest Put(string url, object body = null)
@@ -42,12 +42,14 @@ namespace Neptune.Http
             return Create("DELETE", url, body);
         }
 
-        private static HttpRequest Create(string method, string url, object body)
+        private static HttpRequest Create(string method, string url, object body, Dictionary<string, string> requestHeaders = null)
         {
             var headers = new Dictionary<string, string>(_headers);
-            if (_hostHeaders.TryGetValue(new Uri(url).Host, out var hostHeaders))
-                foreach (var header in hostHeaders)
-                    headers[header.Key] = header.Value;
+            _hostHeaders.TryGetValue(new Uri(url).Host, out var hostHeaders);
+            foreach (var extra in new[] { hostHeaders, requestHeaders })
+                if (extra != null)
+                    foreach (var header in extra)
+                        headers[header.Key] = header.Value;
             return new HttpRequest(method, url, body == null ? null : JsonConvert.SerializeObject(body), headers);
         }
     }

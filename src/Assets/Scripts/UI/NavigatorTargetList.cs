@@ -116,7 +116,7 @@ public class NavigatorTargetList : MonoBehaviour {
             presetGroups = AcSingleton<AcPlayerInfo>.Instance.p_presetGroups;
             if (presetGroups == null)
             {
-                NavPresetApi.list().request(delegate (RequestDelegateError err, NavPresetApi.listResult res)
+                RequestDelegate.request(NavPresetApi.list(), delegate (RequestDelegateError err, NavPresetApi.listResult res)
                 {
                     if (err != null)
                     {
