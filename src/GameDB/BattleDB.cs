@@ -30,6 +30,11 @@ public class BattleDB
         return _masteryRanks.FindLast(x => x.weaponType == weaponType && x.minFamiliarity <= familiarity).data;
     }
 
+    public CharacterMasteryRankData GetMasteryRankDataByWeaponType(AcE_WEAPON_TYPE weaponType, VeteranGrade grade)
+    {
+        return _masteryRanks.Find(x => x.weaponType == weaponType && x.data.grade == grade).data;
+    }
+
     public CharacterStanceData GetStanceData(int stance)
     {
         CharacterStanceData data;

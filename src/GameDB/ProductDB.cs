@@ -124,6 +124,14 @@ public class ProductDB
     public BgmType FindBGM(string subType) { return Get(_bgms, subType); }
     public LanternType FindLantern(string subType) { return Get(_lanterns, subType); }
     public ResearcherTitleType FindResearcherTitle(string subType) { return Get(_researcherTitles, subType); }
+
+    public ResearcherTitleType FindResearcherTitle(int code)
+    {
+        foreach (ResearcherTitleType title in _researcherTitles.Values)
+            if (title.p_code == code)
+                return title;
+        return null;
+    }
     public PotentialSkillData FindPotentialSkillData(string subType) { return Get(_potentialSkills, subType); }
     public PackData FindPackData(string subType) { return Get(_packs, subType); }
 }

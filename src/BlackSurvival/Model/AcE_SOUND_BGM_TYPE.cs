@@ -1,7 +1,7 @@
 namespace BlackSurvival.Model
 {
-	public enum AcE_SOUND_BGM_TYPE
+	public static class AcE_SOUND_BGM_TYPE
 	{
-		SPEC_NORMAL
+		public const string SPEC_NORMAL = "SPEC_NORMAL";
 	}
 }

@@ -11,6 +11,11 @@ namespace BlackSurvival.Model
             return false;
         }
         
+        public static BattleSearchResultType FindType(this BattleSearchResultType type)
+        {
+            return type;
+        }
+
         public static BattleSearchResultType FindType(string param)
         {
             try

@@ -9,7 +9,7 @@ namespace BlackSurvival.Model
         private const string ETC_CODE = "etc";
 
         //컨셉
-        public static bool IsConceptType(string conceptCode)
+        public static bool IsConceptType(this string conceptCode)
         {
             if (Enum.IsDefined(typeof(ConceptType), conceptCode))
             {

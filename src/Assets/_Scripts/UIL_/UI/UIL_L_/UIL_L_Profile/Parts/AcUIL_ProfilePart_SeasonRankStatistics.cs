@@ -87,7 +87,7 @@ public class AcUIL_ProfilePart_SeasonRankStatistics : AcUIL_ProfilePart
             {
                 // 캐싱
                 _cachingBattleRecordResult = res;
-                _cachingCurrentLeagueInfo  = res.GetLeagueAverageRadarInfo(GameDB.league.GetLeagueByPoint(res.battleRecord.bestLeaguePoint));
+                _cachingCurrentLeagueInfo  = res.GetLeagueAverageRadarInfo((League)GameDB.league.GetLeagueByPoint(res.battleRecord.bestLeaguePoint));
                 _cachingMyInfo             =  res.GetMyAverageRadarInfo();
 
                 _leagueRadar.SetData(RadarChart.ChartType.LeagueAverage, RadarChart.RadarSize.SeasonReview, _cachingCurrentLeagueInfo);
