@@ -4,6 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using BlackSurvival;
+using BlackSurvival.Model;
 using BlackSurvival.Spectator.Enum;
 
 public class SpectateDetailCenterUI : MonoBehaviour
