@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BlackSurvival.Model;
 
 /// <summary>
@@ -26,7 +27,7 @@ public class AcUIL_TechnologyGacha : AcUIScene
         AcSingleton<AcPurchaseManager>.Instance.Purchase(product, result =>
         {
             if (result != null && result.provideResult != null)
-                _productQueue.PlayGacha(result.provideResult);
+                _productQueue.PlayGacha(new List<ProvideResult> { result.provideResult });
         });
     }
 }
