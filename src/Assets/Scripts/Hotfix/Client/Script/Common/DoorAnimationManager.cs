@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -26,6 +27,21 @@ public class DoorAnimationManager : MonoBehaviour
     public void PlayEnd()
     {
         _animator.Play("End");
+    }
+
+    /// <summary>
+    /// ms 밀리초 뒤에 type 애니메이션을 튼다.
+    /// </summary>
+    public void PlayAnimation(string type, float ms)
+    {
+        gameObject.SetActive(true);
+        StartCoroutine(PlayLater(type, ms / 1000f));
+    }
+
+    private IEnumerator PlayLater(string type, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        _animator.Play(type);
     }
 
     public void ChangeLabel(string text)
