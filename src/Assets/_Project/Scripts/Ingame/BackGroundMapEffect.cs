@@ -17,6 +17,7 @@ public class BackGroundMapEffect : MonoBehaviourInstance<BackGroundMapEffect>
     private const float SEARCH_ZOOM = 1.1f;
     private const float SHAKE_TIME = 0.3f;
     private const float SHAKE_DISTANCE = 20f;
+    private static readonly Color BLUR_COLOR = new Color(0.7f, 0.7f, 0.7f, 1f);
 
     private SequenceBackground _sequence;
     private UITexture _background;
@@ -85,6 +86,28 @@ public class BackGroundMapEffect : MonoBehaviourInstance<BackGroundMapEffect>
     public void RotateEffect(float angle)
     {
         transform.DOPunchRotation(new Vector3(0, 0, angle), SHAKE_TIME);
+    }
+
+    /// <summary>
+    /// 전투 중에는 배경을 흐리게 가라앉힌다.
+    /// </summary>
+    public void SetBlurEffect(bool isOn)
+    {
+        _background.color = isOn ? BLUR_COLOR : Color.white;
+    }
+
+    public void SetColorDark()
+    {
+        _background.color = Color.gray;
+    }
+
+    /// <summary>
+    /// 패배하면 연출을 멈추고 배경을 어둡게 한다.
+    /// </summary>
+    public void GameOver()
+    {
+        Init();
+        SetColorDark();
     }
 
     /// <summary>
