@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace BlackSurvival
-{
     public class Ingame_Choices : Ingame_Panel<Ingame_Choices>
     {
         public struct ScenarioSelectBtn
@@ -92,4 +90,3 @@ namespace BlackSurvival
             close();
         }
     }
-}

@@ -3,8 +3,6 @@ using BlackSurvival.Model;
 using UnityEngine;
 using DG.Tweening;
 
-namespace BlackSurvival
-{
     public class Ingame_Corpse : Ingame_Panel<Ingame_Corpse>
     {
         const int MAX_INVEN_FORM = 12;
@@ -338,4 +336,3 @@ namespace BlackSurvival
             }
         }
     }
-}

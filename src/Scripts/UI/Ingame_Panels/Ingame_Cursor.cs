@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace BlackSurvival
-{
     public class Ingame_Cursor : MonoBehaviourInstance<Ingame_Cursor>
     {
         UISprite cursor;
@@ -45,4 +43,3 @@ namespace BlackSurvival
             uiCamera.FakeInput(p, false, true, false, false);
         }
     }
-}

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace BlackSurvival
-{
     public class Ingame_Emoji : MonoBehaviourInstance<Ingame_Emoji>
     {
         public GameObject selectEmojiPanel;
@@ -130,4 +128,3 @@ namespace BlackSurvival
 			}
 		}
 	}
-}

@@ -422,7 +422,7 @@ public class PlayerContext
 		return context;
 	}
 
-	public CharacterSkillContext FindSkillContext(int skillId, Action<CharacterSkillContext> callback = null)
+	public CharacterSkillContext FindSkillContext(int skillId, PrepareSkill callback = null)
 	{
 		CharacterSkillContext context = this.characterSkillContextList.Find( (CharacterSkillContext status) => { return status.skillData.skillId == skillId; } );
 
