@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BlackSurvival.Consts;
 using BlackSurvival.Model;
 using BlackSurvival.Resource;
 using UnityEngine;

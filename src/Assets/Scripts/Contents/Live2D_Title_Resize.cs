@@ -3,7 +3,6 @@ using Live2D.Cubism.Core;
 using Live2D.Cubism.Framework;
 using Live2D.Cubism.Rendering;
 using Live2D.Cubism.Rendering.Masking;
-using BlackSurvival.Cs;
 
 public class Live2D_Title_Resize : MonoBehaviour
 {

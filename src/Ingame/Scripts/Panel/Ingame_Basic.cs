@@ -2,13 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using BlackSurvival.Shared.Enum;
-using BlackSurvival.Shared.Enum.Line;
-using BlackSurvival.Shared.Enum.Scenario;
-using BlackSurvival.Shared.Util;
 using UnityEngine;
 using BlackSurvival.Model;
-using BlackSurvival.Shared.Model;
 using Scenario;
 
 public class Ingame_Basic: Ingame_Panel<Ingame_Basic>

@@ -1,6 +1,5 @@
 using BlackSurvival.Service;
 using BlackSurvival.Model;
-using BlackSurvival.Service.NetworkCommand;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BlackSurvival.Map.Model;
 using BlackSurvival.Model;
 using UnityEngine;
 

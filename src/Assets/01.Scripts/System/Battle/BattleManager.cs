@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BlackSurvival.Model;
-using BlackSurvival.Runtime;
 using UnityEngine;
 
 public class BattleManager : SingletonMonoBehaviour<BattleManager> {

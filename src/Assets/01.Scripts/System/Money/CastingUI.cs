@@ -1,6 +1,5 @@
 using System;
 using BlackSurvival.Model;
-using BlackSurvival.Runtime;
 using UnityEngine;
 
 public class CastingUI : MonoBehaviourInstance<CastingUI>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AC;
 
 internal class BattleStateKeyController : BaseKeyController
 {

@@ -1,4 +1,3 @@
-using AC;
 
 internal class CastingStateKeyController : BaseKeyController
 {

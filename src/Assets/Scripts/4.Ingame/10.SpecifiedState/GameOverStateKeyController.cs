@@ -1,4 +1,3 @@
-using AC;
 using UnityEngine;
 
 internal class GameOverStateKeyController : BaseKeyController

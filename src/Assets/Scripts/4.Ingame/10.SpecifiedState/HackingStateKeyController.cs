@@ -1,4 +1,3 @@
-using AC;
 
 public class HackingStateKeyController : BaseKeyController
 {

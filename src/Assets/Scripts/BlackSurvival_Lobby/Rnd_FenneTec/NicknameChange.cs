@@ -5,11 +5,6 @@ using System.Collections.Generic;
 
 using Neptune.Http;
 using BlackSurvival;
-using BlackSurvival.UI;
-using BlackSurvival.Lobby;
-using BlackSurvival.Lobby.States.LobbyShop;
-using BlackSurvival.Lobby.States.Shop;
-using BlackSurvival.Lobby.States;
 using BlackSurvival.Model;
 
 public class NicknameChange

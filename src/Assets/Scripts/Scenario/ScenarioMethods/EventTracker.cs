@@ -1,5 +1,4 @@
 using BlackSurvival.Model;
-using BlackSurvival.View;
 using UnityEngine;
 
 namespace Scenario.ScenarioMethods

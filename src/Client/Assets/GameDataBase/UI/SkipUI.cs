@@ -1,4 +1,3 @@
-using BlackSurvival.UI;
 using UnityEngine;
 
 public class SkipUI : MonoBehaviourInstance<SkipUI>

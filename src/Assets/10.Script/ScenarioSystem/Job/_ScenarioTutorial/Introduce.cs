@@ -1,4 +1,4 @@
-using Scenario.ScenarioUI;
+using ScenarioUI;
 using UnityEngine;
 
 namespace Scenario.ScenarioMethods.Tutorial

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using AC;
 
 using BlackSurvival;
 

@@ -1,5 +1,4 @@
 using BlackSurvival.Model;
-using BlackSurvival.Net;
 using BlackSurvival.Resource;
 using System;
 using System.Collections.Generic;

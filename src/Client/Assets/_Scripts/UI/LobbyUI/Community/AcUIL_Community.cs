@@ -1,4 +1,3 @@
-using BlackSurvival.Net;
 using UnityEngine;
 
 public class AcUIL_Community : AcUIScene

@@ -1,5 +1,4 @@
 using BlackSurvival.Model;
-using BlackSurvival.Net;
 
 public class AcUIL_Community_AddFriendItem : AcUIScrollViewItem
 {

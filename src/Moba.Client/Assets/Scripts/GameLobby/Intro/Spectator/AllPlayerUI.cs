@@ -1,5 +1,4 @@
 using BlackSurvival.Spectator;
-using BlackSurvival.Spectator.Model;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

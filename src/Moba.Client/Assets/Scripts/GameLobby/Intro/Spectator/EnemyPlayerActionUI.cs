@@ -1,5 +1,4 @@
 using BlackSurvival.Spectator;
-using BlackSurvival.Spectator.Model;
 using UnityEngine;
 
 public class EnemyPlayerActionUI : PlayerActionUI

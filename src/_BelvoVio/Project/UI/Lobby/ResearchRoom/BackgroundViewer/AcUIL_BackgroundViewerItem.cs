@@ -1,8 +1,6 @@
-using AC;
 
 using UnityEngine;
 
-using BlackSurvival.Define;
 using BlackSurvival.Model;
 using BlackSurvival.Resource;
 

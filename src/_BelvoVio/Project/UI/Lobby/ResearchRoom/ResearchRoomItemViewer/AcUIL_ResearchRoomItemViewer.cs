@@ -7,7 +7,6 @@ using BlackSurvival;
 using BlackSurvival.Model;
 using BlackSurvival.Resource;
 
-using AC;
 
 // 각 화면에서 Anchor 를 사용해 GameObject의 크기를 런타입에서 조절합니다.
 // Scroll Area는 이 Runtime Size에 따라 Anchor 그려지는게 달라지기 때문에 창의적인(?) 예외처리가 필요했습니다.

@@ -7,7 +7,6 @@ using BlackSurvival;
 
 using System;
 using System.Security.Cryptography;
-using BlackSurvival.Scenario;
 
 public class AcUIS_StartSceneUI : AcUIScene
 {

@@ -1,6 +1,5 @@
 using BlackSurvival;
 using BlackSurvival.Model;
-using BlackSurvival.Util;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-namespace BlackSurvival.Model
+namespace EnumDefinition
 {
 	public enum GameModeType
 	{
