@@ -1,14 +1,22 @@
 using UnityEngine;
 
-// 미니맵 아래 금지구역 단계 설명.
+/// <summary>
+/// 미니맵 설명. 금지 구역 진행 단계와 다시 열리는 단계를 보여준다.
+/// </summary>
 public class MiniMapDesc : MonoBehaviour
 {
-    public UILabel label;
+    private UILabel _restrictionLabel;
+    private UILabel _reopenLabel;
 
-    public void SetRestrictionStep(int step, int reopenStep)
+    private void Awake()
     {
-        label.text = step >= reopenStep
-            ? LocalizationDB.Dynamic("지금부터 금지구역은 재개방되지 않는다.")
-            : LocalizationDB.StringFormat("금지구역 {0}단계", step);
+        AcGameObject.FindComponent(gameObject, "Label_Restriction", ref _restrictionLabel);
+        AcGameObject.FindComponent(gameObject, "Label_Reopen", ref _reopenLabel);
+    }
+
+    public void SetRestrictionStep(int restrictionStep, int reopenStep)
+    {
+        _restrictionLabel.text = restrictionStep.ToString();
+        _reopenLabel.text = reopenStep.ToString();
     }
 }

@@ -1,28 +1,27 @@
 using UnityEngine;
 
-// 스킬 사용 시 캐릭터별 스킬 연출 스프라이트 애니메이션.
+/// <summary>
+/// 스킬 사용 연출. 내 캐릭터 그림과 함께 스킬 이름의 애니메이션을 튼다.
+/// </summary>
 public class SkillEffectManager : MonoBehaviour
 {
-    private UISpriteAnimation _animation;
-    private int _skinType;
+    private Animator _animator;
+    private UITexture _characterTexture;
 
     public void Init()
     {
-        _animation = GetComponent<UISpriteAnimation>();
-        _animation.loop = false;
-        _animation.EndActive = true;
-        gameObject.SetActive(false);
+        _animator = GetComponent<Animator>();
+        AcGameObject.FindComponent(gameObject, "Texture_Character", ref _characterTexture);
     }
 
     public void SetCharacter(int skinType)
     {
-        _skinType = skinType;
+        _characterTexture.mainTexture = GameDB.character.GetSkinTexture(skinType);
     }
 
     public void Play(string skillName)
     {
         gameObject.SetActive(true);
-        _animation.namePrefix = string.Format("{0}_{1}_", skillName, _skinType);
-        _animation.ResetToBeginning();
+        _animator.Play(skillName);
     }
 }

@@ -1,4 +1,3 @@
-using ScenarioUI;
 using UnityEngine;
 
 namespace Scenario.ScenarioMethods.Tutorial
