@@ -1,4 +1,5 @@
 using BlackSurvival;
+using BlackSurvival.Game;
 using BlackSurvival.Model;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using AglaiaPass.Story;
 using UnityEngine;
 using UnityEngine.UI;
 

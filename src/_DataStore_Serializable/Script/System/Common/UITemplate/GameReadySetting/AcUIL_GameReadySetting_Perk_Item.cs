@@ -1,5 +1,6 @@
 using BlackSurvival.Model;
 using static PerkApi;
+using EnumDefinition;
 
 public class AcUIL_GameReadySetting_Perk_Item : AcUIScrollViewItem {
     #region Object Define

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using EnumDefinition;
 using BlackSurvival.Model;
 
 public class AcUIL_GameReadySetting_Potential_Popup : AcUIPopup
