@@ -29,10 +29,22 @@ public class IngameClient : MonoBehaviour
     {
         Close();
         _socket = new WebSocket();
-        _socket.OnOpen += sender => State = IngameClientStates.Connected;
+        _socket.OnOpen += sender =>
+        {
+            if (sender == _socket)
+                State = IngameClientStates.Connected;
+        };
         _socket.OnMessage += OnMessage;
-        _socket.OnError += (sender, exception) => OnClosed(exception);
-        _socket.OnClose += (sender, wasClean, code, reason) => OnClosed(new Exception(reason));
+        _socket.OnError += (sender, exception) =>
+        {
+            if (sender == _socket)
+                OnClosed(exception);
+        };
+        _socket.OnClose += (sender, wasClean, code, reason) =>
+        {
+            if (sender == _socket)
+                OnClosed(new Exception(reason));
+        };
         _socket.Open(address);
         StartCoroutine(WaitConnected(_socket, onConnect));
     }
