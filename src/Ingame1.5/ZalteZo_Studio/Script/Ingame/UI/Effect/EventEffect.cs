@@ -1,47 +1,38 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 화면 오른쪽에서 들어오는 이벤트 방송 패널. 자식 하나가 방송 한 칸이다.
+/// <summary>
+/// 게임 화면의 이벤트 방송. 들어온 이벤트를 차례로 하나씩 보여준다.
+/// </summary>
 public class EventEffect : Ingame_Panel<EventEffect>
 {
-    private const float SLOT_GAP_Y = 110f;
-
-    private readonly List<EventEffectUI> _slots = new List<EventEffectUI>();
-    private readonly Queue<EventEffectData> _waiting = new Queue<EventEffectData>();
+    private readonly Queue<EventEffectData> _queue = new Queue<EventEffectData>();
+    private EventEffectUI _effectUI;
+    private Vector2 _anchor;
 
     protected override void _Awake()
     {
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            EventEffectUI slot = new EventEffectUI(transform.GetChild(i).gameObject, i);
-            slot.SetActive(false);
-            _slots.Add(slot);
-        }
-    }
-
-    public void AddNewEventEffect(EventEffectType type, int charSkinType = 0, string nickName = "", int damage = 0, int skillCode = 0, bool hitSuccess = true)
-    {
-        _waiting.Enqueue(new EventEffectData(type, charSkinType, nickName, damage, skillCode, hitSuccess));
-        ShowWaiting();
-    }
-
-    public bool IsPlayingEvent()
-    {
-        return _waiting.Count > 0 || _slots.Exists(x => x.GetGameObject().activeSelf);
+        GameObject effect = AcGameObject.FindChild(gameObject, "EventEffect");
+        _anchor = effect.transform.localPosition;
+        _effectUI = new EventEffectUI(effect, 0);
+        _effectUI.SetActive(false);
     }
 
     private void Update()
     {
-        ShowWaiting();
+        if (_queue.Count == 0 || IsPlayingEvent())
+            return;
+        _effectUI.SetActive(true);
+        _effectUI.SetEventEffectTypeAndShowEffect(_queue.Dequeue(), _anchor);
     }
 
-    private void ShowWaiting()
+    public bool IsPlayingEvent()
     {
-        int index;
-        while (_waiting.Count > 0 && (index = _slots.FindIndex(x => !x.GetGameObject().activeSelf)) >= 0)
-        {
-            _slots[index].SetActive(true);
-            _slots[index].SetEventEffectTypeAndShowEffect(_waiting.Dequeue(), new Vector2(0f, -SLOT_GAP_Y * index));
-        }
+        return _effectUI.GetGameObject().activeSelf;
+    }
+
+    public void AddNewEventEffect(EventEffectType type, int charNum = 0, string nickName = "", int damage = 0, int skillCode = 0, bool hitSuccess = true)
+    {
+        _queue.Enqueue(new EventEffectData(type, charNum, nickName, damage, skillCode, hitSuccess));
     }
 }

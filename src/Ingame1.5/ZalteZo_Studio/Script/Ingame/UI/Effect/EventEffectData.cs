@@ -1,4 +1,6 @@
-// 이벤트 방송 한 건의 내용
+/// <summary>
+/// 이벤트 방송(공격받음, 사망, 무기 파손, 소음 ...) 하나의 내용.
+/// </summary>
 public class EventEffectData
 {
     private readonly EventEffectType _type;
@@ -34,19 +36,28 @@ public class EventEffectData
         return _nickName;
     }
 
+    /// <summary>
+    /// 공격에 쓰인 스킬 이름. 스킬이 없으면 빈 글자.
+    /// </summary>
     public string GetSkillName()
     {
-        return SkillCode == 0 ? string.Empty : GameDB.skill.GetName(SkillCode);
+        return SkillCode == 0 ? string.Empty : GameDB.skill.Find(SkillCode).GetName();
     }
 
+    /// <summary>
+    /// 아이템 스킬도 스킬 표에 있다.
+    /// </summary>
     public string GetItemSkillName()
     {
-        return SkillCode == 0 ? string.Empty : GameDB.skill.Find(SkillCode).GetColorName();
+        return GetSkillName();
     }
 
+    /// <summary>
+    /// 입은 피해. 피해가 없으면 빈 글자.
+    /// </summary>
     public string GetDamage()
     {
-        return _damage == 0 ? string.Empty : _damage.ToString();
+        return _damage > 0 ? _damage.ToString() : string.Empty;
     }
 
     public bool GetHitSuccess()
