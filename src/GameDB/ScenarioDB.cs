@@ -1,19 +1,25 @@
 using System.Collections.Generic;
+using BlackSurvival.Model;
 
 /// <summary>
-/// GameDB.scenario: 시나리오 스크립트들 (번호는 테이블의 순서).
+/// GameDB.scenario: 시나리오들 (번호로 찾는다).
 /// </summary>
 public class ScenarioDB
 {
-    private readonly List<string> _scenarios;
+    private readonly List<ScenarioInfo> _scenarios;
 
-    public ScenarioDB(List<string> scenarios)
+    public ScenarioDB(List<ScenarioInfo> scenarios)
     {
         _scenarios = scenarios;
     }
 
-    public string GetScenario(int id)
+    public ScenarioInfo GetScenario(string id)
     {
-        return id < _scenarios.Count ? _scenarios[id] : string.Empty;
+        return _scenarios.Find(x => x.id == id);
+    }
+
+    public ScenarioInfo GetScenario(int id)
+    {
+        return GetScenario(id.ToString());
     }
 }

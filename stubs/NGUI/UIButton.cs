@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 public class UIButton : UIButtonColor
 {
+	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	protected virtual void OnClick()

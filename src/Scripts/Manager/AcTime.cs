@@ -42,6 +42,11 @@ public static class AcTime
 		return GetTimeToString(seconds, false, false, true, true, isElectronicClock);
 	}
 
+	public static string GetTimeToString_AutoUseTwoUnit(TimeSpan time, bool isElectronicClock)
+	{
+		return GetTimeToString_AutoUseTwoUnit((int)time.TotalSeconds, isElectronicClock);
+	}
+
 	private static string Unit(long value, string unit, bool isElectronicClock)
 	{
 		return isElectronicClock ? value.ToString("00") : value + LocalizationDB.Dynamic(unit);

@@ -705,7 +705,7 @@ public class AcUIManager : AcSingleton<AcUIManager>
 	}
 
 	//----------------------------------------------------------------------------
-	public UILabel SetUILabel(GameObject goUI, string strUI, string strText, bool getGameText = true)
+	public UILabel SetUILabel(GameObject goUI, string strUI, string strText, bool build_string_key = true)
 	{
 		if (goUI == null)
 			return null;
@@ -713,7 +713,7 @@ public class AcUIManager : AcSingleton<AcUIManager>
 		AcGameObject.FindComponent<UILabel>(goUI, strUI, ref uiLabel, false);
 		if (uiLabel == null)
 			return null;
-		uiLabel.text = getGameText ? LocalizationDB.Dynamic(strText) : strText;
+		uiLabel.text = build_string_key ? LocalizationDB.Dynamic(strText) : strText;
 		return uiLabel;
 	}
 

@@ -36,7 +36,7 @@ public static class StringUtil
 	}
 
 	// 긴 이름은 maxLength 글자 뒤에서 한 번 줄을 바꾼다.
-	public static string GetAddedFirstNewLine(string text, int maxLength)
+	public static string GetAddedFirstNewLine(this string text, int maxLength)
 	{
 		if (string.IsNullOrEmpty(text) || text.Length <= maxLength)
 			return text;

@@ -15,7 +15,7 @@ public class LobbyRoomCharacter : MonoBehaviour
             return;
 
         SetCharacter();
-        AcSingleton<AcUIManager>.Instance.PadSkinSize(characterRenderer.gameObject, padSlotPosRatio: 1.50f, startHairPos: 75f);
+        AcSingleton<AcUIManager>.Instance.PadSkinSize(characterRenderer.gameObject, size: 1.50f, posY: 75f);
     }
 
     private bool IsSameSkin(int skincode)

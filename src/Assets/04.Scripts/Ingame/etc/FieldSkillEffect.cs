@@ -86,7 +86,7 @@ public class FieldSkillEffect : MonoBehaviour
 			}
 			else if (_monsterSituation != 0)
 			{
-				AcSingleton<AcSoundManager>.Instance.PlayMonsterSound(8, _monsterSituation, loop: true);
+				AcSingleton<AcSoundManager>.Instance.PlayMonsterSound(8, _monsterSituation, isEffect: true);
 			}
 		}
 	}

@@ -46,7 +46,7 @@ namespace BlackSurvival.Model
             return LocalizationDB.Dynamic(ETC_DESC_KEY);
         }
 
-        public static string ConvertLanguageDesc(string languageCode)
+        public static string ConvertLanguageDesc(this string languageCode)
         {
             return ConvertLanguageDesc(ConvertAppLanguageCode(languageCode));
         }

@@ -81,7 +81,7 @@ public class SearchResultProcess
                             else
                                 Ingame_Panel<Ingame_ItemPopup>.inst.SetItemBtnStatus(Ingame_ItemPopup.PopupType.FindItem, null);
 
-                            Ingame_Panel<Ingame_ItemPopup>.inst.SetItems(searchResult.itemList);
+                            Ingame_Panel<Ingame_ItemPopup>.inst.SetItems(searchResult.itemList, false);
                             Ingame_Panel<Ingame_ItemPopup>.inst.openPopup();
 
                             if (searchResult.itemList.Count == 1) Ingame_Panel<EffectManager>.inst.OnStartFindItem(searchResult.itemList[0].ItemData.itemGrade);

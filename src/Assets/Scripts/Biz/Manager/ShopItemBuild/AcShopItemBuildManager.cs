@@ -127,7 +127,7 @@ public class AcShopItemBuildManager : AcSingleton<AcShopItemBuildManager>
             AcProductConfig.GetAtlas(productName),
             AcProductConfig.GetSpriteName(productName),
             AcProductConfig.GetLocalizationDesc(productName),
-            price, currencyImage);
+            price, currencyImage, false);
 
         shopItem.SetOnClickEvent((() => { OnClickItem(product); }));
         shopItem.SetValueTag(tagValue);

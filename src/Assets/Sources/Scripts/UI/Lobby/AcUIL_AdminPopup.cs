@@ -316,7 +316,7 @@ public class AcUIL_AdminPopup: AcUIPopup
                         {
                             isWaiting = false;
                         },
-                        ignoreFreeCheck: true
+                        isCheckCurrency: false
                     );
 
                     while (isWaiting) yield return null;
@@ -359,7 +359,7 @@ public class AcUIL_AdminPopup: AcUIPopup
                 {
                     isWaiting = false;
                 },
-                ignoreFreeCheck: true
+                isCheckCurrency: false
             );
 
             while (isWaiting) yield return null;
@@ -566,7 +566,7 @@ public class AcUIL_AdminPopup: AcUIPopup
                     return;
                 }
             },
-            ignoreFreeCheck: true
+            isCheckCurrency: false
         );
     }
 

@@ -132,7 +132,7 @@ public class BackKeyControl : MonoBehaviourInstance<BackKeyControl>
             return;
         }
 
-        if (SearchManager.inst != null && SearchManager.inst.GetSequence() != SearchManager.Sequence.NONE)
+        if (SearchManager.inst != null && SearchManager.inst.GetSequence() != SearchManager.SequenceSearch.None)
         {
             return;
         }

@@ -166,7 +166,7 @@ public class SkinRenderer : MonoBehaviour
 		}
 	}
 
-	public virtual void SetSkin(int skinCode, bool isLive2D, bool transformMode = false, bool fullTexture = true)
+	public virtual void SetSkin(int skinCode, bool isLive2D = false, bool transformMode = false, bool fullTexture = true)
 	{
 		this.skinCode = skinCode;
 		if (isLive2D && AcSingleton<AcUserConfig>.Instance.GetLive2DOption())

@@ -191,6 +191,6 @@ public class SpectateCommonUI : Ingame_Panel<SpectateCommonUI>
         if (Spectator.inst != null)
             Spectator.inst.Destroy();
 
-        Ingame_Socket.Instance.LeftRoom();
+        Ingame_Socket.Instance.LeftRoom(false);
     }
 }
