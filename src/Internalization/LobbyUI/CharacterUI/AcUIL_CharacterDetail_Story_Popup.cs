@@ -1,3 +1,4 @@
+using BlackSurvival.Service;
 using BlackSurvival.Model;
 using System;
 using System.Collections;
