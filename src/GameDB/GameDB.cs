@@ -36,7 +36,7 @@ public static class GameDB
         battle = new BattleDB(Rows<JObject>(tables, "masteryRank"), Rows<JObject>(tables, "stance"));
         quest = new QuestDB(Rows<QuestData>(tables, "quest"));
         aglaiaPass = new AglaiaPassDB(Rows<AglaiaPassData>(tables, "aglaiaPass"));
-        scenario = new ScenarioDB(Rows<string>(tables, "scenario"));
+        scenario = new ScenarioDB(Rows<BlackSurvival.Model.ScenarioInfo>(tables, "scenario"));
         radarChart = new RadarChartDB(Rows<RadarChartData>(tables, "radarChart"));
     }
 

@@ -1,19 +1,20 @@
 using System.Collections.Generic;
+using BlackSurvival.Model;
 
 /// <summary>
 /// GameDB.scenario: 시나리오 스크립트들 (번호는 테이블의 순서).
 /// </summary>
 public class ScenarioDB
 {
-    private readonly List<string> _scenarios;
+    private readonly List<ScenarioInfo> _scenarios;
 
-    public ScenarioDB(List<string> scenarios)
+    public ScenarioDB(List<ScenarioInfo> scenarios)
     {
         _scenarios = scenarios;
     }
 
-    public string GetScenario(int id)
+    public ScenarioInfo GetScenario(int id)
     {
-        return id < _scenarios.Count ? _scenarios[id] : string.Empty;
+        return id < _scenarios.Count ? _scenarios[id] : null;
     }
 }

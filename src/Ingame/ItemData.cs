@@ -33,7 +33,7 @@ public class ItemData
         get { return skillId != 0 ? GameDB.skill.Find(skillId) : null; }
     }
 
-    public Texture GetIconTexture()
+    public Texture2D GetIconTexture()
     {
         return GameDB.item.GetIconTexture(code);
     }

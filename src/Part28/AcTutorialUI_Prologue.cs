@@ -458,7 +458,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         {
             NextStep(Step_41, null);
         }, "ingame_guide_017", touchPanelEndActive: true);
-        UIPanel component = FocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.InfoStatusTween).gameObject, active: true).GetComponent<UIPanel>();
+        UIPanel component = FocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.InfoStatusTween).gameObject, deleteCollider: true).GetComponent<UIPanel>();
         component.sortingOrder = (int)component.depth;
         component.sortingLayerName = "Top";
         SetCursorPosition(0f, 120f);
@@ -531,7 +531,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
             12,
             17
         }, null, 3);
-        UIPanel component = AcGameObject.FindChild(FocusUI(((Component)MonoBehaviourInstance<Ingame_TreeNavigator>.inst).gameObject, active: true), "panel").GetComponent<UIPanel>();
+        UIPanel component = AcGameObject.FindChild(FocusUI(((Component)MonoBehaviourInstance<Ingame_TreeNavigator>.inst).gameObject, deleteCollider: true), "panel").GetComponent<UIPanel>();
         component.sortingOrder = (int)component.depth;
         component.sortingLayerName = "Top";
         SetTargetFocusUI(Ingame_Panel<Ingame_Basic>.inst.FieldBtn1, delegate
@@ -872,7 +872,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void SetSearchUI(AcE_SEARCH_TYPE type, Callback endCall, string message = "")
     {
-        GameObject gameObject = FocusUI(p_goSearchCollider, active: true);
+        GameObject gameObject = FocusUI(p_goSearchCollider, deleteCollider: true);
         gameObject.GetComponent<BoxCollider2D>().enabled = true;
         UIEventTrigger component = gameObject.GetComponent<UIEventTrigger>();
         if (type == AcE_SEARCH_TYPE.FristItem)
@@ -954,8 +954,8 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void SetItemPopupMakeButtonTarget(Callback onClickCall, string message = "", bool touchPanelEndActive = false)
     {
-        FocusUI(FindUI(p_goItemInfo, "Label_MakeItemList"), active: true);
-        UIPanel component = FocusUI(FindUI(p_goItemInfo, "MakeItemList"), active: true).GetComponent<UIPanel>();
+        FocusUI(FindUI(p_goItemInfo, "Label_MakeItemList"), deleteCollider: true);
+        UIPanel component = FocusUI(FindUI(p_goItemInfo, "MakeItemList"), deleteCollider: true).GetComponent<UIPanel>();
         if (component != null)
         {
             component.sortingOrder = (int)component.depth;
@@ -1024,7 +1024,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
                 endCall();
             }
         });
-        FocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.myCharacter).gameObject, active: true);
+        FocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.myCharacter).gameObject, deleteCollider: true);
     }
 
     private void ShowEnemyAttack(int damage)
@@ -1038,12 +1038,12 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void SetHealth(float value)
     {
-        Ingame.inst.player.AddHealth(value);
+        Ingame.inst.player.AddHealth(value, 0);
     }
 
     private void SetStamina(float value)
     {
-        Ingame.inst.player.AddStamina(value);
+        Ingame.inst.player.AddStamina(value, 0);
     }
 
     private IEnumerator WaitHeali(int completeHp, Callback end)
@@ -1254,11 +1254,11 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         Ingame_Panel<BloodEffect>.inst.open();
         Ingame_Panel<EffectManager>.inst.open();
         Ingame_Panel<Ingame_EnemyInfo>.inst.open();
-        Ingame_Panel<Ingame_MakeItem>.inst.ScrollActive(active: true);
+        Ingame_Panel<Ingame_MakeItem>.inst.ScrollActive(isActiveOn: true);
         Ingame_Panel<Ingame_Basic>.inst.SetAlphaNavigator(1f);
         Ingame_Panel<Ingame_Basic>.inst.SetAlphaInfoCommandPanel(1f);
         Ingame_Panel<Ingame_Basic>.inst.StopFakeTimer();
-        Ingame_Panel<Ingame_Basic>.inst.StartGame(showBubble: false);
+        Ingame_Panel<Ingame_Basic>.inst.StartGame(false);
         AcSingleton<IngamePanelManager>.Instance.openAllStaticPanel();
         MonoBehaviourInstance<PanelStatusIcon>.inst.InitSkillContext();
         foreach (CharacterSkillContext characterSkillContext in Ingame.inst.player.characterSkillContextList)

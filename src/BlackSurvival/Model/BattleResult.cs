@@ -49,7 +49,7 @@ namespace BlackSurvival.Model
         public int beforeResearcherExp;
         public int researcherExp;
         public List<int> cleardDiaries;
-        public System.DateTime? serverCheckTime;
+        public bool? serverCheckTime;
 
         public bool tournamentFinalStage;
         public int tournamentBonusTP;

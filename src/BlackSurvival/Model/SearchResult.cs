@@ -9,7 +9,7 @@ namespace BlackSurvival.Model
         public List<FieldItem> itemList;
         public int? killerMonsterClass;
         public string killerNickname;
-        public int trap;
+        public FieldItem trap;
         public float damage;
         public int enemySkinType;
         public HealthStatus monsterHealthStatus;

@@ -1,3 +1,4 @@
+using BlackSurvival.Model;
 using UnityEngine;
 
 public class AcUIL_GameReadySetting : MonoBehaviour

@@ -44,4 +44,9 @@ public static class ArchExtension
 	{
 		AcGameObject.FindComponentsInchild(go, out list);
 	}
+
+	public static void RemoveLastItem<T>(this List<T> list)
+	{
+		list.RemoveAt(list.Count - 1);
+	}
 }

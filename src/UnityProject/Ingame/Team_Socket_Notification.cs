@@ -150,7 +150,7 @@ public class Team_Socket_Notification : Ingame_Socket_Notification {
                         PanelAllTeamPlayers.inst.ShowLog(new TeamPlayerLog() {
                             actvieSkinType = _info.characterSkinType,
                             alertType = TeamAlertType.DeadTeamPlayer,
-                            desc = TeamAlertTypeExtension.GetDesc(TeamAlertType.DeadTeamPlayer),
+                            desc = TeamAlertTypeExtension.GetDesc(TeamAlertType.DeadTeamPlayer, 0, null),
                             nickName = _info.nickname,
                             fieldType = 23
                         });

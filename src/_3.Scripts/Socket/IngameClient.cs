@@ -147,7 +147,7 @@ public class IngameClient : MonoBehaviour
     public void StartMatching(string roomKey, Response<object> response) { Request("startMatching", response, "roomKey", roomKey); }
     public void JoinAI(Response<object> response) { Request("joinAI", response); }
     public void UserBan(Response<object> response, string banUserNick) { Request("userBan", response, "banUserNick", banUserNick); }
-    public void LeftRoom(Response<object> response) { Request("leftRoom", response); }
+    public void LeftRoom(Response<object> response, bool isWaitRoom) { Request("leftRoom", response, "isWaitRoom", isWaitRoom); }
     public void GameExit(Response<object> response) { Request("gameExit", response); }
     public void ChangeEnterCharacter(int characterClass, int skinType, int grade, int potentialSkillId, bool isActiveLive2d, int perkMain, int perkFirst, int perkSecond, Response<object> response) { Request("changeEnterCharacter", response, "characterClass", characterClass, "skinType", skinType, "grade", grade, "potentialSkillId", potentialSkillId, "isActiveLive2d", isActiveLive2d, "perkMain", perkMain, "perkFirst", perkFirst, "perkSecond", perkSecond); }
     public void ReloadMatchingTeamCharacters(Response<ReloadTeamResult> response) { Request("reloadMatchingTeamCharacters", response); }
@@ -294,7 +294,7 @@ public class IngameClient : MonoBehaviour
     {
         public int fieldType;
         public bool isNight;
-        public float fieldRestrictRemainSec;
+        public int fieldRestrictRemainSec;
         public List<int> restrictedFieldTypes;
         public List<int> willRestrictFieldTypes;
         public Dictionary<int, int> remainRestrictionCounts;

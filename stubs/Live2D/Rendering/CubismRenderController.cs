@@ -6,8 +6,14 @@ namespace Live2D.Cubism.Rendering
 {
 	public class CubismRenderController : MonoBehaviour
 	{
+		public string SortingLayer { get; set; }
 		public int SortingOrder { get; set; }
 		public CubismSortingMode SortingMode { get; set; }
 		public Color RenderColor { get; set; } = Color.white;
+		private bool _grayScale;
+
+		public void GrayScale(bool grayScale) { _grayScale = grayScale; }
+
+		public bool IsGrayScale() { return _grayScale; }
 	}
 }

@@ -1756,7 +1756,7 @@ public class Ingame_Basic: Ingame_Panel<Ingame_Basic>
 				if(Ingame.inst.player.GetFamiliarity(itemData.weaponType) <= 50f && !AcSingleton<AcPlayerInfo>.Instance.p_user.IsCarnivorousLeague())
 				{
 					MonoBehaviourInstance<IngameUIManager>.inst.ShowTooltip(Korean.ReplaceJosa(LocalizationDB.StringFormat("[A0A0A0FF]{0} 타입[-] 무기는 현재 캐릭터에게 적합하지 않습니다.\\n [C24C13FF]{1} 타입[-] 무기를 사용하는 것을 추천합니다.", itemData.weaponType.GetName(), Ingame.inst.player.topFamiliarityType.GetName())),
-						new Vector2(-286.7f, -107.9f), 10.0f, PanelTooltip.ArrowDirection.BOTTOM_LEFT);
+						new Vector2(-286.7f, -107.9f), 10.0f, PanelTooltip.ArrowDirection.BOTTOM_LEFT, null);
 				}
 				else
 				{

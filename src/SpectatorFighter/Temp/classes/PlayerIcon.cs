@@ -42,7 +42,7 @@ public class PlayerIcon : MonoBehaviour
 
         var skinTextureMaterial = new Material(Shader.Find("Unlit/Transparent Masked"));
         Texture2D texture2D =
-            AcSingleton<AcResourceManager>.Instance.LoadTexture2D("rounder10_bg_white_90", overwriteLog: true);
+            AcSingleton<AcResourceManager>.Instance.LoadTexture2D("rounder10_bg_white_90", true);
         skinTextureMaterial.SetTexture("_Mask", texture2D);
         skinTextureMaterial.SetFloat("_UVRectWidth", skinTexture.uvRect.width);
         skinTextureMaterial.SetFloat("_UVRectHeight", skinTexture.uvRect.height);

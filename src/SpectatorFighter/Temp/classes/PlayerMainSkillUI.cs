@@ -18,7 +18,7 @@ public class PlayerMainSkillUI : MonoBehaviour
 
             if (ctx.stackCount > 0 || ctx.maxStackCount > 0)
             {
-                icon.SetStack(ctx.stackCount, ctx.maxStackCount);
+                icon.SetStack(ctx.stackCount, ctx.maxStackCount, true);
             }
             else
             {

@@ -53,7 +53,7 @@ public class PlayerRenderer : MonoBehaviour
 
     public void SetSkin(int skinCode, bool live2d, bool isDead)
     {
-        skinRenderer.SetSkin(skinCode, live2d, isGray: false, loadLive2DCancel: true);
+        skinRenderer.SetSkin(skinCode, live2d);
             skinRenderer.GrayScale(isDead);
     }
 

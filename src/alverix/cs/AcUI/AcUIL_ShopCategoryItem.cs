@@ -122,7 +122,7 @@ public class AcUIL_ShopCategoryItem : MonoBehaviour
 		if (_expiredTimeLabel != null)
 		{
 			_timer.SetActive(value: true);
-			_expiredTimeLabel.SetTimer(AcTime.GetRemainingTimeUntilMidnightInKst(), isResetNewLineText: false, isReset: true);
+			_expiredTimeLabel.SetTimer(AcTime.GetRemainingTimeUntilMidnightInKst());
 		}
 	}
 
@@ -131,7 +131,7 @@ public class AcUIL_ShopCategoryItem : MonoBehaviour
 		if (_expiredTimeLabel != null)
 		{
 			_timer.SetActive(value: true);
-			_expiredTimeLabel.SetTimer(expiredTime, isResetNewLineText: false, isReset: true);
+			_expiredTimeLabel.SetTimer(expiredTime);
 		}
 	}
 }

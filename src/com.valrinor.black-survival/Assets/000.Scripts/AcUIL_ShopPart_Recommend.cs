@@ -61,7 +61,7 @@ public class AcUIL_ShopPart_Recommend : AcUIL_ShopPart
                 _shopBannerViewer.Init();
             }
             
-            _shopBannerViewer.SetData(AcE_CATEGORY_TYPE.BANNER);
+            _shopBannerViewer.SetData(AcE_CATEGORY_TYPE.BANNER, null);
             _recommendCategoryList.Add(_shopBannerViewer);
         }
 

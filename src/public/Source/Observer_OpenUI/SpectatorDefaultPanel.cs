@@ -356,16 +356,16 @@ public class SpectatorDefaultPanel : Ingame_Panel<SpectatorDefaultPanel>
 
 	public void OnClickCorpseButton()
 	{
-		minimap.ShowDeadPlayers(active: true);
+		minimap.ShowDeadPlayers(click: true);
 	}
 
 	public void OnClickMobButton()
 	{
-		minimap.ShowMonster(active: true);
+		minimap.ShowMonster(click: true);
 	}
 
 	public void OnClickTrapButton()
 	{
-		minimap.ShowTrap(active: true);
+		minimap.ShowTrap(click: true);
 	}
 }

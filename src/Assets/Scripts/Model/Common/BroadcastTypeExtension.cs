@@ -46,12 +46,12 @@ namespace BlackSurvival.Model
             return LocalizationDB.Dynamic(ETC_DESC_KEY);
         }
 
-        public static string ConvertLanguageDesc(string languageCode)
+        public static string ConvertLanguageDesc(this string languageCode)
         {
             return ConvertLanguageDesc(ConvertAppLanguageCode(languageCode));
         }
 
-        public static string ConvertAppLanguage(int language)
+        public static string ConvertAppLanguage(this int language)
         {
             //지원하는 언어(들)에 대한 매핑.
             if (SupportLanguageExtension.IsSupportLanguage(language))

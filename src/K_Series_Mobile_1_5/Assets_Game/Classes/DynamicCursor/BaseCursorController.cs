@@ -298,7 +298,7 @@ public class CategoryCursorNode : CursorNode
         subIndex = -1;
     }
 
-    public void AddCategory(CursorNode category, CursorNode[] subNodes)
+    public void AddCategory(CursorNode category, params CursorNode[] subNodes)
     {
         categories.Add(category);
         subCategoris.Add(category, new List<CursorNode>(subNodes));

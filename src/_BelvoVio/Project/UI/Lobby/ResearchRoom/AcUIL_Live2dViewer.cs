@@ -63,18 +63,18 @@ public class AcUIL_Live2dViewer : MonoBehaviour
 
             GameObject buttonObject = AcUIButton.EventClick(
                 go: gameObject, 
-                resName: pair.Key, 
-                method: () => OnClickButton(type), 
-                eSoundFxType: AcE_SOUND_FX_TYPE.UI_BTN);
+                objectName: pair.Key, 
+                onClick: () => OnClickButton(type), 
+                soundType: AcE_SOUND_FX_TYPE.UI_BTN);
 
             AcSingleton<AcUIManager>.Instance.SetUILabel(buttonObject, text);
         }
 
         AcUIButton.EventClick(
             go: gameObject,
-            resName: "Btn_Close",
-            method: Close,
-            eSoundFxType: AcE_SOUND_FX_TYPE.UI_BTN);
+            objectName: "Btn_Close",
+            onClick: Close,
+            soundType: AcE_SOUND_FX_TYPE.UI_BTN);
     }
 
     public void Open()

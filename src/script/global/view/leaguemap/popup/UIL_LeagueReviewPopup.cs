@@ -315,7 +315,7 @@ public class AcUIL_SeasonReviewPopup : AcUIPopup
 
 		int characterID = characterClass * 100 + 1;
 
-		_top_playerCharacter_skinrenderer.SetSkinForSeasonReview(characterID);
+		_top_playerCharacter_skinrenderer.SetSkinForSeasonReview(characterID, false);
 	}
 	private void UpdateTopPlayerKill(int count, int characterClass)
 	{

@@ -533,10 +533,10 @@ public class Ingame_ItemPopup : Ingame_Panel<Ingame_ItemPopup>
             
             this.skillTooltip.gameObject.SetActive(true);
             this.skillTooltip.UpdateLabel(
-                skill_Name: itemData.GetItemSkillName(), 
-                skill_Cooltime: itemData.GetItemSpecialtyCooltime(), 
-                skill_Effect: itemData.GetItemSkillDescAdd(), 
-                skill_Desc: itemData.GetItemSpecialtyDesc());
+                name: itemData.GetItemSkillName(), 
+                condition: itemData.GetItemSpecialtyCooltime(), 
+                descAffect: itemData.GetItemSkillDescAdd(), 
+                desc: itemData.GetItemSpecialtyDesc());
         }
         else
         {
@@ -959,7 +959,7 @@ public class Ingame_ItemPopup : Ingame_Panel<Ingame_ItemPopup>
 
         this.SetItemPopUpStatus(ItemPopupStatus.SUCCESS);
         MonoBehaviourInstance<Ingame_MainCollider>.Instance.Close();
-        MonoBehaviourInstance<IngameUIManager>.inst.ShowCastingUI(0, duration: 5f, skillIcon: "Ingame_Skill_Icon_06002", guideText: "보급아이템 줍기! 두근두근..", finish: (Action)(() =>
+        MonoBehaviourInstance<IngameUIManager>.inst.ShowCastingUI(0, castingTime: 5f, icon: "Ingame_Skill_Icon_06002", text: "보급아이템 줍기! 두근두근..", callback: (Action)(() =>
         {
             if (this.handOneItem != null)
             {

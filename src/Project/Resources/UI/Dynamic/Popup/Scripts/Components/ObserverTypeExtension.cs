@@ -9,4 +9,9 @@ public static class ObserverTypeExtension
     {
         return (ObserverType)observerType == ObserverType.On;
     }
+
+    public static int ConvertObserver(this bool hostObserver)
+    {
+        return (int)(hostObserver ? ObserverType.On : ObserverType.Off);
+    }
 }

@@ -215,7 +215,7 @@ public class AcUIL_AglaiaPassCompensation : MonoBehaviour
 		_longBackground.SetActive(showReceiveAll);
 		_receiveAllButton.gameObject.SetActive(showReceiveAll);
 		_shortBackground.SetActive(!showReceiveAll);
-		_paidPointButton.GrayScale(grayScale: false);
+		_paidPointButton.GrayScale(isGrayScale: false);
 		if (!progress.paid)
 		{
 			_bsPassButtonLabel.text = LocalizationDB.Dynamic("AGLAIAPASS_MAIN_01");
@@ -235,7 +235,7 @@ public class AcUIL_AglaiaPassCompensation : MonoBehaviour
 		case AcE_AGLAIA_PASS_STATUS.CLEAR:
 		case AcE_AGLAIA_PASS_STATUS.CLEAR_PAID_STEP_LABEL:
 			_infoObject.SetActive(hasAvailableReward);
-			_paidPointButton.GrayScale(grayScale: true);
+			_paidPointButton.GrayScale(isGrayScale: true);
 			_bsPassButton.SetActive(!progress.paid);
 			_currentStatus = AcE_AGLAIA_PASS_STATUS.CLEAR;
 			break;
@@ -247,7 +247,7 @@ public class AcUIL_AglaiaPassCompensation : MonoBehaviour
 		case AcE_AGLAIA_PASS_STATUS.DISABLE_PAID_STEP_LEVEL:
 		case AcE_AGLAIA_PASS_STATUS.DISABLE_PAID_EPISODE:
 		case AcE_AGLAIA_PASS_STATUS.DISABLE_PREMIUM_PAID_EPISODE:
-			_paidPointButton.GrayScale(grayScale: true);
+			_paidPointButton.GrayScale(isGrayScale: true);
 			_currentStatus = AcE_AGLAIA_PASS_STATUS.EXPIRED;
 			_bsPassButton.SetActive(progress.point < 6000);
 			break;
@@ -390,7 +390,7 @@ public class AcUIL_AglaiaPassCompensation : MonoBehaviour
 	{
 		if (_scrollView != null)
 		{
-			_scrollView.MoveToItemPos(step - 1, animation: true, 4f);
+			_scrollView.MoveToItemPos(step - 1, isSpring: true, 4f);
 		}
 	}
 
