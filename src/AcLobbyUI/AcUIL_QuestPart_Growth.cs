@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BlackSurvival;
 using BlackSurvival.Model;
 using UnityEngine;
+using ContextLobby.QuestState.API;
 
 public class AcUIL_QuestPart_Growth : AcUIPart
 {				
