@@ -51,7 +51,7 @@ namespace BlackSurvival.Model
             return ConvertLanguageDesc(ConvertAppLanguageCode(languageCode));
         }
 
-        public static string ConvertAppLanguage(int language)
+        public static string ConvertAppLanguage(this int language)
         {
             //지원하는 언어(들)에 대한 매핑.
             if (SupportLanguageExtension.IsSupportLanguage(language))
