@@ -16,8 +16,8 @@ public class AcUIToggleOnOff : MonoBehaviour
 		AcGameObject.FindComponent<UILabel>(gameObject, "Label_ToggleTitle", ref _lblTitle, isShowLog: false);
 		AcGameObject.FindComponent<UISprite>(gameObject, "Sprite_Toogle", ref _sprToggle, isShowLog: false);
 
-		AcSingleton<AcUIManager>.Instance.SetUILabel(gameObject, "Label_On", "켜짐", getGameText: true);
-		AcSingleton<AcUIManager>.Instance.SetUILabel(gameObject, "Label_Off", "꺼짐", getGameText: true);
+		AcSingleton<AcUIManager>.Instance.SetUILabel(gameObject, "Label_On", "켜짐", build_string_key: true);
+		AcSingleton<AcUIManager>.Instance.SetUILabel(gameObject, "Label_Off", "꺼짐", build_string_key: true);
 
 		_pos = _sprToggle.localSize.x / 2.0f;
 

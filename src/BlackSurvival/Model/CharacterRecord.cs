@@ -13,7 +13,7 @@ namespace BlackSurvival.Model
 
         public void createRecord()
         {
-            RecordCompletions = new bool[Enum.GetValues(typeof(AcE_RECORD_TYPE)).Length];
+            RecordCompletions = new bool[Enum.GetValues(typeof(AcUIL_CharacterDetail_Story_Popup.AcE_RECORD_TYPE)).Length];
             if (completedTypes == null)
                 return;
             foreach (int type in completedTypes)
