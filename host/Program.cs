@@ -34,7 +34,7 @@ namespace Host
 			string error = null;
 			bool lobbyUp = false;
 			Console.SetOut(new Lines(Console.Out, line => lobbyUp |= line.Contains("LobbyData Request - Complete")));
-			Console.SetError(new Lines(Console.Error, line => error = error ?? line));
+			Console.SetError(new Lines(Console.Error, line => error = line.Split('\n')[0]));
 
 			SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 			AcE_GAMESCENE_TYPE scene = AcE_GAMESCENE_TYPE.StartScene;
@@ -70,7 +70,7 @@ namespace Host
 			if (message != null)
 				return "the game shows a message: " + message;
 			if (!done)
-				return "no lobby after " + maxFrames + " frames in " + scene + (error == null ? "" : "; first error: " + error);
+				return "no lobby after " + maxFrames + " frames in " + scene + (error == null ? "" : "; last error: " + error);
 			return scene == AcE_GAMESCENE_TYPE.Story && nickname != null ? "the named player was sent to the story" : null;
 		}
 
