@@ -54,8 +54,13 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
-                ["questProgressList"] = new JArray(), ["isAdmin"] = false
+                ["questProgressList"] = new JArray(), ["isAdmin"] = false,
+                ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
+            On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray() }));
+            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
+            On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
+            On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
             On("PUT", @"/users/(\d+)", (p, a, b) =>
             {
                 foreach (string field in new[] { "watchword", "lastword" })
@@ -86,7 +91,10 @@ namespace GameServer
                 return Ok(new JObject { ["nickname"] = nickname });
             });
             On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray() }));
-            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = new JArray() }));
+            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = new JArray(new JObject
+            {
+                ["pnm"] = 1, ["unm"] = a.userNum, ["pnn"] = "DEFAULT", ["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = true
+            }) }));
             On("PUT", @"/users/potentialSkills/(\d+)", (p, a, b) =>
             {
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
