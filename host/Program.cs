@@ -62,7 +62,7 @@ namespace Host
 				GameObject box = GameObject.Find("UIS_MessageBox") ?? GameObject.Find("UIG_MessageBox");
 				if (box != null)
 					message = box.transform.Find("Label_Title").GetComponent<UILabel>().text + ": " + box.transform.Find("Label_Message").GetComponent<UILabel>().text;
-				return message != null || (scene == AcE_GAMESCENE_TYPE.LobbyScene && lobbyUp) || scene == AcE_GAMESCENE_TYPE.Story;
+				return message != null || (scene == AcE_GAMESCENE_TYPE.LobbyScene && lobbyUp && GameObject.Find("UIG_FadeInOut") == null) || scene == AcE_GAMESCENE_TYPE.Story;
 			}, maxFrames);
 
 			if (done && message == null)

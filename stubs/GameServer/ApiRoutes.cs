@@ -61,6 +61,7 @@ namespace GameServer
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
             On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
+            On("GET", "/users/freeBpRoulette", (p, a, b) => Ok(new JObject { ["remainTime"] = 0 }));
             On("PUT", @"/users/(\d+)", (p, a, b) =>
             {
                 foreach (string field in new[] { "watchword", "lastword" })
