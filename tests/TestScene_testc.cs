@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// What these jobs' tests share: a guest signed in on the server stand-in as the login step does, the lobby scene with
+// the global UI and popup root its asset bundles hold, and named children as a prefab holds them.
+public static class TestScene_testc
+{
+	public static void SignInGuest()
+	{
+		UserApi.LoginResult login = null;
+		AuthTokenAcquirer.Create(AuthProvider.NONE).FetchToken((error, provider, token) =>
+			RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(provider, token, 0), false, (err, res) => login = res));
+		Assert.True(EngineLoop.RunUntil(() => login != null, 600));
+		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
+		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
+	}
+
+	// The lobby scene with its global UI (loading, message box) and the root popups hang under.
+	public static AcUIG_MessageBox Lobby()
+	{
+		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
+		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
+		EngineLoop.Step();
+		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+		AcSingleton<AcResourceManager>.Instance.Init();
+		Prefab("UI_Global");
+		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
+		GameObject box = Prefab("UIG_MessageBox");
+		foreach (string label in new[] { "Label_Title", "Label_Message", "Button_OK/Label", "Button_Cancel/Label" })
+			Path<UILabel>(box, label);
+		box.AddComponent<AcUIG_MessageBox>();
+		AcSingleton<AcUIManager>.Instance.CreateGlobalUI();
+		AcSingleton<AcUIManager>.Instance.p_goUIRoot = new GameObject("UI_Root");
+		return AcSingleton<AcUIManager>.Instance.p_messageBox;
+	}
+
+	public static string Label(Component ui, string path)
+	{
+		return ui.transform.Find(path).GetComponent<UILabel>().text;
+	}
+
+	public static void Click(Component ui, string path)
+	{
+		ui.transform.Find(path).gameObject.SendMessage("OnClick");
+	}
+
+	// A prefab in the asset bundles' table of contents, to be filled before the game loads it.
+	public static GameObject Prefab(string name)
+	{
+		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "test", new AssetBundle()));
+		return Resources.Load<GameObject>(name);
+	}
+
+	public static GameObject Path(GameObject root, string path)
+	{
+		GameObject go = root;
+		foreach (string name in path.Split('/'))
+		{
+			Transform found = go.transform.Find(name);
+			if (found == null)
+			{
+				found = new GameObject(name).transform;
+				found.SetParent(go.transform, false);
+			}
+			go = found.gameObject;
+		}
+		return go;
+	}
+
+	public static T Path<T>(GameObject root, string path) where T : Component
+	{
+		GameObject go = Path(root, path);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+}
