@@ -16,6 +16,10 @@ public static class TestScene_testc
 		Assert.True(EngineLoop.RunUntil(() => login != null, 600));
 		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
 		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
+		CharacterApi.ActiveCharacterResult active = null;
+		RequestDelegate.request<CharacterApi.ActiveCharacterResult>(CharacterApi.activeCharacter(), false, (err, res) => active = res);
+		Assert.True(EngineLoop.RunUntil(() => active != null, 600));
+		AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter = active.activeCharacter;
 	}
 
 	// The lobby scene with its global UI (loading, message box) and the root popups hang under.
