@@ -43,7 +43,7 @@ public class J24_SettingsTests
 			UIInput watchWord = gameTab.transform.Find("Input_WatchWord").GetComponent<UIInput>();
 			watchWord.value = "Run while you can";
 			Click(gameTab.GetComponent<AcUIL_Setting_Game>(), "Btn_WatchWord");
-			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Message") == "전투대사가 변경 되었습니다.", 600));
+			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Message") == LocalizationDB.Dynamic("전투대사가 변경 되었습니다."), 600));
 			Assert.Equal("Run while you can", AcSingleton<AcPlayerInfo>.Instance.p_user.watchword);
 			Assert.Equal("Run while you can", watchWord.defaultText);
 			Assert.Equal(string.Empty, watchWord.value);

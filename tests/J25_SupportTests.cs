@@ -15,7 +15,7 @@ public class J25_SupportTests
 
 		Assert.False(loading.gameObject.activeSelf);
 		Assert.True(box.gameObject.activeSelf);
-		Assert.Equal("실패", Label(box, "Label_Title"));
+		Assert.Equal(LocalizationDB.Dynamic("실패"), Label(box, "Label_Title"));
 		Assert.Equal("Customer support is not available", Label(box, "Label_Message"));
 	}
 }

@@ -18,10 +18,10 @@ public class J26_NicknameTests
 			Assert.Equal("300", Label(popup, "PriceTable/PriceLabel"));
 
 			Click(popup, "ConfirmButton");
-			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Title") == "닉네임 변경 확인", 600));
+			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Title") == LocalizationDB.Dynamic("닉네임 변경 확인"), 600));
 			Assert.Contains("Hunter", Label(box, "Label_Message"));
 			Click(box, "Button_OK");
-			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Message") == "닉네임 변경 성공", 600));
+			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Message") == LocalizationDB.Dynamic("닉네임 변경 성공"), 600));
 			Assert.Equal("Hunter", AcSingleton<AcPlayerInfo>.Instance.p_user.nickname);
 			Assert.Equal("Hunter", GameServer.GameServerHost.Current.Api.Find(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum).nickname);
 			EngineLoop.RunFor(0.5f);
@@ -45,8 +45,8 @@ public class J26_NicknameTests
 			AcUIL_NickChangePopup popup = OpenPopup("A");
 
 			Click(popup, "ConfirmButton");
-			Assert.Equal("글자수 미만", Label(box, "Label_Message"));
-			Assert.StartsWith("최소 2글자 이상", Label(box, "Label_Title"));
+			Assert.Equal(LocalizationDB.Dynamic("글자수 미만"), Label(box, "Label_Message"));
+			Assert.Equal(LocalizationDB.Dynamic("최소 2글자 이상\\n 닉네임을 설정해주세요."), Label(box, "Label_Title"));
 			EngineLoop.RunFor(0.5f);
 			Assert.False(popup.gameObject.activeSelf);
 			Click(box, "Button_OK");

@@ -21,7 +21,7 @@ public class J28_BanTests
 			prefab.AddComponent<AcUIL_BanPopup>();
 
 			AcUIL_BanPopup popup = AcSingleton<AcUIPopupManager>.Instance.p_ban;
-			Assert.Equal("출전 제한 리스트", Label(popup, "Label_Title"));
+			Assert.Equal(LocalizationDB.Dynamic("출전 제한 리스트"), Label(popup, "Label_Title"));
 			GameObject mode = popup.transform.Find("Table/Mode").gameObject;
 			GameObject character = popup.transform.Find("Table/Charater").gameObject;
 			popup.SetData();

@@ -25,10 +25,10 @@ public class J30_TrainingRoomTests
 		Assert.Equal(AcE_UI_SCENE.L_TrainingRoom, ui.p_curUIScene);
 		AcUIL_TrainingRoom room = Object.FindObjectOfType<AcUIL_TrainingRoom>();
 		Assert.True(room.gameObject.activeInHierarchy);
-		Assert.Equal("훈련장", Label(room, "Label_Title"));
-		Assert.Equal("싱글대전", Label(room, "BTN_ModeSingle/Label_Name"));
-		Assert.Equal("친구들과 우정파괴 게임을 진행합니다(업적, 실험일지 조건 달성 불가능)", Label(room, "BTN_ModePrivate/Label_Contents"));
-		Assert.Equal("뒤로가기", Label(room, "BTN_Back/Label"));
+		Assert.Equal(LocalizationDB.Dynamic("훈련장"), Label(room, "Label_Title"));
+		Assert.Equal(LocalizationDB.Dynamic("싱글대전"), Label(room, "BTN_ModeSingle/Label_Name"));
+		Assert.Equal(LocalizationDB.Dynamic("친구들과 우정파괴 게임을 진행합니다(업적, 실험일지 조건 달성 불가능)"), Label(room, "BTN_ModePrivate/Label_Contents"));
+		Assert.Equal(LocalizationDB.Dynamic("뒤로가기"), Label(room, "BTN_Back/Label"));
 		Assert.NotNull(room.transform.Find("BTN_ModeTutorial").GetComponent<AcUIButton>());
 	}
 }
