@@ -8,6 +8,16 @@ using Xunit;
 // the global UI and popup root its asset bundles hold, and named children as a prefab holds them.
 public static class TestScene_testc
 {
+	// The game tables as the start scene loads them (the shipped GameData files the server serves).
+	public static void GameData()
+	{
+		Newtonsoft.Json.Linq.JObject tables = new Newtonsoft.Json.Linq.JObject();
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "GameData"), "*.json"))
+			if (System.IO.Path.GetFileNameWithoutExtension(file) != "text")
+				tables[System.IO.Path.GetFileNameWithoutExtension(file)] = Newtonsoft.Json.Linq.JToken.Parse(System.IO.File.ReadAllText(file));
+		GameDB.Load(tables);
+	}
+
 	public static void SignInGuest()
 	{
 		UserApi.LoginResult login = null;
