@@ -1,3 +1,4 @@
+using AglaiaPass.Story;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
