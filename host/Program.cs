@@ -70,7 +70,7 @@ namespace Host
 			if (message != null)
 				return "the game shows a message: " + message;
 			if (!done)
-				return "no lobby after " + maxFrames + " frames in " + scene + (error == null ? "" : "; last error: " + error);
+				return "not up after " + maxFrames + " frames, in " + scene + (error == null ? "" : "; last error: " + error);
 			return scene == AcE_GAMESCENE_TYPE.Story && nickname != null ? "the named player was sent to the story" : null;
 		}
 
