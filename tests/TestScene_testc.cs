@@ -32,9 +32,10 @@ public static class TestScene_testc
 		AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter = active.activeCharacter;
 	}
 
-	// The lobby scene with its global UI (loading, message box) and the root popups hang under.
+	// The lobby scene with its global UI (loading, message box) and the root popups hang under, no screen shown yet.
 	public static AcUIG_MessageBox Lobby()
 	{
+		AcSingleton<AcUIManager>.Instance.CloseUI();
 		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
 		EngineLoop.Step();
