@@ -48,7 +48,9 @@ public static class TestScene_testc
 			Path<UILabel>(box, label);
 		box.AddComponent<AcUIG_MessageBox>();
 		AcSingleton<AcUIManager>.Instance.CreateGlobalUI();
-		AcSingleton<AcUIManager>.Instance.p_goUIRoot = new GameObject("UI_Root");
+		GameObject root = new GameObject("UI_Root");
+		Path<Camera>(root, "Camera");
+		AcSingleton<AcUIManager>.Instance.p_goUIRoot = root;
 		return AcSingleton<AcUIManager>.Instance.p_messageBox;
 	}
 
