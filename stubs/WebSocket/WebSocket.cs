@@ -108,6 +108,7 @@ namespace Neptune.WebSocket
 			var data = message.ToArray();
 			if (result.MessageType == WebSocketMessageType.Close)
 			{
+				await _socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None);
 				var code = (WebSocketStatusCodes)(int)(result.CloseStatus ?? WebSocketCloseStatus.NormalClosure);
 				var reason = result.CloseStatusDescription;
 				WebSocketDispatcher.Post(() =>
