@@ -17,6 +17,15 @@ public static class TestScene_testb
 		GameDB.Load(tables);
 	}
 
+	// A solo match as the startGame notification starts it (Ingame.Init with the server's MyInfoData).
+	public static void SoloMatch(string fieldCharacter = "")
+	{
+		GameData();
+		Ingame.Init(Newtonsoft.Json.JsonConvert.DeserializeObject<BlackSurvival.Model.MyInfoData>(
+			"{\"mode\":" + (int)PlayMode.NORMAL + ",\"userNum\":1,\"fieldCharacter\":{\"nickname\":\"Me\",\"perkIdList\":[],\"skillStatusList\":[]," +
+			"\"characterAbility\":{\"level\":1},\"inventory\":{\"capacity\":6}" + fieldCharacter + "}}"));
+	}
+
 	// Makes (or finds) the child at a slash path under parent and gives the last one the components.
 	public static GameObject Node(Transform parent, string path, params Type[] components)
 	{
