@@ -18,12 +18,12 @@ public static class TestScene_testb
 	}
 
 	// A solo match as the startGame notification starts it (Ingame.Init with the server's MyInfoData).
-	public static void SoloMatch(string fieldCharacter = "")
+	public static void SoloMatch(string fieldCharacter = "", string match = "")
 	{
 		GameData();
 		Ingame.Init(Newtonsoft.Json.JsonConvert.DeserializeObject<BlackSurvival.Model.MyInfoData>(
 			"{\"mode\":" + (int)PlayMode.NORMAL + ",\"userNum\":1,\"fieldCharacter\":{\"nickname\":\"Me\",\"perkIdList\":[],\"skillStatusList\":[]," +
-			"\"characterAbility\":{\"level\":1},\"inventory\":{\"capacity\":6}" + fieldCharacter + "}}"));
+			"\"characterAbility\":{\"level\":1},\"inventory\":{\"capacity\":6}" + fieldCharacter + "}" + match + "}"));
 	}
 
 	// Makes (or finds) the child at a slash path under parent and gives the last one the components.
