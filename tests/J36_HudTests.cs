@@ -8,8 +8,7 @@ public class J36_HudTests
 	{
 		EngineLoop.Reset();
 		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		TestScene_testb.SoloMatch(",\"characterClass\":1,\"myWeaponType\":\"BLADE\",\"weaponVeteranGrades\":[{\"weaponType\":\"BLADE\",\"baseFamiliarity\":60}]," +
-			"\"equipments\":{\"equips\":{\"" + (int)BlackSurvival.Model.ItemType.WEAPON + "\":{\"item\":101,\"quantity\":1}}},\"activeCharacterSkinType\":1001,\"characterAbility\":{\"level\":3,\"health\":80,\"maxHealth\":120,\"stamina\":50,\"maxStamina\":100}");
+		TestScene_testb.SoloMatch(TestScene_testb.ArmedFighter + ",\"characterAbility\":{\"level\":3,\"health\":80,\"maxHealth\":120,\"stamina\":50,\"maxStamina\":100}");
 		Ingame_Basic hud = TestScene_testb.Basic();
 		EngineLoop.Run(5);
 		Transform status = hud.transform.Find("CharacterStatus/Container");

@@ -17,6 +17,10 @@ public static class TestScene_testb
 		GameDB.Load(tables);
 	}
 
+	// The fields of a fighter with a blade in hand, as the server sends them.
+	public const string ArmedFighter = ",\"characterClass\":1,\"activeCharacterSkinType\":1001,\"myWeaponType\":\"BLADE\",\"weaponVeteranGrades\":[{\"weaponType\":\"BLADE\",\"baseFamiliarity\":60}]," +
+		"\"equipments\":{\"equips\":{\"1\":{\"item\":101,\"quantity\":1}}}";
+
 	// A solo match as the startGame notification starts it (Ingame.Init with the server's MyInfoData).
 	public static void SoloMatch(string fieldCharacter = "", string match = "")
 	{
