@@ -133,6 +133,14 @@ public static class TestScene_testb
 		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
 	}
 
+	// The scene's main camera, under which the panels are looked up.
+	public static Transform MainCamera()
+	{
+		GameObject camera = new GameObject("Camera", typeof(Camera));
+		camera.tag = "MainCamera";
+		return camera.transform;
+	}
+
 	// The battle HUD (Ingame_Basic) under the scene's camera, with the inventory rotation it drives.
 	public static Ingame_Basic Basic()
 	{
@@ -144,8 +152,7 @@ public static class TestScene_testb
 		Node(blood.transform, "Blood", typeof(UIWidget));
 		Active<BloodEffect>(blood);
 
-		Transform camera = new GameObject("Camera", typeof(Camera)).transform;
-		camera.gameObject.tag = "MainCamera";
+		Transform camera = MainCamera();
 		GameObject go = Inactive("Basic", typeof(UIPanel));
 		go.transform.SetParent(camera, false);
 		Transform t = go.transform;

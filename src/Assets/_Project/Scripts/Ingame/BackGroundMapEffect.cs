@@ -60,7 +60,7 @@ public class BackGroundMapEffect : MonoBehaviourInstance<BackGroundMapEffect>
         Init();
         _sequence = SequenceBackground.Search;
         float time = SEARCH_TIME * searchTimeScale;
-        transform.DOScale(SEARCH_ZOOM, time).OnComplete(() => transform.DOScale(1f, time).OnComplete(Init));
+        transform.DOScale(SEARCH_ZOOM, time).OnComplete(() => transform.DOScale(1f, time).OnComplete(() => { Init(); MonoBehaviourInstance<SearchManager>.inst.End(); }));
     }
 
     public void Interrupt()
