@@ -3,11 +3,11 @@ namespace BlackSurvival.Model
 	public enum WeaponType_GameObject_Index
 	{
 		PUNCH,
-		BLADE,
-		STAB,
-		BLUNT,
 		THROW,
+		BLUNT,
 		BOW,
-		GUN
+		BLADE,
+		GUN,
+		STAB
 	}
 }
