@@ -84,4 +84,70 @@ public static class TestScene_teste
 		go.SetActive(false);
 		return info;
 	}
+
+	// The item popup (Ingame_ItemPopup), closed, with its craft list, tags and low-mastery alert.
+	public static Ingame_ItemPopup ItemPopup()
+	{
+		GameObject go = TestScene_testb.Inactive("Ingame_ItemPopup", typeof(UIPanel));
+		Transform t = go.transform;
+		Transform frame = Node(t, "ItemFrameBasic");
+		Node(frame, "emptyMark");
+		Node(t, "Spr_Shade", typeof(UISprite));
+		Node(t, "Label_Title", typeof(UILabel));
+		Node(frame, "Tx_ItemIcon", typeof(UITexture));
+		Node(frame, "Label_Name", typeof(UILabel));
+		Node(frame, "Label_Type", typeof(UILabel));
+		Item_Properties properties = Node(frame, "Properties").gameObject.AddComponent<Item_Properties>();
+		properties.items = new List<Item_PropertyItem> { PropertyItem(properties.transform, "Prop_0"), PropertyItem(properties.transform, "Prop_1") };
+		Transform alert = Node(t, "VeteranAlertPopup");
+		Node(alert, "TopLabel", typeof(UILabel));
+		Node(alert, "BottomLabel", typeof(UILabel));
+		Node(alert, "Alert_BG_Panel/Alert_BG");
+		alert.gameObject.AddComponent<Item_VeteranAlertPopup>();
+		Node(frame, "Btn_SkillInfo", typeof(UISprite));
+		Transform skill = Node(frame, "Label_SkillDesc");
+		Node(skill, "Background", typeof(UISprite));
+		Node(skill, "Dummy", typeof(UISprite));
+		Node(skill, "Area_12", typeof(UIWidget));
+		foreach (string label in new[] { "Area_12/Name", "Area_12/Condition", "Desc", "Desc_Affecting" })
+			Node(skill, label, typeof(UILabel));
+		skill.gameObject.AddComponent<ItempopupSkillTooptip>();
+		for (int i = 1; i <= 4; i++)
+			Node(frame, string.Format("Btn_{0:00}/Label", i), typeof(UILabel));
+		for (int i = 1; i <= 4; i++)
+			Node(frame, string.Format("Btn_{0:00}", i), typeof(UISprite), typeof(ArchTweenButton));
+		Node(t, "Btn_Close", typeof(UISprite), typeof(ArchTweenButton));
+		Node(frame, "MakeItemList", typeof(UIPanel), typeof(UIScrollView));
+		Node(frame, "MakeItemList/Container", typeof(UIGrid));
+		GameObject[] makeItems = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			Transform item = Node(frame, "MakeItemList/Container/MakeItem_" + i);
+			Node(item, "Icon", typeof(UITexture));
+			Node(item, "Name", typeof(UILabel));
+			Node(item, "Point", typeof(UILabel));
+			Node(item, "Background", typeof(UISprite));
+			Node(item, "Background/Focus");
+			makeItems[i] = item.gameObject;
+		}
+		ItemPopup_Option[] options = new ItemPopup_Option[2];
+		for (int i = 0; i < 2; i++)
+		{
+			options[i] = Node(t, "Option_" + i).gameObject.AddComponent<ItemPopup_Option>();
+			options[i].sprite = Node(options[i].transform, "Sprite", typeof(UISprite)).GetComponent<UISprite>();
+			options[i].label = Node(options[i].transform, "Label", typeof(UILabel)).GetComponent<UILabel>();
+		}
+		FindedItemFrame[] finds = new FindedItemFrame[3];
+		for (int i = 0; i < 3; i++)
+			finds[i] = Node(t, "FindItem_" + i).gameObject.AddComponent<FindedItemFrame>();
+
+		Ingame_ItemPopup popup = TestScene_testb.Active<Ingame_ItemPopup>(go, p =>
+		{
+			p.makeItem = makeItems;
+			p.itemPopup_Options = options;
+			p.FindedItemInfoObj = finds;
+		});
+		go.SetActive(false);
+		return popup;
+	}
 }
