@@ -14,6 +14,13 @@ public static class TestScene_testa
 		Assert.True(EngineLoop.RunUntil(() => GameDBLoader.Instance.isInitialized, 600));
 	}
 
+	public static void LoadGameText()
+	{
+		LocalizationDB.SetLanguage(SupportLanguage.English);
+		LocalizationDB.GameTextLoad();
+		Assert.True(EngineLoop.RunUntil(() => LocalizationDB.Dynamic("확인") == "OK", 600));
+	}
+
 	public static void SignInGuest()
 	{
 		UserApi.LoginResult login = null;
