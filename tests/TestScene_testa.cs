@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using Neptune.Http;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // What the lobby jobs' tests share: a server with the game's data loaded through the game's loader, a guest signed in
@@ -29,6 +31,35 @@ public static class TestScene_testa
 		Assert.True(EngineLoop.RunUntil(() => login != null, 600));
 		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
 		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
+	}
+
+	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
+	public static void LobbyGlobalUI()
+	{
+		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
+		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
+		EngineLoop.Step();
+		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+		AcSingleton<AcResourceManager>.Instance.Init();
+		Prefab("UI_Global");
+		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
+		GameObject box = Prefab("UIG_MessageBox");
+		Child<UILabel>(box, "Label_Title");
+		Child<UILabel>(box, "Label_Message");
+		Child<UILabel>(Child(box, "Button_OK"), "Label");
+		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
+		box.AddComponent<AcUIG_MessageBox>();
+		GameObject global = Prefab("UIL_LobbyGlobalUI");
+		Child<AcUIL_MatchingUI>(global, "MatchingUI");
+		global.AddComponent<AcUIL_LobbyGlobalUI>();
+		AcSingleton<AcUIManager>.Instance.CreateGlobalUI();
+	}
+
+	// A prefab in the asset bundles' table of contents, to be filled before the game loads it.
+	public static GameObject Prefab(string name)
+	{
+		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "test", new AssetBundle()));
+		return Resources.Load<GameObject>(name);
 	}
 
 	public static T Request<T>(HttpRequest request)
