@@ -42,17 +42,38 @@ public static class TestScene_testa
 		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 		AcSingleton<AcResourceManager>.Instance.Init();
 		Prefab("UI_Global");
-		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
+		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>().gameObject.SetActive(false);
 		GameObject box = Prefab("UIG_MessageBox");
 		Child<UILabel>(box, "Label_Title");
 		Child<UILabel>(box, "Label_Message");
 		Child<UILabel>(Child(box, "Button_OK"), "Label");
 		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
 		box.AddComponent<AcUIG_MessageBox>();
-		GameObject global = Prefab("UIL_LobbyGlobalUI");
-		Child<AcUIL_MatchingUI>(global, "MatchingUI");
-		global.AddComponent<AcUIL_LobbyGlobalUI>();
-		AcSingleton<AcUIManager>.Instance.CreateGlobalUI();
+		box.SetActive(false);
+		Build(Prefab("UIL_LobbyGlobalUI"), ":AcUIL_LobbyGlobalUI", "MatchingUI:AcUIL_MatchingUI");
+		Build(Prefab("UI_Root"), ":UIRoot", "Camera:Camera");
+		Prefab("UIL_Lobby").AddComponent<AcUIL_Lobby>();
+		Prefab("UIL_GameWaiting").AddComponent<AcUIL_GameWaiting>();
+		AcSingleton<AcUIManager>.Instance.CreateSceneUI();
+	}
+
+	// Objects by path under a root, as a prefab holds them: "Path/To/Child:Component,Component" ("" is the root).
+	public static GameObject Build(GameObject root, params string[] spec)
+	{
+		foreach (string line in spec)
+		{
+			string[] parts = line.Split(':');
+			GameObject go = root;
+			foreach (string name in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				Transform found = go.transform.Find(name);
+				go = found != null ? found.gameObject : Child(go, name);
+			}
+			if (parts.Length > 1)
+				foreach (string type in parts[1].Split(','))
+					go.AddComponent(Type.GetType(type + ", Assembly-CSharp") ?? Type.GetType("UnityEngine." + type + ", Stubs") ?? Type.GetType(type + ", Stubs"));
+		}
+		return root;
 	}
 
 	// A prefab in the asset bundles' table of contents, to be filled before the game loads it.
