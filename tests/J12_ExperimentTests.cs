@@ -13,7 +13,7 @@ public class J12_ExperimentTests
 			StartServerWithGameDB();
 			GameObject go = Build(new GameObject("PerkItem_1"), "Empty", "Info/Sprite_ShadowEffect:UISprite", "Info/Label_Name:UILabel",
 				"Info/Sprite_PerkIcon_Main:UISprite", "Info/Sprite_PerkIcon_Special:UISprite", "Info/Sprite_PerkIcon_Normal_1:UISprite",
-				"Info/Sprite_PerkIcon_Normal_2:UISprite", "Sprite_SelectFrame", "PerkItem_1", ":AcUIL_Experiment_PerkItem");
+				"Info/Sprite_PerkIcon_Normal_2:UISprite", "Sprite_SelectFrame", ":AcUIL_Experiment_PerkItem");
 			AcUIL_Experiment_PerkItem item = go.GetComponent<AcUIL_Experiment_PerkItem>();
 			UISprite Sprite(string name) => go.transform.Find("Info/" + name).GetComponent<UISprite>();
 

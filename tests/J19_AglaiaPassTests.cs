@@ -10,7 +10,7 @@ public class J19_AglaiaPassTests
 	{
 		GameObject go = Build(new GameObject("ArchiveItem"), ":UITexture,AcUIButton", "Sprite_Selected", "Label_Title:UILabel",
 			"Condition/Sprite_Bg_Clear", "Condition/Sprite_Clear", "Condition/Sprite_Bg_Expiration", "Condition/Sprite_Expiration",
-			"Condition/Label_Time/Label_Time:UILabel", "Condition/Label_Time:AcUIL_ExpiredTimeLabel", ":AcUIL_AglaiaPassArchiveItem");
+			"Condition/Label_Time:UILabel,AcUIL_ExpiredTimeLabel", ":AcUIL_AglaiaPassArchiveItem");
 		AcUIL_AglaiaPassArchiveItem item = go.GetComponent<AcUIL_AglaiaPassArchiveItem>();
 		item.Init();
 		item.SetData(info);
@@ -37,12 +37,12 @@ public class J19_AglaiaPassTests
 		Assert.True(Shown(running, "Sprite_Selected") && Shown(running, "Condition/Sprite_Bg_Clear"));
 		Assert.False(Shown(running, "Condition/Sprite_Clear") || Shown(running, "Condition/Sprite_Expiration"));
 		EngineLoop.Step();
-		Assert.Equal("2일 5시간", running.transform.Find("Condition/Label_Time/Label_Time").GetComponent<UILabel>().text);
+		Assert.Equal("2일 5시간", running.transform.Find("Condition/Label_Time").GetComponent<UILabel>().text);
 
 		AcUIL_AglaiaPassArchiveItem expired = Item(new AcArchiveItemInfo(3, null, new Notice(), new AglaiaPassProgress { episode = 3, status = 0, expireDtm = DateTime.Now.AddHours(-1) }, false));
 		Assert.True(Shown(expired, "Condition/Sprite_Bg_Expiration") && Shown(expired, "Condition/Sprite_Expiration"));
 		Assert.False(Shown(expired, "Condition/Sprite_Bg_Clear") || Shown(expired, "Sprite_Selected"));
-		Assert.Equal(string.Empty, expired.transform.Find("Condition/Label_Time/Label_Time").GetComponent<UILabel>().text);
+		Assert.Equal(string.Empty, expired.transform.Find("Condition/Label_Time").GetComponent<UILabel>().text);
 
 		AcUIL_AglaiaPassArchiveItem unopened = Item(new AcArchiveItemInfo(4, null, null, null, false));
 		Assert.False(Shown(unopened, "Condition"));
