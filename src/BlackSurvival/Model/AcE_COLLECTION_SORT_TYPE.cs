@@ -4,12 +4,12 @@ namespace BlackSurvival.Model
 	{
 		NONE,
 		ALL,
-		BGM,
-		EMOTICON,
+		PERIOD,
 		ITEM,
 		LANTERN,
-		PERIOD,
-		SPECIAL_EFFECT,
-		VOICE_PACK
+		VOICE_PACK,
+		BGM,
+		EMOTICON,
+		SPECIAL_EFFECT
 	}
 }
