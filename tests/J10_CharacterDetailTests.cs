@@ -1,4 +1,5 @@
 using BlackSurvival.Model;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestScene_testa;
@@ -41,6 +42,49 @@ public class J10_CharacterDetailTests
 
 			item.SetMasteryTooltip(false, 7);
 			Assert.False(tooltip.activeSelf);
+		}
+		finally
+		{
+			GameServer.GameServerHost.Stop();
+		}
+	}
+
+	[Fact]
+	public void DetailShowsTheOwnedGradesStatsAndTheStrongestMasteries()
+	{
+		EngineLoop.Reset();
+		try
+		{
+			StartServerWithGameDB();
+			LobbyGlobalUI();
+			SignInGuest();
+			bool listed = false;
+			CharacterApi.RequestAllCharacterList(res => listed = true);
+			Assert.True(EngineLoop.RunUntil(() => listed, 600));
+			Build(Prefab("UIL_CharacterDetail"), "Stat/Label_Name:UILabel", "Stat/Grid_Stat:UIGrid", "Stat/Grid_Mastery:UIGrid",
+				"Stat/Button_MasteryTooltip", "Stat/Button_Diary", "Stat/Button_CharacterAbility", "Stat/Grid_Star:UIGrid",
+				"Stat/Promotion/Slider_Promotion/Sprite_Foreground:UISprite", "Stat/Promotion/Slider_Promotion:UISlider",
+				"Stat/Promotion/Button_Promotion/Sprite_Icon", "Stat/Promotion/Button_Promotion/Label_PromotionDesc:UILabel",
+				"Stat/Promotion/Button_Promotion:AcUIButton", "Stat/Promotion/Label_PromotionPercent:UILabel", "Stat:AcUIL_CharacterDetail_Stat",
+				"Skin/ScrollView/Grid:UIGrid", "Skin/ScrollView:UIPanel,AcUIScrollView", "Skin:AcUIL_CharacterDetail_Skin", ":AcUIL_CharacterDetail");
+			Build(Prefab("UIL_CharacterDetail_Stat_Item"), "Label_Name:UILabel", "Slider_MinAbility:UISlider", "Slider_MaxAbility:UISlider", ":AcUIL_CharacterDetail_Stat_Item");
+			Build(Prefab("UIL_CharacterDetail_Mastery_Item"), "Sprite_Icon:UISprite", "Label_Grade:UILabel", ":AcUIL_CharacterDetail_Mastery_Item");
+			Prefab("UIL_CharacterDetail_Item").AddComponent<AcUIL_CharacterDetail_Item>();
+
+			AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Character_Detail);
+			EngineLoop.Step();
+			AcUIL_CharacterDetail detail = AcSingleton<AcUIManager>.Instance.p_characterDetailUI;
+			detail.SelectCharacter(1, true);
+
+			Transform stat = detail.transform.Find("Stat");
+			AcUIL_CharacterDetail_Stat_Item health = stat.Find("Grid_Stat").GetComponentsInChildren<AcUIL_CharacterDetail_Stat_Item>()[2];
+			Assert.Equal(110f / 270f, health.transform.Find("Slider_MinAbility").GetComponent<UISlider>().value, 4);
+			Assert.Equal(120f / 270f, health.transform.Find("Slider_MaxAbility").GetComponent<UISlider>().value, 4);
+			AcUIL_CharacterDetail_Mastery_Item[] masteries = stat.Find("Grid_Mastery").GetComponentsInChildren<AcUIL_CharacterDetail_Mastery_Item>();
+			Assert.Equal(4, masteries.Length);
+			Assert.Equal(new[] { "WeaponIcon_BLADE", "WeaponIcon_STAB" }, masteries.Take(2).Select(x => x.transform.Find("Sprite_Icon").GetComponent<UISprite>().spriteName));
+			Assert.Equal("E+", masteries[0].transform.Find("Label_Grade").GetComponent<UILabel>().text);
+			Assert.True(stat.Find("Button_MasteryTooltip").gameObject.activeSelf);
 		}
 		finally
 		{

@@ -229,7 +229,7 @@ namespace GameServer
 
         private static JObject Character(int characterNum, int characterClass)
         {
-            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 0, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL" };
+            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL" };
         }
 
         // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here.
