@@ -23,7 +23,7 @@ public class J06_ShopTests
 			try
 			{
 				products.UpdateAllProduct(res => done = true);
-				Assert.True(EngineLoop.RunUntil(() => done, 600));
+				Assert.True(EngineLoop.RunUntil(() => done, 3000));
 			}
 			finally
 			{

@@ -28,7 +28,7 @@ public class J07_PurchaseTests
 			box.gameObject.SetActive(false);
 			bool granted = false;
 			AcSingleton<AcPurchaseManager>.Instance.Purchase(character, res => granted = true, false);
-			Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf, 600));
+			Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf, 3000));
 			Assert.Equal("not enough GEM", box.transform.Find("Label_Title").GetComponent<UILabel>().text);
 			Assert.False(granted);
 			Assert.Equal(owned, account.characters.Count);

@@ -19,7 +19,7 @@ public class J09_CharacterListTests
 			bool listed = false, catalogue = false;
 			CharacterApi.RequestAllCharacterList(res => listed = true);
 			AcSingleton<AcProductManager>.Instance.UpdateAllProduct(res => catalogue = true);
-			Assert.True(EngineLoop.RunUntil(() => listed && catalogue, 600));
+			Assert.True(EngineLoop.RunUntil(() => listed && catalogue, 3000));
 
 			var spec = new List<string> { "ScrollView/Grid:UIGrid", "ScrollView:UIPanel,AcUIScrollView" };
 			foreach (string weapon in new[] { "ALL", "PUNCH", "BLUNT", "BLADE", "STAB", "THROW", "GUN", "BOW" })

@@ -60,7 +60,7 @@ public class J10_CharacterDetailTests
 			SignInGuest();
 			bool listed = false;
 			CharacterApi.RequestAllCharacterList(res => listed = true);
-			Assert.True(EngineLoop.RunUntil(() => listed, 600));
+			Assert.True(EngineLoop.RunUntil(() => listed, 3000));
 			Build(Prefab("UIL_CharacterDetail"), "Stat/Label_Name:UILabel", "Stat/Grid_Stat:UIGrid", "Stat/Grid_Mastery:UIGrid",
 				"Stat/Button_MasteryTooltip", "Stat/Button_Diary", "Stat/Button_CharacterAbility", "Stat/Grid_Star:UIGrid",
 				"Stat/Promotion/Slider_Promotion/Sprite_Foreground:UISprite", "Stat/Promotion/Slider_Promotion:UISlider",

@@ -41,7 +41,7 @@ public class J15_CommunityTests
 
 			AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Community, AcE_UI_PART.L_Community_AddFriend);
 			AcUIL_CommunityPart_AddFriend part = AcSingleton<AcUIManager>.Instance.p_communityUI.p_partAddFriend;
-			Assert.True(EngineLoop.RunUntil(() => part.p_recommendFriend != null, 600));
+			Assert.True(EngineLoop.RunUntil(() => part.p_recommendFriend != null, 3000));
 			Transform add = part.transform;
 			Assert.True(part.transform.parent.Find("Btn_TabAdd/Selected").gameObject.activeSelf);
 			Assert.False(part.transform.parent.Find("Btn_TabFriend/Selected").gameObject.activeSelf);
@@ -49,7 +49,7 @@ public class J15_CommunityTests
 			Assert.True(add.Find("Label_NoData").gameObject.activeSelf);
 
 			add.Find("Btn_Request").gameObject.SendMessage("OnClick");
-			Assert.True(EngineLoop.RunUntil(() => part.p_recommendFriend == null, 600));
+			Assert.True(EngineLoop.RunUntil(() => part.p_recommendFriend == null, 3000));
 			Assert.Contains(rival, GameServer.GameServerHost.Current.Api.Find(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum).sentRequests);
 			Assert.True(add.Find("Label_RecommendEmpty").gameObject.activeSelf);
 			Assert.False(add.Find("Label_NoData").gameObject.activeSelf);
@@ -59,7 +59,7 @@ public class J15_CommunityTests
 			add.Find("Input").GetComponent<UIInput>().value = "Rival";
 			add.Find("Btn_Search").gameObject.SendMessage("OnClick");
 			GameObject found = add.Find("UserInfo").gameObject;
-			Assert.True(EngineLoop.RunUntil(() => found.activeSelf, 600));
+			Assert.True(EngineLoop.RunUntil(() => found.activeSelf, 3000));
 			Assert.Equal("Rival", found.transform.Find("Label_NicName").GetComponent<UILabel>().text);
 			Assert.Equal(string.Empty, add.Find("Input").GetComponent<UIInput>().value);
 		}

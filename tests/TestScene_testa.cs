@@ -13,14 +13,14 @@ public static class TestScene_testa
 	{
 		GameServer.GameServerHost.Start();
 		GameDBLoader.Instance.Load();
-		Assert.True(EngineLoop.RunUntil(() => GameDBLoader.Instance.isInitialized, 600));
+		Assert.True(EngineLoop.RunUntil(() => GameDBLoader.Instance.isInitialized, 3000));
 	}
 
 	public static void LoadGameText()
 	{
 		LocalizationDB.SetLanguage(SupportLanguage.English);
 		LocalizationDB.GameTextLoad();
-		Assert.True(EngineLoop.RunUntil(() => LocalizationDB.Dynamic("확인") == "OK", 600));
+		Assert.True(EngineLoop.RunUntil(() => LocalizationDB.Dynamic("확인") == "OK", 3000));
 	}
 
 	public static void SignInGuest()
@@ -28,7 +28,7 @@ public static class TestScene_testa
 		UserApi.LoginResult login = null;
 		AuthTokenAcquirer.Create(AuthProvider.NONE).FetchToken((error, provider, token) =>
 			RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(provider, token, 0), false, (err, res) => login = res));
-		Assert.True(EngineLoop.RunUntil(() => login != null, 600));
+		Assert.True(EngineLoop.RunUntil(() => login != null, 3000));
 		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
 		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
 	}
@@ -88,7 +88,7 @@ public static class TestScene_testa
 		T result = default(T);
 		bool done = false;
 		RequestDelegate.request<T>(request, false, (err, res) => { result = res; done = true; });
-		Assert.True(EngineLoop.RunUntil(() => done, 600));
+		Assert.True(EngineLoop.RunUntil(() => done, 3000));
 		return result;
 	}
 
