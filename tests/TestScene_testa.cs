@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using Neptune.Http;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// What the lobby jobs' tests share: a server with the game's data loaded through the game's loader, a guest signed in
+// as the login step does, and named children as a prefab holds them.
+public static class TestScene_testa
+{
+	public static void StartServerWithGameDB()
+	{
+		GameServer.GameServerHost.Start();
+		GameDBLoader.Instance.Load();
+		Assert.True(EngineLoop.RunUntil(() => GameDBLoader.Instance.isInitialized, 3000));
+	}
+
+	public static void LoadGameText()
+	{
+		LocalizationDB.SetLanguage(SupportLanguage.English);
+		LocalizationDB.GameTextLoad();
+		Assert.True(EngineLoop.RunUntil(() => LocalizationDB.Dynamic("확인") == "OK", 3000));
+	}
+
+	public static void SignInGuest()
+	{
+		UserApi.LoginResult login = null;
+		AuthTokenAcquirer.Create(AuthProvider.NONE).FetchToken((error, provider, token) =>
+			RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(provider, token, 0), false, (err, res) => login = res));
+		Assert.True(EngineLoop.RunUntil(() => login != null, 3000));
+		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
+		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
+	}
+
+	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
+	public static void LobbyGlobalUI()
+	{
+		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
+		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
+		EngineLoop.Step();
+		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+		AcSingleton<AcResourceManager>.Instance.Init();
+		Prefab("UI_Global");
+		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>().gameObject.SetActive(false);
+		GameObject box = Prefab("UIG_MessageBox");
+		Child<UILabel>(box, "Label_Title");
+		Child<UILabel>(box, "Label_Message");
+		Child<UILabel>(Child(box, "Button_OK"), "Label");
+		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
+		box.AddComponent<AcUIG_MessageBox>();
+		box.SetActive(false);
+		Build(Prefab("UIL_LobbyGlobalUI"), ":AcUIL_LobbyGlobalUI", "MatchingUI:AcUIL_MatchingUI");
+		Build(Prefab("UI_Root"), ":UIRoot", "Camera:Camera");
+		Prefab("UIL_Lobby").AddComponent<AcUIL_Lobby>();
+		Prefab("UIL_GameWaiting").AddComponent<AcUIL_GameWaiting>();
+		AcSingleton<AcUIManager>.Instance.CreateSceneUI();
+	}
+
+	// Objects by path under a root, as a prefab holds them: "Path/To/Child:Component,Component" ("" is the root).
+	public static GameObject Build(GameObject root, params string[] spec)
+	{
+		foreach (string line in spec)
+		{
+			string[] parts = line.Split(':');
+			GameObject go = root;
+			foreach (string name in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				Transform found = go.transform.Find(name);
+				go = found != null ? found.gameObject : Child(go, name);
+			}
+			if (parts.Length > 1)
+				foreach (string type in parts[1].Split(','))
+					go.AddComponent(Type.GetType(type + ", Assembly-CSharp") ?? Type.GetType("UnityEngine." + type + ", Stubs") ?? Type.GetType(type + ", Stubs"));
+		}
+		return root;
+	}
+
+	// A prefab in the asset bundles' table of contents, to be filled before the game loads it.
+	public static GameObject Prefab(string name)
+	{
+		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "test", new AssetBundle()));
+		return Resources.Load<GameObject>(name);
+	}
+
+	public static T Request<T>(HttpRequest request)
+	{
+		T result = default(T);
+		bool done = false;
+		RequestDelegate.request<T>(request, false, (err, res) => { result = res; done = true; });
+		Assert.True(EngineLoop.RunUntil(() => done, 3000));
+		return result;
+	}
+
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	public static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+}
