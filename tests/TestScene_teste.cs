@@ -150,4 +150,72 @@ public static class TestScene_teste
 		go.SetActive(false);
 		return popup;
 	}
+
+	private static void ItemSlot(Transform parent, string path, params string[] sprites)
+	{
+		Transform slot = Node(parent, path);
+		Node(slot, "Tx_Icon", typeof(UITexture));
+		Node(slot, "Label_Name", typeof(UILabel));
+		Node(slot, "Label_Point", typeof(UILabel));
+		foreach (string sprite in sprites)
+			Node(slot, sprite, typeof(UISprite));
+	}
+
+	// The crafting panel (Ingame_MakeItem), closed: the item's recipe tree, what it makes and the search lists.
+	public static Ingame_MakeItem MakeItem()
+	{
+		GameObject go = TestScene_testb.Inactive("Ingame_MakeItem", typeof(UIPanel));
+		Transform t = go.transform;
+		Node(t, "TitleLabel", typeof(UILabel));
+		Transform make = Node(t, "MakeParent", typeof(UIWidget), typeof(TweenAlpha));
+		Transform search = Node(t, "SearchParent", typeof(UIWidget), typeof(TweenAlpha));
+		for (int i = 1; i <= 4; i++)
+			Node(search, "BigType_0" + i, typeof(UISprite));
+		foreach (string check in new[] { "Check_Weapon", "Check_Armor", "Check_Food", "Check_Miscellany" })
+			Node(search, check);
+		Node(search, "SearchList/Grid", typeof(UIGrid));
+		for (int i = 1; i <= 12; i++)
+			ItemSlot(search, string.Format("SearchList/Grid/SearchItem_{0:00}", i));
+		for (int i = 1; i <= 6; i++)
+			Node(search, string.Format("SearchList/Pages/Circle_{0:00}", i), typeof(UISprite));
+
+		Node(make, "Return", typeof(UISprite), typeof(BoxCollider2D));
+		foreach (string label in new[] { "CurrentItem/Name/Label_Name", "CurrentItem/Name/Label_Point", "CurrentItem/Name/Label_Compare", "CurrentItem/ItemDesc/Label_Item",
+			"CurrentItem/AbilityDesc/Label_Ability", "CurrentItem/Btn_Target/Label_Target", "CurrentItem/loadingCapacity", "HighRank_Label", "DropInfo/Label_Drop", "DropInfo/Label_Detail",
+			"DropInfo/Place_1/Label_Place", "DropInfo/Place_1/Label_Count", "DropInfo/Place_2/Label_Place", "DropInfo/Place_2/Label_Count" })
+			Node(make, label, typeof(UILabel));
+		Node(make, "CurrentItem/AbilityIcon", typeof(UISprite));
+		Node(make, "CurrentItem/Btn_Target", typeof(UISprite));
+		Node(make, "CurrentItem/ItemSet/Tx_Icon", typeof(UITexture));
+		Node(make, "CurrentItem/Btn_Make", typeof(UISprite), typeof(ArchTweenButton));
+		Item_Properties properties = Node(make, "CurrentItem/Properties").gameObject.AddComponent<Item_Properties>();
+		properties.items = new List<Item_PropertyItem> { PropertyItem(properties.transform, "Prop_0"), PropertyItem(properties.transform, "Prop_1") };
+
+		foreach (string set in new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" })
+		{
+			ItemSlot(make, "MakeTree/" + set, "Spr_BG");
+			Node(make, "MakeTree/" + set + "/Spr_Focus");
+			Node(make, "MakeTree/" + set + "/Spr_Have");
+		}
+		foreach (string line in new[] { "Top/Line_Top", "Top/Line_Left", "Top/Line_Right" })
+			Node(make, "MakeTree/LineSet/" + line, typeof(UISprite));
+		foreach (string side in new[] { "Left", "Right" })
+			foreach (string line in new[] { "Line_Top", "Line_LeftMid", "Line_LeftBot", "Line_RightMid", "Line_RightBot" })
+				Node(make, "MakeTree/LineSet/" + side + "/" + line, typeof(UISprite));
+		Node(make, "MakeTree/Label_NoMake");
+		Node(make, "Label_NoHighRank");
+		for (int i = 1; i <= 4; i++)
+			Node(make, "MakeTree/More/More_0" + i);
+		Node(make, "HighRank", typeof(UIPanel), typeof(UIScrollView));
+		Node(make, "HighRank/Grid", typeof(UIWrapContent));
+		for (int i = 1; i <= 6; i++)
+		{
+			ItemSlot(make, "HighRank/Grid/HighRankItem_" + i, "Spr_BG", "Spr_BG/focus");
+			Node(make, "HighRank/Grid/HighRankItem_" + i, typeof(ButtonProperty)).GetComponent<ButtonProperty>().optionNumber = i - 1;
+		}
+
+		Ingame_MakeItem panel = TestScene_testb.Active<Ingame_MakeItem>(go, m => m.requestButton = Node(make, "CurrentItem/Btn_Request").gameObject);
+		go.SetActive(false);
+		return panel;
+	}
 }

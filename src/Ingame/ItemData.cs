@@ -284,7 +284,7 @@ public class ItemData
 
     public bool IsHighRankItem(MapType map)
     {
-        return FindSynthesizableItems(map).Count > 0;
+        return IsExsitMaterial(map);
     }
 
     private List<ItemData> FindSynthesizableItems(MapType map)
