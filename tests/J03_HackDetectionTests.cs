@@ -11,6 +11,7 @@ public class J03_HackDetectionTests
 	public void ARunningHackToolIsReportedAndWarnedOfBeforeTheBootGoesOn()
 	{
 		EngineLoop.Reset();
+		AcSingleton<AcNetworkManager>.Instance.isSigninSession = false;
 		string dir = Path.Combine(Path.GetTempPath(), "j03_" + Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
 		string tool = Path.Combine(dir, "cheatengine");
@@ -35,6 +36,8 @@ public class J03_HackDetectionTests
 			Directory.Delete(dir, true);
 			GameServerHost.Stop();
 			EngineLoop.Reset();
+			// The next boot in this process is a fresh launch, not a session the game restores.
+			AcSingleton<AcNetworkManager>.Instance.isSigninSession = false;
 		}
 	}
 }
