@@ -1,17 +1,23 @@
-// Stand-in for UnityEngine.AssetBundle (Unity engine): a bundle whose assets load as Resources' placeholders (a text
-// file's name as a TextAsset, as Unity imports it).
+// Stand-in for UnityEngine.AssetBundle (Unity engine): a bundle whose assets load as Resources' placeholders, each of
+// the type Unity imports its file as (a text file as a TextAsset, an image as a Texture2D).
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
 	public class AssetBundle : Object
 	{
-		static readonly string[] TextExtensions = { ".bytes", ".txt", ".xml", ".json", ".csv" };
+		static readonly Dictionary<string, Type> ImportedTypes = new Dictionary<string, Type>
+		{
+			{ ".bytes", typeof(TextAsset) }, { ".txt", typeof(TextAsset) }, { ".xml", typeof(TextAsset) }, { ".json", typeof(TextAsset) },
+			{ ".csv", typeof(TextAsset) }, { ".png", typeof(Texture2D) }, { ".jpg", typeof(Texture2D) },
+		};
 
 		public Object LoadAsset(string name)
 		{
-			return Resources.Load(name, Array.IndexOf(TextExtensions, Path.GetExtension(name).ToLowerInvariant()) >= 0 ? typeof(TextAsset) : typeof(Object));
+			Type type;
+			return Resources.Load(name, ImportedTypes.TryGetValue(Path.GetExtension(name).ToLowerInvariant(), out type) ? type : typeof(Object));
 		}
 
 		public AssetBundleRequest LoadAssetAsync(string name)
