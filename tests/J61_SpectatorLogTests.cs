@@ -7,39 +7,6 @@ using Xunit;
 
 public class J61_SpectatorLogTests
 {
-	static T Add<T>(GameObject parent, string name) where T : Component
-	{
-		return TestScene_testd.Child(parent, name, typeof(T)).GetComponent<T>();
-	}
-
-	// The observer scene's default panel as the scene file holds it: the minimap (no zones here) and the live log,
-	// whose rows come from the "SpectatorLog" prefab.
-	static SpectatorDefaultPanel DefaultPanel()
-	{
-		GameObject row = Resources.Load<GameObject>("SpectatorLog");
-		SpectateLiveLogItem item = row.AddComponent<SpectateLiveLogItem>();
-		item.timeLabel = Add<UILabel>(row, "Label_Time");
-		item.messageTable = Add<SpectateLogMessageTable>(row, "MessageTable");
-		item.messageTable.table = item.messageTable.gameObject.AddComponent<UITable>();
-		item.messageTable.message = Add<UILabel>(item.messageTable.gameObject, "Label_Message");
-		item.messageTable.imageGrid = Add<SpectateLogImageGrid>(item.messageTable.gameObject, "ImageGrid");
-		item.messageTable.imageGrid.grid = item.messageTable.imageGrid.gameObject.AddComponent<UIGrid>();
-		AcSingleton<AcResourceManager>.Instance.AddResource("SPECTATORLOG.PREFAB", new AcAssetInfo("SpectatorLog", "observer", new UnityEngine.AssetBundle()));
-		AcSingleton<AcResourceManager>.Instance.AddResource("INGAME_KILL_ICON.PNG", new AcAssetInfo("Ingame_Kill_Icon.png", "observer", new UnityEngine.AssetBundle()));
-
-		GameObject root = TestScene_testd.Child(null, "SpectatorDefaultPanel");
-		root.SetActive(false);
-		SpectatorDefaultPanel panel = root.AddComponent<SpectatorDefaultPanel>();
-		panel.minimap = Add<Spectator_Minimap>(root, "Minimap");
-		TestScene_testd.Child(panel.minimap.gameObject, "Map_Lumia");
-		panel.logPanel = Add<SpectateLogPanel>(root, "LogPanel");
-		panel.logPanel.panel = panel.logPanel.gameObject.AddComponent<UIPanel>();
-		panel.logPanel.scrollView = Add<UIScrollView>(panel.logPanel.gameObject, "ScrollView");
-		panel.logPanel.table = Add<UITable>(panel.logPanel.scrollView.gameObject, "Table");
-		root.SetActive(true);
-		return panel;
-	}
-
 	[Fact]
 	public void ActionsReachTheLiveLogNewestFirstOnceTheMatchClockPassesThem()
 	{
@@ -57,7 +24,7 @@ public class J61_SpectatorLogTests
 			} }, true);
 			Assert.Equal(11, Spectator.inst.context.current.userNum);
 			Assert.Equal(2, Spectator.inst.context.GetAliveCount());
-			SpectatorDefaultPanel panel = DefaultPanel();
+			SpectatorDefaultPanel panel = TestScene_testd.SpectatorDefaultPanel();
 
 			SpectatorQueueManager queue = new SpectatorQueueManager();
 			queue.Enqueue(new List<BattleActionSet>
