@@ -61,15 +61,7 @@ public class J10_CharacterDetailTests
 			bool listed = false;
 			CharacterApi.RequestAllCharacterList(res => listed = true);
 			Assert.True(EngineLoop.RunUntil(() => listed, 3000));
-			Build(Prefab("UIL_CharacterDetail"), "Stat/Label_Name:UILabel", "Stat/Grid_Stat:UIGrid", "Stat/Grid_Mastery:UIGrid",
-				"Stat/Button_MasteryTooltip", "Stat/Button_Diary", "Stat/Button_CharacterAbility", "Stat/Grid_Star:UIGrid",
-				"Stat/Promotion/Slider_Promotion/Sprite_Foreground:UISprite", "Stat/Promotion/Slider_Promotion:UISlider",
-				"Stat/Promotion/Button_Promotion/Sprite_Icon", "Stat/Promotion/Button_Promotion/Label_PromotionDesc:UILabel",
-				"Stat/Promotion/Button_Promotion:AcUIButton", "Stat/Promotion/Label_PromotionPercent:UILabel", "Stat:AcUIL_CharacterDetail_Stat",
-				"Skin/ScrollView/Grid:UIGrid", "Skin/ScrollView:UIPanel,AcUIScrollView", "Skin:AcUIL_CharacterDetail_Skin", ":AcUIL_CharacterDetail");
-			Build(Prefab("UIL_CharacterDetail_Stat_Item"), "Label_Name:UILabel", "Slider_MinAbility:UISlider", "Slider_MaxAbility:UISlider", ":AcUIL_CharacterDetail_Stat_Item");
-			Build(Prefab("UIL_CharacterDetail_Mastery_Item"), "Sprite_Icon:UISprite", "Label_Grade:UILabel", ":AcUIL_CharacterDetail_Mastery_Item");
-			Prefab("UIL_CharacterDetail_Item").AddComponent<AcUIL_CharacterDetail_Item>();
+			CharacterDetailPrefabs();
 
 			AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Character_Detail);
 			EngineLoop.Step();

@@ -98,6 +98,23 @@ public static class TestScene_testb
 		return Active<EffectManager>(go, e => { e.HighDepthTransform = high; e.particle_trans = particles; });
 	}
 
+	// A skin renderer with its skin and overlay textures (eight pieces each), as the prefabs hold it.
+	public static SkinRenderer Skin(Transform parent, string path)
+	{
+		GameObject skin = Node(parent, path);
+		UITexture skinTexture = Node(skin.transform, "Texture_Skin", typeof(UITexture)).GetComponent<UITexture>();
+		UITexture overlay = Node(skin.transform, "Texture_Overlay", typeof(UITexture), typeof(TweenAlpha)).GetComponent<UITexture>();
+		for (int i = 0; i < 8; i++)
+		{
+			Node(skinTexture.transform, "SubTex_" + i, typeof(UITexture));
+			Node(overlay.transform, "SubTex_" + i, typeof(UITexture));
+		}
+		SkinRenderer renderer = skin.AddComponent<SkinRenderer>();
+		Set(renderer, "textureSkin", skinTexture);
+		Set(renderer, "textureOverlay", overlay);
+		return renderer;
+	}
+
 	public static CastingUI CastingUI()
 	{
 		GameObject go = Inactive("CastingUI", typeof(UIWidget), typeof(TweenAlpha));
@@ -196,17 +213,7 @@ public static class TestScene_testb
 			Node(status, bar + "/" + bar.Replace("Object", "") + "Result", typeof(UIProgressBar), typeof(TweenColor));
 		}
 
-		GameObject skin = Node(t, "ProfileObject/Container/SkinRenderer");
-		UITexture skinTexture = Node(skin.transform, "Texture_Skin", typeof(UITexture)).GetComponent<UITexture>();
-		UITexture overlay = Node(skin.transform, "Texture_Overlay", typeof(UITexture), typeof(TweenAlpha)).GetComponent<UITexture>();
-		for (int i = 0; i < 8; i++)
-		{
-			Node(skinTexture.transform, "SubTex_" + i, typeof(UITexture));
-			Node(overlay.transform, "SubTex_" + i, typeof(UITexture));
-		}
-		SkinRenderer renderer = skin.AddComponent<SkinRenderer>();
-		Set(renderer, "textureSkin", skinTexture);
-		Set(renderer, "textureOverlay", overlay);
+		Skin(t, "ProfileObject/Container/SkinRenderer");
 
 		Transform field = Node(t, "FieldCommand", typeof(TweenAlpha)).transform;
 		SkillButton<SkillButton>(field, "Skill");

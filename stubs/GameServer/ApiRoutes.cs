@@ -102,7 +102,11 @@ namespace GameServer
                 return Ok(new JObject { ["potentialSkillId"] = a.activatedPotentialSkillId });
             });
             On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = a.characters }));
-            On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = a.skins }));
+            On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = new JArray(Table("characterSkin").Select(x => new JObject
+            {
+                ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
+                ["owned"] = a.skins.Any(s => (int)s["characterSkinType"] == (int)x["p_skinCode"])
+            })) }));
             On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
             On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));

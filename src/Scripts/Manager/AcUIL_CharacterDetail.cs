@@ -41,6 +41,8 @@ public class AcUIL_CharacterDetail : AcUIScene
 
     public void SelectCharacterSkin(int skinType)
     {
+        if (_skin.p_selectedSkinType == skinType)
+            return;
         _skin.p_selectedSkinType = skinType;
         _skin.UpdateSkins(skinType);
         _stat.UpdateSkinName();

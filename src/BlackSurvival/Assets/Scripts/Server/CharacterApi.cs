@@ -64,7 +64,7 @@ public static class CharacterApi
                 AcLogger.LogError(err.message);
                 return;
             }
-            AcSingleton<AcPlayerInfo>.Instance.p_characterSkins = res.skins;
+            AcSingleton<AcProductManager>.Instance.SetAllSkinList(res.skins);
             resCallback(res);
         });
     }
