@@ -35,7 +35,7 @@ public class J55_ResultTests
 		Node(t, "Panel/bg_top/labelTitle", typeof(UILabel));
 		Node(t, "Panel/bg_top/bg_winTitleLine");
 		Node(t, "Panel/bg_top/bg_title", typeof(UISprite));
-		TestScene_testb.SkinRenderer(t, "SkinRenderer");
+		TestScene_testb.Skin(t, "SkinRenderer");
 
 		Transform user = Node(t, "UserInfo", typeof(UIWidget));
 		IngameUserInfo userInfo = user.gameObject.AddComponent<IngameUserInfo>();

@@ -32,7 +32,7 @@ public static class TestScene_teste
 		GameObject go = TestScene_testb.Inactive("Ingame_CharInfo", typeof(UIPanel));
 		Transform t = go.transform;
 		Node(t, "Label_Title", typeof(UILabel));
-		TestScene_testb.SkinRenderer(t, "SkinRenderer");
+		TestScene_testb.Skin(t, "SkinRenderer");
 		foreach (string label in new[] { "Spr_NameBox/Label_UserName", "Spr_NameBox/Label_UserLevel", "StatusInfo/Label_ValueAtk", "StatusInfo/Label_ValueDfn", "StatusInfo/Label_ValueStance",
 			"SkillInfo/Obj_Familiarity/Label_Veteran", "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect", "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect" })
 			Node(t, "Info/" + label, typeof(UILabel));
