@@ -21,8 +21,6 @@ public class J11_ShareTests
 			CharacterApi.RequestAllCharacterSkinList(res => answers++);
 			Assert.True(EngineLoop.RunUntil(() => answers == 2, 3000));
 			CharacterDetailPrefabs();
-			// A fresh client has no UI scene open (the manager outlives the screens of an earlier test).
-			AcSingleton<AcUIManager>.Instance.CloseUI();
 			AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Character_Detail);
 			EngineLoop.Step();
 			AcUIL_CharacterDetail detail = AcSingleton<AcUIManager>.Instance.p_characterDetailUI;

@@ -54,6 +54,8 @@ public static class TestScene_testa
 		Build(Prefab("UI_Root"), ":UIRoot", "Camera:Camera");
 		Prefab("UIL_Lobby").AddComponent<AcUIL_Lobby>();
 		Prefab("UIL_GameWaiting").AddComponent<AcUIL_GameWaiting>();
+		// The UI manager outlives a test's objects: start with no screen open, as a fresh client does.
+		AcSingleton<AcUIManager>.Instance.CloseUI();
 		AcSingleton<AcUIManager>.Instance.CreateSceneUI();
 	}
 
