@@ -6,7 +6,7 @@ using Xunit;
 
 public class J65_TutorialTests
 {
-	static void Prefab(string name, params System.Type[] components)
+	internal static void Prefab(string name, params System.Type[] components)
 	{
 		GameObject prefab = Resources.Load<GameObject>(name);
 		foreach (System.Type component in components)

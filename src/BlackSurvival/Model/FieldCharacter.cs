@@ -37,7 +37,7 @@ namespace BlackSurvival.Model
         public List<WoundType> woundTypes;
         public List<FamiliarityStatus> weaponVeteranGrades;
         public AcE_WEAPON_TYPE myWeaponType;
-        public List<SkillStatus> skillStatusList;
+        public List<SkillStatus> skillStatusList = new List<SkillStatus>();
         public List<int> perkIdList;
         public List<SilenceSet> muteList;
         public string lastFightUserNickName;
