@@ -9,6 +9,8 @@ public class Host_StartToLobbyTests
 	public void StartSceneSignsTheGuestInAndOpensTheLobby()
 	{
 		EngineLoop.Reset();
+		// A fresh client: no session signed in by an earlier boot in this run.
+		AcSingleton<AcNetworkManager>.Instance.isSigninSession = false;
 		try
 		{
 			Assert.Null(Host.Program.Start("Tester", 60 * 180));
