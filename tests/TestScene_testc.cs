@@ -20,12 +20,7 @@ public static class TestScene_testc
 
 	public static void SignInGuest()
 	{
-		UserApi.LoginResult login = null;
-		AuthTokenAcquirer.Create(AuthProvider.NONE).FetchToken((error, provider, token) =>
-			RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(provider, token, 0), false, (err, res) => login = res));
-		Assert.True(EngineLoop.RunUntil(() => login != null, 600));
-		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
-		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
+		TestScene_testa.SignInGuest();
 		CharacterApi.ActiveCharacterResult active = null;
 		RequestDelegate.request<CharacterApi.ActiveCharacterResult>(CharacterApi.activeCharacter(), false, (err, res) => active = res);
 		Assert.True(EngineLoop.RunUntil(() => active != null, 600));
