@@ -16,7 +16,7 @@ public class MonsterDB
 
     public MonsterData Find(int monsterClass, MapType mapType)
     {
-        return _monsters.Find(x => x.monsterClass == monsterClass && x.mapType == mapType) ?? _monsters.Find(x => x.monsterClass == monsterClass);
+        return _monsters.Find(x => x.monsterClass == monsterClass && x.mapType == mapType) ?? Find(monsterClass);
     }
 
     public MonsterData Find(int monsterClass, PlayMode playMode)
