@@ -1,22 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static TestScene_testa;
 
 public class NGUI_ShopSkinItemTests
 {
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go.AddComponent<T>();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	[Fact]
 	public void SaleSkinShowsItsPricesRunsItsClickAndScrollsItsLongName()
 	{

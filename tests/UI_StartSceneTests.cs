@@ -4,21 +4,10 @@ using BlackSurvival.Model;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestScene_testa;
 
 public class UI_StartSceneTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		return Child(parent, name).AddComponent<T>();
-	}
-
 	static GameObject Find(GameObject root, string path)
 	{
 		return root.transform.Find(path).gameObject;
