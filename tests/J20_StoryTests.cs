@@ -13,7 +13,7 @@ public class J20_StoryTests
 		Lobby();
 		new GameObject("GlobalObject").AddComponent<AcGlobalObject>();
 		EngineLoop.Step();
-		GameObject prefab = Prefab("UIL_AglaiaPass_Story_Popup");
+		GameObject prefab = TestScene_testa.Prefab("UIL_AglaiaPass_Story_Popup");
 		foreach (string label in new[] { "Label_Title", "Label_SubTitle", "Label_Desc" })
 			Path<UILabel>(prefab, label);
 		Path(prefab, "Button_Close");

@@ -13,7 +13,7 @@ public class J24_SettingsTests
 		{
 			AcUIG_MessageBox box = Lobby();
 			SignInGuest();
-			GameObject prefab = Prefab("UIL_SettingPopup");
+			GameObject prefab = TestScene_testa.Prefab("UIL_SettingPopup");
 			foreach (string tab in new[] { "Btn_Basic", "Btn_Game", "Btn_Steam" })
 				Path<UILabel>(prefab, tab + "/Label");
 			Path<UILabel>(prefab, "Label_SettingTitle");

@@ -63,7 +63,7 @@ public class J26_NicknameTests
 	static AcUIL_NickChangePopup OpenPopup(string nickname)
 	{
 		AcSingleton<AcPlayerInfo>.Instance.p_user.gem = 500;
-		GameObject prefab = Prefab("UIL_NickChangePopup");
+		GameObject prefab = TestScene_testa.Prefab("UIL_NickChangePopup");
 		Path<UILabel>(prefab, "TextLabel");
 		Path<UIInput>(prefab, "NameInput");
 		Path<UILabel>(prefab, "PriceTable/PriceLabel");

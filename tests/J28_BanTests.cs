@@ -13,7 +13,7 @@ public class J28_BanTests
 		{
 			Lobby();
 			SignInGuest();
-			GameObject prefab = Prefab("UIL_BanPopup");
+			GameObject prefab = TestScene_testa.Prefab("UIL_BanPopup");
 			foreach (string label in new[] { "Label_Title", "Label_ModeTitle", "Label_CharacterTitle", "Table/Mode/Label_ModeDesc", "Table/Charater/Label_CharacterDesc" })
 				Path<UILabel>(prefab, label);
 			Path<UITable>(prefab, "Table");

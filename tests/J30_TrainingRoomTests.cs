@@ -9,7 +9,7 @@ public class J30_TrainingRoomTests
 	{
 		EngineLoop.Reset();
 		Lobby();
-		GameObject prefab = Prefab("UIL_TrainingRoom");
+		GameObject prefab = TestScene_testa.Prefab("UIL_TrainingRoom");
 		Path<UILabel>(prefab, "BTN_Back/Label");
 		foreach (string mode in new[] { "Tutorial", "Practice", "Single", "Private" })
 		{

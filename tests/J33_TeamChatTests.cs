@@ -15,7 +15,7 @@ public class J33_TeamChatTests
 			Lobby();
 			SignInGuest();
 			GameData();
-			GameObject chatItem = Prefab("UIL_Chat_Item");
+			GameObject chatItem = TestScene_testa.Prefab("UIL_Chat_Item");
 			Path<UILabel>(chatItem, "Label");
 			chatItem.AddComponent<AcUIL_Chat_Item>();
 

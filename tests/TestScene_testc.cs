@@ -36,9 +36,9 @@ public static class TestScene_testc
 		EngineLoop.Step();
 		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 		AcSingleton<AcResourceManager>.Instance.Init();
-		Prefab("UI_Global");
-		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
-		GameObject box = Prefab("UIG_MessageBox");
+		TestScene_testa.Prefab("UI_Global");
+		TestScene_testa.Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
+		GameObject box = TestScene_testa.Prefab("UIG_MessageBox");
 		foreach (string label in new[] { "Label_Title", "Label_Message", "Button_OK/Label", "Button_Cancel/Label" })
 			Path<UILabel>(box, label);
 		box.AddComponent<AcUIG_MessageBox>();
@@ -57,13 +57,6 @@ public static class TestScene_testc
 	public static void Click(Component ui, string path)
 	{
 		ui.transform.Find(path).gameObject.SendMessage("OnClick");
-	}
-
-	// A prefab in the asset bundles' table of contents, to be filled before the game loads it.
-	public static GameObject Prefab(string name)
-	{
-		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "test", new AssetBundle()));
-		return Resources.Load<GameObject>(name);
 	}
 
 	public static GameObject Path(GameObject root, string path)
