@@ -43,13 +43,7 @@ public static class TestScene_testa
 		AcSingleton<AcResourceManager>.Instance.Init();
 		Prefab("UI_Global");
 		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>().gameObject.SetActive(false);
-		GameObject box = Prefab("UIG_MessageBox");
-		Child<UILabel>(box, "Label_Title");
-		Child<UILabel>(box, "Label_Message");
-		Child<UILabel>(Child(box, "Button_OK"), "Label");
-		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
-		box.AddComponent<AcUIG_MessageBox>();
-		box.SetActive(false);
+		MessageBox(Prefab("UIG_MessageBox"));
 		Build(Prefab("UIL_LobbyGlobalUI"), ":AcUIL_LobbyGlobalUI", "MatchingUI:AcUIL_MatchingUI");
 		Build(Prefab("UI_Root"), ":UIRoot", "Camera:Camera");
 		Prefab("UIL_Lobby").AddComponent<AcUIL_Lobby>();
@@ -108,6 +102,17 @@ public static class TestScene_testa
 		RequestDelegate.request<T>(request, false, (err, res) => { result = res; done = true; });
 		Assert.True(EngineLoop.RunUntil(() => done, 3000));
 		return result;
+	}
+
+	// A message box's labels and buttons, closed as its prefab starts.
+	public static void MessageBox(GameObject box)
+	{
+		Child<UILabel>(box, "Label_Title");
+		Child<UILabel>(box, "Label_Message");
+		Child<UILabel>(Child(box, "Button_OK"), "Label");
+		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
+		box.AddComponent<AcUIG_MessageBox>();
+		box.SetActive(false);
 	}
 
 	public static GameObject Child(GameObject parent, string name)

@@ -29,13 +29,7 @@ public class UI_StartSceneTests
 			Child<UILabel>(text, "Label_AccessTerms_Desc");
 		}
 		terms.AddComponent<AcUIS_AccessTerms>();
-		GameObject box = Child(root, "UIS_MessageBox");
-		Child<UILabel>(box, "Label_Title");
-		Child<UILabel>(box, "Label_Message");
-		Child<UILabel>(Child(box, "Button_OK"), "Label");
-		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
-		box.AddComponent<AcUIG_MessageBox>();
-		box.SetActive(false);
+		MessageBox(Child(root, "UIS_MessageBox"));
 		Child<AcUIG_Loading>(root, "UIS_Loading").gameObject.SetActive(false);
 		Child<UIPanel>(root, "UIS_FadeInOut").gameObject.AddComponent<AcUIG_FadeInOut>();
 		Child<AcUIS_Step_TermsAgree>(root, "Step_TermsAgree");
