@@ -33,8 +33,8 @@ public static class TestScene_testa
 		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
 	}
 
-	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
-	public static void LobbyGlobalUI()
+	// The lobby scene loaded, with its main camera and the global UI root from the asset bundles.
+	public static void LobbyScene()
 	{
 		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
@@ -42,6 +42,12 @@ public static class TestScene_testa
 		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 		AcSingleton<AcResourceManager>.Instance.Init();
 		Prefab("UI_Global");
+	}
+
+	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
+	public static void LobbyGlobalUI()
+	{
+		LobbyScene();
 		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>().gameObject.SetActive(false);
 		MessageBox(Prefab("UIG_MessageBox"));
 		Build(Prefab("UIL_LobbyGlobalUI"), ":AcUIL_LobbyGlobalUI", "MatchingUI:AcUIL_MatchingUI");

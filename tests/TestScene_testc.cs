@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // What these jobs' tests share: a guest signed in on the server stand-in as the login step does, the lobby scene with
@@ -31,12 +29,7 @@ public static class TestScene_testc
 	public static AcUIG_MessageBox Lobby()
 	{
 		AcSingleton<AcUIManager>.Instance.CloseUI();
-		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
-		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
-		EngineLoop.Step();
-		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-		AcSingleton<AcResourceManager>.Instance.Init();
-		TestScene_testa.Prefab("UI_Global");
+		TestScene_testa.LobbyScene();
 		TestScene_testa.Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
 		GameObject box = TestScene_testa.Prefab("UIG_MessageBox");
 		foreach (string label in new[] { "Label_Title", "Label_Message", "Button_OK/Label", "Button_Cancel/Label" })
