@@ -4,17 +4,10 @@ using Scenario;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestScene_testa;
 
 public class J63_IntroTests
 {
-	static void Prefab(string name, params System.Type[] components)
-	{
-		GameObject prefab = Resources.Load<GameObject>(name);
-		foreach (System.Type component in components)
-			prefab.AddComponent(component);
-		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "intro", new UnityEngine.AssetBundle()));
-	}
-
 	// The story scene's shared popup under its camera, as the scene file holds it.
 	static PopUpControl Popup()
 	{

@@ -3,17 +3,10 @@ using BlackSurvival.Model;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestScene_testa;
 
 public class J65_TutorialTests
 {
-	static void Prefab(string name, params System.Type[] components)
-	{
-		GameObject prefab = Resources.Load<GameObject>(name);
-		foreach (System.Type component in components)
-			prefab.AddComponent(component);
-		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "tutorial", new UnityEngine.AssetBundle()));
-	}
-
 	static GameObject Labelled(GameObject parent, string name)
 	{
 		GameObject button = TestScene_testd.Child(parent, name);

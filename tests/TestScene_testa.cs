@@ -101,6 +101,14 @@ public static class TestScene_testa
 		return Resources.Load<GameObject>(name);
 	}
 
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		GameObject prefab = Prefab(name);
+		foreach (Type component in components)
+			prefab.AddComponent(component);
+		return prefab;
+	}
+
 	public static T Request<T>(HttpRequest request)
 	{
 		T result = default(T);
