@@ -1,5 +1,4 @@
 using BlackSurvival.Model;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -46,9 +45,7 @@ public class J58_SpectatorCoreTests
 		}
 		finally
 		{
-			Spectator.inst = null;
-			GameServerHost.Stop();
-			EngineLoop.Reset();
+			TestScene_testd.EndSpectator();
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
 using BlackSurvival.Model.Spectator;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -52,9 +51,7 @@ public class J59_SpectatorMapTests
 		}
 		finally
 		{
-			Spectator.inst = null;
-			GameServerHost.Stop();
-			EngineLoop.Reset();
+			TestScene_testd.EndSpectator();
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using BlackSurvival.Model;
 using BlackSurvival.Model.Spectator;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -128,9 +127,7 @@ public class J60_SpectatorDetailTests
 		}
 		finally
 		{
-			Spectator.inst = null;
-			GameServerHost.Stop();
-			EngineLoop.Reset();
+			TestScene_testd.EndSpectator();
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BlackSurvival.Model;
 using BlackSurvival.Model.Spectator;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -53,9 +52,7 @@ public class J61_SpectatorLogTests
 		}
 		finally
 		{
-			Spectator.inst = null;
-			GameServerHost.Stop();
-			EngineLoop.Reset();
+			TestScene_testd.EndSpectator();
 		}
 	}
 }

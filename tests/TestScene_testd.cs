@@ -15,6 +15,14 @@ static class TestScene_testd
 		return child;
 	}
 
+	// What a spectator test leaves behind: the spectator, the server stand-in and the scene's objects.
+	public static void EndSpectator()
+	{
+		Spectator.inst = null;
+		GameServer.GameServerHost.Stop();
+		EngineLoop.Reset();
+	}
+
 	// A story scene's scenario object: the manager under its scene root, with the UIs its methods drive.
 	public static GameObject ScenarioObject()
 	{
