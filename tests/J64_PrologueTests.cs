@@ -12,19 +12,19 @@ public class J64_PrologueTests
 		EngineLoop.Reset();
 		SceneManager.buildSceneNames = new List<string>(System.Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 		AcSingleton<AcResourceManager>.Instance.Init();
-		J65_TutorialTests.Prefab("UIT_FadeInOut", typeof(UIPanel));
-		J65_TutorialTests.Prefab("Tutorial_OP");
-		J65_TutorialTests.Prefab("Basic_Lantern", typeof(LanternFX_PlayControl));
+		TestScene_testa.Prefab("UIT_FadeInOut", typeof(UIPanel));
+		TestScene_testa.Prefab("Tutorial_OP");
+		TestScene_testa.Prefab("Basic_Lantern", typeof(LanternFX_PlayControl));
 		GameObject touch = Resources.Load<GameObject>("TutorialUI_TouchBackBG");
 		TestScene_testd.Child(touch, "TopRigth", typeof(UIAnchor), typeof(UIPanel));
 		TestScene_testd.Child(touch, "BTN_TouchBG", typeof(UISprite));
 		TestScene_testd.Child(touch, "BTN_Skip");
-		J65_TutorialTests.Prefab("TutorialUI_TouchBackBG");
+		TestScene_testa.Prefab("TutorialUI_TouchBackBG");
 		GameObject prologue = Resources.Load<GameObject>("TutorialUI_Prologue");
 		foreach (string child in new[] { "CursorUI", "SystemMessageUI", "BlackScreenUI", "StepObject" })
 			TestScene_testb.Node(prologue.transform, child);
 		TestScene_testb.Node(prologue.transform, "SystemMessageUI/Label_SystemMessage", typeof(UILabel));
-		J65_TutorialTests.Prefab("TutorialUI_Prologue", typeof(UIPanel), typeof(AcTutorialUI_Prologue));
+		TestScene_testa.Prefab("TutorialUI_Prologue", typeof(UIPanel), typeof(AcTutorialUI_Prologue));
 
 		TestScene_testb.GameData();
 		GameDB.character.characters.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<CharacterClassData>(

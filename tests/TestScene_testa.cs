@@ -33,8 +33,8 @@ public static class TestScene_testa
 		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
 	}
 
-	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
-	public static void LobbyGlobalUI()
+	// The lobby scene loaded, with its main camera and the global UI root from the asset bundles.
+	public static void LobbyScene()
 	{
 		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
@@ -42,14 +42,14 @@ public static class TestScene_testa
 		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 		AcSingleton<AcResourceManager>.Instance.Init();
 		Prefab("UI_Global");
+	}
+
+	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
+	public static void LobbyGlobalUI()
+	{
+		LobbyScene();
 		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>().gameObject.SetActive(false);
-		GameObject box = Prefab("UIG_MessageBox");
-		Child<UILabel>(box, "Label_Title");
-		Child<UILabel>(box, "Label_Message");
-		Child<UILabel>(Child(box, "Button_OK"), "Label");
-		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
-		box.AddComponent<AcUIG_MessageBox>();
-		box.SetActive(false);
+		MessageBox(Prefab("UIG_MessageBox"));
 		Build(Prefab("UIL_LobbyGlobalUI"), ":AcUIL_LobbyGlobalUI", "MatchingUI:AcUIL_MatchingUI");
 		Build(Prefab("UI_Root"), ":UIRoot", "Camera:Camera");
 		Prefab("UIL_Lobby").AddComponent<AcUIL_Lobby>();
@@ -101,6 +101,14 @@ public static class TestScene_testa
 		return Resources.Load<GameObject>(name);
 	}
 
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		GameObject prefab = Prefab(name);
+		foreach (Type component in components)
+			prefab.AddComponent(component);
+		return prefab;
+	}
+
 	public static T Request<T>(HttpRequest request)
 	{
 		T result = default(T);
@@ -108,6 +116,17 @@ public static class TestScene_testa
 		RequestDelegate.request<T>(request, false, (err, res) => { result = res; done = true; });
 		Assert.True(EngineLoop.RunUntil(() => done, 3000));
 		return result;
+	}
+
+	// A message box's labels and buttons, closed as its prefab starts.
+	public static void MessageBox(GameObject box)
+	{
+		Child<UILabel>(box, "Label_Title");
+		Child<UILabel>(box, "Label_Message");
+		Child<UILabel>(Child(box, "Button_OK"), "Label");
+		Child<UILabel>(Child(box, "Button_Cancel"), "Label");
+		box.AddComponent<AcUIG_MessageBox>();
+		box.SetActive(false);
 	}
 
 	public static GameObject Child(GameObject parent, string name)

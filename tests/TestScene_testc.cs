@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // What these jobs' tests share: a guest signed in on the server stand-in as the login step does, the lobby scene with
@@ -20,12 +18,7 @@ public static class TestScene_testc
 
 	public static void SignInGuest()
 	{
-		UserApi.LoginResult login = null;
-		AuthTokenAcquirer.Create(AuthProvider.NONE).FetchToken((error, provider, token) =>
-			RequestDelegate.request<UserApi.LoginResult>(UserApi.authenticate(provider, token, 0), false, (err, res) => login = res));
-		Assert.True(EngineLoop.RunUntil(() => login != null, 600));
-		ApiRequestHandler.InitSessionHeader(login.session.shardNum, login.session.sessionKey);
-		AcSingleton<AcPlayerInfo>.Instance.Initialize(login.userIdentity, login.user);
+		TestScene_testa.SignInGuest();
 		CharacterApi.ActiveCharacterResult active = null;
 		RequestDelegate.request<CharacterApi.ActiveCharacterResult>(CharacterApi.activeCharacter(), false, (err, res) => active = res);
 		Assert.True(EngineLoop.RunUntil(() => active != null, 600));
@@ -36,14 +29,9 @@ public static class TestScene_testc
 	public static AcUIG_MessageBox Lobby()
 	{
 		AcSingleton<AcUIManager>.Instance.CloseUI();
-		SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
-		SceneManager.LoadScene((int)AcE_GAMESCENE_TYPE.LobbyScene);
-		EngineLoop.Step();
-		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-		AcSingleton<AcResourceManager>.Instance.Init();
-		Prefab("UI_Global");
-		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
-		GameObject box = Prefab("UIG_MessageBox");
+		TestScene_testa.LobbyScene();
+		TestScene_testa.Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
+		GameObject box = TestScene_testa.Prefab("UIG_MessageBox");
 		foreach (string label in new[] { "Label_Title", "Label_Message", "Button_OK/Label", "Button_Cancel/Label" })
 			Path<UILabel>(box, label);
 		box.AddComponent<AcUIG_MessageBox>();
@@ -62,13 +50,6 @@ public static class TestScene_testc
 	public static void Click(Component ui, string path)
 	{
 		ui.transform.Find(path).gameObject.SendMessage("OnClick");
-	}
-
-	// A prefab in the asset bundles' table of contents, to be filled before the game loads it.
-	public static GameObject Prefab(string name)
-	{
-		AcSingleton<AcResourceManager>.Instance.AddResource(name.ToUpper() + ".PREFAB", new AcAssetInfo(name, "test", new AssetBundle()));
-		return Resources.Load<GameObject>(name);
 	}
 
 	public static GameObject Path(GameObject root, string path)
