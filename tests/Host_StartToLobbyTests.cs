@@ -16,6 +16,7 @@ public class Host_StartToLobbyTests
 			Assert.Null(Host.Program.Start("Tester", 60 * 180));
 
 			Assert.Equal((int)AcE_GAMESCENE_TYPE.LobbyScene, SceneManager.GetActiveScene().buildIndex);
+			Assert.Equal(AcE_UI_SCENE.L_Lobby, AcSingleton<AcUIManager>.Instance.p_curUIScene);
 			AcPlayerInfo player = AcSingleton<AcPlayerInfo>.Instance;
 			Assert.Equal("Tester", player.p_user.nickname);
 			Assert.Equal(AuthProvider.NONE, player.p_userIdentity.authProvider);

@@ -31,7 +31,7 @@ public static class AcGameObject
 
 	public static GameObject FindChild(GameObject go, string name)
 	{
-		Transform found = go == null ? null : go.name == name ? go.transform : FindTransform(go.transform, name);
+		Transform found = go == null ? null : FindTransform(go.transform, name) ?? (go.name == name ? go.transform : null);
 		return found == null ? null : found.gameObject;
 	}
 
