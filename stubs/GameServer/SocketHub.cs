@@ -46,7 +46,7 @@ namespace GameServer
         public void CloseAll()
         {
             foreach (SocketSession session in Sessions(x => true))
-                session.Close().Wait();
+                session.Abort();
         }
 
         private List<SocketSession> Sessions(Func<SocketSession, bool> which)

@@ -98,6 +98,11 @@ namespace GameServer
             }
         }
 
+        public void Abort()
+        {
+            _socket.Abort();
+        }
+
         public async Task Close()
         {
             try
