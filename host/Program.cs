@@ -38,12 +38,13 @@ namespace Host
 
 			SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 			AcE_GAMESCENE_TYPE scene = AcE_GAMESCENE_TYPE.StartScene;
-			SceneManager.sceneLoaded += (loaded, mode) =>
+			UnityEngine.Events.UnityAction<Scene, LoadSceneMode> build = (loaded, mode) =>
 			{
 				scene = (AcE_GAMESCENE_TYPE)loaded.buildIndex;
 				Console.WriteLine("[Scene] " + scene);
 				Scenes.Build(scene);
 			};
+			SceneManager.sceneLoaded += build;
 			Dictionary<string, GameObject> start = Scenes.Build(scene);
 			UILabel state = start["UI_Root/UIS_StartSceneUI/State_Label"].GetComponent<UILabel>();
 			GameObject terms = start["UI_Root/UIS_StartSceneUI/UIS_AccessTerms"];
@@ -64,6 +65,7 @@ namespace Host
 					message = box.transform.Find("Label_Title").GetComponent<UILabel>().text + ": " + box.transform.Find("Label_Message").GetComponent<UILabel>().text;
 				return message != null || (scene == AcE_GAMESCENE_TYPE.LobbyScene && lobbyUp && GameObject.Find("UIG_FadeInOut") == null) || scene == AcE_GAMESCENE_TYPE.Story;
 			}, maxFrames);
+			SceneManager.sceneLoaded -= build;
 
 			if (done && message == null)
 				Console.WriteLine(scene == AcE_GAMESCENE_TYPE.Story ? "New player: the story scene is up" : "The lobby is up");
