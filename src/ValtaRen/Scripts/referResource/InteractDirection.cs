@@ -1,4 +1,5 @@
 public enum InteractDirection
 {
-	RIGHT
+	RIGHT,
+	LEFT
 }

@@ -50,7 +50,7 @@ public class SDCharacter : MonoBehaviour
 
     public InteractDirection GetSDInteractDirection()
     {
-        return InteractDirection.RIGHT;
+        return transform.localRotation == Quaternion.identity ? InteractDirection.RIGHT : InteractDirection.LEFT;
     }
 
     public float GetCurrentPosX()
