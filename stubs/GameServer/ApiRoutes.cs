@@ -226,14 +226,14 @@ namespace GameServer
             {
                 JToken characterClass = row["characterClass"] ?? row["characterNum"];
                 if (!sold.Contains((string)characterClass))
-                    characters.Add(Character(characters.Count + 1, (int)characterClass));
+                    characters.Add(Character(characters.Count + 1, (int)characterClass, "FREE"));
             }
             return characters;
         }
 
-        private static JObject Character(int characterNum, int characterClass)
+        private static JObject Character(int characterNum, int characterClass, string purchaseType)
         {
-            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL" };
+            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType };
         }
 
         // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here.
@@ -252,7 +252,7 @@ namespace GameServer
                 account.gold -= price;
             JToken goods = product["goods"];
             if ((string)goods["goodsType"] == "CHARACTER")
-                account.characters.Add(Character(account.characters.Count + 1, (int)goods["subType"]));
+                account.characters.Add(Character(account.characters.Count + 1, (int)goods["subType"], "PURCHASED"));
             else if ((string)goods["goodsType"] == "CHARACTER_SKIN")
                 account.skins.Add(new JObject { ["characterSkinType"] = (int)goods["subType"] });
             return Ok(new JObject

@@ -80,6 +80,7 @@ public class AcUIComboBox : MonoBehaviour
     public void SetData( Enum selectType, List<AcDropDownData> list, Callback_Type callChange )
     {
         _listInfo = list;
+        _selectType = selectType;
         list.ForEach( item => item.SetRootComboBox( this ) );
         _scr.SetData( _listInfo, false );
 
