@@ -50,6 +50,11 @@ namespace GameServer
 
             On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
             On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = new JArray() }));
+            On("GET", "/checkRunningBattle", (p, a, b) => Ok(null));
+            On("GET", "/battle/decisionStartGame", (p, a, b) => Ok(new JObject { ["timeRange"] = new JObject
+            {
+                ["stm"] = 0, ["etm"] = DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeMilliseconds() * 1000, ["csm"] = true
+            } }));
             On("GET", "/battle/running/request", (p, a, b) => a.runningBattle == null ? Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no running battle") : Ok(a.runningBattle));
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
