@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -24,8 +26,11 @@ namespace Host
 
 		// Runs the start scene; a player with a nickname is one this device signed in as before. Null when the lobby
 		// (or, for a new player, the story) is up, else why not.
+		// Each start is a new run of the player: a fresh engine and fresh statics, the server stand-in, the start scene.
+		// Every scene the game loads from then on is built as its scene file holds it.
 		public static string Start(string nickname, int maxFrames)
 		{
+			FreshRun();
 			string server = GameServer.GameServerHost.Start();
 			Console.WriteLine("Game server stand-in at " + server);
 			if (nickname != null)
@@ -33,18 +38,17 @@ namespace Host
 
 			string error = null;
 			bool lobbyUp = false;
-			Console.SetOut(new Lines(Console.Out, line => lobbyUp |= line.Contains("LobbyData Request - Complete")));
-			Console.SetError(new Lines(Console.Error, line => error = line.Split('\n')[0]));
+			_out.Watch = line => lobbyUp |= line.Contains("LobbyData Request - Complete");
+			_error.Watch = line => error = line.Split('\n')[0];
 
 			SceneManager.buildSceneNames = new List<string>(Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
 			AcE_GAMESCENE_TYPE scene = AcE_GAMESCENE_TYPE.StartScene;
-			UnityEngine.Events.UnityAction<Scene, LoadSceneMode> build = (loaded, mode) =>
+			SceneManager.sceneLoaded += (loaded, mode) =>
 			{
 				scene = (AcE_GAMESCENE_TYPE)loaded.buildIndex;
 				Console.WriteLine("[Scene] " + scene);
 				Scenes.Build(scene);
 			};
-			SceneManager.sceneLoaded += build;
 			Dictionary<string, GameObject> start = Scenes.Build(scene);
 			UILabel state = start["UI_Root/UIS_StartSceneUI/State_Label"].GetComponent<UILabel>();
 			GameObject terms = start["UI_Root/UIS_StartSceneUI/UIS_AccessTerms"];
@@ -65,7 +69,7 @@ namespace Host
 					message = box.transform.Find("Label_Title").GetComponent<UILabel>().text + ": " + box.transform.Find("Label_Message").GetComponent<UILabel>().text;
 				return message != null || (scene == AcE_GAMESCENE_TYPE.LobbyScene && lobbyUp && GameObject.Find("UIG_FadeInOut") == null) || scene == AcE_GAMESCENE_TYPE.Story;
 			}, maxFrames);
-			SceneManager.sceneLoaded -= build;
+			_out.Watch = _error.Watch = null;
 
 			if (done && message == null)
 				Console.WriteLine(scene == AcE_GAMESCENE_TYPE.Story ? "New player: the story scene is up" : "The lobby is up");
@@ -74,6 +78,52 @@ namespace Host
 			if (!done)
 				return "not up after " + maxFrames + " frames, in " + scene + (error == null ? "" : "; last error: " + error);
 			return scene == AcE_GAMESCENE_TYPE.Story && nickname != null ? "the named player was sent to the story" : null;
+		}
+
+		static Lines _out, _error;
+
+		// What a new run of the player starts without: the objects and clock of the last run, and the statics that
+		// hold its managers and scene objects (each singleton's instance, a class's own instance, an engine object).
+		static void FreshRun()
+		{
+			if (_out == null)
+			{
+				Console.SetOut(_out = new Lines(Console.Out));
+				Console.SetError(_error = new Lines(Console.Error));
+			}
+			EngineLoop.Reset();
+			Type[] game = typeof(AcGameManager).Assembly.GetTypes();
+			foreach (Type type in game)
+			{
+				if (type.IsGenericTypeDefinition)
+				{
+					Type[] bound = type.GetGenericArguments();
+					if (bound.Length != 1 || !type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Any(f => f.FieldType == bound[0]))
+						continue;
+					foreach (Type argument in game.Where(t => !t.IsAbstract && !t.IsGenericTypeDefinition && t.IsClass))
+					{
+						Type closed;
+						try
+						{
+							closed = type.MakeGenericType(argument);
+						}
+						catch (ArgumentException)
+						{
+							continue;
+						}
+						Clear(closed, f => f.FieldType == argument);
+					}
+					continue;
+				}
+				Clear(type, f => f.FieldType == type || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType));
+			}
+		}
+
+		static void Clear(Type type, Func<FieldInfo, bool> held)
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				if (!field.IsLiteral && !field.IsInitOnly && held(field))
+					field.SetValue(null, null);
 		}
 
 		// This device's guest id and the server's account for it, named, as an earlier run of the game leaves them.
@@ -86,16 +136,16 @@ namespace Host
 			GameServer.GameServerHost.Current.Api.Find((long)login["rst"]["user"]["userNum"]).nickname = nickname;
 		}
 
-		// Passes the console's lines on and shows each to a watcher.
+		// Passes the console's lines on and shows each to a watcher while the start runs.
 		class Lines : TextWriter
 		{
 			readonly TextWriter _to;
-			readonly Action<string> _watch;
 
-			public Lines(TextWriter to, Action<string> watch)
+			public Action<string> Watch;
+
+			public Lines(TextWriter to)
 			{
 				_to = to;
-				_watch = watch;
 			}
 
 			public override Encoding Encoding { get { return _to.Encoding; } }
@@ -104,7 +154,7 @@ namespace Host
 			public override void WriteLine(string value)
 			{
 				_to.WriteLine(value);
-				_watch(value ?? string.Empty);
+				Watch?.Invoke(value ?? string.Empty);
 			}
 		}
 	}

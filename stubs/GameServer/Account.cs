@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public class Account
+    public partial class Account
     {
         public long userNum;
         public string playerId;

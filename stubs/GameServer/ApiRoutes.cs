@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public class ApiRoutes
+    public partial class ApiRoutes
     {
         private delegate JObject Handler(Match path, Account account, JToken body);
 
@@ -153,7 +153,21 @@ namespace GameServer
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
             On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => Seat(SocketKind.Battle, a, p.Groups[3].Success ? p.Groups[3].Value : null));
             On("GET", @"/scenario/(\d+)/start", (p, a, b) => Seat(SocketKind.Battle, a, null));
+            LobbyRoutes();
+            CollectionRoutes();
+            ProgressRoutes();
+            AccountRoutes();
+            MatchRoutes();
+            StoryRoutes();
         }
+
+        // The routes of each part of the game, in the files beside this one.
+        partial void LobbyRoutes();
+        partial void CollectionRoutes();
+        partial void ProgressRoutes();
+        partial void AccountRoutes();
+        partial void MatchRoutes();
+        partial void StoryRoutes();
 
         private void Open(string method, string path, Handler handler)
         {

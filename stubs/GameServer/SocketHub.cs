@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public class SocketHub
+    public partial class SocketHub
     {
         private const int UNSUPPORTED = 500;
 

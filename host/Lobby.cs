@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Host
+{
+	// The lobby scene's objects and the prefabs of the lobby's home screen, global UI and waiting room.
+	public static partial class Scenes
+	{
+		static readonly string[] LobbyScene = { "Main Camera:Camera", "LobbySceneObject:AcLobbySceneObject" };
+
+		static readonly Dictionary<string, string[]> LobbyPrefabs = new Dictionary<string, string[]>
+		{
+			{ "UIL_Lobby", new[] { ":AcUIL_Lobby,AcFadeControl,AcNotchAnchor",
+				"BTN_Character/Label BTN_Experiment/Label BTN_Technology/Label BTN_Shop/Label BTN_Quest/Label BTN_MockTest/Label BTN_Dictionary/Label BTN_Collection/Label Btn_GameReady/Label Btn_GameWaiting/Label Btn_Tournament/Label Btn_TeamChat/Label:UILabel",
+				"BTN_Technology/Sprite_RedDot BTN_Shop/Sprite_RedDot BTN_Quest/Sprite_RedDot BTN_MockTest/Sprite_RedDot BTN_MockTest/Sprite_Icon BTN_MockTest/Sprite_Lock:UISprite",
+				"Btn_Google Btn_Laboratory Btn_Admin Btn_Ban Btn_Tournament/Lock", "Btn_Tournament/TournamentWaiting_Time/Label:UILabel",
+				"MainCharacter:AcUIL_LobbyCharacter", "MainCharacter/UIL_SkinRenderer:SkinRenderer", "MainCharacter/UIL_SkinRenderer/UIL_SkinRenderer",
+				"MainCharacter/UIL_SkinRenderer/Texture_Skin MainCharacter/UIL_SkinRenderer/Texture_Overlay:UITexture",
+				string.Join(" ", Enumerable.Range(0, 8).Select(i => "MainCharacter/UIL_SkinRenderer/Texture_Skin/SubTex_" + i + " MainCharacter/UIL_SkinRenderer/Texture_Overlay/SubTex_" + i)) + ":UITexture",
+				"MainCharacter/UIL_SkinRenderer.textureSkin=MainCharacter/UIL_SkinRenderer/Texture_Skin", "MainCharacter/UIL_SkinRenderer.textureOverlay=MainCharacter/UIL_SkinRenderer/Texture_Overlay",
+				"MainCharacter/DeadMark/Label_Time MainCharacter/DeadMark/Label_Dead:UILabel", "MainCharacter/DeadMark:AcUIL_DeadMark",
+				"Btn_APass:AcUIL_LobbyApassButton", "Btn_APass/Label_Title Btn_APass/Label:UILabel", "Btn_APass/Btn_APass:AcUIButton",
+				"Btn_APass/APass_Activated/Label_Time:AcUIL_ExpiredTimeLabel", "Btn_APass/APass_Activated/Label_Time/Label_Time:UILabel", "Btn_APass/APass_Activated/Sprite_GaugeBg:UISlider", "Btn_APass/APass_Activated/Label_Count:UILabel",
+				"Table_LeftButton:UITable", "TournamentInfo!:AcUIL_Lobby_TournamentInfo",
+				"TeamChat:AcUIL_LobbyTeamChat", "TeamChat/Label_Title:UILabel", "TeamChat/Btn_Close", "TeamChat/Chat:AcUIL_Chat_Matching", "TeamChat/Chat/ScrollView:AcUIScrollView,UIPanel", "TeamChat/Chat/ScrollView/Grid:UIGrid", "TeamChat/Chat/Input_Chat:UIInput", "TeamChat/Chat/Input_Chat/Label:UILabel", "TeamChat/Chat/Input_Chat.label=TeamChat/Chat/Input_Chat/Label",
+				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid" } },
+			{ "UIL_Chat_Item", new string[0] },
+			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl" } },
+			{ "UIL_GameWaiting", new[] { ":AcUIL_GameWaiting,AcFadeControl,AcNotchAnchor", "Sprite_ObserverOwner/Label_Nickname Label_WaitRoomState RoomInfo/Label_Desc RoomInfo/Label_RoomCode AverageLeague/Label:UILabel",
+				"BroadcastReward Button_Close", "Button_Invite Button_InviteAI Button_Start:AcUIButton", "Button_Invite/Button_Invite Button_InviteAI/Button_InviteAI Button_Start/Button_Start", "Button_Invite/Label Button_InviteAI/Label Button_Start/Label:UILabel",
+				"UIL_Chat:AcUIL_Chat_Matching", "UIL_Chat/ScrollView:AcUIScrollView,UIPanel", "UIL_Chat/ScrollView/Grid:UIGrid", "UIL_Chat/Input_Chat:UIInput", "UIL_Chat/Input_Chat/Label:UILabel", "UIL_Chat/Input_Chat.label=UIL_Chat/Input_Chat/Label",
+				"Part_Normal:AcUIL_GameWaitingPart_Normal", "Part_Team:AcUIL_GameWaitingPart_Team", "Part_TeamRoom:AcUIL_GameWaitingPart_TeamRoom",
+				"Part_Normal/Grid_User Part_Team/Grid_RedTeam Part_Team/Grid_BlueTeam:UIGrid", "Part_Team/Button_TeamSwap Part_Team/Sprite_Versus Part_Team/Sprite_VersusLine",
+				"Part_Team/Button_TeamSwapComplete/Label Part_TeamRoom/Label_Time:UILabel", "Part_TeamRoom/Btn_Ready",
+				"Part_TeamRoom/ScrollView_Character Part_TeamRoom/ScrollView_Skin:AcUIScrollView,UIPanel", "Part_TeamRoom/ScrollView_Character/Grid Part_TeamRoom/ScrollView_Skin/Grid:UIGrid",
+				"Part_TeamRoom/Chat:AcUIL_Chat_Matching", "Part_TeamRoom/Chat/ScrollView:AcUIScrollView,UIPanel", "Part_TeamRoom/Chat/ScrollView/Grid:UIGrid", "Part_TeamRoom/Chat/Input_Chat:UIInput", "Part_TeamRoom/Chat/Input_Chat/Label:UILabel", "Part_TeamRoom/Chat/Input_Chat.label=Part_TeamRoom/Chat/Input_Chat/Label" } },
+			{ "UIL_GameWaiting_Item", new[] { ":AcUIL_GameWaiting_Item", "Season/Sprite_SeasonFrame Season/Sprite_SeasonEffect Potential/Sprite_PotentialIcon:UISprite",
+				"Perk/Sprite_PerkIcon TournamentTitle/Sprite_TournamentTitle Team/Sprite_TeamFrame Team/Btn_ChangeTeam/Sprite_Triangle:UISprite",
+				"Label_UserName Label_SkinName:UILabel", "Sprite_OwnerIcon Sprite_Live2D", "Texture_Character:UITexture" } },
+			{ "UIL_GameWaiting_TeamRoom_Character_Item", new string[0] },
+			{ "UIL_GameWaiting_TeamRoom_Skin_Item", new string[0] },
+			{ "UIL_LobbyGlobalUI", new[] { ":AcUIL_LobbyGlobalUI,AcNotchAnchor",
+				"NaviBar:AcUIL_LobbyGlobalUI_NaviBar,AcNotchAnchor", "NaviBar/Tb_MainGoods:UITable", "NaviBar/BuffUI:AcUIL_BuffUI", "NaviBar/BuffUI/Label_Count:UILabel", "NaviBar/Spr_BackGround:UISprite",
+				"NaviBar/HamburgerWindow/BTN_Notify/Label NaviBar/HamburgerWindow/BTN_Evnet/Label NaviBar/HamburgerWindow/BTN_MailBox/Label NaviBar/HamburgerWindow/BTN_Community/Label NaviBar/HamburgerWindow/BTN_LiveTV/Label NaviBar/HamburgerWindow/BTN_Avatar/Label NaviBar/HamburgerWindow/BTN_Custom/Label NaviBar/HamburgerWindow/BTN_Ranking/Label NaviBar/HamburgerWindow/BTN_Setting/Label:UILabel",
+				string.Join(" ", new[] { "Notify", "Evnet", "MailBox", "Community", "LiveTV", "Avatar", "Custom", "Ranking", "Setting" }.Select(b => "NaviBar/HamburgerWindow/BTN_" + b + "/Sprite_RedDot")) + " NaviBar/BTN_Hamburger/Sprite_RedDot:UISprite", "NaviBar/HamburgerWindow/Btn_HamburgerClose NaviBar/BTN_GoodsList NaviBar/GoodsList/GoodsListWindow/Btn_GoodsListClose NaviBar/BTN_Back NaviBar/BTN_Home NaviBar/BTN_Record NaviBar/BTN_DMM",
+				"NaviBar/GoodsList/GoodsListWindow/Table_GoodsList:UITable", "NaviBar/GoodsList/GoodsListWindow/Btn_TabButton:AcUIL_LobbyGlobalUI_GoodsItem", "NaviBar/GoodsList/GoodsListWindow/Btn_TabButton/Label_Count:UILabel",
+				"NaviBar/GoodsList/GoodsListWindow/Btn_TabButton/Sprite_Icon NaviBar/GoodsList/GoodsListWindow/Btn_TabButton/Sprite_Icon_Plus:UISprite", "NaviBar/GoodsList/GoodsListWindow/Btn_TabButton/Btn_Purchase",
+				"NaviBar/Btn_Profile/Table_NicName:UITable", "NaviBar/Btn_Profile/Sprite_TournamentTitle NaviBar/Btn_Profile/Sprite_RankIcon NaviBar/Btn_Profile/Sprite_RankNumber:UISprite",
+				"NaviBar/Btn_Profile/Label_NickName NaviBar/Btn_Profile/Label_RP:UILabel",
+				"MatchingUI:AcUIL_MatchingUI", "MatchingUI/Label_Mode MatchingUI/Label_Time MatchingUI/Button_Cancel/Label:UILabel",
+				"LobbyBackground:AcUIL_LobbyBackground", "LobbyBackground/Furnitures", "LobbyBackground/LobbyBlur:SpriteRenderer", "LobbyBackground/LobbyTexture:UITexture" } },
+		};
+	}
+}
