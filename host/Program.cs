@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -26,15 +25,16 @@ namespace Host
 
 		// Runs the start scene; a player with a nickname is one this device signed in as before. Null when the lobby
 		// (or, for a new player, the story) is up, else why not.
-		// Each start is a new run of the player: a fresh engine and fresh statics, the server stand-in, the start scene.
-		// Every scene the game loads from then on is built as its scene file holds it.
-		public static string Start(string nickname, int maxFrames)
+		// Each start is a new run of the player on a new install: a fresh engine, fresh statics and device settings, the
+		// server stand-in, the start scene. Every scene the game loads from then on is built as its scene file holds it.
+		// Before the game starts, `before` may set what the server holds (it is handed the known player's account).
+		public static string Start(string nickname, int maxFrames, Action<GameServer.Account> before = null)
 		{
 			FreshRun();
 			string server = GameServer.GameServerHost.Start();
 			Console.WriteLine("Game server stand-in at " + server);
-			if (nickname != null)
-				KnownPlayer(nickname);
+			GameServer.Account known = nickname == null ? null : KnownPlayer(nickname);
+			before?.Invoke(known);
 
 			string error = null;
 			bool lobbyUp = false;
@@ -92,6 +92,10 @@ namespace Host
 				Console.SetError(_error = new Lines(Console.Error));
 			}
 			EngineLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			// A new launch speaks the device's language.
+			LocalizationDB.SetLanguage(SupportLanguageExtension.FromSystemLanguage());
+			LocalizationDB.SetVoiceLanguage(SupportLanguage.Japanese);
 			Type[] game = typeof(AcGameManager).Assembly.GetTypes();
 			foreach (Type type in game)
 			{
@@ -127,13 +131,13 @@ namespace Host
 		}
 
 		// This device's guest id and the server's account for it, named, as an earlier run of the game leaves them.
-		static void KnownPlayer(string nickname)
+		static GameServer.Account KnownPlayer(string nickname)
 		{
 			string playerId = Guid.NewGuid().ToString("N");
 			PlayerPrefs.SetString("GuestPlayerId", playerId);
-			var body = new JObject { ["authProvider"] = (int)AuthProvider.NONE, ["playerId"] = playerId, ["userNum"] = 0 };
-			JObject login = JObject.Parse(GameServer.GameServerHost.Current.Api.Answer("POST", "/users/authenticate", null, body.ToString(), out _));
-			GameServer.GameServerHost.Current.Api.Find((long)login["rst"]["user"]["userNum"]).nickname = nickname;
+			GameServer.Account account = GameServer.GameServerHost.Current.Api.SignUp((int)AuthProvider.NONE, playerId);
+			account.nickname = nickname;
+			return account;
 		}
 
 		// Passes the console's lines on and shows each to a watcher while the start runs.

@@ -10,34 +10,33 @@ public class J03_HackDetectionTests
 	[Fact]
 	public void ARunningHackToolIsReportedAndWarnedOfBeforeTheBootGoesOn()
 	{
-		EngineLoop.Reset();
-		AcSingleton<AcNetworkManager>.Instance.isSigninSession = false;
 		string dir = Path.Combine(Path.GetTempPath(), "j03_" + Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
 		string tool = Path.Combine(dir, "cheatengine");
 		File.Copy("/bin/sleep", tool);
-		Process hack = Process.Start(tool, "120");
+		Process hack = Process.Start(tool, "60");
 		try
 		{
-			string stopped = Host.Program.Start("Tester", 60 * 180);
+			string stopped = Host.Program.Start("Tester", 180 * Play.Second);
+			// Gone as soon as the game has looked: other games on this machine would see it too.
+			hack.Kill();
+			hack.WaitForExit();
 
 			Assert.Equal("the game shows a message: " + LocalizationDB.Dynamic("알림") + ": " + AcHackProcessDetector.popupMessage, stopped);
-			Account account = GameServerHost.Current.Api.Find(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum);
-			Assert.True(EngineLoop.RunUntil(() => account.hackReports.Count > 0, 600));
+			Account account = Play.Me;
+			Play.Until(() => account.hackReports.Count > 0);
 			Assert.Contains("cheatengine", account.hackReports[0].Split(','));
 
-			(GameObject.Find("UIS_MessageBox") ?? GameObject.Find("UIG_MessageBox")).transform.Find("Button_OK").gameObject.SendMessage("OnClick");
-			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 60 * 180));
+			Play.Press("UIS_MessageBox/Button_OK");
+			Play.Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 180 * Play.Second);
 		}
 		finally
 		{
-			hack.Kill();
-			hack.WaitForExit();
+			if (!hack.HasExited)
+				hack.Kill();
 			Directory.Delete(dir, true);
 			GameServerHost.Stop();
 			EngineLoop.Reset();
-			// The next boot in this process is a fresh launch, not a session the game restores.
-			AcSingleton<AcNetworkManager>.Instance.isSigninSession = false;
 		}
 	}
 }

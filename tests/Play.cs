@@ -58,11 +58,19 @@ public sealed class Play : IDisposable
 		return Shown<UILabel>(path).text;
 	}
 
-	// The player presses what is shown at the path; the frame it is pressed in runs.
+	static GameObject _pressed;
+	static DateTime _pressedAt;
+
+	// The player presses what is shown at the path; the frame it is pressed in runs. A button pressed again waits
+	// until it takes another press (a game's button ignores presses within half a second of the last).
 	public static void Press(string path)
 	{
 		GameObject go = Shown(path);
 		Assert.True(go != null, path + " is not shown");
+		if (go == _pressed)
+			System.Threading.Thread.Sleep(Math.Max(0, 600 - (int)(DateTime.Now - _pressedAt).TotalMilliseconds));
+		_pressed = go;
+		_pressedAt = DateTime.Now;
 		go.SendMessage("OnClick");
 		EngineLoop.Step();
 	}

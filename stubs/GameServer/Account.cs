@@ -26,12 +26,14 @@ namespace GameServer
 
         public JObject User()
         {
-            return new JObject
+            var user = new JObject
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
                 ["gold"] = gold, ["gem"] = gem, ["activeCharacterNum"] = activeCharacterNum,
                 ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4"
             };
+            user.Merge(settings);
+            return user;
         }
 
         public JObject Identity()

@@ -67,13 +67,6 @@ namespace GameServer
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
             On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
             On("GET", "/users/freeBpRoulette", (p, a, b) => Ok(new JObject { ["remainTime"] = 0 }));
-            On("PUT", @"/users/(\d+)", (p, a, b) =>
-            {
-                foreach (string field in new[] { "watchword", "lastword" })
-                    if (b?[field] != null)
-                        typeof(Account).GetField(field).SetValue(a, (string)b[field]);
-                return Ok(new JObject { ["user"] = a.User() });
-            });
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
                 lock (_accounts)
@@ -224,7 +217,8 @@ namespace GameServer
                 ["session"] = new JObject { ["shardNum"] = 1, ["sessionKey"] = account.sessionKey },
                 ["user"] = account.User(), ["userIdentity"] = account.Identity(),
                 ["encryptedUserNum"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(account.userNum.ToString())),
-                ["userStatus"] = "NORMAL", ["serverCheck"] = false
+                ["userStatus"] = account.userStatus, ["userRestrictionEndDtm"] = account.restrictionEnd,
+                ["serverCheck"] = serverCheck, ["serverCheckStartDtm"] = serverCheckStart, ["serverCheckEndDtm"] = serverCheckEnd
             });
         }
 

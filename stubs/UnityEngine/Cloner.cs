@@ -1,5 +1,6 @@
 // Stand-in for Unity engine's object copy behind Object.Instantiate: the hierarchy, its components and their
 // serialized fields (public or [SerializeField]; every field of an engine stand-in), references into the copy remapped.
+// A field of a kind Unity does not serialize (a Dictionary, a HashSet, a Queue) keeps what the copy's own constructor gave it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,8 +42,14 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != null && t != typeof(object) && !_bases.Contains(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType)
-						&& (f.IsPublic || f.IsDefined(typeof(SerializeFieldAttribute)) || t.Assembly == _engine))
+						&& (f.IsPublic || f.IsDefined(typeof(SerializeFieldAttribute)) || t.Assembly == _engine) && (t.Assembly == _engine || Serialized(f.FieldType)))
 						f.SetValue(dst, Clone(f.GetValue(src), map, depth));
+		}
+
+		static bool Serialized(Type type)
+		{
+			return !typeof(IEnumerable).IsAssignableFrom(type) || type == typeof(string) || type.IsArray
+				|| type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 		}
 
 		static object Clone(object value, Dictionary<Object, Object> map, int depth)

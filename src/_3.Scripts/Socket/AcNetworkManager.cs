@@ -15,9 +15,13 @@ public class AcNetworkManager : AcSingleton<AcNetworkManager>
 
     public List<MatchingUser> p_teamRoomUserList { get; set; }
 
+    // 로그인 전에 서버에 확인한, 이 기기에 저장된 계정의 신원 (AcUIS_Step_Login.CheckIfOldGuest)
+    public UserApi.UserIdentity p_savedUserIdentity { get; set; }
+
+    // 계정 정보를 불러오기 전에는 이 기기에 저장된 계정의 플랫폼으로 로그인한다.
     public AuthProvider GetAuthProvider()
     {
-        UserApi.UserIdentity identity = AcSingleton<AcPlayerInfo>.Instance.p_userIdentity;
+        UserApi.UserIdentity identity = AcSingleton<AcPlayerInfo>.Instance.p_userIdentity ?? p_savedUserIdentity;
         return identity == null ? AuthProvider.NONE : identity.authProvider;
     }
 

@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The program's start: the start scene's steps against the server stand-in, to the lobby, the story for a new player,
+// and the start again when the server has ended the session.
+public class J01_BootTests
+{
+	static AcE_GAMESCENE_TYPE Scene { get { return (AcE_GAMESCENE_TYPE)SceneManager.GetActiveScene().buildIndex; } }
+
+	[Fact]
+	public void AReturningPlayerReachesTheLobbyAsTheServerKnowsThem()
+	{
+		using (new Play("Tester"))
+		{
+			Assert.Equal(AcE_GAMESCENE_TYPE.LobbyScene, Scene);
+			Assert.Equal("Tester", Play.Text("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Label_NickName"));
+			Assert.Equal(PlayerPrefs.GetString("GuestPlayerId"), Play.Me.playerId);
+		}
+	}
+
+	[Fact]
+	public void ANewPlayerIsSentToTheStory()
+	{
+		using (new Play(null))
+		{
+			Assert.Equal(AcE_GAMESCENE_TYPE.Story, Scene);
+			Assert.Equal(string.Empty, Play.Me.nickname);
+		}
+	}
+
+	[Fact]
+	public void WhenTheServerHasEndedTheSessionItsOkStartsTheGameAgain()
+	{
+		using (new Play())
+		{
+			Play.Me.sessionKey = null;
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+			Play.Press("UIL_SettingPopup/Btn_Game");
+			Play.Type("UIL_SettingPopup/Setting_Game/Input_WatchWord", "Run while you can");
+			Play.Press("UIL_SettingPopup/Setting_Game/Btn_WatchWord");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("서버와 세션이 만료되었습니다.", Play.Text("UIG_MessageBox/Label_Message"));
+
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.StartScene);
+			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.LobbyScene && Play.Shown("UIL_Lobby") != null, 60 * Play.Second);
+			Assert.NotNull(Play.Me.sessionKey);
+			Assert.Equal(string.Empty, Play.Me.watchword);
+		}
+	}
+}
