@@ -8,6 +8,7 @@ namespace BlackSurvival.Model
 		DAILY_EVENT,
 		GEM_EVENT,
 		VOTE_SPEND_EVENT,
-		WEEKLY
+		WEEKLY,
+		TUTORIAL
 	}
 }

@@ -7,6 +7,8 @@ using BlackSurvival.Model;
 public class AcUIL_Quest : AcUIScene
 {
     private UnityEngine.GameObject _titleObj;
+    private AcUIScrollView _dailyScrollView;
+    private AcUIScrollView _weeklyScrollView;
 
     public AcUIL_QuestPart_Daily p_partDaily { get; private set; }
     public AcUIL_QuestPart_Weekly p_partWeekly { get; private set; }
@@ -20,6 +22,10 @@ public class AcUIL_Quest : AcUIScene
         p_partGrowth = FindPart<AcUIL_QuestPart_Growth>(AcE_UI_PART.L_Quest_Growth, "Part_Growth");
         p_partAglaia = FindPart<AcUIL_QuestPart_Aglaia>(AcE_UI_PART.L_Quest_Aglaia, "Part_Aglaia");
         _titleObj = AcGameObject.FindChild(gameObject, "Title");
+        _dailyScrollView = AcGameObject.FindComponent<AcUIScrollView>(p_partDaily.gameObject, "ScrollView");
+        _dailyScrollView.SetPrefab(AcSingleton<AcResourceManager>.Instance.LoadPrefab("UIL_Quest_Item"));
+        _weeklyScrollView = AcGameObject.FindComponent<AcUIScrollView>(p_partWeekly.gameObject, "ScrollView");
+        _weeklyScrollView.SetPrefab(AcSingleton<AcResourceManager>.Instance.LoadPrefab("UIL_Quest_Item"));
 
         AcUIButton.EventClick(gameObject, "Btn_TabDaily", () => ChangePart(AcE_UI_PART.L_Quest_Daily), AcE_SOUND_FX_TYPE.UI_BTN);
         AcUIButton.EventClick(gameObject, "Btn_TabWeekly", () => ChangePart(AcE_UI_PART.L_Quest_Weekly), AcE_SOUND_FX_TYPE.UI_BTN);
@@ -30,6 +36,26 @@ public class AcUIL_Quest : AcUIScene
     public override void _ChangeScene(AcE_UI_PART partType)
     {
         RequestData(false);
+    }
+
+    // 보상을 받거나 퀘스트가 갱신되면 다시 채운다.
+    private void OnEnable()
+    {
+        AcSingleton<AcLobbyQuestManager>.Instance.OnUpdateQuest += SetData;
+        AcSingleton<AcLobbyQuestManager>.Instance.OnGetRewards += OnGetRewards;
+    }
+
+    private void OnDisable()
+    {
+        AcSingleton<AcLobbyQuestManager>.Instance.OnUpdateQuest -= SetData;
+        AcSingleton<AcLobbyQuestManager>.Instance.OnGetRewards -= OnGetRewards;
+    }
+
+    private void OnGetRewards(bool expiredReward, Goods rewards)
+    {
+        if (expiredReward)
+            AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("미수령 보상을 획득했습니다.", AcE_MESSAGE_BOX_TYPE.OK, null);
+        AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh();
     }
 
     private void ChangePart(AcE_UI_PART part)
@@ -76,6 +102,11 @@ public class AcUIL_Quest : AcUIScene
     /// </summary>
     public void UpdateData()
     {
+        if (curPart == AcE_UI_PART.L_Quest_Daily)
+            _dailyScrollView.SetData(p_partDaily.p_questProgressList);
+        else if (curPart == AcE_UI_PART.L_Quest_Weekly)
+            _weeklyScrollView.SetData(p_partWeekly.p_questProgressList);
+
         AcLobbyQuestManager quest = AcSingleton<AcLobbyQuestManager>.Instance;
         AcSingleton<AcUIManager>.Instance.SetGameObjectActive(AcGameObject.FindChild(gameObject, "Btn_TabDaily"), "RedDot", quest.p_DailyQuestClear);
         AcSingleton<AcUIManager>.Instance.SetGameObjectActive(AcGameObject.FindChild(gameObject, "Btn_TabWeekly"), "RedDot", quest.p_WeeklyQuestClear);

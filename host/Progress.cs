@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Host
+{
+	// The prefabs of the player's progress: quests, the Aglaia pass and its story, tournaments, the avatar room, the
+	// mail box, the notice and event popups, the vote awards and the lobby's guided tutorials.
+	public static partial class Scenes
+	{
+		// Several paths under one parent, space-separated, for a layout line.
+		static string Under(string parent, params string[] names)
+		{
+			return string.Join(" ", names.Select(n => parent + n));
+		}
+
+		// A quest row as the quest items show it.
+		static readonly string[] QuestItem =
+		{
+			"Sprite_Item Sprite_Tag Slider_Progress/Sprite_Foreground:UISprite", "Label_Count Label_Quest Label_Progress Btn_Receive/Label:UILabel",
+			"Slider_Progress:UISlider", "Btn_Receive:AcUIButton", "Clear Sprite_RedDot",
+		};
+
+		// A league row of the growth quests.
+		static string[] GrowthItem(string at)
+		{
+			return new[] { at + ":AcUIL_QuestGrowth_Item", Under(at + "/", "Sprite_Rank", "Slider_Progress/Sprite_Foreground") + ":UISprite",
+				Under(at + "/", "Label_Rank", "Label_Progress") + ":UILabel", at + "/Slider_Progress:UISlider", Under(at + "/", "Sprite_Clear", "Sprite_RedDot") };
+		}
+
+		static readonly Dictionary<string, string[]> ProgressPrefabs = new Dictionary<string, string[]>
+		{
+			{ "UIL_Quest", new[] { ":AcUIL_Quest,AcFadeControl,AcNotchAnchor", "Title",
+				"Btn_TabDaily/RedDot Btn_TabWeekly/RedDot Btn_TabGrowth/RedDot Btn_TabAglaia/RedDot",
+				"Part_Daily:AcUIL_QuestPart_Daily", "Part_Daily/ScrollView:AcUIScrollView,UIPanel", "Part_Daily/ScrollView/Grid:UIGrid",
+				"Part_Weekly:AcUIL_QuestPart_Weekly", "Part_Weekly/Award", "Part_Weekly/Slider_Progress:UISlider", "Part_Weekly/Slider_Progress/Sprite_Foreground:UISprite",
+				"Part_Weekly/ScrollView:AcUIScrollView,UIPanel", "Part_Weekly/ScrollView/Grid:UIGrid",
+				"Part_Growth:AcUIL_QuestPart_Growth", "Part_Growth/Home/Label:UILabel", "Part_Growth/Home/ScrollView:AcUIScrollView,UIPanel", "Part_Growth/Home/ScrollView/Table:UITable" }
+				.Concat(Enumerable.Range(1, 6).SelectMany(i => GrowthItem("Part_Growth/Home/ScrollView/Table/Item_" + i)))
+				.Concat(GrowthItem("Part_Growth/Detail/Item")).Concat(new[] {
+				"Part_Growth/Detail/Label_Help Part_Growth/Detail/Label_Title:UILabel", "Part_Growth/Detail/ScrollView:AcUIScrollView,UIPanel", "Part_Growth/Detail/ScrollView/Grid:UIGrid",
+				Under("Part_Growth/Detail/", "Btn_Help", "Btn_Close", "Btn_Prev", "Btn_Next"),
+				"Part_Aglaia:AcUIL_QuestPart_Aglaia", "Part_Aglaia/Info/Btn_ApassInfo/Sprite_Condition Part_Aglaia/Info/Btn_ApassInfo/Slider_Progress/Sprite_Foreground:UISprite",
+				Under("Part_Aglaia/Info/Btn_ApassInfo/", "Sprite_Condition/Label_Lv", "Label_Desc", "Label_Progress") + ":UILabel", "Part_Aglaia/Info/Btn_ApassInfo/Slider_Progress:UISlider",
+				"Part_Aglaia/Info/Texture_EPCard:UITexture", "Part_Aglaia/Info/Texture_EPCard/Label_Title Part_Aglaia/Info/Texture_EPCard/Label_Time/Label_Time:UILabel",
+				"Part_Aglaia/Info/Texture_EPCard/Label_Time:AcUIL_ExpiredTimeLabel", "Part_Aglaia/Info/ScrollView:AcUIScrollView,UIPanel", "Part_Aglaia/Info/ScrollView/Grid:UIGrid",
+				"Part_Aglaia/NoData/Label_NoData Part_Aglaia/NoData/Button_NoData/Label:UILabel" }).ToArray() },
+			{ "UIL_Quest_Item", new[] { ":AcUIL_Quest_Item", "Sprite_Event", "Label_Desc:UILabel" }.Concat(QuestItem).ToArray() },
+			{ "UIL_Quest_Aglaia_Item", new[] { ":AcUIL_QuestAglaia_Item", "Label_Rank Label_Difficulty:UILabel" }.Concat(QuestItem)
+				.Concat(Enumerable.Range(1, 5).Select(i => "Anchor_Difficulty/Difficulty_" + i + "/Sprite_Difficulty")).Concat(new[] { "Anchor_Difficulty/Btn_Refresh:AcUIButton" }).ToArray() },
+			{ "UIL_Quest_Help_Popup", new[] { ":AcUIL_Quest_Help_Popup,AcFadeControl", "Label_Title:UILabel", "Button_Close" } },
+		};
+	}
+}

@@ -1,0 +1,93 @@
+// Stand-in for the BlackSurvival game server: what one account holds of quests, the Aglaia pass, the tournament, the
+// mail box and the avatar room.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public JArray quests;
+        public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
+
+        public long Asset(string type)
+        {
+            if (type == "GOLD")
+                return gold;
+            if (type == "GEM")
+                return gem;
+            return assets.TryGetValue(type, out long value) ? value : 0;
+        }
+
+        public void AddAsset(string type, long amount)
+        {
+            if (type == "GOLD")
+                gold += amount;
+            else if (type == "GEM")
+                gem += amount;
+            else
+                assets[type] = Asset(type) + amount;
+        }
+
+        // The quests the player holds now: each row of the quest table once, renewed when its period is over; a
+        // quest to log in is done as soon as it is handed out.
+        public JArray Quests(JArray table)
+        {
+            quests = quests ?? new JArray();
+            foreach (JToken row in table)
+            {
+                JToken held = quests.FirstOrDefault(q => (int)q["questId"] == (int)row["id"]);
+                if (held != null && (DateTime)held["expireDtm"] > DateTime.Now)
+                    continue;
+                if (held != null)
+                    held.Remove();
+                if ((string)row["renewalType"] == "AGLAIA_PASS" && ActivePass() == null)
+                    continue;
+                if ((string)row["renewalType"] == "AGLAIA_PASS" && quests.Any(q => (int?)Quest(table, q)?["groupId"] == (int)row["groupId"]))
+                    continue;
+                quests.Add(NewQuest(row));
+            }
+            return quests;
+        }
+
+        // The pass episode the player is running now, if any.
+        public JObject ActivePass()
+        {
+            return null;
+        }
+
+        public JObject NewQuest(JToken row)
+        {
+            string renewal = (string)row["renewalType"];
+            DateTime expire = renewal == "DAILY" || renewal == "DAILY_EVENT" || renewal == "GEM_EVENT" ? DateTime.Today.AddDays(1)
+                : renewal == "WEEKLY" ? DateTime.Today.AddDays(7 - ((int)DateTime.Today.DayOfWeek + 6) % 7) : DateTime.Today.AddDays(30);
+            bool login = (string)row["questTarget"] == "LOGIN";
+            return new JObject
+            {
+                ["questProgressId"] = userNum * 1000 + (int)row["id"], ["questId"] = row["id"], ["renewalType"] = renewal,
+                ["progress"] = login ? (int)row["count"] : 0, ["cleared"] = login, ["rewarded"] = false, ["expireDtm"] = expire
+            };
+        }
+
+        public static JToken Quest(JArray table, JToken progress)
+        {
+            return table.FirstOrDefault(r => (int)r["id"] == (int)progress["questId"]);
+        }
+
+        // A step toward each held quest with this target, as the game counts what the player did.
+        public bool Count(JArray table, string target, int amount = 1)
+        {
+            bool cleared = false;
+            foreach (JToken quest in Quests(table).Where(q => (string)Quest(table, q)["questTarget"] == target && !(bool)q["cleared"]))
+            {
+                int count = (int)Quest(table, quest)["count"];
+                quest["progress"] = Math.Min(count, (int)quest["progress"] + amount);
+                quest["cleared"] = (int)quest["progress"] >= count;
+                cleared |= (bool)quest["cleared"];
+            }
+            return cleared;
+        }
+    }
+}
