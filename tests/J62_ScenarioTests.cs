@@ -1,53 +1,32 @@
-using System.Collections.Generic;
-using BlackSurvival.Model;
-using Scenario;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J62_ScenarioTests
 {
-	[Fact]
-	public void AScriptRunsItsJobsInOrderThroughSwitchesConditionsAndWaitsThenLoadsTheNextScene()
+	static string Label(string path)
 	{
-		EngineLoop.Reset();
-		SceneManager.buildSceneNames = new List<string>(System.Enum.GetNames(typeof(AcE_GAMESCENE_TYPE)));
-		ScenarioLoader.Instance.Clear();
-		ScenarioLoader.Instance.AddScenario(new ScenarioInfo { id = "7", data =
-			"<scenario><switch id='met' value='true'/><switch id='skipped' value='false'/>" +
-			"<condition switch='skipped'><switch id='path' value='wrong'/></condition>" +
-			"<condition switch='met'><wait ms='500'/><switch id='path' value='met'/></condition>" +
-			"<dialogue name='Nadja' text='Wake up.'/>" +
-			"<sceneLoad scene='LobbyScene'/></scenario>" });
-		try
+		return Play.Shown(path)?.GetComponent<UILabel>().text;
+	}
+
+	// The intro's script (scenario.json row 0) in the story scene: its dialogue waits for the player, its choice
+	// sets a switch, and only the condition on that switch runs.
+	[Fact]
+	public void TheIntroScriptWaitsForTheDialogueAndBranchesOnThePlayersChoice()
+	{
+		using (new Play(null))
 		{
-			GameObject holder = TestScene_testd.ScenarioObject();
-			GameObject dialogue = holder.transform.Find("Dialogue").gameObject;
-			UILabel speaker = dialogue.transform.Find("Label_Name").GetComponent<UILabel>();
-			UILabel line = dialogue.transform.Find("Scroll View/Label_Text").GetComponent<UILabel>();
-			ScenarioManager manager = holder.AddComponent<ScenarioManager>();
+			Play.Until(() => Label("Dialogue/Scroll View/Label_Text") == LocalizationDB.Dynamic("눈을 떴구나. 여기는 루미아 섬이야."), 30 * Play.Second);
+			Play.Wait(2);
+			Assert.NotEqual(1f, Play.Shown<UIPanel>("ScenarioManager/Choices").alpha);
+			Play.Press("ScenarioManager/Dialogue");
 
-			EngineLoop.Run(3);
-			Assert.Equal("true", manager.GetSwitch("met"));
-			Assert.Null(manager.GetSwitch("path"));
-			EngineLoop.RunFor(0.4f);
-			Assert.Null(manager.GetSwitch("path"));
-			Assert.Equal((int)AcE_GAMESCENE_TYPE.StartScene, SceneManager.GetActiveScene().buildIndex);
+			Play.Until(() => Play.Shown<UIPanel>("ScenarioManager/Choices").alpha == 1f);
+			Assert.Equal(LocalizationDB.Dynamic("너는 누구야?"), Play.Text("Choices/Select_01/Label_Name"));
+			Assert.Equal(LocalizationDB.Dynamic("여기서 나가야 해."), Play.Text("Choices/Select_02/Label_Name"));
+			Play.Press("Choices/Select_02");
 
-			Assert.True(EngineLoop.RunUntil(() => manager.GetSwitch("path") != null, 60));
-			Assert.Equal("met", manager.GetSwitch("path"));
-			EngineLoop.RunFor(3f);
-			Assert.Equal(LocalizationDB.Dynamic("Nadja"), speaker.text);
-			Assert.Equal(LocalizationDB.Dynamic("Wake up."), line.text);
-			Assert.Equal((int)AcE_GAMESCENE_TYPE.StartScene, SceneManager.GetActiveScene().buildIndex);
-
-			dialogue.SendMessage("OnClick");
-			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 60));
-		}
-		finally
-		{
-			ScenarioLoader.Instance.Clear();
-			EngineLoop.Reset();
+			Play.Until(() => Label("ScenarioManager/EffectLabel") == LocalizationDB.Dynamic("나가려면 먼저 살아남아야 해."));
+			Play.Until(() => Play.Shown("PopUp/Input") != null);
+			Assert.NotEqual(1f, Play.Shown<UIPanel>("ScenarioManager/Choices").alpha);
 		}
 	}
 }

@@ -81,9 +81,9 @@ public class UI_StartSceneTests
 
 		AcSingleton<AcUIManager>.Instance.OnBack();
 		Assert.True(box.activeSelf);
-		Assert.Equal("종료", Find(box, "Label_Title").GetComponent<UILabel>().text);
-		Assert.Equal("게임을 종료하시겠습니까?", Find(box, "Label_Message").GetComponent<UILabel>().text);
-		Assert.Equal("아니오", Find(box, "Button_Cancel/Label").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizationDB.Dynamic("종료"), Find(box, "Label_Title").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizationDB.Dynamic("게임을 종료하시겠습니까?"), Find(box, "Label_Message").GetComponent<UILabel>().text);
+		Assert.Equal(LocalizationDB.Dynamic("아니오"), Find(box, "Button_Cancel/Label").GetComponent<UILabel>().text);
 
 		StringWriter log = new StringWriter();
 		TextWriter console = Console.Out;
