@@ -21,6 +21,12 @@ namespace Host
 				ComboBox("Setting_Basic/ComboBox_Language"), ComboBox("Setting_Basic/ComboBox_Voice"), Toggle("Setting_Basic/Toggle_Push"), Toggle("Setting_Basic/Toggle_InGameNotch"),
 				Toggle("Setting_Game/Toggle_Live2d"), Toggle("Setting_Game/Toggle_SkillEffect"), Toggle("Setting_Game/Toggle_MatchingVibration"),
 				Toggle("Setting_Game/Toggle_VeteranAlert"), Toggle("Setting_Game/Toggle_InvenTypeAutoChange")) },
+			{ "UIL_ButtonPopup", new[] { ":AcUIL_ButtonPopup,AcFadeControl", "Sprite_Black Button_Close", "Grid:UIGrid" } },
+			{ "UIL_ButtonPopup_Item", new[] { "Label:UILabel" } },
+			{ "UIL_TermAgreePopup", new[] { ":AcUIL_TermAgreePopup,AcFadeControl", "Sprite_Black Button_Close",
+				"AccessTerms_1/Label_AccessTerms_Subtitle AccessTerms_1/Label_AccessTerms_Desc AccessTerms_2/Label_AccessTerms_Subtitle AccessTerms_2/Label_AccessTerms_Desc:UILabel" } },
+			{ "UIL_CodeInputPopup", new[] { ":AcUIL_CodeInputPopup,AcFadeControl", "Sprite_Black Button_Close", "Label_Title Label_Desc Label_Warning Label_Code Button_OK/Label:UILabel",
+				"Input:UIInput", "Input/Label:UILabel", "Input.label=Input/Label" } },
 		};
 
 		static string[] Lines(params string[][] parts)

@@ -44,8 +44,7 @@ public class J01_BootTests
 			Assert.Equal("서버와 세션이 만료되었습니다.", Play.Text("UIG_MessageBox/Label_Message"));
 
 			Play.Press("UIG_MessageBox/Button_OK");
-			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.StartScene);
-			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.LobbyScene && Play.Shown("UIL_Lobby") != null, 60 * Play.Second);
+			Play.Restarted();
 			Assert.NotNull(Play.Me.sessionKey);
 			Assert.Equal(string.Empty, Play.Me.watchword);
 		}

@@ -1,21 +1,31 @@
-using UnityEngine;
 using Xunit;
-using static TestScene_testc;
 
 public class J25_SupportTests
 {
-	[Fact]
-	public void SupportPageThatCannotBeReachedEndsTheLoadingAndTellsOfTheFailure()
+	static void OpenSettings()
 	{
-		EngineLoop.Reset();
-		AcUIG_MessageBox box = Lobby();
-		AcUIG_Loading loading = AcSingleton<AcUIManager>.Instance.p_loading;
+		Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+		Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+	}
 
-		SingletonMonoBehaviour<WelnoniaCustomerSupport>.Instance.OpenWebPage("Hunter", "10001");
+	// In Simplified Chinese the settings' help asks the Dianhun service for its support page, which fails offline.
+	[Fact]
+	public void TheSupportPageThatCannotBeReachedTellsWhy()
+	{
+		using (new Play())
+		{
+			OpenSettings();
+			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "简体中文");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Restarted();
 
-		Assert.False(loading.gameObject.activeSelf);
-		Assert.True(box.gameObject.activeSelf);
-		Assert.Equal(LocalizationDB.Dynamic("실패"), Label(box, "Label_Title"));
-		Assert.Equal("Customer support is not available", Label(box, "Label_Message"));
+			OpenSettings();
+			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_Help");
+
+			Assert.Null(Play.Shown("UIG_Loading"));
+			Assert.Equal("Customer support is not available", Play.Text("UIG_MessageBox/Label_Message"));
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using GameServer;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // A run of the game as the player plays it: the program's start, presses on what the screen shows, and what the
@@ -73,6 +74,24 @@ public sealed class Play : IDisposable
 		_pressedAt = DateTime.Now;
 		go.SendMessage("OnClick");
 		EngineLoop.Step();
+	}
+
+	// The player opens the combo box shown at the path and picks the choice that reads so.
+	public static void Choose(string comboBox, string choice)
+	{
+		Press(comboBox + "/Btn_SeletedBox");
+		GameObject item = Shown(comboBox).GetComponentsInChildren<AcUIComboBoxInfo>()
+			.FirstOrDefault(i => i.GetComponentInChildren<UILabel>().text == choice)?.gameObject;
+		Assert.True(item != null, choice + " is not a choice of " + comboBox);
+		item.SendMessage("OnClick");
+		EngineLoop.Step();
+	}
+
+	// The game goes back to the start scene and up to the lobby again.
+	public static void Restarted()
+	{
+		Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.StartScene);
+		Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene && Shown("UIL_Lobby") != null, 60 * Second);
 	}
 
 	// The player types into the input shown at the path.
