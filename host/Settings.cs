@@ -27,6 +27,12 @@ namespace Host
 				"AccessTerms_1/Label_AccessTerms_Subtitle AccessTerms_1/Label_AccessTerms_Desc AccessTerms_2/Label_AccessTerms_Subtitle AccessTerms_2/Label_AccessTerms_Desc:UILabel" } },
 			{ "UIL_CodeInputPopup", new[] { ":AcUIL_CodeInputPopup,AcFadeControl", "Sprite_Black Button_Close", "Label_Title Label_Desc Label_Warning Label_Code Button_OK/Label:UILabel",
 				"Input:UIInput", "Input/Label:UILabel", "Input.label=Input/Label" } },
+			{ "UIL_AdminPopup", Lines(new[] { ":AcUIL_AdminPopup,AcFadeControl", "Sprite_Black Button_Close",
+				string.Join(" ", new[] { "Currency", "ResetCurrency", "Skins", "Characters", "EnterRevival", "EnterDead", "UserInit", "Reconnect", "RemoveUserNumber", "Gacha",
+					"HideLeague", "RestTournament", "LeagueFox", "LeagueWolf", "LeagueLion", "LeagueReset" }.Select(b => "Btn_" + b + "/Label")) + ":UILabel" },
+				ComboBox("Combo_League"), ComboBox("Combo_Grade")) },
+			{ "UIL_BanPopup", new[] { ":AcUIL_BanPopup,AcFadeControl", "Sprite_Black Button_Close", "Table:UITable",
+				"Label_Title Table/Mode/Label_ModeTitle Table/Mode/Label_ModeSubTitle Table/Mode/Label_ModeDesc Table/Charater/Label_CharacterTitle Table/Charater/Label_CharacterSubTitle Table/Charater/Label_CharacterDesc:UILabel" } },
 		};
 
 		static string[] Lines(params string[][] parts)

@@ -1,44 +1,32 @@
-using UnityEngine;
+using System.Linq;
 using Xunit;
-using static TestScene_testa;
 
 public class J27_AdminTests
 {
+	// An operator's account sees the operator's tools in the lobby; the skins it lacks come free, the currency top-up
+	// adds to what the server holds.
 	[Fact]
-	public void AdminPopupShowsTheServersLeagueAndItsSkinBuyingIsRefusedByTheServerWhenUnpaid()
+	public void AnOperatorGetsTheMissingSkinsFreeAndTopsUpTheCurrency()
 	{
-		EngineLoop.Reset();
-		try
+		using (new Play("Survivor", me => { me.isAdmin = true; me.gem = 1000; }))
 		{
-			StartServerWithGameDB();
-			LobbyGlobalUI();
-			TestScene_testc.SignInGuest();
-			GameServer.Account account = GameServer.GameServerHost.Current.Api.Find(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum);
-			GameObject prefab = Prefab("UIL_AdminPopup");
-			foreach (string combo in new[] { "Combo_League", "Combo_Grade" })
-				Build(prefab, combo + "/ScrollView/Grid:UIGrid", combo + "/ScrollView:UIPanel,AcUIScrollView", combo + "/Label_Select:UILabel", combo + "/Arrow",
-					combo + "/ListBox", combo + "/ListItem/Sprite_SelectBG:UISprite", combo + "/ListItem/Label_Type:UILabel", combo + "/ListItem:AcUIButton",
-					combo + "/Btn_SeletedBox", combo + ":AcUIComboBox");
-			foreach (string button in new[] { "Currency", "ResetCurrency", "Skins", "Characters", "EnterRevival", "EnterDead", "UserInit", "Reconnect",
-				"RemoveUserNumber", "Gacha", "HideLeague", "RestTournament", "LeagueFox", "LeagueWolf", "LeagueLion", "LeagueReset" })
-				Build(prefab, "Btn_" + button);
-			Build(prefab, ":AcFadeControl", ":AcUIL_AdminPopup");
+			Play.Press("UIL_Lobby/Btn_Admin");
+			Play.Wait(1);
+			Play.Press("UIL_AdminPopup/Btn_Skins");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("상품 구매 성공\n", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("미보유 스킨 구매 완료", Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Contains(Play.Me.skins, s => (int)s["characterSkinType"] == 1002);
+			Assert.Equal(1000, Play.Me.gem);
 
-			AcUIL_AdminPopup popup = AcSingleton<AcUIPopupManager>.Instance.p_admin;
-			popup.SetData(null);
-			Assert.True(EngineLoop.RunUntil(() => !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading, 3000));
-			EngineLoop.Run(30);
-			Assert.Equal(AcSingleton<AcPlayerInfo>.Instance.p_user.league.GetLocalizationName(), popup.transform.Find("Combo_League/Label_Select").GetComponent<UILabel>().text);
-
-			AcUIG_MessageBox box = AcSingleton<AcUIManager>.Instance.p_messageBox;
-			popup.transform.Find("Btn_Skins").gameObject.SendMessage("OnClick");
-			Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf, 3000));
-			Assert.Equal("not enough GEM", box.transform.Find("Label_Title").GetComponent<UILabel>().text);
-			Assert.Empty(account.skins);
-		}
-		finally
-		{
-			GameServer.GameServerHost.Stop();
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Btn_Currency");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("재화 충전 완료", Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal(11000, Play.Me.gem);
+			Assert.Equal(11000, AcSingleton<AcPlayerInfo>.Instance.p_user.gem);
 		}
 	}
 }

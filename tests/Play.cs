@@ -12,10 +12,10 @@ public sealed class Play : IDisposable
 	public const int Second = 60;
 
 	// Starts the program (Host.Program.Start) for a returning player with this nickname, or a new one (null), up to
-	// the lobby (or the new player's story).
-	public Play(string nickname = "Survivor")
+	// the lobby (or the new player's story); `before` may first set what the server holds for the player's account.
+	public Play(string nickname = "Survivor", Action<Account> before = null)
 	{
-		string failure = Host.Program.Start(nickname, 180 * Second);
+		string failure = Host.Program.Start(nickname, 180 * Second, before);
 		Assert.True(failure == null, failure);
 	}
 

@@ -369,6 +369,7 @@ public class AcUIL_Lobby : AcUIScene
 		}
 		this._apassBtn.SetData();
 		this._goBtnBan.SetActive(AcSingleton<AcPlayerInfo>.Instance.p_isExsitBanCharacter || AcSingleton<AcPlayerInfo>.Instance.p_isExsitBanMode);
+		this._goBtnAdmin.SetActive(AcSingleton<AcPlayerInfo>.Instance.p_isAdmin);
 		this._tbLeftButton.Reposition();
 		AcSingleton<AcUIManager>.Instance.p_fadeInOut.FadeOut(0.3f, 0.2f, null);
 	}

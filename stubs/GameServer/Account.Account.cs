@@ -1,4 +1,5 @@
-// Stand-in for the BlackSurvival game server: what it keeps of an account's standing (a block on it) and settings.
+// Stand-in for the BlackSurvival game server: what it keeps of an account's standing (a block on it, an operator's
+// rights, its league), and settings.
 using System;
 using Newtonsoft.Json.Linq;
 
@@ -10,6 +11,13 @@ namespace GameServer
         public string userStatus = "NORMAL";
         public DateTime restrictionEnd;
 
+        // An operator's account (a test's own call) sees the operator's tools.
+        public bool isAdmin;
+
+        public string league = "League_4";
+        public int leaguePoint;
+        public int carnivBattle;
+
         // The user's settings as the client last sent them (app and voice language ...), beside watchword and lastword.
         public JObject settings = new JObject();
 
@@ -17,6 +25,20 @@ namespace GameServer
         {
             userStatus = "BLOCK";
             restrictionEnd = until;
+        }
+
+        public JObject BattleRecord()
+        {
+            return new JObject { ["carnivBattle"] = carnivBattle, ["bestLeaguePoint"] = leaguePoint };
+        }
+
+        // The player's character of a class, or null.
+        public JToken Character(int characterClass)
+        {
+            foreach (JToken character in characters)
+                if ((int)character["characterClass"] == characterClass)
+                    return character;
+            return null;
         }
     }
 }

@@ -30,7 +30,7 @@ namespace GameServer
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
                 ["gold"] = gold, ["gem"] = gem, ["activeCharacterNum"] = activeCharacterNum,
-                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4"
+                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = league, ["leaguePoint"] = leaguePoint
             };
             user.Merge(settings);
             return user;

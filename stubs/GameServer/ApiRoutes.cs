@@ -59,7 +59,7 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false,
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray() }));
@@ -105,7 +105,6 @@ namespace GameServer
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
                 ["owned"] = a.skins.Any(s => (int)s["characterSkinType"] == (int)x["p_skinCode"])
             })) }));
-            On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
             On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));
             On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
@@ -140,7 +139,7 @@ namespace GameServer
                 ["productIds"] = new JArray(Table("product").Select(x => x["productId"])), ["ownCharacters"] = a.characters, ["ownSkins"] = a.skins,
                 ["newProduct"] = new JArray(), ["promotions"] = new JArray(), ["userPromotions"] = new JArray(), ["purchaseHistories"] = new JArray()
             }));
-            On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value));
+            On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value, a.isAdmin && (string)b?["ignoreFreeCheck"] == "true"));
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
@@ -249,14 +248,15 @@ namespace GameServer
             return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType };
         }
 
-        // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here.
-        private JObject Purchase(Account account, string productId)
+        // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here. An operator's
+        // purchase (free) is provided without its price.
+        private JObject Purchase(Account account, string productId, bool free = false)
         {
             JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
             string method = (string)product?["purchaseMethod"];
             if (method != "GEM" && method != "GOLD")
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
-            long price = (long)product["price"];
+            long price = free ? 0 : (long)product["price"];
             if ((method == "GEM" ? account.gem : account.gold) < price)
                 return Error(method == "GEM" ? ErrorCodes.RACK_OF_GEM : ErrorCodes.RACK_OF_GOLD, "not enough " + method);
             if (method == "GEM")

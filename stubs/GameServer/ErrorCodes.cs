@@ -13,6 +13,9 @@ namespace GameServer
         public const int RACK_OF_GOLD = 78;
         public const int SESSION_EXPIRED = 83;
         public const int UNAVAILABLE_NICKNAME = 96;
+        public const int USER_NOT_REGISTERED = 99;
+        public const int NO_CHARACTER_EXISTS = 51;
+        public const int NO_EXIST_BROADCAST_ROOM = 52;
 
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
 

@@ -2,6 +2,7 @@
 // takes the battle and matching sockets over the same port.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -62,6 +63,9 @@ namespace GameServer
                 body = await reader.ReadToEndAsync();
 
             int status;
+            // A request's query parameters come to its route as its body.
+            if (string.IsNullOrEmpty(body) && context.Request.QueryString.Count > 0)
+                body = new Newtonsoft.Json.Linq.JObject(context.Request.QueryString.AllKeys.Select(k => new Newtonsoft.Json.Linq.JProperty(k, context.Request.QueryString[k]))).ToString();
             string answer = Api.Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath, context.Request.Headers["X-Bs-Session"], body, out status);
             byte[] bytes = Encoding.UTF8.GetBytes(answer);
             context.Response.StatusCode = status;

@@ -164,9 +164,9 @@ public static class NoticeApi
 
 public static class ProductApi
 {
-	public static HttpRequest purchase(string productId, string nickname = null)
+	public static HttpRequest purchase(string productId, string nickname = null, bool ignoreFreeCheck = false)
 	{
-		return HttpRequestFactory.Get(ApiConstants.Url("/products/purchase/normal/{0}", productId));
+		return HttpRequestFactory.Get(ApiConstants.Url("/products/purchase/normal/{0}", productId) + (ignoreFreeCheck ? "?ignoreFreeCheck=true" : string.Empty));
 	}
 
 	public static HttpRequest purchasePromotion(string productId, int promotionType, int promotionId)

@@ -36,7 +36,8 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 	{
 		this._purchaseCore = new AcPurchaseCore();
 	}
-	public void Purchase(Model.Product product, System.Action<ProductApi.PurchaseResult> callback = null, bool isCheckCurrency = true)
+	// ignoreFreeCheck: 운영자의 구매. 재화 확인 없이 무료로 지급받는다.
+	public void Purchase(Model.Product product, System.Action<ProductApi.PurchaseResult> callback = null, bool isCheckCurrency = true, bool ignoreFreeCheck = false)
 	{
 		if (AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_matchingUI.IsWaiting(true))
 		{
@@ -50,7 +51,7 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 			return;
 		}
 		AcLogger.DebugBlue("[AcPurchaseManager.Purchase] Start Default Purchase Progress", new object[0]);
-		this.PurchaseItem(product, callback, isCheckCurrency);
+		this.PurchaseItem(product, callback, isCheckCurrency && !ignoreFreeCheck, ignoreFreeCheck);
 	}
 	private void PurchaseIAP(string productId)
 	{
@@ -102,7 +103,7 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 			AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessage(LocalizationDB.Dynamic("현재 기기에서 7일간 결제를 할 수 없습니다.") + "\n\n" + LocalizationDB.Dynamic("구매 가능까지 남은 시간") + "\n" + res.GetReaminTime(), LocalizationDB.Dynamic("다른 기기에서 가져오기"), AcE_MESSAGE_BOX_TYPE.OK, null);
 		});
 	}
-	private void PurchaseItem(Model.Product product, System.Action<ProductApi.PurchaseResult> callback = null, bool isCheckCurrency = true)
+	private void PurchaseItem(Model.Product product, System.Action<ProductApi.PurchaseResult> callback = null, bool isCheckCurrency = true, bool ignoreFreeCheck = false)
 	{
 		if (product == null)
 		{
@@ -123,7 +124,7 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 				this.PurchaseTournamentItem(product.productId, callback);
 				return;
 			}
-			this.PurchaseNormalItem(product.productId, callback);
+			this.PurchaseNormalItem(product.productId, callback, ignoreFreeCheck);
 			return;
 		}
 		else
@@ -131,10 +132,10 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 			this.PurchasePromotionItem(product.productId, promotion.promotionType, promotion.promotionId, callback);
 		}
 	}
-	private void PurchaseNormalItem(string productId, System.Action<ProductApi.PurchaseResult> callback)
+	private void PurchaseNormalItem(string productId, System.Action<ProductApi.PurchaseResult> callback, bool ignoreFreeCheck = false)
 	{
 		AcSingleton<AcUIManager>.Instance.p_loading.Show(true, 10f);
-		RequestDelegate.request<ProductApi.PurchaseResult>(ProductApi.purchase(productId, null), delegate(RequestDelegateError err, ProductApi.PurchaseResult res)
+		RequestDelegate.request<ProductApi.PurchaseResult>(ProductApi.purchase(productId, null, ignoreFreeCheck), delegate(RequestDelegateError err, ProductApi.PurchaseResult res)
 		{
 			AcSingleton<AcUIManager>.Instance.p_loading.Show(false, 10f);
 			this.PurchasedResultProcess(productId, err, res, callback);

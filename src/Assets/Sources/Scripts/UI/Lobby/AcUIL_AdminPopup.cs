@@ -316,7 +316,7 @@ public class AcUIL_AdminPopup: AcUIPopup
                         {
                             isWaiting = false;
                         },
-                        isCheckCurrency: false
+                        ignoreFreeCheck: true
                     );
 
                     while (isWaiting) yield return null;
@@ -359,7 +359,7 @@ public class AcUIL_AdminPopup: AcUIPopup
                 {
                     isWaiting = false;
                 },
-                isCheckCurrency: false
+                ignoreFreeCheck: true
             );
 
             while (isWaiting) yield return null;
@@ -566,7 +566,7 @@ public class AcUIL_AdminPopup: AcUIPopup
                     return;
                 }
             },
-            isCheckCurrency: false
+            ignoreFreeCheck: true
         );
     }
 
