@@ -33,6 +33,9 @@ namespace Host
 				ComboBox("Combo_League"), ComboBox("Combo_Grade")) },
 			{ "UIL_BanPopup", new[] { ":AcUIL_BanPopup,AcFadeControl", "Sprite_Black Button_Close", "Table:UITable",
 				"Label_Title Table/Mode/Label_ModeTitle Table/Mode/Label_ModeSubTitle Table/Mode/Label_ModeDesc Table/Charater/Label_CharacterTitle Table/Charater/Label_CharacterSubTitle Table/Charater/Label_CharacterDesc:UILabel" } },
+			{ "UIL_TrainingRoom", new[] { ":AcUIL_TrainingRoom,AcFadeControl,AcNotchAnchor", "BTN_Back/Label Label_Title Label_SubTitle:UILabel",
+				string.Join(" ", new[] { "Tutorial", "Practice", "Single", "Private" }.Select(m => "BTN_Mode" + m + "/Label_Name BTN_Mode" + m + "/Label_Contents")) + ":UILabel" } },
+			{ "UIL_MockTest", new[] { ":AcUIL_MockTest,AcFadeControl,AcNotchAnchor" } },
 		};
 
 		static string[] Lines(params string[][] parts)

@@ -36,8 +36,31 @@ namespace GameServer
             get { lock (_accounts) return _accounts.Count; }
         }
 
+        // Device transfer codes the server handed out, to the account each one moves.
+        private readonly Dictionary<string, Account> _transferCodes = new Dictionary<string, Account>();
+
         partial void AccountRoutes()
         {
+            // Device transfer: the old device is handed a code; the new device that gives it takes that account over
+            // (its sign-in finds that account from then on) and leaves its own.
+            On("GET", @"/users/(\d+)/sendValidationCode", (p, a, b) =>
+            {
+                string code = (a.userNum % 100000 * 10 + _transferCodes.Count % 10).ToString("D6");
+                lock (_transferCodes)
+                    _transferCodes[code] = a;
+                return Ok(new JObject { ["validationCode"] = code });
+            });
+            On("GET", @"/users/(\d+)/receiveValidationCode/(\w+)", (p, a, b) =>
+            {
+                Account from;
+                lock (_transferCodes)
+                    if (!_transferCodes.Remove(p.Groups[2].Value, out from) || from == a)
+                        return Ok(new JObject { ["success"] = false });
+                from.playerId = a.playerId;
+                from.authProvider = a.authProvider;
+                a.playerId = null;
+                return Ok(new JObject { ["success"] = true });
+            });
             // The user's settings: every field the client sends is kept.
             On("PUT", @"/users/(\d+)", (p, a, b) =>
             {
