@@ -123,12 +123,15 @@ namespace Host
 			}
 		}
 
+		// A prefab a class holds from its first use stays loaded, as in one run of a player.
 		static void Clear(Type type, Func<FieldInfo, bool> held)
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				if (!field.IsLiteral && !field.IsInitOnly && held(field))
+				if (!field.IsLiteral && !field.IsInitOnly && held(field) && !(field.GetValue(null) is GameObject prefab && prefab != null && (bool)_asset.GetValue(prefab)))
 					field.SetValue(null, null);
 		}
+
+		static readonly FieldInfo _asset = typeof(GameObject).GetField("_asset", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		// This device's guest id and the server's account for it, named, as an earlier run of the game leaves them.
 		static GameServer.Account KnownPlayer(string nickname)

@@ -20,6 +20,7 @@ public class J25_SupportTests
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Restarted();
+			Play.Wait(1);
 
 			OpenSettings();
 			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_Help");
