@@ -1,49 +1,48 @@
 using System.Linq;
-using BlackSurvival.Model;
-using UnityEngine;
 using Xunit;
-using static TestScene_testa;
 
 public class J06_ShopTests
 {
-	[Fact]
-	public void ShopCatalogueFromTheServerSortsProductsByPaymentAndKnowsOwnedCharacters()
-	{
-		EngineLoop.Reset();
-		try
-		{
-			StartServerWithGameDB();
-			LobbyGlobalUI();
-			SignInGuest();
-			AcProductManager products = AcSingleton<AcProductManager>.Instance;
-			int updates = 0;
-			AcProductManager.UpdateAllProductHandler counted = () => updates++;
-			products.OnUpdateAllProduct += counted;
-			bool done = false;
-			try
-			{
-				products.UpdateAllProduct(res => done = true);
-				Assert.True(EngineLoop.RunUntil(() => done, 3000));
-			}
-			finally
-			{
-				products.OnUpdateAllProduct -= counted;
-			}
+	const string Gem = "UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count";
 
-			Assert.Equal(1, updates);
-			Assert.Equal(new[] { "CHR002", "SKN1002" }, products.GetAvailableProducts(PurchaseMethod.GEM).Select(x => x.productId));
-			Assert.Equal(new[] { "CHR003" }, products.GetAvailableProducts(PurchaseMethod.GOLD).Select(x => x.productId));
-			Assert.Equal(new[] { "GEM250" }, products.GetAvailableProducts(PurchaseMethod.IAP).Select(x => x.productId));
-			Assert.True(products.IsAvailableProduct("SKN1002"));
-			Assert.False(products.IsAvailableProduct("NOPE"));
-			Assert.True(products.IsOwnCharacter(1));
-			Assert.False(products.IsOwnCharacter(2));
-			Assert.False(products.IsPurchasedProduct("CHR002"));
-			Assert.False(AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
-		}
-		finally
+	[Fact]
+	public void ShopSellsASkinForGemAndTheGemShownFollowsTheServer()
+	{
+		using (new Play())
 		{
-			GameServer.GameServerHost.Stop();
+			Play.Me.gem = 1000;
+			Play.Press("UIL_Lobby/BTN_Shop");
+			// The day's free gift: its answer brings the gem the server holds.
+			Play.Press("UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopCategoryItem/Table/UIL_ShopItem", T("Lobby_LUI/Shop_Item_Name/DEM3"));
+			Assert.Equal(T("무료"), Play.Text("UIL_Simple_Purchase_Popup/Button_Purchase/Table/Label"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("1,000", Play.Text(Gem));
+			Assert.Equal(3, Play.Me.experimentMemory);
+			Play.Press("UIG_MessageBox/Button_OK");
+
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Skin");
+			const string skin = "UIL_Shop/WrapScrollViewAnchor/ScrollView/Grid/UIL_ShopItem(Clone)0";
+			Assert.Equal(T("skinName_01002"), Play.Text(skin + "/Label_GoodsName"));
+			Assert.Equal("800", Play.Text(skin + "/PriceCondition/Table_Price/Label_Price"));
+			Play.Press(skin);
+			Assert.Equal(T("skinName_01002"), Play.Text("UIL_Purchase_Popup/Label_Name"));
+			Assert.Contains(T("skinName_01002"), Play.Text("UIL_Purchase_Popup/Label_Info"));
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(T("상품 구매 성공"), Play.Text("UIG_MessageBox/Label_Message").Trim());
+			Assert.Equal("200", Play.Text(Gem));
+			Assert.Equal(200, Play.Me.gem);
+			Assert.Contains(Play.Me.skins, s => (int)s["characterSkinType"] == 1002);
+
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Text(skin + "/Label_Not_Img") == T("보유중"));
 		}
+	}
+
+	// The text the game's table holds for a key in the player's language.
+	static string T(string key)
+	{
+		return LocalizationDB.Dynamic(key);
 	}
 }

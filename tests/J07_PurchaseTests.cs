@@ -1,43 +1,48 @@
-using BlackSurvival.Model;
-using UnityEngine;
+using System.Linq;
 using Xunit;
-using static TestScene_testa;
 
 public class J07_PurchaseTests
 {
+	const string Gem = "UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count";
+	const string Items = "UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopCategoryItem/Table/UIL_ShopItem";
+
 	[Fact]
-	public void CurrencyPurchaseIsCheckedOnTheClientAndRefusedByTheServerWhenUnpaid()
+	public void ServerRefusesAPurchaseItsGemCannotPayAndRealMoneyStaysUnpaid()
 	{
-		EngineLoop.Reset();
-		try
+		using (new Play())
 		{
-			StartServerWithGameDB();
-			LobbyGlobalUI();
-			SignInGuest();
-			GameServer.Account account = GameServer.GameServerHost.Current.Api.Find(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum);
-			int owned = account.characters.Count;
-			Product character = GameDB.product.Find("CHR002");
-			AcUIG_MessageBox box = AcSingleton<AcUIManager>.Instance.p_messageBox;
+			Play.Me.gem = 1000;
+			Play.Press("UIL_Lobby/BTN_Shop");
+			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/DEM3"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("1,000", Play.Text(Gem));
+			Play.Press("UIG_MessageBox/Button_OK");
 
-			AcSingleton<AcPurchaseManager>.Instance.Purchase(character);
-			EngineLoop.Run(30);
-			Assert.True(box.gameObject.activeSelf);
-			Assert.Equal("PurchaseMethod/GEM(이)가 부족합니다. 구매하시겠습니까?", box.transform.Find("Label_Message").GetComponent<UILabel>().text);
-			Assert.Equal(owned, account.characters.Count);
+			// Spent elsewhere: the shown gem still pays, the server's does not.
+			Play.Me.gem = 100;
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Item");
+			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/AR001"));
+			Assert.Equal("300", Play.Text("UIL_Simple_Purchase_Popup/Button_Purchase/Table/Label"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("not enough GEM", Play.Text("UIG_MessageBox/Label_Title"));
+			Assert.Equal(100, Play.Me.gem);
+			Assert.DoesNotContain(Play.Me.inven, x => (string)x["goodsType"] == "MEMBERSHIP");
+			Play.Press("UIG_MessageBox/Button_OK");
 
-			box.gameObject.SetActive(false);
-			bool granted = false;
-			AcSingleton<AcPurchaseManager>.Instance.Purchase(character, res => granted = true, false);
-			Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf, 3000));
-			Assert.Equal("not enough GEM", box.transform.Find("Label_Title").GetComponent<UILabel>().text);
-			Assert.False(granted);
-			Assert.Equal(owned, account.characters.Count);
-			Assert.Equal(0, AcSingleton<AcPlayerInfo>.Instance.p_user.gem);
-			Assert.False(AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
+			Play.Press("UIL_Shop/Grid_Tab/BTN_IAP");
+			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/GMIP001"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Wait(3);
+			Assert.Equal(100, Play.Me.gem);
+			Assert.DoesNotContain(Play.Me.purchases, x => x.productId == "GMIP001");
 		}
-		finally
-		{
-			GameServer.GameServerHost.Stop();
-		}
+	}
+
+	// The text the game's table holds for a key in the player's language.
+	static string T(string key)
+	{
+		return LocalizationDB.Dynamic(key);
 	}
 }

@@ -30,11 +30,12 @@ public class J27_AdminTests
 			EngineLoop.Run(30);
 			Assert.Equal(AcSingleton<AcPlayerInfo>.Instance.p_user.league.GetLocalizationName(), popup.transform.Find("Combo_League/Label_Select").GetComponent<UILabel>().text);
 
+			int skins = account.skins.Count;
 			AcUIG_MessageBox box = AcSingleton<AcUIManager>.Instance.p_messageBox;
 			popup.transform.Find("Btn_Skins").gameObject.SendMessage("OnClick");
 			Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf, 3000));
 			Assert.Equal("not enough GEM", box.transform.Find("Label_Title").GetComponent<UILabel>().text);
-			Assert.Empty(account.skins);
+			Assert.Equal(skins, account.skins.Count);
 		}
 		finally
 		{

@@ -26,19 +26,24 @@ public sealed class Play : IDisposable
 	// The object the player sees at a path of names (a prefab's copy answers to its prefab's name), or null.
 	public static GameObject Shown(string path)
 	{
-		string[] names = path.Split('/');
-		return GameObject.FindObjectsOfType<Transform>().Where(t => Named(t, names[0]))
-			.Select(t => Below(t, names, 1)).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
+		return All(path).FirstOrDefault();
 	}
 
-	static Transform Below(Transform at, string[] names, int from)
+	// Every object the player sees at a path (the items of a list share their name).
+	static System.Collections.Generic.IEnumerable<GameObject> All(string path)
 	{
+		string[] names = path.Split('/');
+		return GameObject.FindObjectsOfType<Transform>().Where(t => Named(t, names[0]))
+			.SelectMany(t => Below(t, names, 1)).Select(t => t.gameObject);
+	}
+
+	static System.Collections.Generic.IEnumerable<Transform> Below(Transform at, string[] names, int from)
+	{
+		if (!at.gameObject.activeInHierarchy)
+			return Enumerable.Empty<Transform>();
 		if (from == names.Length)
-			return at;
-		foreach (Transform child in at)
-			if (Named(child, names[from]) && Below(child, names, from + 1) is Transform found && found.gameObject.activeInHierarchy)
-				return found;
-		return null;
+			return new[] { at };
+		return at.Cast<Transform>().Where(child => Named(child, names[from])).SelectMany(child => Below(child, names, from + 1));
 	}
 
 	static bool Named(Transform t, string name)
@@ -58,14 +63,33 @@ public sealed class Play : IDisposable
 		return Shown<UILabel>(path).text;
 	}
 
-	// The player presses what is shown at the path; the frame it is pressed in runs.
+	// The player presses what is shown at the path; the frame it is pressed in runs. The same button is not pressed twice
+	// within the half second the game's buttons ignore a second press in (AcUIButton, AcUITabButton: real time).
 	public static void Press(string path)
 	{
 		GameObject go = Shown(path);
 		Assert.True(go != null, path + " is not shown");
+		Press(go);
+	}
+
+	// The player presses, among the objects shown at the path, the one that shows this text.
+	public static void Press(string path, string showing)
+	{
+		GameObject go = All(path).FirstOrDefault(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == showing));
+		Assert.True(go != null, path + " showing " + showing + " is not shown");
+		Press(go);
+	}
+
+	static void Press(GameObject go)
+	{
+		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
+			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
+		_pressed[go] = DateTime.Now;
 		go.SendMessage("OnClick");
 		EngineLoop.Step();
 	}
+
+	static readonly System.Collections.Generic.Dictionary<GameObject, DateTime> _pressed = new System.Collections.Generic.Dictionary<GameObject, DateTime>();
 
 	// The player types into the input shown at the path.
 	public static void Type(string path, string text)
@@ -85,6 +109,7 @@ public sealed class Play : IDisposable
 
 	public void Dispose()
 	{
+		_pressed.Clear();
 		GameServerHost.Stop();
 		EngineLoop.Reset();
 	}

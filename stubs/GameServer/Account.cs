@@ -29,7 +29,8 @@ namespace GameServer
             return new JObject
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
-                ["gold"] = gold, ["gem"] = gem, ["activeCharacterNum"] = activeCharacterNum,
+                ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = bearPoint, ["mileage"] = mileage, ["credit"] = credit,
+                ["experimentMemory"] = experimentMemory, ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
                 ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4"
             };
         }

@@ -58,15 +58,14 @@ namespace GameServer
             On("GET", "/battle/running/request", (p, a, b) => a.runningBattle == null ? Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no running battle") : Ok(a.runningBattle));
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
-                ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
+                ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
                 ["progressList"] = new JArray(), ["isAdmin"] = false,
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
-            On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray() }));
+            On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
             On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
-            On("GET", "/users/freeBpRoulette", (p, a, b) => Ok(new JObject { ["remainTime"] = 0 }));
             On("PUT", @"/users/(\d+)", (p, a, b) =>
             {
                 foreach (string field in new[] { "watchword", "lastword" })
@@ -88,7 +87,7 @@ namespace GameServer
             On("POST", "/user/latency", (p, a, b) => Ok(null));
             On("GET", @"/users/nickname/exist/(.+)", (p, a, b) => NicknameTaken(Uri.UnescapeDataString(p.Groups[1].Value))
                 ? Error(ErrorCodes.UNAVAILABLE_NICKNAME, "nickname exists") : Ok(null));
-            On("POST", @"/users/nickname(/shop)?", (p, a, b) =>
+            On("POST", "/users/nickname", (p, a, b) =>
             {
                 string nickname = (string)b["nickname"];
                 if (NicknameTaken(nickname))
@@ -97,7 +96,7 @@ namespace GameServer
                 return Ok(new JObject { ["nickname"] = nickname });
             });
             On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray() }));
-            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = new JArray(new JObject
+            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = PotentialSkills(a), ["perkPresets"] = new JArray(new JObject
             {
                 ["pnm"] = 1, ["unm"] = a.userNum, ["pnn"] = "DEFAULT", ["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = true
             }) }));
@@ -142,12 +141,6 @@ namespace GameServer
                 a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
                 return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
             });
-            On("GET", "/products/all", (p, a, b) => Ok(new JObject
-            {
-                ["productIds"] = new JArray(Table("product").Select(x => x["productId"])), ["ownCharacters"] = a.characters, ["ownSkins"] = a.skins,
-                ["newProduct"] = new JArray(), ["promotions"] = new JArray(), ["userPromotions"] = new JArray(), ["purchaseHistories"] = new JArray()
-            }));
-            On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value));
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
@@ -215,6 +208,7 @@ namespace GameServer
                 {
                     account = new Account { userNum = ++_lastUserNum, playerId = playerId, authProvider = (int)body["authProvider"], characters = StartCharacters() };
                     account.activeCharacterNum = account.characters.Count > 0 ? (int)account.characters[0]["characterNum"] : 0;
+                    account.skins = DefaultSkins(account.characters);
                     _accounts.Add(account);
                 }
                 account.sessionKey = Guid.NewGuid().ToString("N");
@@ -253,32 +247,6 @@ namespace GameServer
         private static JObject Character(int characterNum, int characterClass, string purchaseType)
         {
             return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType };
-        }
-
-        // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here.
-        private JObject Purchase(Account account, string productId)
-        {
-            JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
-            string method = (string)product?["purchaseMethod"];
-            if (method != "GEM" && method != "GOLD")
-                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
-            long price = (long)product["price"];
-            if ((method == "GEM" ? account.gem : account.gold) < price)
-                return Error(method == "GEM" ? ErrorCodes.RACK_OF_GEM : ErrorCodes.RACK_OF_GOLD, "not enough " + method);
-            if (method == "GEM")
-                account.gem -= price;
-            else
-                account.gold -= price;
-            JToken goods = product["goods"];
-            if ((string)goods["goodsType"] == "CHARACTER")
-                account.characters.Add(Character(account.characters.Count + 1, (int)goods["subType"], "PURCHASED"));
-            else if ((string)goods["goodsType"] == "CHARACTER_SKIN")
-                account.skins.Add(new JObject { ["characterSkinType"] = (int)goods["subType"] });
-            return Ok(new JObject
-            {
-                ["userAsset"] = new JObject { ["gold"] = account.gold, ["gem"] = account.gem },
-                ["provideResult"] = new JObject { ["goods"] = goods }
-            });
         }
 
         // What a player is told when the game starts: the character in the first area, the first restriction countdown.

@@ -13,6 +13,16 @@ namespace GameServer
         public const int RACK_OF_GOLD = 78;
         public const int SESSION_EXPIRED = 83;
         public const int UNAVAILABLE_NICKNAME = 96;
+        public const int ALREADY_OWN_CHARACTER = 3;
+        public const int ALREADY_OWN_PERSIST_GOODS = 4;
+        public const int ALREADY_OWN_SKIN = 5;
+        public const int INVALID_PROMOTION = 34;
+        public const int RACK_OF_BEARPOINT = 74;
+        public const int RACK_OF_CREDIT = 75;
+        public const int RACK_OF_EXPERIMENT_MEMORY = 76;
+        public const int RACK_OF_MILEAGE = 79;
+        public const int UNABLE_PURCHASE_BY_CONDITION_ONCE_A_DAY = 94;
+        public const int UNABLE_TO_PURCHASE_ROULETTE = 95;
 
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
 

@@ -3,6 +3,8 @@ namespace BlackSurvival.Model
 	public enum MembershipType
 	{
 		EXPERT_RESEARCH_SUPPORT,
-		REVIVE
+		REVIVE,
+		RESEARCH_SUPPORT,
+		TOURNAMENT_TICKET_SUPPORT
 	}
 }

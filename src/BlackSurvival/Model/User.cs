@@ -44,6 +44,17 @@ namespace BlackSurvival.Model
             tournamentTicket = user.tournamentTicket;
         }
 
+        // 구매 결과로 받은 재화 값으로 갱신
+        public void updateAsset(UserAsset asset)
+        {
+            gem = asset.gem;
+            gold = asset.gold;
+            bearPoint = asset.bearPoint;
+            mileage = asset.mileage;
+            credit = asset.credit;
+            experimentMemory = asset.experimentMemory;
+        }
+
         public int getAssetValue(AssetType assetType)
         {
             switch (assetType)

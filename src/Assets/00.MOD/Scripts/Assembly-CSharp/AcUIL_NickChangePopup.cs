@@ -73,7 +73,7 @@ public class AcUIL_NickChangePopup : AcUIPopup
 			var (text, text2) = AcSingleton<AcNickCheckManager>.Instance.IsException(nickName);
 			if (!string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(text2))
 			{
-				AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText(text2, text, AcE_MESSAGE_BOX_TYPE.OK, delegate
+				AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText(text, text2, AcE_MESSAGE_BOX_TYPE.OK, delegate
 				{
 					SetData(_bindProduct);
 				});

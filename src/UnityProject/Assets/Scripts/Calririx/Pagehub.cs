@@ -189,7 +189,7 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 		AcSingleton<AcUIManager>.Instance.p_loading.Show(false, 10f);
 		if (AcSingleton<AcGameManager>.Instance.IsLoadedScene(AcE_GAMESCENE_TYPE.LobbyScene))
 		{
-			AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh(null);
+			AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh(res.userAsset);
 		}
 		if ((res.provideResult.character != null || res.provideResult.results != null || res.provideResult.rouletteGoods != null) && callback != null)
 		{

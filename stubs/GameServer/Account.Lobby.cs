@@ -1,0 +1,68 @@
+// Stand-in for the BlackSurvival game server: what an account holds of the lobby and the shop (the currencies beside gem
+// and gold, the inventory, the potentials it bought, what it bought and when, the free bear point roulette).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public long bearPoint;
+        public long mileage;
+        public long credit;
+        public long experimentMemory;
+        public JArray inven = new JArray();
+        public JArray potentialSkills = new JArray();
+        public List<(string productId, DateTime at)> purchases = new List<(string, DateTime)>();
+        public DateTime lastFreeBpRoulette = DateTime.MinValue;
+
+        // What the account holds of a currency (GEM, GOLD, BEARPOINT, MILEAGE, CREDIT, EXPERIMENT_MEMORY), or -1.
+        public long Asset(string name)
+        {
+            switch (name)
+            {
+                case "GEM": return gem;
+                case "GOLD": return gold;
+                case "BEARPOINT": return bearPoint;
+                case "MILEAGE": return mileage;
+                case "CREDIT": return credit;
+                case "EXPERIMENT_MEMORY": return experimentMemory;
+            }
+            return -1;
+        }
+
+        public void AddAsset(string name, long amount)
+        {
+            switch (name)
+            {
+                case "GEM": gem += amount; break;
+                case "GOLD": gold += amount; break;
+                case "BEARPOINT": bearPoint += amount; break;
+                case "MILEAGE": mileage += amount; break;
+                case "CREDIT": credit += amount; break;
+                case "EXPERIMENT_MEMORY": experimentMemory += amount; break;
+            }
+        }
+
+        public JObject UserAsset()
+        {
+            return new JObject
+            {
+                ["gem"] = gem, ["gold"] = gold, ["bearPoint"] = bearPoint, ["mileage"] = mileage, ["credit"] = credit,
+                ["experimentMemory"] = experimentMemory
+            };
+        }
+
+        public JToken InvenGoods(string goodsType, string subType)
+        {
+            return inven.FirstOrDefault(x => (string)x["goodsType"] == goodsType && (string)x["subType"] == subType);
+        }
+
+        public JArray PurchaseHistories(bool today)
+        {
+            return new JArray(purchases.Where(x => !today || x.at.Date == DateTime.Now.Date).Select(x => new JObject { ["productId"] = x.productId }));
+        }
+    }
+}
