@@ -59,22 +59,6 @@ public static class TestScene_testa
 		AcSingleton<AcUIManager>.Instance.CreateSceneUI();
 	}
 
-	// The character detail screen's prefabs: stats, masteries and the skin list with its items.
-	public static void CharacterDetailPrefabs()
-	{
-		Build(Prefab("UIL_CharacterDetail"), "Stat/Label_Name:UILabel", "Stat/Grid_Stat:UIGrid", "Stat/Grid_Mastery:UIGrid",
-			"Stat/Button_MasteryTooltip", "Stat/Button_Diary", "Stat/Button_CharacterAbility", "Stat/Grid_Star:UIGrid",
-			"Stat/Promotion/Slider_Promotion/Sprite_Foreground:UISprite", "Stat/Promotion/Slider_Promotion:UISlider",
-			"Stat/Promotion/Button_Promotion/Sprite_Icon", "Stat/Promotion/Button_Promotion/Label_PromotionDesc:UILabel",
-			"Stat/Promotion/Button_Promotion:AcUIButton", "Stat/Promotion/Label_PromotionPercent:UILabel", "Stat:AcUIL_CharacterDetail_Stat",
-			"Skin/ScrollView/Grid:UIGrid", "Skin/ScrollView:UIPanel,AcUIScrollView", "Skin:AcUIL_CharacterDetail_Skin", ":AcUIL_CharacterDetail");
-		Build(Prefab("UIL_CharacterDetail_Stat_Item"), "Label_Name:UILabel", "Slider_MinAbility:UISlider", "Slider_MaxAbility:UISlider", ":AcUIL_CharacterDetail_Stat_Item");
-		Build(Prefab("UIL_CharacterDetail_Mastery_Item"), "Sprite_Icon:UISprite", "Label_Grade:UILabel", ":AcUIL_CharacterDetail_Mastery_Item");
-		Build(Prefab("UIL_CharacterDetail_Item"), "Sprite_Live:UISprite", "Sprite_Discount", "NotHave", "Texture_Character:UITexture", "Label_State:UILabel",
-			"Sprite_PriceIcon:UISprite", "Label_Price:UILabel", "Discount", "Label_Discount:UILabel", "Sprite_Selected", "Sprite_Bg_SkinGrade:UISprite",
-			"Sprite_Bg_SkinGrade_Line:UISprite", ":AcUIL_CharacterDetail_Item");
-	}
-
 	// Objects by path under a root, as a prefab holds them: "Path/To/Child:Component,Component" ("" is the root).
 	public static GameObject Build(GameObject root, params string[] spec)
 	{

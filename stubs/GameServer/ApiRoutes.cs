@@ -106,7 +106,7 @@ namespace GameServer
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
                 return Ok(new JObject { ["potentialSkillId"] = a.activatedPotentialSkillId });
             });
-            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = a.characters }));
+            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = AllCharacters(a) }));
             On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = new JArray(Table("characterSkin").Select(x => new JObject
             {
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
@@ -250,9 +250,10 @@ namespace GameServer
             return characters;
         }
 
-        private static JObject Character(int characterNum, int characterClass, string purchaseType)
+        private JObject Character(int characterNum, int characterClass, string purchaseType)
         {
-            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType };
+            JToken row = Table("character").FirstOrDefault(x => (int)(x["characterClass"] ?? x["characterNum"]) == characterClass);
+            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType, ["activeCharacterSkinType"] = row?["defaultSkinCode"] };
         }
 
         // Sells for the game's currencies only: what is paid with real money (IAP) is never granted here.

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using BlackSurvival.Model;
 
@@ -8,6 +9,7 @@ public class AcUIL_CharacterDetail : AcUIScene
 {
     private AcUIL_CharacterDetail_Stat _stat;
     private AcUIL_CharacterDetail_Skin _skin;
+    private AcUIL_Share _share;
 
     public AcUIL_CharacterDetail_Skin p_characterDetailSkin { get { return _skin; } }
     public List<Character> p_characters { get { return AcSingleton<AcPlayerInfo>.Instance.p_characters; } }
@@ -17,6 +19,18 @@ public class AcUIL_CharacterDetail : AcUIScene
     {
         AcGameObject.FindComponent(gameObject, "Stat", ref _stat);
         AcGameObject.FindComponent(gameObject, "Skin", ref _skin);
+        // 고른 스킨 자랑하기: 화면 안의 공유 창을 연다.
+        AcGameObject.FindComponent(gameObject, "UIL_Share", ref _share);
+        _share.gameObject.SetActive(false);
+        AcUIButton.EventClick(gameObject, "Button_Boast", () => _share.Show());
+    }
+
+    public override bool _OnBack()
+    {
+        if (!_share.gameObject.activeSelf)
+            return false;
+        _share._OnBack();
+        return true;
     }
 
     /// <summary>
@@ -32,10 +46,20 @@ public class AcUIL_CharacterDetail : AcUIScene
         _skin.p_entrySkinType = skinType;
         _skin.p_selectedSkinType = skinType;
 
-        if (!isUpdateUI)
-            return;
+        if (isUpdateUI)
+            StartCoroutine(UpdateUI(character, characterClass));
+    }
 
+    // 스탯 항목과 스킨 목록은 화면이 처음 열린 다음 프레임(Start)에 만들어진다.
+    private IEnumerator UpdateUI(Character character, int characterClass)
+    {
+        yield return null;
         _stat.SetData(p_selectedCharacterClassData);
+        _stat.UpdateSkinName();
+        if (character != null && character.characterPurchaseType == CharacterPurchaseType.TRIAL)
+            _stat.UpdateData_FreeTrial();
+        else if (IsHaveCharacterForSelectedCharacter())
+            _stat.UpdateData_Promotion();
         _skin.SetData(character, AcSingleton<AcProductManager>.Instance.GetAllSkinList.FindAll(x => GameDB.character.FindSkinData(x.characterSkinType).p_characterClass == characterClass));
     }
 
@@ -68,7 +92,7 @@ public class AcUIL_CharacterDetail : AcUIScene
 
     public bool IsHaveCharacterForSelectedCharacter()
     {
-        return p_characters.Exists(x => x.characterClass == p_selectedCharacterClassData.characterNum);
+        return p_characters.Exists(x => x.characterClass == p_selectedCharacterClassData.characterNum && x.characterPurchaseType != CharacterPurchaseType.NONE);
     }
 
     public CharacterStatus GetEnterCharacterStatus(int characterClass)

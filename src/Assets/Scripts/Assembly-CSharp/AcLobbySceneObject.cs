@@ -127,7 +127,10 @@ public class AcLobbySceneObject : MonoBehaviour, IHelpshiftCampaignsDelegate
 				AcSingleton<AcUIManager>.Instance.p_fadeInOut.SetTimeOut();
 				CharacterApi.RequestAllCharacterList(delegate(CharacterApi.CharactersResult res)
 				{
-					cb(true);
+					AcSingleton<AcProductManager>.Instance.UpdateAllProduct(delegate(ProductApi.ProductAllResult result)
+					{
+						cb(true);
+					});
 				});
 			},
 			delegate(Action<bool> cb)
