@@ -105,7 +105,7 @@ namespace GameServer
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
                 return Ok(new JObject { ["potentialSkillId"] = a.activatedPotentialSkillId });
             });
-            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = a.characters }));
+            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = AllCharacters(a) }));
             On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = new JArray(Table("characterSkin").Select(x => new JObject
             {
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
@@ -244,9 +244,10 @@ namespace GameServer
             return characters;
         }
 
-        private static JObject Character(int characterNum, int characterClass, string purchaseType)
+        private JObject Character(int characterNum, int characterClass, string purchaseType)
         {
-            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType };
+            JToken row = Table("character").FirstOrDefault(x => (int)(x["characterClass"] ?? x["characterNum"]) == characterClass);
+            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType, ["activeCharacterSkinType"] = row?["defaultSkinCode"] };
         }
 
         // What a player is told when the game starts: the character in the first area, the first restriction countdown.
