@@ -24,7 +24,6 @@ namespace Host
 				"Table_LeftButton:UITable", "TournamentInfo!:AcUIL_Lobby_TournamentInfo",
 				"TeamChat:AcUIL_LobbyTeamChat", "TeamChat/Label_Title:UILabel", "TeamChat/Btn_Close", "TeamChat/Chat:AcUIL_Chat_Matching", "TeamChat/Chat/ScrollView:AcUIScrollView,UIPanel", "TeamChat/Chat/ScrollView/Grid:UIGrid", "TeamChat/Chat/Input_Chat:UIInput", "TeamChat/Chat/Input_Chat/Label:UILabel", "TeamChat/Chat/Input_Chat.label=TeamChat/Chat/Input_Chat/Label",
 				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid" } },
-			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl" } },
 			{ "UIL_LobbyGlobalUI", new[] { ":AcUIL_LobbyGlobalUI,AcNotchAnchor",
 				"NaviBar:AcUIL_LobbyGlobalUI_NaviBar,AcNotchAnchor", "NaviBar/Tb_MainGoods:UITable", "NaviBar/BuffUI:AcUIL_BuffUI", "NaviBar/BuffUI/Label_Count:UILabel", "NaviBar/Spr_BackGround:UISprite",
 				"NaviBar/HamburgerWindow/BTN_Notify/Label NaviBar/HamburgerWindow/BTN_Evnet/Label NaviBar/HamburgerWindow/BTN_MailBox/Label NaviBar/HamburgerWindow/BTN_Community/Label NaviBar/HamburgerWindow/BTN_LiveTV/Label NaviBar/HamburgerWindow/BTN_Avatar/Label NaviBar/HamburgerWindow/BTN_Custom/Label NaviBar/HamburgerWindow/BTN_Ranking/Label NaviBar/HamburgerWindow/BTN_Setting/Label:UILabel",

@@ -48,6 +48,13 @@ namespace Host
 			{ "UIL_Quest_Aglaia_Item", new[] { ":AcUIL_QuestAglaia_Item", "Label_Rank Label_Difficulty:UILabel" }.Concat(QuestItem)
 				.Concat(Enumerable.Range(1, 5).Select(i => "Anchor_Difficulty/Difficulty_" + i + "/Sprite_Difficulty")).Concat(new[] { "Anchor_Difficulty/Btn_Refresh:AcUIButton" }).ToArray() },
 			{ "UIL_Quest_Help_Popup", new[] { ":AcUIL_Quest_Help_Popup,AcFadeControl", "Label_Title:UILabel", "Button_Close" } },
+			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl,UIPanel", "Texture_Notice:UITexture", "Label_Page:UILabel", "NoData", "Btn_Prev Btn_Next Button_Close",
+				"NoticeTextureLoader:AcNoticeTextureLoader" } },
+			{ "TutorialUI_CombatTrainingGuide", new[] { ":UIPanel,AcTutorialUI_CombatTrainingGuide", "StepObject" } },
+			{ "TutorialUI_Research", new[] { ":UIPanel,AcTutorialUI_Research", "StepObject" } },
+			{ "TutorialUI_TouchBackBG", new[] { ":AcTutorialUI_TouchBackBG", "TopRigth:UIAnchor,UIPanel", "BTN_TouchBG:UISprite", "TopRigth/BTN_Skip" } },
+			{ "TutorialUI_GuideArrow", new[] { ":UISprite" } },
+			{ "TutorialUI_Dialogue", new[] { ":AcTutorialUI_Dialogue,UIPanel", "Label_Name Label_Text:UILabel", "Label_Text:TypewriterEffect", "Tex:UITexture", "Spr_SelectMiddle:UISprite" } },
 		};
 	}
 }

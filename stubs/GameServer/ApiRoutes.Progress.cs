@@ -16,6 +16,20 @@ namespace GameServer
         // The client's QuestRenewalType in its order.
         private static readonly string[] QuestRenewalTypes = { "NONE", "AGLAIA_PASS", "DAILY", "DAILY_EVENT", "GEM_EVENT", "VOTE_SPEND_EVENT", "WEEKLY", "TUTORIAL" };
 
+        // The promotions the game's operators post, shown in the notice popup; a test may post more or take them down.
+        public readonly JArray PromotionNotices = new JArray
+        {
+            new JObject { ["id"] = 1, ["imageUrl"] = string.Empty }, new JObject { ["id"] = 2, ["imageUrl"] = string.Empty }
+        };
+
+        // The notices of a kind: the promotions, or one for each episode of the Aglaia pass, in order.
+        private JArray Notices(string type)
+        {
+            if (type != "AGLAIA_PASS")
+                return PromotionNotices;
+            return new JArray(Table("aglaiaPass").Select(r => (int)r["episode"]).Distinct().OrderBy(e => e).Select(e => new JObject { ["id"] = e, ["imageUrl"] = string.Empty }));
+        }
+
         partial void ProgressRoutes()
         {
             On("GET", "/quest/all", (p, a, b) => Ok(new JObject { ["isExistExpiredReward"] = false, ["progressList"] = a.Quests(Table("quest")) }));

@@ -49,7 +49,7 @@ namespace GameServer
             Open("POST", "/dmm/session", (p, a, b) => Ok(null));
 
             On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
-            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = new JArray() }));
+            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = Notices(p.Groups[1].Value) }));
             On("GET", "/checkRunningBattle", (p, a, b) => Ok(null));
             On("GET", "/battle/decisionStartGame", (p, a, b) => Ok(new JObject { ["timeRange"] = new JObject
             {
