@@ -10,6 +10,7 @@ namespace GameServer
     public partial class Account
     {
         public JArray quests;
+        public JArray mails;
         public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
 
         public long Asset(string type)
@@ -50,6 +51,29 @@ namespace GameServer
                 quests.Add(NewQuest(row));
             }
             return quests;
+        }
+
+        // The mail box: a new account finds the operators' welcome mails in it.
+        public JArray Mails()
+        {
+            if (mails == null)
+            {
+                mails = new JArray();
+                SendMail("루미아 섬에 오신 것을 환영합니다", "첫 접속 선물을 받으세요.", new JObject { ["goodsType"] = "ASSET", ["subType"] = "GEM", ["amount"] = 100 });
+                SendMail("점검 안내", "매주 목요일 오전에 정기 점검이 있습니다.", null);
+            }
+            return mails;
+        }
+
+        public JObject SendMail(string title, string message, JObject goods)
+        {
+            var mail = new JObject
+            {
+                ["mailNum"] = userNum * 100 + (mails ?? Mails()).Count + 1, ["title"] = title, ["message"] = message, ["goods"] = goods,
+                ["read"] = false, ["received"] = false, ["expireDtm"] = DateTime.Today.AddDays(30)
+            };
+            mails.Add(mail);
+            return mail;
         }
 
         // The pass episode the player is running now, if any.

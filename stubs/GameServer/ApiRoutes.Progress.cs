@@ -11,6 +11,7 @@ namespace GameServer
     {
         // The client's ErrorType numbers of the errors these routes answer with.
         private const int QUEST_ALREADY_REWARDED = 72;
+        private const int NO_GOODS_EXIST = 53;
         private const int QUEST_NOT_CLEARED = 71; // PURCHASE_CONDITION_NOT_SATISFIED
 
         // The client's QuestRenewalType in its order.
@@ -70,7 +71,32 @@ namespace GameServer
             });
             On("GET", "/quest/gemEvent", (p, a, b) => Ok(new JObject { ["progressList"] = new JArray(a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == "GEM_EVENT")) }));
             On("GET", "/quest/voteEvent", (p, a, b) => Ok(new JObject { ["progressList"] = new JArray(a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == "VOTE_SPEND_EVENT")) }));
+            On("GET", "/mails", (p, a, b) => Ok(new JObject { ["mails"] = a.Mails() }));
+            On("PUT", @"/mails/(\d+)/read", (p, a, b) => Mail(a, p, mail =>
+            {
+                mail["read"] = true;
+                return Ok(new JObject());
+            }));
+            On("PUT", @"/mails/(\d+)/received", (p, a, b) => Mail(a, p, mail =>
+            {
+                if ((bool)mail["received"] || mail["goods"].Type == JTokenType.Null)
+                    return Error(NO_GOODS_EXIST, "nothing to receive");
+                mail["read"] = mail["received"] = true;
+                Give(a, mail["goods"]);
+                return Ok(new JObject { ["provideResult"] = new JObject() });
+            }));
+            On("DELETE", @"/mails/(\d+)", (p, a, b) => Mail(a, p, mail =>
+            {
+                mail.Remove();
+                return Ok(new JObject());
+            }));
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
+        }
+
+        private JObject Mail(Account account, System.Text.RegularExpressions.Match path, Func<JToken, JObject> change)
+        {
+            JToken mail = account.Mails().FirstOrDefault(m => (long)m["mailNum"] == long.Parse(path.Groups[1].Value));
+            return mail == null ? Error(NO_GOODS_EXIST, "no such mail") : change(mail);
         }
 
         // The quest's reward goes to the account and the quest is done.

@@ -59,7 +59,7 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false,
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray() }));
