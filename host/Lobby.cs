@@ -24,7 +24,6 @@ namespace Host
 				"Table_LeftButton:UITable", "TournamentInfo!:AcUIL_Lobby_TournamentInfo",
 				"TeamChat:AcUIL_LobbyTeamChat", "TeamChat/Label_Title:UILabel", "TeamChat/Btn_Close", "TeamChat/Chat:AcUIL_Chat_Matching", "TeamChat/Chat/ScrollView:AcUIScrollView,UIPanel", "TeamChat/Chat/ScrollView/Grid:UIGrid", "TeamChat/Chat/Input_Chat:UIInput", "TeamChat/Chat/Input_Chat/Label:UILabel", "TeamChat/Chat/Input_Chat.label=TeamChat/Chat/Input_Chat/Label",
 				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid" } },
-			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl" } },
 			{ "UIL_LobbyGlobalUI", new[] { ":AcUIL_LobbyGlobalUI,AcNotchAnchor",
 				"NaviBar:AcUIL_LobbyGlobalUI_NaviBar,AcNotchAnchor", "NaviBar/Tb_MainGoods:UITable", string.Join(" ", Enumerable.Range(1, 3).Select(i => "NaviBar/Tb_MainGoods/Goods_" + i)) + ":AcUIL_LobbyGlobalUI_GoodsItem",
 				string.Join(" ", Enumerable.Range(1, 3).Select(i => "NaviBar/Tb_MainGoods/Goods_" + i + "/Label_Count")) + ":UILabel",

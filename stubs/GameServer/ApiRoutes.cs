@@ -49,7 +49,7 @@ namespace GameServer
             Open("POST", "/dmm/session", (p, a, b) => Ok(null));
 
             On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
-            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = new JArray() }));
+            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = Notices(p.Groups[1].Value) }));
             On("GET", "/checkRunningBattle", (p, a, b) => Ok(null));
             On("GET", "/battle/decisionStartGame", (p, a, b) => Ok(new JObject { ["timeRange"] = new JObject
             {
@@ -59,7 +59,7 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false,
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
