@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Host
 {
@@ -32,6 +33,12 @@ namespace Host
 			"UI_Root/ScenarioManager/Intro/Obj_Intro_Blood/Spr_Intro_Blood_1 UI_Root/ScenarioManager/Intro/Obj_Intro_Blood/Spr_Intro_Blood_2 UI_Root/ScenarioManager/Intro/Obj_Intro_Blood/Spr_Intro_Blood_3:UISprite",
 			"UI_Root/ScenarioManager/Intro/Obj_Intro_Text/Label_Intro_Title:UILabel",
 		};
+
+		// The sound banks, for each voice the settings offer: the master bank's strings and a bank for each sound type
+		// SoundTypeData.xml names.
+		static readonly string[] SoundAssets = new[] { "Korean", "English", "Japanese" }
+			.SelectMany(voice => new[] { "Master.strings", "AMB", "SFX", "Character", "Announce", "Monologue", "Monster", "Story" }
+			.Select(bank => "BlackSurvival_Sound_" + voice + "_" + bank + ".bytes")).ToArray();
 
 		static readonly Dictionary<string, string[]> StoryPrefabs = new Dictionary<string, string[]>
 		{

@@ -28,6 +28,13 @@ namespace FMOD.Studio
 			return instance;
 		}
 
+		internal static IEnumerable<string> Playing()
+		{
+			foreach (State s in _states.Values)
+				if (s.playing && !s.paused)
+					yield return s.path;
+		}
+
 		private State state
 		{
 			get

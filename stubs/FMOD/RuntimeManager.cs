@@ -30,6 +30,12 @@ namespace FMODUnity
 		{
 		}
 
+		// The paths of the events playing now: what the player would hear.
+		public static IEnumerable<string> PlayingEvents
+		{
+			get { return new List<string>(EventInstance.Playing()); }
+		}
+
 		public static EventInstance CreateInstance(string path, Transform transform)
 		{
 			return EventInstance.Create(path);
