@@ -152,7 +152,6 @@ namespace GameServer
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
             On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => Seat(SocketKind.Battle, a, p.Groups[3].Success ? p.Groups[3].Value : null));
-            On("GET", @"/scenario/(\d+)/start", (p, a, b) => Seat(SocketKind.Battle, a, null));
             LobbyRoutes();
             CollectionRoutes();
             ProgressRoutes();
