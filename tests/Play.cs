@@ -27,19 +27,24 @@ public sealed class Play : IDisposable
 	// The object the player sees at a path of names (a prefab's copy answers to its prefab's name), or null.
 	public static GameObject Shown(string path)
 	{
-		string[] names = path.Split('/');
-		return GameObject.FindObjectsOfType<Transform>().Where(t => Named(t, names[0]))
-			.Select(t => Below(t, names, 1)).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
+		return All(path).FirstOrDefault();
 	}
 
-	static Transform Below(Transform at, string[] names, int from)
+	// Every object the player sees at a path (the items of a list share their name).
+	static System.Collections.Generic.IEnumerable<GameObject> All(string path)
 	{
+		string[] names = path.Split('/');
+		return GameObject.FindObjectsOfType<Transform>().Where(t => Named(t, names[0]))
+			.SelectMany(t => Below(t, names, 1)).Select(t => t.gameObject);
+	}
+
+	static System.Collections.Generic.IEnumerable<Transform> Below(Transform at, string[] names, int from)
+	{
+		if (!at.gameObject.activeInHierarchy)
+			return Enumerable.Empty<Transform>();
 		if (from == names.Length)
-			return at;
-		foreach (Transform child in at)
-			if (Named(child, names[from]) && Below(child, names, from + 1) is Transform found && found.gameObject.activeInHierarchy)
-				return found;
-		return null;
+			return new[] { at };
+		return at.Cast<Transform>().Where(child => Named(child, names[from])).SelectMany(child => Below(child, names, from + 1));
 	}
 
 	static bool Named(Transform t, string name)
@@ -59,22 +64,33 @@ public sealed class Play : IDisposable
 		return Shown<UILabel>(path).text;
 	}
 
-	static GameObject _pressed;
-	static DateTime _pressedAt;
-
-	// The player presses what is shown at the path; the frame it is pressed in runs. A button pressed again waits
-	// until it takes another press (a game's button ignores presses within half a second of the last).
+	// The player presses what is shown at the path; the frame it is pressed in runs. The same button is not pressed twice
+	// within the half second the game's buttons ignore a second press in (AcUIButton, AcUITabButton: real time).
 	public static void Press(string path)
 	{
 		GameObject go = Shown(path);
 		Assert.True(go != null, path + " is not shown");
-		if (go == _pressed)
-			System.Threading.Thread.Sleep(Math.Max(0, 600 - (int)(DateTime.Now - _pressedAt).TotalMilliseconds));
-		_pressed = go;
-		_pressedAt = DateTime.Now;
+		Press(go);
+	}
+
+	// The player presses, among the objects shown at the path, the one that shows this text.
+	public static void Press(string path, string showing)
+	{
+		GameObject go = All(path).FirstOrDefault(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == showing));
+		Assert.True(go != null, path + " showing " + showing + " is not shown");
+		Press(go);
+	}
+
+	static void Press(GameObject go)
+	{
+		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
+			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
+		_pressed[go] = DateTime.Now;
 		go.SendMessage("OnClick");
 		EngineLoop.Step();
 	}
+
+	static readonly System.Collections.Generic.Dictionary<GameObject, DateTime> _pressed = new System.Collections.Generic.Dictionary<GameObject, DateTime>();
 
 	// The player opens the combo box shown at the path and picks the choice that reads so.
 	public static void Choose(string comboBox, string choice)
@@ -83,8 +99,7 @@ public sealed class Play : IDisposable
 		GameObject item = Shown(comboBox).GetComponentsInChildren<AcUIComboBoxInfo>()
 			.FirstOrDefault(i => i.GetComponentInChildren<UILabel>().text == choice)?.gameObject;
 		Assert.True(item != null, choice + " is not a choice of " + comboBox);
-		item.SendMessage("OnClick");
-		EngineLoop.Step();
+		Press(item);
 	}
 
 	// The game goes back to the start scene and up to the lobby again.
@@ -112,6 +127,7 @@ public sealed class Play : IDisposable
 
 	public void Dispose()
 	{
+		_pressed.Clear();
 		GameServerHost.Stop();
 		EngineLoop.Reset();
 	}

@@ -28,6 +28,19 @@ namespace FMOD.Studio
 			return instance;
 		}
 
+		// A new run of the engine starts with no instance.
+		internal static void ReleaseAll()
+		{
+			_states.Clear();
+		}
+
+		internal static IEnumerable<string> Playing()
+		{
+			foreach (State s in _states.Values)
+				if (s.playing && !s.paused)
+					yield return s.path;
+		}
+
 		private State state
 		{
 			get

@@ -10,27 +10,7 @@ namespace GameServer
     public partial class Account
     {
         public JArray quests;
-        public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
-
-        public long Asset(string type)
-        {
-            if (type == "GOLD")
-                return gold;
-            if (type == "GEM")
-                return gem;
-            return assets.TryGetValue(type, out long value) ? value : 0;
-        }
-
-        public void AddAsset(string type, long amount)
-        {
-            if (type == "GOLD")
-                gold += amount;
-            else if (type == "GEM")
-                gem += amount;
-            else
-                assets[type] = Asset(type) + amount;
-        }
-
+        public JArray mails;
         // The quests the player holds now: each row of the quest table once, renewed when its period is over; a
         // quest to log in is done as soon as it is handed out.
         public JArray Quests(JArray table)
@@ -50,6 +30,29 @@ namespace GameServer
                 quests.Add(NewQuest(row));
             }
             return quests;
+        }
+
+        // The mail box: a new account finds the operators' welcome mails in it.
+        public JArray Mails()
+        {
+            if (mails == null)
+            {
+                mails = new JArray();
+                SendMail("루미아 섬에 오신 것을 환영합니다", "첫 접속 선물을 받으세요.", new JObject { ["goodsType"] = "ASSET", ["subType"] = "GEM", ["amount"] = 100 });
+                SendMail("점검 안내", "매주 목요일 오전에 정기 점검이 있습니다.", null);
+            }
+            return mails;
+        }
+
+        public JObject SendMail(string title, string message, JObject goods)
+        {
+            var mail = new JObject
+            {
+                ["mailNum"] = userNum * 100 + (mails ?? Mails()).Count + 1, ["title"] = title, ["message"] = message, ["goods"] = goods,
+                ["read"] = false, ["received"] = false, ["expireDtm"] = DateTime.Today.AddDays(30)
+            };
+            mails.Add(mail);
+            return mail;
         }
 
         // The pass episode the player is running now, if any.

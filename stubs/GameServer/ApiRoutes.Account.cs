@@ -78,7 +78,7 @@ namespace GameServer
             On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(banModes), ["banCharacters"] = new JArray(banCharacters) }));
 
             // The operator's tools, for an operator's account only: a currency top-up (point 0) or a league by its rank
-            // points, placement again, the league's points back to its start, no currency.
+            // points, placement again, the league's points back to its start.
             On("GET", @"/users/(\d+)/edit/(\w+)", (p, a, b) =>
             {
                 if (!a.isAdmin)
@@ -119,14 +119,6 @@ namespace GameServer
                     c["characterStatus"] = "DEAD";
                     c["reviveDtm"] = DateTimeOffset.Now.AddHours(1).ToUnixTimeMilliseconds();
                 });
-            });
-            On("DELETE", "/users/assets", (p, a, b) =>
-            {
-                if (!a.isAdmin)
-                    return Error(ErrorCodes.USER_NOT_REGISTERED, "not an operator");
-                a.gem = a.gold = 0;
-                a.assets.Clear();
-                return Ok(new JObject { ["user"] = a.User(), ["battleRecord"] = a.BattleRecord() });
             });
         }
 

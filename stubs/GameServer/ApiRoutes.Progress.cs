@@ -11,10 +11,25 @@ namespace GameServer
     {
         // The client's ErrorType numbers of the errors these routes answer with.
         private const int QUEST_ALREADY_REWARDED = 72;
+        private const int NO_GOODS_EXIST = 53;
         private const int QUEST_NOT_CLEARED = 71; // PURCHASE_CONDITION_NOT_SATISFIED
 
         // The client's QuestRenewalType in its order.
         private static readonly string[] QuestRenewalTypes = { "NONE", "AGLAIA_PASS", "DAILY", "DAILY_EVENT", "GEM_EVENT", "VOTE_SPEND_EVENT", "WEEKLY", "TUTORIAL" };
+
+        // The promotions the game's operators post, shown in the notice popup; a test may post more or take them down.
+        public readonly JArray PromotionNotices = new JArray
+        {
+            new JObject { ["id"] = 1, ["imageUrl"] = string.Empty }, new JObject { ["id"] = 2, ["imageUrl"] = string.Empty }
+        };
+
+        // The notices of a kind: the promotions, or one for each episode of the Aglaia pass, in order.
+        private JArray Notices(string type)
+        {
+            if (type != "AGLAIA_PASS")
+                return PromotionNotices;
+            return new JArray(Table("aglaiaPass").Select(r => (int)r["episode"]).Distinct().OrderBy(e => e).Select(e => new JObject { ["id"] = e, ["imageUrl"] = string.Empty }));
+        }
 
         partial void ProgressRoutes()
         {
@@ -56,7 +71,32 @@ namespace GameServer
             });
             On("GET", "/quest/gemEvent", (p, a, b) => Ok(new JObject { ["progressList"] = new JArray(a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == "GEM_EVENT")) }));
             On("GET", "/quest/voteEvent", (p, a, b) => Ok(new JObject { ["progressList"] = new JArray(a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == "VOTE_SPEND_EVENT")) }));
+            On("GET", "/mails", (p, a, b) => Ok(new JObject { ["mails"] = a.Mails() }));
+            On("PUT", @"/mails/(\d+)/read", (p, a, b) => Mail(a, p, mail =>
+            {
+                mail["read"] = true;
+                return Ok(new JObject());
+            }));
+            On("PUT", @"/mails/(\d+)/received", (p, a, b) => Mail(a, p, mail =>
+            {
+                if ((bool)mail["received"] || mail["goods"].Type == JTokenType.Null)
+                    return Error(NO_GOODS_EXIST, "nothing to receive");
+                mail["read"] = mail["received"] = true;
+                Give(a, mail["goods"]);
+                return Ok(new JObject { ["provideResult"] = new JObject() });
+            }));
+            On("DELETE", @"/mails/(\d+)", (p, a, b) => Mail(a, p, mail =>
+            {
+                mail.Remove();
+                return Ok(new JObject());
+            }));
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
+        }
+
+        private JObject Mail(Account account, System.Text.RegularExpressions.Match path, Func<JToken, JObject> change)
+        {
+            JToken mail = account.Mails().FirstOrDefault(m => (long)m["mailNum"] == long.Parse(path.Groups[1].Value));
+            return mail == null ? Error(NO_GOODS_EXIST, "no such mail") : change(mail);
         }
 
         // The quest's reward goes to the account and the quest is done.

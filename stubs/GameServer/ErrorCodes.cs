@@ -16,6 +16,16 @@ namespace GameServer
         public const int USER_NOT_REGISTERED = 99;
         public const int NO_CHARACTER_EXISTS = 51;
         public const int NO_EXIST_BROADCAST_ROOM = 52;
+        public const int ALREADY_OWN_CHARACTER = 3;
+        public const int ALREADY_OWN_PERSIST_GOODS = 4;
+        public const int ALREADY_OWN_SKIN = 5;
+        public const int INVALID_PROMOTION = 34;
+        public const int RACK_OF_BEARPOINT = 74;
+        public const int RACK_OF_CREDIT = 75;
+        public const int RACK_OF_EXPERIMENT_MEMORY = 76;
+        public const int RACK_OF_MILEAGE = 79;
+        public const int UNABLE_PURCHASE_BY_CONDITION_ONCE_A_DAY = 94;
+        public const int UNABLE_TO_PURCHASE_ROULETTE = 95;
 
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 /// <summary>
-/// 실행 중인 프로세스에서 알려진 핵 툴을 찾는다.
+/// 실행 중인 프로세스(게임과 같은 로그인 세션)에서 알려진 핵 툴을 찾는다.
 /// </summary>
 public static class AcHackProcessDetector
 {
@@ -20,11 +20,14 @@ public static class AcHackProcessDetector
     public static bool check(out string processString)
     {
         List<string> found = new List<string>();
+        int session = Process.GetCurrentProcess().SessionId;
         foreach (Process process in Process.GetProcesses())
         {
             string name;
             try
             {
+                if (process.SessionId != session)
+                    continue;
                 name = process.ProcessName;
             }
             catch (System.InvalidOperationException)
