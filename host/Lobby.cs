@@ -6,7 +6,7 @@ namespace Host
 	// The lobby scene's objects and the prefabs of the lobby's home screen and global UI.
 	public static partial class Scenes
 	{
-		static readonly string[] LobbyScene = { "Main Camera:Camera", "LobbySceneObject:AcLobbySceneObject" };
+		static readonly string[] LobbyScene = { "Main+Camera:Camera", "LobbySceneObject:AcLobbySceneObject", "Main+Camera/BroadcastPanel!<BroadcastPanel", "Main+Camera/BigPopupControl<BigPopupControl" };
 
 		static readonly Dictionary<string, string[]> LobbyPrefabs = new Dictionary<string, string[]>
 		{

@@ -123,15 +123,16 @@ namespace Host
 			}
 		}
 
-		// A prefab a class holds from its first use stays loaded, as in one run of a player.
+		// A class that sets its statics when first used (a cached asset: an atlas, a font, a prefab) is left to that
+		// first use: touching it here would set them before the start scene has loaded its bundles.
 		static void Clear(Type type, Func<FieldInfo, bool> held)
 		{
+			if (type.TypeInitializer != null)
+				return;
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				if (!field.IsLiteral && !field.IsInitOnly && held(field) && !(field.GetValue(null) is GameObject prefab && prefab != null && (bool)_asset.GetValue(prefab)))
+				if (!field.IsLiteral && !field.IsInitOnly && held(field))
 					field.SetValue(null, null);
 		}
-
-		static readonly FieldInfo _asset = typeof(GameObject).GetField("_asset", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		// This device's guest id and the server's account for it, named, as an earlier run of the game leaves them.
 		static GameServer.Account KnownPlayer(string nickname)

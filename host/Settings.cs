@@ -36,7 +36,51 @@ namespace Host
 			{ "UIL_TrainingRoom", new[] { ":AcUIL_TrainingRoom,AcFadeControl,AcNotchAnchor", "BTN_Back/Label Label_Title Label_SubTitle:UILabel",
 				string.Join(" ", new[] { "Tutorial", "Practice", "Single", "Private" }.Select(m => "BTN_Mode" + m + "/Label_Name BTN_Mode" + m + "/Label_Contents")) + ":UILabel" } },
 			{ "UIL_MockTest", new[] { ":AcUIL_MockTest,AcFadeControl,AcNotchAnchor" } },
+			// The lobby's broadcast rooms (the legacy panels under the lobby camera): live broadcasts and custom ready rooms,
+			// and the big popup with the broadcast settings and the ready room view.
+			{ "BroadcastPanel", Lines(new[] { ":UIPanel,BroadcastPanel", "Texture_Background:UITexture", "Label_SubViewTitle:UILabel", "Deco_Close Deco_Open",
+				"Btn_Setting:UISprite,UIButton", "Btn_Setting/Label:UILabel", "Btn_Refresh:UIButton", "Btn_Setting.onClick=#SettingButton", "Btn_Refresh.onClick=#RefreshButton",
+				"Tab/Tab_Live:UISprite", "Tab/Tab_Live/Label:UILabel", "Tab/Tab_Live:ArchBroadcastTabButton", "Tab/Tab_Ready:UISprite", "Tab/Tab_Ready/Label:UILabel", "Tab/Tab_Ready:ArchBroadcastTabButton",
+				"Tab/Tab_Live._groupName=Broadcast", "Tab/Tab_Ready._groupName=Broadcast",
+				"SubView/WhatIs!:BroadcastIs", "SubView/WhatIs/Button_Close" },
+				ArchComboBox("ComboBox_Language"), RoomList("SubView/Live", "BroadcastLive", "Tab/Tab_Live", "BroadcastLiveItem"),
+				RoomList("SubView/Ready!", "BroadcastReady", "Tab/Tab_Ready", "BroadcastReadyRoomItem"),
+				new[] { ".tabs=Tab/Tab_Live Tab/Tab_Ready", ".live=SubView/Live", ".ready=SubView/Ready", ".whatIs=SubView/WhatIs", ".backgroundShader=Texture_Background",
+					".subViewTitle=Label_SubViewTitle", ".settingButton=Btn_Setting", ".settingButtonLabel=Btn_Setting/Label", ".refreshButton=Btn_Refresh",
+					".languageComboBox=ComboBox_Language", ".closeDeco=Deco_Close", ".openDeco=Deco_Open" }) },
+			{ "BroadcastLiveItem", new[] { ":BroadcastLiveItem,UIDragScrollView", "Label_Title Label_Streamer Label_Language Label_Platform Time/Label_Time Btn_Watching/Label:UILabel",
+				"Sprite_League Sprite_League/Sprite_Count:UISprite", "Table_Tag:UITable", "Table_Tag/CHAT Table_Tag/RANK Table_Tag/FUN", "Btn_Watching:UIButton",
+				"Btn_Watching.onClick=#OnClickWatchingButton", ".titleLabel=Label_Title", ".leagueSprite=Sprite_League", ".leagueCountSprite=Sprite_League/Sprite_Count",
+				".streamerLabel=Label_Streamer", ".languageLabel=Label_Language", ".platformLabel=Label_Platform", ".itemTimeObj=Time", ".itemTime=Time/Label_Time",
+				".tagTable=Table_Tag", ".tagList=Table_Tag/CHAT Table_Tag/RANK Table_Tag/FUN", ".watchingLabel=Btn_Watching/Label", ".dragScrollView=" } },
+			{ "BroadcastReadyRoomItem", new[] { ":UISprite,ArchTweenButton,BroadcastReadyRoomItem,UIDragScrollView",
+				"Background_Right Background_Left SideBar Line_0 Line_1 Sprite_League Sprite_League/Sprite_Count:UISprite",
+				"Reward_On Reward_Off Observer_On Observer_Off Private_On Private_Off:UISprite", "Label_Master Label_Title Label_Mode Label_Personnel:UILabel",
+				".rightBackground=Background_Right", ".leftBackground=Background_Left", ".sideBar=SideBar", ".innerLine=Line_0 Line_1", ".masterNameLabel=Label_Master",
+				".roomTitleLabel=Label_Title", ".leagueSprite=Sprite_League", ".leagueCountSprite=Sprite_League/Sprite_Count", ".modeLabel=Label_Mode", ".personnelLabel=Label_Personnel",
+				".rewardActiveSprite=Reward_On", ".rewardDeactiveSprite=Reward_Off", ".observerActiveSprite=Observer_On", ".observerDeactiveSprite=Observer_Off",
+				".privateActiveSprite=Private_On", ".privateDeactiveSprite=Private_Off", ".dragScrollView=" } },
+			{ "BigPopupControl", Lines(new[] { ":UIPanel,BigPopupControl", "Default/CloseButton:UIButton", "Default/CloseButton.onClick=#OnClickClose",
+				"BroadcastSettingView!:BroadcastSettingView", "BroadcastSettingView.category=BroadcastSettingView", "BroadcastSettingView/Deco_Close BroadcastSettingView/Deco_Open",
+				"BroadcastSettingView/Label_TitleCount BroadcastSettingView/Label_PlatformCount:UILabel",
+				"BroadcastSettingView/Btn_Regist BroadcastSettingView/Btn_Release:UISprite,ArchTweenButton", "BroadcastSettingView/Btn_Regist/Label BroadcastSettingView/Btn_Release/Label:UILabel",
+				"BroadcastSettingView/Btn_Regist.onClick=BroadcastSettingView#OnClickRegistRoomButton", "BroadcastSettingView/Btn_Release.onClick=BroadcastSettingView#OnClickReleseRoomButton",
+				"BroadcastSettingView/Toggle_CHAT BroadcastSettingView/Toggle_RANK BroadcastSettingView/Toggle_FUN:UIToggle,ButtonProperty",
+				"BroadcastSettingView/Toggle_CHAT.optionNumber=0", "BroadcastSettingView/Toggle_RANK.optionNumber=1", "BroadcastSettingView/Toggle_FUN.optionNumber=2" },
+				Input("BroadcastSettingView/Input_Title"), Input("BroadcastSettingView/Input_Platform"), Input("BroadcastSettingView/Input_Address"),
+				ArchComboBox("BroadcastSettingView/ComboBox_Language"),
+				new[] { "BroadcastSettingView.titleInput=BroadcastSettingView/Input_Title", "BroadcastSettingView.titleCountLable=BroadcastSettingView/Label_TitleCount",
+					"BroadcastSettingView.platformInput=BroadcastSettingView/Input_Platform", "BroadcastSettingView.platformCountLabel=BroadcastSettingView/Label_PlatformCount",
+					"BroadcastSettingView.addressInput=BroadcastSettingView/Input_Address", "BroadcastSettingView.languageComboBox=BroadcastSettingView/ComboBox_Language",
+					"BroadcastSettingView.closeDeco=BroadcastSettingView/Deco_Close", "BroadcastSettingView.openDeco=BroadcastSettingView/Deco_Open",
+					"BroadcastSettingView.registButton=BroadcastSettingView/Btn_Regist", "BroadcastSettingView.releaseButton=BroadcastSettingView/Btn_Release",
+					"BroadcastSettingView.conceptToggleList=BroadcastSettingView/Toggle_CHAT BroadcastSettingView/Toggle_RANK BroadcastSettingView/Toggle_FUN" }) },
+			// An ArchComboBox's item: its text over a button.
+			{ "ComboBoxItem", new[] { ":UIWidget", "Label:UILabel", "Bg:UISprite,UIButton,BoxCollider2D,UIDragComboBox" } },
 		};
+
+		// The atlas the broadcast rows draw the streaming platform's logo from.
+		static readonly string[] BroadcastAssets = { "LobbyUI_2nd.prefab" };
 
 		static string[] Lines(params string[][] parts)
 		{
@@ -56,6 +100,28 @@ namespace Host
 			return new[] { path + "/Label_Select:UILabel", path + "/Arrow", path + "/Btn_SeletedBox", path + "/ListBox/ScrollView:UIPanel,AcUIScrollView",
 				path + "/ListBox/ScrollView/Grid:UIGrid", path + "/ListBox/ListItem/Sprite_SelectBG:UISprite", path + "/ListBox/ListItem/Label_Type:UILabel",
 				path + "/ListBox/ListItem:AcUIButton", path + ":AcUIComboBox" };
+		}
+
+		// An ArchComboBox: the box showing the choice, which opens the list (Container) the items are made in.
+		static string[] ArchComboBox(string path)
+		{
+			return new[] { path + ":UIPanel", path + "/SeletedBox:UISprite,UIButton,BoxCollider2D", path + "/SeletedBox/Label:UILabel", path + "/Container!:UISprite",
+				path + "/Container/Scrollbar:UISprite", path + ":ArchComboBox" };
+		}
+
+		// A broadcast room list view: its tab, a vertical scroll view and the rows its wrap content holds ready.
+		static string[] RoomList(string path, string view, string tab, string item)
+		{
+			string at = path.TrimEnd('!');
+			return Enumerable.Range(0, 4).Select(i => at + "/ScrollView/Grid/Item_" + i + "<" + item).Concat(new[] { path + ":" + view,
+				at + "/ScrollView:UIPanel,UIScrollView", at + "/ScrollView/Grid:ArchWrapContent", at + "/ScrollView.movement=Vertical",
+				at + ".tab=" + tab, at + ".listScrollView=" + at + "/ScrollView", at + ".listScrollViewPanel=" + at + "/ScrollView", at + ".itemWrapContent=" + at + "/ScrollView/Grid" }).ToArray();
+		}
+
+		// A UIInput with its label.
+		static string[] Input(string path)
+		{
+			return new[] { path + ":UIInput", path + "/Label:UILabel", path + ".label=" + path + "/Label" };
 		}
 
 		// An AcUIToggleOnOff: its title, the on/off labels, the knob and the button that flips it.

@@ -1,5 +1,5 @@
 // Stand-in for the BlackSurvival game server: what it keeps of an account's standing (a block on it, an operator's
-// rights, its league), and settings.
+// rights, a streamer's room, its league), and settings.
 using System;
 using Newtonsoft.Json.Linq;
 
@@ -13,6 +13,10 @@ namespace GameServer
 
         // An operator's account (a test's own call) sees the operator's tools.
         public bool isAdmin;
+
+        // A registered streamer (a test's own call) may open a broadcast room and custom ready rooms.
+        public bool streamer;
+        public JObject broadcastRoom;
 
         public string league = "League_4";
         public int leaguePoint;

@@ -9,6 +9,9 @@ namespace GameServer
 {
     public partial class ApiRoutes
     {
+        // The play modes as the client numbers them (the ones a ready room is opened for).
+        private enum PlayModes { NONE, AI, FRIEND, HIDDEN, MATCHING_ONCE, MATCHING_ONCE_TPP, MULTI_ONCE, MULTI_ONCE_TPP, NORMAL, RANK, SCENARIO, SIEGE, SIEGE_TPP, SOLO_RAID, SQUAD_RAID, TEAM, TEAM_PRIVATE }
+
         // Maintenance: off until a test's own call puts the server under it.
         public bool serverCheck;
         public DateTime serverCheckStart, serverCheckEnd;
@@ -35,6 +38,9 @@ namespace GameServer
         {
             get { lock (_accounts) return _accounts.Count; }
         }
+
+        // The custom ready rooms streamers have opened.
+        private readonly List<JObject> _openRooms = new List<JObject>();
 
         // Device transfer codes the server handed out, to the account each one moves.
         private readonly Dictionary<string, Account> _transferCodes = new Dictionary<string, Account>();
@@ -74,6 +80,75 @@ namespace GameServer
                         a.settings[field.Name] = field.Value;
                 }
                 return Ok(new JObject { ["user"] = a.User() });
+            });
+            // Broadcasts: a streamer's room is live until its end time; each account has at most one.
+            On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) =>
+            {
+                Account streamer = Find(long.Parse(p.Groups[1].Value));
+                return Ok(new JObject { ["broadcastInfo"] = streamer?.streamer == true ? new JObject() : null, ["broadcastRoom"] = streamer?.broadcastRoom });
+            });
+            On("GET", "/broadcast/getAllRoom", (p, a, b) =>
+            {
+                lock (_accounts)
+                    return Ok(new JObject { ["broadcastRoomList"] = new JArray(_accounts.Select(x => x.broadcastRoom).Where(r => r != null && (DateTime)r["endDtm"] > DateTime.Now)) });
+            });
+            On("POST", @"/broadcast/addRoomInfo/(\d+)", (p, a, b) =>
+            {
+                if (!a.streamer)
+                    return Error(ErrorCodes.NO_EXIST_BROADCAST_ROOM, "not a streamer");
+                a.broadcastRoom = (JObject)b;
+                a.broadcastRoom["userNum"] = a.userNum;
+                a.broadcastRoom["nickname"] = a.nickname;
+                return Ok(new JObject { ["broadcastRoom"] = a.broadcastRoom });
+            });
+            On("GET", @"/broadcast/removeRoomInfo/(\d+)", (p, a, b) =>
+            {
+                if (a.broadcastRoom == null)
+                    return Error(ErrorCodes.NO_EXIST_BROADCAST_ROOM, "no room");
+                a.broadcastRoom = null;
+                return Ok(new JObject());
+            });
+
+            // Custom ready rooms: a streamer opens one on the battle server; others join it by its key and password.
+            On("GET", "/broadcast/openRoomList", (p, a, b) =>
+            {
+                lock (_openRooms)
+                    return Ok(new JObject { ["openRoomList"] = new JArray(_openRooms) });
+            });
+            On("POST", @"/ingame/createOpen/(\d+)", (p, a, b) =>
+            {
+                if (!a.streamer)
+                    return Error(ErrorCodes.NO_EXIST_BROADCAST_ROOM, "not a streamer");
+                JObject seat = Seat(SocketKind.Battle, a, Guid.NewGuid().ToString("N").Substring(0, 8));
+                JToken server = seat["rst"]["ingameServerInfo"];
+                var playMode = (PlayModes)int.Parse(p.Groups[1].Value);
+                lock (_openRooms)
+                {
+                    _openRooms.RemoveAll(r => (long)r["hostUserNum"] == a.userNum);
+                    _openRooms.Add(new JObject
+                    {
+                        ["roomKey"] = server["roomKey"], ["address"] = server["address"], ["title"] = a.nickname, ["hostUserNum"] = a.userNum,
+                        ["hostUserNick"] = a.nickname, ["hostObserver"] = (bool?)b?["useObserver"] ?? false, ["playMode"] = playMode.ToString(),
+                        ["leaguePoint"] = a.leaguePoint, ["curCapacity"] = 1, ["maxCapacity"] = playMode == PlayModes.TEAM_PRIVATE ? 6 : 10,
+                        ["createdAT"] = DateTimeOffset.Now.ToUnixTimeMilliseconds(), ["enablePrize"] = false
+                    });
+                }
+                return seat;
+            });
+            On("POST", @"/ingame/joinOpen/(\d+)/(\w+)/(\w+)", (p, a, b) =>
+            {
+                JObject room;
+                lock (_openRooms)
+                    room = _openRooms.FirstOrDefault(r => (string)r["roomKey"] == p.Groups[2].Value);
+                if (room == null)
+                    return Error(ErrorCodes.CANNOT_FIND_GAME_ROOM, "no such room");
+                string password = (string)room["password"];
+                if (!string.IsNullOrEmpty(password) && password != p.Groups[3].Value)
+                    return Error(ErrorCodes.INVALID_BATTLE_ROOM_PASSWORD, "wrong password");
+                if ((int)room["curCapacity"] >= (int)room["maxCapacity"])
+                    return Error(ErrorCodes.FULL_GAME_ROOM, "room full");
+                room["curCapacity"] = (int)room["curCapacity"] + 1;
+                return Seat(SocketKind.Battle, a, (string)room["roomKey"]);
             });
             On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(banModes), ["banCharacters"] = new JArray(banCharacters) }));
 

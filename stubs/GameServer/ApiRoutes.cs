@@ -66,7 +66,6 @@ namespace GameServer
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
-            On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
                 lock (_accounts)

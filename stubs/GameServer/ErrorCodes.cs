@@ -16,6 +16,9 @@ namespace GameServer
         public const int USER_NOT_REGISTERED = 99;
         public const int NO_CHARACTER_EXISTS = 51;
         public const int NO_EXIST_BROADCAST_ROOM = 52;
+        public const int CANNOT_FIND_GAME_ROOM = 15;
+        public const int FULL_GAME_ROOM = 30;
+        public const int INVALID_BATTLE_ROOM_PASSWORD = 32;
         public const int ALREADY_OWN_CHARACTER = 3;
         public const int ALREADY_OWN_PERSIST_GOODS = 4;
         public const int ALREADY_OWN_SKIN = 5;

@@ -257,6 +257,7 @@ public class AcUIL_LobbyGlobalUI_NaviBar : MonoBehaviour
     void OnClick_Btn_LiveTV()
     {
         Close();
+        Lobby_Panel<BroadcastPanel>.inst.open();
     }
 
     void OnClick_Btn_Avatar()

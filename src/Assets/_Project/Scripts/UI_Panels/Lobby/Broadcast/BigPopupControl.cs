@@ -9,6 +9,7 @@ public class BigPopupControl : Lobby_Panel <BigPopupControl>
     protected override void _Awake()
     {
         SetOption(Options.BigPopup);
+        Init();
     }
 
     public override void ReturnBack()
