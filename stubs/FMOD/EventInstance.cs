@@ -28,6 +28,11 @@ namespace FMOD.Studio
 			return instance;
 		}
 
+		internal static void ReleaseAll()
+		{
+			_states.Clear();
+		}
+
 		internal static IEnumerable<string> Playing()
 		{
 			foreach (State s in _states.Values)

@@ -10,6 +10,15 @@ namespace FMODUnity
 	{
 		private static readonly HashSet<string> _loadedBanks = new HashSet<string>();
 
+		static RuntimeManager()
+		{
+			EngineLoop.Stopped += () =>
+			{
+				_loadedBanks.Clear();
+				EventInstance.ReleaseAll();
+			};
+		}
+
 		public static bool IsLoaded(string bankName)
 		{
 			return _loadedBanks.Contains(bankName);

@@ -18,7 +18,11 @@ namespace GameServer
         public List<(string productId, DateTime at)> purchases = new List<(string, DateTime)>();
         public DateTime lastFreeBpRoulette = DateTime.MinValue;
 
-        // What the account holds of a currency (GEM, GOLD, BEARPOINT, MILEAGE, CREDIT, EXPERIMENT_MEMORY), or -1.
+        // The currencies the game's products are paid in (real money, IAP, is not one of them).
+        public static readonly string[] Currencies = { "GEM", "GOLD", "BEARPOINT", "MILEAGE", "CREDIT", "EXPERIMENT_MEMORY" };
+
+        // What the account holds of a currency (GEM, GOLD, BEARPOINT, MILEAGE, CREDIT, EXPERIMENT_MEMORY) or of another
+        // goods type a reward gives.
         public long Asset(string name)
         {
             switch (name)
@@ -30,7 +34,7 @@ namespace GameServer
                 case "CREDIT": return credit;
                 case "EXPERIMENT_MEMORY": return experimentMemory;
             }
-            return -1;
+            return assets.TryGetValue(name, out long value) ? value : 0;
         }
 
         public void AddAsset(string name, long amount)
@@ -43,6 +47,7 @@ namespace GameServer
                 case "MILEAGE": mileage += amount; break;
                 case "CREDIT": credit += amount; break;
                 case "EXPERIMENT_MEMORY": experimentMemory += amount; break;
+                default: assets[name] = Asset(name) + amount; break;
             }
         }
 

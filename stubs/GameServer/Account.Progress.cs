@@ -11,26 +11,8 @@ namespace GameServer
     {
         public JArray quests;
         public JArray mails;
+        // The goods beside the lobby's currencies that rewards give, by type.
         public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
-
-        public long Asset(string type)
-        {
-            if (type == "GOLD")
-                return gold;
-            if (type == "GEM")
-                return gem;
-            return assets.TryGetValue(type, out long value) ? value : 0;
-        }
-
-        public void AddAsset(string type, long amount)
-        {
-            if (type == "GOLD")
-                gold += amount;
-            else if (type == "GEM")
-                gem += amount;
-            else
-                assets[type] = Asset(type) + amount;
-        }
 
         // The quests the player holds now: each row of the quest table once, renewed when its period is over; a
         // quest to log in is done as soon as it is handed out.

@@ -34,7 +34,7 @@ namespace GameServer
             });
             On("DELETE", "/users/assets", (p, a, b) =>
             {
-                foreach (string asset in new[] { "GEM", "GOLD", "BEARPOINT", "MILEAGE", "CREDIT", "EXPERIMENT_MEMORY" })
+                foreach (string asset in Account.Currencies)
                     a.AddAsset(asset, -a.Asset(asset));
                 return Ok(new JObject { ["user"] = a.User() });
             });
@@ -72,7 +72,7 @@ namespace GameServer
         {
             JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
             string method = (string)product?["purchaseMethod"];
-            if (product == null || account.Asset(method) < 0)
+            if (product == null || !Account.Currencies.Contains(method))
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
             JToken goods = product["goods"];
             string goodsType = (string)goods["goodsType"], subType = (string)goods["subType"];

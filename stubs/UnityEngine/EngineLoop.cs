@@ -99,8 +99,12 @@ namespace UnityEngine
 			return done();
 		}
 
+		// What outlives a scene but not the player: the sound system's state, released when the engine stops.
+		internal static event Action Stopped;
+
 		public static void Reset()
 		{
+			Stopped?.Invoke();
 			foreach (GameObject go in GameObject._all.OrderBy(g => g.transform.parent != null).ToList()) go.DestroyNow();
 			_behaviours.Clear();
 			_coroutines.Clear();
