@@ -28,7 +28,6 @@ namespace FMOD.Studio
 			return instance;
 		}
 
-		// A new run of the engine starts with no instance.
 		internal static void ReleaseAll()
 		{
 			_states.Clear();

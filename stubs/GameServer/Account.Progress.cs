@@ -11,6 +11,9 @@ namespace GameServer
     {
         public JArray quests;
         public JArray mails;
+        // The goods beside the lobby's currencies that rewards give, by type.
+        public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
+
         // The quests the player holds now: each row of the quest table once, renewed when its period is over; a
         // quest to log in is done as soon as it is handed out.
         public JArray Quests(JArray table)
