@@ -5,9 +5,9 @@ public class J34_BroadcastTests
 	const string Live = "BroadcastPanel/SubView/Live/ScrollView/Grid/";
 
 	// A streamer opens the broadcasts from the hamburger menu, registers a room in the broadcast settings, and the live
-	// list then shows it under the official banner.
+	// list then shows it under the official banner; the custom games tab offers to create one.
 	[Fact]
-	public void AStreamersRegisteredRoomShowsInTheLiveList()
+	public void AStreamersRegisteredRoomShowsInTheLiveListAndCustomGamesCanBeCreated()
 	{
 		using (new Play("Survivor", me => me.streamer = true))
 		{
@@ -30,6 +30,12 @@ public class J34_BroadcastTests
 			Assert.Equal("Survivor의 방송", Play.Text(Live + "Item_1/Label_Title"));
 			Assert.Equal("Twitch", Play.Text(Live + "Item_1/Label_Platform"));
 			Assert.Equal("https://www.twitch.tv/survivor", (string)Play.Me.broadcastRoom["webAddress"]);
+
+			Play.Press("BroadcastPanel/Tab/Tab_Ready");
+			Play.Wait(2);
+			Assert.Equal("커스텀 게임", Play.Text("BroadcastPanel/Label_SubViewTitle"));
+			Play.Press("BroadcastPanel/Btn_Setting");
+			Assert.Equal("커스텀 게임 만들기", Play.Text("BigPopupControl/BroadcastReadyView/Label_Head"));
 		}
 	}
 }

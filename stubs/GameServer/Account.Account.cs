@@ -17,6 +17,7 @@ namespace GameServer
         // A registered streamer (a test's own call) may open a broadcast room and custom ready rooms.
         public bool streamer;
         public JObject broadcastRoom;
+        public System.Collections.Generic.List<string> usedCoupons = new System.Collections.Generic.List<string>();
 
         public string league = "League_4";
         public int leaguePoint;

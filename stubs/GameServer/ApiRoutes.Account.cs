@@ -42,6 +42,9 @@ namespace GameServer
         // The custom ready rooms streamers have opened.
         private readonly List<JObject> _openRooms = new List<JObject>();
 
+        // Coupons the operators have issued (none until a test's own call): code to the goods it gives, once an account.
+        public Dictionary<string, JObject> coupons = new Dictionary<string, JObject>();
+
         // Device transfer codes the server handed out, to the account each one moves.
         private readonly Dictionary<string, Account> _transferCodes = new Dictionary<string, Account>();
 
@@ -149,6 +152,18 @@ namespace GameServer
                     return Error(ErrorCodes.FULL_GAME_ROOM, "room full");
                 room["curCapacity"] = (int)room["curCapacity"] + 1;
                 return Seat(SocketKind.Battle, a, (string)room["roomKey"]);
+            });
+            // A coupon's goods come in the mail.
+            On("GET", @"/products/coupon/(\w+)", (p, a, b) =>
+            {
+                string code = p.Groups[1].Value.ToUpperInvariant();
+                if (!coupons.TryGetValue(code, out JObject goods))
+                    return Error(ErrorCodes.COUPON_CODE_MISSMATCHED, "no such coupon");
+                if (a.usedCoupons.Contains(code))
+                    return Error(ErrorCodes.ALREADY_USED_COUPON, "coupon used");
+                a.usedCoupons.Add(code);
+                a.SendMail("쿠폰 보상", code, goods);
+                return Ok(null);
             });
             On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(banModes), ["banCharacters"] = new JArray(banCharacters) }));
 

@@ -17,6 +17,8 @@ namespace GameServer
         public const int NO_CHARACTER_EXISTS = 51;
         public const int NO_EXIST_BROADCAST_ROOM = 52;
         public const int CANNOT_FIND_GAME_ROOM = 15;
+        public const int ALREADY_USED_COUPON = 7;
+        public const int COUPON_CODE_MISSMATCHED = 21;
         public const int FULL_GAME_ROOM = 30;
         public const int INVALID_BATTLE_ROOM_PASSWORD = 32;
         public const int ALREADY_OWN_CHARACTER = 3;
