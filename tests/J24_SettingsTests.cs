@@ -2,6 +2,7 @@ using Xunit;
 
 public class J24_SettingsTests
 {
+	// The settings show the terms the player agreed to; a language picked there starts the game again in it.
 	[Fact]
 	public void ChangingTheLanguageStartsTheGameAgainInThatLanguage()
 	{
@@ -9,6 +10,9 @@ public class J24_SettingsTests
 		{
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_terms");
+			Assert.Equal("개인정보 보호정책", Play.Text("UIL_TermAgreePopup/AccessTerms_2/Label_AccessTerms_Subtitle"));
+			Play.Press("UIL_TermAgreePopup/Button_Close");
 			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "English");
 			Assert.Equal("정말로 언어 설정을 변경할까요?", Play.Text("UIG_MessageBox/Label_Message"));
 			Play.Press("UIG_MessageBox/Button_OK");

@@ -1,12 +1,13 @@
 using System.Linq;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J27_AdminTests
 {
 	// An operator's account sees the operator's tools in the lobby; the skins it lacks come free, the currency top-up
-	// adds to what the server holds.
+	// adds to what the server holds, and resetting the account starts the game again as a new player.
 	[Fact]
-	public void AnOperatorGetsTheMissingSkinsFreeAndTopsUpTheCurrency()
+	public void AnOperatorGetsTheMissingSkinsFreeTopsUpTheCurrencyAndResetsTheAccount()
 	{
 		using (new Play("Survivor", me => { me.isAdmin = true; me.gem = 1000; }))
 		{
@@ -27,6 +28,16 @@ public class J27_AdminTests
 			Assert.Equal("재화 충전 완료", Play.Text("UIG_MessageBox/Label_Message"));
 			Assert.Equal(11000, Play.Me.gem);
 			Assert.Equal(11000, AcSingleton<AcPlayerInfo>.Instance.p_user.gem);
+
+			long operatorNum = Play.Me.userNum;
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Btn_UserInit");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.Story, 60 * Play.Second);
+			Assert.Null(Play.Server.Find(operatorNum));
+			Assert.Equal(string.Empty, Play.Me.nickname);
 		}
 	}
 }
