@@ -18,7 +18,7 @@ public class J06_ShopTests
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.Equal("1,000", Play.Text(Gem));
-			Assert.Equal(3, Play.Me.experimentMemory);
+			Assert.Equal(3, Play.Me.Asset("EXPERIMENT_MEMORY"));
 			Play.Press("UIG_MessageBox/Button_OK");
 
 			Play.Press("UIL_Shop/Grid_Tab/BTN_Skin");

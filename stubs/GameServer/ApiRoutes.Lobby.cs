@@ -34,7 +34,7 @@ namespace GameServer
             });
             On("DELETE", "/users/assets", (p, a, b) =>
             {
-                foreach (string asset in new[] { "GEM", "GOLD", "BEARPOINT", "MILEAGE", "CREDIT", "EXPERIMENT_MEMORY" })
+                foreach (string asset in Currencies)
                     a.AddAsset(asset, -a.Asset(asset));
                 return Ok(new JObject { ["user"] = a.User() });
             });
@@ -58,6 +58,9 @@ namespace GameServer
             }));
         }
 
+        // What the game sells for: its currencies (real money, IAP, is never taken here).
+        private static readonly string[] Currencies = { "GEM", "GOLD", "BEARPOINT", "MILEAGE", "CREDIT", "EXPERIMENT_MEMORY" };
+
         // The daily gem an expert research support lets its holder receive.
         private const int ExpertSupportGem = 50;
 
@@ -72,7 +75,7 @@ namespace GameServer
         {
             JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
             string method = (string)product?["purchaseMethod"];
-            if (product == null || account.Asset(method) < 0)
+            if (product == null || !Currencies.Contains(method))
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
             JToken goods = product["goods"];
             string goodsType = (string)goods["goodsType"], subType = (string)goods["subType"];
