@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Host
 {
 	// The shop's prefabs: the shop screen with its tabs and parts, its categories, items and banners, the purchase
 	// popups, the nickname change popup, the small shared pieces they hold (drop-down items, dots) and the atlases the
-	// shop's products name.
+	// shop's products name; the technology screen with its roulettes, mileage shop, gacha and bear point roulette.
 	public static partial class Scenes
 	{
 		static readonly Dictionary<string, string[]> ShopPrefabs = new Dictionary<string, string[]>
@@ -43,7 +44,41 @@ namespace Host
 				"BpTag", "Btn_ToolTip", "Button_Purchase/Table:UITable", "Button_Purchase/Table/Sprite_Icon:UISprite", "Button_Purchase/Table/Label:UILabel", "Button_Close" } },
 			{ "UIL_NickChangePopup", new[] { ":AcUIL_NickChangePopup,AcFadeControl,UIPanel", "TextLabel:UILabel", "NameInput:UIInput", "NameInput/Label:UILabel", "NameInput.label=NameInput/Label",
 				"PriceTable:UITable", "PriceTable/Sprite_Icon:UISprite", "PriceTable/PriceLabel:UILabel", "ConfirmButton/Label:UILabel", "Button_Close" } },
+			{ "UIL_Technology", new[] { ":AcUIL_Technology,AcFadeControl,AcNotchAnchor",
+				"Tabs:UIGrid", "Tabs/BTN_Season/Selected Tabs/BTN_Aglaia/Selected Tabs/BTN_Mileage/Selected Tabs/BTN_BearPoint/Selected", "Tabs/BTN_BearPoint/Sprite_RedDot:UISprite",
+				"Part_Season:AcUIL_TechnologyPart_Roulette", "Part_Aglaia:AcUIL_TechnologyPart_Roulette", "Part_Season/ScrollView Part_Aglaia/ScrollView:AcUIScrollView,UIPanel",
+				"Part_Season/ScrollView/Table Part_Aglaia/ScrollView/Table:UITable",
+				"Part_Season/Btn_Gacha1/Label_Price Part_Season/Btn_Gacha11/Label_Price Part_Aglaia/Btn_Gacha1/Label_Price Part_Aglaia/Btn_Gacha11/Label_Price:UILabel",
+				"Part_Mileage:AcUIL_TechnologyPart_Mileage", "Part_Mileage/MileageAndCredit:AcUIL_Technology_MileageAndCredit",
+				"Part_Mileage/MileageAndCredit/Button_DropDown/Label_DropDown Part_Mileage/MileageAndCredit/Button_MileageInfo/Label:UILabel",
+				"Part_Mileage/MileageAndCredit/UIL_DropDown_View:AcUIL_DropDown_Panel", "Part_Mileage/MileageAndCredit/UIL_DropDown_View/Grid:UIGrid",
+				"Part_Mileage/MileageAndCredit/ScrollView:AcUIScrollView,UIPanel", "Part_Mileage/MileageAndCredit/ScrollView/Grid:UIGrid",
+				"Part_BearPoint:AcUIL_TechnologyPart_BearPoint", "Part_BearPoint/Btn_Roulette/Label_Free:UILabel" } },
+			{ "UIL_Technology_Item_Group", new[] { ":AcUIL_Technology_Item_Group", "Label Label_Warn:UILabel", "Table:UITable", "Table/Grid_Item:UIGrid" } },
+			{ "UIL_Technology_Item", new[] { ":AcUIL_Technology_Item", "Label_Name Label_Grade Label_Price:UILabel", "Sprite_PriceIcon:UISprite" } },
+			{ "UIL_TechnologyGacha", GachaLayout() },
+			{ "UIL_TechnologyBearPoint", new[] { ":AcUIL_TechnologyBearPoint,AcFadeControl",
+				string.Join(" ", Enumerable.Range(0, 6).Select(i => "Rewards/Reward_" + i)) + ":UISprite,RouletteRewardItem",
+				string.Join(" ", Enumerable.Range(0, 6).Select(i => "Rewards/Reward_" + i + "/Label_Ani_Roulette_BearPoint_Reward")) + ":UILabel",
+				"Btn_Spin/Label_Price:UILabel", "Btn_Close", "Result!/Label_Result:UILabel" } },
 		};
+
+		// The gacha: the fingerprint lock, the queue that reveals each prize, and the results of one or eleven turns
+		// whose close button leads back to the technology screen.
+		static string[] GachaLayout()
+		{
+			var lines = new List<string> { ":AcUIL_TechnologyGacha,Animator,AcFadeControl",
+				"GachaRoot/Lock:GachaOpenLock", "GachaRoot/Lock/Box:UIEventTrigger", "GachaRoot/Lock/Box/Gacha_Touch_FX:ParticleSystem",
+				"GachaRoot/Lock/Box/GlowAnimation/FingerGlow GachaRoot/Lock/Box/GlowAnimation/BgGlow:UISprite",
+				"GachaRoot/ProductQueue:GachaProductQueue", "GachaRoot/ProductQueue/Main_Panel/Texture_White!:UITexture,GachaShowEffect",
+				"GachaRoot/ProductQueue/Main_Panel/Texture_White/Texture_Image:UITexture", "GachaRoot/MainContent/Product/NameBox/Label:UILabel",
+				"Result:GachaResult", "Result/Btn_Close:UIButton", "Result/Btn_Close.onClick=Result#CloseGacha" };
+			foreach (string item in new[] { "Result/One/Item" }.Concat(Enumerable.Range(1, 11).Select(i => "Result/Eleven/Item" + i)))
+				lines.AddRange(new[] { item + ":ArchTweenButton,GachaResultItem", item + "/Product/Texture:UITexture", item + "/Product/Label:UILabel",
+					item + "/Product/LiveTag " + item + "/Bg/Border " + item + "/Bg/Glow " + item + "/CreditEffect/Shutter/Bg/Border:UISprite",
+					item + "/CreditEffect/Shutter:TweenAlpha", item + "/CreditEffect/Shutter/Reward/Label " + item + "/CreditEffect/Shutter/Reward/Label2:UILabel" });
+			return lines.ToArray();
+		}
 
 		// A tab button of a screen: its label when selected (under the selection mark) and when not.
 		static IEnumerable<string> Tabs(string at, string[] names)

@@ -1,50 +1,52 @@
-using System.Collections.Generic;
-using System.Linq;
-using BlackSurvival.Model;
-using Newtonsoft.Json;
-using UnityEngine;
+using System;
 using Xunit;
-using static TestScene_testa;
 
 public class J08_GachaTests
 {
-	static string[] Item(string path)
-	{
-		return new[] { path + "/Product/Texture:UITexture", path + "/Product/Label:UILabel", path + "/Product/LiveTag:UISprite", path + "/Bg/Border:UISprite",
-			path + "/Bg/Glow:UISprite", path + "/CreditEffect/Shutter/Bg/Border:UISprite", path + "/CreditEffect/Shutter/Reward/Label:UILabel",
-			path + "/CreditEffect/Shutter/Reward/Label2:UILabel", path + "/CreditEffect/Shutter:TweenAlpha", path + ":ArchTweenButton,GachaResultItem" };
-	}
-
-	static List<ProvideResult> Spin(int count, bool duplicateFirst)
-	{
-		return Enumerable.Range(0, count).Select(i => JsonConvert.DeserializeObject<ProvideResult>(
-			"{ 'rouletteGoods': { 'goodsType': 'BOOSTER', 'subType': 'GOLD', 'amount': " + (i + 1) + ", 'rouletteGoodsGrade': { 'grade': 'A', 'credit': 20 } }, " +
-			"'isDuplication': " + (i == 0 && duplicateFirst ? "true" : "false") + ", 'creditBonusRate': 1.5 }")).ToList();
-	}
+	const string Technology = "UIL_Technology/";
 
 	[Fact]
-	public void GachaResultShowsOneOrElevenPrizesWithTheDuplicateCreditBonus()
+	public void TechnologySpinsTheFreeBearPointRouletteAndTheSeasonRouletteForGemWithItsMileage()
 	{
-		EngineLoop.Reset();
-		var spec = new List<string>(Item("One/Item"));
-		for (int i = 1; i <= 11; i++)
-			spec.AddRange(Item("Eleven/Item" + i));
-		spec.Add(":GachaResult");
-		GameObject go = Build(new GameObject("GachaResult"), spec.ToArray());
-		GachaResult result = go.GetComponent<GachaResult>();
+		using (new Play())
+		{
+			Play.Me.gem = 1000;
+			Play.Press("UIL_Lobby/BTN_Technology");
+			Assert.Equal(T("skinName_01002"), Play.Text(Technology + "Part_Season/ScrollView/Table/UIL_Technology_Item_Group(Clone)0/Table/Grid_Item/UIL_Technology_Item/Label_Name"));
+			Assert.Equal("100", Play.Text(Technology + "Part_Season/Btn_Gacha1/Label_Price"));
 
-		result.SetResult(Spin(1, true));
-		Assert.True(go.transform.Find("One").gameObject.activeSelf);
-		Assert.False(go.transform.Find("Eleven").gameObject.activeSelf);
-		Transform credit = go.transform.Find("One/Item/CreditEffect");
-		Assert.True(credit.gameObject.activeSelf);
-		Assert.Equal("[s]+20[/s]", credit.Find("Shutter/Reward/Label").GetComponent<UILabel>().text);
-		Assert.Equal("+30", credit.Find("Shutter/Reward/Label2").GetComponent<UILabel>().text);
+			// Today's bear point roulette is free; its answer brings the gem the server holds.
+			Play.Press(Technology + "Tabs/BTN_BearPoint");
+			Play.Press(Technology + "Part_BearPoint/Btn_Roulette");
+			Play.Until(() => Play.Text("UIL_TechnologyBearPoint/Btn_Spin/Label_Price") == T("무료"));
+			Play.Press("UIL_TechnologyBearPoint/Btn_Spin");
+			Play.Until(() => Play.Shown("UIL_TechnologyBearPoint/Result") != null);
+			Assert.Equal(DateTime.Now.Date, Play.Me.lastFreeBpRoulette.Date);
+			Play.Until(() => Play.Text("UIL_TechnologyBearPoint/Btn_Spin/Label_Price") == "100");
+			Play.Press("UIL_TechnologyBearPoint/Btn_Close");
 
-		result.SetResult(Spin(11, false));
-		Assert.False(go.transform.Find("One").gameObject.activeSelf);
-		Assert.True(go.transform.Find("Eleven").gameObject.activeSelf);
-		Assert.Equal(11, Enumerable.Range(1, 11).Count(i => go.transform.Find("Eleven/Item" + i).gameObject.activeSelf));
-		Assert.False(go.transform.Find("Eleven/Item1/CreditEffect").gameObject.activeSelf);
+			long gem = Play.Me.gem;
+			Play.Press(Technology + "Tabs/BTN_Season");
+			Play.Press(Technology + "Part_Season/Btn_Gacha1");
+			Play.Hold("UIL_TechnologyGacha/GachaRoot/Lock/Box", 1);
+			Play.Until(() => Play.Me.gem == gem - 100);
+			for (int i = 0; i < 2; i++)
+				Play.Press("UIL_TechnologyGacha/GachaRoot/ProductQueue");
+			Assert.NotNull(Play.Shown("UIL_TechnologyGacha/Result/One/Item"));
+			Assert.Null(Play.Shown("UIL_TechnologyGacha/Result/Eleven"));
+			Assert.Equal(10, Play.Me.Asset("MILEAGE"));
+
+			Play.Press("UIL_TechnologyGacha/Result/Btn_Close");
+			Assert.Equal((gem - 100).ToString("#,##0"), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
+			Assert.Equal("10", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
+			Play.Press(Technology + "Tabs/BTN_Mileage");
+			Assert.Equal("50", Play.Text(Technology + "Part_Mileage/MileageAndCredit/ScrollView/Grid/UIL_Technology_Item(Clone)0/Label_Price"));
+		}
+	}
+
+	// The text the game's table holds for a key in the player's language.
+	static string T(string key)
+	{
+		return LocalizationDB.Dynamic(key);
 	}
 }

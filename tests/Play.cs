@@ -91,6 +91,17 @@ public sealed class Play : IDisposable
 
 	static readonly System.Collections.Generic.Dictionary<GameObject, DateTime> _pressed = new System.Collections.Generic.Dictionary<GameObject, DateTime>();
 
+	// The player holds down what is shown at the path for a while, then lets go.
+	public static void Hold(string path, float seconds)
+	{
+		GameObject go = Shown(path);
+		Assert.True(go != null, path + " is not shown");
+		go.SendMessage("OnPress", true);
+		Wait(seconds);
+		go.SendMessage("OnPress", false);
+		EngineLoop.Step();
+	}
+
 	// The player types into the input shown at the path.
 	public static void Type(string path, string text)
 	{

@@ -21,6 +21,7 @@ public class ProductDB
     private readonly Dictionary<string, ResearcherTitleType> _researcherTitles;
     private readonly Dictionary<string, PotentialSkillData> _potentialSkills;
     private readonly Dictionary<string, PackData> _packs;
+    private readonly List<JObject> _rouletteGoods;
 
     public ProductDB(JObject tables)
     {
@@ -36,6 +37,7 @@ public class ProductDB
         _researcherTitles = BySubType<ResearcherTitleType>(tables, "researcherTitle");
         _potentialSkills = BySubType<PotentialSkillData>(tables, "potentialSkill");
         _packs = BySubType<PackData>(tables, "pack");
+        _rouletteGoods = GameDB.Rows<JObject>(tables, "rouletteGoods");
         background = new List<BackgroundType>(_backgrounds.Values);
     }
 
@@ -82,6 +84,12 @@ public class ProductDB
     public List<Product> FindRoulettes(PurchaseMethod purchaseMethod, int amount)
     {
         return products.FindAll(x => x.goods.goodsType == GoodsType.ROULETTE && x.purchaseMethod == purchaseMethod && x.goods.amount == amount);
+    }
+
+    /// <summary>룰렛에서 나오는 상품 (GameDB rouletteGoods 테이블의 그 룰렛의 행들).</summary>
+    public List<RouletteGoods> FindRouletteGoods(AcE_ROULETTE_TYPE rouletteType)
+    {
+        return _rouletteGoods.FindAll(x => (string)x["rouletteType"] == rouletteType.ToString()).ConvertAll(x => x.ToObject<RouletteGoods>());
     }
 
     /// <summary>룰렛 일정이 열려 있는지: 그 룰렛의 상품이 있다.</summary>

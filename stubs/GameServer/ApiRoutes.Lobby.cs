@@ -87,10 +87,16 @@ namespace GameServer
                 return Error(ErrorCodes.ALREADY_OWN_PERSIST_GOODS, "goods owned");
             if ((string)product["limit"] == "ONCE_A_DAY" && account.purchases.Any(x => x.productId == productId && x.at.Date == DateTime.Now.Date))
                 return Error(ErrorCodes.UNABLE_PURCHASE_BY_CONDITION_ONCE_A_DAY, "once a day");
-            long price = (long)Math.Floor((double)product["price"] * (100 - (discountPercent ?? 0)) / 100);
+            if (goodsType == "ROULETTE" && !Table("rouletteGoods").Any(x => (string)x["rouletteType"] == subType))
+                return Error(ErrorCodes.UNABLE_TO_PURCHASE_ROULETTE, "no such roulette");
+            bool free = (string)product["free"] == "ONCE_A_DAY" && account.lastFreeBpRoulette.Date < DateTime.Now.Date;
+            long price = free ? 0 : (long)Math.Floor((double)product["price"] * (100 - (discountPercent ?? 0)) / 100);
             if (account.Asset(method) < price)
                 return Error(Lack(method), "not enough " + method);
             account.AddAsset(method, -price);
+            account.AddAsset("MILEAGE", (long?)product["mileage"] ?? 0);
+            if (free)
+                account.lastFreeBpRoulette = DateTime.Now;
             account.purchases.Add((productId, DateTime.Now));
             JObject provided = Provide(account, goodsType, subType, (int)goods["amount"]);
             return Ok(new JObject { ["userAsset"] = account.UserAsset(), ["provideResult"] = provided });
@@ -129,6 +135,10 @@ namespace GameServer
                 case "ASSET":
                     account.AddAsset(subType, amount);
                     return new JObject { ["invenGoods"] = new JObject { ["goodsType"] = goodsType, ["subType"] = subType, ["amount"] = amount } };
+                case "ROULETTE":
+                    JToken[] roulette = Table("rouletteGoods").Where(x => (string)x["rouletteType"] == subType).ToArray();
+                    JArray results = new JArray(Enumerable.Range(0, amount).Select(i => Spin(account, roulette[_random.Next(roulette.Length)])));
+                    return amount == 1 ? (JObject)results[0] : new JObject { ["results"] = results };
                 case "POTENTIAL_SKILL":
                     int skillId = (int)Table("potentialSkill").First(x => (string)x["p_type"] == subType)["characterSpecialty"];
                     JToken own = account.potentialSkills.FirstOrDefault(x => (int)x["skillId"] == skillId);
@@ -148,6 +158,24 @@ namespace GameServer
             else
                 goods["amount"] = Persist.IsMatch(goodsType) ? 1 : (int)goods["amount"] + amount;
             return new JObject { ["invenGoods"] = goods.DeepClone() };
+        }
+
+        private readonly Random _random = new Random();
+
+        // One turn of a roulette: what it gives, or, when the account owns it already, its credit.
+        private JObject Spin(Account account, JToken row)
+        {
+            string goodsType = (string)row["goodsType"], subType = (string)row["subType"];
+            bool owned = goodsType == "CHARACTER" ? account.characters.Any(x => (string)x["characterClass"] == subType)
+                : goodsType == "CHARACTER_SKIN" ? account.skins.Any(x => (string)x["characterSkinType"] == subType)
+                : Persist.IsMatch(goodsType) && account.InvenGoods(goodsType, subType) != null;
+            if (owned)
+                account.AddAsset("CREDIT", (long)row["rouletteGoodsGrade"]["credit"]);
+            else
+                Provide(account, goodsType, subType, (int)row["amount"]);
+            JObject goods = (JObject)row.DeepClone();
+            goods.Remove("rouletteType");
+            return new JObject { ["rouletteGoods"] = goods, ["isDuplication"] = owned, ["creditBonusRate"] = 1 };
         }
 
         private JObject Skin(int skinType)

@@ -166,7 +166,7 @@ public class GachaResultItem : MonoBehaviour
         Init();
         gameObject.SetActive(false);
         goodsTex.mainTexture     = null;
-        goodsName.name           = System.String.Empty;
+        goodsName.text           = System.String.Empty;
         liveTag.enabled   = false;
         creditEffectObj.gameObject.SetActive(false);
     }
