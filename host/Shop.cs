@@ -5,7 +5,9 @@ namespace Host
 {
 	// The shop's prefabs: the shop screen with its tabs and parts, its categories, items and banners, the purchase
 	// popups, the nickname change popup, the small shared pieces they hold (drop-down items, dots) and the atlases the
-	// shop's products name; the technology screen with its roulettes, mileage shop, gacha and bear point roulette.
+	// shop's products name; the technology screen with its roulettes, mileage shop, gacha and bear point roulette; and
+	// the shared popups: the message boxes that take a text, the reward popup, the combo box item and the pieces the
+	// popup builder puts together.
 	public static partial class Scenes
 	{
 		static readonly Dictionary<string, string[]> ShopPrefabs = new Dictionary<string, string[]>
@@ -29,6 +31,19 @@ namespace Host
 				"Label_GoodsName Label_Goods Label_Not_Img:UILabel", "PriceCondition/Table_Price:UITable", "PriceCondition/Table_Price/Sprite_Asset:UISprite",
 				"PriceCondition/Table_Price/Label_Price PriceCondition/Discount/Label_Discount FadeLock/Label_FadeLock Value/Label_Value:UILabel",
 				"Texture_VoiceTicket BP Sprite_Live2d Sprite_New Sprite_Sale" } },
+			{ "UIG_MessageBox_Input", new[] { "!:AcUIG_MessageBox_Input", "Label_Title Label_Message Button_OK/Label Button_Cancel/Label Input/Label:UILabel",
+				"Input:UIInput", "Input.label=Input/Label" } },
+			{ "UIG_MessageBox_Input_Purchase", new[] { "!:AcUIG_MessageBox_Input_Purchase", "Label_Title Label_Message Button_OK/Label Button_OK/Label_Price Button_Cancel/Label Input/Label:UILabel",
+				"Button_OK/Sprite_Icon:UISprite", "Input:UIInput", "Input.label=Input/Label" } },
+			{ "UIL_RewardPopup", new[] { ":AcUIL_RewardPopup,AcFadeControl,UIPanel", "Button_Close" } },
+			{ "ComboBoxItem", new[] { ":UIWidget", "Label:UILabel", "Bg:UISprite,UIButton,UIDragComboBox" } },
+			{ "PopupButton", new[] { ":UISprite,ArchTweenButton,Popup_Button", "Button_Label Option_Label:UILabel", "Option_Icon:UISprite" } },
+			{ "PopupSubstance", new[] { ":UILabel,Popup_Substance", "Bg/Icon:UISprite", "Bg/Label:UILabel" } },
+			{ "PopupInput", new[] { ":UILabel,UIInput,Popup_Input", ".label=", "Bg", "Bg_Sub:UISprite" } },
+			{ "PopupImage", new[] { ":Popup_Image", "Spr_Img:UISprite" } },
+			{ "PopupTooltip", new[] { ":UIButton,Popup_Tooltip", "Contents:UILabel", ".contents=Contents", ".onClick=#OnClickTooltip" } },
+			{ "PopupLobbyReward", new[] { ":Popup_Reward", "._type=NotExistTitle", "Label_Number:UILabel", "Icon:UISprite" } },
+			{ "PopupReward", new[] { ":Popup_Reward", "Label_Reward Label_Number:UILabel", "Icon:UISprite" } },
 			{ "Common", new[] { ":UIAtlas" } },
 			{ "LobbyUI_4th", new[] { ":UIAtlas" } },
 			{ "PotentialIcons", new[] { ":UIAtlas" } },
