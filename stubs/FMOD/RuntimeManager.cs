@@ -10,6 +10,15 @@ namespace FMODUnity
 	{
 		private static readonly HashSet<string> _loadedBanks = new HashSet<string>();
 
+		static RuntimeManager()
+		{
+			EngineLoop.Stopped += () =>
+			{
+				_loadedBanks.Clear();
+				EventInstance.ReleaseAll();
+			};
+		}
+
 		public static bool IsLoaded(string bankName)
 		{
 			return _loadedBanks.Contains(bankName);
@@ -28,6 +37,12 @@ namespace FMODUnity
 		// Loads finish as LoadBank returns, so there is nothing to wait for.
 		public static void WaitForAllLoads()
 		{
+		}
+
+		// The paths of the events playing now: what the player would hear.
+		public static IEnumerable<string> PlayingEvents
+		{
+			get { return new List<string>(EventInstance.Playing()); }
 		}
 
 		public static EventInstance CreateInstance(string path, Transform transform)

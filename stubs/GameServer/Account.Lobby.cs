@@ -1,5 +1,5 @@
-// Stand-in for the BlackSurvival game server: what an account holds of the lobby and the shop (the inventory, the
-// potentials it bought, what it bought and when, the free bear point roulette) and its currencies as the game reads them.
+// Stand-in for the BlackSurvival game server: what an account holds of the lobby and the shop (the currencies beside gem
+// and gold, the inventory, the potentials it bought, what it bought and when, the free bear point roulette).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,17 +9,54 @@ namespace GameServer
 {
     public partial class Account
     {
+        public long bearPoint;
+        public long mileage;
+        public long credit;
+        public long experimentMemory;
         public JArray inven = new JArray();
         public JArray potentialSkills = new JArray();
         public List<(string productId, DateTime at)> purchases = new List<(string, DateTime)>();
         public DateTime lastFreeBpRoulette = DateTime.MinValue;
 
+        // The currencies the game's products are paid in (real money, IAP, is not one of them).
+        public static readonly string[] Currencies = { "GEM", "GOLD", "BEARPOINT", "MILEAGE", "CREDIT", "EXPERIMENT_MEMORY" };
+
+        // What the account holds of a currency (GEM, GOLD, BEARPOINT, MILEAGE, CREDIT, EXPERIMENT_MEMORY) or of another
+        // goods type a reward gives.
+        public long Asset(string name)
+        {
+            switch (name)
+            {
+                case "GEM": return gem;
+                case "GOLD": return gold;
+                case "BEARPOINT": return bearPoint;
+                case "MILEAGE": return mileage;
+                case "CREDIT": return credit;
+                case "EXPERIMENT_MEMORY": return experimentMemory;
+            }
+            return assets.TryGetValue(name, out long value) ? value : 0;
+        }
+
+        public void AddAsset(string name, long amount)
+        {
+            switch (name)
+            {
+                case "GEM": gem += amount; break;
+                case "GOLD": gold += amount; break;
+                case "BEARPOINT": bearPoint += amount; break;
+                case "MILEAGE": mileage += amount; break;
+                case "CREDIT": credit += amount; break;
+                case "EXPERIMENT_MEMORY": experimentMemory += amount; break;
+                default: assets[name] = Asset(name) + amount; break;
+            }
+        }
+
         public JObject UserAsset()
         {
             return new JObject
             {
-                ["gem"] = gem, ["gold"] = gold, ["bearPoint"] = Asset("BEARPOINT"), ["mileage"] = Asset("MILEAGE"), ["credit"] = Asset("CREDIT"),
-                ["experimentMemory"] = Asset("EXPERIMENT_MEMORY")
+                ["gem"] = gem, ["gold"] = gold, ["bearPoint"] = bearPoint, ["mileage"] = mileage, ["credit"] = credit,
+                ["experimentMemory"] = experimentMemory
             };
         }
 

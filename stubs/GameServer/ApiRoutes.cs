@@ -49,7 +49,7 @@ namespace GameServer
             Open("POST", "/dmm/session", (p, a, b) => Ok(null));
 
             On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
-            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = new JArray() }));
+            On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = Notices(p.Groups[1].Value) }));
             On("GET", "/checkRunningBattle", (p, a, b) => Ok(null));
             On("GET", "/battle/decisionStartGame", (p, a, b) => Ok(new JObject { ["timeRange"] = new JObject
             {
@@ -59,7 +59,7 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false,
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
@@ -105,7 +105,7 @@ namespace GameServer
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
                 return Ok(new JObject { ["potentialSkillId"] = a.activatedPotentialSkillId });
             });
-            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = a.characters }));
+            On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = AllCharacters(a) }));
             On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = new JArray(Table("characterSkin").Select(x => new JObject
             {
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
@@ -145,7 +145,6 @@ namespace GameServer
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
             On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => Seat(SocketKind.Battle, a, p.Groups[3].Success ? p.Groups[3].Value : null));
-            On("GET", @"/scenario/(\d+)/start", (p, a, b) => Seat(SocketKind.Battle, a, null));
             LobbyRoutes();
             CollectionRoutes();
             ProgressRoutes();
@@ -244,9 +243,10 @@ namespace GameServer
             return characters;
         }
 
-        private static JObject Character(int characterNum, int characterClass, string purchaseType)
+        private JObject Character(int characterNum, int characterClass, string purchaseType)
         {
-            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType };
+            JToken row = Table("character").FirstOrDefault(x => (int)(x["characterClass"] ?? x["characterNum"]) == characterClass);
+            return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType, ["activeCharacterSkinType"] = row?["defaultSkinCode"] };
         }
 
         // What a player is told when the game starts: the character in the first area, the first restriction countdown.
