@@ -36,7 +36,7 @@ public class AcUIL_MatchingUI : MonoBehaviour
     /// <summary>
     /// 매칭 대기 중인지. showPopup 이면 대기 중일 때 이용할 수 없다는 알림을 띄운다.
     /// </summary>
-    public bool IsWaiting(bool showPopup = true)
+    public bool IsWaiting(bool showPopup = false)
     {
         if (_isWaiting && showPopup)
             ShowBlockingPopUp(null);
@@ -75,10 +75,15 @@ public class AcUIL_MatchingUI : MonoBehaviour
         SetPlayMode(playMode);
     }
 
+    /// <summary>
+    /// 매칭 성공: 대기 표시를 닫고, 대기방에서 모인 유저를 보여 준 뒤 카운트다운 후 게임에 들어간다.
+    /// </summary>
     public void OnSuccessMatching()
     {
         SetWaiting(false);
         Close();
+        AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_GameWaiting, AcSingleton<AcPlayerInfo>.Instance.p_PlayMode.IsTeamMode() ? AcE_UI_PART.L_GameWaiting_Team : AcE_UI_PART.L_GameWaiting_Normal);
+        AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_waitRoomStatus = AcUIL_GameWaiting.AcE_STATE.COUNT_DOWN;
     }
 
     public void OnClickStopWaitingMatching()

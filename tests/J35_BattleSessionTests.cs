@@ -1,33 +1,28 @@
-using UnityEngine;
+using GameServer;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J35_BattleSessionTests
 {
 	[Fact]
-	public void RestrictFieldNotificationReachesItsHandlerAndUpdatesTheMatch()
+	public void NormalMatchFromTheLobbyLoadsTheBattleWhoseReadyStartsTheMatch()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		Ingame.InitScenario();
-		Ingame.inst.player.AddHealth(50, 100);
-		Ingame_Socket socket = AcSingleton<AcNetworkManager>.Instance.CreateSocket("Ingame_Socket");
-		socket.Notification(PlayMode.NORMAL, false);
-		Assert.IsType<Ingame_Socket_Notification>(socket.notification);
-
-		socket.EndSocketMessage(new WebSocketMessage
+		using (new Play())
 		{
-			method = "restrictField",
-			json = "{\"param\":{\"restrictedFieldTypes\":[3,7],\"willRestrictFieldTypes\":[5],\"restrictionFieldStep\":2," +
-				"\"isNight\":true,\"fieldRestrictRemainSec\":90,\"characterAbility\":{\"level\":4}," +
-				"\"characterStatUpdate\":{\"health\":20,\"maxHealth\":10}}}"
-		});
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
+			MatchState match = Play.Me.match;
+			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 20 * Play.Second);
 
-		Assert.True(Ingame.inst.game.IsNight);
-		Assert.True(Ingame.inst.game.IsRestrictedField(7));
-		Assert.False(Ingame.inst.game.IsRestrictedField(5));
-		Assert.Equal(2, Ingame.inst.game.GetRestrictionFieldStep);
-		Assert.Equal(4, Ingame.inst.player.ability.level);
-		Assert.Equal(70f, Ingame.inst.player.GetHealth());
-		Assert.Equal(110f, Ingame.inst.player.GetMaxHealth());
+			Assert.True(match.Player(Play.Me.userNum).Ready);
+			Assert.Equal(SocketHub.MATCH_SIZE, match.Players.Count);
+			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
+			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/StaminaObject/Label_Point"));
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/301"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
+			Assert.Null(Play.Shown("Basic/Inventory/InvenSlots/Inven_02/Spr_InvenFull"));
+		}
 	}
 }

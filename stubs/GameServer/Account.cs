@@ -22,7 +22,6 @@ namespace GameServer
         public List<long> friends = new List<long>();
         public List<long> sentRequests = new List<long>();
         public List<string> hackReports = new List<string>();
-        public JObject runningBattle;
 
         public JObject User()
         {

@@ -50,12 +50,10 @@ namespace GameServer
 
             On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
             On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = new JArray() }));
-            On("GET", "/checkRunningBattle", (p, a, b) => Ok(null));
             On("GET", "/battle/decisionStartGame", (p, a, b) => Ok(new JObject { ["timeRange"] = new JObject
             {
                 ["stm"] = 0, ["etm"] = DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeMilliseconds() * 1000, ["csm"] = true
             } }));
-            On("GET", "/battle/running/request", (p, a, b) => a.runningBattle == null ? Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no running battle") : Ok(a.runningBattle));
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
@@ -96,7 +94,7 @@ namespace GameServer
                 a.nickname = nickname;
                 return Ok(new JObject { ["nickname"] = nickname });
             });
-            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray() }));
+            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray(Find(long.Parse(p.Groups[1].Value))?.battleHistories ?? new List<JObject>()) }));
             On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = new JArray(new JObject
             {
                 ["pnm"] = 1, ["unm"] = a.userNum, ["pnn"] = "DEFAULT", ["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = true
@@ -150,8 +148,6 @@ namespace GameServer
             On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value));
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
-            On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
-            On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => Seat(SocketKind.Battle, a, p.Groups[3].Success ? p.Groups[3].Value : null));
             On("GET", @"/scenario/(\d+)/start", (p, a, b) => Seat(SocketKind.Battle, a, null));
             LobbyRoutes();
             CollectionRoutes();
@@ -279,26 +275,6 @@ namespace GameServer
                 ["userAsset"] = new JObject { ["gold"] = account.gold, ["gem"] = account.gem },
                 ["provideResult"] = new JObject { ["goods"] = goods }
             });
-        }
-
-        // What a player is told when the game starts: the character in the first area, the first restriction countdown.
-        public JObject StartGame(Account account)
-        {
-            JToken character = account?.ActiveCharacter();
-            JToken classRow = Table("character").FirstOrDefault(x => character != null && (int)(x["characterClass"] ?? x["characterNum"]) == (int)character["characterClass"]);
-            JToken firstField = Table("fieldType").FirstOrDefault();
-            JToken restriction = Table("fieldRestriction").FirstOrDefault();
-            return new JObject
-            {
-                ["userNum"] = account?.userNum, ["userNick"] = account?.nickname,
-                ["fieldType"] = firstField?["code"], ["fieldRestrictRemainSec"] = restriction?["durations"]?.FirstOrDefault(),
-                ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
-                ["fieldCharacter"] = new JObject
-                {
-                    ["userNum"] = account?.userNum, ["userNickname"] = account?.nickname, ["characterClass"] = character?["characterClass"],
-                    ["characterAbility"] = classRow?["ability"]?.FirstOrDefault(), ["skillStatusList"] = new JArray(), ["perkIdList"] = new JArray()
-                }
-            };
         }
 
         public JToken Field(int code)

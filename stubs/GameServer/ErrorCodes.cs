@@ -8,6 +8,7 @@ namespace GameServer
         public const int NOT_PURCHASABLE_GOODS = 45;
         public const int NO_RUNNING_BATTLE_EXISTS = 57;
         public const int NO_USER_EXISTS = 58;
+        public const int CANNOT_SEND_SAME_REQUEST = 16;
         public const int PAYMENT_INVALID_RECEIPT = 63;
         public const int RACK_OF_GEM = 77;
         public const int RACK_OF_GOLD = 78;
@@ -17,6 +18,7 @@ namespace GameServer
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
 
         public const int ACTION_NONE = 0;
+        public const int ACTION_BATTLE_RESUME = 1;
         public const int ACTION_LOGIN = 4;
     }
 }

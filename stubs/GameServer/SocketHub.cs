@@ -1,5 +1,6 @@
 // Stand-in for the BlackSurvival game server's battle and matching sockets: takes the clients' connections, keeps the
-// rooms they are in, answers each request and sends the notifications the client's handlers wait for.
+// matches they are in, answers each request and sends the notifications the client's handlers wait for. Each part of
+// the game adds the requests it serves in its own file (SocketHub.<Part>.cs), with OnBattle/OnMatching.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -15,14 +16,51 @@ namespace GameServer
     {
         private const int UNSUPPORTED = 500;
 
+        // Answers one request of a session from its parameters ({"code", "result"} as the client reads it).
+        public delegate JObject Handler(SocketSession session, JToken param);
+
         private readonly Server _server;
         private readonly List<SocketSession> _sessions = new List<SocketSession>();
+        private readonly Dictionary<string, Handler> _battle = new Dictionary<string, Handler>();
+        private readonly Dictionary<string, Handler> _matching = new Dictionary<string, Handler>();
+        private readonly object _gate = new object();
 
+        // The seats the API hands out: who takes each, and the battle options it came with.
         public ConcurrentDictionary<string, Account> Seats { get; } = new ConcurrentDictionary<string, Account>();
+        public ConcurrentDictionary<string, JToken> SeatOptions { get; } = new ConcurrentDictionary<string, JToken>();
 
         public SocketHub(Server server)
         {
             _server = server;
+            OnBattle("ping", (s, p) => Reply(new JObject()));
+            OnBattle("moveMap", MoveMap);
+            OnBattle("startSearch", StartSearch);
+            MatchHandlers();
+            SearchHandlers();
+            ItemHandlers();
+            CombatHandlers();
+            SkillHandlers();
+            TeamHandlers();
+            ObserverHandlers();
+        }
+
+        // The requests of each part of the game, in the files beside this one.
+        partial void MatchHandlers();
+        partial void SearchHandlers();
+        partial void ItemHandlers();
+        partial void CombatHandlers();
+        partial void SkillHandlers();
+        partial void TeamHandlers();
+        partial void ObserverHandlers();
+
+        private void OnBattle(string method, Handler handler)
+        {
+            _battle[method] = handler;
+        }
+
+        private void OnMatching(string method, Handler handler)
+        {
+            _matching[method] = handler;
         }
 
         public async Task Accept(HttpListenerContext context)
@@ -32,9 +70,21 @@ namespace GameServer
             var session = new SocketSession(kind, socket);
             lock (_sessions)
                 _sessions.Add(session);
-            await session.Run(kind == SocketKind.Battle ? (Func<SocketSession, JObject, JObject>)Battle : Matching);
+            await session.Run((s, request) => Answer(kind == SocketKind.Battle ? _battle : _matching, s, request));
             lock (_sessions)
                 _sessions.Remove(session);
+            lock (_gate)
+                Closed(session);
+        }
+
+        private JObject Answer(Dictionary<string, Handler> handlers, SocketSession session, JObject request)
+        {
+            lock (_gate)
+            {
+                if (!handlers.TryGetValue((string)request["method"] ?? string.Empty, out Handler handler))
+                    return new JObject { ["code"] = UNSUPPORTED, ["msg"] = "unsupported: " + request["method"] };
+                return handler(session, request["param"] ?? new JObject());
+            }
         }
 
         public void Push(SocketKind kind, string method, JToken param)
@@ -55,130 +105,39 @@ namespace GameServer
                 return _sessions.Where(which).ToList();
         }
 
-        private JObject Battle(SocketSession session, JObject request)
+        private JObject MoveMap(SocketSession session, JToken param)
         {
-            JToken param = request["param"] ?? new JObject();
-            switch ((string)request["method"])
-            {
-                case "createRoom":
-                case "createReadyRoom":
-                    return Join(session, (string)param["battleSeatKey"], Guid.NewGuid().ToString("N").Substring(0, 6));
-                case "joinRoom":
-                case "joinReadyRoom":
-                    return Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
-                case "joinMatchedRoom":
-                    session.Account = _server.Api.Find((long)param["userNum"]);
-                    JObject joined = Join(session, (string)param["battleSeatKey"], (string)param["roomKey"]);
-                    StartGame(session, session);
-                    return joined;
-                case "startRoom":
-                    foreach (SocketSession member in Sessions(x => x.Kind == SocketKind.Battle && x.RoomKey != null && x.RoomKey == session.RoomKey))
-                        StartGame(member, session);
-                    return Reply(new JObject());
-                case "moveMap":
-                    int target = (int)param["fieldType"];
-                    if (!(_server.Api.Field(session.FieldType)?["nearField"]?.Values<int>().Contains(target) ?? false))
-                        return new JObject { ["code"] = ErrorCodes.NOT_ALLOWED_FIELD_TYPE, ["msg"] = "not a near field" };
-                    session.FieldType = target;
-                    return Reply(new JObject { ["me"] = Me(session), ["restrictRemainSec"] = 0, ["shiftFieldCoolTime"] = 0 });
-                case "startSearch":
-                    var items = new JArray();
-                    foreach (JProperty item in (_server.Api.Field(session.FieldType)?["fixedItems"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-                        items.Add(new JObject { ["fieldItemCode"] = Guid.NewGuid().ToString("N"), ["item"] = int.Parse(item.Name), ["quantity"] = item.Value });
-                    return Reply(new JObject { ["me"] = Me(session), ["searchResultType"] = items.Count > 0 ? "FIND_FIELD_ITEM" : "NONE", ["itemList"] = items });
-                case "chat":
-                    foreach (SocketSession other in RoomMates(session))
-                        other.Notify("userChat", new JObject { ["userNick"] = session.Account?.nickname, ["message"] = param["message"], ["chatType"] = param["chatType"], ["chatSubType"] = param["chatSubType"] }).Wait();
-                    return Reply(new JObject());
-                case "leftRoom":
-                case "gameExit":
-                    foreach (SocketSession other in RoomMates(session))
-                        other.Notify("userLeft", session.Account?.ChangeCharacter()).Wait();
-                    session.RoomKey = null;
-                    return Reply(new JObject());
-                case "ready":
-                    session.NotifyAfterReply("readyGame", null);
-                    return Reply(new JObject { ["wasStarted"] = false });
-                case "ping":
-                    return Reply(new JObject());
-            }
-            return new JObject { ["code"] = UNSUPPORTED, ["msg"] = "unsupported: " + request["method"] };
+            int target = (int)param["fieldType"];
+            if (!(_server.Api.Field(session.FieldType)?["nearField"]?.Values<int>().Contains(target) ?? false))
+                return new JObject { ["code"] = ErrorCodes.NOT_ALLOWED_FIELD_TYPE, ["msg"] = "not a near field" };
+            session.FieldType = target;
+            if (session.Player != null)
+                session.Player.FieldType = target;
+            return Reply(new JObject { ["me"] = Me(session), ["restrictRemainSec"] = 0, ["shiftFieldCoolTime"] = 0 });
         }
 
-        private JObject Join(SocketSession session, string battleSeatKey, string roomKey)
+        private JObject StartSearch(SocketSession session, JToken param)
         {
-            if (battleSeatKey != null && Seats.TryGetValue(battleSeatKey, out Account seated))
-                session.Account = seated;
-            session.RoomKey = roomKey;
-            List<SocketSession> room = Sessions(x => x.Kind == SocketKind.Battle && x.RoomKey == roomKey);
-            foreach (SocketSession other in room.Where(x => x != session))
-                other.Notify("userJoin", session.Account?.ChangeCharacter()).Wait();
-            return Reply(new JObject
-            {
-                ["roomKey"] = roomKey, ["myTeamNumber"] = room.IndexOf(session) + 1,
-                ["characters"] = new JArray(room.Where(x => x.Account?.ActiveCharacter() != null).Select(x => x.Account.ActiveCharacter())),
-                ["userPerkListMap"] = new JObject(), ["userTitleListMap"] = new JObject()
-            });
+            var items = new JArray();
+            foreach (JProperty item in (_server.Api.Field(session.FieldType)?["fixedItems"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+                items.Add(new JObject { ["fieldItemCode"] = Guid.NewGuid().ToString("N"), ["item"] = int.Parse(item.Name), ["quantity"] = item.Value });
+            return Reply(new JObject { ["me"] = Me(session), ["searchResultType"] = items.Count > 0 ? "FIND_FIELD_ITEM" : "NONE", ["itemList"] = items });
         }
 
-        private void StartGame(SocketSession member, SocketSession requester)
-        {
-            JObject myInfo = _server.Api.StartGame(member.Account);
-            member.FieldType = (int?)myInfo["fieldType"] ?? 0;
-            if (member == requester)
-                member.NotifyAfterReply("startGame", myInfo);
-            else
-                member.Notify("startGame", myInfo).Wait();
-        }
-
+        // The player's character as the match holds it.
         private JToken Me(SocketSession session)
         {
-            return _server.Api.StartGame(session.Account)["fieldCharacter"];
-        }
-
-        private List<SocketSession> RoomMates(SocketSession session)
-        {
-            return Sessions(x => x != session && x.Kind == session.Kind && x.RoomKey != null && x.RoomKey == session.RoomKey);
-        }
-
-        private JObject Matching(SocketSession session, JObject request)
-        {
-            JToken param = request["param"] ?? new JObject();
-            long? userNum = (long?)param["matchingParam"]?["userNum"];
-            if (userNum != null)
-                session.Account = _server.Api.Find(userNum.Value);
-            switch ((string)request["method"])
-            {
-                case "EnterMatching":
-                case "StartMatching":
-                    session.NotifyAfterReply("MatchingComplete", new JObject
-                    {
-                        ["roomKey"] = Guid.NewGuid().ToString("N").Substring(0, 6), ["host"] = _server.SocketUrl(SocketKind.Battle)
-                    });
-                    return Reply(new JObject());
-                case "PrepareMatching":
-                    session.RoomKey = (string)param["roomKey"] ?? Guid.NewGuid().ToString("N").Substring(0, 6);
-                    session.NotifyAfterReply("MatchingWaiting", new JObject
-                    {
-                        ["roomKey"] = session.RoomKey,
-                        ["matchingUserList"] = new JArray(Sessions(x => x.Kind == SocketKind.Matching && x.RoomKey == session.RoomKey).Select(x => new JObject { ["nickname"] = x.Account?.nickname }))
-                    });
-                    return Reply(new JObject());
-                case "chat":
-                    foreach (SocketSession other in Sessions(x => x != session && x.Kind == SocketKind.Matching))
-                        other.Notify("Chat", new JObject { ["userNick"] = session.Account?.nickname, ["message"] = param["message"] }).Wait();
-                    return Reply(new JObject());
-                case "ExitMatching":
-                case "Ping":
-                case "userBan":
-                    return Reply(new JObject());
-            }
-            return new JObject { ["code"] = UNSUPPORTED, ["msg"] = "unsupported: " + request["method"] };
+            return session.Player?.FieldCharacter();
         }
 
         private static JObject Reply(JObject result)
         {
             return new JObject { ["code"] = 200, ["result"] = result };
+        }
+
+        private static JObject Refuse(int code, string message)
+        {
+            return new JObject { ["code"] = code, ["msg"] = message };
         }
     }
 }

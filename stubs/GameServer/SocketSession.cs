@@ -22,6 +22,8 @@ namespace GameServer
         public Account Account { get; set; }
         public string RoomKey { get; set; }
         public int FieldType { get; set; }
+        public MatchState Match { get; set; }
+        public MatchPlayer Player { get; set; }
 
         public SocketSession(SocketKind kind, WebSocket socket)
         {

@@ -413,7 +413,8 @@ public class AcUIManager : AcSingleton<AcUIManager>
 		case AcE_UI_SCENE.L_MockTest:           ui = LoadSceneUI<AcUIL_MockTest>("UIL_MockTest"); break;
 			case AcE_UI_SCENE.L_MailBox:            ui = LoadSceneUI<AcUIL_MailBox>("UIL_MailBox"); break;
 		}
-        ui.SetData(type);
+        if (ui != null)
+            ui.SetData(type);
 		return ui;
 	}
 

@@ -1,0 +1,132 @@
+// Stand-in for the BlackSurvival game server's HTTP API: the way into a match and out again. The servers to ping,
+// the seats on the matching and battle sockets (with the boosters and supply boxes bought for the match), the running
+// match a player comes back to, and the result of a finished match with its rewards and record.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class ApiRoutes
+    {
+        partial void MatchRoutes()
+        {
+            On("GET", "/pingServerList", (p, a, b) => Ok(new JObject { ["serverList"] = new JArray(new JObject { ["pingHost"] = new Uri(_server.Url).Host }) }));
+            On("GET", "/checkRunningBattle", (p, a, b) => a.RunningPlayer() != null
+                ? Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "a match is running", ErrorCodes.ACTION_BATTLE_RESUME) : Ok(null));
+            On("GET", "/battle/running/request", (p, a, b) =>
+            {
+                MatchPlayer player = a.RunningPlayer();
+                if (player == null)
+                    return Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no running battle");
+                JObject seat = SeatInfo(SocketKind.Battle, a, a.match.RoomKey, null);
+                return Ok(new JObject
+                {
+                    ["isChatRestricted"] = false, ["battleHost"] = seat["address"], ["isStarted"] = a.match.Started,
+                    ["battleSeatKey"] = seat["battleSeatKey"], ["roomKey"] = a.match.RoomKey
+                });
+            });
+            On("POST", @"/ingame/matching/(\w+)(/(\w+))?", (p, a, b) => EnterBattle(SocketKind.Matching, a, b, p.Groups[3].Success ? p.Groups[3].Value : null));
+            On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => EnterBattle(SocketKind.Battle, a, b, p.Groups[3].Success ? p.Groups[3].Value : null));
+            On("POST", "/battle/result", (p, a, b) => BattleResult(a));
+        }
+
+        // A seat on a socket for the match to come: the boosters and supply boxes the player did not hold are bought
+        // with gem first, and go with it into the match.
+        private JObject EnterBattle(SocketKind kind, Account account, JToken option, string roomKey)
+        {
+            if (account.RunningPlayer() != null)
+                return Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "a match is running", ErrorCodes.ACTION_BATTLE_RESUME);
+            List<JToken> products = (option?["productIds"]?.Values<string>() ?? Enumerable.Empty<string>())
+                .Select(id => Table("product").FirstOrDefault(x => (string)x["productId"] == id)).Where(x => x != null && (string)x["purchaseMethod"] == "GEM").ToList();
+            long price = products.Sum(x => (long)x["price"]);
+            if (account.gem < price)
+                return Error(ErrorCodes.RACK_OF_GEM, "not enough GEM");
+            account.gem -= price;
+            account.battleProducts = products.Select(x => (string)x["goods"]["subType"]).ToList();
+            JObject seat = SeatInfo(kind, account, roomKey, option);
+            return Ok(new JObject { ["isChatRestricted"] = false, ["ingameServerInfo"] = seat });
+        }
+
+        private JObject SeatInfo(SocketKind kind, Account account, string roomKey, JToken option)
+        {
+            string seat = Guid.NewGuid().ToString("N");
+            _server.Sockets.Seats[seat] = account;
+            if (option != null)
+                _server.Sockets.SeatOptions[seat] = option;
+            return new JObject { ["address"] = _server.SocketUrl(kind), ["battleSeatKey"] = seat, ["roomKey"] = roomKey };
+        }
+
+        // The result of the account's finished match, once: its place, kills and rewards (gold, character exp, the
+        // boosters' share), kept on the account with the match's record.
+        private JObject BattleResult(Account account)
+        {
+            MatchState match = account.match;
+            MatchPlayer player = match?.Player(account.userNum);
+            if (player == null || !(player.Dead || match.Ended) || player.RewardTaken)
+                return Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no finished battle");
+            player.RewardTaken = true;
+            int rank = player.Dead ? player.Rank : 1;
+            int players = match.Players.Count;
+            int gold = (players - rank + 1) * 10 + player.Kills * 5;
+            int boostGold = player.Boosters.Contains("GOLD") ? gold / 2 : 0;
+            int exp = 20 + player.Kills * 10;
+            int boostExp = player.Boosters.Contains("CHARACTER_EXP") ? exp / 2 : 0;
+            int bearpoint = (players - rank + 1) * 2;
+            int boostBear = player.Boosters.Contains("BEARPOINT") ? bearpoint / 2 : 0;
+            JToken character = account.characters.FirstOrDefault(x => (int)x["characterClass"] == player.CharacterClass);
+            int beforeExp = (int?)character?["enhanceExp"] ?? 0;
+            int grade = (int?)character?["characterGrade"] ?? 1;
+            account.gold += gold + boostGold;
+            if (character != null)
+                character["enhanceExp"] = beforeExp + exp + boostExp;
+            account.battleHistories.Insert(0, new JObject
+            {
+                ["gameMode"] = match.PlayMode, ["battleDtm"] = DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["teamNumber"] = player.TeamNumber,
+                ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
+                ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
+                ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId
+            });
+            account.match = null;
+            JToken league = account.User()["league"];
+            return Ok(new JObject { ["battleResult"] = new JObject
+            {
+                ["rank"] = rank, ["showRank"] = rank, ["playerCount"] = players, ["playerKillCount"] = player.Kills, ["monsterKillCount"] = player.MonsterKills,
+                ["beforeLeague"] = league, ["afterLeague"] = league, ["gainedGold"] = gold + boostGold, ["boostBonusGold"] = boostGold,
+                ["bearpoint"] = bearpoint + boostBear, ["boostBonusBearpoint"] = boostBear,
+                ["beforeExp"] = beforeExp, ["gainedExp"] = exp + boostExp, ["boostExp"] = boostExp,
+                ["maxExp"] = (int?)Table("characterGrade").ElementAtOrDefault(grade)?["p_maxExp"] ?? 0,
+                ["carnivBattleTenCount"] = 0, ["cleardDiaries"] = new JArray()
+            } });
+        }
+
+        // What a player carries into the match: two rations, and in hand the first weapon of its character's mastery.
+        public void StartKit(MatchState match, MatchPlayer player)
+        {
+            JToken food = Table("item").FirstOrDefault(x => (string)x["itemType"] == "HEALTH_FOOD");
+            if (food != null)
+                player.Inventory.Add(match.NewItem((int)food["code"], 2));
+            JToken weapon = Table("item").FirstOrDefault(x => (string)x["itemType"] == "WEAPON" && (string)x["weaponType"] == player.MasteryTypes.FirstOrDefault());
+            if (weapon != null)
+                player.Equipment[MatchState.WEAPON] = match.NewItem((int)weapon["code"], 1);
+        }
+
+        public JToken CharacterRow(int characterClass, int nth = 0)
+        {
+            JArray rows = Table("character");
+            return characterClass != 0 ? rows.FirstOrDefault(x => (int)(x["characterClass"] ?? x["characterNum"]) == characterClass)
+                : rows.Count == 0 ? null : rows[(nth - 1 + rows.Count) % rows.Count];
+        }
+
+        public List<int> FieldCodes()
+        {
+            return Table("fieldType").Select(x => (int)x["code"]).ToList();
+        }
+
+        public JToken Restriction()
+        {
+            return Table("fieldRestriction").FirstOrDefault();
+        }
+    }
+}

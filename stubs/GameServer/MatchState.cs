@@ -1,0 +1,160 @@
+// Stand-in for the BlackSurvival game server: one match as the server keeps it, from the room its players join to its
+// end. Its players with their characters, what they carry and where they are; the items lying in each area. The
+// requests of the battle socket read and change it, and build their answers and notifications from it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public class MatchState
+    {
+        // The client's PlayMode numbers the server tells apart.
+        public const int NORMAL = 8, RANK = 9, SCENARIO = 10, TEAM = 15, TEAM_PRIVATE = 16;
+
+        public const int BAG_CAPACITY = 6;
+        // The client's ItemType number of the weapon slot.
+        public const int WEAPON = 1;
+
+        public string RoomKey;
+        public int PlayMode;
+        public bool Queue;                 // made by the matching queue (else a room its host starts)
+        public long ObserverUserNum;       // the host who watches instead of playing (0: none)
+        public readonly List<MatchPlayer> Players = new List<MatchPlayer>();
+        public bool Started;               // startGame sent: the players are in the battle
+        public bool Playing;               // readyGame sent: the match runs
+        public bool Ended;
+        public readonly Dictionary<int, List<MatchItem>> FieldItems = new Dictionary<int, List<MatchItem>>();
+
+        private int _lastItemCode;
+
+        public bool IsTeamMode { get { return PlayMode == TEAM || PlayMode == TEAM_PRIVATE; } }
+
+        public MatchPlayer Player(long userNum)
+        {
+            return Players.FirstOrDefault(x => x.UserNum == userNum);
+        }
+
+        public IEnumerable<MatchPlayer> Alive { get { return Players.Where(x => !x.Dead); } }
+
+        // A new item of the match, with its own code the client names it by.
+        public MatchItem NewItem(int item, int quantity)
+        {
+            return new MatchItem { Code = RoomKey + "-" + (++_lastItemCode), Item = item, Quantity = quantity };
+        }
+
+        // Seats a player on the character it entered with; its numbers come from the character's first ability row.
+        public MatchPlayer Seat(Account account, JToken character, JToken classRow, long userNum, string nickname)
+        {
+            JToken ability = classRow?["ability"]?.FirstOrDefault() ?? new JObject();
+            var player = new MatchPlayer
+            {
+                Account = account, UserNum = userNum, Nickname = nickname, Character = (JObject)character.DeepClone(),
+                TeamNumber = IsTeamMode ? Players.Count % 2 + 1 : Players.Count + 1,
+                Level = 1, Health = (float?)ability["health"] ?? 100, MaxHealth = (float?)ability["maxHealth"] ?? 100,
+                Stamina = (float?)ability["stamina"] ?? 100, MaxStamina = (float?)ability["maxStamina"] ?? 100,
+                Offence = (float?)ability["offence"] ?? 0, Defence = (float?)ability["defence"] ?? 0,
+                SkillIds = classRow?["skillIds"]?.Values<int>().ToList() ?? new List<int>(),
+                MasteryTypes = classRow?["randomMasteryType"]?.Values<string>().ToList() ?? new List<string>(),
+                Ability = ability
+            };
+            player.Character["userNum"] = userNum;
+            player.Character["userNickname"] = nickname;
+            if (player.Character["activeCharacterSkinType"] == null)
+                player.Character["activeCharacterSkinType"] = classRow?["defaultSkinCode"];
+            Players.Add(player);
+            return player;
+        }
+
+        // How the players stand once one is out: those still alive count from the top.
+        public int RankOf(MatchPlayer player)
+        {
+            return player.Dead ? player.Rank : 1;
+        }
+    }
+
+    public class MatchPlayer
+    {
+        public Account Account;            // null for an AI player
+        public long UserNum;
+        public string Nickname;
+        public JObject Character;          // the lobby character it entered with (class, skin, grade)
+        public int TeamNumber;
+        public bool Host;
+        public bool Ready;
+        public int FieldType;
+        public int Level = 1, Exp;
+        public float Health, MaxHealth, Stamina, MaxStamina, Offence, Defence;
+        public List<int> SkillIds = new List<int>();
+        public int PotentialSkillId;
+        public List<int> PerkIds = new List<int>();
+        public List<string> MasteryTypes = new List<string>();
+        public JToken Ability;             // the character's ability row (familiarities)
+        public List<string> Boosters = new List<string>();
+        public List<string> SupplyBoxes = new List<string>();
+        public readonly List<MatchItem> Inventory = new List<MatchItem>();
+        public readonly Dictionary<int, MatchItem> Equipment = new Dictionary<int, MatchItem>();   // key: the client's ItemType number
+        public bool Dead;
+        public int Rank;
+        public int Kills, MonsterKills;
+        public bool RewardTaken;
+
+        public bool IsAI { get { return Account == null; } }
+        public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
+
+        // What the client's FieldCharacter reads: the character, its numbers, what it carries and its skills.
+        public JObject FieldCharacter()
+        {
+            return new JObject
+            {
+                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterClass"] = CharacterClass,
+                ["characterGrade"] = Character["characterGrade"], ["activeCharacterSkinType"] = Character["activeCharacterSkinType"],
+                ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["potentialSkillId"] = PotentialSkillId,
+                ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
+                ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
+                ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },
+                ["weaponVeteranGrades"] = new JArray(MasteryTypes.Select(x => new JObject
+                {
+                    ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
+                })),
+                ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
+                ["skillStatusList"] = new JArray(SkillIds.Select(x => new JObject { ["skillId"] = x })),
+                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills
+            };
+        }
+
+        public JObject AbilityNow()
+        {
+            return new JObject
+            {
+                ["level"] = Level, ["exp"] = Exp, ["health"] = Health, ["maxHealth"] = MaxHealth, ["inherentMaxHealth"] = MaxHealth,
+                ["stamina"] = Stamina, ["maxStamina"] = MaxStamina, ["offence"] = Offence, ["defence"] = Defence
+            };
+        }
+
+        // What another player knows of this one (the alive list, an encounter).
+        public JObject Information()
+        {
+            return new JObject
+            {
+                ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
+                ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
+                ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
+                ["characterKillCount"] = Kills, ["Dead"] = Dead
+            };
+        }
+    }
+
+    public class MatchItem
+    {
+        public string Code;
+        public int Item;
+        public int Quantity;
+
+        public JObject ToJson()
+        {
+            return new JObject { ["fieldItemCode"] = Code, ["item"] = Item, ["quantity"] = Quantity };
+        }
+    }
+}
