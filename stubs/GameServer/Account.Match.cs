@@ -1,5 +1,5 @@
-// Stand-in for the BlackSurvival game server: what an account holds of its matches (the one it plays, the records of
-// those it finished).
+// Stand-in for the BlackSurvival game server: what an account holds of its matches (the one it plays, what it bought
+// for the next); the records of those it finished are its battleHistories.
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -8,7 +8,6 @@ namespace GameServer
     public partial class Account
     {
         public MatchState match;
-        public List<JObject> battleHistories = new List<JObject>();
         public List<string> battleProducts = new List<string>();    // boosters and supply boxes bought for the next match
 
         // The match this account still plays in (seated, not out, not ended).

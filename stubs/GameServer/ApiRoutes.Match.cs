@@ -81,9 +81,9 @@ namespace GameServer
             account.gold += gold + boostGold;
             if (character != null)
                 character["enhanceExp"] = beforeExp + exp + boostExp;
-            account.battleHistories.Insert(0, new JObject
+            account.battleHistories.Add(new JObject
             {
-                ["gameMode"] = match.PlayMode, ["battleDtm"] = DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["teamNumber"] = player.TeamNumber,
+                ["characterClass"] = player.CharacterClass, ["gameMode"] = match.PlayMode, ["battleDtm"] = DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["teamNumber"] = player.TeamNumber,
                 ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
                 ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
                 ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId
