@@ -96,8 +96,6 @@ namespace Host
 				".openDecoList=" + string.Join(" ", Enumerable.Range(0, 4).Select(i => "Deco_Open_" + i)), ".closeDecoList=" + string.Join(" ", Enumerable.Range(0, 4).Select(i => "Deco_Close_" + i)),
 				".rewardGemList=" + string.Join(" ", Enumerable.Range(0, 10).Select(i => "Reward/Gem_" + i)),
 				".modeComboBox=ComboBox_Mode", ".rewardComboBox=ComboBox_Reward", ".observerComboBox=ComboBox_Observer", ".privateComboBox=ComboBox_Private" }) },
-			// An ArchComboBox's item: its text over a button.
-			{ "ComboBoxItem", new[] { ":UIWidget", "Label:UILabel", "Bg:UISprite,UIButton,BoxCollider2D,UIDragComboBox" } },
 		};
 
 		// The atlas the broadcast rows draw the streaming platform's logo from.

@@ -109,6 +109,17 @@ public sealed class Play : IDisposable
 		Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene && Shown("UIL_Lobby") != null, 60 * Second);
 	}
 
+	// The player holds down what is shown at the path for a while, then lets go.
+	public static void Hold(string path, float seconds)
+	{
+		GameObject go = Shown(path);
+		Assert.True(go != null, path + " is not shown");
+		go.SendMessage("OnPress", true);
+		Wait(seconds);
+		go.SendMessage("OnPress", false);
+		EngineLoop.Step();
+	}
+
 	// The player types into the input shown at the path.
 	public static void Type(string path, string text)
 	{
