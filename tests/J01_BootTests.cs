@@ -16,6 +16,7 @@ public class J01_BootTests
 			Assert.Equal(AcE_GAMESCENE_TYPE.LobbyScene, Scene);
 			Assert.Equal("Tester", Play.Text("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Label_NickName"));
 			Assert.Equal(PlayerPrefs.GetString("GuestPlayerId"), Play.Me.playerId);
+			Assert.Equal("Y", PlayerPrefs.GetString("TermsAgree"));
 			Assert.Null(Play.Shown("UIL_Lobby/Btn_Admin"));
 			Assert.Null(Play.Shown("UIL_Lobby/Btn_Ban"));
 		}
