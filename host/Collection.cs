@@ -17,6 +17,13 @@ namespace Host
 				at + ".textureSkin=" + at + "/Texture_Skin", at + ".textureOverlay=" + at + "/Texture_Overlay" };
 		}
 
+		// Tab buttons named prefix+name, each with its labels and the mark it shows when selected.
+		static string[] Tabs(string prefix, params string[] names)
+		{
+			return new[] { string.Join(" ", names.Select(n => prefix + n + "/Label_Selected " + prefix + n + "/Label_UnSelected")) + ":UILabel",
+				string.Join(" ", names.Select(n => prefix + n + "/Selected")) };
+		}
+
 		static string[] Lines(params object[] parts)
 		{
 			return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
@@ -65,6 +72,38 @@ namespace Host
 			{ "UIL_CharacterDetail_Promotion_Ani_Popup", new[] { ":AcUIL_CharacterDetail_Promotion_Ani_Popup,AcFadeControl", "Wings", "Label_Result Label_ResultFail:UILabel",
 				"Subject/Sprite_SubjectLope/Sprite_SubjectClip Subject/Sprite_SubjectWhiteEffect Subject/SubjectFame Subject/Sprite_GradeEffect:UISprite", "Subject/Label_Name:UILabel",
 				"Subject/Texture_Profile:UITexture", "Subject/Stars/Star1 Subject/Stars/Star2 Subject/Stars/Star3 Subject/Stars/Star4 Subject/Stars/Star5:UISprite", "Button_Confirm/Label:UILabel" } },
+			{ "UIL_Experiment", Lines(":AcUIL_Experiment,AcFadeControl,AcNotchAnchor", Tabs("UIL_Experiment_Tab_", "Perk", "Preset", "Potential"),
+				"Part_Perk:AcUIL_ExperimentPart_Perk", "Part_Perk/Grid_Item:UIGrid", "Part_Perk/Label_CustomName Part_Perk/Label_PerkName_Main Part_Perk/Label_Name Part_Perk/Button_Edit/Label_Edit:UILabel",
+				"Part_Perk/Sprite_PerkIcon_Main Part_Perk/Perk_Special/Sprite_Icon Part_Perk/Perk_Normal_1/Sprite_Icon Part_Perk/Perk_Normal_2/Sprite_Icon:UISprite",
+				"Part_Perk/Perk_Special/Sprite_Focus Part_Perk/Perk_Normal_1/Sprite_Focus Part_Perk/Perk_Normal_2/Sprite_Focus", "Part_Perk/ScrollView:UIScrollView,UIPanel", "Part_Perk/ScrollView/Label_Desc:UILabel",
+				"Part_Preset:AcUIL_ExperimentPart_Preset", "Part_Preset/Table_Tab:UITable", "Part_Preset/Table_Tab/Btn_AddGroup", "Part_Preset/Grid_Options Part_Preset/Grid_Item:UIGrid", "Part_Preset/Label_Info:UILabel",
+				Enumerable.Range(1, 5).SelectMany(i => Tabs("Part_Preset/Table_Tab/UIL_SmallTab_", i.ToString("00"))).ToArray(),
+				string.Join(" ", Enumerable.Range(1, 5).Select(i => "Part_Preset/Grid_Options/UIL_Experiment_Preset_Group_Option_" + i.ToString("00") + "/Btn_Edit Part_Preset/Grid_Options/UIL_Experiment_Preset_Group_Option_" + i.ToString("00") + "/Btn_Delete")),
+				"Part_Potential:AcUIL_ExperimentPart_Potential", "Part_Potential/Classic/Grid Part_Potential/Team/Grid:UIGrid", "Part_Potential/Sprite_Icon:UISprite",
+				"Part_Potential/Classic/Title/Label_Title Part_Potential/Team/Title/Label_Title Part_Potential/Label_Type Part_Potential/Label_Name Part_Potential/Label_Amount Part_Potential/Label_Desc:UILabel") },
+			{ "UIL_Experiment_PerkItem", new[] { ":AcUIL_Experiment_PerkItem", "Empty Sprite_SelectFrame", "Info/Label_Name:UILabel",
+				"Info/Sprite_ShadowEffect Info/Sprite_PerkIcon_Main Info/Sprite_PerkIcon_Special Info/Sprite_PerkIcon_Normal_1 Info/Sprite_PerkIcon_Normal_2:UISprite" } },
+			{ "UIL_Experiment_PotentialItem", new[] { ":AcUIL_Experiment_PotentialItem", "Sprite_Item:UISprite", "Label_Desc:UILabel", "Selected" } },
+			{ "UIL_Experiment_Preset_Item", new[] { ":AcUIL_Experiment_Preset_Item", "Btn_Close Btn_Add", "Btn_Detail/Texture_Item:UITexture", "Btn_Detail/Label_Name Btn_Detail/Label_Desc:UILabel" } },
+			{ "UIL_Experiment_Perk_Edit", Lines(":AcUIL_Experiment_Perk_Edit,AcFadeControl,AcNotchAnchor", "Label_CustomName Label_PerkName:UILabel", "Button_Edit", "Button_PerkIcon/Empty Button_PerkIcon/Fill",
+				"ScrollView_Desc:UIScrollView,UIPanel", "ScrollView_Desc/Label_Desc:UILabel", "RightInfo:UIWidget", "RightInfo/Perk_Special/Button_PerkIcon_Special/Empty", "RightInfo/Perk_Special/Button_PerkIcon_Special/Fill/Sprite_Icon RightInfo/Perk_Special/Sprite_Tag:UISprite",
+				"RightInfo/Perk_Special/Label_Name RightInfo/Perk_Special/Label_Desc RightInfo/Perk_Special/Label_Desc_Add:UILabel",
+				new[] { 1, 2 }.SelectMany(i => new[] { "RightInfo/Perk_Normal_" + i + "/Button_Icon/Empty", "RightInfo/Perk_Normal_" + i + "/Button_Icon/Fill/Sprite_Icon:UISprite",
+					"RightInfo/Perk_Normal_" + i + "/Label_Name:UILabel", "RightInfo/Perk_Normal_" + i + "/ScrollView:UIScrollView,UIPanel", "RightInfo/Perk_Normal_" + i + "/ScrollView/Label:UILabel" }).ToArray()) },
+			{ "researchmark", new[] { ":ResearchMark,Animator" } },
+			{ "UIL_Experiment_Perk_Edit_Select_Popup", new[] { ":AcUIL_Experiment_Perk_Edit_Select_Popup,AcFadeControl", "Sprite_Black Button_Close", "Label_Title:UILabel",
+				"Perk_Main/ScrollView:AcUIScrollView,UIPanel", "Perk_Main/ScrollView/Grid Perk_Normal/Grid:UIGrid" } },
+			{ "UIL_Experiment_Perk_Edit_Select_Item", new[] { ":AcUIL_Experiment_Perk_Edit_Select_Item,BoxCollider2D", "Sprite_LockIcon", "Pattern:UIPanel",
+				"Pattern/Perk_Main/Sprite_Shadow Pattern/Perk_Main/Sprite_Icon Pattern/Perk_Main/Perk_Special/Sprite_Bg Pattern/Perk_Normal/Sprite_Icon:UISprite",
+				"Pattern/Perk_Main/Label_Title Pattern/Perk_Main/Label_Desc Pattern/Perk_Main/Perk_Special/Label_Title Pattern/Perk_Main/Perk_Special/Label_Desc:UILabel",
+				"Pattern/Perk_Normal/Label_Title Pattern/Perk_Normal/Label_Desc Pattern/Perk_Normal/Label_Info:UILabel" } },
+			{ "UIL_Experiment_Preset_Popup", Lines(":AcUIL_Experiment_Preset_Popup,AcFadeControl,TouchGesture", "Sprite_Black Button_Close Btn_LeftCursor Btn_RightCursor",
+				Tabs("Tab_", "Weapon", "Armor", "Food", "Nomal"), new[] { "Weapon", "Armor", "Food", "Nomal" }.Select(t => "Tab_" + t + "/Label:UILabel").ToArray(),
+				"Grid_SubTab Grid_SearchItem Grid_Dot:UIGrid") },
+			{ "UIL_Experiment_Preset_Popup_DetailTab", new[] { ":AcUITabButton", "Label:UILabel", "Selected" } },
+			{ "UIL_Experiment_Preset_Popup_Item", new[] { ":AcUIL_Experiment_Preset_Popup_Item,AcUIButton", "Texture_Item:UITexture", "Label_Name Label_Desc:UILabel" } },
+			{ "UIG_MessageBox_Input_Purchase", new[] { ":AcUIG_MessageBox_Input_Purchase", "Label_Title Label_Message Button_OK/Label Button_Cancel/Label Button_OK/Label_Price:UILabel",
+				"Button_OK/Sprite_Icon:UISprite", "Input:UIInput", "Input/Label:UILabel", "Input.label=Input/Label" } },
 			{ "UIL_CharacterDetail_Recover_Ani_Popup", new[] { ":AcUIL_CharacterDetail_Recover_Ani_Popup,AcFadeControl", "Button_Skip",
 				"Sprite_BloodVessel_Arm Sprite_DeadBlood_Arm:UISprite,AcFadeControl", "Syringe:AcFadeControl", "Syringe/RegenerationSyringe/Sprite_Push:UISprite" } },
 		};

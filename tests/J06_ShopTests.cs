@@ -32,7 +32,7 @@ public class J06_ShopTests
 
 			Assert.Equal(1, updates);
 			Assert.Equal(new[] { "CHR002", "SKN1002" }, products.GetAvailableProducts(PurchaseMethod.GEM).Select(x => x.productId));
-			Assert.Equal(new[] { "CHR003", "CEXP25" }, products.GetAvailableProducts(PurchaseMethod.GOLD).Select(x => x.productId));
+			Assert.Equal(new[] { "CHR003", "CEXP25", "PPE001", "PPE002", "NPE001", "NPE002" }, products.GetAvailableProducts(PurchaseMethod.GOLD).Select(x => x.productId));
 			Assert.Equal(new[] { "GEM250" }, products.GetAvailableProducts(PurchaseMethod.IAP).Select(x => x.productId));
 			Assert.True(products.IsAvailableProduct("SKN1002"));
 			Assert.False(products.IsAvailableProduct("NOPE"));

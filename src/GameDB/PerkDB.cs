@@ -32,11 +32,10 @@ public class PerkDB
         return _perks.FindAll(x => !x.isBasePerk());
     }
 
-    /// <summary>프리셋 분야의 기본 특성들 중, 다른 칸에 고른 것을 뺀 것.</summary>
+    /// <summary>프리셋 분야의 기본 특성들 중 그 칸(level: Normal_1 은 2, Normal_2 는 3)의 것.</summary>
     public List<PerkData> GetPerkNormalDatas(PerkApi.PerkPreset preset, AcE_PERK_TYPE type)
     {
-        int other = type == AcE_PERK_TYPE.Normal_1 ? preset.baseSecond : preset.baseFirst;
-        return _perks.FindAll(x => x.isBasePerk() && x.category == preset.category && x.id != other);
+        return _perks.FindAll(x => x.isBasePerk() && x.category == preset.category && x.level == (int)type);
     }
 
     public AcE_PERK_TYPE GetPerkType(int level)

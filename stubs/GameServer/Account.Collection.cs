@@ -12,6 +12,10 @@ namespace GameServer
         // match adds one, the records and the profile are counted from them.
         public List<JObject> battleHistories = new List<JObject>();
 
+        // The lab's perk presets (PerkPreset rows: pnm, unm, pnn, cat, fst, snd, act) and navigation preset groups.
+        public JArray perkPresets;
+        public JArray navPresetGroups;
+
         public JObject OwnedCharacter(int characterClass)
         {
             foreach (JToken character in characters)

@@ -27,6 +27,99 @@ namespace GameServer
                 active["reviveDtm"] = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds();
                 return Ok("dead");
             });
+
+            On("GET", @"/perk/all/(\d+)", (p, a, b) => Ok(new JObject { ["perkList"] = PerkPresets(a) }));
+            On("GET", @"/perk/new/(\d+)", (p, a, b) => Buy(a, "PPE" + PerkPresets(a).Count.ToString("000"), () =>
+            {
+                JArray presets = PerkPresets(a);
+                presets.Add(PerkPreset(a, presets.Max(x => (long)x["pnm"]) + 1, false));
+                return new JObject { ["perkList"] = presets };
+            }));
+            On("POST", @"/perk/set/(\d+)", (p, a, b) =>
+            {
+                JToken preset = PerkPresets(a).FirstOrDefault(x => (long)x["pnm"] == (long)b["pnm"]);
+                JToken main = Perk((int)b["cat"]), first = Perk((int)b["fst"]), second = Perk((int)b["snd"]);
+                if (preset == null || main == null || (int)main["level"] != 1 || first == null || (int)first["level"] != 2 || second == null || (int)second["level"] != 3
+                    || (int)first["category"] != (int)b["cat"] || (int)second["category"] != (int)b["cat"])
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not a perk set");
+                foreach (string field in new[] { "pnn", "cat", "fst", "snd" })
+                    preset[field] = b[field];
+                return Ok(new JObject { ["perkList"] = PerkPresets(a) });
+            });
+
+            On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
+            On("POST", "/navpreset/preset", (p, a, b) =>
+            {
+                JObject group = NavPresetGroups(a).Cast<JObject>().FirstOrDefault(x => (long)x["groupId"] == (long)b["groupId"]);
+                if (group == null || Table("item").All(x => (int)x["code"] != (int)b["item"]) && (int)b["item"] != 0)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "no such preset");
+                JArray presets = (JArray)group["presets"];
+                presets.Where(x => (int)x["slotNum"] == (int)b["slotNum"]).ToList().ForEach(x => x.Remove());
+                presets.Add(new JObject { ["presetId"] = (long)group["groupId"] * 100 + (int)b["slotNum"], ["groupId"] = group["groupId"], ["slotNum"] = b["slotNum"], ["item"] = b["item"] });
+                return Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) });
+            });
+            On("GET", @"/navpreset/group/add/(.*)", (p, a, b) => Buy(a, "NPE00" + NavPresetGroups(a).Count, () =>
+            {
+                JObject group = NavPresetGroup(NavPresetGroups(a).Count, Uri.UnescapeDataString(p.Groups[1].Value));
+                NavPresetGroups(a).Add(group);
+                return new JObject { ["navPresetGroup"] = group };
+            }));
+            On("GET", @"/navpreset/group/reset/(\d+)", (p, a, b) => WithNavPresetGroup(a, long.Parse(p.Groups[1].Value), g => g["presets"] = new JArray()));
+            On("POST", "/navpreset/group", (p, a, b) => WithNavPresetGroup(a, (long)b["groupId"], g => g["groupName"] = b["groupName"]));
+        }
+
+        // Buys a product with the account's gold or gem and then hands over what it gives.
+        private JObject Buy(Account account, string productId, Func<JObject> give)
+        {
+            JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
+            string method = (string)product?["purchaseMethod"];
+            if (method != "GEM" && method != "GOLD")
+                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+            long price = (long)product["price"];
+            if ((method == "GEM" ? account.gem : account.gold) < price)
+                return Error(method == "GEM" ? ErrorCodes.RACK_OF_GEM : ErrorCodes.RACK_OF_GOLD, "not enough " + method);
+            if (method == "GEM")
+                account.gem -= price;
+            else
+                account.gold -= price;
+            return Ok(give());
+        }
+
+        private JToken Perk(int id)
+        {
+            return Table("perk").FirstOrDefault(x => (int)x["id"] == id);
+        }
+
+        // A new preset holds the first perk set of the table: its first main perk and that one's base perks.
+        private JObject PerkPreset(Account account, long num, bool active)
+        {
+            JToken main = Table("perk").First(x => (int)x["level"] == 1);
+            Func<int, JToken> base_ = level => Table("perk").First(x => (int)x["category"] == (int)main["category"] && (int)x["level"] == level);
+            return new JObject { ["pnm"] = num, ["unm"] = account.userNum, ["pnn"] = "DEFAULT", ["cat"] = main["id"], ["fst"] = base_(2)["id"], ["snd"] = base_(3)["id"], ["act"] = active };
+        }
+
+        private JArray PerkPresets(Account account)
+        {
+            return account.perkPresets ?? (account.perkPresets = new JArray(PerkPreset(account, 1, true)));
+        }
+
+        private static JObject NavPresetGroup(int groupNum, string name)
+        {
+            return new JObject { ["groupId"] = groupNum + 1, ["groupNum"] = groupNum, ["groupName"] = name, ["presets"] = new JArray() };
+        }
+
+        private JArray NavPresetGroups(Account account)
+        {
+            return account.navPresetGroups ?? (account.navPresetGroups = new JArray(NavPresetGroup(0, string.Empty)));
+        }
+
+        private JObject WithNavPresetGroup(Account account, long groupId, Action<JObject> change)
+        {
+            JObject group = NavPresetGroups(account).Cast<JObject>().FirstOrDefault(x => (long)x["groupId"] == groupId);
+            if (group == null)
+                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "no such group");
+            change(group);
+            return Ok(new JObject { ["navPresetGroup"] = group });
         }
 
         // Every character of the game as the player has it: those not owned with no purchase and their default skin.

@@ -97,10 +97,7 @@ namespace GameServer
                 return Ok(new JObject { ["nickname"] = nickname });
             });
             On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray() }));
-            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = new JArray(new JObject
-            {
-                ["pnm"] = 1, ["unm"] = a.userNum, ["pnn"] = "DEFAULT", ["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = true
-            }) }));
+            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = new JArray(), ["perkPresets"] = PerkPresets(a) }));
             On("PUT", @"/users/potentialSkills/(\d+)", (p, a, b) =>
             {
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
