@@ -1,41 +1,32 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
-using static TestScene_testa;
 
 public class J13_DictionaryTests
 {
 	[Fact]
-	public void WildAnimalsTabListsTheIslandsMonstersByName()
+	public void TheDictionaryShowsWhereAnItemIsFoundWhatAnAreaHoldsAndAWildAnimalsStats()
 	{
-		EngineLoop.Reset();
-		try
+		using (new Play())
 		{
-			StartServerWithGameDB();
-			LoadGameText();
-			LobbyGlobalUI();
-			Build(Prefab("UIL_Dictionary"), "Part_Item:AcUIL_DictionaryPart_Item", "Part_Area:AcUIL_DictionaryPart_Area",
-				"Part_Guide:AcUIL_DictionaryPart_Guide", "Part_ResearchBackground:AcUIL_DictionaryPart_ResearchBackground",
-				"Part_WildAnimals/Grid:UIGrid", "Part_WildAnimals/WildAnimalsItem:AcUIButton", "Part_WildAnimals/WildAnimalsItem/Label_CharacterName:UILabel",
-				"Part_WildAnimals/WildAnimalsItem/Texture_Character:UITexture", "Part_WildAnimals:AcUIL_DictionaryPart_WildAnimals",
-				"Btn_Item/Selected", "Btn_Area/Selected", "Btn_WildAnimals/Selected", "Btn_Guide/Selected", "Btn_ResearchBackground/Selected", ":AcUIL_Dictionary");
+			Play.Press("UIL_Lobby/BTN_Dictionary");
+			Play.Press("UIL_Dictionary/Part_Item/Grid_SearchItem/SearchItem_0");
+			Assert.Contains(GameDB.item.GetItemName(101), Play.Text("UIL_Dictionary_ItemDetailPopup/Table_Info/Label_CurrentItemName"));
+			Assert.Equal(string.Format(LocalizationDB.Dynamic("에 등장합니다."), LocalizationDB.FieldName(1)), Play.Text("UIL_Dictionary_ItemDetailPopup/Label_FindDescDetail"));
+			Play.Press("UIL_Dictionary_ItemDetailPopup/Button_Close");
 
-			AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Dictionary, AcE_UI_PART.L_Dictionary_WildAnimals);
-			EngineLoop.Run(2);
+			Play.Press("UIL_Dictionary/Btn_Area");
+			Play.Press("UIL_Dictionary/Part_Area/LumiaMap/14");
+			Play.Wait(0.1f);
+			Assert.Equal(LocalizationDB.Dynamic("Concept/Map_Name/HOSPITAL"), Play.Text("UIL_Dictionary_AreaDetailPopup/Label_Title"));
+			Assert.Equal(new[] { GameDB.item.GetItemName(201), GameDB.item.GetItemName(301) }, Play.Shown("UIL_Dictionary_AreaDetailPopup/ItemView/ScrollView/Table")
+				.GetComponentsInChildren<UILabel>().Where(x => x.name == "Label_Name").Select(x => x.text));
+			Play.Press("UIL_Dictionary_AreaDetailPopup/Button_Close");
 
-			AcUIL_DictionaryPart_WildAnimals part = AcSingleton<AcUIManager>.Instance.p_dictionaryUI.p_partWildAnimals;
-			Assert.True(part.gameObject.activeSelf);
-			Assert.False(AcSingleton<AcUIManager>.Instance.p_dictionaryUI.p_partItem.gameObject.activeSelf);
-			Assert.True(part.transform.parent.Find("Btn_WildAnimals/Selected").gameObject.activeSelf);
-			Assert.False(part.transform.Find("WildAnimalsItem").gameObject.activeSelf);
-			Transform grid = part.transform.Find("Grid");
-			string[] names = Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i))
-				.Where(t => t.gameObject.activeSelf).Select(t => t.Find("Label_CharacterName").GetComponent<UILabel>().text).ToArray();
-			Assert.Equal(new[] { "Wild Dog", "Wickline" }, names);
-		}
-		finally
-		{
-			GameServer.GameServerHost.Stop();
+			Play.Press("UIL_Dictionary/Btn_WildAnimals");
+			Play.Wait(0.1f);
+			Play.Press("UIL_Dictionary/Part_WildAnimals/Grid/WildAnimalsItem(Clone)");
+			Assert.Equal(LocalizationDB.Dynamic("Monster/1/Name"), Play.Text("UIL_Dictionary_WildAnimalsDetailPopup/Label_Name"));
+			Assert.Equal(new[] { "60", "8", "4" }, new[] { "Health", "Offence", "Defence" }.Select(x => Play.Text("UIL_Dictionary_WildAnimalsDetailPopup/Label_" + x)));
 		}
 	}
 }
