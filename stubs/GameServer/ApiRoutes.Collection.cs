@@ -16,17 +16,6 @@ namespace GameServer
             On("GET", @"/characters/(\d+)/record", (p, a, b) => Ok(CharacterRecord(a, int.Parse(p.Groups[1].Value))));
             On("PUT", @"/characters/(\d+)/enhance/(\d+)", (p, a, b) => Enhance(a, int.Parse(p.Groups[1].Value), int.Parse(p.Groups[2].Value)));
             On("PUT", @"/characters/(\d+)/enhance", (p, a, b) => Promote(a, int.Parse(p.Groups[1].Value)));
-            On("PUT", @"/characters/(\d+)/grade/(\d+)", (p, a, b) => WithCharacter(a, int.Parse(p.Groups[1].Value), c => c["characterGrade"] = int.Parse(p.Groups[2].Value)));
-            On("PUT", @"/characters/(\d+)/recover", (p, a, b) => WithCharacter(a, int.Parse(p.Groups[1].Value), c => c["characterStatus"] = "NORMAL"));
-            On("PUT", @"/characters/(\d+)/dead", (p, a, b) =>
-            {
-                JToken active = a.characters.FirstOrDefault(x => (int)x["characterNum"] == a.activeCharacterNum);
-                if (active == null)
-                    return Error(ErrorCodes.NO_USER_EXISTS, "no active character");
-                active["characterStatus"] = "DEAD";
-                active["reviveDtm"] = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds();
-                return Ok("dead");
-            });
 
             On("GET", @"/perk/all/(\d+)", (p, a, b) => Ok(new JObject { ["perkList"] = PerkPresets(a) }));
             On("GET", @"/perk/new/(\d+)", (p, a, b) => Buy(a, "PPE" + PerkPresets(a).Count.ToString("000"), () =>
@@ -46,6 +35,25 @@ namespace GameServer
                     preset[field] = b[field];
                 return Ok(new JObject { ["perkList"] = PerkPresets(a) });
             });
+
+            On("POST", "/inven/updateActive", (p, a, b) =>
+            {
+                foreach (JToken changed in b)
+                    if (a.inven.FirstOrDefault(x => (long?)x["num"] == (long)changed["num"]) is JToken held)
+                        held["isActivated"] = changed["isActivated"];
+                return Ok(new JObject { ["invenGoodsList"] = a.inven });
+            });
+            On("GET", @"/inven/(use|sell)/(\w+)/(\w+)", (p, a, b) =>
+            {
+                JToken ticket = a.InvenGoods(p.Groups[2].Value, p.Groups[3].Value);
+                if (ticket == null || (int)ticket["amount"] <= 0)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not held");
+                ticket["amount"] = (int)ticket["amount"] - 1;
+                if (p.Groups[1].Value == "use")
+                    a.inven.Add(new JObject { ["num"] = a.inven.Count + 1, ["goodsType"] = "EXPERIENCE_SKIN", ["subType"] = p.Groups[3].Value, ["amount"] = 1, ["expireDtm"] = DateTime.Now.AddDays(1) });
+                return Ok(new JObject { ["invenGoodsList"] = a.inven });
+            });
+            On("GET", @"/inven/(\w+)", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray(a.inven.Where(x => (string)x["goodsType"] == p.Groups[1].Value)) }));
 
             On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
             On("POST", "/navpreset/preset", (p, a, b) =>
@@ -139,15 +147,6 @@ namespace GameServer
                 all.Add(character);
             }
             return all;
-        }
-
-        private JObject WithCharacter(Account account, int characterClass, Action<JObject> change)
-        {
-            JObject character = account.OwnedCharacter(characterClass);
-            if (character == null)
-                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "character not owned");
-            change(character);
-            return Ok(new JObject { ["character"] = character });
         }
 
         private int MaxExp(JObject character)
