@@ -1,5 +1,6 @@
 // Stand-in for the BlackSurvival game server: what an account keeps of its collection (the matches it played, its
 // perks and presets, friends' requests, the lab's goods).
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -15,6 +16,13 @@ namespace GameServer
         // The lab's perk presets (PerkPreset rows: pnm, unm, pnn, cat, fst, snd, act) and navigation preset groups.
         public JArray perkPresets;
         public JArray navPresetGroups;
+
+        // When the player last signed in, since when each friend is one, when each friend request it sent was sent, and the
+        // invitations to a waiting room it received (RequestInformation rows of GAME_INVITE).
+        public DateTime lastLogin;
+        public Dictionary<long, DateTime> friendSince = new Dictionary<long, DateTime>();
+        public Dictionary<long, DateTime> requestedAt = new Dictionary<long, DateTime>();
+        public JArray invites = new JArray();
 
         public JObject OwnedCharacter(int characterClass)
         {

@@ -55,6 +55,79 @@ namespace GameServer
             });
             On("GET", @"/inven/(\w+)", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray(a.inven.Where(x => (string)x["goodsType"] == p.Groups[1].Value)) }));
 
+            On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a) }));
+            On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
+            {
+                string nickname = Uri.UnescapeDataString(p.Groups[2].Value);
+                Account found;
+                lock (_accounts)
+                    found = _accounts.FirstOrDefault(x => x.nickname == nickname);
+                return found == null ? Error(ErrorCodes.FAILED_FIND_USER, "no user") : Ok(new JObject { ["userFriend"] = FriendInfo(a, found) });
+            });
+            On("GET", @"/community/(\d+)/requests/send", (p, a, b) => Ok(new JObject
+            {
+                ["userRequestList"] = SentRequests(a), ["userFriendList"] = new JArray(Others(a).Where(x => !a.friends.Contains(x.userNum)).Select(x => FriendInfo(a, x)))
+            }));
+            On("GET", @"/community/(\d+)/requests/receive", (p, a, b) => Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) }));
+            On("POST", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
+            {
+                long friend = long.Parse(p.Groups[2].Value);
+                if (friend == a.userNum)
+                    return Error(ErrorCodes.CANNOT_ADD_MYSELF, "oneself");
+                if (Find(friend) == null)
+                    return Error(ErrorCodes.FAILED_FIND_USER, "no user");
+                if (a.friends.Contains(friend))
+                    return Error(ErrorCodes.ALREADY_REGISTED_FRIEND, "already a friend");
+                if (a.sentRequests.Contains(friend))
+                    return Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "already requested");
+                a.sentRequests.Add(friend);
+                a.requestedAt[friend] = DateTime.Now;
+                return Ok(new JObject { ["userRequestList"] = SentRequests(a) });
+            });
+            On("DELETE", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
+            {
+                a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
+                return Ok(new JObject { ["userRequestList"] = SentRequests(a) });
+            });
+            On("PUT", @"/community/(\d+)/requests/(\d+)/(accept|reject)", (p, a, b) =>
+            {
+                Account sender = Find(long.Parse(p.Groups[2].Value));
+                if (sender == null || !sender.sentRequests.Remove(a.userNum))
+                    return Error(ErrorCodes.ALREADY_CANCELED_REQUE, "no such request");
+                if (p.Groups[3].Value == "accept")
+                {
+                    if (a.friends.Contains(sender.userNum))
+                        return Error(ErrorCodes.ALREADY_REGISTED_FRIEND, "already a friend");
+                    a.friends.Add(sender.userNum);
+                    sender.friends.Add(a.userNum);
+                    a.friendSince[sender.userNum] = sender.friendSince[a.userNum] = DateTime.Now;
+                }
+                return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
+            });
+            On("PUT", @"/community/(\d+)/requests/reject", (p, a, b) =>
+            {
+                foreach (Account sender in Others(a))
+                    sender.sentRequests.Remove(a.userNum);
+                return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
+            });
+            On("POST", @"/community/(\d+)/friends/delete", (p, a, b) =>
+            {
+                foreach (long friend in b.Select(x => (long)x))
+                {
+                    a.friends.Remove(friend);
+                    Find(friend)?.friends.Remove(a.userNum);
+                }
+                return Ok(new JObject { ["userFriendList"] = Friends(a) });
+            });
+            On("PUT", @"/community/(\d+)/invites/([^/]+)/(accept|reject)", (p, a, b) =>
+            {
+                JToken invite = a.invites.FirstOrDefault(x => (string)x["requestMatchingkey"] == p.Groups[2].Value);
+                if (invite == null)
+                    return Error(ErrorCodes.CANNOT_FIND_GAME_ROOM, "no such room");
+                invite.Remove();
+                return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
+            });
+
             On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
             On("POST", "/navpreset/preset", (p, a, b) =>
             {
@@ -74,6 +147,45 @@ namespace GameServer
             }));
             On("GET", @"/navpreset/group/reset/(\d+)", (p, a, b) => WithNavPresetGroup(a, long.Parse(p.Groups[1].Value), g => g["presets"] = new JArray()));
             On("POST", "/navpreset/group", (p, a, b) => WithNavPresetGroup(a, (long)b["groupId"], g => g["groupName"] = b["groupName"]));
+        }
+
+        // A player as another one sees it in the community (FriendInformation).
+        private static JObject FriendInfo(Account viewer, Account x)
+        {
+            JObject user = x.User();
+            return new JObject
+            {
+                ["friendUserNum"] = x.userNum, ["nickname"] = x.nickname, ["league"] = user["league"], ["rankPoint"] = user["leaguePoint"] ?? 0,
+                ["lastLoginDtm"] = x.lastLogin, ["addDtm"] = viewer.friendSince.TryGetValue(x.userNum, out DateTime since) ? since : x.lastLogin
+            };
+        }
+
+        private JArray Friends(Account account)
+        {
+            return new JArray(account.friends.Select(Find).Where(x => x != null).Select(x => FriendInfo(account, x)));
+        }
+
+        private static JObject FriendRequest(Account sender, Account receiver, Account shown)
+        {
+            return new JObject
+            {
+                ["index"] = sender.userNum, ["requestType"] = "FRIEND_ADD", ["sendUserNum"] = sender.userNum, ["recieveUserNum"] = receiver.userNum,
+                ["senderNickname"] = sender.nickname, ["nickname"] = shown.nickname, ["league"] = shown.User()["league"],
+                ["addDtm"] = sender.requestedAt.TryGetValue(receiver.userNum, out DateTime at) ? at : DateTime.Now
+            };
+        }
+
+        private JArray SentRequests(Account account)
+        {
+            return new JArray(account.sentRequests.Select(Find).Where(x => x != null).Select(x => FriendRequest(account, x, x)));
+        }
+
+        private JArray ReceivedRequests(Account account)
+        {
+            var received = new JArray(Others(account).Where(x => x.sentRequests.Contains(account.userNum)).Select(x => FriendRequest(x, account, x)));
+            foreach (JToken invite in account.invites)
+                received.Add(invite.DeepClone());
+            return received;
         }
 
         // Buys a product with the account's gold or gem and then hands over what it gives.

@@ -110,34 +110,6 @@ namespace GameServer
             })) }));
             On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
-            On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));
-            On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
-            {
-                string nickname = Uri.UnescapeDataString(p.Groups[2].Value);
-                Account found;
-                lock (_accounts)
-                    found = _accounts.FirstOrDefault(x => x.nickname == nickname);
-                return found == null ? Error(ErrorCodes.NO_USER_EXISTS, "no user") : Ok(new JObject { ["userFriend"] = found.Friend() });
-            });
-            On("GET", @"/community/(\d+)/requests/send", (p, a, b) => Ok(new JObject
-            {
-                ["userRequestList"] = RequestList(a.userNum, a.sentRequests),
-                ["userFriendList"] = Friends(Others(a).Select(x => x.userNum).Except(a.friends))
-            }));
-            On("POST", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
-            {
-                long friend = long.Parse(p.Groups[2].Value);
-                if (Find(friend) == null)
-                    return Error(ErrorCodes.NO_USER_EXISTS, "no user");
-                if (!a.sentRequests.Contains(friend))
-                    a.sentRequests.Add(friend);
-                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
-            });
-            On("DELETE", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
-            {
-                a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
-                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
-            });
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
@@ -208,6 +180,7 @@ namespace GameServer
                     _accounts.Add(account);
                 }
                 account.sessionKey = Guid.NewGuid().ToString("N");
+                account.lastLogin = DateTime.Now;
             }
             return Ok(new JObject
             {
@@ -281,16 +254,6 @@ namespace GameServer
         {
             lock (_accounts)
                 return _accounts.Where(x => x != account).ToList();
-        }
-
-        private JArray Friends(IEnumerable<long> userNums)
-        {
-            return new JArray(userNums.Select(Find).Where(x => x != null).Select(x => x.Friend()));
-        }
-
-        private JArray RequestList(long from, IEnumerable<long> userNums)
-        {
-            return new JArray(userNums.Select(x => new JObject { ["sendUserNum"] = from, ["recieveUserNum"] = x }));
         }
 
         private JObject Seat(SocketKind kind, Account account, string roomKey)

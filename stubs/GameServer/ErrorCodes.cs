@@ -26,6 +26,13 @@ namespace GameServer
 
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
 
+        public const int ALREADY_CANCELED_REQUE = 1;
+        public const int ALREADY_REGISTED_FRIEND = 6;
+        public const int CANNOT_ADD_MYSELF = 14;
+        public const int CANNOT_FIND_GAME_ROOM = 15;
+        public const int CANNOT_SEND_SAME_REQUEST = 16;
+        public const int FAILED_FIND_USER = 28;
+
         public const int ACTION_NONE = 0;
         public const int ACTION_LOGIN = 4;
     }
