@@ -163,8 +163,6 @@ namespace Host
 			{ "UIL_Community_FriendItem", new[] { ":AcUIL_Community_FriendItem,AcUIButton", "Sprite_Selected", "Label_NicName Label_FinalConnection:UILabel", "Sprite_TournamentTitle Sprite_Rank:UISprite" } },
 			{ "UIL_Community_AddFriendItem", new[] { ":AcUIL_Community_AddFriendItem", "Label_NicName Label_FinalConnection:UILabel", "Sprite_TournamentTitle Sprite_Rank:UISprite", "Btn_Cancel" } },
 			{ "UIL_Community_RequestItem", new[] { ":AcUIL_Community_RequestItem", "Label_Desc Label_Tag Label_Time Btn_Y/Label Btn_N/Label:UILabel" } },
-			{ "UIG_MessageBox_Input_Purchase", new[] { ":AcUIG_MessageBox_Input_Purchase", "Label_Title Label_Message Button_OK/Label Button_Cancel/Label Button_OK/Label_Price:UILabel",
-				"Button_OK/Sprite_Icon:UISprite", "Input:UIInput", "Input/Label:UILabel", "Input.label=Input/Label" } },
 			{ "UIL_CharacterDetail_Recover_Ani_Popup", new[] { ":AcUIL_CharacterDetail_Recover_Ani_Popup,AcFadeControl", "Button_Skip",
 				"Sprite_BloodVessel_Arm Sprite_DeadBlood_Arm:UISprite,AcFadeControl", "Syringe:AcFadeControl", "Syringe/RegenerationSyringe/Sprite_Push:UISprite" } },
 		};

@@ -8,6 +8,7 @@ namespace GameServer
         public const int NOT_PURCHASABLE_GOODS = 45;
         public const int NO_RUNNING_BATTLE_EXISTS = 57;
         public const int NO_USER_EXISTS = 58;
+        public const int CANNOT_SEND_SAME_REQUEST = 16;
         public const int PAYMENT_INVALID_RECEIPT = 63;
         public const int RACK_OF_GEM = 77;
         public const int RACK_OF_GOLD = 78;
@@ -30,10 +31,10 @@ namespace GameServer
         public const int ALREADY_REGISTED_FRIEND = 6;
         public const int CANNOT_ADD_MYSELF = 14;
         public const int CANNOT_FIND_GAME_ROOM = 15;
-        public const int CANNOT_SEND_SAME_REQUEST = 16;
         public const int FAILED_FIND_USER = 28;
 
         public const int ACTION_NONE = 0;
+        public const int ACTION_BATTLE_RESUME = 1;
         public const int ACTION_LOGIN = 4;
     }
 }
