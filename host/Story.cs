@@ -3,35 +3,16 @@ using System.Linq;
 
 namespace Host
 {
-	// The story scene (a scenario script's stage: its manager with the fade, fog, choices, conversation, dialogue and
-	// intro UIs, the door, and the shared popup under the camera) and the prefabs the scenario methods load.
+	// The story scene: a scenario script's stage (its manager with the fade, fog, choices, conversation, dialogue and
+	// intro UIs), the door, the skip button and the shared popup under the camera; the stage and the popup are prefabs
+	// that the scenes playing a scenario nest. The prefabs the scenario methods load, and the sound banks.
 	public static partial class Scenes
 	{
 		static readonly string[] Story =
 		{
-			"Camera:Camera", "UI_Root:UIRoot",
-			"Camera/PopUp!:PopUpControl,FadeControl,UIPanel", "Camera/PopUp/Title Camera/PopUp/Sprite_Error",
-			"Camera/PopUp/Label_Title Camera/PopUp/Label_Desc Camera/PopUp/Btn_Left/Label Camera/PopUp/Btn_Right/Label:UILabel",
-			"Camera/PopUp/Input:UIInput", "Camera/PopUp/Input/Label:UILabel", "Camera/PopUp/Input.label=Camera/PopUp/Input/Label",
-			"Camera/PopUp/Reward/Sprite_Icon Camera/PopUp/Price/Sprite_Icon:UISprite", "Camera/PopUp/Reward/Label Camera/PopUp/Price/Label:UILabel",
+			"Camera:Camera", "Camera/PopUp!<PopUp", "UI_Root:UIRoot",
 			"UI_Root/Ingame_Door:DoorAnimationManager,Animator", "UI_Root/Ingame_Door/Label:UILabel",
-			"UI_Root/SkipUI:SkipUI,UIPanel,BoxCollider2D",
-			"UI_Root/ScenarioManager:Scenario.ScenarioManager", "UI_Root/ScenarioManager/ImgPool:ScreenCapture,UITexturePool",
-			"UI_Root/ScenarioManager/ObjectPosition/Center UI_Root/ScenarioManager/ObjectPosition/Left UI_Root/ScenarioManager/ObjectPosition/Right",
-			"UI_Root/ScenarioManager/Fog:ScenarioUI.FogUI,UIPanel", "UI_Root/ScenarioManager/Fog/Spr_Fog:UISprite",
-			"UI_Root/ScenarioManager/Fade:ScenarioUI.FadeUI,UIPanel", "UI_Root/ScenarioManager/Fade/Spr_Fade UI_Root/ScenarioManager/Fade/Spr_EyeUpper UI_Root/ScenarioManager/Fade/Spr_EyeLower:UISprite",
-			"UI_Root/ScenarioManager/Choices:ScenarioUI.ChoiceUI,UIPanel", "UI_Root/ScenarioManager/Choices.mAlpha=0",
-			"UI_Root/ScenarioManager/Choices/Select_01 UI_Root/ScenarioManager/Choices/Select_02 UI_Root/ScenarioManager/Choices/Select_03:UIWidget,UIButton,BoxCollider2D",
-			"UI_Root/ScenarioManager/Choices/Select_01/Label_Name UI_Root/ScenarioManager/Choices/Select_02/Label_Name UI_Root/ScenarioManager/Choices/Select_03/Label_Name:UILabel",
-			"UI_Root/ScenarioManager/Choices/Select_01.onClick=UI_Root/ScenarioManager/Choices#Select1", "UI_Root/ScenarioManager/Choices/Select_02.onClick=UI_Root/ScenarioManager/Choices#Select2",
-			"UI_Root/ScenarioManager/Choices/Select_03.onClick=UI_Root/ScenarioManager/Choices#Select3",
-			"UI_Root/ScenarioManager/Conversation:ScenarioUI.ConversationUI,UIPanel,BoxCollider2D", "UI_Root/ScenarioManager/Conversation/Label_Name:UILabel",
-			"UI_Root/ScenarioManager/Conversation/Spr_NameLine UI_Root/ScenarioManager/Conversation/Spr_Arrow:UISprite", "UI_Root/ScenarioManager/Conversation/Scroll+View/Label_Text:UILabel,TypewriterEffect",
-			"UI_Root/ScenarioManager/Dialogue:ScenarioUI.DialogueUI,UIPanel,BoxCollider2D", "UI_Root/ScenarioManager/Dialogue/Label_Name:UILabel", "UI_Root/ScenarioManager/Dialogue/Spr_CharProfile:UISprite",
-			"UI_Root/ScenarioManager/Dialogue/Tex_CharProfile:UITexture", "UI_Root/ScenarioManager/Dialogue/Scroll+View/Label_Text:UILabel,TypewriterEffect",
-			"UI_Root/ScenarioManager/Intro:ScenarioUI.IntroUI,UIWidget",
-			"UI_Root/ScenarioManager/Intro/Obj_Intro_Blood/Spr_Intro_Blood_1 UI_Root/ScenarioManager/Intro/Obj_Intro_Blood/Spr_Intro_Blood_2 UI_Root/ScenarioManager/Intro/Obj_Intro_Blood/Spr_Intro_Blood_3:UISprite",
-			"UI_Root/ScenarioManager/Intro/Obj_Intro_Text/Label_Intro_Title:UILabel",
+			"UI_Root/SkipUI:SkipUI,UIPanel,BoxCollider2D", "UI_Root/ScenarioManager<ScenarioManager",
 		};
 
 		// The sound banks, for each voice the settings offer: the master bank's strings and a bank for each sound type
@@ -42,6 +23,20 @@ namespace Host
 
 		static readonly Dictionary<string, string[]> StoryPrefabs = new Dictionary<string, string[]>
 		{
+			{ "ScenarioManager", new[] { ":Scenario.ScenarioManager", "ImgPool:ScreenCapture,UITexturePool", "ObjectPosition/Center ObjectPosition/Left ObjectPosition/Right",
+				"Fog:ScenarioUI.FogUI,UIPanel", "Fog/Spr_Fog:UISprite",
+				"Fade:ScenarioUI.FadeUI,UIPanel", "Fade/Spr_Fade Fade/Spr_EyeUpper Fade/Spr_EyeLower:UISprite",
+				"Choices:ScenarioUI.ChoiceUI,UIPanel", "Choices.mAlpha=0", "Choices/Select_01 Choices/Select_02 Choices/Select_03:UIWidget,UIButton,BoxCollider2D",
+				"Choices/Select_01/Label_Name Choices/Select_02/Label_Name Choices/Select_03/Label_Name:UILabel",
+				"Choices/Select_01.onClick=Choices#Select1", "Choices/Select_02.onClick=Choices#Select2", "Choices/Select_03.onClick=Choices#Select3",
+				"Conversation:ScenarioUI.ConversationUI,UIPanel,BoxCollider2D", "Conversation/Label_Name:UILabel", "Conversation/Spr_NameLine Conversation/Spr_Arrow:UISprite",
+				"Conversation/Scroll%20View/Label_Text:UILabel,TypewriterEffect",
+				"Dialogue:ScenarioUI.DialogueUI,UIPanel,BoxCollider2D", "Dialogue/Label_Name:UILabel", "Dialogue/Spr_CharProfile:UISprite", "Dialogue/Tex_CharProfile:UITexture",
+				"Dialogue/Scroll%20View/Label_Text:UILabel,TypewriterEffect",
+				"Intro:ScenarioUI.IntroUI,UIWidget", "Intro/Obj_Intro_Blood/Spr_Intro_Blood_1 Intro/Obj_Intro_Blood/Spr_Intro_Blood_2 Intro/Obj_Intro_Blood/Spr_Intro_Blood_3:UISprite",
+				"Intro/Obj_Intro_Text/Label_Intro_Title:UILabel" } },
+			{ "PopUp", new[] { ":PopUpControl,FadeControl,UIPanel", "Title Sprite_Error", "Label_Title Label_Desc Btn_Left/Label Btn_Right/Label:UILabel",
+				"Input:UIInput", "Input/Label:UILabel", "Input.label=Input/Label", "Reward/Sprite_Icon Price/Sprite_Icon:UISprite", "Reward/Label Price/Label:UILabel" } },
 			{ "CreateNicknameUI", new[] { ":ScenarioUI.CreateNicknameUI", "Icon_Loading_Rotate:UISprite" } },
 			{ "SupporterNadja", new[] { ":UIPanel", "Texture_Nadja:UITexture" } },
 			{ "intro_MiniMap", new[] { ":UIPanel", "Texture_Map:UITexture" } },
