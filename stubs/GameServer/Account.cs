@@ -22,15 +22,14 @@ namespace GameServer
         public List<long> friends = new List<long>();
         public List<long> sentRequests = new List<long>();
         public List<string> hackReports = new List<string>();
-        public JObject runningBattle;
 
         public JObject User()
         {
             return new JObject
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
-                ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = bearPoint, ["mileage"] = mileage, ["credit"] = credit,
-                ["experimentMemory"] = experimentMemory, ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
+                ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = Asset("BEARPOINT"), ["mileage"] = Asset("MILEAGE"), ["credit"] = Asset("CREDIT"),
+                ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
                 ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4"
             };
         }

@@ -1,0 +1,20 @@
+// Stand-in for the BlackSurvival game server: what an account holds of its matches (the one it plays, what it bought
+// for the next); the records of those it finished are its battleHistories.
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class Account
+    {
+        public MatchState match;
+        public List<string> battleProducts = new List<string>();    // boosters and supply boxes bought for the next match
+
+        // The match this account still plays in (seated, not out, not ended).
+        public MatchPlayer RunningPlayer()
+        {
+            MatchPlayer player = match?.Player(userNum);
+            return player == null || player.Dead || match.Ended ? null : player;
+        }
+    }
+}
