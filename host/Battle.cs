@@ -117,7 +117,7 @@ namespace Host
 				"CombatCommand/Button_01.onClick=#OnClickAttack1", "CombatCommand/Button_02:UIButtonMessage", "CombatCommand/Button_02.target=", "CombatCommand/Button_02.functionName=OnClickAttack2",
 				"CombatCommand/Button_03.onClick=#OnClickRunAway", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":UIButtonMessage" }
 				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Inventory/InvenScroll/Inven_0" + i + ".target=", "Inventory/InvenScroll/Inven_0" + i + ".functionName=OnClickHaveItem" }))).ToArray() },
-			{ "PopUp", new[] { ":PopUpControl,UIPanel", "Title Sprite_Error Btn_Left Btn_Right", "Title/Label_Title Label_Desc Btn_Left/Label Btn_Right/Label:UILabel", "Input:UIInput",
+			{ "PopUp", new[] { ":PopUpControl,FadeControl,UIPanel", "Title Sprite_Error Btn_Left Btn_Right", "Title/Label_Title Label_Desc Btn_Left/Label Btn_Right/Label:UILabel", "Input:UIInput",
 				"Input/Label:UILabel", "Input.label=Input/Label", "Reward/Sprite_Icon Price/Sprite_Icon:UISprite", "Reward/Label Price/Label:UILabel" } },
 			{ "CastingUI", new[] { ":CastingUI,UIWidget,TweenAlpha", "Label_Title Label_Time:UILabel", "Sprite_Icon ProgressCircle MaskPanel/Potential_Sprite:UISprite", "Texture_Icon:UITexture", "collider" } },
 			{ "EffectManager", new[] { ":EffectManager,UIPanel", "HighDepth:UIPanel", "HighDepth/Effect_Kill HighDepth/Effect_Assist:Animator", "HighDepth/Effect_Kill/KillCount/1 HighDepth/Effect_Kill/KillCount/10:UISprite",

@@ -4,7 +4,7 @@ using System.Linq;
 namespace Host
 {
 	// The story scene: a scenario script's stage (its manager with the fade, fog, choices, conversation, dialogue and
-	// intro UIs), the door, the skip button and the shared popup under the camera; the stage and the popup are prefabs
+	// intro UIs), the door, the skip button and the shared popup (host/Battle.cs) under the camera; the stage is a prefab
 	// that the scenes playing a scenario nest. The prefabs the scenario methods load, and the sound banks.
 	public static partial class Scenes
 	{
@@ -35,8 +35,6 @@ namespace Host
 				"Dialogue/Scroll%20View/Label_Text:UILabel,TypewriterEffect",
 				"Intro:ScenarioUI.IntroUI,UIWidget", "Intro/Obj_Intro_Blood/Spr_Intro_Blood_1 Intro/Obj_Intro_Blood/Spr_Intro_Blood_2 Intro/Obj_Intro_Blood/Spr_Intro_Blood_3:UISprite",
 				"Intro/Obj_Intro_Text/Label_Intro_Title:UILabel" } },
-			{ "PopUp", new[] { ":PopUpControl,FadeControl,UIPanel", "Title Sprite_Error", "Label_Title Label_Desc Btn_Left/Label Btn_Right/Label:UILabel",
-				"Input:UIInput", "Input/Label:UILabel", "Input.label=Input/Label", "Reward/Sprite_Icon Price/Sprite_Icon:UISprite", "Reward/Label Price/Label:UILabel" } },
 			{ "CreateNicknameUI", new[] { ":ScenarioUI.CreateNicknameUI", "Icon_Loading_Rotate:UISprite" } },
 			{ "SupporterNadja", new[] { ":UIPanel", "Texture_Nadja:UITexture" } },
 			{ "intro_MiniMap", new[] { ":UIPanel", "Texture_Map:UITexture" } },

@@ -26,7 +26,7 @@ public class J63_IntroTests
 			Assert.Equal(LocalizationDB.Dynamic("게임에서 사용할 이름을 정해주세요"), Play.Text("PopUp/Label_Desc"));
 			Play.Type("PopUp/Input", "Newbie");
 			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => Label("PopUp/Label_Title") == LocalizationDB.Dynamic("닉네임 확인"));
+			Play.Until(() => Label("PopUp/Title/Label_Title") == LocalizationDB.Dynamic("닉네임 확인"));
 			Assert.Null(Play.Shown("PopUp/Input"));
 			Assert.Equal("", Play.Me.nickname);
 
