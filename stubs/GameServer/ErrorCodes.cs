@@ -17,7 +17,6 @@ namespace GameServer
         public const int USER_NOT_REGISTERED = 99;
         public const int NO_CHARACTER_EXISTS = 51;
         public const int NO_EXIST_BROADCAST_ROOM = 52;
-        public const int CANNOT_FIND_GAME_ROOM = 15;
         public const int ALREADY_USED_COUPON = 7;
         public const int COUPON_CODE_MISSMATCHED = 21;
         public const int FULL_GAME_ROOM = 30;
@@ -34,6 +33,12 @@ namespace GameServer
         public const int UNABLE_TO_PURCHASE_ROULETTE = 95;
 
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
+
+        public const int ALREADY_CANCELED_REQUE = 1;
+        public const int ALREADY_REGISTED_FRIEND = 6;
+        public const int CANNOT_ADD_MYSELF = 14;
+        public const int CANNOT_FIND_GAME_ROOM = 15;
+        public const int FAILED_FIND_USER = 28;
 
         public const int ACTION_NONE = 0;
         public const int ACTION_BATTLE_RESUME = 1;
