@@ -1,51 +1,38 @@
-using BlackSurvival.Model;
-using UnityEngine;
+using System.Linq;
+using GameServer;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J58_SpectatorCoreTests
 {
 	[Fact]
-	public void StartObserveEndsTheMatchingWaitAndBuildsTheMatchAsTheObserverSeesIt()
+	public void TheHostOfAnObserverRoomWatchesItsMatchToTheResultAndGoesBackToTheLobby()
 	{
-		EngineLoop.Reset();
-		Spectator.inst = null;
-		try
+		using (new Play())
 		{
-			TestScene_testa.StartServerWithGameDB();
-			TestScene_testa.SignInGuest();
-			TestScene_testa.LobbyGlobalUI();
-			EngineLoop.Step();
-			AcUIL_MatchingUI matching = AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_matchingUI;
-			matching.Show();
-			matching.SetWaiting(true);
-			Observer_Socket_Notification socket = new GameObject("Ingame_Socket").AddComponent<Observer_Socket_Notification>();
+			Play.ObserverRoom();
+			MatchState match = Play.Me.match;
+			Assert.Equal(Play.Me.userNum, match.ObserverUserNum);
+			Assert.Equal("Survivor", Play.Text("UIL_GameWaiting/Sprite_ObserverOwner/Label_Nickname"));
 
-			string param = "{\"mode\":" + (int)PlayMode.NORMAL + ",\"observer\":true,\"fieldRestrictRemainSec\":90," +
-				"\"restrictedFieldTypes\":[1],\"willRestrictFieldTypes\":[14],\"remainRestrictionCounts\":{\"1\":2}," +
-				"\"observerPlayers\":[{\"unm\":21,\"unn\":\"Alpha\",\"ast\":1001,\"cft\":26},{\"unm\":22,\"unn\":\"Beta\",\"ast\":1002,\"cft\":14,\"ded\":true}]}";
-			socket.EndSocketMessage(new WebSocketMessage { method = "startObserve", json = "{\"method\":\"startObserve\",\"param\":" + param + "}" });
+			Play.Watch(2);
+			Assert.Null(match.Player(Play.Me.userNum));
+			Assert.Equal(new[] { "AI_1", "AI_2" }, match.Players.Select(x => x.Nickname));
+			Assert.Equal("2/2", Play.Text("SpectateCommonUI/Label_Alive"));
 
-			Assert.False(matching.IsWaiting(false));
-			Assert.False(matching.gameObject.activeSelf);
-			SpectatorContext context = Spectator.inst.context;
-			Assert.Equal(PlayMode.NORMAL, Spectator.inst.PlayMode);
-			Assert.False(Spectator.inst.FromTitle);
-			Assert.Equal(21, context.current.userNum);
-			Assert.Equal(26, context.current.currentFieldType);
-			Assert.Equal(1, context.GetAliveCount());
-			Assert.Equal(2, context.AllPlayer.playerList.Count);
-			Assert.Equal(90, context.MapInformation.FieldRestrictRemainSec);
-			Assert.Equal(FieldStatus.Ban, context.MapInformation.GetFieldInformation(1).fieldStatus);
-			Assert.Equal(FieldStatus.PreBan, context.MapInformation.GetFieldInformation(14).fieldStatus);
-			Assert.Equal(FieldStatus.Normal, context.MapInformation.GetFieldInformation(26).fieldStatus);
+			Play.Until(() => Play.Shown("Observer_EndEffect/ResultMessage") != null && Play.Text("Observer_EndEffect/ResultMessage") != string.Empty, 60 * Play.Second);
+			MatchPlayer winner = match.Alive.Single();
+			Assert.Equal(LocalizationDB.Dynamic("실험체가 생존에 성공하였습니다."), Play.Text("Observer_EndEffect/ResultMessage"));
+			Assert.Equal(GameDB.character.FindClassDataBySkinType((int)winner.Character["activeCharacterSkinType"]).Code, Play.Text("Observer_EndEffect/SubjectCode"));
 
-			Assert.True(context.ChangeTarget(22));
-			Assert.Equal("Beta", context.current.userNickname);
-			Assert.False(context.ChangeTarget(22));
-		}
-		finally
-		{
-			TestScene_testd.EndSpectator();
+			Play.Press("Observer_EndEffect/Button");
+			Play.Wait(1);
+			Assert.Equal(1f, Play.Shown<UIPanel>("Ingame_Result_Players").alpha);
+			Assert.Equal(winner.Nickname, Play.Text("Ingame_Result_Players/Panel_Rank/Grid/UserListInfo_01/Table/Label_Name"));
+
+			Play.Press("Ingame_Result_Players/Btn_Left");
+			Play.Until(() => SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
+			Assert.Null(Play.Me.RunningPlayer());
 		}
 	}
 }

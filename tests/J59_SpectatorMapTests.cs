@@ -1,57 +1,37 @@
-using System.Collections.Generic;
-using BlackSurvival.Model;
-using BlackSurvival.Model.Spectator;
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J59_SpectatorMapTests
 {
-	static bool Shown(SpectatorDefaultPanel panel, int field, string path)
+	static string Zone(int field)
 	{
-		return panel.minimap.transform.Find("Map_Lumia/Zone_" + field + "/" + path).gameObject.activeSelf;
+		return "SpectatorDefaultPanel/Minimap/Map_Lumia/Zone_" + field + "/PlayerMark/";
 	}
 
 	[Fact]
-	public void TheMinimapMarksWhereEachPlayerIsAndWhichAreasAreClosingAndFollowsAMove()
+	public void TheMapMarksWhereThePlayersStandAndTheAliveListNamesThem()
 	{
-		EngineLoop.Reset();
-		Spectator.inst = null;
-		try
+		using (new Play())
 		{
-			TestScene_testa.StartServerWithGameDB();
-			AcSingleton<AcResourceManager>.Instance.Init();
-			Spectator.Init();
-			Spectator.inst.Update(new MyInfoData { mode = (int)PlayMode.NORMAL, restrictedFieldTypes = new List<int> { 1 }, willRestrictFieldTypes = new List<int> { 14 },
-				observerPlayers = new List<PlayerInformation>
-				{
-					new PlayerInformation { userNum = 21, userNickname = "Alpha", skinType = 1001, currentFieldType = 26 },
-					new PlayerInformation { userNum = 22, userNickname = "Beta", skinType = 1002, currentFieldType = 14, isDead = true },
-				} }, true);
-			SpectatorDefaultPanel panel = TestScene_testd.SpectatorDefaultPanel(1, 14, 26);
-			panel.open();
-			EngineLoop.Run(2);
+			Play.ObserverRoom();
+			Play.Watch(2);
+			MatchState match = Play.Me.match;
+			MatchPlayer first = match.Players[0], second = match.Players[1];
+			Assert.NotNull(Play.Shown(Zone(first.FieldType) + "OnePlayer"));
+			Assert.Equal("CharEvent_" + first.Character["activeCharacterSkinType"], Play.Shown<UITexture>(Zone(first.FieldType) + "OnePlayer/Texture").mainTexture.name);
+			Assert.NotNull(Play.Shown(Zone(second.FieldType) + "OnePlayer"));
+			Assert.Null(Play.Shown(Zone(1) + "OnePlayer"));
 
-			Assert.True(Shown(panel, 26, "PlayerMark/OnePlayer"));
-			Assert.Equal("CharEvent_1001", panel.minimap.transform.Find("Map_Lumia/Zone_26/PlayerMark/OnePlayer/Texture").GetComponent<UITexture>().mainTexture.name);
-			Assert.False(Shown(panel, 14, "PlayerMark/OnePlayer"));
-			Assert.True(Shown(panel, 14, "PlayerMark/Corpse/corpseAlpha/DeadPlayer"));
-			Assert.True(Shown(panel, 14, "Zone/Spr_Warning"));
-			Assert.False(Shown(panel, 26, "Zone/Spr_Warning"));
-			Assert.False(Shown(panel, 1, "Zone/SafetyEffect"));
-			Assert.True(Shown(panel, 26, "Zone/SafetyEffect"));
+			// The first moves into the second's area: its mark there counts both.
+			Play.Until(() => Play.Shown(Zone(second.FieldType) + "Players") != null, 30 * Play.Second);
+			Assert.Equal(second.FieldType, first.FieldType);
+			Assert.Equal("2", Play.Text(Zone(second.FieldType) + "Players/PlayersLabel"));
 
-			new SpectatorQueueManager().Enqueue(new List<BattleActionSet>
-			{
-				new BattleActionSet { time = 1000, battleActionType = BattleActionType.SHIFT_FIELD, myInfo = new UnitInfo { userNum = 21 }, fieldType = 1 },
-			}, true, 2000);
-			EngineLoop.Run(2);
-			Assert.False(Shown(panel, 26, "PlayerMark/OnePlayer"));
-			Assert.True(Shown(panel, 1, "PlayerMark/OnePlayer"));
-			Assert.Equal(1, Spectator.inst.context.current.currentFieldType);
-		}
-		finally
-		{
-			TestScene_testd.EndSpectator();
+			Play.Press("SpectateCommonUI/Btn_Alive");
+			Play.Until(() => Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_02") != null);
+			Assert.Equal(new[] { "AI_1", "AI_2" }, new[] { "01", "02" }.Select(i => Play.Text("Spectator_AliveList/ListScroll/Grid/UserListInfo_" + i + "/Table/Label_Name")).OrderBy(x => x));
+			Assert.Null(Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_03"));
 		}
 	}
 }

@@ -136,6 +136,30 @@ public sealed class Play : IDisposable
 		EngineLoop.RunFor(seconds);
 	}
 
+	// The player hosts a private room to watch a match in: Game Ready, classic, private, the observer room. The waiting
+	// room is up.
+	public static void ObserverRoom()
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_03") != null);
+		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_03");
+		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+	}
+
+	// The host of the observer room seats AI players and starts the room; the observer scene is up once the waiting
+	// room's countdown ends.
+	public static void Watch(int aiPlayers)
+	{
+		for (int i = 0; i < aiPlayers; i++)
+			Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+		Until(() => Me.match.Players.Count == aiPlayers + 1);
+		Press("UIL_GameWaiting/Button_Start/Button_Start");
+		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Observer" && Shown("SpectatorDefaultPanel") != null, 30 * Second);
+	}
+
 	public void Dispose()
 	{
 		_pressed.Clear();

@@ -346,7 +346,8 @@ namespace GameServer
         private void StartMatch(MatchState match, SocketSession requester)
         {
             match.Started = true;
-            foreach (SocketSession member in Room(match))
+            SocketSession observer = StartObserve(match, requester);
+            foreach (SocketSession member in Room(match).Where(x => x != observer))
                 Tell(member, requester, "startGame", StartInfo(match, member.Player));
         }
 
@@ -380,6 +381,7 @@ namespace GameServer
                 winner.Rank = 1;
             foreach (SocketSession member in Room(match).Where(x => alive.Contains(x.Player)))
                 Tell(member, requester, "win", new JObject { ["userNick"] = member.Player.Nickname });
+            ObserveEnd(match, alive);
         }
 
         private void Attach(SocketSession session, MatchState match, MatchPlayer player)

@@ -17,6 +17,7 @@ public class Observer_Socket_Notification : Ingame_Socket_Notification
             case "userBaned": param = null; break;
             case "dead": param = GetNotificationParam<BlackSurvival.Model.DeathInfoClass>(webSocketMsg); break;
             case "hacked": param = GetNotificationParam<BlackSurvival.Model.RestrictFieldInfo>(webSocketMsg); break;
+            case "win": param = GetNotificationParam<BlackSurvival.Model.GameEndNotice>(webSocketMsg); break;
             case "systemShutdown": param = GetNotificationParam<BlackSurvival.Model.SystemShutDownInfo>(webSocketMsg); break;
             case "exception": param = GetNotificationParam<BlackSurvival.Model.ExceptionResult>(webSocketMsg); break;
             default: break;
@@ -35,6 +36,12 @@ public class Observer_Socket_Notification : Ingame_Socket_Notification
 
     void SystemShutdown(BlackSurvival.Model.SystemShutDownInfo result)
     {
+    }
+
+    // 경기가 끝났다: 관전 종료 연출
+    new void Win(BlackSurvival.Model.GameEndNotice result)
+    {
+        Ingame_Panel<Observer_EndEffect>.inst.open();
     }
 
     protected override void Exception(BlackSurvival.Model.ExceptionResult result)

@@ -1,0 +1,276 @@
+// Stand-in for the BlackSurvival game server: observer rooms. The host of a room made with useObserver watches instead
+// of playing: when the room starts it leaves the players and is told startObserve (every player, where each stands,
+// the areas the restriction closes), and from then on asks observerLog for what happened since it last asked. What it
+// is shown follows the match state: the moves, numbers and deaths the other requests make, and the AI players' turns.
+// While no human plays, the AI players act on a timer from the time the observer starts watching (search, move towards
+// a rival, fight it to the death) until one stands; the observer is told who won.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class SocketHub
+    {
+        // How often the AI players of a match no human plays take their turn.
+        public const int AI_TURN_MS = 1000;
+
+        // What an observed match has shown: its actions in order (time in ms from its start) and each player as last shown.
+        private class Observation
+        {
+            public DateTime Start;
+            public readonly List<JObject> Actions = new List<JObject>();
+            public readonly Dictionary<MatchPlayer, JObject> Shown = new Dictionary<MatchPlayer, JObject>();
+            public readonly HashSet<MatchPlayer> Searched = new HashSet<MatchPlayer>();
+            public readonly Dictionary<SocketSession, int> Read = new Dictionary<SocketSession, int>();
+            public Timer Turns;
+            public string Winner;              // once the match is won
+            public readonly HashSet<SocketSession> Told = new HashSet<SocketSession>();
+        }
+
+        private readonly Dictionary<MatchState, Observation> _observations = new Dictionary<MatchState, Observation>();
+
+        partial void ObserverHandlers()
+        {
+            // The end effect asks where each player finished; the match's own answer stands where it gives one.
+            if (!_battle.ContainsKey("battleStatus"))
+                OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject
+                {
+                    ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => new JObject
+                    {
+                        ["userNum"] = x.UserNum, ["userNickname"] = x.Nickname, ["characterSkinType"] = x.Character["activeCharacterSkinType"],
+                        ["teamNumber"] = x.TeamNumber, ["rank"] = s.Match.RankOf(x), ["level"] = x.Level, ["playerKillCount"] = x.Kills,
+                        ["monsterKillCount"] = x.MonsterKills, ["weaponType"] = WeaponType(x)
+                    }))
+                }));
+            OnBattle("observerLog", (s, p) =>
+            {
+                MatchState match = s.Match;
+                if (match == null || !_observations.TryGetValue(match, out Observation seen))
+                    return Refuse(UNSUPPORTED, "not observing a match");
+                if (seen.Turns == null)
+                    seen.Turns = new Timer(_ =>
+                    {
+                        lock (_gate)
+                            if (GameServerHost.Current?.Sockets == this)
+                                AITurns(match, seen);
+                            else
+                                seen.Turns.Dispose();
+                    }, null, AI_TURN_MS, AI_TURN_MS);
+                Follow(match, seen);
+                seen.Read.TryGetValue(s, out int read);
+                seen.Read[s] = seen.Actions.Count;
+                if (seen.Winner != null && seen.Told.Add(s))
+                    s.NotifyAfterReply("win", new JObject { ["userNick"] = seen.Winner });
+                return Reply(new JObject
+                {
+                    ["battleActionList"] = new JArray(seen.Actions.Skip(read)), ["moreData"] = false,
+                    ["startDtm"] = Microseconds(seen.Start), ["curDtm"] = Microseconds(DateTime.UtcNow)
+                });
+            });
+        }
+
+        // The room starts: its observer leaves the players and is told the match it watches. A match no one must get
+        // ready for (its players all AI) begins at once, and its AI players start their turns. The observer's session, or null.
+        private SocketSession StartObserve(MatchState match, SocketSession requester)
+        {
+            SocketSession observer = Room(match).FirstOrDefault(x => x.Player != null && x.Player.UserNum == match.ObserverUserNum);
+            if (match.ObserverUserNum == 0 || observer == null)
+                return null;
+            match.Players.Remove(observer.Player);
+            var seen = new Observation { Start = DateTime.UtcNow };
+            _observations[match] = seen;
+            Record(seen, "GAME_START", null);
+            Follow(match, seen);
+            Tell(observer, requester, "startObserve", ObserveInfo(match));
+            if (match.Players.All(x => x.IsAI))
+            {
+                match.Playing = true;
+                Tell(observer, requester, "readyGame", null);
+            }
+            return observer;
+        }
+
+        // The match is won: the AI players stop, and the observer is told who stands once its log reaches the end.
+        private void ObserveEnd(MatchState match, List<MatchPlayer> winners)
+        {
+            if (!_observations.TryGetValue(match, out Observation seen))
+                return;
+            seen.Turns?.Dispose();
+            Follow(match, seen);
+            seen.Winner = winners.FirstOrDefault()?.Nickname ?? string.Empty;
+        }
+
+        // What startObserve tells: the mode, the areas and every player as the observer sees them.
+        private JObject ObserveInfo(MatchState match)
+        {
+            JToken restriction = _server.Api.Restriction();
+            return new JObject
+            {
+                ["mode"] = match.PlayMode, ["observer"] = true, ["observerRoom"] = true,
+                ["fieldRestrictRemainSec"] = restriction?["durations"]?.FirstOrDefault(), ["restrictionFieldStep"] = 0,
+                ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
+                ["observerPlayers"] = new JArray(match.Players.Select(Observed))
+            };
+        }
+
+        // A player as the observer knows it (the client's PlayerInformation).
+        private JObject Observed(MatchPlayer player)
+        {
+            JObject character = player.FieldCharacter();
+            return new JObject
+            {
+                ["unm"] = player.UserNum, ["unn"] = player.Nickname, ["cls"] = player.CharacterClass, ["ast"] = player.Character["activeCharacterSkinType"],
+                ["tnm"] = player.TeamNumber, ["cha"] = player.AbilityNow(), ["ivn"] = character["inventory"], ["eqp"] = character["equipments"],
+                ["cto"] = player.Offence, ["ctd"] = player.Defence, ["cft"] = player.FieldType, ["ded"] = player.Dead, ["ckc"] = player.Kills,
+                ["mkc"] = player.MonsterKills, ["sbl"] = character["skillStatusList"], ["wvg"] = Masteries(player), ["pkl"] = new JArray(player.PerkIds)
+            };
+        }
+
+        // The player's weapon masteries with their rank (the client's FamiliarityStatus), the weapon in hand's among them.
+        private JArray Masteries(MatchPlayer player)
+        {
+            JArray ranks = _server.Api.Rows("masteryRank");
+            return new JArray(player.MasteryTypes.Append(WeaponType(player)).Distinct().Select(type =>
+            {
+                int familiarity = (int?)player.Ability?[type.ToLower() + "Familiarity"] ?? 0;
+                JToken rank = ranks.LastOrDefault(x => (string)x["weaponType"] == type && (float)x["minFamiliarity"] <= familiarity);
+                return new JObject { ["weaponType"] = type, ["baseFamiliarity"] = familiarity, ["masteryRank"] = rank?["masteryId"] ?? 0 };
+            }));
+        }
+
+        private string WeaponType(MatchPlayer player)
+        {
+            player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon);
+            return (string)Item(weapon)?["weaponType"] ?? "PUNCH";
+        }
+
+        private JToken Item(MatchItem item)
+        {
+            return item == null ? null : _server.Api.Rows("item").FirstOrDefault(x => (int)x["code"] == item.Item);
+        }
+
+        // What changed in the match since the observer was last shown it: a move, new numbers, a death no fight told.
+        private void Follow(MatchState match, Observation seen)
+        {
+            foreach (MatchPlayer player in match.Players)
+            {
+                JObject now = Observed(player);
+                seen.Shown.TryGetValue(player, out JObject before);
+                seen.Shown[player] = now;
+                if (before == null)
+                    continue;
+                if ((int)before["cft"] != player.FieldType)
+                    Record(seen, "SHIFT_FIELD", player, x => x["fieldType"] = player.FieldType);
+                if (!JToken.DeepEquals(before["cha"], now["cha"]) || !JToken.DeepEquals(before["ivn"], now["ivn"]) || !JToken.DeepEquals(before["eqp"], now["eqp"]))
+                    Record(seen, "UPDATE_STATUS", player, x => x["updateInfoSet"] = Numbers(player, now));
+                if (!(bool)before["ded"] && player.Dead)
+                    Record(seen, "KILL_CHARACTER", player, x => x["Param1"] = 8);
+            }
+        }
+
+        // The client's UpdateInfoSet: a player's numbers, weapon, equipment and bag.
+        private JObject Numbers(MatchPlayer player, JObject observed)
+        {
+            string weapon = WeaponType(player);
+            JToken mastery = observed["wvg"].FirstOrDefault(x => (string)x["weaponType"] == weapon);
+            JObject numbers = player.AbilityNow();
+            numbers["weaponType"] = weapon;
+            numbers["veteranGrade"] = _server.Api.Rows("masteryRank").FirstOrDefault(x => (int)x["masteryId"] == (int?)mastery?["masteryRank"])?["grade"] ?? "NONE";
+            numbers["equipmentItems"] = new JArray(player.Equipment.Values.Select(x => x.ToJson()));
+            numbers["inventoryItems"] = new JArray(player.Inventory.Select(x => x.ToJson()));
+            return numbers;
+        }
+
+        private static void Record(Observation seen, string type, MatchPlayer player, Action<JObject> fill = null)
+        {
+            var action = new JObject { ["time"] = (long)(DateTime.UtcNow - seen.Start).TotalMilliseconds, ["battleActionType"] = type };
+            if (player != null)
+                action["myInfo"] = new JObject { ["userNum"] = player.UserNum };
+            fill?.Invoke(action);
+            seen.Actions.Add(action);
+        }
+
+        // The AI players' turn, while no human plays: each fights a rival in its area, else searches the area once,
+        // else moves towards the nearest rival.
+        private void AITurns(MatchState match, Observation seen)
+        {
+            if (!match.Playing || match.Alive.Count() < 2 || match.Alive.Any(x => !x.IsAI))
+                return;
+            foreach (MatchPlayer ai in match.Alive.ToList())
+            {
+                if (ai.Dead || match.Alive.Count() < 2)
+                    continue;
+                MatchPlayer rival = match.Alive.FirstOrDefault(x => x != ai && x.FieldType == ai.FieldType && !(match.IsTeamMode && x.TeamNumber == ai.TeamNumber));
+                if (rival != null)
+                    Fight(match, seen, ai, rival);
+                else if (seen.Searched.Add(ai))
+                {
+                    ai.Exp += 10;
+                    Record(seen, "SEARCH", ai, x => { x["fieldType"] = ai.FieldType; x["subParam1"] = "EXP_ACQUISITION"; });
+                }
+                else
+                {
+                    ai.FieldType = Towards(ai.FieldType, match.Alive.Where(x => x != ai).Select(x => x.FieldType).ToList());
+                    seen.Searched.Remove(ai);
+                }
+                Follow(match, seen);
+            }
+        }
+
+        // A blow does twice the attacker's offence with its weapon, less the defender's defence; at no health it dies.
+        private void Fight(MatchState match, Observation seen, MatchPlayer attacker, MatchPlayer defender)
+        {
+            attacker.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon);
+            float damage = Math.Max(1, 2 * (attacker.Offence + ((float?)Item(weapon)?["baseOffence"] ?? 0)) - defender.Defence);
+            defender.Health = Math.Max(0, defender.Health - damage);
+            Record(seen, "PLAYER_HIT", attacker, x =>
+            {
+                x["fieldType"] = attacker.FieldType;
+                x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = defender.UserNum });
+                x["damage"] = damage;
+            });
+            if (defender.Health > 0)
+                return;
+            attacker.Kills++;
+            Record(seen, "KILL_CHARACTER", attacker, x =>
+            {
+                x["fieldType"] = attacker.FieldType;
+                x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = defender.UserNum });
+            });
+            seen.Shown[defender]["ded"] = true;
+            Out(match, defender, null);
+        }
+
+        // The near area on the way to the nearest of the targets' areas.
+        private int Towards(int from, List<int> targets)
+        {
+            var paths = new Dictionary<int, int> { [from] = from };
+            var queue = new Queue<int>(new[] { from });
+            while (queue.Count > 0)
+            {
+                int at = queue.Dequeue();
+                if (at != from && targets.Contains(at))
+                {
+                    while (paths[at] != from)
+                        at = paths[at];
+                    return at;
+                }
+                foreach (int near in _server.Api.Field(at)?["nearField"]?.Values<int>() ?? Enumerable.Empty<int>())
+                    if (!paths.ContainsKey(near))
+                    {
+                        paths[near] = at;
+                        queue.Enqueue(near);
+                    }
+            }
+            return from;
+        }
+
+        private static long Microseconds(DateTime time)
+        {
+            return (time.Ticks - DateTime.UnixEpoch.Ticks) / 10;
+        }
+    }
+}
