@@ -25,6 +25,7 @@ public class J10_CharacterDetailTests
 			Play.Wait(0.5f);
 
 			Play.Press("UIL_CharacterDetail/Stat/Button_Diary");
+			Play.Until(() => !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
 			Play.Wait(0.5f);
 			Play.Press("UIL_CharacterDetail_Story_Popup/Tab_Record");
 			AcUIL_CharacterDetail_Story_Item[] records = Play.Shown("UIL_CharacterDetail_Story_Popup/Grid_Record").GetComponentsInChildren<AcUIL_CharacterDetail_Story_Item>();
