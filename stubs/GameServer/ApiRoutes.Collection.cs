@@ -128,6 +128,14 @@ namespace GameServer
                 return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
             });
 
+            On("GET", @"/battle/record/detailAll/(\d+)/(\d+)", (p, a, b) => Ok(SeasonRecord(int.Parse(p.Groups[1].Value), Find(long.Parse(p.Groups[2].Value)), null)));
+            On("GET", @"/battle/record/all/(\d+)/(\d+)/(\d+)", (p, a, b) => Ok(SeasonRecord(int.Parse(p.Groups[1].Value), Find(long.Parse(p.Groups[2].Value)), int.Parse(p.Groups[3].Value))));
+            On("GET", @"/battle/record/character/(\d+)/(\d+)/(\d+)/(\d+)", (p, a, b) => Ok(new JObject
+            {
+                ["recordDetail"] = SeasonRecord(int.Parse(p.Groups[1].Value), Find(long.Parse(p.Groups[2].Value)), int.Parse(p.Groups[3].Value))["recordDetailList"]
+                    .FirstOrDefault(x => (int)x["characterClass"] == int.Parse(p.Groups[4].Value))
+            }));
+
             On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
             On("POST", "/navpreset/preset", (p, a, b) =>
             {
@@ -147,6 +155,64 @@ namespace GameServer
             }));
             On("GET", @"/navpreset/group/reset/(\d+)", (p, a, b) => WithNavPresetGroup(a, long.Parse(p.Groups[1].Value), g => g["presets"] = new JArray()));
             On("POST", "/navpreset/group", (p, a, b) => WithNavPresetGroup(a, (long)b["groupId"], g => g["groupName"] = b["groupName"]));
+        }
+
+        // The season the server runs: every match it ran belongs to it (the client counts seasons from its version's major).
+        public const int Season = 1;
+
+        // The server's battle mode of a match's play mode (a history's gameMode is the client's PlayMode number): normal 20,
+        // rank 30, team 40 and 41.
+        private static int BattleMode(JToken history)
+        {
+            int mode = (int?)history["gameMode"] ?? 0;
+            switch (mode)
+            {
+                case MatchState.RANK: return 30;
+                case MatchState.TEAM: return 40;
+                case MatchState.TEAM_PRIVATE: return 41;
+                default: return mode >= 20 ? mode : 20;
+            }
+        }
+
+        private static JObject RadarInfo(IEnumerable<JObject> played, string league, int characterClass)
+        {
+            List<JObject> list = played.ToList();
+            Func<string, double> average = field => list.Count == 0 ? 0 : list.Average(x => (double?)x[field] ?? 0);
+            return new JObject
+            {
+                ["league"] = league, ["characterClass"] = characterClass, ["level"] = average("characterLevel"), ["aliveTime"] = average("playTimeSeconds"),
+                ["damage"] = average("playerHitDamage"), ["killMob"] = average("monsterKill"), ["avgPlaySec"] = average("playTimeSeconds")
+            };
+        }
+
+        // A season's records of a player (all battle modes, or one): per mode and character, the whole, and the radar averages
+        // of the player and of each league's players.
+        private JObject SeasonRecord(int season, Account account, int? battleMode)
+        {
+            List<JObject> played = season == Season && account != null ? account.battleHistories.Where(x => battleMode == null || BattleMode(x) == battleMode).ToList() : new List<JObject>();
+            var details = new JArray(played.GroupBy(x => (BattleMode(x), (int?)x["characterClass"] ?? 0)).Select(g => new JObject
+            {
+                ["battleMode"] = g.Key.Item1, ["characterClass"] = g.Key.Item2, ["characterSkinType"] = g.Last()["characterSkinType"],
+                ["playCount"] = g.Count(), ["winCount"] = g.Count(x => (bool?)x["isWin"] == true), ["playerKillCount"] = g.Sum(x => (int?)x["playerKill"] ?? 0),
+                ["monsterKillCount"] = g.Sum(x => (int?)x["monsterKill"] ?? 0), ["totalPlayTime"] = g.Sum(x => (int?)x["playTimeSeconds"] ?? 0)
+            }));
+            List<Account> everyone;
+            lock (_accounts)
+                everyone = _accounts.ToList();
+            JToken leaguePoint = account?.User()["leaguePoint"];
+            return new JObject
+            {
+                ["recordDetailList"] = details,
+                ["battleRecord"] = new JObject
+                {
+                    ["totalBattle"] = played.Count, ["rankWin"] = played.Count(x => BattleMode(x) == 30 && (bool?)x["isWin"] == true),
+                    ["characterKill"] = played.Sum(x => (int?)x["playerKill"] ?? 0), ["averageRank"] = played.Count == 0 ? 0 : played.Average(x => (int?)x["rank"] ?? 0),
+                    ["bestLeaguePoint"] = leaguePoint ?? 0
+                },
+                ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
+                ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
+                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories), g.Key, 0)))
+            };
         }
 
         // A player as another one sees it in the community (FriendInformation).
