@@ -25,13 +25,15 @@ namespace GameServer
 
         public JObject User()
         {
-            return new JObject
+            var user = new JObject
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
                 ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = Asset("BEARPOINT"), ["mileage"] = Asset("MILEAGE"), ["credit"] = Asset("CREDIT"),
                 ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
-                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4"
+                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = league, ["leaguePoint"] = leaguePoint
             };
+            user.Merge(settings);
+            return user;
         }
 
         public JObject Identity()

@@ -25,7 +25,7 @@ namespace GameServer
             On("GET", "/products/new", (p, a, b) => Ok(new JObject { ["newProduct"] = newProducts }));
             On("GET", "/products/promotions", (p, a, b) => Ok(new JObject { ["promotions"] = promotions, ["userPromotions"] = new JArray() }));
             On("GET", "/products/purchase/history", (p, a, b) => Ok(new JObject { ["purchaseHistories"] = a.PurchaseHistories(false) }));
-            On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value, null));
+            On("GET", @"/products/purchase/normal/(\w+)", (p, a, b) => Purchase(a, p.Groups[1].Value, a.isAdmin && (string)b?["ignoreFreeCheck"] == "true" ? 100 : (int?)null));
             On("POST", @"/products/purchase/promotion/(\w+)/(\d+)/(\d+)", (p, a, b) =>
             {
                 JToken promotion = promotions.FirstOrDefault(x => (string)x["productId"] == p.Groups[1].Value
