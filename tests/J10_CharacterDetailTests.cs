@@ -5,32 +5,52 @@ using Xunit;
 
 public class J10_CharacterDetailTests
 {
+	const string Detail = "UIL_CharacterDetail/", Promotion = "UIL_CharacterDetail_Promotion_Popup/";
+
 	[Fact]
-	public void TheDetailShowsStatsMasteriesAndTheDiaryCountedFromTheMatchesPlayed()
+	public void TheDetailShowsStatsTheDiaryOfTheMatchesPlayedAndPromotesWithAdaptationBoughtForGold()
 	{
-		using (new Play())
+		using (new Play("Survivor", a =>
 		{
-			Play.Me.battleHistories.Add(new JObject { ["characterClass"] = 1, ["rank"] = 1, ["isWin"] = true, ["playerKill"] = 2 });
+			a.gold = 1000;
+			a.battleHistories.Add(new JObject { ["characterClass"] = 1, ["rank"] = 1, ["isWin"] = true, ["playerKill"] = 2 });
+		}))
+		{
 			Play.Press("UIL_Lobby/BTN_Character");
 			Play.Press("UIL_Character/ScrollView/Grid/UIL_Character_Item(Clone)0");
 			Play.Wait(0.5f);
-			Assert.Equal(LocalizationDB.Dynamic("skinName_01001"), Play.Text("UIL_CharacterDetail/Stat/Label_Name"));
-			AcUIL_CharacterDetail_Mastery_Item[] masteries = Play.Shown("UIL_CharacterDetail/Stat/Grid_Mastery").GetComponentsInChildren<AcUIL_CharacterDetail_Mastery_Item>();
+			Assert.Equal(LocalizationDB.Dynamic("skinName_01001"), Play.Text(Detail + "Stat/Label_Name"));
+			AcUIL_CharacterDetail_Mastery_Item[] masteries = Play.Shown(Detail + "Stat/Grid_Mastery").GetComponentsInChildren<AcUIL_CharacterDetail_Mastery_Item>();
 			Assert.Equal(new[] { "WeaponIcon_BLADE", "WeaponIcon_STAB" }, masteries.Take(2).Select(x => x.transform.Find("Sprite_Icon").GetComponent<UISprite>().spriteName));
-			Assert.Equal(string.Format("{0} : 0%", LocalizationDB.Dynamic("적응도")), Play.Text("UIL_CharacterDetail/Stat/Promotion/Label_PromotionPercent"));
-
-			Play.Press("UIL_CharacterDetail/Stat/Button_CharacterAbility");
+			Play.Press(Detail + "Stat/Button_CharacterAbility");
 			Assert.Equal("16", Play.Text("UIL_CharacterDetail_Stat_Popup/Attack/Label_MinValue"));
 			Play.Press("UIL_CharacterDetail_Stat_Popup/Button_Close");
-			Play.Wait(0.5f);
 
-			Play.Press("UIL_CharacterDetail/Stat/Button_Diary");
+			Play.Press(Detail + "Stat/Button_Diary");
 			Play.Until(() => !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
-			Play.Wait(0.5f);
 			Play.Press("UIL_CharacterDetail_Story_Popup/Tab_Record");
 			AcUIL_CharacterDetail_Story_Item[] records = Play.Shown("UIL_CharacterDetail_Story_Popup/Grid_Record").GetComponentsInChildren<AcUIL_CharacterDetail_Story_Item>();
 			Assert.Equal(string.Format(LocalizationDB.Dynamic("Diary/Record/2"), 2, 3), records[1].transform.Find("Label").GetComponent<UILabel>().text);
 			Assert.Equal(new[] { true, false, true, false, false }, records.Select(x => x.GetComponent<BoxCollider2D>().enabled));
+			Play.Press("UIL_CharacterDetail_Story_Popup/Button_Close");
+
+			// Four doses of adaptation, held on the plus and bought with gold, fill the grade; promotion raises it.
+			Play.Press(Detail + "Stat/Promotion/Button_Promotion");
+			GameObject plus = Play.Shown(Promotion + "Use/Button_Plus");
+			plus.SendMessage("OnPress", true);
+			Play.Wait(1.8f);
+			plus.SendMessage("OnPress", false);
+			Assert.Equal("4", Play.Text(Promotion + "Use/Label_Count"));
+			Play.Press(Promotion + "Use/Button_Use");
+			Play.Until(() => Play.Shown(Promotion + "Result") != null);
+			Assert.Equal("100", Play.Text(Promotion + "Result/Label_ToValue"));
+			Assert.Equal(600, Play.Me.gold);
+			Play.Press(Promotion + "Result/Button_Confirm");
+			Play.Until(() => Play.Text(Detail + "Stat/Promotion/Button_Promotion/Label_PromotionDesc") == LocalizationDB.Dynamic("진급"));
+			Play.Press(Detail + "Stat/Promotion/Button_Promotion");
+			Play.Until(() => Play.Shown("UIL_CharacterDetail_Promotion_Ani_Popup") != null);
+			Assert.Equal(2, (int)Play.Me.OwnedCharacter(1)["characterGrade"]);
+			Assert.Equal(0, (int)Play.Me.OwnedCharacter(1)["enhanceExp"]);
 		}
 	}
 }

@@ -1,41 +1,63 @@
-using UnityEngine;
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
-using static TestScene_testa;
 
 public class J12_ExperimentTests
 {
-	[Fact]
-	public void PerkPresetSlotShowsItsCategoryAndBasePerksOrStaysEmpty()
+	const string Lab = "UIL_Experiment/", Edit = "UIL_Experiment_Perk_Edit/", Select = "UIL_Experiment_Perk_Edit_Select_Popup/";
+
+	static string T(string key)
 	{
-		EngineLoop.Reset();
-		try
-		{
-			StartServerWithGameDB();
-			GameObject go = Build(new GameObject("PerkItem_1"), "Empty", "Info/Sprite_ShadowEffect:UISprite", "Info/Label_Name:UILabel",
-				"Info/Sprite_PerkIcon_Main:UISprite", "Info/Sprite_PerkIcon_Special:UISprite", "Info/Sprite_PerkIcon_Normal_1:UISprite",
-				"Info/Sprite_PerkIcon_Normal_2:UISprite", "Sprite_SelectFrame", ":AcUIL_Experiment_PerkItem");
-			AcUIL_Experiment_PerkItem item = go.GetComponent<AcUIL_Experiment_PerkItem>();
-			UISprite Sprite(string name) => go.transform.Find("Info/" + name).GetComponent<UISprite>();
+		return LocalizationDB.Dynamic(key);
+	}
 
-			item.SetData(new PerkApi.PerkPreset(7, 10001, "DEFAULT", 1, 101, 102));
-			Assert.True(go.transform.Find("Info").gameObject.activeSelf);
-			Assert.False(go.transform.Find("Empty").gameObject.activeSelf);
-			Assert.Equal(LocalizationDB.Dynamic("SB_PERK_22"), go.transform.Find("Info/Label_Name").GetComponent<UILabel>().text);
-			Assert.Equal("PerkIcon_01", Sprite("Sprite_PerkIcon_Main").spriteName);
-			Assert.Equal("PerkIcon_01_Special", Sprite("Sprite_PerkIcon_Special").spriteName);
-			Assert.Equal("PerkIcon_Normal_101", Sprite("Sprite_PerkIcon_Normal_1").spriteName);
-			Assert.Equal("PerkIcon_Normal_102", Sprite("Sprite_PerkIcon_Normal_2").spriteName);
-			Assert.Equal(new Color32(0xE4, 0x68, 0x20, 0xFF), (Color32)Sprite("Sprite_ShadowEffect").color);
-
-			item.Select(true);
-			Assert.True(go.transform.Find("Sprite_SelectFrame").gameObject.activeSelf);
-			item.SetData(null);
-			Assert.True(go.transform.Find("Empty").gameObject.activeSelf);
-			Assert.False(go.transform.Find("Info").gameObject.activeSelf || go.transform.Find("Sprite_SelectFrame").gameObject.activeSelf);
-		}
-		finally
+	[Fact]
+	public void APerkSetIsKeptByTheServerANewPresetIsBoughtWithGoldAndAFavouriteItemIsKept()
+	{
+		using (new Play("Survivor", a =>
 		{
-			GameServer.GameServerHost.Stop();
+			a.gold = 5000;
+			a.potentialSkills.Add(new JObject { ["skillId"] = 6002, ["expireDtm"] = DateTime.Now.AddDays(2) });
+		}))
+		{
+			// The lobby's first entry shows the notices; the player closes them first.
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Press("UIL_Lobby/BTN_Experiment");
+			Assert.Equal(T("Perk/1/Title_Main"), Play.Text(Lab + "Part_Perk/Label_PerkName_Main"));
+			Play.Press(Lab + "Part_Perk/Button_Edit");
+			Play.Press(Edit + "Button_PerkIcon");
+			Play.Press(Select + "Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)1");
+			Play.Press(Edit + "RightInfo/Perk_Normal_1/Button_Icon");
+			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+			Play.Press(Edit + "RightInfo/Perk_Normal_2/Button_Icon");
+			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+			Assert.Equal(T("Perk/202/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_2/Label_Name"));
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
+			Play.Until(() => Play.Shown(Lab + "Part_Perk") != null);
+			Assert.Equal(T("Perk/2/Title_Main"), Play.Text(Lab + "Part_Perk/Label_PerkName_Main"));
+			Assert.Equal(new[] { 2, 201, 202 }, new[] { "cat", "fst", "snd" }.Select(x => (int)Play.Me.perkPresets[0][x]));
+
+			// The empty slot after the presets sells a new one for gold.
+			Play.Press(Lab + "Part_Perk/Grid_Item/Item_01");
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(2, Play.Me.perkPresets.Count);
+			Assert.Equal(4000, Play.Me.gold);
+
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Experiment");
+			Play.Press(Lab + "UIL_Experiment_Tab_Potential");
+			Play.Until(() => Play.Shown(Lab + "Part_Potential/Classic/Grid/UIL_Experiment_PotentialItem") != null);
+			Play.Press(Lab + "Part_Potential/Classic/Grid/UIL_Experiment_PotentialItem");
+			Assert.Equal(T("STORE_POTENTIAL_01"), Play.Text(Lab + "Part_Potential/Label_Type"));
+
+			Play.Press(Lab + "UIL_Experiment_Tab_Preset");
+			Play.Until(() => Play.Shown(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Add") != null);
+			Play.Press(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Add");
+			Play.Press("UIL_Experiment_Preset_Popup/Grid_SearchItem/SearchItem_0");
+			Play.Until(() => Play.Shown(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Detail") != null);
+			Assert.Equal(101, (int)Play.Me.navPresetGroups[0]["presets"][0]["item"]);
 		}
 	}
 }

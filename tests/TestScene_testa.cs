@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Neptune.Http;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -14,13 +13,6 @@ public static class TestScene_testa
 		GameServer.GameServerHost.Start();
 		GameDBLoader.Instance.Load();
 		Assert.True(EngineLoop.RunUntil(() => GameDBLoader.Instance.isInitialized, 3000));
-	}
-
-	public static void LoadGameText()
-	{
-		LocalizationDB.SetLanguage(SupportLanguage.English);
-		LocalizationDB.GameTextLoad();
-		Assert.True(EngineLoop.RunUntil(() => LocalizationDB.Dynamic("확인") == "OK", 3000));
 	}
 
 	public static void SignInGuest()
@@ -91,15 +83,6 @@ public static class TestScene_testa
 		foreach (Type component in components)
 			prefab.AddComponent(component);
 		return prefab;
-	}
-
-	public static T Request<T>(HttpRequest request)
-	{
-		T result = default(T);
-		bool done = false;
-		RequestDelegate.request<T>(request, false, (err, res) => { result = res; done = true; });
-		Assert.True(EngineLoop.RunUntil(() => done, 3000));
-		return result;
 	}
 
 	// A message box's labels and buttons, closed as its prefab starts.
