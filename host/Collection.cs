@@ -194,6 +194,12 @@ namespace Host
 				string.Join(" ", new[] { "UserNumber", "DeathLog", "PlayerKill", "WildlifeKill", "PlayerAttackVolume", "WildlifeAttackVolume", "Level", "Attack", "Defense", "Proficiency" }.Select(l => "Selected/Label_" + l)) + ":UILabel") },
 			{ "UIL_Profile_RecentGamesItem_Equipment_Big", new[] { ":AcUIL_ProfileEquipmentItem", "Texture_Icon:UITexture" } },
 			{ "UIL_Profile_RankRecord_Detail", new[] { ":AcUIL_RecordDetailPopup,AcFadeControl", "Sprite_Black Button_Close" } },
+			{ "UIL_Ranking", Layout(":AcUIL_Ranking,AcFadeControl,AcNotchAnchor", TabButtons("Tab_", "League", "Top100"), "Label_NoData:UILabel",
+				"ScrollView:UIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "MyRanking<UIL_Ranking_Item",
+				"LeagueButton:LeagueButton", "LeagueButton/Icon LeagueButton/Number:UISprite", "LeagueButton/Label_League:UILabel", "LeagueButton/Table_RP:UITable",
+				"LeagueButton/Table_RP/Label_RP LeagueButton/Table_RP/Label_PromotionRP:UILabel",
+				"LeagueButton.leagueIcon=LeagueButton/Icon", "LeagueButton.leagueNumber=LeagueButton/Number", "LeagueButton.leagueLabel=LeagueButton/Label_League", "LeagueButton.leagueRP=LeagueButton/Table_RP/Label_RP") },
+			{ "UIL_Ranking_Item", new[] { ":Top100Item,UISprite", "NickNameLabel PointLabel RankIcon/RankNumLabel:UILabel", "RankIcon RankIcon/RankNumSprite Frame:UISprite" } },
 			{ "UIL_CharacterDetail_Recover_Ani_Popup", new[] { ":AcUIL_CharacterDetail_Recover_Ani_Popup,AcFadeControl", "Button_Skip",
 				"Sprite_BloodVessel_Arm Sprite_DeadBlood_Arm:UISprite,AcFadeControl", "Syringe:AcFadeControl", "Syringe/RegenerationSyringe/Sprite_Push:UISprite" } },
 		};

@@ -49,8 +49,8 @@ public class J10_CharacterDetailTests
 			Play.Until(() => Play.Text(Detail + "Stat/Promotion/Button_Promotion/Label_PromotionDesc") == LocalizationDB.Dynamic("진급"));
 			Play.Press(Detail + "Stat/Promotion/Button_Promotion");
 			Play.Until(() => Play.Shown("UIL_CharacterDetail_Promotion_Ani_Popup") != null);
-			Assert.Equal(2, (int)Play.Me.OwnedCharacter(1)["characterGrade"]);
-			Assert.Equal(0, (int)Play.Me.OwnedCharacter(1)["enhanceExp"]);
+			Assert.Equal(2, (int)Play.Me.Character(1)["characterGrade"]);
+			Assert.Equal(0, (int)Play.Me.Character(1)["enhanceExp"]);
 		}
 	}
 }

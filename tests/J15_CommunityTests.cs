@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using GameServer;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J15_CommunityTests
@@ -11,8 +10,7 @@ public class J15_CommunityTests
 	// Another player the server holds, signed in once on a device of their own.
 	static Account Other(string nickname)
 	{
-		var body = new JObject { ["authProvider"] = 0, ["playerId"] = Guid.NewGuid().ToString("N"), ["userNum"] = 0 };
-		Account account = Play.Server.Find((long)JObject.Parse(Play.Server.Answer("POST", "/users/authenticate", null, body.ToString(), out _))["rst"]["user"]["userNum"]);
+		Account account = Play.Server.SignUp((int)AuthProvider.NONE, Guid.NewGuid().ToString("N"));
 		account.nickname = nickname;
 		return account;
 	}

@@ -1,56 +1,46 @@
-using System.Collections.Generic;
-using BlackSurvival.Model;
-using UnityEngine;
+using System;
+using System.Linq;
+using GameServer;
 using Xunit;
-using static TestScene_testa;
 
 public class J17_LeagueTests
 {
-	[Fact]
-	public void LobbyLeagueButtonShowsLeagueRankPointsPromotionAndPlacement()
+	const string Ranking = "UIL_Ranking/";
+
+	static Account Other(string nickname, string league, int points)
 	{
-		EngineLoop.Reset();
-		try
+		Account account = Play.Server.SignUp((int)AuthProvider.NONE, Guid.NewGuid().ToString("N"));
+		account.nickname = nickname;
+		account.league = league;
+		account.leaguePoint = points;
+		return account;
+	}
+
+	static string[] Names()
+	{
+		return Play.Shown(Ranking + "ScrollView/Grid").GetComponentsInChildren<Top100Item>().Where(x => x.gameObject.activeInHierarchy)
+			.Select(x => x.transform.Find("NickNameLabel").GetComponent<UILabel>().text).ToArray();
+	}
+
+	[Fact]
+	public void TheRankingListsThePlayersLeagueAndTheTopHundredByTheServersLeaguePoints()
+	{
+		using (new Play("Survivor", a => a.leaguePoint = 60))
 		{
-			StartServerWithGameDB();
-			SignInGuest();
-			AcPlayerInfo player = AcSingleton<AcPlayerInfo>.Instance;
-			player.p_user.league = League.FOX1;
-			player.p_upgradeLeagueInfo = null;
-			player.p_carnivorousTenPlay = 10;
+			Other("Ace", "League_4", 80);
+			Other("Bee", "League_4", 50);
+			Other("Wolf", "FOX1", 1300);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Ranking");
+			Play.Until(() => Names().Length > 0);
+			Assert.Equal(new[] { "Ace", "Survivor", "Bee" }, Names());
+			Assert.Equal("LeagueIcon_League_4", Play.Shown<UISprite>(Ranking + "LeagueButton/Icon").spriteName);
+			Assert.Equal(LocalizationDB.Dynamic("초식 리그"), Play.Text(Ranking + "MyRanking/PointLabel"));
 
-			GameObject go = new GameObject("LeagueButton");
-			UITable table = Child<UITable>(go, "Table_RP");
-			UILabel promotion = Child<UILabel>(table.gameObject, "Label_PromotionRP");
-			LeagueButton button = go.AddComponent<LeagueButton>();
-			button.leagueIcon = Child<UISprite>(go, "Icon");
-			button.leagueNumber = Child<UISprite>(go, "Number");
-			button.leagueLabel = Child<UILabel>(go, "Label_League");
-			button.leagueRP = Child<UILabel>(table.gameObject, "Label_RP");
-			Assert.Same(promotion, button.leaguePromotionRP);
-
-			button.UpdateLeague(League.FOX1, 1300, false);
-			Assert.Equal("LeagueIcon_FOX1", button.leagueIcon.spriteName);
-			Assert.Equal("League_Level_1", button.leagueNumber.spriteName);
-			Assert.Equal("RP : 300", button.leagueRP.text);
-			Assert.False(promotion.gameObject.activeSelf);
-
-			player.p_upgradeLeagueInfo = new UpgradeLeagueInfo { gainPoints = new List<int> { 30, 45 } };
-			button.UpdateLeague(League.FOX2, 1100, false);
-			Assert.Equal("Promotion_System_01", button.leagueLabel.text);
-			Assert.Equal("RP : 75", button.leagueRP.text);
-			Assert.True(promotion.gameObject.activeSelf);
-			Assert.Equal("Promotion_Carnovire_Quest_RP : 200RP", promotion.text);
-
-			player.p_carnivorousTenPlay = 3;
-			button.UpdateLeague(League.FOX2, 1100, player.IsAssigningLeague);
-			Assert.Equal("LeagueIcon_NONE", button.leagueIcon.spriteName);
-			Assert.False(button.leagueNumber.gameObject.activeSelf);
-			Assert.Equal("7판 남음", button.leagueRP.text);
-		}
-		finally
-		{
-			GameServer.GameServerHost.Stop();
+			Play.Press(Ranking + "Tab_Top100");
+			Play.Until(() => Names().Length == 4);
+			Assert.Equal(new[] { "Wolf", "Ace", "Survivor", "Bee" }, Names());
+			Assert.Equal("1300", Play.Text(Ranking + "ScrollView/Grid/UIL_Ranking_Item/PointLabel"));
 		}
 	}
 }

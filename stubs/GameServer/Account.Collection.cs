@@ -23,13 +23,5 @@ namespace GameServer
         public Dictionary<long, DateTime> friendSince = new Dictionary<long, DateTime>();
         public Dictionary<long, DateTime> requestedAt = new Dictionary<long, DateTime>();
         public JArray invites = new JArray();
-
-        public JObject OwnedCharacter(int characterClass)
-        {
-            foreach (JToken character in characters)
-                if ((int)character["characterClass"] == characterClass)
-                    return (JObject)character;
-            return null;
-        }
     }
 }

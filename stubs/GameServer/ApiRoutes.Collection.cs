@@ -136,6 +136,9 @@ namespace GameServer
                     .FirstOrDefault(x => (int)x["characterClass"] == int.Parse(p.Groups[4].Value))
             }));
 
+            On("GET", "/rankings/league", (p, a, b) => Ok(Rankings(a, x => x.league == a.league)));
+            On("GET", "/rankings/top", (p, a, b) => Ok(Rankings(a, x => true)));
+
             On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
             On("POST", "/navpreset/preset", (p, a, b) =>
             {
@@ -212,6 +215,21 @@ namespace GameServer
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
                     .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories), g.Key, 0)))
+            };
+        }
+
+        // The players of the rankings (of one league, or the first hundred of all) by their league points, and where the
+        // player stands among them.
+        private JObject Rankings(Account account, Func<Account, bool> ranked)
+        {
+            List<Account> order;
+            lock (_accounts)
+                order = _accounts.Where(ranked).OrderByDescending(x => x.leaguePoint).ThenBy(x => x.userNum).ToList();
+            Func<Account, JObject> ranking = x => new JObject { ["rank"] = order.IndexOf(x) + 1, ["league"] = x.league, ["nickname"] = x.nickname, ["rankPoint"] = x.leaguePoint };
+            return new JObject
+            {
+                ["rankings"] = new JArray(order.Take(100).Select(ranking)),
+                ["myRanking"] = order.Contains(account) ? ranking(account) : new JObject { ["rank"] = 0, ["league"] = account.league, ["nickname"] = account.nickname, ["rankPoint"] = account.leaguePoint }
             };
         }
 
@@ -315,7 +333,7 @@ namespace GameServer
             foreach (JToken row in Table("character"))
             {
                 int characterClass = (int)(row["characterClass"] ?? row["characterNum"]);
-                JObject character = (JObject)account.OwnedCharacter(characterClass)?.DeepClone() ?? new JObject
+                JObject character = (JObject)account.Character(characterClass)?.DeepClone() ?? new JObject
                 {
                     ["characterNum"] = 0, ["characterClass"] = characterClass, ["characterGrade"] = "NONE", ["enhanceExp"] = 0,
                     ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "NONE"
@@ -327,7 +345,7 @@ namespace GameServer
             return all;
         }
 
-        private int MaxExp(JObject character)
+        private int MaxExp(JToken character)
         {
             JToken grade = Table("characterGrade").ElementAtOrDefault((int)character["characterGrade"]);
             return grade == null ? 0 : (int)grade["p_maxExp"];
@@ -336,7 +354,7 @@ namespace GameServer
         // Adaptation bought with gold: the server keeps no exp tickets, so each one used is bought at the product's price.
         private JObject Enhance(Account account, int characterClass, int amount)
         {
-            JObject character = account.OwnedCharacter(characterClass);
+            JToken character = account.Character(characterClass);
             JToken product = Table("product").FirstOrDefault(x => (string)x["goods"]?["goodsType"] == "INSTANT" && (string)x["goods"]["subType"] == "CHARACTER_EXP_25");
             if (character == null || product == null || amount <= 0)
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not enhanceable");
@@ -351,7 +369,7 @@ namespace GameServer
         // Promotion: a character whose adaptation is full goes up a grade and starts the next one empty.
         private JObject Promote(Account account, int characterClass)
         {
-            JObject character = account.OwnedCharacter(characterClass);
+            JToken character = account.Character(characterClass);
             if (character == null || (int)character["characterGrade"] >= 5 || (int)character["enhanceExp"] < MaxExp(character))
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not promotable");
             character["characterGrade"] = (int)character["characterGrade"] + 1;

@@ -20,6 +20,7 @@ public enum AcE_TOOGLE_GROUP
 	L_GameReady,
 	L_Profile_League,
 	L_Profile_Record,
+	L_Ranking,
 	L_Setting,
 	L_Shop,
 	L_TournamentRank,
