@@ -17,6 +17,9 @@ namespace GameServer
         public JArray perkPresets;
         public JArray navPresetGroups;
 
+        // The player's labs (LabGoods rows: labNum, labType, bgSubType, labComponentList): the lobby's own and the avatar labs.
+        public JArray labs;
+
         // When the player last signed in, since when each friend is one, when each friend request it sent was sent, and the
         // invitations to a waiting room it received (RequestInformation rows of GAME_INVITE).
         public DateTime lastLogin;

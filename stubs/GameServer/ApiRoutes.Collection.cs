@@ -139,6 +139,36 @@ namespace GameServer
             On("GET", "/rankings/league", (p, a, b) => Ok(Rankings(a, x => x.league == a.league)));
             On("GET", "/rankings/top", (p, a, b) => Ok(Rankings(a, x => true)));
 
+            On("GET", @"/lab/all/(\d+)", (p, a, b) => Ok(new JObject { ["labList"] = Labs(a) }));
+            On("GET", @"/lab/main/(\d+)", (p, a, b) =>
+            {
+                JToken lab = Labs(a).FirstOrDefault(x => (long)x["labNum"] == long.Parse(p.Groups[1].Value));
+                if (lab == null)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "no such lab");
+                lab.Remove();
+                a.labs.Insert(0, lab);
+                return Ok(new JObject { ["labList"] = a.labs });
+            });
+            On("GET", @"/lab/new/(\d+)", (p, a, b) => Buy(a, "ALE001", () =>
+            {
+                var lab = new JObject { ["labNum"] = Labs(a).Max(x => (long)x["labNum"]) + 1, ["labType"] = "AVATAR", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray() };
+                a.labs.Add(lab);
+                return new JObject { ["labInfo"] = lab };
+            }));
+            // A lab keeps the background and the furniture and avatars the player holds.
+            On("POST", @"/lab/set/(\d+)", (p, a, b) =>
+            {
+                JToken lab = Labs(a).FirstOrDefault(x => (long)x["labNum"] == long.Parse(p.Groups[1].Value));
+                string background = (string)b["bgSubType"];
+                if (lab == null || background != "BASIC" && a.InvenGoods("BACKGROUND", background) == null)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not held");
+                // The client numbers a component's goods type; what it names is held when the inventory holds its kind.
+                var components = new JArray(((JArray)b["labComponentList"] ?? new JArray()).Where(x => a.inven.Any(held => (string)held["subType"] == (string)x["subType"])));
+                lab["bgSubType"] = background;
+                lab["labComponentList"] = components;
+                return Ok(new JObject { ["labList"] = a.labs });
+            });
+
             On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
             On("POST", "/navpreset/preset", (p, a, b) =>
             {
@@ -216,6 +246,14 @@ namespace GameServer
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
                     .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories), g.Key, 0)))
             };
+        }
+
+        private static JArray Labs(Account account)
+        {
+            return account.labs ?? (account.labs = new JArray(new JObject
+            {
+                ["labNum"] = account.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray()
+            }));
         }
 
         // The players of the rankings (of one league, or the first hundred of all) by their league points, and where the

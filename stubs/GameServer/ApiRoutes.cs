@@ -59,7 +59,7 @@ namespace GameServer
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
                 ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
-                ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
+                ["labList"] = Labs(a)
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));

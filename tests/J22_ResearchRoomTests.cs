@@ -1,0 +1,55 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class J22_ResearchRoomTests
+{
+	const string Room = "UIL_ResearchRoom/", Viewer = "UIL_ResearchRoom/Anchor_L/ResearchRoomItemViewer/";
+
+	static string[] Names()
+	{
+		return Play.Shown(Viewer + "ScrollView/Grid").GetComponentsInChildren<AcUIL_BackgroundViewerItem>().Where(x => x.gameObject.activeInHierarchy)
+			.Select(x => x.transform.Find("Label_Name").GetComponent<UILabel>().text).ToArray();
+	}
+
+	[Fact]
+	public void ABackgroundBoughtInTheResearchRoomAndFurniturePlacedOnItAreKeptInTheServersLab()
+	{
+		using (new Play("Survivor", a =>
+		{
+			a.gem = 1000;
+			a.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "FURNITURE", ["subType"] = "DESK", ["amount"] = 1 });
+		}))
+		{
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Press("UIL_Lobby/Btn_Laboratory");
+			Assert.Equal("off", Play.Text(Room + "NaviBar/desc"));
+			Play.Press(Room + "NaviBar/Character");
+			Assert.Equal("on", Play.Text(Room + "NaviBar/desc"));
+
+			Play.Press(Room + "NaviBar/Background");
+			Assert.Equal(new[] { "BASIC", "LAB", "NIGHT" }.Select(x => LocalizationDB.Dynamic("GoodsName/BACKGROUND/" + x)), Names());
+			Assert.NotNull(Play.Shown(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)1/Lock"));
+			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)1");
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(700, Play.Me.gem);
+			Play.Press("UIG_MessageBox/Button_Cancel");
+
+			// The bought background comes first and is no longer locked; choosing it sets the lab's background.
+			Play.Until(() => Names()[0] == LocalizationDB.Dynamic("GoodsName/BACKGROUND/LAB"));
+			Assert.Null(Play.Shown(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0/Lock"));
+			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0");
+			Play.Until(() => (string)Play.Me.labs[0]["bgSubType"] == "LAB");
+			Play.Press(Viewer + "Btn_Close");
+
+			Play.Press(Room + "NaviBar/Furniture");
+			Assert.Equal(new[] { LocalizationDB.Dynamic("Furniture/Name/1") }, Names());
+			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0");
+			Assert.NotNull(Play.Shown(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0/Selected"));
+			Play.Press(Viewer + "Btn_Close");
+			Play.Until(() => ((JArray)Play.Me.labs[0]["labComponentList"]).Count == 1);
+			Assert.Equal("DESK", (string)Play.Me.labs[0]["labComponentList"][0]["subType"]);
+		}
+	}
+}
