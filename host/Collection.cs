@@ -193,6 +193,13 @@ namespace Host
 				"Selected:AcUIL_ProfileRecentItemExtension", "Selected/Equipment/Label Selected/Bag/Label:UILabel", "Selected/Grid_Equipment_Big Selected/Grid_Bag_Big:UIGrid",
 				string.Join(" ", new[] { "UserNumber", "DeathLog", "PlayerKill", "WildlifeKill", "PlayerAttackVolume", "WildlifeAttackVolume", "Level", "Attack", "Defense", "Proficiency" }.Select(l => "Selected/Label_" + l)) + ":UILabel") },
 			{ "UIL_Profile_RecentGamesItem_Equipment_Big", new[] { ":AcUIL_ProfileEquipmentItem", "Texture_Icon:UITexture" } },
+			{ "UIL_SeasonalReview", Layout(":AcUIL_SeasonReviewPopup,AcFadeControl", "Sprite_Black Button_Close", SkinAt("SkinRenderer"), "Title/Label:UILabel",
+				string.Join(" ", Enumerable.Range(1, 5).Select(i => "Graph/Label_0" + i)) + " Guide_01/Label Guide_02/Label:UILabel", "TopRight/Tip", "TopRight/TipLabel/Label:UILabel",
+				"TopRight/DetailView/Box:AcUIL_ProfileLeagueHistory", "TopRight/DetailView/Button/Label:UILabel",
+				string.Join(" ", new[] { "Level", "Mastery", "AliveTime", "Damage", "KillMob" }.SelectMany(c => new[] { "TopRight/DetailView/Box/Label_League_" + c, "TopRight/DetailView/Box/Label_My_" + c })) + ":UILabel",
+				string.Join(" ", new[] { "Box_01/Category", "Box_01/Data", "Box_02/Category", "Box_02/Data", "Box_03/Category", "Box_03/Data_01", "Box_03/Data_02" }
+					.SelectMany(b => Enumerable.Range(1, 5).Select(i => b + "/Label_0" + i))) + ":UILabel", "NaviBar/BTN_Back NaviBar/BTN_Home") },
+			{ "UIL_RadarChart", new[] { ":RadarChart", string.Join(" ", Enumerable.Range(0, 5).Select(i => "Texture_" + i)) + ":UITexture" } },
 			{ "UIL_Profile_RankRecord_Detail", new[] { ":AcUIL_RecordDetailPopup,AcFadeControl", "Sprite_Black Button_Close" } },
 			{ "UIL_Ranking", Layout(":AcUIL_Ranking,AcFadeControl,AcNotchAnchor", TabButtons("Tab_", "League", "Top100"), "Label_NoData:UILabel",
 				"ScrollView:UIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "MyRanking<UIL_Ranking_Item",
