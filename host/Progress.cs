@@ -27,6 +27,12 @@ namespace Host
 				Under(at + "/", "Label_Rank", "Label_Progress") + ":UILabel", at + "/Slider_Progress:UISlider", Under(at + "/", "Sprite_Clear", "Sprite_RedDot") };
 		}
 
+		// A pass reward: its icon, amount and whether it is reached, received or paid.
+		static string[] PassReward(string at, string type)
+		{
+			return new[] { at + ":" + type, at + "/Sprite_Icon:UISprite", at + "/Texture_Icon:UITexture", at + "/Label_Amount:UILabel", Under(at + "/", "Lock", "Received", "Paid") };
+		}
+
 		static readonly Dictionary<string, string[]> ProgressPrefabs = new Dictionary<string, string[]>
 		{
 			{ "UIL_Quest", new[] { ":AcUIL_Quest,AcFadeControl,AcNotchAnchor", "Title",
@@ -48,6 +54,31 @@ namespace Host
 			{ "UIL_Quest_Aglaia_Item", new[] { ":AcUIL_QuestAglaia_Item", "Label_Rank Label_Difficulty:UILabel" }.Concat(QuestItem)
 				.Concat(Enumerable.Range(1, 5).Select(i => "Anchor_Difficulty/Difficulty_" + i + "/Sprite_Difficulty")).Concat(new[] { "Anchor_Difficulty/Btn_Refresh:AcUIButton" }).ToArray() },
 			{ "UIL_Quest_Help_Popup", new[] { ":AcUIL_Quest_Help_Popup,AcFadeControl", "Label_Title:UILabel", "Button_Close" } },
+			{ "UIL_AglaiaPass_Archives", new[] { ":AcUIL_AglaiaPassArchive,AcFadeControl,AcNotchAnchor", "Texture_Bg:UITexture", "Label_Title:UILabel",
+				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
+			{ "UIL_AglaiaPass_Archive_Item", new[] { ":UITexture,AcUIButton,AcUIL_AglaiaPassArchiveItem", "Sprite_Selected", "Label_Title:UILabel",
+				Under("Condition/", "Sprite_Bg_Clear", "Sprite_Clear", "Sprite_Bg_Expiration", "Sprite_Expiration"), "Condition/Label_Time:UILabel,AcUIL_ExpiredTimeLabel" } },
+			{ "UIL_AglaiaPass_Popup", new[] { ":AcUIL_AglaiaPassArchivePopup,AcFadeControl,UIPanel", "Texture_Skin:UITexture", "Label_Title Label_Desc Label_Info Label_Name Button_Action/Label:UILabel", "Button_Close" } },
+			{ "UIL_AglaiaPass", new[] { ":AcUIL_AglaiaPassDetail,AcFadeControl,AcNotchAnchor", "Compensation:AcUIL_AglaiaPassCompensation",
+				"Compensation/Panel_Level:Animator", "Compensation/Panel_Level/Label_CurrentLv Compensation/Panel_Level/Label_NextLv Compensation/Special/Label_Lv:UILabel" }
+				.Concat(PassReward("Compensation/Special/Btn_FreeItem", "AcUIL_AglaiaPassReward")).Concat(PassReward("Compensation/Special/Btn_BSItem", "AcUIL_AglaiaPassPaidReward")).Concat(new[] {
+				"Compensation/ApassInfo/Sprite_Condition:UISprite", "Compensation/ApassInfo/Label_Time:UILabel,AcUIL_ExpiredTimeLabel", "Compensation/ApassInfo/Label_Desc:UILabel",
+				"Compensation/ApassInfo/Slider_Progress:UISlider", Under("Compensation/ApassInfo/", "Bg_01", "Bg_02", "UIL_AglaiaPass_StepUpEffect"),
+				Under("Compensation/", "ApassInfo/Btn_Point/Label", "ApassInfo/Btn_ReceiveAll/Label", "Button_BS/Label", "Sprite_FreeBg/Label", "Sprite_BSBg/Label") + ":UILabel",
+				"Compensation/ScrollView:AcUIScrollView,UIPanel", "Compensation/ScrollView.movement=Horizontal", "Compensation/ScrollView/WrapContent:UIGrid,AcUIWrapContent",
+				"Compensation/ScrollView/WrapContent.maxPerLine=1", "Compensation/ScrollView/WrapContent.itemSize=200" }).ToArray() },
+			{ "UIL_AglaiaPass_Item", new[] { ":AcUIL_AglaiaPassItem", "Label_Step:UILabel", "Sprite_Selected" }
+				.Concat(PassReward("Btn_FreeItem", "AcUIL_AglaiaPassReward")).Concat(PassReward("Btn_BSItem", "AcUIL_AglaiaPassPaidReward")).ToArray() },
+			{ "UIL_AglaiaPass_Item_Popup", new[] { ":AcUIL_AglaiaPassItemReviewPopup,AcFadeControl,UIPanel", "Button_Close" } },
+			{ "UIL_AglaiaPass_LevelPurchase", new[] { ":AcUIL_AglaiaPassPaidPopup,AcFadeControl,UIPanel", "Label_Level Label_Count Label_Price:UILabel", "Btn_Minus Btn_Plus Btn_Purchase Button_Close" } },
+			{ "UIL_AglaiaPass_BSPassPurchase", new[] { ":AcUIL_AglaiaPassBSPassPopup,AcFadeControl,UIPanel", "Btn_Close" }
+				.Concat(new[] { "BSPass", "BSPass++" }.SelectMany(pass => new[] {
+					Under(pass + "/", "Label_BSPass", "Label_Shadow", "Label_Desc_01", "Label_Desc_02", "Label_Desc_03") + ":UILabel", pass + "/Btn_Purchase",
+					Under(pass + "/", "Goods/GoodsItem", "Assets/AssetItem") + ":AcUIL_AglaiaPassRewardItem",
+					Under(pass + "/", "Goods/GoodsItem/Sprite_Icon", "Assets/AssetItem/Sprite_Icon") + ":UISprite", Under(pass + "/", "Goods/GoodsItem/Texture_Icon", "Assets/AssetItem/Texture_Icon") + ":UITexture",
+					Under(pass + "/", "Goods/GoodsItem/Label_Amount", "Assets/AssetItem/Label_Amount") + ":UILabel" })).ToArray() },
+			{ "UIL_AglaiaPass_Story_Popup", new[] { ":AcUIL_AglaiaPassStoryPopup,AcFadeControl,UIPanel", "Label_Title Label_SubTitle Label_Desc:UILabel", "Button_Close" } },
+			{ "UIL_AglaiaPass_Story", new[] { ":AcUIL_AglaiaPassStoryArchivePopup,AcFadeControl,UIPanel", "Button_Close" } },
 			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl,UIPanel", "Texture_Notice:UITexture", "Label_Page:UILabel", "NoData", "Btn_Prev Btn_Next Button_Close",
 				"NoticeTextureLoader:AcNoticeTextureLoader" } },
 			{ "UIL_MailBox", new[] { ":AcUIL_MailBox,AcFadeControl,AcNotchAnchor", "ScrollView:UIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "NoData",

@@ -1,50 +1,67 @@
-using System;
-using BlackSurvival.Model;
-using UnityEngine;
+using System.Linq;
 using Xunit;
-using static TestScene_testa;
 
 public class J19_AglaiaPassTests
 {
-	static AcUIL_AglaiaPassArchiveItem Item(AcArchiveItemInfo info)
-	{
-		GameObject go = Build(new GameObject("ArchiveItem"), ":UITexture,AcUIButton", "Sprite_Selected", "Label_Title:UILabel",
-			"Condition/Sprite_Bg_Clear", "Condition/Sprite_Clear", "Condition/Sprite_Bg_Expiration", "Condition/Sprite_Expiration",
-			"Condition/Label_Time:UILabel,AcUIL_ExpiredTimeLabel", ":AcUIL_AglaiaPassArchiveItem");
-		AcUIL_AglaiaPassArchiveItem item = go.GetComponent<AcUIL_AglaiaPassArchiveItem>();
-		item.Init();
-		item.SetData(info);
-		return item;
-	}
+	const string Detail = "UIL_AglaiaPass/Compensation/";
 
-	static bool Shown(AcUIL_AglaiaPassArchiveItem item, string path)
+	// The pass step row showing this step.
+	static string Step(int step)
 	{
-		return item.transform.Find(path).gameObject.activeSelf;
+		return Enumerable.Range(0, 10).Select(i => Detail + "ScrollView/WrapContent/UIL_AglaiaPass_Item(Clone)" + i)
+			.First(p => Play.Shown(p) != null && Play.Text(p + "/Label_Step") == step.ToString());
 	}
 
 	[Fact]
-	public void ArchiveEpisodesShowClearedRunningAndExpiredPasses()
+	public void AnEpisodeOpensFromTheArchiveItsQuestPointsReachAStepWhoseRewardIsClaimedAndTheBsPassIsBoughtWithMemory()
 	{
-		EngineLoop.Reset();
-		AcSingleton<AcResourceManager>.Instance.Init();
-		AcSingleton<AcAglaiaPassManager>.Instance.p_activeAglaiaPass = new AglaiaPassProgress { episode = 2, status = 1, expireDtm = DateTime.Now.AddDays(2).AddHours(5).AddMinutes(30) };
+		using (new Play())
+		{
+			Play.Me.AddAsset("EXPERIMENT_MEMORY", 300);
+			Play.Press("UIL_Lobby/Btn_APass/Btn_APass");
+			string episode1 = "UIL_AglaiaPass_Archives/ScrollView/Grid/UIL_AglaiaPass_Archive_Item(Clone)0";
+			Play.Until(() => Play.Shown(episode1) != null);
+			Assert.Equal(LocalizationDB.Dynamic("Goods/AGLAIA_PASS/1/Name"), Play.Text(episode1 + "/Label_Title"));
+			Play.Press(episode1);
+			Play.Press("UIL_AglaiaPass_Popup/Button_Action");
+			Play.Until(() => Play.Shown(Detail + "Panel_Level") != null && Play.Text(Detail + "Panel_Level/Label_CurrentLv") == "0");
+			Assert.Equal(1, (int)Play.Me.ActivePass()["episode"]);
 
-		AcUIL_AglaiaPassArchiveItem cleared = Item(new AcArchiveItemInfo(1, null, new Notice(), new AglaiaPassProgress { episode = 1, status = 1, expireDtm = DateTime.Now.AddDays(-3) }, true));
-		Assert.True(Shown(cleared, "Condition/Sprite_Bg_Clear") && Shown(cleared, "Condition/Sprite_Clear"));
-		Assert.False(Shown(cleared, "Condition/Sprite_Bg_Expiration") || Shown(cleared, "Sprite_Selected"));
+			// The pass's quests: logging in today is worth a step.
+			Play.Press(Detail + "ApassInfo/Btn_Point");
+			string login = "UIL_Quest/Part_Aglaia/Info/ScrollView/Grid/UIL_Quest_Aglaia_Item(Clone)1";
+			Play.Until(() => Play.Shown(login) != null);
+			Assert.Equal(LocalizationDB.Dynamic("Quest/Desc/401"), Play.Text(login + "/Label_Quest"));
+			Play.Press(login + "/Btn_Receive");
+			Play.Until(() => (int)Play.Me.ActivePass()["point"] == 100);
+			Play.Press("UIL_Quest/Part_Aglaia/Info/Btn_ApassInfo");
+			Play.Until(() => Play.Shown(Detail + "Panel_Level") != null && Play.Text(Detail + "Panel_Level/Label_CurrentLv") == "1");
 
-		AcUIL_AglaiaPassArchiveItem running = Item(new AcArchiveItemInfo(2, null, new Notice(), AcSingleton<AcAglaiaPassManager>.Instance.p_activeAglaiaPass, false));
-		Assert.True(Shown(running, "Sprite_Selected") && Shown(running, "Condition/Sprite_Bg_Clear"));
-		Assert.False(Shown(running, "Condition/Sprite_Clear") || Shown(running, "Condition/Sprite_Expiration"));
-		EngineLoop.Step();
-		Assert.Equal("2일 5시간", running.transform.Find("Condition/Label_Time").GetComponent<UILabel>().text);
+			Play.Press(Step(1) + "/Btn_FreeItem");
+			Play.Until(() => Play.Shown(Step(1) + "/Btn_FreeItem/Received") != null);
+			Assert.Equal(200, Play.Me.gold);
+			Assert.Null(Play.Shown(Step(1) + "/Btn_BSItem/Received"));
 
-		AcUIL_AglaiaPassArchiveItem expired = Item(new AcArchiveItemInfo(3, null, new Notice(), new AglaiaPassProgress { episode = 3, status = 0, expireDtm = DateTime.Now.AddHours(-1) }, false));
-		Assert.True(Shown(expired, "Condition/Sprite_Bg_Expiration") && Shown(expired, "Condition/Sprite_Expiration"));
-		Assert.False(Shown(expired, "Condition/Sprite_Bg_Clear") || Shown(expired, "Sprite_Selected"));
-		Assert.Equal(string.Empty, expired.transform.Find("Condition/Label_Time").GetComponent<UILabel>().text);
+			Play.Press(Detail + "Button_BS");
+			Play.Press("UIL_AglaiaPass_BSPassPurchase/BSPass/Btn_Purchase");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown<UISprite>(Detail + "ApassInfo/Sprite_Condition").spriteName == "AP_BSBg");
+			Assert.True((bool)Play.Me.ActivePass()["paid"]);
+			Assert.Equal(0, Play.Me.Asset("EXPERIMENT_MEMORY"));
+			Play.Press(Step(1) + "/Btn_BSItem");
+			Play.Until(() => Play.Me.gem == 20);
 
-		AcUIL_AglaiaPassArchiveItem unopened = Item(new AcArchiveItemInfo(4, null, null, null, false));
-		Assert.False(Shown(unopened, "Condition"));
+			// With the BS pass, levels are bought with memory.
+			Play.Me.AddAsset("EXPERIMENT_MEMORY", 200);
+			System.Threading.Thread.Sleep(500); // a button takes one press each half second
+			Play.Press(Detail + "Button_BS");
+			Assert.Equal("Lv.1 → Lv.2", Play.Text("UIL_AglaiaPass_LevelPurchase/Label_Level"));
+			Play.Press("UIL_AglaiaPass_LevelPurchase/Btn_Plus");
+			Assert.Equal("200", Play.Text("UIL_AglaiaPass_LevelPurchase/Label_Price"));
+			Play.Press("UIL_AglaiaPass_LevelPurchase/Btn_Purchase");
+			Play.Until(() => Play.Shown("UIL_AglaiaPass_LevelPurchase") == null);
+			Assert.Equal(300, (int)Play.Me.ActivePass()["point"]);
+			Assert.Equal(0, Play.Me.Asset("EXPERIMENT_MEMORY"));
+		}
 	}
 }

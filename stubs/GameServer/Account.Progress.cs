@@ -11,6 +11,9 @@ namespace GameServer
     {
         public JArray quests;
         public JArray mails;
+        public readonly JArray passes = new JArray();
+        public readonly JArray passRewards = new JArray();
+        public readonly List<string> stories = new List<string>();
         public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
 
         public long Asset(string type)
@@ -79,7 +82,12 @@ namespace GameServer
         // The pass episode the player is running now, if any.
         public JObject ActivePass()
         {
-            return null;
+            return (JObject)passes.FirstOrDefault(x => (int)x["status"] == 1 && (DateTime)x["expireDtm"] > DateTime.Now);
+        }
+
+        public JObject Pass(int episode)
+        {
+            return (JObject)passes.FirstOrDefault(x => (int)x["episode"] == episode);
         }
 
         public JObject NewQuest(JToken row)

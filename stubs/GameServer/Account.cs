@@ -30,7 +30,8 @@ namespace GameServer
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
                 ["gold"] = gold, ["gem"] = gem, ["activeCharacterNum"] = activeCharacterNum,
-                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4"
+                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4",
+                ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = Asset("TOURNAMENT_TICKET")
             };
         }
 

@@ -12,6 +12,11 @@ namespace GameServer
         // The client's ErrorType numbers of the errors these routes answer with.
         private const int QUEST_ALREADY_REWARDED = 72;
         private const int NO_GOODS_EXIST = 53;
+        private const int ALREADY_OWN_PERSIST_GOODS = 4;
+        private const int RACK_OF_EXPERIMENT_MEMORY = 76;
+
+        // AcE_AGLAIA_PASS_STATUS.ACTIVE
+        private const int PASS_ACTIVE = 1;
         private const int QUEST_NOT_CLEARED = 71; // PURCHASE_CONDITION_NOT_SATISFIED
 
         // The client's QuestRenewalType in its order.
@@ -90,6 +95,72 @@ namespace GameServer
                 mail.Remove();
                 return Ok(new JObject());
             }));
+            On("GET", @"/aglaiaPass/(\d+)/progress/(\d+)", (p, a, b) =>
+            {
+                JObject pass = a.Pass(int.Parse(p.Groups[2].Value));
+                return pass == null ? Error(NO_GOODS_EXIST, "episode not opened")
+                    : Ok(new JObject { ["aglaiaPassProgress"] = pass, ["aglaiaPassRewardList"] = PassRewards(a, (int)pass["episode"]) });
+            });
+            On("POST", @"/aglaiaPass/(\d+)/progress/(\d+)", (p, a, b) =>
+            {
+                int episode = int.Parse(p.Groups[2].Value);
+                if (a.ActivePass() != null || a.Pass(episode) != null || !Table("aglaiaPass").Any(r => (int)r["episode"] == episode))
+                    return Error(ALREADY_OWN_PERSIST_GOODS, "episode already opened or another running");
+                var pass = new JObject { ["episode"] = episode, ["point"] = 0, ["paid"] = false, ["status"] = PASS_ACTIVE, ["expireDtm"] = DateTime.Today.AddDays(30) };
+                a.passes.Add(pass);
+                a.Quests(Table("quest"));
+                return Ok(new JObject { ["aglaiaPassProgress"] = pass });
+            });
+            On("PUT", @"/aglaiaPass/progress/(\d+)/status/(\d+)", (p, a, b) => PassChange(a, p, pass =>
+            {
+                int status = int.Parse(p.Groups[2].Value);
+                if (status == PASS_ACTIVE && a.ActivePass() != null && a.ActivePass() != pass)
+                    return Error(ALREADY_OWN_PERSIST_GOODS, "another episode is running");
+                pass["status"] = status;
+                return null;
+            }));
+            On("PUT", @"/aglaiaPass/progress/(\d+)/paid/(\w+)", (p, a, b) => PassChange(a, p, pass =>
+            {
+                JToken ticket = Table("product").FirstOrDefault(x => (string)x["goods"]["goodsType"] == "AGLAIA_PASS"
+                    && (string)x["goods"]["subType"] == pass["episode"] + (p.Groups[2].Value == "true" ? "_PREMIUM" : ""));
+                if (ticket == null || (bool)pass["paid"])
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+                JObject refused = Charge(a, ticket, 1);
+                if (refused != null)
+                    return refused;
+                pass["paid"] = true;
+                a.Count(Table("quest"), "AGLAIA_PAID");
+                return null;
+            }));
+            On("PUT", @"/aglaiaPass/progress/(\d+)/point/(\d+)/(\w+)", (p, a, b) => PassChange(a, p, pass =>
+            {
+                int max = Table("aglaiaPass").Where(r => (int)r["episode"] == (int)pass["episode"]).Max(r => (int)r["point"]);
+                int levels = (Math.Min(max, (int)pass["point"] + int.Parse(p.Groups[2].Value)) - (int)pass["point"] + 99) / 100;
+                JToken level = Table("product").FirstOrDefault(x => (string)x["goods"]["goodsType"] == "AGLAIA_PASS" && (string)x["goods"]["subType"] == "LEVEL");
+                if (level == null || levels <= 0)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+                JObject refused = Charge(a, level, levels);
+                if (refused != null)
+                    return refused;
+                pass["point"] = Math.Min(max, (int)pass["point"] + levels * 100);
+                return null;
+            }));
+            On("POST", @"/aglaiaPass/reward/(\d+)/(\d+)/(\w+)", (p, a, b) =>
+            {
+                int episode = int.Parse(p.Groups[1].Value), step = int.Parse(p.Groups[2].Value);
+                bool paid = p.Groups[3].Value == "true";
+                JToken row = Table("aglaiaPass").FirstOrDefault(r => (int)r["episode"] == episode && (int)r["step"] == step && ((bool?)r["paid"] ?? false) == paid);
+                if (row == null || !Reachable(a, row) || Received(a, row))
+                    return Error(NO_GOODS_EXIST, "reward not available");
+                return Ok(new JObject { ["aglaiaPassReward"] = Receive(a, row) });
+            });
+            On("POST", @"/aglaiaPass/reward/(\d+)/available", (p, a, b) =>
+            {
+                int episode = int.Parse(p.Groups[1].Value);
+                foreach (JToken row in Table("aglaiaPass").Where(r => (int)r["episode"] == episode && Reachable(a, r) && !Received(a, r)).ToList())
+                    Receive(a, row);
+                return Ok(new JObject { ["aglaiaPassProgress"] = a.Pass(episode), ["aglaiaPassRewardList"] = PassRewards(a, episode) });
+            });
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
         }
 
@@ -97,6 +168,52 @@ namespace GameServer
         {
             JToken mail = account.Mails().FirstOrDefault(m => (long)m["mailNum"] == long.Parse(path.Groups[1].Value));
             return mail == null ? Error(NO_GOODS_EXIST, "no such mail") : change(mail);
+        }
+
+        private JArray PassRewards(Account account, int episode)
+        {
+            return new JArray(account.passRewards.Where(r => (int)r["episode"] == episode));
+        }
+
+        private JObject PassChange(Account account, System.Text.RegularExpressions.Match path, Func<JObject, JObject> change)
+        {
+            JObject pass = account.Pass(int.Parse(path.Groups[1].Value));
+            if (pass == null)
+                return Error(NO_GOODS_EXIST, "episode not opened");
+            return change(pass) ?? Ok(new JObject { ["aglaiaPassProgress"] = pass });
+        }
+
+        // A step's reward is reached when the episode's points reach it; a paid one also needs the paid pass.
+        private static bool Reachable(Account account, JToken row)
+        {
+            JObject pass = account.Pass((int)row["episode"]);
+            return pass != null && (int)pass["point"] >= (int)row["point"] && (!((bool?)row["paid"] ?? false) || (bool)pass["paid"]);
+        }
+
+        private static bool Received(Account account, JToken row)
+        {
+            return account.passRewards.Any(r => (int)r["episode"] == (int)row["episode"] && (int)r["step"] == (int)row["step"] && (bool)r["paid"] == ((bool?)row["paid"] ?? false));
+        }
+
+        private JObject Receive(Account account, JToken row)
+        {
+            var reward = new JObject { ["episode"] = row["episode"], ["step"] = row["step"], ["paid"] = (bool?)row["paid"] ?? false };
+            account.passRewards.Add(reward);
+            Give(account, row["goods"]);
+            return reward;
+        }
+
+        // Takes a product's price times count in its currency, or answers why not.
+        private JObject Charge(Account account, JToken product, int count)
+        {
+            string method = (string)product["purchaseMethod"];
+            long price = (long)product["price"] * count;
+            if (method == "IAP" || method == "CASH")
+                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+            if (account.Asset(method) < price)
+                return Error(method == "GEM" ? ErrorCodes.RACK_OF_GEM : method == "GOLD" ? ErrorCodes.RACK_OF_GOLD : RACK_OF_EXPERIMENT_MEMORY, "not enough " + method);
+            account.AddAsset(method, -price);
+            return null;
         }
 
         // The quest's reward goes to the account and the quest is done.
@@ -119,6 +236,10 @@ namespace GameServer
             string type = (string)goods["goodsType"];
             if (type == "ASSET")
                 account.AddAsset((string)goods["subType"], (long)goods["amount"]);
+            else if (type == "AGLAIA_PASS" && account.ActivePass() is JObject pass)
+                pass["point"] = Math.Min(Table("aglaiaPass").Where(r => (int)r["episode"] == (int)pass["episode"]).Max(r => (int)r["point"]), (int)pass["point"] + (int)goods["amount"]);
+            else if (type == "AGLAIA_PASS_STORY" && !account.stories.Contains((string)goods["subType"]))
+                account.stories.Add((string)goods["subType"]);
         }
     }
 }

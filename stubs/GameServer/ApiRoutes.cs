@@ -59,11 +59,11 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = new JArray(),
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray() }));
-            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
+            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
             On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
             On("GET", "/users/freeBpRoulette", (p, a, b) => Ok(new JObject { ["remainTime"] = 0 }));

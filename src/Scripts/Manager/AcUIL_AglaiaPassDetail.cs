@@ -14,6 +14,12 @@ public class AcUIL_AglaiaPassDetail : AcUIScene
     public override void _ChangeScene(AcE_UI_PART partType)
     {
         AcSingleton<AcAglaiaPassManager>.Instance.OnRefreshScene += SetData;
+        // 패스를 살 기억(재화)은 서버의 값으로 보여준다.
+        UserApi.RequestModify(res =>
+        {
+            AcSingleton<AcPlayerInfo>.Instance.UpdateUserData(res.user);
+            AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh();
+        });
     }
 
     public override void _CloseScene()

@@ -91,6 +91,13 @@ public class AcUIL_Quest : AcUIScene
         List<QuestProgress> daily = quests.FindAll(x => x.renewalType == QuestRenewalType.DAILY || x.renewalType == QuestRenewalType.DAILY_EVENT);
         List<QuestProgress> weekly = quests.FindAll(x => x.renewalType == QuestRenewalType.WEEKLY);
         List<QuestProgress> aglaia = quests.FindAll(x => x.renewalType == QuestRenewalType.AGLAIA_PASS);
+        AglaiaPassProgress activePass = AcSingleton<AcAglaiaPassManager>.Instance.p_activeAglaiaPass;
+        p_partAglaia.p_isActiveApass = activePass != null;
+        // 퀘스트 화면이 보여주는 진행: 보상을 받으면 매니저의 진행과 따로 포인트를 더한다.
+        p_partAglaia.p_aPassProgress = activePass == null ? new AglaiaPassProgress() : new AglaiaPassProgress
+        {
+            episode = activePass.episode, point = activePass.point, paid = activePass.paid, status = activePass.status, expireDtm = activePass.expireDtm
+        };
         p_partDaily.SetData(daily);
         p_partWeekly.SetData(weekly);
         p_partAglaia.SetData(aglaia);

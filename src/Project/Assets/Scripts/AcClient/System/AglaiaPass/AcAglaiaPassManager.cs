@@ -144,6 +144,7 @@ public class AcAglaiaPassManager : AcSingleton<AcAglaiaPassManager>
 
             this.p_activeAglaiaPass = res.aglaiaPassProgress;
             _aglaiaPassProgressDic[episode] = res.aglaiaPassProgress;
+            AcSingleton<AcLobbyQuestManager>.Instance.ResetQuestList();
             callback?.Invoke(res.aglaiaPassProgress, null);
         });
     }
