@@ -29,9 +29,10 @@ namespace GameServer
             return new JObject
             {
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
-                ["gold"] = gold, ["gem"] = gem, ["activeCharacterNum"] = activeCharacterNum,
+                ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = bearPoint, ["mileage"] = mileage, ["credit"] = credit,
+                ["experimentMemory"] = experimentMemory, ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
                 ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4",
-                ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = Asset("TOURNAMENT_TICKET")
+                ["tournamentPoint"] = tournamentPoint, ["tournamentTicket"] = tournamentTicket
             };
         }
 
