@@ -28,6 +28,12 @@ namespace FMOD.Studio
 			return instance;
 		}
 
+		// The engine starting over releases every instance: nothing plays on from an earlier run.
+		internal static void ReleaseAll()
+		{
+			_states.Clear();
+		}
+
 		internal static IEnumerable<string> Playing()
 		{
 			foreach (State s in _states.Values)

@@ -109,6 +109,7 @@ namespace UnityEngine
 			_operations.Clear();
 			SceneManagement.SceneManager.Reset();
 			Resources.Clear();
+			FMOD.Studio.EventInstance.ReleaseAll();
 			Time._time = Time._unscaledTime = 0;
 			Time.deltaTime = 0f;
 			Time.frameCount = 0;
