@@ -33,6 +33,12 @@ namespace Host
 			return new[] { at + ":" + type, at + "/Sprite_Icon:UISprite", at + "/Texture_Icon:UITexture", at + "/Label_Amount:UILabel", Under(at + "/", "Lock", "Received", "Paid") };
 		}
 
+		// The Aglaia story scene: the story engine brings its own camera and UI.
+		static readonly string[] AglaiaStory = { "Main Camera:Camera" };
+
+		// The Aglaia pass's story scripts the bundles hold (their text is the game's Resources).
+		static readonly string[] AglaiaStoryAssets = { "E01S05.nani", "E02S05.nani" };
+
 		static readonly Dictionary<string, string[]> ProgressPrefabs = new Dictionary<string, string[]>
 		{
 			{ "UIL_Quest", new[] { ":AcUIL_Quest,AcFadeControl,AcNotchAnchor", "Title",

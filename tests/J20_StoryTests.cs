@@ -1,46 +1,39 @@
 using System;
-using UnityEngine;
+using System.Linq;
+using Naninovel;
+using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
-using static TestScene_testc;
 
 public class J20_StoryTests
 {
 	[Fact]
-	public void EpisodeWithoutItsScriptIsToldInThePopupAndClosingItReturnsToTheLobbyScene()
+	public void TheStoryRewardOfAReachedPassStepPlaysItsEpisodeInTheAglaiaStoryScene()
 	{
-		EngineLoop.Reset();
-		Lobby();
-		new GameObject("GlobalObject").AddComponent<AcGlobalObject>();
-		EngineLoop.Step();
-		GameObject prefab = TestScene_testa.Prefab("UIL_AglaiaPass_Story_Popup");
-		foreach (string label in new[] { "Label_Title", "Label_SubTitle", "Label_Desc" })
-			Path<UILabel>(prefab, label);
-		Path(prefab, "Button_Close");
-		prefab.AddComponent<AcFadeControl>();
-		prefab.AddComponent<AcUIL_AglaiaPassStoryPopup>();
-		int loads = 0;
-		UnityEngine.Events.UnityAction<Scene, LoadSceneMode> counted = (scene, mode) => loads++;
-		SceneManager.sceneLoaded += counted;
-		try
+		using (new Play())
 		{
-			AcSingleton<AcAglaiaStoryManager>.Instance.StartAglaiaStory(2, 3);
+			// The server holds a running episode whose points reach its last step.
+			Play.Me.passes.Add(new JObject { ["episode"] = 1, ["point"] = 500, ["paid"] = false, ["status"] = 1, ["expireDtm"] = DateTime.Today.AddDays(30) });
+			Play.Press("UIL_Lobby/Btn_APass/Btn_APass");
+			string episode1 = "UIL_AglaiaPass_Archives/ScrollView/Grid/UIL_AglaiaPass_Archive_Item(Clone)0";
+			Play.Until(() => Play.Shown(episode1 + "/Sprite_Selected") != null || Play.Shown(episode1 + "/Condition/Sprite_Bg_Clear") != null);
+			Play.Press(episode1);
+			string items = "UIL_AglaiaPass/Compensation/ScrollView/WrapContent/UIL_AglaiaPass_Item(Clone)";
+			Func<string> step5 = () => Enumerable.Range(0, 10).Select(i => items + i).FirstOrDefault(p => Play.Shown(p) != null && Play.Text(p + "/Label_Step") == "5");
+			Play.Until(() => step5() != null);
 
-			Assert.Equal(("E02S03.nani", 2, 3), AcSingleton<AcAglaiaStoryManager>.Instance.GetAglaiaStoryScriptName());
-			AcUIL_AglaiaPassStoryPopup popup = AcSingleton<AcUIPopupManager>.Instance.p_aglaiaPassStory;
-			Assert.True(popup.gameObject.activeSelf);
-			Assert.Equal(LocalizationDB.Dynamic("Apass/Episode2/Title"), Label(popup, "Label_Title"));
-			Assert.Equal(LocalizationDB.Dynamic("Apass/Title/2/3"), Label(popup, "Label_SubTitle"));
-			Assert.Equal(LocalizationDB.Dynamic("Apass/Desc/2/3"), Label(popup, "Label_Desc"));
-			Assert.Equal(0, loads);
-
-			Click(popup, "Button_Close");
-			Assert.True(EngineLoop.RunUntil(() => loads == 1, 120));
-			Assert.Equal((int)AcE_GAMESCENE_TYPE.LobbyScene, SceneManager.GetActiveScene().buildIndex);
-		}
-		finally
-		{
-			SceneManager.sceneLoaded -= counted;
+			Play.Press(step5() + "/Btn_FreeItem");
+			Play.Until(() => Play.Shown(step5() + "/Btn_FreeItem/Received") != null);
+			Assert.Contains("1_5", Play.Me.stories);
+			System.Threading.Thread.Sleep(500); // a button takes one press each half second
+			Play.Press(step5() + "/Btn_FreeItem");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Engine.GetService<ScriptPlayer>()?.PlayedScript != null);
+			Assert.Equal((int)AcE_GAMESCENE_TYPE.AglaiaStory, SceneManager.GetActiveScene().buildIndex);
+			Script played = Engine.GetService<ScriptPlayer>().PlayedScript;
+			Assert.Equal("E01S05", played.Name);
+			Assert.Equal("@char Nadja", played.Lines[2]);
+			Assert.Equal(LocalizationDB.Dynamic("Apass/Desc/1/5").Replace("\\n", "\n").Split('\n'), new[] { played.Lines[3], played.Lines[5] });
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AssetBundle (Unity engine): a bundle whose assets load as Resources' placeholders, each of
-// the type Unity imports its file as (a text file as a TextAsset, an image as a Texture2D).
+// the type Unity imports its file as (a text file as a TextAsset, an image as a Texture2D, a story script as Naninovel's
+// ScriptAsset).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Type> ImportedTypes = new Dictionary<string, Type>
 		{
 			{ ".bytes", typeof(TextAsset) }, { ".txt", typeof(TextAsset) }, { ".xml", typeof(TextAsset) }, { ".json", typeof(TextAsset) },
-			{ ".csv", typeof(TextAsset) }, { ".png", typeof(Texture2D) }, { ".jpg", typeof(Texture2D) },
+			{ ".csv", typeof(TextAsset) }, { ".png", typeof(Texture2D) }, { ".jpg", typeof(Texture2D) }, { ".nani", typeof(Naninovel.ScriptAsset) },
 		};
 
 		public Object LoadAsset(string name)

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Resources (Unity engine): no assets ship here. A prefab load gives an empty, inactive
 // asset GameObject of that name (the same one for the same path, so the host may fill it before the game loads it);
-// a texture, sprite, font, sound or text is a blank placeholder, but for the text files the game ships in its own
-// Resources folder (the game assembly's resources named "Resources/<name>.<extension>").
+// a texture, sprite, font, sound or text is a blank placeholder, but for the text files and story scripts the game ships
+// in its own Resources folder (the game assembly's resources named "Resources/<name>.<extension>").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +29,8 @@ namespace UnityEngine
 			}
 			if (!_assets.TryGetValue((path, type), out Object asset))
 			{
-				asset = _assets[(path, type)] = type == typeof(TextAsset) && Shipped(path) is string text ? new TextAsset(text) : (Object)Activator.CreateInstance(type, true);
+				asset = _assets[(path, type)] = type == typeof(TextAsset) && Shipped(path) is string text ? new TextAsset(text)
+					: type == typeof(Naninovel.ScriptAsset) ? new Naninovel.ScriptAsset { ScriptText = Shipped(path) } : (Object)Activator.CreateInstance(type, true);
 				asset.name = name;
 			}
 			return asset;
@@ -39,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				foreach (string resource in assembly.IsDynamic ? new string[0] : assembly.GetManifestResourceNames())
-					if (resource.StartsWith("Resources/") && Path.ChangeExtension(resource, null) == "Resources/" + path)
+					if (resource.StartsWith("Resources/") && (Path.ChangeExtension(resource, null) == "Resources/" + path || resource == "Resources/" + path))
 						using (var reader = new StreamReader(assembly.GetManifestResourceStream(resource)))
 							return reader.ReadToEnd();
 			return null;
