@@ -78,7 +78,7 @@ namespace Host
 			{ "UIL_AglaiaPass_Item_Popup", new[] { ":AcUIL_AglaiaPassItemReviewPopup,AcFadeControl,UIPanel", "Button_Close" } },
 			{ "UIL_AglaiaPass_LevelPurchase", new[] { ":AcUIL_AglaiaPassPaidPopup,AcFadeControl,UIPanel", "Label_Level Label_Count Label_Price:UILabel", "Btn_Minus Btn_Plus Btn_Purchase Button_Close" } },
 			{ "UIL_AglaiaPass_BSPassPurchase", new[] { ":AcUIL_AglaiaPassBSPassPopup,AcFadeControl,UIPanel", "Btn_Close" }
-				.Concat(new[] { "BSPass", "BSPass++" }.SelectMany(pass => new[] {
+				.Concat(new[] { "BSPass", "BSPass%2B" }.SelectMany(pass => new[] {
 					Under(pass + "/", "Label_BSPass", "Label_Shadow", "Label_Desc_01", "Label_Desc_02", "Label_Desc_03") + ":UILabel", pass + "/Btn_Purchase",
 					Under(pass + "/", "Goods/GoodsItem", "Assets/AssetItem") + ":AcUIL_AglaiaPassRewardItem",
 					Under(pass + "/", "Goods/GoodsItem/Sprite_Icon", "Assets/AssetItem/Sprite_Icon") + ":UISprite", Under(pass + "/", "Goods/GoodsItem/Texture_Icon", "Assets/AssetItem/Texture_Icon") + ":UITexture",

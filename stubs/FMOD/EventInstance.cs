@@ -28,7 +28,6 @@ namespace FMOD.Studio
 			return instance;
 		}
 
-		// The engine starting over releases every instance: nothing plays on from an earlier run.
 		internal static void ReleaseAll()
 		{
 			_states.Clear();

@@ -14,8 +14,8 @@ namespace GameServer
         public readonly JArray passes = new JArray();
         public readonly JArray passRewards = new JArray();
         public readonly List<string> stories = new List<string>();
-        public long tournamentPoint;
-        public long tournamentTicket;
+        // The goods beside the lobby's currencies that rewards give, by type.
+        public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
 
         // The quests the player holds now: each row of the quest table once, renewed when its period is over; a
         // quest to log in is done as soon as it is handed out.

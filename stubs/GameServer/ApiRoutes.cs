@@ -50,12 +50,10 @@ namespace GameServer
 
             On("POST", @"/users/(\d+)/identity", (p, a, b) => Ok(new JObject { ["userIdentity"] = a.Identity() }));
             On("GET", @"/notices/(\w+)/locale/(\w+)", (p, a, b) => Ok(new JObject { ["notices"] = Notices(p.Groups[1].Value) }));
-            On("GET", "/checkRunningBattle", (p, a, b) => Ok(null));
             On("GET", "/battle/decisionStartGame", (p, a, b) => Ok(new JObject { ["timeRange"] = new JObject
             {
                 ["stm"] = 0, ["etm"] = DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeMilliseconds() * 1000, ["csm"] = true
             } }));
-            On("GET", "/battle/running/request", (p, a, b) => a.runningBattle == null ? Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no running battle") : Ok(a.runningBattle));
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
@@ -95,11 +93,8 @@ namespace GameServer
                 a.nickname = nickname;
                 return Ok(new JObject { ["nickname"] = nickname });
             });
-            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray() }));
-            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = PotentialSkills(a), ["perkPresets"] = new JArray(new JObject
-            {
-                ["pnm"] = 1, ["unm"] = a.userNum, ["pnn"] = "DEFAULT", ["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = true
-            }) }));
+            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray(Find(long.Parse(p.Groups[1].Value))?.battleHistories ?? new List<JObject>()) }));
+            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = PotentialSkills(a), ["perkPresets"] = PerkPresets(a) }));
             On("PUT", @"/users/potentialSkills/(\d+)", (p, a, b) =>
             {
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
@@ -113,38 +108,8 @@ namespace GameServer
             })) }));
             On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
-            On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));
-            On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
-            {
-                string nickname = Uri.UnescapeDataString(p.Groups[2].Value);
-                Account found;
-                lock (_accounts)
-                    found = _accounts.FirstOrDefault(x => x.nickname == nickname);
-                return found == null ? Error(ErrorCodes.NO_USER_EXISTS, "no user") : Ok(new JObject { ["userFriend"] = found.Friend() });
-            });
-            On("GET", @"/community/(\d+)/requests/send", (p, a, b) => Ok(new JObject
-            {
-                ["userRequestList"] = RequestList(a.userNum, a.sentRequests),
-                ["userFriendList"] = Friends(Others(a).Select(x => x.userNum).Except(a.friends))
-            }));
-            On("POST", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
-            {
-                long friend = long.Parse(p.Groups[2].Value);
-                if (Find(friend) == null)
-                    return Error(ErrorCodes.NO_USER_EXISTS, "no user");
-                if (!a.sentRequests.Contains(friend))
-                    a.sentRequests.Add(friend);
-                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
-            });
-            On("DELETE", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
-            {
-                a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
-                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
-            });
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
-            On("POST", @"/ingame/matching/(\w+)(/\w+)?", (p, a, b) => Seat(SocketKind.Matching, a, null));
-            On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => Seat(SocketKind.Battle, a, p.Groups[3].Success ? p.Groups[3].Value : null));
             LobbyRoutes();
             CollectionRoutes();
             ProgressRoutes();
@@ -211,6 +176,7 @@ namespace GameServer
                     _accounts.Add(account);
                 }
                 account.sessionKey = Guid.NewGuid().ToString("N");
+                account.lastLogin = DateTime.Now;
             }
             return Ok(new JObject
             {
@@ -249,26 +215,6 @@ namespace GameServer
             return new JObject { ["characterNum"] = characterNum, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0, ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = purchaseType, ["activeCharacterSkinType"] = row?["defaultSkinCode"] };
         }
 
-        // What a player is told when the game starts: the character in the first area, the first restriction countdown.
-        public JObject StartGame(Account account)
-        {
-            JToken character = account?.ActiveCharacter();
-            JToken classRow = Table("character").FirstOrDefault(x => character != null && (int)(x["characterClass"] ?? x["characterNum"]) == (int)character["characterClass"]);
-            JToken firstField = Table("fieldType").FirstOrDefault();
-            JToken restriction = Table("fieldRestriction").FirstOrDefault();
-            return new JObject
-            {
-                ["userNum"] = account?.userNum, ["userNick"] = account?.nickname,
-                ["fieldType"] = firstField?["code"], ["fieldRestrictRemainSec"] = restriction?["durations"]?.FirstOrDefault(),
-                ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
-                ["fieldCharacter"] = new JObject
-                {
-                    ["userNum"] = account?.userNum, ["userNickname"] = account?.nickname, ["characterClass"] = character?["characterClass"],
-                    ["characterAbility"] = classRow?["ability"]?.FirstOrDefault(), ["skillStatusList"] = new JArray(), ["perkIdList"] = new JArray()
-                }
-            };
-        }
-
         public JToken Field(int code)
         {
             return Table("fieldType").FirstOrDefault(x => (int)x["code"] == code);
@@ -284,16 +230,6 @@ namespace GameServer
         {
             lock (_accounts)
                 return _accounts.Where(x => x != account).ToList();
-        }
-
-        private JArray Friends(IEnumerable<long> userNums)
-        {
-            return new JArray(userNums.Select(Find).Where(x => x != null).Select(x => x.Friend()));
-        }
-
-        private JArray RequestList(long from, IEnumerable<long> userNums)
-        {
-            return new JArray(userNums.Select(x => new JObject { ["sendUserNum"] = from, ["recieveUserNum"] = x }));
         }
 
         private JObject Seat(SocketKind kind, Account account, string roomKey)
