@@ -3,7 +3,7 @@ using Xunit;
 public class J65_TutorialTests
 {
 	[Fact]
-	public void ClosingTheFirstLobbyEntrysNoticesStartsTheCombatTrainingGuideOnGameReady()
+	public void ClosingTheFirstLobbyEntrysNoticesWalksTheNewPlayerThroughTheCombatTrainingGuide()
 	{
 		using (new Play())
 		{
@@ -18,6 +18,14 @@ public class J65_TutorialTests
 			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/Btn_GameReady") != null);
 			Assert.Null(Play.Shown("UIL_NoticePopup"));
 			Assert.Equal(Play.Text("UIL_Lobby/Btn_GameReady/Label"), Play.Text("Tutorial/StepObject/Step1/Btn_GameReady/Label"));
+
+			// Each focused button presses the screen's own and the guide goes on to the next.
+			Play.Press("Tutorial/StepObject/Step1/Btn_GameReady");
+			Play.Until(() => Play.Shown("UIL_GameReady") != null && Play.Shown("Tutorial/StepObject/Step2/UIL_Tab_02") != null);
+			Play.Press("Tutorial/StepObject/Step2/UIL_Tab_02");
+			Play.Until(() => Play.Shown("Tutorial/StepObject/Step3/Btn_Combat") != null);
+			Play.Press("Tutorial/StepObject/Step3/Btn_Combat");
+			Play.Until(() => Play.Shown("Tutorial") == null);
 		}
 	}
 }
