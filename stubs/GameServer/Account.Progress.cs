@@ -14,6 +14,7 @@ namespace GameServer
         public readonly JArray passes = new JArray();
         public readonly JArray passRewards = new JArray();
         public readonly List<string> stories = new List<string>();
+        public readonly JArray tournamentEntries = new JArray();
         // The goods beside the lobby's currencies that rewards give, by type.
         public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
 

@@ -31,7 +31,7 @@ namespace GameServer
                 ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = Asset("BEARPOINT"), ["mileage"] = Asset("MILEAGE"), ["credit"] = Asset("CREDIT"),
                 ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
                 ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = "League_4",
-                ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = Asset("TOURNAMENT_TICKET")
+                ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = InvenGoods("TICKET", "TOURNAMENT")?["amount"] ?? 0
             };
         }
 

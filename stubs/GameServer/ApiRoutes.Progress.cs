@@ -22,6 +22,74 @@ namespace GameServer
         // The client's QuestRenewalType in its order.
         private static readonly string[] QuestRenewalTypes = { "NONE", "AGLAIA_PASS", "DAILY", "DAILY_EVENT", "GEM_EVENT", "VOTE_SPEND_EVENT", "WEEKLY", "TUTORIAL" };
 
+        // The tournament running now, started by the operators (a test's own call): none by default.
+        public DateTime? TournamentStart;
+
+        public void StartTournament(DateTime start)
+        {
+            TournamentStart = start;
+        }
+
+        private const int TOURNAMENT_ALREADY_JOIN = 84;
+        private const int TOURNAMENT_NOT_IN_PROGRESS = 89;
+        private const int RACK_OF_TOURNAMENT_TICKET = 81;
+        private const int RACK_OF_TOURNAMENT_POINT = 80;
+
+        private static long Micros(DateTime time)
+        {
+            return new DateTimeOffset(time).ToUnixTimeMilliseconds() * 1000;
+        }
+
+        // The stage the running tournament is at: each lasts its matching and playing time; 0 when none runs.
+        private int TournamentStage(JToken schedule)
+        {
+            if (TournamentStart == null || DateTime.Now < TournamentStart.Value)
+                return 0;
+            int stage = 1 + (int)((DateTime.Now - TournamentStart.Value).TotalMinutes / ((int)schedule["matchingDuration"] + (int)schedule["stageDuration"]));
+            return stage > (int)schedule["maxStage"] ? 0 : stage;
+        }
+
+        private JObject TournamentSummary(Account account)
+        {
+            JToken schedule = Table("tournament").First();
+            int stage = TournamentStage(schedule);
+            if (stage == 0)
+                return new JObject { ["serverTime"] = Micros(DateTime.Now), ["stage"] = 0 };
+            List<Account> players;
+            lock (_accounts)
+                players = _accounts.Where(x => x.tournamentEntries.Count > 0).ToList();
+            return new JObject
+            {
+                ["tournament"] = new JObject { ["md"] = schedule["mode"], ["sd"] = Micros(TournamentStart.Value) },
+                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? "NONE", ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
+                ["modeSetting"] = new JObject { ["md"] = schedule["matchingDuration"], ["sd"] = schedule["stageDuration"], ["ms"] = schedule["maxStage"] },
+                ["stateList"] = new JArray(schedule["leagueBorders"].Select(border => new JObject
+                {
+                    ["LeagueBorder"] = border, ["participantCount"] = players.Count(x => (string)x.tournamentEntries[0]["leagueBorder"] == (string)border),
+                    ["totalReward"] = schedule["prize"]
+                })),
+                ["userEntryList"] = account.tournamentEntries, ["rank"] = 0, ["totalParticipant"] = players.Count, ["isFinished"] = false,
+                ["typeTicketMap"] = new JObject { [((int)Enum.Parse(typeof(TournamentModes), (string)schedule["mode"])).ToString()] = account.InvenGoods("TICKET", "TOURNAMENT")?["amount"] ?? 0 }
+            };
+        }
+
+        // The client's TournamentMode in its order.
+        private enum TournamentModes { None, Nadja, Tomas, Angelica, Mage }
+
+        // The client's LeagueBorder in its order.
+        private enum LeagueBorders { NONE, FOX, WOLF, LION, BEAR, DRAGON }
+
+        private JArray TournamentRanks(Func<Account, bool> which)
+        {
+            List<Account> players;
+            lock (_accounts)
+                players = _accounts.Where(x => x.tournamentEntries.Count > 0 && which(x)).ToList();
+            return new JArray(players.Select((x, i) => new JObject
+            {
+                ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1, ["sc"] = 0, ["wc"] = 0, ["tel"] = x.tournamentEntries
+            }));
+        }
+
         // The promotions the game's operators post, shown in the notice popup; a test may post more or take them down.
         public readonly JArray PromotionNotices = new JArray
         {
@@ -160,6 +228,59 @@ namespace GameServer
                 foreach (JToken row in Table("aglaiaPass").Where(r => (int)r["episode"] == episode && Reachable(a, r) && !Received(a, r)).ToList())
                     Receive(a, row);
                 return Ok(new JObject { ["aglaiaPassProgress"] = a.Pass(episode), ["aglaiaPassRewardList"] = PassRewards(a, episode) });
+            });
+            On("GET", "/tournament/summary", (p, a, b) => Ok(TournamentSummary(a)));
+            On("GET", "/tournament/reset", (p, a, b) => Ok(TournamentSummary(a)));
+            On("POST", "/tournament/enter", (p, a, b) =>
+            {
+                int stage = TournamentStage(Table("tournament").First());
+                if (stage == 0 || (int)b["stage"] != stage)
+                    return Error(TOURNAMENT_NOT_IN_PROGRESS, "no tournament stage now");
+                if (a.tournamentEntries.Any(e => (int)e["stage"] == stage))
+                    return Error(TOURNAMENT_ALREADY_JOIN, "already entered");
+                if (stage == 1)
+                {
+                    JToken ticket = a.InvenGoods("TICKET", "TOURNAMENT");
+                    if (ticket == null || (int)ticket["amount"] < 1)
+                        return Error(RACK_OF_TOURNAMENT_TICKET, "no ticket");
+                    ticket["amount"] = (int)ticket["amount"] - 1;
+                }
+                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = b["leagueBorder"], ["tournamentMode"] = b["tournamentType"] });
+                return Seat(SocketKind.Matching, a, null);
+            });
+            On("POST", "/tournament/lastUpdate", (p, a, b) => Ok(a.tournamentEntries.LastOrDefault() ?? new JObject()));
+            On("GET", @"/tournament/rank/summary(/accrue)?", (p, a, b) =>
+            {
+                JArray ranks = TournamentRanks(x => true);
+                return Ok(new JObject
+                {
+                    ["rankEntry"] = ranks.FirstOrDefault(r => (long)r["un"] == a.userNum) ?? new JObject { ["un"] = a.userNum, ["nn"] = a.nickname, ["tel"] = new JArray() },
+                    ["rankEntryCount"] = new JObject(Table("tournament").First()["leagueBorders"].Select(border => new JProperty((string)border, ranks.Count(r => (string)r["lg"] == (string)border)))),
+                    ["rankEntryList"] = ranks
+                });
+            });
+            On("GET", @"/tournament/rank(/accrue)?/(\d+)/(\d+)/(\d+)", (p, a, b) =>
+            {
+                string border = Enum.GetName(typeof(LeagueBorders), int.Parse(p.Groups[2].Value));
+                return Ok(new JObject { ["rankEntryList"] = new JArray(TournamentRanks(x => (string)x.tournamentEntries[0]["leagueBorder"] == border)
+                    .Skip(int.Parse(p.Groups[3].Value)).Take(int.Parse(p.Groups[4].Value))) });
+            });
+            On("GET", "/tournament/shop", (p, a, b) =>
+            {
+                var products = new JArray(Table("product").Where(x => (string)x["purchaseMethod"] == "TOURNAMENT_POINT"));
+                return Ok(new JObject { ["productList"] = products, ["showList"] = new JArray(products.Select(x => x["productId"])) });
+            });
+            On("GET", @"/tournament/shop/purchase/(\w+)", (p, a, b) =>
+            {
+                JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == p.Groups[1].Value && (string)x["purchaseMethod"] == "TOURNAMENT_POINT");
+                if (product == null)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+                if (a.Asset("TOURNAMENT_POINT") < (long)product["price"])
+                    return Error(RACK_OF_TOURNAMENT_POINT, "not enough TOURNAMENT_POINT");
+                a.AddAsset("TOURNAMENT_POINT", -(long)product["price"]);
+                JToken goods = product["goods"];
+                JObject provided = Provide(a, (string)goods["goodsType"], (string)goods["subType"], (int)goods["amount"]);
+                return Ok(new JObject { ["userAsset"] = a.UserAsset(), ["provideResult"] = provided, ["titleCode"] = 0 });
             });
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
         }
