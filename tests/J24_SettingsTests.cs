@@ -1,57 +1,31 @@
-using UnityEngine;
 using Xunit;
-using static TestScene_testc;
 
 public class J24_SettingsTests
 {
+	// The settings show the terms the player agreed to; a language picked there starts the game again in it.
 	[Fact]
-	public void GameTabSavesTheNewBattleLineOnTheServer()
+	public void ChangingTheLanguageStartsTheGameAgainInThatLanguage()
 	{
-		EngineLoop.Reset();
-		GameServer.GameServerHost.Start();
-		try
+		using (new Play())
 		{
-			AcUIG_MessageBox box = Lobby();
-			SignInGuest();
-			GameObject prefab = TestScene_testa.Prefab("UIL_SettingPopup");
-			foreach (string tab in new[] { "Btn_Basic", "Btn_Game", "Btn_Steam" })
-				Path<UILabel>(prefab, tab + "/Label");
-			Path<UILabel>(prefab, "Label_SettingTitle");
-			GameObject game = Path(prefab, "Setting_Game");
-			Path<UIInput>(game, "Input_WatchWord");
-			Path<UIInput>(game, "Input_LastWord");
-			foreach (string toggle in new[] { "Live2d", "SkillEffect", "MatchingVibration", "VeteranAlert", "InvenTypeAutoChange" })
-			{
-				Path<UISprite>(game, "Toggle_" + toggle + "/Sprite_Toogle");
-				Path<AcUIToggleOnOff>(game, "Toggle_" + toggle);
-			}
-			Path(game, "Btn_WatchWord");
-			Path(game, "Btn_LastWord");
-			game.AddComponent<AcUIL_Setting_Game>();
-			prefab.AddComponent<AcFadeControl>();
-			prefab.AddComponent<AcUIL_SettingPopup>();
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_terms");
+			Assert.Equal("개인정보 보호정책", Play.Text("UIL_TermAgreePopup/AccessTerms_2/Label_AccessTerms_Subtitle"));
+			Play.Press("UIL_TermAgreePopup/Button_Close");
+			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "English");
+			Assert.Equal("정말로 언어 설정을 변경할까요?", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("The language has been changed.", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
 
-			AcUIL_SettingPopup popup = AcSingleton<AcUIPopupManager>.Instance.p_setting;
-			popup.SetData();
-			EngineLoop.Step();
-			GameObject gameTab = popup.transform.Find("Setting_Game").gameObject;
-			Assert.False(gameTab.activeSelf);
-			Click(popup, "Btn_Game");
-			EngineLoop.Step();
-			Assert.True(gameTab.activeSelf);
-
-			UIInput watchWord = gameTab.transform.Find("Input_WatchWord").GetComponent<UIInput>();
-			watchWord.value = "Run while you can";
-			Click(gameTab.GetComponent<AcUIL_Setting_Game>(), "Btn_WatchWord");
-			Assert.True(EngineLoop.RunUntil(() => Label(box, "Label_Message") == LocalizationDB.Dynamic("전투대사가 변경 되었습니다."), 600));
-			Assert.Equal("Run while you can", AcSingleton<AcPlayerInfo>.Instance.p_user.watchword);
-			Assert.Equal("Run while you can", watchWord.defaultText);
-			Assert.Equal(string.Empty, watchWord.value);
-			Assert.Equal("Run while you can", GameServer.GameServerHost.Current.Api.Find(AcSingleton<AcPlayerInfo>.Instance.p_user.userNum).watchword);
-		}
-		finally
-		{
-			GameServer.GameServerHost.Stop();
+			Play.Restarted();
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+			Assert.Equal("Settings", Play.Text("UIL_SettingPopup/Label_SettingTitle"));
+			Assert.Equal("English", Play.Text("UIL_SettingPopup/Setting_Basic/ComboBox_Language/Label_Select"));
+			Assert.Equal("en", (string)Play.Me.settings["appLanguage"]);
 		}
 	}
 }

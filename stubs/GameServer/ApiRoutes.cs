@@ -57,20 +57,13 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
+                ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
-            On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
-            On("PUT", @"/users/(\d+)", (p, a, b) =>
-            {
-                foreach (string field in new[] { "watchword", "lastword" })
-                    if (b?[field] != null)
-                        typeof(Account).GetField(field).SetValue(a, (string)b[field]);
-                return Ok(new JObject { ["user"] = a.User() });
-            });
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
                 lock (_accounts)
@@ -106,7 +99,6 @@ namespace GameServer
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
                 ["owned"] = a.skins.Any(s => (int)s["characterSkinType"] == (int)x["p_skinCode"])
             })) }));
-            On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
@@ -183,7 +175,8 @@ namespace GameServer
                 ["session"] = new JObject { ["shardNum"] = 1, ["sessionKey"] = account.sessionKey },
                 ["user"] = account.User(), ["userIdentity"] = account.Identity(),
                 ["encryptedUserNum"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(account.userNum.ToString())),
-                ["userStatus"] = "NORMAL", ["serverCheck"] = false
+                ["userStatus"] = account.userStatus, ["userRestrictionEndDtm"] = account.restrictionEnd,
+                ["serverCheck"] = serverCheck, ["serverCheckStartDtm"] = serverCheckStart, ["serverCheckEndDtm"] = serverCheckEnd
             });
         }
 
