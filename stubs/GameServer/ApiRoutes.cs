@@ -57,12 +57,12 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
-            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
+            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
