@@ -122,7 +122,7 @@ namespace Host
 			{ "CastingUI", new[] { ":CastingUI,UIWidget,TweenAlpha", "Label_Title Label_Time:UILabel", "Sprite_Icon ProgressCircle MaskPanel/Potential_Sprite:UISprite", "Texture_Icon:UITexture", "collider" } },
 			{ "EffectManager", new[] { ":EffectManager,UIPanel", "HighDepth:UIPanel", "HighDepth/Effect_Kill HighDepth/Effect_Assist:Animator", "HighDepth/Effect_Kill/KillCount/1 HighDepth/Effect_Kill/KillCount/10:UISprite",
 				"HighDepth/Exhaust HighDepth/StatTwinkle HighDepth/Rest_HP! HighDepth/Rest_ST!", "HighDepth/LevelUp:UISprite,UISpriteAnimation", "HighDepth/FindItem:FindItemEffect", "HighDepth/FindItem/rare HighDepth/FindItem/epic HighDepth/FindItem/legend:ParticleSystem",
-				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap", "ExpCoin:ExpEffect",
+				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap!", "ExpCoin:ExpEffect",
 				"Eat/Eat_HP Eat/Eat_ST:ParticleSystem", "Particles:ParticleScaleManager", ".HighDepthTransform=HighDepth", ".particle_trans=Particles",
 				"Particles/Gun Particles/Bow Particles/Hand Particles/Blunt Particles/Cut Particles/Throw Particles/Stab:ParticleSystem", "Particles.eff_gun=Particles/Gun", "Particles.eff_bow=Particles/Bow",
 				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab" } },
@@ -244,7 +244,8 @@ namespace Host
 				"Anchor_R/Spr_MainBG/Obj_EnemyInfo_Status/Obj_Slayer", "Anchor_R/Spr_MainBG/StatusGrid:EnemyStatusGrid,UIGrid", "Anchor_R/Spr_MainBG/StatusGridBg:UISprite",
 				Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Texture", 0, 5) + ":UITexture", Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Sprite", 0, 5) + " " + Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Spr_Rand", 0, 5) + ":UISprite",
 				Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Label", 0, 5) + ":UILabel" } },
-			{ "BattleCharacter", new[] { ":BattleCharacter", "Container/Effect:BattleCharacterEffect", "BattleWord_AppearChar/Label_BattleWord:UILabel",
+			{ "BattleCharacter", new[] { ":BattleCharacter", "Container/Effect:BattleCharacterEffect", "Container/Effect/TeamStimuli! Container/Effect/TeamUnstoppable!",
+				"Container/Effect.teamStimuliEffect=Container/Effect/TeamStimuli", "Container/Effect.teamUnStoppableEffect=Container/Effect/TeamUnstoppable", "BattleWord_AppearChar/Label_BattleWord:UILabel",
 				"Container/IngameSkinRenderer/Texture_SubSkin:UITexture", Rows("Container/IngameSkinRenderer/Texture_SubSkin/SubTex_{0}", 0, 7) + ":UITexture" }
 				.Concat(Skin("Container/IngameSkinRenderer", "IngameSkinRenderer,BoxCollider2D")).Concat(new[] { "Container/IngameSkinRenderer.textureSubSkin=Container/IngameSkinRenderer/Texture_SubSkin" }).ToArray() },
 			{ "PanelStatusIcon", new[] { ":PanelStatusIcon,UIPanel", "Container/Grid:StatusIconGrid,UIGrid", "Container/ToolTip!:StatusIconTooltip", "Container/ToolTip/Label_Name Container/ToolTip/Label_Desc:UILabel",

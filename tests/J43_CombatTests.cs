@@ -1,48 +1,59 @@
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J43_CombatTests
 {
-	private static DamageNumber Number(Transform parent, string name)
+	const string Enemy = "Ingame_EnemyInfo/Anchor_R/Spr_MainBG/Obj_EnemyInfo_Status/";
+
+	// The player searches (closing what the search finds) until it meets someone.
+	static object SearchUntilMet(MatchPlayer me)
 	{
-		GameObject go = TestScene_testb.Node(parent, name);
-		DamageNumber number = go.AddComponent<DamageNumber>();
-		number.damageLabel = TestScene_testb.Node(go.transform, "Label_Damage", typeof(UILabel)).GetComponent<UILabel>();
-		number.critical = TestScene_testb.Node(go.transform, "Critical", typeof(UISprite));
-		number.miss = TestScene_testb.Node(go.transform, "Miss", typeof(UISprite));
-		number.guard = TestScene_testb.Node(go.transform, "Guard", typeof(UISprite));
-		number.damageSprite = TestScene_testb.Node(go.transform, "Sprite_Damage", typeof(UISprite));
-		go.SetActive(false);
-		return number;
+		for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
+		{
+			if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
+				Play.Press("Ingame_ItemPopup/Btn_Close");
+			Play.Press("Basic/SearchCollider");
+			Play.Wait(3);
+		}
+		return me.Facing;
 	}
 
 	[Fact]
-	public void DamageNumbersShowDealtTakenMissedAndGuardedBlowsThenFade()
+	public void SearchMeetsAnAnimalWhoseHealthFallsByTheDamageShownAndKillingTheLastRivalWins()
 	{
-		EngineLoop.Reset();
-		GameObject go = TestScene_testb.Inactive("DamageEffect");
-		DamageNumber attack = Number(go.transform, "Attack");
-		DamageNumber hit = Number(go.transform, "Hit");
-		DamageEffect effect = TestScene_testb.Active<DamageEffect>(go, d => { d.Attack = attack; d.Hit = hit; });
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
 
-		effect.SetAttackDamage(35, true);
-		effect.SetHitDamage(12);
-		Assert.True(attack.gameObject.activeSelf);
-		Assert.Equal("35", attack.damageLabel.text);
-		Assert.True(attack.critical.activeSelf);
-		Assert.Equal("-12", hit.damageLabel.text);
-		Assert.False(hit.critical.activeSelf);
+			MatchMonster monster = Assert.IsType<MatchMonster>(SearchUntilMet(me));
+			Assert.Equal(LocalizationDB.Dynamic("Monster/" + monster.Class + "/Name"), Play.Text(Enemy + "Obj_Name/Label_Name"));
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Wait(0.5f);
+			Assert.True(monster.Health < monster.MaxHealth);
+			Assert.Equal(((int)(monster.MaxHealth - monster.Health)).ToString(), Play.Text("DamageEffect/Attack/Label_Damage"));
+			Play.Wait(3);
+			Assert.True(me.Health < me.MaxHealth);
+			Assert.Equal(me.Health + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
+			Assert.NotNull(Play.Shown("Basic/SearchCollider"));
 
-		EngineLoop.RunFor(1f);
-		effect.SetHitDamage(0);
-		Assert.True(hit.miss.activeSelf);
-		Assert.Equal(string.Empty, hit.damageLabel.text);
-		effect.SetAttackDamage(20, false, false);
-		Assert.True(attack.guard.activeSelf);
-		Assert.False(attack.critical.activeSelf);
-
-		EngineLoop.RunFor(3.1f);
-		Assert.False(attack.gameObject.activeSelf);
-		Assert.False(hit.gameObject.activeSelf);
+			// The last rival standing, worn down, comes to the player's area.
+			MatchPlayer rival = match.Players.First(x => x.IsAI);
+			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI && x != rival))
+				other.Dead = true;
+			rival.FieldType = me.FieldType;
+			rival.Health = 1;
+			Assert.Same(rival, SearchUntilMet(me));
+			Assert.Equal(rival.Nickname, Play.Text(Enemy + "Obj_Name/Label_Name"));
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Shown("GameWinEffect/Message") != null, 10 * Play.Second);
+			Assert.True(rival.Dead);
+			Assert.True(match.Ended);
+			Assert.Equal(1, me.Rank);
+			Assert.Equal(1, me.Kills);
+		}
 	}
 }

@@ -118,6 +118,20 @@ public sealed class Play : IDisposable
 		EngineLoop.RunFor(seconds);
 	}
 
+	// From the lobby, Game Ready's normal mode queues for a match; the queue fills with AI players and the battle
+	// scene comes up; the intro ends and the match runs.
+	public static MatchState IntoMatch()
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
+		MatchState match = Me.match;
+		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 20 * Second);
+		return match;
+	}
+
 	public void Dispose()
 	{
 		_pressed.Clear();

@@ -126,7 +126,7 @@ public class BattleCharacter : MonoBehaviourInstance<BattleCharacter>
 		this.ShowEnemyInfoPanel(true);
 		this.skinRenderer.transform.DOLocalMoveX(characterPosition.x - 20f, 0.25f, true).SetDelay(0.1f).OnComplete(delegate
 		{
-			if (enemyInfo.enemyInfo.IsHaveTeamBuff())
+			if (enemyInfo.enemyInfo != null && enemyInfo.enemyInfo.IsHaveTeamBuff())
 			{
 				this.teamBuffEffect.ActiveTeamBuff(enemyInfo.enemyInfo.teamBuffList);
 			}

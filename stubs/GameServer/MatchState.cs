@@ -26,6 +26,7 @@ namespace GameServer
         public bool Playing;               // readyGame sent: the match runs
         public bool Ended;
         public readonly Dictionary<int, List<MatchItem>> FieldItems = new Dictionary<int, List<MatchItem>>();
+        public readonly List<MatchMonster> Monsters = new List<MatchMonster>();   // the wild animals of the areas
 
         private int _lastItemCode;
 
@@ -99,6 +100,10 @@ namespace GameServer
         public int Rank;
         public int Kills, MonsterKills;
         public bool RewardTaken;
+        public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
+        public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
+        public object Facing;              // the monster or player it fights now (null: none)
+        public object Corpse;              // the monster or player it killed last, whose items it may take
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
@@ -110,7 +115,7 @@ namespace GameServer
             {
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterClass"] = CharacterClass,
                 ["characterGrade"] = Character["characterGrade"], ["activeCharacterSkinType"] = Character["activeCharacterSkinType"],
-                ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["potentialSkillId"] = PotentialSkillId,
+                ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["characterStance"] = Stance, ["potentialSkillId"] = PotentialSkillId,
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
                 ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
                 ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },

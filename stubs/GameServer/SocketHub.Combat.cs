@@ -1,0 +1,287 @@
+// Stand-in for the BlackSurvival game server: fights in a match. A search meets what its area holds (a rival, else a
+// wild animal) once the stance's find rate, summed over the searches, reaches one; an attack strikes with the
+// character's offence and the weapon in hand against the other's defence and armour, the other strikes back if it
+// lives, and the exchange ends the meeting. A killed player is out of the match (the last one standing wins); a
+// killed animal leaves its items to its killer.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    // A wild animal of an area, with the numbers of its game data row and the items it drops.
+    public class MatchMonster
+    {
+        public int Class;
+        public int FieldType;
+        public float Health, MaxHealth, Attack, Defence;
+        public readonly List<MatchItem> Items = new List<MatchItem>();
+
+        public bool Dead { get { return Health <= 0; } }
+    }
+
+    public partial class SocketHub
+    {
+        // The client's FightAttackType, ItemType and DeadReasonResult.Type numbers the fights use.
+        private const int NORMAL_ATTACK = 1, COMBAT_ATTACK = 2;
+        private const int ARMOUR_FIRST = 2, ARMOUR_LAST = 5;
+        private const int DEAD_BY_DAMAGE = 3, DEAD_BY_MONSTER = 11;
+
+        partial void CombatHandlers()
+        {
+            Handler search = _battle.TryGetValue("startSearch", out Handler found) ? found : null;
+            OnBattle("startSearch", (s, p) => Meet(s) ?? search?.Invoke(s, p) ?? Reply(new JObject { ["me"] = Me(s), ["searchResultType"] = "NONE" }));
+            OnBattle("changeStance", (s, p) =>
+            {
+                if (s.Player == null || GameRow("stance", "stance", (int?)p["stance"] ?? 0) == null)
+                    return Refuse(UNSUPPORTED, "no such stance");
+                s.Player.Stance = (int)p["stance"];
+                return Reply(new JObject { ["me"] = Me(s) });
+            });
+            OnBattle("attack", (s, p) =>
+            {
+                MatchPlayer rival = s.Player?.Facing as MatchPlayer;
+                if (rival == null || rival.Nickname != (string)p["enemyUserNick"])
+                    return Refuse(UNSUPPORTED, "not fighting that player");
+                return Strike(s, rival, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
+            });
+            OnBattle("attackMonster", (s, p) =>
+            {
+                MatchMonster monster = s.Player?.Facing as MatchMonster;
+                if (monster == null || monster.Class != (int?)p["monsterClass"])
+                    return Refuse(UNSUPPORTED, "not fighting that animal");
+                return Strike(s, monster, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
+            });
+            OnBattle("runaway", (s, p) =>
+            {
+                if (s.Player == null)
+                    return Refuse(UNSUPPORTED, "not in a match");
+                s.Player.Facing = null;
+                return Reply(new JObject { ["me"] = Me(s) });
+            });
+            OnBattle("targetingEnemy", (s, p) => s.Player?.Facing is MatchPlayer rival && rival.Nickname == (string)p["nickname"]
+                ? Reply(new JObject()) : Refuse(UNSUPPORTED, "not fighting that player"));
+            OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject
+            {
+                ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => new JObject
+                {
+                    ["userNum"] = x.UserNum, ["userNickname"] = x.Nickname, ["characterSkinType"] = x.Character["activeCharacterSkinType"], ["teamNumber"] = x.TeamNumber,
+                    ["rank"] = s.Match.RankOf(x), ["level"] = x.Level, ["lastOffence"] = x.Offence, ["lastDefence"] = DefenceOf(x), ["playerKillCount"] = x.Kills,
+                    ["monsterKillCount"] = x.MonsterKills, ["weaponType"] = WeaponTypeOf(x), ["potentialSkillId"] = x.PotentialSkillId,
+                    ["equipments"] = x.FieldCharacter()["equipments"]
+                }))
+            }));
+        }
+
+        private JToken GameRow(string table, string key, int value)
+        {
+            return _server.Api.GameRow(table, key, value);
+        }
+
+        // A search meets the rival in the area (in a team match one of another team), else a live animal there.
+        private JObject Meet(SocketSession session)
+        {
+            MatchPlayer me = session.Player;
+            if (me == null || me.Dead || session.Match == null || !session.Match.Playing)
+                return null;
+            MatchState match = session.Match;
+            me.Facing = null;
+            me.Meeting += (float?)GameRow("stance", "stance", me.Stance)?["findEnemyRate"] ?? 0;
+            if (me.Meeting < 1)
+                return null;
+            MatchPlayer rival = match.Alive.FirstOrDefault(x => x != me && x.FieldType == me.FieldType && !(match.IsTeamMode && x.TeamNumber == me.TeamNumber));
+            MatchMonster monster = Monsters(match).FirstOrDefault(x => x.FieldType == me.FieldType && !x.Dead);
+            if (rival == null && monster == null)
+                return null;
+            me.Meeting -= 1;
+            me.Facing = (object)rival ?? monster;
+            JObject result = rival != null ? Opponent(rival) : MonsterState(monster);
+            result["searchResultType"] = rival != null ? "ENCOUNTER_ENEMY" : "ENCOUNTER_MONSTER";
+            result["me"] = me.FieldCharacter();
+            result["fightInfoList"] = new JArray();
+            return Reply(result);
+        }
+
+        // The wild animals of the match: each row of the game data in each area it appears in.
+        private List<MatchMonster> Monsters(MatchState match)
+        {
+            if (match.Monsters.Count > 0)
+                return match.Monsters;
+            foreach (JToken row in _server.Api.GameTable("monster"))
+                foreach (int field in row["appearFieldTypes"]?.Values<int>() ?? Enumerable.Empty<int>())
+                {
+                    var monster = new MatchMonster
+                    {
+                        Class = (int)row["monsterClass"], FieldType = field, Health = (float?)row["health"] ?? 1, Attack = (float?)row["attack"] ?? 0,
+                        Defence = (float?)row["defence"] ?? 0
+                    };
+                    monster.MaxHealth = monster.Health;
+                    foreach (int item in row["fixedDropItem"]?.Values<int>() ?? Enumerable.Empty<int>())
+                        monster.Items.Add(match.NewItem(item, 1));
+                    match.Monsters.Add(monster);
+                }
+            return match.Monsters;
+        }
+
+        private static JObject MonsterState(MatchMonster monster)
+        {
+            return new JObject
+            {
+                ["monsterClass"] = monster.Class, ["monsterHealth"] = Math.Max(0, monster.Health), ["monsterSignedHealth"] = Math.Max(0, monster.Health),
+                ["monsterMaxHealth"] = monster.MaxHealth, ["monsterDropItems"] = new JArray(monster.Items.Select(x => x.ToJson())), ["monsterRandomDropCount"] = 0
+            };
+        }
+
+        // What a player sees of a rival it meets: its numbers, weapon and equipment.
+        private JObject Opponent(MatchPlayer rival)
+        {
+            JObject info = rival.Information();
+            info["signedHealth"] = rival.Health;
+            info["weaponType"] = (int)Enum.Parse(typeof(WeaponType), WeaponTypeOf(rival));
+            info["equipments"] = rival.FieldCharacter()["equipments"];
+            return new JObject { ["enemyNickname"] = rival.Nickname, ["enemyInformation"] = info };
+        }
+
+        // The client's AcE_WEAPON_TYPE, by name.
+        private enum WeaponType { NONE, PUNCH, BLADE, BLADE_STAB, STAB, BLUNT, THROW, BOW, GUN }
+
+        private string WeaponTypeOf(MatchPlayer player)
+        {
+            return player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? (string)GameRow("item", "code", weapon.Item)?["weaponType"] ?? "PUNCH" : "PUNCH";
+        }
+
+        private float OffenceOf(MatchPlayer player, string weaponType)
+        {
+            MatchItem weapon = null;
+            bool armed = weaponType != "PUNCH" && player.Equipment.TryGetValue(MatchState.WEAPON, out weapon);
+            return player.Offence + (armed ? (float?)GameRow("item", "code", weapon.Item)?["baseOffence"] ?? 0 : 0);
+        }
+
+        private float DefenceOf(MatchPlayer player)
+        {
+            return player.Defence + player.Equipment.Where(x => x.Key >= ARMOUR_FIRST && x.Key <= ARMOUR_LAST)
+                .Sum(x => (float?)GameRow("item", "code", x.Value.Item)?["defence"] ?? 0);
+        }
+
+        // One side of a fight as the client's FightUnitInfo has it.
+        private JObject Unit(object side, string weaponType)
+        {
+            if (side is MatchMonster monster)
+                return new JObject { ["monsterClass"] = monster.Class, ["weaponType"] = "NONE" };
+            var player = (MatchPlayer)side;
+            return new JObject
+            {
+                ["nickname"] = player.Nickname, ["weaponType"] = weaponType ?? WeaponTypeOf(player), ["charSkinType"] = player.Character["activeCharacterSkinType"],
+                ["weapon"] = player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.Item : 0, ["hitSkillList"] = new JArray()
+            };
+        }
+
+        // One blow: the damage it deals (at least one point) and what the defender keeps.
+        private JObject Blow(object attacker, object defender, string weaponType, int skillId)
+        {
+            float offence = attacker is MatchMonster beast ? beast.Attack : OffenceOf((MatchPlayer)attacker, weaponType);
+            if (skillId != 0)
+                offence += ((MatchPlayer)attacker).Offence;
+            float defence = defender is MatchMonster animal ? animal.Defence : DefenceOf((MatchPlayer)defender);
+            float damage = Math.Max(1, offence - defence);
+            bool dead;
+            if (defender is MatchMonster monster)
+            {
+                monster.Health -= damage;
+                dead = monster.Dead;
+            }
+            else
+            {
+                var player = (MatchPlayer)defender;
+                player.Health = Math.Max(0, player.Health - damage);
+                dead = player.Health <= 0;
+            }
+            JObject attack = Unit(attacker, weaponType), defend = Unit(defender, null);
+            if (skillId != 0)
+                attack["hitSkillList"] = new JArray(skillId);
+            if (dead)
+                defend["deadReasonResult"] = DeadReason(attacker);
+            return new JObject
+            {
+                ["aif"] = attack, ["dif"] = defend, ["fat"] = skillId != 0 ? COMBAT_ATTACK : NORMAL_ATTACK, ["frt"] = dead ? "DEAD" : "DAMAGED",
+                ["tdm"] = damage, ["tsdm"] = 0, ["hs"] = true
+            };
+        }
+
+        private static JObject DeadReason(object killer)
+        {
+            return killer is MatchMonster monster ? new JObject { ["drt"] = DEAD_BY_MONSTER, ["klm"] = monster.Class }
+                : new JObject { ["drt"] = DEAD_BY_DAMAGE, ["knn"] = ((MatchPlayer)killer).Nickname };
+        }
+
+        // The player strikes what it faces; if that lives, it strikes back. The meeting ends with the exchange.
+        private JObject Strike(SocketSession session, object target, string weaponType, int skillId)
+        {
+            MatchPlayer me = session.Player;
+            MatchState match = session.Match;
+            me.Facing = null;
+            JObject mine = Blow(me, target, weaponType, skillId);
+            bool killed = (string)mine["frt"] == "DEAD";
+            JObject theirs = killed ? null : Blow(target, me, null, 0);
+            // The results stand in the list once; the client finds who struck first by their place in it.
+            var fights = new JArray(new[] { mine, theirs }.Where(x => x != null).Select((x, i) => new JObject(new JProperty("$id", "f" + i), x.Properties())));
+            var result = new JObject { ["fightInfoList"] = fights, ["myFightResult"] = Ref(mine, 0), ["enemyFightResult"] = Ref(theirs, 1) };
+            var rival = target as MatchPlayer;
+            if (target is MatchMonster monster)
+            {
+                result.Merge(MonsterState(monster));
+                if (killed)
+                {
+                    me.MonsterKills++;
+                    me.Corpse = monster;
+                    result["items"] = new JArray(monster.Items.Select(x => x.ToJson()));
+                }
+            }
+            else
+            {
+                result.Merge(Opponent(rival));
+                SocketSession other = Room(match).FirstOrDefault(x => x.Player == rival);
+                other?.Notify("fight", new JObject
+                {
+                    ["enemyNickname"] = me.Nickname, ["enemyInformation"] = Opponent(me)["enemyInformation"], ["fightInfoList"] = fights,
+                    ["myFightResult"] = Ref(theirs, 1), ["enemyFightResult"] = Ref(mine, 0), ["characterAbility"] = rival.AbilityNow(),
+                    ["characterOffence"] = rival.Offence, ["characterDefence"] = rival.Defence
+                }).Wait();
+                if (killed)
+                {
+                    me.Kills++;
+                    me.Corpse = rival;
+                    result["items"] = new JArray(rival.Inventory.Select(x => x.ToJson()));
+                    Kill(match, rival, me, session);
+                }
+            }
+            if (me.Health <= 0)
+                Kill(match, me, target, session);
+            result["me"] = me.FieldCharacter();
+            if (me.Dead)
+                result["deadReasonResult"] = DeadReason(target);
+            return Reply(result);
+        }
+
+        private static JToken Ref(JObject fight, int place)
+        {
+            return fight == null ? null : new JObject { ["$ref"] = "f" + place };
+        }
+
+        // A player dies: it is told why, the others who died, and it is out of the match.
+        private void Kill(MatchState match, MatchPlayer dead, object killer, SocketSession requester)
+        {
+            JObject reason = DeadReason(killer);
+            var death = new JObject
+            {
+                ["nickname"] = dead.Nickname, ["killerNickname"] = (killer as MatchPlayer)?.Nickname, ["characterSkinType"] = dead.Character["activeCharacterSkinType"],
+                ["deadReasonResult"] = reason
+            };
+            foreach (SocketSession member in Room(match))
+                Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason }
+                    : new JObject { ["deathInformations"] = new JArray(death) });
+            Out(match, dead, requester);
+        }
+    }
+}
