@@ -16,17 +16,230 @@ namespace GameServer
             On("GET", @"/characters/(\d+)/record", (p, a, b) => Ok(CharacterRecord(a, int.Parse(p.Groups[1].Value))));
             On("PUT", @"/characters/(\d+)/enhance/(\d+)", (p, a, b) => Enhance(a, int.Parse(p.Groups[1].Value), int.Parse(p.Groups[2].Value)));
             On("PUT", @"/characters/(\d+)/enhance", (p, a, b) => Promote(a, int.Parse(p.Groups[1].Value)));
-            On("PUT", @"/characters/(\d+)/grade/(\d+)", (p, a, b) => WithCharacter(a, int.Parse(p.Groups[1].Value), c => c["characterGrade"] = int.Parse(p.Groups[2].Value)));
-            On("PUT", @"/characters/(\d+)/recover", (p, a, b) => WithCharacter(a, int.Parse(p.Groups[1].Value), c => c["characterStatus"] = "NORMAL"));
-            On("PUT", @"/characters/(\d+)/dead", (p, a, b) =>
+
+            On("GET", @"/perk/all/(\d+)", (p, a, b) => Ok(new JObject { ["perkList"] = PerkPresets(a) }));
+            On("GET", @"/perk/new/(\d+)", (p, a, b) => Buy(a, "PPE" + PerkPresets(a).Count.ToString("000"), () =>
             {
-                JToken active = a.characters.FirstOrDefault(x => (int)x["characterNum"] == a.activeCharacterNum);
-                if (active == null)
-                    return Error(ErrorCodes.NO_USER_EXISTS, "no active character");
-                active["characterStatus"] = "DEAD";
-                active["reviveDtm"] = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds();
-                return Ok("dead");
+                JArray presets = PerkPresets(a);
+                presets.Add(PerkPreset(a, presets.Max(x => (long)x["pnm"]) + 1, false));
+                return new JObject { ["perkList"] = presets };
+            }));
+            On("POST", @"/perk/set/(\d+)", (p, a, b) =>
+            {
+                JToken preset = PerkPresets(a).FirstOrDefault(x => (long)x["pnm"] == (long)b["pnm"]);
+                JToken main = Perk((int)b["cat"]), first = Perk((int)b["fst"]), second = Perk((int)b["snd"]);
+                if (preset == null || main == null || (int)main["level"] != 1 || first == null || (int)first["level"] != 2 || second == null || (int)second["level"] != 3
+                    || (int)first["category"] != (int)b["cat"] || (int)second["category"] != (int)b["cat"])
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not a perk set");
+                foreach (string field in new[] { "pnn", "cat", "fst", "snd" })
+                    preset[field] = b[field];
+                return Ok(new JObject { ["perkList"] = PerkPresets(a) });
             });
+
+            On("POST", "/inven/updateActive", (p, a, b) =>
+            {
+                foreach (JToken changed in b)
+                    if (a.inven.FirstOrDefault(x => (long?)x["num"] == (long)changed["num"]) is JToken held)
+                        held["isActivated"] = changed["isActivated"];
+                return Ok(new JObject { ["invenGoodsList"] = a.inven });
+            });
+            On("GET", @"/inven/(use|sell)/(\w+)/(\w+)", (p, a, b) =>
+            {
+                JToken ticket = a.InvenGoods(p.Groups[2].Value, p.Groups[3].Value);
+                if (ticket == null || (int)ticket["amount"] <= 0)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not held");
+                ticket["amount"] = (int)ticket["amount"] - 1;
+                if (p.Groups[1].Value == "use")
+                    a.inven.Add(new JObject { ["num"] = a.inven.Count + 1, ["goodsType"] = "EXPERIENCE_SKIN", ["subType"] = p.Groups[3].Value, ["amount"] = 1, ["expireDtm"] = DateTime.Now.AddDays(1) });
+                return Ok(new JObject { ["invenGoodsList"] = a.inven });
+            });
+            On("GET", @"/inven/(\w+)", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = new JArray(a.inven.Where(x => (string)x["goodsType"] == p.Groups[1].Value)) }));
+
+            On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a) }));
+            On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
+            {
+                string nickname = Uri.UnescapeDataString(p.Groups[2].Value);
+                Account found;
+                lock (_accounts)
+                    found = _accounts.FirstOrDefault(x => x.nickname == nickname);
+                return found == null ? Error(ErrorCodes.FAILED_FIND_USER, "no user") : Ok(new JObject { ["userFriend"] = FriendInfo(a, found) });
+            });
+            On("GET", @"/community/(\d+)/requests/send", (p, a, b) => Ok(new JObject
+            {
+                ["userRequestList"] = SentRequests(a), ["userFriendList"] = new JArray(Others(a).Where(x => !a.friends.Contains(x.userNum)).Select(x => FriendInfo(a, x)))
+            }));
+            On("GET", @"/community/(\d+)/requests/receive", (p, a, b) => Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) }));
+            On("POST", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
+            {
+                long friend = long.Parse(p.Groups[2].Value);
+                if (friend == a.userNum)
+                    return Error(ErrorCodes.CANNOT_ADD_MYSELF, "oneself");
+                if (Find(friend) == null)
+                    return Error(ErrorCodes.FAILED_FIND_USER, "no user");
+                if (a.friends.Contains(friend))
+                    return Error(ErrorCodes.ALREADY_REGISTED_FRIEND, "already a friend");
+                if (a.sentRequests.Contains(friend))
+                    return Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "already requested");
+                a.sentRequests.Add(friend);
+                a.requestedAt[friend] = DateTime.Now;
+                return Ok(new JObject { ["userRequestList"] = SentRequests(a) });
+            });
+            On("DELETE", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
+            {
+                a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
+                return Ok(new JObject { ["userRequestList"] = SentRequests(a) });
+            });
+            On("PUT", @"/community/(\d+)/requests/(\d+)/(accept|reject)", (p, a, b) =>
+            {
+                Account sender = Find(long.Parse(p.Groups[2].Value));
+                if (sender == null || !sender.sentRequests.Remove(a.userNum))
+                    return Error(ErrorCodes.ALREADY_CANCELED_REQUE, "no such request");
+                if (p.Groups[3].Value == "accept")
+                {
+                    if (a.friends.Contains(sender.userNum))
+                        return Error(ErrorCodes.ALREADY_REGISTED_FRIEND, "already a friend");
+                    a.friends.Add(sender.userNum);
+                    sender.friends.Add(a.userNum);
+                    a.friendSince[sender.userNum] = sender.friendSince[a.userNum] = DateTime.Now;
+                }
+                return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
+            });
+            On("PUT", @"/community/(\d+)/requests/reject", (p, a, b) =>
+            {
+                foreach (Account sender in Others(a))
+                    sender.sentRequests.Remove(a.userNum);
+                return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
+            });
+            On("POST", @"/community/(\d+)/friends/delete", (p, a, b) =>
+            {
+                foreach (long friend in b.Select(x => (long)x))
+                {
+                    a.friends.Remove(friend);
+                    Find(friend)?.friends.Remove(a.userNum);
+                }
+                return Ok(new JObject { ["userFriendList"] = Friends(a) });
+            });
+            On("PUT", @"/community/(\d+)/invites/([^/]+)/(accept|reject)", (p, a, b) =>
+            {
+                JToken invite = a.invites.FirstOrDefault(x => (string)x["requestMatchingkey"] == p.Groups[2].Value);
+                if (invite == null)
+                    return Error(ErrorCodes.CANNOT_FIND_GAME_ROOM, "no such room");
+                invite.Remove();
+                return Ok(new JObject { ["userRequestList"] = ReceivedRequests(a) });
+            });
+
+            On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
+            On("POST", "/navpreset/preset", (p, a, b) =>
+            {
+                JObject group = NavPresetGroups(a).Cast<JObject>().FirstOrDefault(x => (long)x["groupId"] == (long)b["groupId"]);
+                if (group == null || Table("item").All(x => (int)x["code"] != (int)b["item"]) && (int)b["item"] != 0)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "no such preset");
+                JArray presets = (JArray)group["presets"];
+                presets.Where(x => (int)x["slotNum"] == (int)b["slotNum"]).ToList().ForEach(x => x.Remove());
+                presets.Add(new JObject { ["presetId"] = (long)group["groupId"] * 100 + (int)b["slotNum"], ["groupId"] = group["groupId"], ["slotNum"] = b["slotNum"], ["item"] = b["item"] });
+                return Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) });
+            });
+            On("GET", @"/navpreset/group/add/(.*)", (p, a, b) => Buy(a, "NPE00" + NavPresetGroups(a).Count, () =>
+            {
+                JObject group = NavPresetGroup(NavPresetGroups(a).Count, Uri.UnescapeDataString(p.Groups[1].Value));
+                NavPresetGroups(a).Add(group);
+                return new JObject { ["navPresetGroup"] = group };
+            }));
+            On("GET", @"/navpreset/group/reset/(\d+)", (p, a, b) => WithNavPresetGroup(a, long.Parse(p.Groups[1].Value), g => g["presets"] = new JArray()));
+            On("POST", "/navpreset/group", (p, a, b) => WithNavPresetGroup(a, (long)b["groupId"], g => g["groupName"] = b["groupName"]));
+        }
+
+        // A player as another one sees it in the community (FriendInformation).
+        private static JObject FriendInfo(Account viewer, Account x)
+        {
+            JObject user = x.User();
+            return new JObject
+            {
+                ["friendUserNum"] = x.userNum, ["nickname"] = x.nickname, ["league"] = user["league"], ["rankPoint"] = user["leaguePoint"] ?? 0,
+                ["lastLoginDtm"] = x.lastLogin, ["addDtm"] = viewer.friendSince.TryGetValue(x.userNum, out DateTime since) ? since : x.lastLogin
+            };
+        }
+
+        private JArray Friends(Account account)
+        {
+            return new JArray(account.friends.Select(Find).Where(x => x != null).Select(x => FriendInfo(account, x)));
+        }
+
+        private static JObject FriendRequest(Account sender, Account receiver, Account shown)
+        {
+            return new JObject
+            {
+                ["index"] = sender.userNum, ["requestType"] = "FRIEND_ADD", ["sendUserNum"] = sender.userNum, ["recieveUserNum"] = receiver.userNum,
+                ["senderNickname"] = sender.nickname, ["nickname"] = shown.nickname, ["league"] = shown.User()["league"],
+                ["addDtm"] = sender.requestedAt.TryGetValue(receiver.userNum, out DateTime at) ? at : DateTime.Now
+            };
+        }
+
+        private JArray SentRequests(Account account)
+        {
+            return new JArray(account.sentRequests.Select(Find).Where(x => x != null).Select(x => FriendRequest(account, x, x)));
+        }
+
+        private JArray ReceivedRequests(Account account)
+        {
+            var received = new JArray(Others(account).Where(x => x.sentRequests.Contains(account.userNum)).Select(x => FriendRequest(x, account, x)));
+            foreach (JToken invite in account.invites)
+                received.Add(invite.DeepClone());
+            return received;
+        }
+
+        // Buys a product with the account's gold or gem and then hands over what it gives.
+        private JObject Buy(Account account, string productId, Func<JObject> give)
+        {
+            JToken product = Table("product").FirstOrDefault(x => (string)x["productId"] == productId);
+            string method = (string)product?["purchaseMethod"];
+            if (method != "GEM" && method != "GOLD")
+                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not purchasable");
+            long price = (long)product["price"];
+            if ((method == "GEM" ? account.gem : account.gold) < price)
+                return Error(method == "GEM" ? ErrorCodes.RACK_OF_GEM : ErrorCodes.RACK_OF_GOLD, "not enough " + method);
+            if (method == "GEM")
+                account.gem -= price;
+            else
+                account.gold -= price;
+            return Ok(give());
+        }
+
+        private JToken Perk(int id)
+        {
+            return Table("perk").FirstOrDefault(x => (int)x["id"] == id);
+        }
+
+        // A new preset holds the first perk set of the table: its first main perk and that one's base perks.
+        private JObject PerkPreset(Account account, long num, bool active)
+        {
+            JToken main = Table("perk").First(x => (int)x["level"] == 1);
+            Func<int, JToken> base_ = level => Table("perk").First(x => (int)x["category"] == (int)main["category"] && (int)x["level"] == level);
+            return new JObject { ["pnm"] = num, ["unm"] = account.userNum, ["pnn"] = "DEFAULT", ["cat"] = main["id"], ["fst"] = base_(2)["id"], ["snd"] = base_(3)["id"], ["act"] = active };
+        }
+
+        private JArray PerkPresets(Account account)
+        {
+            return account.perkPresets ?? (account.perkPresets = new JArray(PerkPreset(account, 1, true)));
+        }
+
+        private static JObject NavPresetGroup(int groupNum, string name)
+        {
+            return new JObject { ["groupId"] = groupNum + 1, ["groupNum"] = groupNum, ["groupName"] = name, ["presets"] = new JArray() };
+        }
+
+        private JArray NavPresetGroups(Account account)
+        {
+            return account.navPresetGroups ?? (account.navPresetGroups = new JArray(NavPresetGroup(0, string.Empty)));
+        }
+
+        private JObject WithNavPresetGroup(Account account, long groupId, Action<JObject> change)
+        {
+            JObject group = NavPresetGroups(account).Cast<JObject>().FirstOrDefault(x => (long)x["groupId"] == groupId);
+            if (group == null)
+                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "no such group");
+            change(group);
+            return Ok(new JObject { ["navPresetGroup"] = group });
         }
 
         // Every character of the game as the player has it: those not owned with no purchase and their default skin.
@@ -46,15 +259,6 @@ namespace GameServer
                 all.Add(character);
             }
             return all;
-        }
-
-        private JObject WithCharacter(Account account, int characterClass, Action<JObject> change)
-        {
-            JObject character = account.OwnedCharacter(characterClass);
-            if (character == null)
-                return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "character not owned");
-            change(character);
-            return Ok(new JObject { ["character"] = character });
         }
 
         private int MaxExp(JObject character)
