@@ -11,6 +11,10 @@ namespace GameServer
     {
         public JArray quests;
         public JArray mails;
+        public readonly JArray passes = new JArray();
+        public readonly JArray passRewards = new JArray();
+        public readonly List<string> stories = new List<string>();
+        public readonly JArray tournamentEntries = new JArray();
         // The goods beside the lobby's currencies that rewards give, by type.
         public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
 
@@ -61,7 +65,12 @@ namespace GameServer
         // The pass episode the player is running now, if any.
         public JObject ActivePass()
         {
-            return null;
+            return (JObject)passes.FirstOrDefault(x => (int)x["status"] == 1 && (DateTime)x["expireDtm"] > DateTime.Now);
+        }
+
+        public JObject Pass(int episode)
+        {
+            return (JObject)passes.FirstOrDefault(x => (int)x["episode"] == episode);
         }
 
         public JObject NewQuest(JToken row)
