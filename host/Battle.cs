@@ -21,7 +21,7 @@ namespace Host
 			"UI+Root/Camera/Ingame_Chat<Ingame_Chat", "UI+Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI+Root/Camera/FieldSkillPanel<FieldSkillPanel",
 			"UI+Root/Camera/DamageEffect<DamageEffect", "UI+Root/Camera/Ingame_EnemyInfo<Ingame_EnemyInfo", "UI+Root/Camera/BattleCharacter<BattleCharacter",
 			"UI+Root/Camera/PanelStatusIcon<PanelStatusIcon", "UI+Root/Camera/Emoji<Emoji", "UI+Root/Camera/EventEffect<EventEffect",
-			"UI+Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI+Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers", "UI+Root/Camera/TeamStatusSender:TeamStatusSender",
+			"UI+Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI+Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers",
 			"UI+Root/Camera/PanelTextAlert<PanelTextAlert", "UI+Root/Camera/PanelStartWeapon<PanelStartWeapon", "UI+Root/Camera/Ingame_StartEquip<Ingame_StartEquip",
 			"UI+Root/Camera/GameOverEffect<GameOverEffect", "UI+Root/Camera/GameWinEffect<GameWinEffect",
 			"UI+Root/Camera/Ingame_Result<Ingame_Result", "UI+Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI+Root/Camera/Share<Share",
@@ -61,7 +61,7 @@ namespace Host
 		{
 			return new[] { path + "/ParentView1 " + path + "/tagSlayer", path + "/Spr_CharProfile:UITexture", path + "/Spr_CharProfileBG:UISprite",
 				string.Join(" ", new[] { "Label_KillCount", "Label_DeathCount", "Label_Level", "Label_AssistCount", "Label_Time", "Label_MonsterCount", "Table/Label_Name" }.Select(l => path + "/" + l)) + ":UILabel",
-				path + "/Table:UITable", path + "/Table/Sprite_Title " + path + "/PotentialIcon " + path + "/PotentialIcon/Frame " + path + "/Icon_Mastery " + path + "/MyTeamMark " + path + "/Mute_Icon:UISprite",
+				path + "/Table:UITable", path + "/ResearchResult " + path + "/Table/Sprite_Title " + path + "/PotentialIcon " + path + "/PotentialIcon/Frame " + path + "/Icon_Mastery " + path + "/MyTeamMark " + path + "/Mute_Icon:UISprite",
 				path + "/Mute_Icon/Mute_Button:UISprite,ArchTweenButton", Rows(path + "/ParentView1/Items/Item_{0:00}", 1, 6) + ":ResultDetailItem,ArchTooltip",
 				Rows(path + "/ParentView1/Items/Item_{0:00}/Tx_Icon", 1, 6) + ":UITexture", path + "/ParentView1/Offence/Desc " + path + "/ParentView1/Defense/Desc:UILabel",
 				path + "/ParentView2/WinLose/LabelWin " + path + "/ParentView2/WinLose/LabelLose " + path + "/ParentView2/WinLose/LabelDeadReason " + path + "/ParentView2/PlayerDamage " + path + "/ParentView2/MonsterDamage:UILabel",
@@ -99,6 +99,9 @@ namespace Host
 				"CharacterStatus/Container/ExpObject CharacterStatus/Container/MasteryBox/Obj_MasteryExp:UIProgressBar", "CharacterStatus/Container/MasteryBox/Bg_MasteryType/Spr_MasteryType:UISprite",
 				"CharacterStatus/Container/HealthObject CharacterStatus/Container/StaminaObject:UIProgressBar", "CharacterStatus/Container/HealthObject/Label_Point CharacterStatus/Container/StaminaObject/Label_Point:UILabel",
 				"CharacterStatus/Container/HealthObject/Health CharacterStatus/Container/StaminaObject/Stamina:UISprite",
+				"CharacterStatus/Container/HealthObject/Health.mType=Filled", "CharacterStatus/Container/StaminaObject/Stamina.mType=Filled",
+				"CharacterStatus/Container/HealthObject.foregroundWidget=CharacterStatus/Container/HealthObject/Health",
+				"CharacterStatus/Container/StaminaObject.foregroundWidget=CharacterStatus/Container/StaminaObject/Stamina",
 				"CharacterStatus/Container/HealthObject/HealthResult CharacterStatus/Container/StaminaObject/StaminaResult:UIProgressBar,TweenColor",
 				"FieldCommand:UIWidget,TweenAlpha", "FieldCommand/Button_01 FieldCommand/Button_02 FieldCommand/Button_03 FieldCommand/Buttons/Button_Remember FieldCommand/Buttons/Button_Quick:UISprite,ArchTweenButton,BoxCollider2D",
 				"FieldCommand/Button_03/Spr_Icon FieldCommand/Buttons/Button_Quick/Sprite_State:UISprite", "FieldCommand/Buttons/Button_Remember/Remember_Count FieldCommand/Buttons/Button_Quick/Label:UILabel",
@@ -170,7 +173,7 @@ namespace Host
 				Rows("Info/Equip_{0}", 1, 6) + ":CharInfoEquipItem",
 				"Info/Research/Sprite_ResearchAchievement " + Rows("Info/Research/Achievement_0{0}/Sprite_Icon", 1, 3) + " Info/Research/Info/Sprite_Bg:UISprite", Rows("Info/Research/Achievement_0{0}", 1, 3) + ":ArchTweenButton",
 				"Info/Research/Info/ContentsLabel Info/Research/Info/TitleLabel:UILabel", "Info/Research:Ingame_CharInfo_Research",
-				"Btn_GiveUp:UISprite,ArchTweenButton", "Btn_BlockTooltip", ".giveupButton=Btn_GiveUp", ".blockTooltipButton=Btn_BlockTooltip" }
+				"Btn_GiveUp:UISprite,ArchTweenButton", "Btn_BlockTooltip", ".giveupButton=Btn_GiveUp", ".blockTooltipButton=Btn_BlockTooltip", "Btn_GiveUp.onClick=#OnClickGiveUp" }
 				.Concat(Skin("SkinRenderer")).Concat(Mastery("Info/SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Obj_RankMark")).Concat(Mastery("Info/SkillInfo/Obj_MasteryRank/Spr_NextRank/Obj_RankMark"))
 				.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ":Item_PropertyItem", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value:UILabel",
 					"Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".prop_nameLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".valueLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value" }))
@@ -256,7 +259,7 @@ namespace Host
 			{ "EventEffect", new[] { ":EventEffect,UIPanel", "EventEffect:UIWidget", "EventEffect/QueueEffectControl:DelegateQueueControl", "EventEffect/LabelBack EventEffect/SpriteBack EventEffect/SpriteBar:UISprite",
 				"EventEffect/LabelBack/Label EventEffect/Damage:UILabel", "EventEffect/SpriteMain EventEffect/SpriteCover EventEffect/SpriteCircle EventEffect/SpriteAdd:UISprite,UISpriteAnimation",
 				"EventEffect/TextureMain:UITexture", "EventEffect/Miss EventEffect/Guard" } },
-			{ "PanelTeamStatus", new[] { ":PanelTeamStatus,UIPanel" } },
+			{ "PanelTeamStatus", new[] { ":PanelTeamStatus,UIPanel", "TeamStatusSender:TeamStatusSender" } },
 			{ "PanelAllTeamPlayers", new[] { ":PanelAllTeamPlayers,UIPanel", "MyTeamAlert<MyTeamAlert", ".myTeamAlert=MyTeamAlert" } },
 			{ "MyTeamAlert", new[] { ":PanelTeamAlert" }.Concat(new[] { "Alert_01", "Alert_02" }.SelectMany(a => new[] { a + ":FadeControl,UIWidget,TeamAlertEntry", a + "/Label_Desc:UILabel",
 				a + "/Sprite_DescBg " + a + "/Sprite_Arrow", a + "/Assist " + a + "/Kill:Animator", a + ".desc=" + a + "/Label_Desc", a + ".descBg=" + a + "/Sprite_DescBg",
@@ -272,7 +275,7 @@ namespace Host
 				".char_subjecCode=SubjectCode", ".deadReasonLabel=DeadReason", ".message=Message", ".button=Button", "Button:UIButton", "Button.onClick=#OnClickEnd" } },
 			{ "GameWinEffect", new[] { ":GameWinEffect,EndGameAnimation,Animator,UIPanel", ".mAlpha=0", "Pic Button:UITexture", "Team", "Team/Pic_1 Team/Pic_2:UITexture", "SubjectCode Message Comment:UILabel", "GameWin/btn_off",
 				".anim=", ".pic=Pic", ".team=Team", ".team_pics=Team/Pic_1 Team/Pic_2", ".char_subjecCode=SubjectCode", ".message=Message", ".comment=Comment", ".button=Button", "Button:UIButton", "Button.onClick=#OnClickEnd" } },
-			{ "Ingame_Result", new[] { ":Ingame_Result,UIPanel", ".mAlpha=0", "Panel/btn_chat Panel/btn_players Panel/btn_sns Panel/btn_end", "Panel/bg_top/labelTitle:UILabel", "Panel/bg_top/bg_winTitleLine",
+			{ "Ingame_Result", new[] { ":Ingame_Result,UIPanel", ".mAlpha=0", "Panel/btn_chat Panel/btn_players Panel/btn_sns Panel/btn_end!", "Panel/bg_top/labelTitle:UILabel", "Panel/bg_top/bg_winTitleLine",
 				"Panel/bg_top/bg_title:UISprite", "UserInfo:IngameUserInfo,UIWidget", "UserInfo/LevelUp UserInfo/LevelUpBar", "UserInfo/Nick UserInfo/Level:UILabel", "UserInfo/Right UserInfo/Left:UISprite",
 				"UserInfo/Exp:UISlider", "UserInfo.effectLevelUp=UserInfo/LevelUp", "UserInfo.effectLevelUpBar=UserInfo/LevelUpBar", "UserInfo.nickName=UserInfo/Nick", "UserInfo.level=UserInfo/Level",
 				"UserInfo.rightLevelIcon=UserInfo/Right", "UserInfo.leftLevelIcon=UserInfo/Left", "UserInfo.silderExp=UserInfo/Exp", "UserInfo.widget=UserInfo",

@@ -29,6 +29,9 @@ namespace Host
 				path + "/Input_Chat/Label:UILabel", path + "/Input_Chat.label=" + path + "/Input_Chat/Label" };
 		}
 
+		// The textures the waiting room's items load (the character mask).
+		static readonly string[] MatchAssets = { "256.png" };
+
 		static readonly string[] Modes = { "Btn_ClassicGame/Grid_Btns/Btn_RankMode", "Btn_ClassicGame/Grid_Btns/Btn_NomalMode", "Btn_ClassicGame/Grid_Btns/Btn_PrivateMode",
 			"Btn_TeamGame/Grid_Btns/Btn_NormalMode", "Btn_TeamGame/Grid_Btns/Btn_TogetherMode", "Btn_TeamGame/Grid_Btns/Btn_PrivateMode" };
 

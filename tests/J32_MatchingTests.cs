@@ -1,33 +1,44 @@
-using BlackSurvival.Model;
+using System.Linq;
 using GameServer;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J32_MatchingTests
 {
-	[Fact]
-	public void NormalMatchingFromTheLobbyJoinsTheMatchedRoomAndTheServerStartsTheMatch()
+	static int Users()
 	{
-		EngineLoop.Reset();
-		// A fresh client: no session signed in and no match left by an earlier test in this run.
-		AcSingleton<AcNetworkManager>.Instance.isSigninSession = false;
-		Ingame.inst = null;
-		try
-		{
-			Assert.Null(Host.Program.Start("Queuer", 60 * 180));
-			AcPlayerInfo player = AcSingleton<AcPlayerInfo>.Instance;
-			player.p_PlayMode = PlayMode.NORMAL;
-			MatchingSocket socket = AcSingleton<AcNetworkManager>.Instance.CreateMatchingSocket();
+		return Play.Shown("UIL_GameWaiting/Part_Normal/Grid_User").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+	}
 
-			socket.EnterNormalMatching(player.p_user.userNum, player.p_user.leaguePoint, AcSingleton<AcNetworkManager>.Instance.GetBattleOption(), 0);
-			Assert.True(EngineLoop.RunUntil(() => MatchingSocket.inst == null && Ingame.inst != null, 600));
-			Assert.Equal("Queuer", Ingame.inst.player.GetMyNickname());
-			Assert.NotNull(Ingame_Socket.Instance);
-		}
-		finally
+	[Fact]
+	public void PrivateRoomListsTheJoinedUsersAndAnAiAndItsHostStartsTheCountdownIntoTheBattle()
+	{
+		using (new Play())
 		{
-			GameServerHost.Stop();
-			EngineLoop.Reset();
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start") != null);
+			MatchState room = Play.Me.match;
+			Assert.Equal(LocalizationDB.StringFormat("방 코드 : {0}", room.RoomKey), Play.Text("UIL_GameWaiting/RoomInfo/Label_RoomCode"));
+			Assert.Equal(1, Users());
+
+			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+			Play.Until(() => Users() == 2);
+			Assert.Equal(2, room.Players.Count);
+			Play.Press("UIL_GameWaiting/UIL_Chat/Button_Chat");
+			Play.Type("UIL_GameWaiting/UIL_Chat/Label_Input", "ready?");
+			Play.Shown<UIInput>("UIL_GameWaiting/UIL_Chat/Label_Input").Submit();
+			Play.Until(() => Play.Shown("UIL_GameWaiting/UIL_Chat/ChatLog/ScrollView/Grid").GetComponentsInChildren<UILabel>().Any(l => l.text == "Survivor : ready?"));
+
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Label_WaitRoomState")?.GetComponent<UILabel>().text == LocalizationDB.StringFormat("게임이 시작됩니다... {0}", 3));
+			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 10 * Play.Second);
+			Play.Until(() => room.Playing, 20 * Play.Second);
 		}
 	}
 }

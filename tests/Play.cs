@@ -111,6 +111,6 @@ public sealed class Play : IDisposable
 	{
 		_pressed.Clear();
 		GameServerHost.Stop();
-		EngineLoop.Reset();
+		Host.Program.FreshRun();
 	}
 }

@@ -96,6 +96,7 @@ namespace GameServer
         public readonly List<MatchItem> Inventory = new List<MatchItem>();
         public readonly Dictionary<int, MatchItem> Equipment = new Dictionary<int, MatchItem>();   // key: the client's ItemType number
         public bool Dead;
+        public int DeadReason;             // the client's DeadReasonResult.Type
         public int Rank;
         public int Kills, MonsterKills;
         public bool RewardTaken;
@@ -121,6 +122,19 @@ namespace GameServer
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
                 ["skillStatusList"] = new JArray(SkillIds.Select(x => new JObject { ["skillId"] = x })),
                 ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills
+            };
+        }
+
+        // Where the player stands at the end, as the result's player list shows it.
+        public JObject Status(MatchState match)
+        {
+            return new JObject
+            {
+                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
+                ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = Offence, ["lastDefence"] = Defence,
+                ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
+                ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },
+                ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
             };
         }
 

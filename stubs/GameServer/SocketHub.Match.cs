@@ -20,6 +20,8 @@ namespace GameServer
 
         // The client's MatchingError numbers the answers use.
         private const int CANNOT_FIND_ROOM = 3, NO_MORE_JOIN_ROOM = 4, CANNOT_JOIN_BAN_USER = 5;
+        // The client's DeadReasonResult.Type of a player who gave up.
+        public const int GIVE_UP = 8;
 
         private class Waiter
         {
@@ -133,7 +135,7 @@ namespace GameServer
                 if (s.Match == null || s.Player == null)
                     return Refuse(UNSUPPORTED, "not in a match");
                 if (!s.Player.Dead)
-                    Out(s.Match, s.Player, s);
+                    Out(s.Match, s.Player, s, GIVE_UP);
                 return Reply(new JObject());
             });
             OnBattle("reJoinRoom", (s, p) =>
@@ -148,6 +150,8 @@ namespace GameServer
                 info["observer"] = false;
                 return Reply(info);
             });
+            OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
+                : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
             OnBattle("chat", (s, p) =>
             {
                 foreach (SocketSession member in Room(s.Match).Where(x => x != s))
@@ -366,10 +370,11 @@ namespace GameServer
         }
 
         // A player is out of the match (gave up or died): it takes the lowest place left, and the last one standing wins.
-        private void Out(MatchState match, MatchPlayer player, SocketSession requester)
+        private void Out(MatchState match, MatchPlayer player, SocketSession requester, int deadReason)
         {
             player.Rank = match.Alive.Count();
             player.Dead = true;
+            player.DeadReason = deadReason;
             player.Health = 0;
             List<MatchPlayer> alive = match.Alive.ToList();
             match.Ended = !alive.Any(x => !x.IsAI);

@@ -41,8 +41,17 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != null && t != typeof(object) && !_bases.Contains(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType)
-						&& (f.IsPublic || f.IsDefined(typeof(SerializeFieldAttribute)) || t.Assembly == _engine))
+						&& (t.Assembly == _engine || (f.IsPublic || f.IsDefined(typeof(SerializeFieldAttribute))) && Serialized(f.FieldType)))
 						f.SetValue(dst, Clone(f.GetValue(src), map, depth));
+		}
+
+		// What Unity serializes of the game's fields: values, strings, engine objects, arrays and lists, [Serializable]
+		// classes of the game. Any other (a dictionary) starts as the copy's own constructor makes it.
+		static bool Serialized(Type type)
+		{
+			return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || type.IsArray
+				|| type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
+				|| type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly;
 		}
 
 		static object Clone(object value, Dictionary<Object, Object> map, int depth)

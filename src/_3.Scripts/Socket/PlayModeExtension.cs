@@ -18,30 +18,30 @@ public static class PlayModeExtension
     /// <summary>대기열로 매칭하는 모드.</summary>
     public static bool IsQueueMatch(this PlayMode mode)
     {
-        return mode == PlayMode.NORMAL || mode == PlayMode.RANK || mode == PlayMode.HIDDEN || mode == PlayMode.TEAM || mode == PlayMode.TOURNURMENT;
+        return mode == PlayMode.NORMAL || mode == PlayMode.RANK || mode == PlayMode.TEAM || mode == PlayMode.TOURNURMENT || mode == PlayMode.SOLO_RAID || mode == PlayMode.SQUAD_RAID;
     }
 
-    /// <summary>방 코드로 들어가는 사설 방.</summary>
+    /// <summary>방장이 만드는 방 (사설 방, AI 방).</summary>
     public static bool IsNecessaryRoomKey(this PlayMode mode)
     {
-        return mode == PlayMode.FRIEND || mode == PlayMode.TEAM_PRIVATE;
+        return mode == PlayMode.FRIEND || mode == PlayMode.HIDDEN || mode == PlayMode.TEAM_PRIVATE || mode == PlayMode.AI;
     }
 
-    /// <summary>방 코드가 있지만 보여 주지 않는 방: 대기열 매칭의 방.</summary>
+    /// <summary>방 코드가 있지만 보여 주지 않는 방: 대기열 매칭의 방, 혼자 만드는 AI 방.</summary>
     public static bool IsHideRoomKey(this PlayMode mode)
     {
-        return mode.IsQueueMatch();
+        return mode.IsQueueMatch() || mode == PlayMode.AI;
     }
 
-    /// <summary>방장이 시작하는 방.</summary>
+    /// <summary>다른 유저가 방 코드로 들어오는 방: 방장이 시작하고 강퇴한다.</summary>
     public static bool IsNecessaryCheckingOwner(this PlayMode mode)
     {
-        return mode.IsNecessaryRoomKey();
+        return mode == PlayMode.FRIEND || mode == PlayMode.HIDDEN || mode == PlayMode.TEAM_PRIVATE;
     }
 
     public static bool IsAvailableBan(this PlayMode mode)
     {
-        return mode == PlayMode.RANK;
+        return mode.IsNecessaryCheckingOwner();
     }
 
     /// <summary>AI 상대의 난이도를 고르는 모드.</summary>
