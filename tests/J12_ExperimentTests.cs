@@ -20,7 +20,7 @@ public class J12_ExperimentTests
 			item.SetData(new PerkApi.PerkPreset(7, 10001, "DEFAULT", 1, 101, 102));
 			Assert.True(go.transform.Find("Info").gameObject.activeSelf);
 			Assert.False(go.transform.Find("Empty").gameObject.activeSelf);
-			Assert.Equal("SB_PERK_22", go.transform.Find("Info/Label_Name").GetComponent<UILabel>().text);
+			Assert.Equal(LocalizationDB.Dynamic("SB_PERK_22"), go.transform.Find("Info/Label_Name").GetComponent<UILabel>().text);
 			Assert.Equal("PerkIcon_01", Sprite("Sprite_PerkIcon_Main").spriteName);
 			Assert.Equal("PerkIcon_01_Special", Sprite("Sprite_PerkIcon_Special").spriteName);
 			Assert.Equal("PerkIcon_Normal_101", Sprite("Sprite_PerkIcon_Normal_1").spriteName);

@@ -1,122 +1,44 @@
-using UnityEngine;
-using BlackSurvival.Model;
+using System.Linq;
+using GameServer;
+using UnityEngine.SceneManagement;
 using Xunit;
-using static TestScene_testc;
 
 public class J31_GameReadyTests
 {
+	const string Setting = "UIL_GameReady/UIL_GameReadySetting/MatchingSetting/";
+
 	[Fact]
-	public void ChoosingNormalModeShowsTheSettingsBoostersAndTheLeaguesStartButtons()
+	public void NormalModeOffersTheBoostersAndSupplyBoxesTheGameSellsAndGoesIntoTheMatchWithThePickedBoxes()
 	{
-		EngineLoop.Reset();
-		GameServer.GameServerHost.Start();
-		try
+		using (new Play())
 		{
-			GameData();
-			SignInGuest();
-			AcSingleton<AcPlayerInfo>.Instance.p_upgradeLeagueInfo = null; // a fresh client: no league promotion under way
-			TestScene_testa.LobbyGlobalUI();
-			TestScene_testa.Build(Resources.Load<GameObject>("UIL_LobbyGlobalUI"), "NaviBar:AcUIL_LobbyGlobalUI_NaviBar");
-			GameObject item = TestScene_testa.Prefab("UIL_GameReady_Booster_Item");
-			foreach (string path in new[] { "Sprite_Icon", "Sprite_PriceIcon" })
-				Path<UISprite>(item, path);
-			Path<UILabel>(item, "Label_Count");
-			Path<UILabel>(item, "Label_Price");
-			Path(item, "Sprite_Selected");
-			item.AddComponent<AcUIL_GameReady_Booster_Item>();
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Assert.Equal(LocalizationDB.Dynamic("LOBBY_START_STATUS_02"), Play.Text("UIL_GameReady/UIL_GameReadySetting/Title/Label_Title"));
+			AcUIL_GameReady_Booster_Item[] boosters = Play.Shown(Setting + "Booster/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
+			AcUIL_GameReady_Booster_Item[] boxes = Play.Shown(Setting + "SupplyBox/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
+			Assert.Equal(new[] { "30", "30", "30" }, boosters.Select(b => b.transform.Find("Label_Price").GetComponent<UILabel>().text));
+			Assert.Equal(4, boxes.Length);
 
-			GameObject prefab = TestScene_testa.Prefab("UIL_GameReady");
-			foreach (string tab in new[] { "Tab/UIL_Tab_01", "Tab/UIL_Tab_02" })
-			{
-				Path<UILabel>(prefab, tab + "/Label_Selected");
-				Path<UILabel>(prefab, tab + "/Label_UnSelected");
-			}
-			Path<UILabel>(prefab, "Info/Label");
-			TestScene_testb.Skin(prefab.transform, "UIL_SkinRenderer");
-			for (int i = 1; i <= 3; i++)
-			{
-				if (i < 3)
-				{
-					Path<UILabel>(prefab, "Grid_Btn_Limited/Btn_Main_0" + i + "/Label");
-					Path<UILabel>(prefab, "Grid_Btn_Limited/Btn_Main_0" + i + "/Label_Limited");
-					Path<AcUIButton>(prefab, "Grid_Btn_Limited/Btn_Main_0" + i);
-				}
-				Path<UILabel>(prefab, "Grid_Btn_Normal/Btn_Main_0" + i + "/Label");
-				Path<AcUIButton>(prefab, "Grid_Btn_Normal/Btn_Main_0" + i);
-			}
-			GameObject settingPrefab = Path(prefab, "UIL_GameReadySetting");
-			Path(settingPrefab, "Title/Label_Title/Btn_Help");
-			Path(settingPrefab, "Title/Label_Title/Btn_Tip");
-			Path<UILabel>(settingPrefab, "Title/Label_Title");
-			foreach (string part in new[] { "Perk", "Potential" })
-			{
-				Path<UILabel>(settingPrefab, "MatchingSetting/" + part + "/Label_Name");
-				Path<UISprite>(settingPrefab, "MatchingSetting/" + part + "/Sprite_Icon");
-			}
-			foreach (string part in new[] { "Booster", "SupplyBox" })
-			{
-				Path<UIGrid>(settingPrefab, "MatchingSetting/" + part + "/ScrollView/Grid");
-				Path<UIPanel>(settingPrefab, "MatchingSetting/" + part + "/ScrollView");
-				Path<AcUIScrollView>(settingPrefab, "MatchingSetting/" + part + "/ScrollView");
-			}
-			Path(settingPrefab, "MatchingSetting/SupplyBox/Btn_Help");
-			Path(settingPrefab, "MatchingSetting/SupplyBox/Btn_Lock");
-			Path<AcUIL_GameReady_Perk>(settingPrefab, "MatchingSetting/Perk");
-			Path<AcUIL_GameReady_Potential>(settingPrefab, "MatchingSetting/Potential");
-			Path<AcUIL_GameReady_Booster>(settingPrefab, "MatchingSetting/Booster");
-			Path<AcUIL_GameReady_SupplyBox>(settingPrefab, "MatchingSetting/SupplyBox");
-			settingPrefab.AddComponent<AcUIL_GameReadySetting>();
+			// No gem for a booster: the game says so and leaves it unpicked.
+			Play.Press(Setting + "Booster/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)0");
+			Assert.Equal(LocalizationDB.Dynamic("보석부족"), Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_Cancel");
+			Assert.False(boosters[0].IsSelected());
+			// A herbivore league takes every supply box free.
+			Play.Press(Setting + "SupplyBox/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)0");
+			Assert.True(boxes.All(b => b.IsSelected()));
+			Play.Press(Setting + "SupplyBox/Btn_Help");
+			Assert.Equal(LocalizationDB.Dynamic("LOBBY_START_READY_SUPPLYBOX_HELP"), Play.Text("UIL_GameReady_Help/Label_Desc"));
+			Play.Press("UIL_GameReady_Help/Button_Close");
 
-			GameObject multi = Path(prefab, "Part_MultiPlay");
-			foreach (string game in new[] { "Btn_ClassicGame", "Btn_TeamGame" })
-			{
-				Path<TweenRotation>(multi, "Table_MultiPlay/" + game + "/Sprite_Arrow");
-				Path<UILabel>(multi, "Table_MultiPlay/" + game + "/Label");
-			}
-			string rank = "Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_RankMode/";
-			Path(multi, rank + "Sprite_Selected_Bg");
-			Path<UISprite>(multi, rank + "Sprite_Icon");
-			Path<UILabel>(multi, rank + "Label_Title");
-			Path(multi, rank + "Sprite_LockIcon");
-			for (int i = 1; i <= 3; i++)
-				Path(multi, rank + "Promotion/PromotionIcons/Sprite_Round_0" + i + "/Sprite_Selected");
-			Path<UILabel>(multi, rank + "Promotion/Label_RP");
-			Path<UILabel>(multi, rank + "Promotion/Label_PromotionRP");
-			foreach (string mode in new[] { "Btn_ClassicGame/Grid_Btns/Btn_NomalMode", "Btn_ClassicGame/Grid_Btns/Btn_PrivateMode",
-				"Btn_TeamGame/Grid_Btns/Btn_NormalMode", "Btn_TeamGame/Grid_Btns/Btn_TogetherMode", "Btn_TeamGame/Grid_Btns/Btn_PrivateMode" })
-			{
-				Path(multi, "Table_MultiPlay/" + mode + "/Sprite_Selected_Bg");
-				Path(multi, "Table_MultiPlay/" + mode + "/Sprite_Icon");
-				Path<UILabel>(multi, "Table_MultiPlay/" + mode + "/Label_Title");
-			}
-			Path<UITable>(multi, "Table_MultiPlay");
-			multi.AddComponent<AcUIL_GameReadyPart_MultiPlay>();
-			Path<AcUIL_GameReadyPart_SinglePlay>(prefab, "Part_SinglePlay").gameObject.SetActive(false);
-			Path<AcUIL_GameReadyPart_TeamRoom>(prefab, "Part_TeamRoom").gameObject.SetActive(false);
-			prefab.AddComponent<AcUIL_GameReady>();
-			AcUIManager ui = AcSingleton<AcUIManager>.Instance;
-
-			ui.ChangeScene(AcE_UI_SCENE.L_GameReady, AcE_UI_PART.L_GameReady_MultiPlay);
-			AcUIL_GameReady ready = Object.FindObjectOfType<AcUIL_GameReady>();
-			Assert.Equal(AcE_UI_SCENE.L_GameReady, ui.p_curUIScene);
-			Assert.False(ready.p_gameReadySetting.gameObject.activeSelf);
-			Click(ready, "Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_NomalMode");
-			Assert.True(EngineLoop.RunUntil(() => ready.p_gameReadySetting.gameObject.activeSelf, 600));
-
-			Assert.Equal(PlayMode.NORMAL, AcSingleton<AcPlayerInfo>.Instance.p_PlayMode);
-			NormalMatchingMode[] modes = AcSingleton<AcPlayerInfo>.Instance.p_user.league.GetDifficulty();
-			Assert.Equal(LocalizationDB.StringFormat("{0} 시작", modes[modes.Length - 1].GetName()), Label(ready, "Grid_Btn_Limited/Btn_Main_01/Label"));
-			Assert.True(ready.transform.Find("Grid_Btn_Limited").gameObject.activeSelf);
-			Assert.False(ready.transform.Find("Grid_Btn_Normal").gameObject.activeSelf);
-			Transform setting = ready.p_gameReadySetting.transform;
-			Assert.True(setting.Find("Title/Label_Title/Btn_Tip").gameObject.activeSelf);
-			Assert.False(setting.Find("Title/Label_Title/Btn_Help").gameObject.activeSelf);
-			Assert.False(setting.Find("MatchingSetting/SupplyBox/Btn_Lock").gameObject.activeSelf);
-			Assert.Equal(4, setting.Find("MatchingSetting/SupplyBox/ScrollView").GetComponent<AcUIScrollView>().GetItemList<AcUIL_GameReady_Booster_Item>().Count);
-		}
-		finally
-		{
-			GameServer.GameServerHost.Stop();
+			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
+			MatchPlayer me = Play.Me.match.Player(Play.Me.userNum);
+			Assert.Equal(new[] { "OFFENSIVE_BOX", "DEFENSIVE_BOX", "ICE_BOX" }, me.SupplyBoxes);
+			Assert.Empty(me.Boosters);
+			Assert.Equal(0, Play.Me.gem);
 		}
 	}
 }

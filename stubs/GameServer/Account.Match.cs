@@ -8,7 +8,7 @@ namespace GameServer
     public partial class Account
     {
         public MatchState match;
-        public List<string> battleProducts = new List<string>();    // boosters and supply boxes bought for the next match
+        public List<JToken> battleGoods = new List<JToken>();    // the boosters and supply boxes bought for the next match
 
         // The match this account still plays in (seated, not out, not ended).
         public MatchPlayer RunningPlayer()

@@ -16,7 +16,7 @@ namespace GameServer
         public long gold;
         public long gem;
         public int activeCharacterNum;
-        public int activatedPotentialSkillId;
+        public int activatedPotentialSkillId = 6001;    // every player starts with the basic potential
         public JArray characters = new JArray();
         public JArray skins = new JArray();
         public List<long> friends = new List<long>();

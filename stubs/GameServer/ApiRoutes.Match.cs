@@ -33,20 +33,27 @@ namespace GameServer
         }
 
         // A seat on a socket for the match to come: the boosters and supply boxes the player did not hold are bought
-        // with gem first, and go with it into the match.
+        // with gem first (supply boxes are free in the herbivore leagues), and go with it into the match.
         private JObject EnterBattle(SocketKind kind, Account account, JToken option, string roomKey)
         {
             if (account.RunningPlayer() != null)
                 return Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "a match is running", ErrorCodes.ACTION_BATTLE_RESUME);
             List<JToken> products = (option?["productIds"]?.Values<string>() ?? Enumerable.Empty<string>())
                 .Select(id => Table("product").FirstOrDefault(x => (string)x["productId"] == id)).Where(x => x != null && (string)x["purchaseMethod"] == "GEM").ToList();
-            long price = products.Sum(x => (long)x["price"]);
+            long price = products.Where(x => !(Herbivore(account) && (string)x["goods"]["goodsType"] == "SUPPLY_BOX")).Sum(x => (long)x["price"]);
             if (account.gem < price)
                 return Error(ErrorCodes.RACK_OF_GEM, "not enough GEM");
             account.gem -= price;
-            account.battleProducts = products.Select(x => (string)x["goods"]["subType"]).ToList();
+            account.battleGoods = products.Select(x => x["goods"]).ToList();
             JObject seat = SeatInfo(kind, account, roomKey, option);
             return Ok(new JObject { ["isChatRestricted"] = false, ["ingameServerInfo"] = seat });
+        }
+
+        // The herbivore leagues (the client's League_N up to ELEPHANT1) take their supply boxes free.
+        private static bool Herbivore(Account account)
+        {
+            string league = (string)account.User()["league"];
+            return league.StartsWith("League_") || league == "ELEPHANT1";
         }
 
         private JObject SeatInfo(SocketKind kind, Account account, string roomKey, JToken option)

@@ -15,8 +15,6 @@ namespace GameServer
         public const int MATCH_SIZE = 4;
         public const int QUEUE_PINGS = 2;
         public const int ROOM_SIZE = 10;
-        // The potential skill of a player who chose none.
-        public const int DEFAULT_POTENTIAL = 6001;
 
         // The client's MatchingError numbers the answers use.
         private const int CANNOT_FIND_ROOM = 3, NO_MORE_JOIN_ROOM = 4, CANNOT_JOIN_BAN_USER = 5;
@@ -263,10 +261,11 @@ namespace GameServer
         {
             JToken character = account.ActiveCharacter();
             MatchPlayer player = match.Seat(account, character, _server.Api.CharacterRow((int)character["characterClass"]), account.userNum, account.nickname);
-            player.PotentialSkillId = account.activatedPotentialSkillId != 0 ? account.activatedPotentialSkillId : DEFAULT_POTENTIAL;
+            player.PotentialSkillId = account.activatedPotentialSkillId;
             _server.Api.StartKit(match, player);
-            player.Boosters = account.battleProducts;
-            account.battleProducts = new List<string>();
+            player.Boosters = account.battleGoods.Where(x => (string)x["goodsType"] == "BOOSTER").Select(x => (string)x["subType"]).ToList();
+            player.SupplyBoxes = account.battleGoods.Where(x => (string)x["goodsType"] == "SUPPLY_BOX").Select(x => (string)x["subType"]).ToList();
+            account.battleGoods = new List<JToken>();
             player.FieldType = StartField(match);
             account.match = match;
             return player;

@@ -34,6 +34,17 @@ public class AcUIL_GameReady_Booster : MonoBehaviour
         _scrollView.SetData(itemDataList);
     }
 
+    /// <summary>
+    /// 고른 부스터(보유하지 않은 것)의 값에 이 상품을 더해도 보석이 충분한지.
+    /// </summary>
+    public bool IsPurchasable(Product product)
+    {
+        int price = (int)product.price;
+        foreach (AcUIL_GameReady_Booster_Item item in _scrollView.GetItemList<AcUIL_GameReady_Booster_Item>().FindAll(x => x.IsSelected() && x.p_stateType != AcUIL_GameReady_Booster_Item.AcE_STATE_TYPE.HasInven))
+            price += (int)item.p_itemData.product.price;
+        return AcSingleton<AcPlayerInfo>.Instance.p_user.gem >= price;
+    }
+
     public void RegisterBoosters()
     {
         AcPlayerInfo player = AcSingleton<AcPlayerInfo>.Instance;

@@ -79,6 +79,12 @@ public class AcUIL_GameReady_Booster_Item : AcUIScrollViewItem
             _countLabel.text = (p_itemData.invenGoods.amount - (IsSelected() ? 1 : 0)).ToString();
     }
 
+    private void GoToShop(AcE_MESSAGE_BOX_CONFIRM_TYPE type)
+    {
+        if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
+            AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Shop, AcE_UI_PART.L_Shop_IAP);
+    }
+
     private void OnClick_Btn()
     {
         if (AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_matchingUI.IsWaiting(true))
@@ -86,6 +92,11 @@ public class AcUIL_GameReady_Booster_Item : AcUIScrollViewItem
 
         if (p_itemData.goodsType != GoodsType.SUPPLY_BOX)
         {
+            if (!IsSelected() && p_stateType != AcE_STATE_TYPE.HasInven && !p_itemData.readySetting.p_booster.IsPurchasable(p_itemData.product))
+            {
+                AcSingleton<AcUIManager>.Instance.p_messageBox.ShowCustomMessage(LocalizationDB.Dynamic("보석부족"), LocalizationDB.Dynamic("알림"), LocalizationDB.Dynamic("구매하기"), LocalizationDB.Dynamic("취소"), AcE_MESSAGE_BOX_TYPE.YES_NO, GoToShop);
+                return;
+            }
             Select(!IsSelected());
             UpdateItemCount();
             return;

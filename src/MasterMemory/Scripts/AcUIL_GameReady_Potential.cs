@@ -18,6 +18,8 @@ public class AcUIL_GameReady_Potential : MonoBehaviour
 
     public void UpdateData()
     {
+        if (AcSingleton<AcPlayerInfo>.Instance.p_selectPotentialSkillId == 0)
+            AcSingleton<AcPlayerInfo>.Instance.p_selectPotentialSkillId = AcSingleton<AcPlayerInfo>.Instance.p_user.activatedPotentialSkillId;
         SkillData skillData = GameDB.skill.Find(AcSingleton<AcPlayerInfo>.Instance.p_selectPotentialSkillId);
         _nameLabel.text = skillData == null ? string.Empty : skillData.GetName();
         _iconSprite.spriteName = skillData == null ? string.Empty : skillData.GetIconSprite();
