@@ -57,20 +57,13 @@ namespace GameServer
             On("GET", "/lobby", (p, a, b) => Ok(new JObject
             {
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
-                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = false, ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
+                ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
+                ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
-            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = new JArray() }));
+            On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
             On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
-            On("GET", @"/broadcast/getInfo/(\d+)", (p, a, b) => Ok(new JObject()));
-            On("PUT", @"/users/(\d+)", (p, a, b) =>
-            {
-                foreach (string field in new[] { "watchword", "lastword" })
-                    if (b?[field] != null)
-                        typeof(Account).GetField(field).SetValue(a, (string)b[field]);
-                return Ok(new JObject { ["user"] = a.User() });
-            });
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
                 lock (_accounts)
@@ -94,10 +87,7 @@ namespace GameServer
                 return Ok(new JObject { ["nickname"] = nickname });
             });
             On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray(Find(long.Parse(p.Groups[1].Value))?.battleHistories ?? new List<JObject>()) }));
-            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = PotentialSkills(a), ["perkPresets"] = new JArray(new JObject
-            {
-                ["pnm"] = 1, ["unm"] = a.userNum, ["pnn"] = "DEFAULT", ["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = true
-            }) }));
+            On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = PotentialSkills(a), ["perkPresets"] = PerkPresets(a) }));
             On("PUT", @"/users/potentialSkills/(\d+)", (p, a, b) =>
             {
                 a.activatedPotentialSkillId = int.Parse(p.Groups[1].Value);
@@ -109,36 +99,7 @@ namespace GameServer
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
                 ["owned"] = a.skins.Any(s => (int)s["characterSkinType"] == (int)x["p_skinCode"])
             })) }));
-            On("GET", "/characters/ban", (p, a, b) => Ok(new JObject { ["banModes"] = new JArray(), ["banCharacters"] = new JArray() }));
             On("GET", "/characters/active", (p, a, b) => Ok(new JObject { ["activeCharacter"] = a.ActiveCharacter() }));
-            On("GET", @"/community/(\d+)/friends", (p, a, b) => Ok(new JObject { ["userFriendList"] = Friends(a.friends) }));
-            On("GET", @"/community/(\d+)/find/(.+)", (p, a, b) =>
-            {
-                string nickname = Uri.UnescapeDataString(p.Groups[2].Value);
-                Account found;
-                lock (_accounts)
-                    found = _accounts.FirstOrDefault(x => x.nickname == nickname);
-                return found == null ? Error(ErrorCodes.NO_USER_EXISTS, "no user") : Ok(new JObject { ["userFriend"] = found.Friend() });
-            });
-            On("GET", @"/community/(\d+)/requests/send", (p, a, b) => Ok(new JObject
-            {
-                ["userRequestList"] = RequestList(a.userNum, a.sentRequests),
-                ["userFriendList"] = Friends(Others(a).Select(x => x.userNum).Except(a.friends))
-            }));
-            On("POST", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
-            {
-                long friend = long.Parse(p.Groups[2].Value);
-                if (Find(friend) == null)
-                    return Error(ErrorCodes.NO_USER_EXISTS, "no user");
-                if (!a.sentRequests.Contains(friend))
-                    a.sentRequests.Add(friend);
-                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
-            });
-            On("DELETE", @"/community/(\d+)/requests/(\d+)", (p, a, b) =>
-            {
-                a.sentRequests.Remove(long.Parse(p.Groups[2].Value));
-                return Ok(new JObject { ["userRequestList"] = RequestList(a.userNum, a.sentRequests) });
-            });
             On("POST", "/iap/token", (p, a, b) => Ok(new JObject { ["iapToken"] = Guid.NewGuid().ToString("N") }));
             On("POST", @"/iap/receipt(/\w+)?", (p, a, b) => Error(ErrorCodes.PAYMENT_INVALID_RECEIPT, "receipt not verified"));
             LobbyRoutes();
@@ -207,13 +168,15 @@ namespace GameServer
                     _accounts.Add(account);
                 }
                 account.sessionKey = Guid.NewGuid().ToString("N");
+                account.lastLogin = DateTime.Now;
             }
             return Ok(new JObject
             {
                 ["session"] = new JObject { ["shardNum"] = 1, ["sessionKey"] = account.sessionKey },
                 ["user"] = account.User(), ["userIdentity"] = account.Identity(),
                 ["encryptedUserNum"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(account.userNum.ToString())),
-                ["userStatus"] = "NORMAL", ["serverCheck"] = false
+                ["userStatus"] = account.userStatus, ["userRestrictionEndDtm"] = account.restrictionEnd,
+                ["serverCheck"] = serverCheck, ["serverCheckStartDtm"] = serverCheckStart, ["serverCheckEndDtm"] = serverCheckEnd
             });
         }
 
@@ -260,16 +223,6 @@ namespace GameServer
         {
             lock (_accounts)
                 return _accounts.Where(x => x != account).ToList();
-        }
-
-        private JArray Friends(IEnumerable<long> userNums)
-        {
-            return new JArray(userNums.Select(Find).Where(x => x != null).Select(x => x.Friend()));
-        }
-
-        private JArray RequestList(long from, IEnumerable<long> userNums)
-        {
-            return new JArray(userNums.Select(x => new JObject { ["sendUserNum"] = from, ["recieveUserNum"] = x }));
         }
 
         private JObject Seat(SocketKind kind, Account account, string roomKey)

@@ -14,6 +14,13 @@ namespace GameServer
         public const int RACK_OF_GOLD = 78;
         public const int SESSION_EXPIRED = 83;
         public const int UNAVAILABLE_NICKNAME = 96;
+        public const int USER_NOT_REGISTERED = 99;
+        public const int NO_CHARACTER_EXISTS = 51;
+        public const int NO_EXIST_BROADCAST_ROOM = 52;
+        public const int ALREADY_USED_COUPON = 7;
+        public const int COUPON_CODE_MISSMATCHED = 21;
+        public const int FULL_GAME_ROOM = 30;
+        public const int INVALID_BATTLE_ROOM_PASSWORD = 32;
         public const int ALREADY_OWN_CHARACTER = 3;
         public const int ALREADY_OWN_PERSIST_GOODS = 4;
         public const int ALREADY_OWN_SKIN = 5;
@@ -26,6 +33,12 @@ namespace GameServer
         public const int UNABLE_TO_PURCHASE_ROULETTE = 95;
 
         public const int NOT_ALLOWED_FIELD_TYPE = 23;
+
+        public const int ALREADY_CANCELED_REQUE = 1;
+        public const int ALREADY_REGISTED_FRIEND = 6;
+        public const int CANNOT_ADD_MYSELF = 14;
+        public const int CANNOT_FIND_GAME_ROOM = 15;
+        public const int FAILED_FIND_USER = 28;
 
         public const int ACTION_NONE = 0;
         public const int ACTION_BATTLE_RESUME = 1;

@@ -369,7 +369,7 @@ namespace GameServer
         }
 
         // A player is out of the match (gave up or died): it takes the lowest place left, and the last one standing wins.
-        private void Out(MatchState match, MatchPlayer player, SocketSession requester, int deadReason)
+        private void Out(MatchState match, MatchPlayer player, SocketSession requester, int deadReason = 0)
         {
             player.Rank = match.Alive.Count();
             player.Dead = true;
