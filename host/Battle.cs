@@ -84,7 +84,7 @@ namespace Host
 				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last() };
 		}
 
-		static readonly int[] MapFields = { 1, 14, 26, 24 };
+		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
 
 		static readonly Dictionary<string, string[]> BattlePrefabs = new Dictionary<string, string[]>
 		{
@@ -110,9 +110,9 @@ namespace Host
 				Rows("Inventory/InvenScroll/Inven_0{0}/Label_Name", 1, 6) + " " + Rows("Inventory/InvenScroll/Inven_0{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("Inventory/InvenScroll/Inven_0{0}/BrokenMark", 1, 6) + " " + Rows("Inventory/InvenSlots/Inven_0{0}/Spr_InvenFull", 1, 6),
 				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture" }
-				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer"))
+				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer", "SkinRenderer,BoxCollider2D"))
 				.Concat(SkillButton("FieldCommand/Skill")).Concat(SkillButton("FieldCommand/Potential")).Concat(SkillButton("CombatCommand/Skill")).Concat(new[] {
-				"SearchCollider:UIButton", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
+				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
 				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
 				"CombatCommand/Button_01.onClick=#OnClickAttack1", "CombatCommand/Button_02:UIButtonMessage", "CombatCommand/Button_02.target=", "CombatCommand/Button_02.functionName=OnClickAttack2",
 				"CombatCommand/Button_03.onClick=#OnClickRunAway", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":UIButtonMessage" }
@@ -122,7 +122,7 @@ namespace Host
 			{ "CastingUI", new[] { ":CastingUI,UIWidget,TweenAlpha", "Label_Title Label_Time:UILabel", "Sprite_Icon ProgressCircle MaskPanel/Potential_Sprite:UISprite", "Texture_Icon:UITexture", "collider" } },
 			{ "EffectManager", new[] { ":EffectManager,UIPanel", "HighDepth:UIPanel", "HighDepth/Effect_Kill HighDepth/Effect_Assist:Animator", "HighDepth/Effect_Kill/KillCount/1 HighDepth/Effect_Kill/KillCount/10:UISprite",
 				"HighDepth/Exhaust HighDepth/StatTwinkle HighDepth/Rest_HP! HighDepth/Rest_ST!", "HighDepth/LevelUp:UISprite,UISpriteAnimation", "HighDepth/FindItem:FindItemEffect", "HighDepth/FindItem/rare HighDepth/FindItem/epic HighDepth/FindItem/legend:ParticleSystem",
-				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap", "ExpCoin:ExpEffect",
+				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap!", "ExpCoin:ExpEffect",
 				"Eat/Eat_HP Eat/Eat_ST:ParticleSystem", "Particles:ParticleScaleManager", ".HighDepthTransform=HighDepth", ".particle_trans=Particles",
 				"Particles/Gun Particles/Bow Particles/Hand Particles/Blunt Particles/Cut Particles/Throw Particles/Stab:ParticleSystem", "Particles.eff_gun=Particles/Gun", "Particles.eff_bow=Particles/Bow",
 				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab" } },
@@ -139,11 +139,12 @@ namespace Host
 				"Reconnect!:IngameReconnectUIControl", "Reconnect/Label_Time:UILabel", "Reconnect.progressTimeLabel=Reconnect/Label_Time", "WifiQuality!",
 				".ingameReconnectUIControl=Reconnect", ".ingameWifiQualityCheck=WifiQuality", ".panelSkillCasting=PanelSkillCasting", ".panelReviveGage=PanelReviveGage",
 				".panelHacking=PanelHacking", ".panelTooltip=PanelTooltip" } },
-			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
+			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", ".mAlpha=0", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
 				"ItemFrameBasic/Tx_ItemIcon:UITexture", "VeteranAlertPopup:Item_VeteranAlertPopup", "VeteranAlertPopup/TopLabel VeteranAlertPopup/BottomLabel:UILabel", "VeteranAlertPopup/Alert_BG_Panel/Alert_BG",
 				"ItemFrameBasic/Btn_SkillInfo:UISprite", "ItemFrameBasic/Label_SkillDesc:ItempopupSkillTooptip", "ItemFrameBasic/Label_SkillDesc/Background ItemFrameBasic/Label_SkillDesc/Dummy:UISprite",
 				"ItemFrameBasic/Label_SkillDesc/Area_12:UIWidget", "ItemFrameBasic/Label_SkillDesc/Area_12/Name ItemFrameBasic/Label_SkillDesc/Area_12/Condition ItemFrameBasic/Label_SkillDesc/Desc ItemFrameBasic/Label_SkillDesc/Desc_Affecting:UILabel",
 				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + " Btn_Close:UISprite,ArchTweenButton,BoxCollider2D", Rows("ItemFrameBasic/Btn_{0:00}/Label", 1, 4) + ":UILabel",
+				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + ":ButtonProperty",
 				"ItemFrameBasic/MakeItemList:UIPanel,UIScrollView", "ItemFrameBasic/MakeItemList/Container:UIGrid",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Icon", 0, 4) + ":UITexture", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Name", 0, 4) + " " + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Point", 0, 4) + ":UILabel",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background", 0, 4) + ":UISprite", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background/Focus", 0, 4),
@@ -157,7 +158,8 @@ namespace Host
 					f + ".ItemName=" + f + "/Info/Label_Name", f + ".ItemDesc=" + f + "/Info/Label_Desc", f + ".GetItemType=" + f + "/Info/Label_Type",
 					f + ".GetItemPoint=" + f + "/Info/Label_Point", f + ".BtnGetItem=" + f + "/Info/Btn_Get", f + ".infoObject=" + f + "/Info",
 					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=Option_0 Option_1" }))
-				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2)).ToArray() },
+				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
+				.Concat(Enumerable.Range(1, 4).Select(i => "ItemFrameBasic/Btn_0" + i).SelectMany(b => new[] { b + ".optionNumber=" + (b[b.Length - 1] - '1'), b + ".onClick=#OnClickExcute(" + b + ")" })).ToArray() },
 			{ "Ingame_CharInfo", new[] { ":Ingame_CharInfo,UIPanel", "Label_Title:UILabel",
 				string.Join(" ", new[] { "Spr_NameBox/Label_UserName", "Spr_NameBox/Label_UserLevel", "StatusInfo/Label_ValueAtk", "StatusInfo/Label_ValueDfn", "StatusInfo/Label_ValueStance",
 					"SkillInfo/Obj_Familiarity/Label_Veteran", "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect", "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect" }.Select(l => "Info/" + l)) + ":UILabel",
@@ -203,7 +205,7 @@ namespace Host
 				"ListPanel.materialList=ListPanel/List/Entries", "ListPanel.listObject=ListPanel/List", "ListPanel.arrow=ListPanel/Arrow",
 				"TargetList!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=TargetList", ".listPanel=ListPanel" } },
 			{ "MiniMapDesc", new[] { ":MiniMapDesc", "Label_Restriction Label_Reopen:UILabel" } },
-			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.SelectMany(f => MapField("Map/" + f))).ToArray() },
+			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.Where(f => f != 24).SelectMany(f => MapField("Map/" + f))).ToArray() },
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },

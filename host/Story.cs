@@ -15,6 +15,14 @@ namespace Host
 			"UI_Root/SkipUI:SkipUI,UIPanel,BoxCollider2D", "UI_Root/ScenarioManager<ScenarioManager",
 		};
 
+		// The prologue plays on the battle scene's objects.
+		static readonly string[] PrologueTutorial;
+
+		static Scenes()
+		{
+			PrologueTutorial = Ingame;
+		}
+
 		// The sound banks, for each voice the settings offer: the master bank's strings and a bank for each sound type
 		// SoundTypeData.xml names.
 		static readonly string[] SoundAssets = new[] { "Korean", "English", "Japanese" }
@@ -30,11 +38,14 @@ namespace Host
 				"Choices/Select_01/Label_Name Choices/Select_02/Label_Name Choices/Select_03/Label_Name:UILabel",
 				"Choices/Select_01.onClick=Choices#Select1", "Choices/Select_02.onClick=Choices#Select2", "Choices/Select_03.onClick=Choices#Select3",
 				"Conversation:ScenarioUI.ConversationUI,UIPanel,BoxCollider2D", "Conversation/Label_Name:UILabel", "Conversation/Spr_NameLine Conversation/Spr_Arrow:UISprite",
-				"Conversation/Scroll%20View/Label_Text:UILabel,TypewriterEffect",
+				"Conversation/Scroll+View/Label_Text:UILabel,TypewriterEffect",
 				"Dialogue:ScenarioUI.DialogueUI,UIPanel,BoxCollider2D", "Dialogue/Label_Name:UILabel", "Dialogue/Spr_CharProfile:UISprite", "Dialogue/Tex_CharProfile:UITexture",
-				"Dialogue/Scroll%20View/Label_Text:UILabel,TypewriterEffect",
+				"Dialogue/Scroll+View/Label_Text:UILabel,TypewriterEffect",
 				"Intro:ScenarioUI.IntroUI,UIWidget", "Intro/Obj_Intro_Blood/Spr_Intro_Blood_1 Intro/Obj_Intro_Blood/Spr_Intro_Blood_2 Intro/Obj_Intro_Blood/Spr_Intro_Blood_3:UISprite",
 				"Intro/Obj_Intro_Text/Label_Intro_Title:UILabel" } },
+			{ "TutorialUI_Prologue", new[] { ":AcTutorialUI_Prologue,UIPanel", "CursorUI!:UISprite", "SystemMessageUI!", "SystemMessageUI/Label_SystemMessage:UILabel", "BlackScreenUI!:UISprite", "StepObject" } },
+			{ "UIT_FadeInOut", new[] { ":AcUIT_FadeInOut,UIPanel", "Spr_Black:UISprite" } },
+			{ "Tutorial_OP", new[] { ":AcTutorialOpening,Animator" } },
 			{ "CreateNicknameUI", new[] { ":ScenarioUI.CreateNicknameUI", "Icon_Loading_Rotate:UISprite" } },
 			{ "SupporterNadja", new[] { ":UIPanel", "Texture_Nadja:UITexture" } },
 			{ "intro_MiniMap", new[] { ":UIPanel", "Texture_Map:UITexture" } },

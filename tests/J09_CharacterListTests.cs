@@ -18,7 +18,7 @@ public class J09_CharacterListTests
 		using (new Play())
 		{
 			Play.Press("UIL_Lobby/BTN_Character");
-			string[] all = { "Character/1/Name", "Character/2/Name", "Character/3/Name" };
+			string[] all = { "Character/1/Name", "Character/2/Name", "Character/3/Name", "Character/4/Name" };
 			Assert.Equal(all.Select(LocalizationDB.Dynamic), Names());
 			Assert.NotNull(Play.Shown(Grid + "UIL_Character_Item(Clone)0/Have"));
 			Assert.NotNull(Play.Shown(Grid + "UIL_Character_Item(Clone)0/Sprite_Selected"));

@@ -4,36 +4,43 @@ using Xunit;
 public class J63_IntroTests
 {
 	// The text of the label shown at the path, or null while it is not shown.
-	static string Label(string path)
+	public static string Label(string path)
 	{
 		return Play.Shown(path)?.GetComponent<UILabel>().text;
 	}
 
+	// A new guest goes through the intro: the first line, a choice, the nickname and its confirmation.
+	public static void NameTheNewGuest(string nickname)
+	{
+		string line = LocalizationDB.Dynamic("눈을 떴구나. 여기는 루미아 섬이야.");
+		Play.Until(() => Label("Dialogue/Scroll View/Label_Text") == line, 30 * Play.Second);
+		Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text("Dialogue/Label_Name"));
+		Play.Wait(0.5f);
+		Play.Press("ScenarioManager/Dialogue");
+		Play.Until(() => Play.Shown<UIPanel>("ScenarioManager/Choices").alpha == 1f);
+		Play.Press("Choices/Select_01");
+
+		Play.Until(() => Play.Shown("PopUp/Input") != null);
+		Assert.Equal(LocalizationDB.Dynamic("게임에서 사용할 이름을 정해주세요"), Play.Text("PopUp/Label_Desc"));
+		Play.Type("PopUp/Input", nickname);
+		Play.Press("PopUp/Btn_Left");
+		Play.Until(() => Label("PopUp/Title/Label_Title") == LocalizationDB.Dynamic("닉네임 확인"));
+		Assert.Null(Play.Shown("PopUp/Input"));
+		Assert.Equal("", Play.Me.nickname);
+
+		System.Threading.Thread.Sleep(600); // the button takes a second press half a second after the first
+		Play.Press("PopUp/Btn_Left");
+	}
+
 	[Fact]
-	public void ANewGuestNamesThemselvesInTheIntroStoryAndGoesOnToTheLobby()
+	public void ANewGuestNamesThemselvesInTheIntroStoryAndGoesOnToThePrologue()
 	{
 		using (new Play(null))
 		{
-			string line = LocalizationDB.Dynamic("눈을 떴구나. 여기는 루미아 섬이야.");
-			Play.Until(() => Label("Dialogue/Scroll View/Label_Text") == line, 30 * Play.Second);
-			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text("Dialogue/Label_Name"));
-			Play.Wait(0.5f);
-			Play.Press("ScenarioManager/Dialogue");
-			Play.Until(() => Play.Shown<UIPanel>("ScenarioManager/Choices").alpha == 1f);
-			Play.Press("Choices/Select_01");
-
-			Play.Until(() => Play.Shown("PopUp/Input") != null);
-			Assert.Equal(LocalizationDB.Dynamic("게임에서 사용할 이름을 정해주세요"), Play.Text("PopUp/Label_Desc"));
-			Play.Type("PopUp/Input", "Newbie");
-			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => Label("PopUp/Title/Label_Title") == LocalizationDB.Dynamic("닉네임 확인"));
-			Assert.Null(Play.Shown("PopUp/Input"));
-			Assert.Equal("", Play.Me.nickname);
-
-			System.Threading.Thread.Sleep(600); // the button takes a second press half a second after the first
-			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 30 * Play.Second);
+			NameTheNewGuest("Newbie");
+			Play.Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.PrologueTutorial, 30 * Play.Second);
 			Assert.Equal("Newbie", Play.Me.nickname);
+			Assert.Equal("Newbie", AcSingleton<AcPlayerInfo>.Instance.p_user.nickname);
 		}
 	}
 }
