@@ -26,7 +26,7 @@ namespace Host
 			"UI+Root/Camera/GameOverEffect<GameOverEffect", "UI+Root/Camera/GameWinEffect<GameWinEffect",
 			"UI+Root/Camera/Ingame_Result<Ingame_Result", "UI+Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI+Root/Camera/Share<Share",
 			"UI+Root/Camera/RankUpEffect<RankUpEffect", "UI+Root/Camera/RankDownEffect<RankDownEffect", "UI+Root/Camera/IngameLoading!<IngameLoading",
-			"UI+Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI+Root/Camera/BackKeyControl:BackKeyControl", "UI+Root/Camera/Ingame_Door<Ingame_Door", "UI+Root/Camera/IntroEffect<IntroEffect",
+			"UI+Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI+Root/Camera/BackKeyControl:BackKeyControl", "UI+Root/Camera/Ingame_Door<Ingame_Door", "UI+Root/Camera/ScenarioManager<ScenarioManager", "UI+Root/Camera/IntroEffect<IntroEffect",
 			"IngameProgress:IngameProgress", "BattleSceneObject:AcBattleSceneObject",
 		};
 
@@ -113,7 +113,7 @@ namespace Host
 				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer", "SkinRenderer,BoxCollider2D"))
 				.Concat(SkillButton("FieldCommand/Skill")).Concat(SkillButton("FieldCommand/Potential")).Concat(SkillButton("CombatCommand/Skill")).Concat(new[] {
 				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
-				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
+				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Potential/PotentialBtn:UISprite", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
 				"CombatCommand/Button_01.onClick=#OnClickAttack1", "CombatCommand/Button_02:UIButtonMessage", "CombatCommand/Button_02.target=", "CombatCommand/Button_02.functionName=OnClickAttack2",
 				"CombatCommand/Button_03.onClick=#OnClickRunAway", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":UIButtonMessage" }
 				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Inventory/InvenScroll/Inven_0" + i + ".target=", "Inventory/InvenScroll/Inven_0" + i + ".functionName=OnClickHaveItem" }))).ToArray() },
@@ -185,7 +185,7 @@ namespace Host
 					"CurrentItem/Btn_Target/Label_Target", "CurrentItem/loadingCapacity", "HighRank_Label", "DropInfo/Label_Drop", "DropInfo/Label_Detail", "DropInfo/Place_1/Label_Place",
 					"DropInfo/Place_1/Label_Count", "DropInfo/Place_2/Label_Place", "DropInfo/Place_2/Label_Count" }.Select(l => "MakeParent/" + l)) + ":UILabel",
 				"MakeParent/CurrentItem/AbilityIcon MakeParent/CurrentItem/Btn_Target:UISprite", "MakeParent/CurrentItem/ItemSet/Tx_Icon:UITexture", "MakeParent/CurrentItem/Btn_Make:UISprite,ArchTweenButton,BoxCollider2D",
-				"MakeParent/CurrentItem/Btn_Request", ".requestButton=MakeParent/CurrentItem/Btn_Request",
+				"MakeParent/CurrentItem/Btn_Request", ".requestButton=MakeParent/CurrentItem/Btn_Request", "MakeParent/DropInfo/Place_1/Btn_Move MakeParent/DropInfo/Place_2/Btn_Move:UISprite,BoxCollider2D",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(s => "MakeParent/MakeTree/" + s + "/Tx_Icon")) + ":UITexture",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.SelectMany(s => new[] { "Label_Name", "Label_Point" }.Select(l => "MakeParent/MakeTree/" + s + "/" + l))) + ":UILabel",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(s => "MakeParent/MakeTree/" + s + "/Spr_BG")) + ":UISprite",
@@ -196,7 +196,7 @@ namespace Host
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Tx_Icon", 1, 6) + ":UITexture", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Name", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG/focus", 1, 6) + ":UISprite", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}", 1, 6) + ":ButtonProperty" }
 				.Concat(Enumerable.Range(1, 6).Select(i => "MakeParent/HighRank/Grid/HighRankItem_" + i + ".optionNumber=" + (i - 1))).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
-			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
+			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
 				"Prefabs/Entry/IconBg", "Prefabs/Entry.desc=Prefabs/Entry/Desc", "Prefabs/Entry.icon=Prefabs/Entry/Icon", "Prefabs/Entry.iconBg=Prefabs/Entry/IconBg",

@@ -5,7 +5,7 @@ namespace Host
 {
 	// The story scene: a scenario script's stage (its manager with the fade, fog, choices, conversation, dialogue and
 	// intro UIs), the door, the skip button and the shared popup (host/Battle.cs) under the camera; the stage is a prefab
-	// that the scenes playing a scenario nest. The prefabs the scenario methods load, and the sound banks.
+	// that the scenes playing a scenario nest (the battle scene holds one for the single-play scenarios). The prefabs the scenario methods load, and the sound banks.
 	public static partial class Scenes
 	{
 		static readonly string[] Story =
@@ -46,6 +46,12 @@ namespace Host
 			{ "TutorialUI_Prologue", new[] { ":AcTutorialUI_Prologue,UIPanel", "CursorUI!:UISprite", "SystemMessageUI!", "SystemMessageUI/Label_SystemMessage:UILabel", "BlackScreenUI!:UISprite", "StepObject" } },
 			{ "UIT_FadeInOut", new[] { ":AcUIT_FadeInOut,UIPanel", "Spr_Black:UISprite" } },
 			{ "Tutorial_OP", new[] { ":AcTutorialOpening,Animator" } },
+			{ "Advice", new[] { ":ScenarioUI.AdviceUI,UIPanel,BoxCollider2D", "Box:UISprite", "Box/Label:UILabel" } },
+			{ "Explain", new[] { ":ScenarioUI.ExplainUI,UIPanel", "Box:UISprite", "Box/Label:UILabel" } },
+			{ "Introduce", new[] { ":IntroduceUI,UIPanel,BoxCollider2D", "Character!/Label_Target Map!/Label_Target Item!/Label_Target:UILabel" } },
+			{ "ClickBlock", new[] { ":UIPanel,BoxCollider2D" } },
+			{ "Tutorial_Cursor", new[] { ":CursorUI,UIWidget,BoxCollider2D", "Box!:UISprite", "Label_Caption:UILabel", "Effect!" } },
+			{ "Assert", new[] { ":ScenarioUI.AssertUI,UIPanel", "Health!:UISprite" } },
 			{ "CreateNicknameUI", new[] { ":ScenarioUI.CreateNicknameUI", "Icon_Loading_Rotate:UISprite" } },
 			{ "SupporterNadja", new[] { ":UIPanel", "Texture_Nadja:UITexture" } },
 			{ "intro_MiniMap", new[] { ":UIPanel", "Texture_Map:UITexture" } },

@@ -29,4 +29,38 @@ public class J62_ScenarioTests
 			Assert.NotEqual(1f, Play.Shown<UIPanel>("ScenarioManager/Choices").alpha);
 		}
 	}
+
+	// Single play's tutorial mode: the server's task list shows the scenario's goal and reward, the start plays its
+	// script (scenario.json 10101) on the battle HUD, and its win clears the task on the server, which pays the reward.
+	[Fact]
+	public void TheTutorialModeShowsTheServersTaskPlaysItsScriptAndItsWinClearsTheTask()
+	{
+		using (new Play())
+		{
+			long gem = Play.Me.gem;
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Tab/UIL_Tab_02");
+			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "Basic tutorial");
+			Assert.Contains("Finish the tutorial", Play.Text("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Mission_01"));
+			Assert.Contains("50" + LocalizationDB.Dynamic("보석"), Play.Text("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Mission_02"));
+
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			string welcome = LocalizationDB.Dynamic("튜토리얼에 온 것을 환영합니다. 화면을 눌러 계속하세요.");
+			Play.Until(() => Label("ScenarioManager/Advice/Box/Label") == welcome, 30 * Play.Second);
+			Play.Press("ScenarioManager/Advice");
+			Play.Until(() => Label("ScenarioManager/Advice/Box/Label") == LocalizationDB.Dynamic("가방에 구운 감자가 들어왔습니다. 배고플 때 먹으세요."));
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/31007"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
+			Assert.DoesNotContain(10101, Play.Me.clearedScenarios);
+
+			Play.Press("ScenarioManager/Advice");
+			Play.Until(() => Play.Me.clearedScenarios.Contains(10101), 30 * Play.Second);
+			Assert.Equal(gem + 50, Play.Me.gem);
+
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect").alpha == 1f, 30 * Play.Second);
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
+			Play.Press("Ingame_Result/Panel/btn_end");
+			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 30 * Play.Second);
+		}
+	}
 }

@@ -1,6 +1,6 @@
-// Stand-in for the BlackSurvival game server: the scenario routes. Each scenario row of the game data (but the intro,
-// row 0) is a task; a task whose row names "needClear" opens once that one is cleared; the first clear pays the row's
-// reward.
+// Stand-in for the BlackSurvival game server: the scenario routes. Each scenario row of the game data with a goal is a
+// task (the story's rows have none); a task whose row names "needClear" opens once that one is cleared; the first clear
+// pays the row's reward.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -54,7 +54,7 @@ namespace GameServer
 
         private JArray Tasks()
         {
-            return new JArray(Table("scenario").Where(x => (int)x["id"] != 0));
+            return new JArray(Table("scenario").Where(x => !string.IsNullOrEmpty((string)x["goal"])));
         }
 
         private JToken Task(Match path)
