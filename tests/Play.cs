@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using GameServer;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // A run of the game as the player plays it: the program's start, presses on what the screen shows, and what the
@@ -11,10 +12,10 @@ public sealed class Play : IDisposable
 	public const int Second = 60;
 
 	// Starts the program (Host.Program.Start) for a returning player with this nickname, or a new one (null), up to
-	// the lobby (or the new player's story).
-	public Play(string nickname = "Survivor")
+	// the lobby (or the new player's story); `before` may first set what the server holds for the player's account.
+	public Play(string nickname = "Survivor", Action<Account> before = null)
 	{
-		string failure = Host.Program.Start(nickname, 180 * Second);
+		string failure = Host.Program.Start(nickname, 180 * Second, before);
 		Assert.True(failure == null, failure);
 	}
 
@@ -91,6 +92,23 @@ public sealed class Play : IDisposable
 
 	static readonly System.Collections.Generic.Dictionary<GameObject, DateTime> _pressed = new System.Collections.Generic.Dictionary<GameObject, DateTime>();
 
+	// The player opens the combo box shown at the path and picks the choice that reads so.
+	public static void Choose(string comboBox, string choice)
+	{
+		Press(comboBox + "/Btn_SeletedBox");
+		GameObject item = Shown(comboBox).GetComponentsInChildren<AcUIComboBoxInfo>()
+			.FirstOrDefault(i => i.GetComponentInChildren<UILabel>().text == choice)?.gameObject;
+		Assert.True(item != null, choice + " is not a choice of " + comboBox);
+		Press(item);
+	}
+
+	// The game goes back to the start scene and up to the lobby again.
+	public static void Restarted()
+	{
+		Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.StartScene);
+		Until(() => SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene && Shown("UIL_Lobby") != null, 60 * Second);
+	}
+
 	// The player holds down what is shown at the path for a while, then lets go.
 	public static void Hold(string path, float seconds)
 	{
@@ -116,6 +134,20 @@ public sealed class Play : IDisposable
 	public static void Wait(float seconds)
 	{
 		EngineLoop.RunFor(seconds);
+	}
+
+	// From the lobby, Game Ready's normal mode queues for a match; the queue fills with AI players and the battle
+	// scene comes up; the intro ends and the match runs.
+	public static MatchState IntoMatch()
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
+		MatchState match = Me.match;
+		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 20 * Second);
+		return match;
 	}
 
 	public void Dispose()
