@@ -21,12 +21,12 @@ namespace Host
 			"UI+Root/Camera/Ingame_Chat<Ingame_Chat", "UI+Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI+Root/Camera/FieldSkillPanel<FieldSkillPanel",
 			"UI+Root/Camera/DamageEffect<DamageEffect", "UI+Root/Camera/Ingame_EnemyInfo<Ingame_EnemyInfo", "UI+Root/Camera/BattleCharacter<BattleCharacter",
 			"UI+Root/Camera/PanelStatusIcon<PanelStatusIcon", "UI+Root/Camera/Emoji<Emoji", "UI+Root/Camera/EventEffect<EventEffect",
-			"UI+Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI+Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers", "UI+Root/Camera/TeamStatusSender:TeamStatusSender",
+			"UI+Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI+Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers",
 			"UI+Root/Camera/PanelTextAlert<PanelTextAlert", "UI+Root/Camera/PanelStartWeapon<PanelStartWeapon", "UI+Root/Camera/Ingame_StartEquip<Ingame_StartEquip",
 			"UI+Root/Camera/GameOverEffect<GameOverEffect", "UI+Root/Camera/GameWinEffect<GameWinEffect",
 			"UI+Root/Camera/Ingame_Result<Ingame_Result", "UI+Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI+Root/Camera/Share<Share",
 			"UI+Root/Camera/RankUpEffect<RankUpEffect", "UI+Root/Camera/RankDownEffect<RankDownEffect", "UI+Root/Camera/IngameLoading!<IngameLoading",
-			"UI+Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI+Root/Camera/BackKeyControl:BackKeyControl", "UI+Root/Camera/Ingame_Door<Ingame_Door", "UI+Root/Camera/IntroEffect<IntroEffect",
+			"UI+Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI+Root/Camera/BackKeyControl:BackKeyControl", "UI+Root/Camera/Ingame_Door<Ingame_Door", "UI+Root/Camera/ScenarioManager<ScenarioManager", "UI+Root/Camera/IntroEffect<IntroEffect",
 			"IngameProgress:IngameProgress", "BattleSceneObject:AcBattleSceneObject",
 		};
 
@@ -84,7 +84,7 @@ namespace Host
 				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last() };
 		}
 
-		static readonly int[] MapFields = { 1, 14, 26, 24 };
+		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
 
 		static readonly Dictionary<string, string[]> BattlePrefabs = new Dictionary<string, string[]>
 		{
@@ -99,6 +99,9 @@ namespace Host
 				"CharacterStatus/Container/ExpObject CharacterStatus/Container/MasteryBox/Obj_MasteryExp:UIProgressBar", "CharacterStatus/Container/MasteryBox/Bg_MasteryType/Spr_MasteryType:UISprite",
 				"CharacterStatus/Container/HealthObject CharacterStatus/Container/StaminaObject:UIProgressBar", "CharacterStatus/Container/HealthObject/Label_Point CharacterStatus/Container/StaminaObject/Label_Point:UILabel",
 				"CharacterStatus/Container/HealthObject/Health CharacterStatus/Container/StaminaObject/Stamina:UISprite",
+				"CharacterStatus/Container/HealthObject/Health.mType=Filled", "CharacterStatus/Container/StaminaObject/Stamina.mType=Filled",
+				"CharacterStatus/Container/HealthObject.foregroundWidget=CharacterStatus/Container/HealthObject/Health",
+				"CharacterStatus/Container/StaminaObject.foregroundWidget=CharacterStatus/Container/StaminaObject/Stamina",
 				"CharacterStatus/Container/HealthObject/HealthResult CharacterStatus/Container/StaminaObject/StaminaResult:UIProgressBar,TweenColor",
 				"FieldCommand:UIWidget,TweenAlpha", "FieldCommand/Button_01 FieldCommand/Button_02 FieldCommand/Button_03 FieldCommand/Buttons/Button_Remember FieldCommand/Buttons/Button_Quick:UISprite,ArchTweenButton,BoxCollider2D",
 				"FieldCommand/Button_03/Spr_Icon FieldCommand/Buttons/Button_Quick/Sprite_State:UISprite", "FieldCommand/Buttons/Button_Remember/Remember_Count FieldCommand/Buttons/Button_Quick/Label:UILabel",
@@ -110,10 +113,10 @@ namespace Host
 				Rows("Inventory/InvenScroll/Inven_0{0}/Label_Name", 1, 6) + " " + Rows("Inventory/InvenScroll/Inven_0{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("Inventory/InvenScroll/Inven_0{0}/BrokenMark", 1, 6) + " " + Rows("Inventory/InvenSlots/Inven_0{0}/Spr_InvenFull", 1, 6),
 				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture" }
-				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer"))
+				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer", "SkinRenderer,BoxCollider2D"))
 				.Concat(SkillButton("FieldCommand/Skill")).Concat(SkillButton("FieldCommand/Potential")).Concat(SkillButton("CombatCommand/Skill")).Concat(new[] {
-				"SearchCollider:UIButton", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
-				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
+				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
+				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Potential/PotentialBtn:UISprite", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
 				"CombatCommand/Button_01.onClick=#OnClickAttack1", "CombatCommand/Button_02:UIButtonMessage", "CombatCommand/Button_02.target=", "CombatCommand/Button_02.functionName=OnClickAttack2",
 				"CombatCommand/Button_03.onClick=#OnClickRunAway", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":UIButtonMessage" }
 				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Inventory/InvenScroll/Inven_0" + i + ".target=", "Inventory/InvenScroll/Inven_0" + i + ".functionName=OnClickHaveItem" }))).ToArray() },
@@ -122,7 +125,7 @@ namespace Host
 			{ "CastingUI", new[] { ":CastingUI,UIWidget,TweenAlpha", "Label_Title Label_Time:UILabel", "Sprite_Icon ProgressCircle MaskPanel/Potential_Sprite:UISprite", "Texture_Icon:UITexture", "collider" } },
 			{ "EffectManager", new[] { ":EffectManager,UIPanel", "HighDepth:UIPanel", "HighDepth/Effect_Kill HighDepth/Effect_Assist:Animator", "HighDepth/Effect_Kill/KillCount/1 HighDepth/Effect_Kill/KillCount/10:UISprite",
 				"HighDepth/Exhaust HighDepth/StatTwinkle HighDepth/Rest_HP! HighDepth/Rest_ST!", "HighDepth/LevelUp:UISprite,UISpriteAnimation", "HighDepth/FindItem:FindItemEffect", "HighDepth/FindItem/rare HighDepth/FindItem/epic HighDepth/FindItem/legend:ParticleSystem",
-				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap", "ExpCoin:ExpEffect",
+				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap!", "ExpCoin:ExpEffect",
 				"Eat/Eat_HP Eat/Eat_ST:ParticleSystem", "Particles:ParticleScaleManager", ".HighDepthTransform=HighDepth", ".particle_trans=Particles",
 				"Particles/Gun Particles/Bow Particles/Hand Particles/Blunt Particles/Cut Particles/Throw Particles/Stab:ParticleSystem", "Particles.eff_gun=Particles/Gun", "Particles.eff_bow=Particles/Bow",
 				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab" } },
@@ -139,11 +142,12 @@ namespace Host
 				"Reconnect!:IngameReconnectUIControl", "Reconnect/Label_Time:UILabel", "Reconnect.progressTimeLabel=Reconnect/Label_Time", "WifiQuality!",
 				".ingameReconnectUIControl=Reconnect", ".ingameWifiQualityCheck=WifiQuality", ".panelSkillCasting=PanelSkillCasting", ".panelReviveGage=PanelReviveGage",
 				".panelHacking=PanelHacking", ".panelTooltip=PanelTooltip" } },
-			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
+			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", ".mAlpha=0", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
 				"ItemFrameBasic/Tx_ItemIcon:UITexture", "VeteranAlertPopup:Item_VeteranAlertPopup", "VeteranAlertPopup/TopLabel VeteranAlertPopup/BottomLabel:UILabel", "VeteranAlertPopup/Alert_BG_Panel/Alert_BG",
 				"ItemFrameBasic/Btn_SkillInfo:UISprite", "ItemFrameBasic/Label_SkillDesc:ItempopupSkillTooptip", "ItemFrameBasic/Label_SkillDesc/Background ItemFrameBasic/Label_SkillDesc/Dummy:UISprite",
 				"ItemFrameBasic/Label_SkillDesc/Area_12:UIWidget", "ItemFrameBasic/Label_SkillDesc/Area_12/Name ItemFrameBasic/Label_SkillDesc/Area_12/Condition ItemFrameBasic/Label_SkillDesc/Desc ItemFrameBasic/Label_SkillDesc/Desc_Affecting:UILabel",
 				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + " Btn_Close:UISprite,ArchTweenButton,BoxCollider2D", Rows("ItemFrameBasic/Btn_{0:00}/Label", 1, 4) + ":UILabel",
+				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + ":ButtonProperty",
 				"ItemFrameBasic/MakeItemList:UIPanel,UIScrollView", "ItemFrameBasic/MakeItemList/Container:UIGrid",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Icon", 0, 4) + ":UITexture", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Name", 0, 4) + " " + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Point", 0, 4) + ":UILabel",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background", 0, 4) + ":UISprite", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background/Focus", 0, 4),
@@ -157,7 +161,8 @@ namespace Host
 					f + ".ItemName=" + f + "/Info/Label_Name", f + ".ItemDesc=" + f + "/Info/Label_Desc", f + ".GetItemType=" + f + "/Info/Label_Type",
 					f + ".GetItemPoint=" + f + "/Info/Label_Point", f + ".BtnGetItem=" + f + "/Info/Btn_Get", f + ".infoObject=" + f + "/Info",
 					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=Option_0 Option_1" }))
-				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2)).ToArray() },
+				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
+				.Concat(Enumerable.Range(1, 4).Select(i => "ItemFrameBasic/Btn_0" + i).SelectMany(b => new[] { b + ".optionNumber=" + (b[b.Length - 1] - '1'), b + ".onClick=#OnClickExcute(" + b + ")" })).ToArray() },
 			{ "Ingame_CharInfo", new[] { ":Ingame_CharInfo,UIPanel", "Label_Title:UILabel",
 				string.Join(" ", new[] { "Spr_NameBox/Label_UserName", "Spr_NameBox/Label_UserLevel", "StatusInfo/Label_ValueAtk", "StatusInfo/Label_ValueDfn", "StatusInfo/Label_ValueStance",
 					"SkillInfo/Obj_Familiarity/Label_Veteran", "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect", "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect" }.Select(l => "Info/" + l)) + ":UILabel",
@@ -170,7 +175,7 @@ namespace Host
 				Rows("Info/Equip_{0}", 1, 6) + ":CharInfoEquipItem",
 				"Info/Research/Sprite_ResearchAchievement " + Rows("Info/Research/Achievement_0{0}/Sprite_Icon", 1, 3) + " Info/Research/Info/Sprite_Bg:UISprite", Rows("Info/Research/Achievement_0{0}", 1, 3) + ":ArchTweenButton",
 				"Info/Research/Info/ContentsLabel Info/Research/Info/TitleLabel:UILabel", "Info/Research:Ingame_CharInfo_Research",
-				"Btn_GiveUp:UISprite,ArchTweenButton", "Btn_BlockTooltip", ".giveupButton=Btn_GiveUp", ".blockTooltipButton=Btn_BlockTooltip" }
+				"Btn_GiveUp:UISprite,ArchTweenButton", "Btn_BlockTooltip", ".giveupButton=Btn_GiveUp", ".blockTooltipButton=Btn_BlockTooltip", "Btn_GiveUp.onClick=#OnClickGiveUp" }
 				.Concat(Skin("SkinRenderer")).Concat(Mastery("Info/SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Obj_RankMark")).Concat(Mastery("Info/SkillInfo/Obj_MasteryRank/Spr_NextRank/Obj_RankMark"))
 				.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ":Item_PropertyItem", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value:UILabel",
 					"Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".prop_nameLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".valueLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value" }))
@@ -183,7 +188,7 @@ namespace Host
 					"CurrentItem/Btn_Target/Label_Target", "CurrentItem/loadingCapacity", "HighRank_Label", "DropInfo/Label_Drop", "DropInfo/Label_Detail", "DropInfo/Place_1/Label_Place",
 					"DropInfo/Place_1/Label_Count", "DropInfo/Place_2/Label_Place", "DropInfo/Place_2/Label_Count" }.Select(l => "MakeParent/" + l)) + ":UILabel",
 				"MakeParent/CurrentItem/AbilityIcon MakeParent/CurrentItem/Btn_Target:UISprite", "MakeParent/CurrentItem/ItemSet/Tx_Icon:UITexture", "MakeParent/CurrentItem/Btn_Make:UISprite,ArchTweenButton,BoxCollider2D",
-				"MakeParent/CurrentItem/Btn_Request", ".requestButton=MakeParent/CurrentItem/Btn_Request",
+				"MakeParent/CurrentItem/Btn_Request", ".requestButton=MakeParent/CurrentItem/Btn_Request", "MakeParent/DropInfo/Place_1/Btn_Move MakeParent/DropInfo/Place_2/Btn_Move:UISprite,BoxCollider2D",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(s => "MakeParent/MakeTree/" + s + "/Tx_Icon")) + ":UITexture",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.SelectMany(s => new[] { "Label_Name", "Label_Point" }.Select(l => "MakeParent/MakeTree/" + s + "/" + l))) + ":UILabel",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(s => "MakeParent/MakeTree/" + s + "/Spr_BG")) + ":UISprite",
@@ -194,7 +199,7 @@ namespace Host
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Tx_Icon", 1, 6) + ":UITexture", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Name", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG/focus", 1, 6) + ":UISprite", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}", 1, 6) + ":ButtonProperty" }
 				.Concat(Enumerable.Range(1, 6).Select(i => "MakeParent/HighRank/Grid/HighRankItem_" + i + ".optionNumber=" + (i - 1))).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
-			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
+			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
 				"Prefabs/Entry/IconBg", "Prefabs/Entry.desc=Prefabs/Entry/Desc", "Prefabs/Entry.icon=Prefabs/Entry/Icon", "Prefabs/Entry.iconBg=Prefabs/Entry/IconBg",
@@ -203,7 +208,7 @@ namespace Host
 				"ListPanel.materialList=ListPanel/List/Entries", "ListPanel.listObject=ListPanel/List", "ListPanel.arrow=ListPanel/Arrow",
 				"TargetList!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=TargetList", ".listPanel=ListPanel" } },
 			{ "MiniMapDesc", new[] { ":MiniMapDesc", "Label_Restriction Label_Reopen:UILabel" } },
-			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.SelectMany(f => MapField("Map/" + f))).ToArray() },
+			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.Where(f => f != 24).SelectMany(f => MapField("Map/" + f))).ToArray() },
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },
@@ -244,7 +249,8 @@ namespace Host
 				"Anchor_R/Spr_MainBG/Obj_EnemyInfo_Status/Obj_Slayer", "Anchor_R/Spr_MainBG/StatusGrid:EnemyStatusGrid,UIGrid", "Anchor_R/Spr_MainBG/StatusGridBg:UISprite",
 				Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Texture", 0, 5) + ":UITexture", Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Sprite", 0, 5) + " " + Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Spr_Rand", 0, 5) + ":UISprite",
 				Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Label", 0, 5) + ":UILabel" } },
-			{ "BattleCharacter", new[] { ":BattleCharacter", "Container/Effect:BattleCharacterEffect", "BattleWord_AppearChar/Label_BattleWord:UILabel",
+			{ "BattleCharacter", new[] { ":BattleCharacter", "Container/Effect:BattleCharacterEffect", "Container/Effect/TeamStimuli! Container/Effect/TeamUnstoppable!",
+				"Container/Effect.teamStimuliEffect=Container/Effect/TeamStimuli", "Container/Effect.teamUnStoppableEffect=Container/Effect/TeamUnstoppable", "BattleWord_AppearChar/Label_BattleWord:UILabel",
 				"Container/IngameSkinRenderer/Texture_SubSkin:UITexture", Rows("Container/IngameSkinRenderer/Texture_SubSkin/SubTex_{0}", 0, 7) + ":UITexture" }
 				.Concat(Skin("Container/IngameSkinRenderer", "IngameSkinRenderer,BoxCollider2D")).Concat(new[] { "Container/IngameSkinRenderer.textureSubSkin=Container/IngameSkinRenderer/Texture_SubSkin" }).ToArray() },
 			{ "PanelStatusIcon", new[] { ":PanelStatusIcon,UIPanel", "Container/Grid:StatusIconGrid,UIGrid", "Container/ToolTip!:StatusIconTooltip", "Container/ToolTip/Label_Name Container/ToolTip/Label_Desc:UILabel",
@@ -256,7 +262,7 @@ namespace Host
 			{ "EventEffect", new[] { ":EventEffect,UIPanel", "EventEffect:UIWidget", "EventEffect/QueueEffectControl:DelegateQueueControl", "EventEffect/LabelBack EventEffect/SpriteBack EventEffect/SpriteBar:UISprite",
 				"EventEffect/LabelBack/Label EventEffect/Damage:UILabel", "EventEffect/SpriteMain EventEffect/SpriteCover EventEffect/SpriteCircle EventEffect/SpriteAdd:UISprite,UISpriteAnimation",
 				"EventEffect/TextureMain:UITexture", "EventEffect/Miss EventEffect/Guard" } },
-			{ "PanelTeamStatus", new[] { ":PanelTeamStatus,UIPanel" } },
+			{ "PanelTeamStatus", new[] { ":PanelTeamStatus,UIPanel", "TeamStatusSender:TeamStatusSender" } },
 			{ "PanelAllTeamPlayers", new[] { ":PanelAllTeamPlayers,UIPanel", "MyTeamAlert<MyTeamAlert", ".myTeamAlert=MyTeamAlert" } },
 			{ "MyTeamAlert", new[] { ":PanelTeamAlert" }.Concat(new[] { "Alert_01", "Alert_02" }.SelectMany(a => new[] { a + ":FadeControl,UIWidget,TeamAlertEntry", a + "/Label_Desc:UILabel",
 				a + "/Sprite_DescBg " + a + "/Sprite_Arrow", a + "/Assist " + a + "/Kill:Animator", a + ".desc=" + a + "/Label_Desc", a + ".descBg=" + a + "/Sprite_DescBg",
@@ -272,7 +278,7 @@ namespace Host
 				".char_subjecCode=SubjectCode", ".deadReasonLabel=DeadReason", ".message=Message", ".button=Button", "Button:UIButton", "Button.onClick=#OnClickEnd" } },
 			{ "GameWinEffect", new[] { ":GameWinEffect,EndGameAnimation,Animator,UIPanel", ".mAlpha=0", "Pic Button:UITexture", "Team", "Team/Pic_1 Team/Pic_2:UITexture", "SubjectCode Message Comment:UILabel", "GameWin/btn_off",
 				".anim=", ".pic=Pic", ".team=Team", ".team_pics=Team/Pic_1 Team/Pic_2", ".char_subjecCode=SubjectCode", ".message=Message", ".comment=Comment", ".button=Button", "Button:UIButton", "Button.onClick=#OnClickEnd" } },
-			{ "Ingame_Result", new[] { ":Ingame_Result,UIPanel", ".mAlpha=0", "Panel/btn_chat Panel/btn_players Panel/btn_sns Panel/btn_end", "Panel/bg_top/labelTitle:UILabel", "Panel/bg_top/bg_winTitleLine",
+			{ "Ingame_Result", new[] { ":Ingame_Result,UIPanel", ".mAlpha=0", "Panel/btn_chat Panel/btn_players Panel/btn_sns Panel/btn_end!", "Panel/bg_top/labelTitle:UILabel", "Panel/bg_top/bg_winTitleLine",
 				"Panel/bg_top/bg_title:UISprite", "UserInfo:IngameUserInfo,UIWidget", "UserInfo/LevelUp UserInfo/LevelUpBar", "UserInfo/Nick UserInfo/Level:UILabel", "UserInfo/Right UserInfo/Left:UISprite",
 				"UserInfo/Exp:UISlider", "UserInfo.effectLevelUp=UserInfo/LevelUp", "UserInfo.effectLevelUpBar=UserInfo/LevelUpBar", "UserInfo.nickName=UserInfo/Nick", "UserInfo.level=UserInfo/Level",
 				"UserInfo.rightLevelIcon=UserInfo/Right", "UserInfo.leftLevelIcon=UserInfo/Left", "UserInfo.silderExp=UserInfo/Exp", "UserInfo.widget=UserInfo",

@@ -29,8 +29,8 @@ public class J60_SpectatorDetailTests
 			// The rival comes into the watched player's area and strikes: the fight view shows the blow with the rival's weapon.
 			string mark = Detail + "Center/Target/ActionPanel/DamageMark/Damage";
 			Play.Until(() => Play.Shown(mark) != null, 30 * Play.Second);
-			Assert.Equal("26", Play.Text(mark));
-			Assert.Equal("74 / 100", Play.Text(Detail + "PlayerUI/Profile/HP/Label_Point"));
+			Assert.Equal("8", Play.Text(mark));
+			Assert.Equal("92 / 100", Play.Text(Detail + "PlayerUI/Profile/HP/Label_Point"));
 			Play.Until(() => Play.Shown<ParticleSystem>(Detail + "Center/Target/Fx/Fx_0").isPlaying, Play.Second);
 			Assert.Equal(watched.FieldType, rival.FieldType);
 		}

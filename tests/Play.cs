@@ -136,6 +136,20 @@ public sealed class Play : IDisposable
 		EngineLoop.RunFor(seconds);
 	}
 
+	// From the lobby, Game Ready's normal mode queues for a match; the queue fills with AI players and the battle
+	// scene comes up; the intro ends and the match runs.
+	public static MatchState IntoMatch()
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
+		MatchState match = Me.match;
+		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 20 * Second);
+		return match;
+	}
+
 	// The player hosts a private room to watch a match in: Game Ready, classic, private, the observer room. The waiting
 	// room is up.
 	public static void ObserverRoom()
@@ -164,6 +178,6 @@ public sealed class Play : IDisposable
 	{
 		_pressed.Clear();
 		GameServerHost.Stop();
-		EngineLoop.Reset();
+		Host.Program.FreshRun();
 	}
 }

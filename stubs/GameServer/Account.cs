@@ -16,7 +16,7 @@ namespace GameServer
         public long gold;
         public long gem;
         public int activeCharacterNum;
-        public int activatedPotentialSkillId;
+        public int activatedPotentialSkillId = 6001;    // every player starts with the basic potential
         public JArray characters = new JArray();
         public JArray skins = new JArray();
         public List<long> friends = new List<long>();
@@ -30,7 +30,8 @@ namespace GameServer
                 ["userNum"] = userNum, ["nickname"] = nickname, ["watchword"] = watchword, ["lastword"] = lastword,
                 ["gold"] = gold, ["gem"] = gem, ["bearPoint"] = Asset("BEARPOINT"), ["mileage"] = Asset("MILEAGE"), ["credit"] = Asset("CREDIT"),
                 ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
-                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = league, ["leaguePoint"] = leaguePoint
+                ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = league, ["leaguePoint"] = leaguePoint,
+                ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = InvenGoods("TICKET", "TOURNAMENT")?["amount"] ?? 0
             };
             user.Merge(settings);
             return user;

@@ -26,6 +26,7 @@ namespace GameServer
         public bool Playing;               // readyGame sent: the match runs
         public bool Ended;
         public readonly Dictionary<int, List<MatchItem>> FieldItems = new Dictionary<int, List<MatchItem>>();
+        public readonly List<MatchMonster> Monsters = new List<MatchMonster>();   // the wild animals of the areas
 
         private int _lastItemCode;
 
@@ -96,9 +97,14 @@ namespace GameServer
         public readonly List<MatchItem> Inventory = new List<MatchItem>();
         public readonly Dictionary<int, MatchItem> Equipment = new Dictionary<int, MatchItem>();   // key: the client's ItemType number
         public bool Dead;
+        public int DeadReason;             // the client's DeadReasonResult.Type
         public int Rank;
         public int Kills, MonsterKills;
         public bool RewardTaken;
+        public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
+        public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
+        public object Facing;              // the monster or player it fights now (null: none)
+        public object Corpse;              // the monster or player it killed last, whose items it may take
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
@@ -110,7 +116,7 @@ namespace GameServer
             {
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterClass"] = CharacterClass,
                 ["characterGrade"] = Character["characterGrade"], ["activeCharacterSkinType"] = Character["activeCharacterSkinType"],
-                ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["potentialSkillId"] = PotentialSkillId,
+                ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["characterStance"] = Stance, ["potentialSkillId"] = PotentialSkillId,
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
                 ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
                 ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },
@@ -121,6 +127,19 @@ namespace GameServer
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
                 ["skillStatusList"] = new JArray(SkillIds.Select(x => new JObject { ["skillId"] = x })),
                 ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills
+            };
+        }
+
+        // Where the player stands at the end, as the result's player list shows it.
+        public JObject Status(MatchState match)
+        {
+            return new JObject
+            {
+                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
+                ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = Offence, ["lastDefence"] = Defence,
+                ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
+                ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },
+                ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
             };
         }
 

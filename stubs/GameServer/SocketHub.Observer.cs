@@ -3,7 +3,7 @@
 // the areas the restriction closes), and from then on asks observerLog for what happened since it last asked. What it
 // is shown follows the match state: the moves, numbers and deaths the other requests make, and the AI players' turns.
 // While no human plays, the AI players act on a timer from the time the observer starts watching (search, move towards
-// a rival, fight it to the death) until one stands; the observer is told who won.
+// a rival, fight it to the death as a player's attack does) until one stands; the observer is told who won.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace GameServer
     public partial class SocketHub
     {
         // How often the AI players of a match no human plays take their turn.
-        public const int AI_TURN_MS = 1000;
+        public const int AI_TURN_MS = 600;
 
         // What an observed match has shown: its actions in order (time in ms from its start) and each player as last shown.
         private class Observation
@@ -34,17 +34,6 @@ namespace GameServer
 
         partial void ObserverHandlers()
         {
-            // The end effect asks where each player finished; the match's own answer stands where it gives one.
-            if (!_battle.ContainsKey("battleStatus"))
-                OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject
-                {
-                    ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => new JObject
-                    {
-                        ["userNum"] = x.UserNum, ["userNickname"] = x.Nickname, ["characterSkinType"] = x.Character["activeCharacterSkinType"],
-                        ["teamNumber"] = x.TeamNumber, ["rank"] = s.Match.RankOf(x), ["level"] = x.Level, ["playerKillCount"] = x.Kills,
-                        ["monsterKillCount"] = x.MonsterKills, ["weaponType"] = WeaponType(x)
-                    }))
-                }));
             OnBattle("observerLog", (s, p) =>
             {
                 MatchState match = s.Match;
@@ -80,6 +69,7 @@ namespace GameServer
             if (match.ObserverUserNum == 0 || observer == null)
                 return null;
             match.Players.Remove(observer.Player);
+            observer.Player.Dead = true;       // out of the play: leaving does not end anyone's match
             var seen = new Observation { Start = DateTime.UtcNow };
             _observations[match] = seen;
             Record(seen, "GAME_START", null);
@@ -132,8 +122,8 @@ namespace GameServer
         // The player's weapon masteries with their rank (the client's FamiliarityStatus), the weapon in hand's among them.
         private JArray Masteries(MatchPlayer player)
         {
-            JArray ranks = _server.Api.Rows("masteryRank");
-            return new JArray(player.MasteryTypes.Append(WeaponType(player)).Distinct().Select(type =>
+            JArray ranks = _server.Api.GameTable("masteryRank");
+            return new JArray(player.MasteryTypes.Append(WeaponTypeOf(player)).Distinct().Select(type =>
             {
                 int familiarity = (int?)player.Ability?[type.ToLower() + "Familiarity"] ?? 0;
                 JToken rank = ranks.LastOrDefault(x => (string)x["weaponType"] == type && (float)x["minFamiliarity"] <= familiarity);
@@ -141,18 +131,8 @@ namespace GameServer
             }));
         }
 
-        private string WeaponType(MatchPlayer player)
-        {
-            player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon);
-            return (string)Item(weapon)?["weaponType"] ?? "PUNCH";
-        }
-
-        private JToken Item(MatchItem item)
-        {
-            return item == null ? null : _server.Api.Rows("item").FirstOrDefault(x => (int)x["code"] == item.Item);
-        }
-
-        // What changed in the match since the observer was last shown it: a move, new numbers, a death no fight told.
+        // What changed in the match since the observer was last shown it: a move, new numbers, a death (by the one whose
+        // kill it is, else for its own reason).
         private void Follow(MatchState match, Observation seen)
         {
             foreach (MatchPlayer player in match.Players)
@@ -167,18 +147,28 @@ namespace GameServer
                 if (!JToken.DeepEquals(before["cha"], now["cha"]) || !JToken.DeepEquals(before["ivn"], now["ivn"]) || !JToken.DeepEquals(before["eqp"], now["eqp"]))
                     Record(seen, "UPDATE_STATUS", player, x => x["updateInfoSet"] = Numbers(player, now));
                 if (!(bool)before["ded"] && player.Dead)
-                    Record(seen, "KILL_CHARACTER", player, x => x["Param1"] = 8);
+                {
+                    MatchPlayer killer = match.Players.FirstOrDefault(x => x.Corpse == player);
+                    Record(seen, "KILL_CHARACTER", killer ?? player, x =>
+                    {
+                        x["fieldType"] = player.FieldType;
+                        if (killer != null)
+                            x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = player.UserNum });
+                        else
+                            x["Param1"] = player.DeadReason;
+                    });
+                }
             }
         }
 
         // The client's UpdateInfoSet: a player's numbers, weapon, equipment and bag.
         private JObject Numbers(MatchPlayer player, JObject observed)
         {
-            string weapon = WeaponType(player);
+            string weapon = WeaponTypeOf(player);
             JToken mastery = observed["wvg"].FirstOrDefault(x => (string)x["weaponType"] == weapon);
             JObject numbers = player.AbilityNow();
             numbers["weaponType"] = weapon;
-            numbers["veteranGrade"] = _server.Api.Rows("masteryRank").FirstOrDefault(x => (int)x["masteryId"] == (int?)mastery?["masteryRank"])?["grade"] ?? "NONE";
+            numbers["veteranGrade"] = _server.Api.GameTable("masteryRank").FirstOrDefault(x => (int)x["masteryId"] == (int?)mastery?["masteryRank"])?["grade"] ?? "NONE";
             numbers["equipmentItems"] = new JArray(player.Equipment.Values.Select(x => x.ToJson()));
             numbers["inventoryItems"] = new JArray(player.Inventory.Select(x => x.ToJson()));
             return numbers;
@@ -220,28 +210,25 @@ namespace GameServer
             }
         }
 
-        // A blow does twice the attacker's offence with its weapon, less the defender's defence; at no health it dies.
+        // The AI strikes its rival as a player's attack does, and the rival strikes back if it lives; a killed player is out.
         private void Fight(MatchState match, Observation seen, MatchPlayer attacker, MatchPlayer defender)
         {
-            attacker.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon);
-            float damage = Math.Max(1, 2 * (attacker.Offence + ((float?)Item(weapon)?["baseOffence"] ?? 0)) - defender.Defence);
-            defender.Health = Math.Max(0, defender.Health - damage);
-            Record(seen, "PLAYER_HIT", attacker, x =>
+            foreach (MatchPlayer[] side in new[] { new[] { attacker, defender }, new[] { defender, attacker } })
             {
-                x["fieldType"] = attacker.FieldType;
-                x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = defender.UserNum });
-                x["damage"] = damage;
-            });
-            if (defender.Health > 0)
+                JObject blow = Blow(side[0], side[1], null, 0);
+                Record(seen, "PLAYER_HIT", side[0], x =>
+                {
+                    x["fieldType"] = side[0].FieldType;
+                    x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = side[1].UserNum });
+                    x["damage"] = blow["tdm"];
+                });
+                if ((string)blow["frt"] != "DEAD")
+                    continue;
+                side[0].Kills++;
+                side[0].Corpse = side[1];
+                Kill(match, side[1], side[0], null);
                 return;
-            attacker.Kills++;
-            Record(seen, "KILL_CHARACTER", attacker, x =>
-            {
-                x["fieldType"] = attacker.FieldType;
-                x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = defender.UserNum });
-            });
-            seen.Shown[defender]["ded"] = true;
-            Out(match, defender, null);
+            }
         }
 
         // The near area on the way to the nearest of the targets' areas.
