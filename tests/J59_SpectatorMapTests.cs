@@ -27,6 +27,10 @@ public class J59_SpectatorMapTests
 			Play.Until(() => Play.Shown(Zone(second.FieldType) + "Players") != null, 30 * Play.Second);
 			Assert.Equal(second.FieldType, first.FieldType);
 			Assert.Equal("2", Play.Text(Zone(second.FieldType) + "Players/PlayersLabel"));
+			Assert.Equal("2/2", Play.Text("SpectateCommonUI/Label_Alive"));
+			Assert.Matches(@"^00 : \d\d $", Play.Text("SpectateCommonUI/Label_PlayTime"));
+			Assert.StartsWith("2:5", Play.Text("SpectateCommonUI/RestrictionTime/Label_Time"));
+			Assert.Equal(LocalizationDB.Dynamic("SB_OM_004"), Play.Text("SpectateCommonUI/Btn_Toggle/Label"));
 
 			Play.Press("SpectateCommonUI/Btn_Alive");
 			Play.Until(() => Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_02") != null);

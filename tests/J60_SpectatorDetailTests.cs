@@ -19,18 +19,21 @@ public class J60_SpectatorDetailTests
 			Play.Wait(1);
 			Play.Press("SpectateCommonUI/Btn_Toggle");
 			Play.Until(() => Play.Shown("SpectatorDefaultPanel") == null);
+			Assert.Equal(LocalizationDB.Dynamic("SB_OM_009"), Play.Text("SpectateCommonUI/Btn_Toggle/Label"));
 			Assert.Equal(watched.Nickname, Play.Text(Detail + "PlayerUI/Profile/Nickname"));
-			Assert.Equal("100 / 100", Play.Text(Detail + "PlayerUI/Profile/HP/Label_Point"));
+			Assert.Equal("100 / 100", Play.Text(Detail + "PlayerUI/Profile/ST/Label_Point"));
 			Assert.Equal("ItemIcon_" + watched.Equipment[MatchState.WEAPON].Item, Play.Shown<UITexture>(Detail + "PlayerUI/Equip/Slot (0)/Texture").mainTexture.name);
 			Assert.Equal("x" + watched.Inventory[0].Quantity, Play.Text(Detail + "PlayerUI/Inven/Slot (0)/Label"));
 			Assert.Equal(rival.Nickname, Play.Text(Detail + "AllPlayerUI/Player_2/Frame/Nickname"));
 			Assert.Equal("CharFull_" + watched.Character["activeCharacterSkinType"], Play.Shown<UITexture>(Detail + "Center/Target/Skin/Texture_Skin").mainTexture.name);
 
-			// The rival comes into the watched player's area and strikes: the fight view shows the blow with the rival's weapon.
+			// The rival comes into the watched player's area and strikes: the fight view shows the blow with the rival's weapon,
+			// the profile the health it leaves (the server's, or more while the log has not caught up).
 			string mark = Detail + "Center/Target/ActionPanel/DamageMark/Damage";
 			Play.Until(() => Play.Shown(mark) != null, 30 * Play.Second);
 			Assert.Equal("8", Play.Text(mark));
-			Assert.Equal("92 / 100", Play.Text(Detail + "PlayerUI/Profile/HP/Label_Point"));
+			int health = int.Parse(Play.Text(Detail + "PlayerUI/Profile/HP/Label_Point").Replace(" / 100", ""));
+			Assert.True(health < 100 && (100 - health) % 8 == 0 && watched.Health <= health, health + " / 100");
 			Play.Until(() => Play.Shown<ParticleSystem>(Detail + "Center/Target/Fx/Fx_0").isPlaying, Play.Second);
 			Assert.Equal(watched.FieldType, rival.FieldType);
 		}
