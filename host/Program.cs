@@ -84,7 +84,7 @@ namespace Host
 
 		// What a new run of the player starts without: the objects and clock of the last run, and the statics that
 		// hold its managers and scene objects (each singleton's instance, a class's own instance, an engine object).
-		static void FreshRun()
+		public static void FreshRun()
 		{
 			if (_out == null)
 			{

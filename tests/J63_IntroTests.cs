@@ -28,7 +28,6 @@ public class J63_IntroTests
 		Assert.Null(Play.Shown("PopUp/Input"));
 		Assert.Equal("", Play.Me.nickname);
 
-		System.Threading.Thread.Sleep(600); // the button takes a second press half a second after the first
 		Play.Press("PopUp/Btn_Left");
 	}
 

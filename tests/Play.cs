@@ -154,6 +154,7 @@ public sealed class Play : IDisposable
 	{
 		_pressed.Clear();
 		GameServerHost.Stop();
-		EngineLoop.Reset();
+		// The run ends as the program does: the tests after it start from nothing it left.
+		Host.Program.FreshRun();
 	}
 }
