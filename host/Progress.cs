@@ -85,6 +85,22 @@ namespace Host
 					Under(pass + "/", "Goods/GoodsItem/Label_Amount", "Assets/AssetItem/Label_Amount") + ":UILabel" })).ToArray() },
 			{ "UIL_AglaiaPass_Story_Popup", new[] { ":AcUIL_AglaiaPassStoryPopup,AcFadeControl,UIPanel", "Label_Title Label_SubTitle Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_AglaiaPass_Story", new[] { ":AcUIL_AglaiaPassStoryArchivePopup,AcFadeControl,UIPanel", "Button_Close" } },
+			{ "UIL_Tournament", new[] { ":AcUIL_Tournament,AcFadeControl,AcNotchAnchor", "Label_Time:UILabel", "Btn_StartMatching",
+				"Part_Preliminary:AcUIL_TournamentPart_Preliminary" }
+				.Concat(Enumerable.Range(1, 5).SelectMany(i => new[] { "Part_Preliminary/FirstRound/League_" + i + ":AcUIL_Tournament_League_Item",
+					Under("Part_Preliminary/FirstRound/League_" + i + "/", "Label_Participant", "Label_Reward") + ":UILabel", Under("Part_Preliminary/FirstRound/League_" + i + "/", "Lock", "End") }))
+				.Concat(new[] { "Part_Final:AcUIL_TournamentPart_Final", Under("Part_Final/", "Title", "UserLabel", "Participant", "Participant_Number", "PrizeMoney", "PrizeMoney_Number", "Start/Label") + ":UILabel",
+				Under("Part_Final/", "InfoBT", "Arrow_L", "Arrow_R"), "Part_Final/ScrollView_History:AcUIScrollView,UIPanel", "Part_Final/ScrollView_History/Grid:UIGrid,AcUI_CenterOnChild",
+				"UIL_GameReadySetting:AcUIL_GameReadySetting", "UIL_GameReadySetting/Title/Label_Title:UILabel", Under("UIL_GameReadySetting/Title/", "Btn_Tip", "Btn_Close") }
+				.Concat(new[] { "Perk", "Potential", "Booster", "SupplyBox" }.SelectMany(part => new[] {
+					"UIL_GameReadySetting/MatchingSetting/" + part + ":AcUIL_GameReady_" + part, "UIL_GameReadySetting/MatchingSetting/" + part + "/Label_Name:UILabel" }))
+				.Concat(new[] { "UIL_GameReadySetting/MatchingSetting/Perk/Sprite_Icon UIL_GameReadySetting/MatchingSetting/Potential/Sprite_Icon:UISprite",
+				"UIL_GameReadySetting/MatchingSetting/Booster/ScrollView UIL_GameReadySetting/MatchingSetting/SupplyBox/ScrollView:AcUIScrollView,UIPanel",
+				"UIL_GameReadySetting/MatchingSetting/Booster/ScrollView/Grid UIL_GameReadySetting/MatchingSetting/SupplyBox/ScrollView/Grid:UIGrid",
+				"UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Help UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Lock" })).ToArray() },
+			{ "UIL_Tournament_SelectMode_Popup", new[] { ":AcUIL_Tournament_SelectMode_Popup,AcFadeControl,UIPanel", "Label_Title:UILabel", "Button_Close", "Select/Label:UILabel" }
+				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "Mode_" + i + ":AcUIL_Tournament_SelectMode_Item", Under("Mode_" + i + "/", "Label_Title", "Label_Desc") + ":UILabel", "Mode_" + i + "/Sprite_Event" })).ToArray() },
+			{ "UIL_Tournament_SecondRound_Item", new[] { ":AcUIL_Tournament_History_Item", "Label_Stage Label_Rank:UILabel" } },
 			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl,UIPanel", "Texture_Notice:UITexture", "Label_Page:UILabel", "NoData", "Btn_Prev Btn_Next Button_Close",
 				"NoticeTextureLoader:AcNoticeTextureLoader" } },
 			{ "UIL_EventPopup", new[] { ":AcUIL_EventPopup,AcFadeControl,UIPanel", "ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "Button_Close" } },

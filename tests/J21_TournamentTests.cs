@@ -1,68 +1,36 @@
 using System;
-using BlackSurvival.Model;
-using Newtonsoft.Json;
-using UnityEngine;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
-using static TestScene_testc;
 
 public class J21_TournamentTests
 {
-	static TournamentApi.TournamentSummary Summary(int minutesSinceStart, int stage, string entries)
-	{
-		long start = DateTimeOffset.UtcNow.AddMinutes(-minutesSinceStart).ToUnixTimeMilliseconds() * 1000;
-		return JsonConvert.DeserializeObject<TournamentApi.TournamentSummary>("{ 'tournament': { 'sd': " + start + " }, 'leagueBorder': 'WOLF', 'stage': " + stage +
-			", 'modeSetting': { 'md': 10, 'sd': 50, 'ms': 2 }, 'userEntryList': [" + entries + "] }");
-	}
-
 	[Fact]
-	public void TournamentStagesFollowTheClockAndTheLobbyInfoShowsTheFinalOfTheChosenMode()
+	public void AFoxLeaguePlayerPicksTheFoxLeagueAndAModeAndEntersTheRunningTournamentWithATicket()
 	{
-		EngineLoop.Reset();
-		AcTournamentManager tournament = AcSingleton<AcTournamentManager>.Instance;
-		try
+		using (new Play("Survivor", account =>
 		{
-			tournament.p_summary = Summary(5, 1, "{ 'stage': 1, 'ranking': 0, 'leagueBorder': 'WOLF', 'tournamentMode': 3 }");
-			tournament.p_startDtm = tournament.p_summary.tournament.startDtm;
-			Assert.False(tournament.IsEnd());
-			Assert.Equal(TournamentParticipantStatus.ENTRY, tournament.GetParticipantStatus());
-			Assert.True(tournament.IsCanSelectMode());
-			Assert.False(tournament.IsFinalStage());
-			tournament.p_selectedMode = AcE_TOURNAMENT_MODE.Nadja;
-			Assert.Equal(AcE_TOURNAMENT_MODE.Nadja, tournament.p_selectedMode);
-
-			tournament.p_summary = Summary(70, 2, "{ 'stage': 1, 'ranking': 2, 'leagueBorder': 'WOLF', 'tournamentMode': 3 }, { 'stage': 2, 'ranking': 1, 'leagueBorder': 'WOLF', 'tournamentMode': 3 }");
-			tournament.p_startDtm = tournament.p_summary.tournament.startDtm;
-			Assert.Equal(TournamentParticipantStatus.PARTICIPATE, tournament.GetParticipantStatus());
-			Assert.True(tournament.IsFinalStage());
-			Assert.False(tournament.IsDropOutForPrevStage());
-			Assert.Equal(2, tournament.GetStageRank(1));
-			Assert.Equal(AcE_TOURNAMENT_MODE.Angelica, tournament.p_selectedMode);
-
-			GameObject go = new GameObject("TournamentInfo");
-			foreach (string label in new[] { "Label_Title", "Label_ModeTitle", "Label_ModeReward", "Label_UserState", "Label_Participant", "Label_Participant_Count", "Label_PrizeMoney", "Label_PrizeMoney_Count" })
-				Path<UILabel>(go, label);
-			foreach (string texture in new[] { "Texture_Tomas", "Texture_Nadja", "Texture_Mage", "Texture_Angelika" })
-				Path(go, texture);
-			Path(go, "Btn_Tooltip");
-			AcUIL_Lobby_TournamentInfo info = go.AddComponent<AcUIL_Lobby_TournamentInfo>();
-			info.SetData(tournament.p_selectedMode);
-			info.UpdateTournamentInfo(1234, 5000000);
-
-			Assert.True(go.transform.Find("Texture_Angelika").gameObject.activeSelf);
-			Assert.False(go.transform.Find("Texture_Tomas").gameObject.activeSelf);
-			Assert.Equal(LocalizationDB.StringFormat("TOURNAMENT_08", LeagueBorder.WOLF.GetName(), LocalizationDB.Dynamic("TOURNAMENT_FINAL")), Label(info, "Label_Title"));
-			Assert.Equal(LocalizationDB.Dynamic("TOURNAMENT_USER_STATE_02"), Label(info, "Label_UserState"));
-			Assert.Equal("1,234", Label(info, "Label_Participant_Count"));
-			Assert.Equal("5,000,000", Label(info, "Label_PrizeMoney_Count"));
-
-			tournament.p_startDtm = DateTime.Now.AddHours(1);
-			Assert.True(tournament.IsEnd());
-			Assert.Equal(TournamentParticipantStatus.FINISH, tournament.GetParticipantStatus());
-		}
-		finally
+			account.league = "FOX1";
+			account.carnivBattle = 10;
+			account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "TICKET", ["subType"] = "TOURNAMENT", ["amount"] = 1 });
+		}))
 		{
-			tournament.p_summary = null;
-			tournament.p_startDtm = default(DateTime);
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-1));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			string fox = "UIL_Tournament/Part_Preliminary/FirstRound/League_1";
+			Play.Until(() => Play.Shown(fox) != null);
+			Assert.Equal("0", Play.Text(fox + "/Label_Participant"));
+			Assert.Equal("5000000", Play.Text(fox + "/Label_Reward"));
+			Assert.Null(Play.Shown(fox + "/Lock"));
+
+			Play.Press(fox);
+			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Me.tournamentEntries.Count == 1);
+			Assert.Equal("FOX", (string)Play.Me.tournamentEntries[0]["leagueBorder"]);
+			Assert.Equal(3, (int)Play.Me.tournamentEntries[0]["tournamentMode"]);
+			Assert.Equal(0, (int)Play.Me.InvenGoods("TICKET", "TOURNAMENT")["amount"]);
 		}
 	}
 }

@@ -61,7 +61,7 @@ namespace GameServer
             return new JObject
             {
                 ["tournament"] = new JObject { ["md"] = schedule["mode"], ["sd"] = Micros(TournamentStart.Value) },
-                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? "NONE", ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
+                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? LeagueBorderOf(account.league), ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
                 ["modeSetting"] = new JObject { ["md"] = schedule["matchingDuration"], ["sd"] = schedule["stageDuration"], ["ms"] = schedule["maxStage"] },
                 ["stateList"] = new JArray(schedule["leagueBorders"].Select(border => new JObject
                 {
@@ -75,6 +75,12 @@ namespace GameServer
 
         // The client's TournamentMode in its order.
         private enum TournamentModes { None, Nadja, Tomas, Angelica, Mage }
+
+        // The tournament league a league plays in: its family (FOX1, FOX2 -> FOX), none for the herbivore leagues.
+        private static string LeagueBorderOf(string league)
+        {
+            return Enum.GetNames(typeof(LeagueBorders)).Skip(1).FirstOrDefault(b => league.StartsWith(b)) ?? "NONE";
+        }
 
         // The client's LeagueBorder in its order.
         private enum LeagueBorders { NONE, FOX, WOLF, LION, BEAR, DRAGON }
@@ -245,7 +251,8 @@ namespace GameServer
                         return Error(RACK_OF_TOURNAMENT_TICKET, "no ticket");
                     ticket["amount"] = (int)ticket["amount"] - 1;
                 }
-                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = b["leagueBorder"], ["tournamentMode"] = b["tournamentType"] });
+                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = b["leagueBorder"].Type == JTokenType.Integer ? Enum.GetName(typeof(LeagueBorders), (int)b["leagueBorder"]) : (string)b["leagueBorder"],
+                    ["tournamentMode"] = b["tournamentType"] });
                 return Seat(SocketKind.Matching, a, null);
             });
             On("POST", "/tournament/lastUpdate", (p, a, b) => Ok(a.tournamentEntries.LastOrDefault() ?? new JObject()));

@@ -18,6 +18,18 @@ public class AcUIL_Tournament_League_Item : MonoBehaviour
         AcGameObject.FindComponent(gameObject, "Label_Reward", ref _rewardLabel);
         _lockObj = AcGameObject.FindChild(gameObject, "Lock");
         _endObj = AcGameObject.FindChild(gameObject, "End");
+        AcUIButton.EventClick(gameObject, OnClick, AcE_SOUND_FX_TYPE.UI_BTN);
+    }
+
+    /// <summary>
+    /// 참가할 수 있는 리그를 누르면 그 리그로 모드를 고른다.
+    /// </summary>
+    private void OnClick()
+    {
+        if (_lockObj.activeSelf || _endObj.activeSelf || !AcSingleton<AcTournamentManager>.Instance.IsCanSelectMode())
+            return;
+        AcSingleton<AcTournamentManager>.Instance.p_selectedLeagueBorder = _league;
+        AcSingleton<AcUIPopupManager>.Instance.p_tournamentSelectMode.SetData();
     }
 
     public void SetLeague(LeagueBorder league)
