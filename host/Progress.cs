@@ -101,6 +101,7 @@ namespace Host
 			{ "UIL_Tournament_SelectMode_Popup", new[] { ":AcUIL_Tournament_SelectMode_Popup,AcFadeControl,UIPanel", "Label_Title:UILabel", "Button_Close", "Select/Label:UILabel" }
 				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "Mode_" + i + ":AcUIL_Tournament_SelectMode_Item", Under("Mode_" + i + "/", "Label_Title", "Label_Desc") + ":UILabel", "Mode_" + i + "/Sprite_Event" })).ToArray() },
 			{ "UIL_Tournament_SecondRound_Item", new[] { ":AcUIL_Tournament_History_Item", "Label_Stage Label_Rank:UILabel" } },
+			{ "UIL_Award", new[] { ":Award_Master,UIPanel,Animator", "Champ_0 Champ_1 Champ_2:UITexture,Award_Character", "Vote_0 Vote_1 Vote_2:UILabel", ".voteLabels=Vote_0 Vote_1 Vote_2" } },
 			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl,UIPanel", "Texture_Notice:UITexture", "Label_Page:UILabel", "NoData", "Btn_Prev Btn_Next Button_Close",
 				"NoticeTextureLoader:AcNoticeTextureLoader" } },
 			{ "UIL_EventPopup", new[] { ":AcUIL_EventPopup,AcFadeControl,UIPanel", "ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "Button_Close" } },

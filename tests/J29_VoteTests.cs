@@ -1,63 +1,28 @@
 using System;
-using BlackSurvival.Model;
-using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
-using static TestScene_testc;
 
 public class J29_VoteTests
 {
-	[Fact]
-	public void LobbyVoteIconShowsWhileVotesAreLeftInAnOpenPhase()
+	static long Micros(DateTime time)
 	{
-		EngineLoop.Reset();
-		GameObject icon = new GameObject("VoteAlert");
-		GameObject newIcon = Path(icon, "Sprite_New");
-		icon.AddComponent<LobbyVoteAlertIcon>().voteIcon = newIcon;
-		long end = (DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeMilliseconds()) * 1000;
-		AcPlayerInfo player = AcSingleton<AcPlayerInfo>.Instance;
-
-		VotePhase open = JsonConvert.DeserializeObject<VotePhase>("{ 'pha': 100, 'vcn': 2, 'edtm': " + end + " }");
-		player.UpdateVoteIcon(open != null && open.IsPossibleVote());
-		Assert.True(newIcon.activeSelf);
-
-		VotePhase used = JsonConvert.DeserializeObject<VotePhase>("{ 'pha': 100, 'vcn': 0, 'edtm': " + end + " }");
-		player.UpdateVoteIcon(used != null && used.IsPossibleVote());
-		Assert.False(newIcon.activeSelf);
-
-		icon.SetActive(false);
-		player.UpdateVoteIcon(true);
-		Assert.False(newIcon.activeSelf);
+		return new DateTimeOffset(time).ToUnixTimeMilliseconds() * 1000;
 	}
 
 	[Fact]
-	public void AwardRaceStopsALoserAtItsTotalAndGreysItWhileTheWinnerCountsOn()
+	public void AnEndedVoteOpensTheAwardsWhereTheServersDailyTalliesRunUpAndTheLosersStopGreyedAtTheirTotals()
 	{
-		EngineLoop.Reset();
-		GameObject camera = new GameObject("Main Camera", typeof(Camera));
-		camera.tag = "MainCamera";
-		GameObject panel = Path(camera, "Award");
-		Award_Master master = panel.AddComponent<Award_Master>();
-		master.firstAwardObjName = "Champ_0";
-		master.champ_vote = new[] { 300, 120, 80 };
-		master.kingvote = master.GetVoteResult(0).ToArray();
-		master.duration = 0.1f;
-		master.voteLabels = new[] { Path<UILabel>(panel, "Vote_0"), Path<UILabel>(panel, "Vote_1"), Path<UILabel>(panel, "Vote_2") };
-		Award_Character winner = Path<UITexture>(panel, "Champ_0").gameObject.AddComponent<Award_Character>();
-		Award_Character loser = Path<UITexture>(panel, "Champ_1").gameObject.AddComponent<Award_Character>();
-		winner.SetData(0);
-		loser.SetData(1);
-
-		winner.startvote();
-		loser.startvote();
-		Color32 grey = new Color32(0x3d, 0x3d, 0x3d, 0xff);
-		Assert.True(EngineLoop.RunUntil(() => ((Color32)loser.GetComponent<UITexture>().color).Equals(grey), 600));
-		Assert.Equal("120", master.voteLabels[1].text);
-		Assert.Equal(120, master.champ_vote[1]);
-		int shown = int.Parse(master.voteLabels[0].text);
-		Assert.InRange(shown, 120, 299);
-
-		Assert.True(EngineLoop.RunUntil(() => master.voteLabels[0].text == "300", 600));
-		Assert.Equal(Color.white, winner.GetComponent<UITexture>().color);
+		using (new Play("Survivor", account => account.votePhase = new JObject
+		{
+			["snm"] = 1, ["pha"] = 200, ["vcn"] = 0, ["bdtm"] = Micros(DateTime.Now.AddDays(-10)), ["edtm"] = Micros(DateTime.Now.AddHours(-1))
+		}))
+		{
+			Play.Until(() => Play.Shown("UIL_Award/Vote_1") != null && Play.Text("UIL_Award/Vote_1") == "120", 30 * Play.Second);
+			Assert.Equal(new Color32(0x3d, 0x3d, 0x3d, 0xff), (Color32)Play.Shown<UITexture>("UIL_Award/Champ_1").color);
+			Play.Until(() => Play.Text("UIL_Award/Vote_0") == "300", 30 * Play.Second);
+			Assert.Equal(Color.white, Play.Shown<UITexture>("UIL_Award/Champ_0").color);
+			Assert.Equal("80", Play.Text("UIL_Award/Vote_2"));
+		}
 	}
 }

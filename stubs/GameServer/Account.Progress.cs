@@ -15,6 +15,8 @@ namespace GameServer
         public readonly JArray passRewards = new JArray();
         public readonly List<string> stories = new List<string>();
         public readonly JArray tournamentEntries = new JArray();
+        // The character vote's phase as this player sees it (the votes left): none by default.
+        public JObject votePhase;
         // The goods beside the lobby's currencies that rewards give, by type.
         public readonly Dictionary<string, long> assets = new Dictionary<string, long>();
 

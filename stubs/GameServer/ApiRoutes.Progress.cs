@@ -96,6 +96,30 @@ namespace GameServer
             }));
         }
 
+        // The character vote's tallies: each season's candidates (character classes) with their votes counted by the end
+        // of each of its ten days.
+        public readonly JArray VoteTallies = new JArray
+        {
+            new JObject { ["season"] = 1, ["characterClass"] = 1, ["daily"] = new JArray(20, 50, 80, 110, 150, 180, 210, 240, 270, 300) },
+            new JObject { ["season"] = 1, ["characterClass"] = 2, ["daily"] = new JArray(30, 60, 70, 90, 100, 105, 110, 115, 118, 120) },
+            new JObject { ["season"] = 1, ["characterClass"] = 3, ["daily"] = new JArray(10, 20, 30, 40, 50, 60, 65, 70, 75, 80) }
+        };
+
+        // The season's tallies as the client's VoteCharacterRank rows: one a candidate a day, ranked by that day's votes.
+        private JArray VoteRanks(int season)
+        {
+            var tallies = VoteTallies.Where(t => (int)t["season"] == season).ToList();
+            var rows = new JArray();
+            for (int day = 1; day <= 10; day++)
+                foreach (JToken tally in tallies)
+                    rows.Add(new JObject
+                    {
+                        ["snm"] = season, ["chc"] = tally["characterClass"], ["pha"] = 200, ["phd"] = day, ["vcn"] = tally["daily"][day - 1],
+                        ["rnk"] = 1 + tallies.Count(t => (int)t["daily"][day - 1] > (int)tally["daily"][day - 1])
+                    });
+            return rows;
+        }
+
         // The promotions the game's operators post, shown in the notice popup; a test may post more or take them down.
         public readonly JArray PromotionNotices = new JArray
         {
@@ -289,6 +313,7 @@ namespace GameServer
                 JObject provided = Provide(a, (string)goods["goodsType"], (string)goods["subType"], (int)goods["amount"]);
                 return Ok(new JObject { ["userAsset"] = a.UserAsset(), ["provideResult"] = provided, ["titleCode"] = 0 });
             });
+            On("GET", @"/vote/result/(\d+)", (p, a, b) => Ok(new JObject { ["voteRanks"] = VoteRanks(int.Parse(p.Groups[1].Value)) }));
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
         }
 

@@ -93,6 +93,8 @@ public class AcLobbySceneObject : MonoBehaviour, IHelpshiftCampaignsDelegate
 					AcSingleton<AcPlayerInfo>.Instance.p_user.activatedPotentialSkillId = res.activatedPotentialSkillId;
 					AcSingleton<AcPlayerInfo>.Instance.SetNewPostArrived(res.newPostArrived);
 					AcSingleton<AcPlayerInfo>.Instance.UpdateVoteIcon(res.votePhase != null && res.votePhase.IsPossibleVote());
+					if (res.votePhase != null && res.votePhase.IsEndPhase())
+						Award_Master.Open(res.votePhase);
 					AcSingleton<AcSocialManager>.Instance.UpdateUI();
 					AcSingleton<AcLobbyQuestManager>.Instance.UpdateQuest(res.dailyQuestClear, res.weeklyQuestClear, res.tutorialQuestClear, res.dailyEventQuestClear, res.aPassQuestClear, res.isExistExpiredReward);
 					AcSingleton<AcPlayerInfo>.Instance.p_furnitureManager.InitThemeFurniture();
