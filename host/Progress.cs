@@ -105,7 +105,7 @@ namespace Host
 			{ "UIL_NoticePopup", new[] { ":AcUIL_NoticePopup,AcFadeControl,UIPanel", "Texture_Notice:UITexture", "Label_Page:UILabel", "NoData", "Btn_Prev Btn_Next Button_Close",
 				"NoticeTextureLoader:AcNoticeTextureLoader" } },
 			{ "UIL_EventPopup", new[] { ":AcUIL_EventPopup,AcFadeControl,UIPanel", "ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "Button_Close" } },
-			{ "UIL_EventBanner_Popup", new[] { ":AcUIL_Lobby_EventBannerPopup,AcFadeControl,UIPanel", "Button_Close" } },
+			{ "UIL_EventBanner_Popup", new[] { ":AcUIL_Lobby_EventBannerPopup,AcFadeControl,UIPanel", "Texture_Banner:UITexture", "Button_Close" } },
 			{ "UIL_MailBox", new[] { ":AcUIL_MailBox,AcFadeControl,AcNotchAnchor", "ScrollView:UIScrollView,UIPanel", "ScrollView/Grid:UIGrid", "NoData",
 				"Item/Label_Title Item/Label_Goods:UILabel", "Item/Sprite_New", "Item/Btn_Read Item/Btn_Receive Item/Btn_Delete", "Detail/Label_Title Detail/Label_Message:UILabel" } },
 			{ "UIL_MailBox_RewardPopup", new[] { ":AcUIL_MailBoxRewardPopup,AcFadeControl,UIPanel", "Sprite_Icon:UISprite", "Label_Name Label_Count:UILabel", "Button_Close" } },
