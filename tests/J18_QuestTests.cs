@@ -29,6 +29,8 @@ public class J18_QuestTests
 			Assert.Equal("0/1", Play.Text("UIL_Quest/Part_Growth/Home/ScrollView/Table/Item_1/Label_Progress"));
 			Play.Press("UIL_Quest/Part_Growth/Home/ScrollView/Table/Item_6");
 			Assert.Equal(LocalizationDB.Dynamic("QUEST_GROWTH_LEAGUE_06"), Play.Text("UIL_Quest/Part_Growth/Detail/Label_Title"));
+			Play.Press("UIL_Quest/Part_Growth/Detail/Btn_Help");
+			Assert.Equal(LocalizationDB.Dynamic("QUEST_GROWTH_LEAGUE_06"), Play.Text("UIL_Quest_Help_Popup/Label_Title"));
 			Assert.True((bool)Play.Me.quests.First(q => (int)q["questId"] == 101)["rewarded"]);
 		}
 	}
