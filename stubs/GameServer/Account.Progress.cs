@@ -15,6 +15,12 @@ namespace GameServer
         public readonly JArray passRewards = new JArray();
         public readonly List<string> stories = new List<string>();
         public readonly JArray tournamentEntries = new JArray();
+        // The mini league: the group the player joined (none until joined) and whether its reward waits.
+        public readonly JObject miniLeague = new JObject
+        {
+            ["leagueUser"] = new JObject { ["groupId"] = null }, ["group"] = new JObject { ["rewardable"] = false }
+        };
+
         // The character vote's phase as this player sees it (the votes left): none by default.
         public JObject votePhase;
         // The goods beside the lobby's currencies that rewards give, by type.

@@ -12,6 +12,7 @@ namespace GameServer
         // The client's ErrorType numbers of the errors these routes answer with.
         private const int QUEST_ALREADY_REWARDED = 72;
         private const int NO_GOODS_EXIST = 53;
+        private const int MINI_LEAGUE_NOT_FINISHED_YET = 39;
         private const int ALREADY_OWN_PERSIST_GOODS = 4;
         private const int RACK_OF_EXPERIMENT_MEMORY = 76;
 
@@ -314,6 +315,21 @@ namespace GameServer
                 return Ok(new JObject { ["userAsset"] = a.UserAsset(), ["provideResult"] = provided, ["titleCode"] = 0 });
             });
             On("GET", @"/vote/result/(\d+)", (p, a, b) => Ok(new JObject { ["voteRanks"] = VoteRanks(int.Parse(p.Groups[1].Value)) }));
+            On("GET", "/miniLeague/join", (p, a, b) =>
+            {
+                if (a.miniLeague["leagueUser"]["groupId"].Type == JTokenType.Null)
+                    a.miniLeague["leagueUser"]["groupId"] = a.userNum;
+                return Ok(new JObject { ["miniLeague"] = a.miniLeague });
+            });
+            On("GET", "/miniLeague/reward", (p, a, b) =>
+            {
+                if (!(bool)a.miniLeague["group"]["rewardable"])
+                    return Error(MINI_LEAGUE_NOT_FINISHED_YET, "no reward yet");
+                a.miniLeague["group"]["rewardable"] = false;
+                var reward = new JObject { ["goodsType"] = "ASSET", ["subType"] = "GOLD", ["amount"] = 500 };
+                Give(a, reward);
+                return Ok(new JObject { ["miniLeague"] = a.miniLeague, ["reward"] = reward });
+            });
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
         }
 

@@ -64,7 +64,7 @@ namespace GameServer
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
-            On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
+            On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject { ["miniLeague"] = a.miniLeague }));
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
                 lock (_accounts)
