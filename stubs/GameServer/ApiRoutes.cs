@@ -60,7 +60,7 @@ namespace GameServer
                 ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
-                ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
+                ["labList"] = Labs(a)
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
