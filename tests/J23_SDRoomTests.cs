@@ -1,48 +1,43 @@
-using UnityEngine;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
-using static TestScene_testc;
 
 public class J23_SDRoomTests
 {
 	[Fact]
-	public void TwoPlacedAvatarsFacingEachOtherTalkInBubbles()
+	public void AvatarsThePlayerHoldsArePlacedInTheAvatarRoomAndKeptAndASecondRoomIsBoughtWithGems()
 	{
-		EngineLoop.Reset();
-		GameData();
-		new GameObject("SDConfig").AddComponent<SDCharacterConfig>();
-		new GameObject("SDTalk").AddComponent<SDTalkManager>();
-		GameObject prefab = Resources.Load<GameObject>("SD_Character");
-		GameObject body = Path(prefab, "Character");
-		body.tag = "Talk";
-		body.AddComponent<Animator>();
-		body.AddComponent<BoxCollider2D>();
-		body.AddComponent<SDCharacterAnimation>();
-		body.AddComponent<SDTalk>();
-		body.AddComponent<SDCharacter>();
-		SDMessageBox box = Path<SDMessageBox>(prefab, "MessageBox");
-		box.left = Path<UITexture>(prefab, "MessageBox/Left");
-		box.right = Path<UITexture>(prefab, "MessageBox/Right");
-		box.left_label = Path<UILabel>(prefab, "MessageBox/Left/Label");
-		box.right_label = Path<UILabel>(prefab, "MessageBox/Right/Label");
-		box.left_anim = Path<Animator>(prefab, "MessageBox/Left/Anim");
-		box.right_anim = Path<Animator>(prefab, "MessageBox/Right/Anim");
-		SDCharacterManager manager = new GameObject("SDCharacterManager").AddComponent<SDCharacterManager>();
-		manager.sd_prefab = prefab;
+		using (new Play("Survivor", account =>
+		{
+			account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "AVATAR", ["subType"] = "1001", ["amount"] = 1 });
+			account.inven.Add(new JObject { ["num"] = 2, ["goodsType"] = "AVATAR", ["subType"] = "2001", ["amount"] = 1 });
+			account.gem = 300;
+		}))
+		{
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Avatar");
+			Play.Until(() => Play.Shown("UIL_SDRoom/NaviBar/Avatar") != null);
+			Play.Press("UIL_SDRoom/NaviBar/Avatar");
+			string items = "UIL_SDRoom/Anchor_L/SDRoomItemViwer/ScrollView/Grid/UIL_ResearchRoom_Item(Clone)";
+			Play.Until(() => Play.Shown(items + "0") != null);
+			Assert.Equal(LocalizationDB.Dynamic("Goods/AVATAR/1001/Name"), Play.Text(items + "0/Label_Name"));
 
-		manager.AddAvatar(new AvatarType { p_code = 1, p_type = "1001" });
-		manager.AddAvatar(new AvatarType { p_code = 2, p_type = "2001" });
-		SDCharacter left = manager.transform.Find("SD_Character_1/Character").GetComponent<SDCharacter>();
-		SDCharacter right = manager.transform.Find("SD_Character_2/Character").GetComponent<SDCharacter>();
-		right.transform.localPosition = new Vector3(200f, 0f, 0f);
-		right.transform.localRotation = SDDirection.LEFT.rotation();
-		Assert.True(EngineLoop.RunUntil(() => left.GetComponent<SDTalk>().EnableTalk && right.GetComponent<SDTalk>().EnableTalk, 3000));
-		left.SendMessage("OnTriggerEnter2D", right.GetComponent<BoxCollider2D>());
-		right.SendMessage("OnTriggerEnter2D", left.GetComponent<BoxCollider2D>());
-		EngineLoop.Step();
+			Play.Press(items + "0");
+			Play.Press(items + "1");
+			Assert.NotNull(Play.Shown("UIL_SDRoom/SDCharacterManager/SD_Character_1/Character"));
+			Assert.NotNull(Play.Shown("UIL_SDRoom/SDCharacterManager/SD_Character_2/Character"));
+			Play.Press("UIL_SDRoom/Anchor_L/SDRoomItemViwer/Btn_Close");
+			JToken room = Play.Me.labs.First(l => (string)l["labType"] == "AVATAR");
+			Play.Until(() => room["labComponentList"].Count() == 2);
+			Assert.Equal(new[] { "1001", "2001" }, room["labComponentList"].Select(c => (string)c["subType"]));
 
-		Assert.True(MonoBehaviourInstance<SDTalkManager>.inst.CheckTalkingCharacter(1001) && MonoBehaviourInstance<SDTalkManager>.inst.CheckTalkingCharacter(2001));
-		Assert.True(Path<UILabel>(left.transform.parent.gameObject, "MessageBox/Left/Label").gameObject.activeSelf);
-		Assert.True(Path<UILabel>(right.transform.parent.gameObject, "MessageBox/Right/Label").gameObject.activeSelf);
-		Assert.Equal("...", Path<UILabel>(right.transform.parent.gameObject, "MessageBox/Right/Label").text);
+			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/Button_DropDown");
+			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/UIL_DropDown_View/Grid/UIL_DropDown_Item", "+");
+			Play.Until(() => Play.Shown("UIL_SDRoom_Simple_Purchase_Popup") != null);
+			Assert.Equal("300", Play.Text("UIL_SDRoom_Simple_Purchase_Popup/Button_Purchase/Table/Label"));
+			Play.Press("UIL_SDRoom_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Me.labs.Count(l => (string)l["labType"] == "AVATAR") == 2);
+			Assert.Equal(0, Play.Me.gem);
+		}
 	}
 }

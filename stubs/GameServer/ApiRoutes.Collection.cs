@@ -253,6 +253,9 @@ namespace GameServer
             return account.labs ?? (account.labs = new JArray(new JObject
             {
                 ["labNum"] = account.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray()
+            }, new JObject
+            {
+                ["labNum"] = account.userNum + 1, ["labType"] = "AVATAR", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray()
             }));
         }
 
