@@ -53,7 +53,6 @@ public class J19_AglaiaPassTests
 
 			// With the BS pass, levels are bought with memory.
 			Play.Me.AddAsset("EXPERIMENT_MEMORY", 200);
-			System.Threading.Thread.Sleep(500); // a button takes one press each half second
 			Play.Press(Detail + "Button_BS");
 			Assert.Equal("Lv.1 → Lv.2", Play.Text("UIL_AglaiaPass_LevelPurchase/Label_Level"));
 			Play.Press("UIL_AglaiaPass_LevelPurchase/Btn_Plus");

@@ -25,7 +25,6 @@ public class J20_StoryTests
 			Play.Press(step5() + "/Btn_FreeItem");
 			Play.Until(() => Play.Shown(step5() + "/Btn_FreeItem/Received") != null);
 			Assert.Contains("1_5", Play.Me.stories);
-			System.Threading.Thread.Sleep(500); // a button takes one press each half second
 			Play.Press(step5() + "/Btn_FreeItem");
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Until(() => Engine.GetService<ScriptPlayer>()?.PlayedScript != null);
