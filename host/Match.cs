@@ -29,6 +29,9 @@ namespace Host
 				path + "/Input_Chat/Label:UILabel", path + "/Input_Chat.label=" + path + "/Input_Chat/Label" };
 		}
 
+		// The textures the waiting room's items load (the character mask).
+		static readonly string[] MatchAssets = { "256.png" };
+
 		static readonly string[] Modes = { "Btn_ClassicGame/Grid_Btns/Btn_RankMode", "Btn_ClassicGame/Grid_Btns/Btn_NomalMode", "Btn_ClassicGame/Grid_Btns/Btn_PrivateMode",
 			"Btn_TeamGame/Grid_Btns/Btn_NormalMode", "Btn_TeamGame/Grid_Btns/Btn_TogetherMode", "Btn_TeamGame/Grid_Btns/Btn_PrivateMode" };
 
@@ -70,6 +73,15 @@ namespace Host
 				"Sprite_Icon_Crown Sprite_Icon_Plus", "Sprite_Icon_Rank Sprite_Icon_Rank/Sprite_Icon_RankNumber:UISprite" } },
 			{ "UIL_GameReady_Booster_Item", new[] { ":AcUIL_GameReady_Booster_Item", "Sprite_Icon Sprite_PriceIcon:UISprite", "Label_Count Label_Price:UILabel", "Sprite_Selected" } },
 			{ "UIL_Chat_Item", new[] { ":AcUIL_Chat_Item", "Label:UILabel" } },
+			{ "LobbyUI", new[] { ":UIAtlas" } },
+			{ "UIL_GameReady_Help", new[] { ":AcUIL_GameReady_Help_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel", "Button_Close" } },
+			{ "UIL_GameReadySetting_Perk_Popup", new[] { ":AcUIL_GameReadySetting_Perk_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title:UILabel", "Button_Close",
+				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
+			{ "UIL_GameReadySetting_Perk_Item", new[] { ":AcUIL_GameReadySetting_Perk_Item", "Sprite_Selected", "Label_Selected Label_Name:UILabel",
+				"Sprite_Icon Sprite_Skill_01 Sprite_Skill_02 Sprite_Skill_03:UISprite" } },
+			{ "UIL_GameReadySetting_Potential_Popup", new[] { ":AcUIL_GameReadySetting_Potential_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel",
+				"Button_Close", "ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
+			{ "UIL_GameReadySetting_Potential_Item", new[] { ":AcUIL_GameReadySetting_Potential_Item", "Sprite_Icon:UISprite", "Sprite_Selected", "Label_Equip:UILabel" } },
 			{ "UIG_TooltipBox", new[] { "!", ":AcUIG_ToolTipBox", "Label_Title Label_Message:UILabel", "Sprite_BG:UISprite", "Sprite_Black" } },
 			{ "UIL_GameWaiting", new[] { ":AcUIL_GameWaiting,AcFadeControl,AcNotchAnchor", "Sprite_ObserverOwner/Label_Nickname Label_WaitRoomState RoomInfo/Label_Desc RoomInfo/Label_RoomCode AverageLeague/Label:UILabel",
 				"BroadcastReward Button_Close", "Button_Invite Button_InviteAI Button_Start:AcUIButton", "Button_Invite/Button_Invite Button_InviteAI/Button_InviteAI Button_Start/Button_Start", "Button_Invite/Label Button_InviteAI/Label Button_Start/Label:UILabel",

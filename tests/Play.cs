@@ -154,7 +154,6 @@ public sealed class Play : IDisposable
 	{
 		_pressed.Clear();
 		GameServerHost.Stop();
-		// The run ends as the program does: the tests after it start from nothing it left.
 		Host.Program.FreshRun();
 	}
 }

@@ -136,6 +136,39 @@ namespace GameServer
                     .FirstOrDefault(x => (int)x["characterClass"] == int.Parse(p.Groups[4].Value))
             }));
 
+            On("GET", "/rankings/league", (p, a, b) => Ok(Rankings(a, x => x.league == a.league)));
+            On("GET", "/rankings/top", (p, a, b) => Ok(Rankings(a, x => true)));
+
+            On("GET", @"/lab/all/(\d+)", (p, a, b) => Ok(new JObject { ["labList"] = Labs(a) }));
+            On("GET", @"/lab/main/(\d+)", (p, a, b) =>
+            {
+                JToken lab = Labs(a).FirstOrDefault(x => (long)x["labNum"] == long.Parse(p.Groups[1].Value));
+                if (lab == null)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "no such lab");
+                lab.Remove();
+                a.labs.Insert(0, lab);
+                return Ok(new JObject { ["labList"] = a.labs });
+            });
+            On("GET", @"/lab/new/(\d+)", (p, a, b) => Buy(a, "ALE001", () =>
+            {
+                var lab = new JObject { ["labNum"] = Labs(a).Max(x => (long)x["labNum"]) + 1, ["labType"] = "AVATAR", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray() };
+                a.labs.Add(lab);
+                return new JObject { ["labInfo"] = lab };
+            }));
+            // A lab keeps the background and the furniture and avatars the player holds.
+            On("POST", @"/lab/set/(\d+)", (p, a, b) =>
+            {
+                JToken lab = Labs(a).FirstOrDefault(x => (long)x["labNum"] == long.Parse(p.Groups[1].Value));
+                string background = (string)b["bgSubType"];
+                if (lab == null || background != "BASIC" && a.InvenGoods("BACKGROUND", background) == null)
+                    return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not held");
+                // The client numbers a component's goods type; what it names is held when the inventory holds its kind.
+                var components = new JArray(((JArray)b["labComponentList"] ?? new JArray()).Where(x => a.inven.Any(held => (string)held["subType"] == (string)x["subType"])));
+                lab["bgSubType"] = background;
+                lab["labComponentList"] = components;
+                return Ok(new JObject { ["labList"] = a.labs });
+            });
+
             On("GET", "/navpreset", (p, a, b) => Ok(new JObject { ["navPresetGroups"] = NavPresetGroups(a) }));
             On("POST", "/navpreset/preset", (p, a, b) =>
             {
@@ -212,6 +245,32 @@ namespace GameServer
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
                     .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories), g.Key, 0)))
+            };
+        }
+
+        private static JArray Labs(Account account)
+        {
+            return account.labs ?? (account.labs = new JArray(new JObject
+            {
+                ["labNum"] = account.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray()
+            }, new JObject
+            {
+                ["labNum"] = account.userNum + 1, ["labType"] = "AVATAR", ["bgSubType"] = "BASIC", ["labComponentList"] = new JArray()
+            }));
+        }
+
+        // The players of the rankings (of one league, or the first hundred of all) by their league points, and where the
+        // player stands among them.
+        private JObject Rankings(Account account, Func<Account, bool> ranked)
+        {
+            List<Account> order;
+            lock (_accounts)
+                order = _accounts.Where(ranked).OrderByDescending(x => x.leaguePoint).ThenBy(x => x.userNum).ToList();
+            Func<Account, JObject> ranking = x => new JObject { ["rank"] = order.IndexOf(x) + 1, ["league"] = x.league, ["nickname"] = x.nickname, ["rankPoint"] = x.leaguePoint };
+            return new JObject
+            {
+                ["rankings"] = new JArray(order.Take(100).Select(ranking)),
+                ["myRanking"] = order.Contains(account) ? ranking(account) : new JObject { ["rank"] = 0, ["league"] = account.league, ["nickname"] = account.nickname, ["rankPoint"] = account.leaguePoint }
             };
         }
 
@@ -315,7 +374,7 @@ namespace GameServer
             foreach (JToken row in Table("character"))
             {
                 int characterClass = (int)(row["characterClass"] ?? row["characterNum"]);
-                JObject character = (JObject)account.OwnedCharacter(characterClass)?.DeepClone() ?? new JObject
+                JObject character = (JObject)account.Character(characterClass)?.DeepClone() ?? new JObject
                 {
                     ["characterNum"] = 0, ["characterClass"] = characterClass, ["characterGrade"] = "NONE", ["enhanceExp"] = 0,
                     ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "NONE"
@@ -327,7 +386,7 @@ namespace GameServer
             return all;
         }
 
-        private int MaxExp(JObject character)
+        private int MaxExp(JToken character)
         {
             JToken grade = Table("characterGrade").ElementAtOrDefault((int)character["characterGrade"]);
             return grade == null ? 0 : (int)grade["p_maxExp"];
@@ -336,7 +395,7 @@ namespace GameServer
         // Adaptation bought with gold: the server keeps no exp tickets, so each one used is bought at the product's price.
         private JObject Enhance(Account account, int characterClass, int amount)
         {
-            JObject character = account.OwnedCharacter(characterClass);
+            JToken character = account.Character(characterClass);
             JToken product = Table("product").FirstOrDefault(x => (string)x["goods"]?["goodsType"] == "INSTANT" && (string)x["goods"]["subType"] == "CHARACTER_EXP_25");
             if (character == null || product == null || amount <= 0)
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not enhanceable");
@@ -351,7 +410,7 @@ namespace GameServer
         // Promotion: a character whose adaptation is full goes up a grade and starts the next one empty.
         private JObject Promote(Account account, int characterClass)
         {
-            JObject character = account.OwnedCharacter(characterClass);
+            JToken character = account.Character(characterClass);
             if (character == null || (int)character["characterGrade"] >= 5 || (int)character["enhanceExp"] < MaxExp(character))
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not promotable");
             character["characterGrade"] = (int)character["characterGrade"] + 1;

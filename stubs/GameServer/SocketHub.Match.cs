@@ -15,11 +15,11 @@ namespace GameServer
         public const int MATCH_SIZE = 4;
         public const int QUEUE_PINGS = 2;
         public const int ROOM_SIZE = 10;
-        // The potential skill of a player who chose none.
-        public const int DEFAULT_POTENTIAL = 6001;
 
         // The client's MatchingError numbers the answers use.
         private const int CANNOT_FIND_ROOM = 3, NO_MORE_JOIN_ROOM = 4, CANNOT_JOIN_BAN_USER = 5;
+        // The client's DeadReasonResult.Type of a player who gave up.
+        public const int GIVE_UP = 8;
 
         private class Waiter
         {
@@ -133,7 +133,7 @@ namespace GameServer
                 if (s.Match == null || s.Player == null)
                     return Refuse(UNSUPPORTED, "not in a match");
                 if (!s.Player.Dead)
-                    Out(s.Match, s.Player, s);
+                    Out(s.Match, s.Player, s, GIVE_UP);
                 return Reply(new JObject());
             });
             OnBattle("reJoinRoom", (s, p) =>
@@ -148,6 +148,8 @@ namespace GameServer
                 info["observer"] = false;
                 return Reply(info);
             });
+            OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
+                : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
             OnBattle("chat", (s, p) =>
             {
                 foreach (SocketSession member in Room(s.Match).Where(x => x != s))
@@ -259,10 +261,11 @@ namespace GameServer
         {
             JToken character = account.ActiveCharacter();
             MatchPlayer player = match.Seat(account, character, _server.Api.CharacterRow((int)character["characterClass"]), account.userNum, account.nickname);
-            player.PotentialSkillId = account.activatedPotentialSkillId != 0 ? account.activatedPotentialSkillId : DEFAULT_POTENTIAL;
+            player.PotentialSkillId = account.activatedPotentialSkillId;
             _server.Api.StartKit(match, player);
-            player.Boosters = account.battleProducts;
-            account.battleProducts = new List<string>();
+            player.Boosters = account.battleGoods.Where(x => (string)x["goodsType"] == "BOOSTER").Select(x => (string)x["subType"]).ToList();
+            player.SupplyBoxes = account.battleGoods.Where(x => (string)x["goodsType"] == "SUPPLY_BOX").Select(x => (string)x["subType"]).ToList();
+            account.battleGoods = new List<JToken>();
             player.FieldType = StartField(match);
             account.match = match;
             return player;
@@ -366,10 +369,11 @@ namespace GameServer
         }
 
         // A player is out of the match (gave up or died): it takes the lowest place left, and the last one standing wins.
-        private void Out(MatchState match, MatchPlayer player, SocketSession requester)
+        private void Out(MatchState match, MatchPlayer player, SocketSession requester, int deadReason = 0)
         {
             player.Rank = match.Alive.Count();
             player.Dead = true;
+            player.DeadReason = deadReason;
             player.Health = 0;
             List<MatchPlayer> alive = match.Alive.ToList();
             match.Ended = !alive.Any(x => !x.IsAI);
