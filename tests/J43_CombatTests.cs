@@ -7,7 +7,7 @@ public class J43_CombatTests
 	const string Enemy = "Ingame_EnemyInfo/Anchor_R/Spr_MainBG/Obj_EnemyInfo_Status/";
 
 	// The player searches (closing what the search finds) until it meets someone.
-	static object SearchUntilMet(MatchPlayer me)
+	static void SearchUntilMet()
 	{
 		for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
 		{
@@ -16,7 +16,7 @@ public class J43_CombatTests
 			Play.Press("Basic/SearchCollider");
 			Play.Wait(3);
 		}
-		return me.Facing;
+		Assert.Equal(GameContext.IngameStatus.Battle, Ingame.inst.game.gameStatus);
 	}
 
 	[Fact]
@@ -29,7 +29,8 @@ public class J43_CombatTests
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => me.Stance == 2);
 
-			MatchMonster monster = Assert.IsType<MatchMonster>(SearchUntilMet(me));
+			SearchUntilMet();
+			MatchMonster monster = match.Monsters.Single(x => x.FieldType == me.FieldType);
 			Assert.Equal(LocalizationDB.Dynamic("Monster/" + monster.Class + "/Name"), Play.Text(Enemy + "Obj_Name/Label_Name"));
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Wait(0.5f);
@@ -46,11 +47,12 @@ public class J43_CombatTests
 				other.Dead = true;
 			rival.FieldType = me.FieldType;
 			rival.Health = 1;
-			Assert.Same(rival, SearchUntilMet(me));
+			SearchUntilMet();
 			Assert.Equal(rival.Nickname, Play.Text(Enemy + "Obj_Name/Label_Name"));
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Until(() => Play.Shown("GameWinEffect/Message") != null, 10 * Play.Second);
 			Assert.True(rival.Dead);
+			Assert.Equal(0, rival.Health);
 			Assert.True(match.Ended);
 			Assert.Equal(1, me.Rank);
 			Assert.Equal(1, me.Kills);

@@ -1,40 +1,39 @@
-using BlackSurvival.Model;
-using UnityEngine;
+using GameServer;
 using Xunit;
 
 public class J44_CharInfoTests
 {
+	const string Info = "Ingame_CharInfo/Info/";
+
 	[Fact]
-	public void InfoPanelShowsEveryWeaponRankTheEquippedBladeAndItsMasteryProgress()
+	public void TheProfileOpensTheCharacterInfoWithTheStatsEquipmentMasteryAndResearchTheServerHolds()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.SoloMatch(TestScene_testb.ArmedFighter + ",\"characterAbility\":{\"level\":4,\"offence\":21,\"defence\":9}");
-		IngameUIManager ui = TestScene_testb.Active<IngameUIManager>(TestScene_testb.Inactive("IngameUIManager"));
-		Ingame_CharInfo info = TestScene_teste.CharInfo();
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/ProfileObject");
+			Play.Wait(0.5f);
 
-		ui.OpenCharInfo();
-		EngineLoop.Run(20);
+			Assert.Equal(me.Nickname, Play.Text(Info + "Spr_NameBox/Label_UserName"));
+			Assert.Equal("Lv." + me.Level, Play.Text(Info + "Spr_NameBox/Label_UserLevel"));
+			Assert.Equal(me.Offence.ToString(), Play.Text(Info + "StatusInfo/Label_ValueAtk"));
+			Assert.Equal(me.Defence.ToString(), Play.Text(Info + "StatusInfo/Label_ValueDfn"));
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/" + me.Equipment[MatchState.WEAPON].Item), Play.Text(Info + "Equip_1/Label_Name"));
+			Assert.NotNull(Play.Shown(Info + "Equip_4/Label_NameEmpty"));
 
-		Assert.True(info.IsOpened());
-		Transform panel = info.transform.Find("Info");
-		Assert.Equal("Lv.4", panel.Find("Spr_NameBox/Label_UserLevel").GetComponent<UILabel>().text);
-		Assert.Equal("21", panel.Find("StatusInfo/Label_ValueAtk").GetComponent<UILabel>().text);
-		Transform mastery = panel.Find("SkillInfo/Tooltip_Veteran/Mastery");
-		string[] ranks = new string[7];
-		for (int i = 0; i < 7; i++)
-			ranks[i] = mastery.Find("Label_TypeStat_0" + (i + 1)).GetComponent<UILabel>().text;
-		Assert.Equal(new[] { "E+", "E+", "E+", "E+", "D+", "E+", "E+" }, ranks);
-		Assert.Equal((Color)GlobalConfig.color32_Orange, mastery.Find("Label_TypeStat_05").GetComponent<UILabel>().color);
-		Assert.NotEqual((Color)GlobalConfig.color32_Orange, mastery.Find("Label_TypeStat_02").GetComponent<UILabel>().color);
+			// The weapon in hand is a blade, whose mastery (10 points of rank E+'s 50) shows with the next rank's effect.
+			Assert.Equal("BLADE", me.MasteryTypes[0]);
+			Assert.Equal(BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName(), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
+			Assert.Equal(0.2f, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value, 3);
+			Assert.Equal("MasteryRank_E", Play.Shown<UISprite>(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Obj_RankMark/Main").spriteName);
+			Assert.Equal(LocalizationDB.Dynamic("rank_option/2"), Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect"));
 
-		Assert.Equal(AcE_WEAPON_TYPE.BLADE.GetName(), panel.Find("SkillInfo/Obj_Familiarity/Label_Veteran").GetComponent<UILabel>().text);
-		Assert.Equal("WeaponIcon_BLADE", panel.Find("SkillInfo/Obj_Familiarity/Spr_FamiliarityType").GetComponent<UISprite>().spriteName);
-		Assert.Equal(10f / 70f, panel.Find("SkillInfo/Obj_Familiarity/Obj_ExpProgress").GetComponent<UIProgressBar>().value, 3);
-		Assert.Equal("MasteryRank_D", panel.Find("SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Obj_RankMark/Main").GetComponent<UISprite>().spriteName);
-
-		Transform weapon = panel.Find("Equip_1");
-		Assert.Equal(Ingame.inst.player.GetEquipedFieldItem(ItemType.WEAPON).GetFieldCompleteName(), weapon.Find("Label_Name").GetComponent<UILabel>().text);
-		Assert.False(weapon.Find("Label_NameEmpty").gameObject.activeSelf);
-		Assert.True(panel.Find("Equip_4/Label_NameEmpty").gameObject.activeSelf);
+			// The research: the perks chosen for the match, the main one's special effect on a press.
+			Assert.Equal("PerkIcon_Normal_" + me.PerkIds[1], Play.Shown<UISprite>(Info + "Research/Achievement_02/Sprite_Icon").spriteName);
+			Play.Press(Info + "Research/Achievement_01");
+			Assert.Contains(LocalizationDB.Dynamic("Perk/" + me.PerkIds[0] + "/Title_Special"), Play.Text(Info + "Research/Info/TitleLabel"));
+			Assert.Equal(LocalizationDB.Dynamic("Perk/" + me.PerkIds[0] + "/Desc_Special"), Play.Text(Info + "Research/Info/ContentsLabel"));
+		}
 	}
 }

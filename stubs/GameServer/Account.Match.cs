@@ -9,6 +9,7 @@ namespace GameServer
     {
         public MatchState match;
         public List<string> battleProducts = new List<string>();    // boosters and supply boxes bought for the next match
+        public List<int> battlePerks = new List<int>();             // the perks chosen for the next match
 
         // The match this account still plays in (seated, not out, not ended).
         public MatchPlayer RunningPlayer()

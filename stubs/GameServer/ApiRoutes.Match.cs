@@ -45,6 +45,7 @@ namespace GameServer
                 return Error(ErrorCodes.RACK_OF_GEM, "not enough GEM");
             account.gem -= price;
             account.battleProducts = products.Select(x => (string)x["goods"]["subType"]).ToList();
+            account.battlePerks = option?["perks"]?.Values<int>().ToList() ?? new List<int>();
             JObject seat = SeatInfo(kind, account, roomKey, option);
             return Ok(new JObject { ["isChatRestricted"] = false, ["ingameServerInfo"] = seat });
         }

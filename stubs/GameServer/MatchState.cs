@@ -102,8 +102,6 @@ namespace GameServer
         public bool RewardTaken;
         public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
-        public object Facing;              // the monster or player it fights now (null: none)
-        public object Corpse;              // the monster or player it killed last, whose items it may take
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }

@@ -16,9 +16,9 @@ namespace GameServer
         public int Class;
         public int FieldType;
         public float Health, MaxHealth, Attack, Defence;
+        public bool Dead;
+        public string Killer;
         public readonly List<MatchItem> Items = new List<MatchItem>();
-
-        public bool Dead { get { return Health <= 0; } }
     }
 
     public partial class SocketHub
@@ -41,27 +41,17 @@ namespace GameServer
             });
             OnBattle("attack", (s, p) =>
             {
-                MatchPlayer rival = s.Player?.Facing as MatchPlayer;
-                if (rival == null || rival.Nickname != (string)p["enemyUserNick"])
-                    return Refuse(UNSUPPORTED, "not fighting that player");
-                return Strike(s, rival, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
+                MatchPlayer rival = Rival(s, (string)p["enemyUserNick"]);
+                return rival == null ? Refuse(UNSUPPORTED, "no such player here") : Strike(s, rival, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
             });
             OnBattle("attackMonster", (s, p) =>
             {
-                MatchMonster monster = s.Player?.Facing as MatchMonster;
-                if (monster == null || monster.Class != (int?)p["monsterClass"])
-                    return Refuse(UNSUPPORTED, "not fighting that animal");
-                return Strike(s, monster, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
+                MatchMonster monster = s.Player == null || s.Player.Dead ? null
+                    : Monsters(s.Match).FirstOrDefault(x => x.FieldType == s.Player.FieldType && !x.Dead && x.Class == (int?)p["monsterClass"]);
+                return monster == null ? Refuse(UNSUPPORTED, "no such animal here") : Strike(s, monster, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
             });
-            OnBattle("runaway", (s, p) =>
-            {
-                if (s.Player == null)
-                    return Refuse(UNSUPPORTED, "not in a match");
-                s.Player.Facing = null;
-                return Reply(new JObject { ["me"] = Me(s) });
-            });
-            OnBattle("targetingEnemy", (s, p) => s.Player?.Facing is MatchPlayer rival && rival.Nickname == (string)p["nickname"]
-                ? Reply(new JObject()) : Refuse(UNSUPPORTED, "not fighting that player"));
+            OnBattle("runaway", (s, p) => s.Player == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject { ["me"] = Me(s) }));
+            OnBattle("targetingEnemy", (s, p) => Rival(s, (string)p["nickname"]) != null ? Reply(new JObject()) : Refuse(UNSUPPORTED, "no such player here"));
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject
             {
                 ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => new JObject
@@ -86,7 +76,6 @@ namespace GameServer
             if (me == null || me.Dead || session.Match == null || !session.Match.Playing)
                 return null;
             MatchState match = session.Match;
-            me.Facing = null;
             me.Meeting += (float?)GameRow("stance", "stance", me.Stance)?["findEnemyRate"] ?? 0;
             if (me.Meeting < 1)
                 return null;
@@ -95,12 +84,19 @@ namespace GameServer
             if (rival == null && monster == null)
                 return null;
             me.Meeting -= 1;
-            me.Facing = (object)rival ?? monster;
             JObject result = rival != null ? Opponent(rival) : MonsterState(monster);
             result["searchResultType"] = rival != null ? "ENCOUNTER_ENEMY" : "ENCOUNTER_MONSTER";
             result["me"] = me.FieldCharacter();
             result["fightInfoList"] = new JArray();
             return Reply(result);
+        }
+
+        // A live player of another team in the player's area, by name.
+        private MatchPlayer Rival(SocketSession session, string nickname)
+        {
+            MatchPlayer me = session.Player;
+            return me == null || me.Dead ? null : session.Match.Alive.FirstOrDefault(x => x != me && x.Nickname == nickname && x.FieldType == me.FieldType
+                && !(session.Match.IsTeamMode && x.TeamNumber == me.TeamNumber));
         }
 
         // The wild animals of the match: each row of the game data in each area it appears in.
@@ -188,8 +184,8 @@ namespace GameServer
             bool dead;
             if (defender is MatchMonster monster)
             {
-                monster.Health -= damage;
-                dead = monster.Dead;
+                monster.Health = Math.Max(0, monster.Health - damage);
+                dead = monster.Dead = monster.Health <= 0;
             }
             else
             {
@@ -215,12 +211,11 @@ namespace GameServer
                 : new JObject { ["drt"] = DEAD_BY_DAMAGE, ["knn"] = ((MatchPlayer)killer).Nickname };
         }
 
-        // The player strikes what it faces; if that lives, it strikes back. The meeting ends with the exchange.
+        // The player strikes what it met; if that lives, it strikes back. The meeting ends with the exchange.
         private JObject Strike(SocketSession session, object target, string weaponType, int skillId)
         {
             MatchPlayer me = session.Player;
             MatchState match = session.Match;
-            me.Facing = null;
             JObject mine = Blow(me, target, weaponType, skillId);
             bool killed = (string)mine["frt"] == "DEAD";
             JObject theirs = killed ? null : Blow(target, me, null, 0);
@@ -234,7 +229,7 @@ namespace GameServer
                 if (killed)
                 {
                     me.MonsterKills++;
-                    me.Corpse = monster;
+                    monster.Killer = me.Nickname;
                     result["items"] = new JArray(monster.Items.Select(x => x.ToJson()));
                 }
             }
@@ -251,7 +246,6 @@ namespace GameServer
                 if (killed)
                 {
                     me.Kills++;
-                    me.Corpse = rival;
                     result["items"] = new JArray(rival.Inventory.Select(x => x.ToJson()));
                     Kill(match, rival, me, session);
                 }

@@ -262,6 +262,7 @@ namespace GameServer
             player.PotentialSkillId = account.activatedPotentialSkillId != 0 ? account.activatedPotentialSkillId : DEFAULT_POTENTIAL;
             _server.Api.StartKit(match, player);
             player.Boosters = account.battleProducts;
+            player.PerkIds = account.battlePerks;
             account.battleProducts = new List<string>();
             player.FieldType = StartField(match);
             account.match = match;
