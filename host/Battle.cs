@@ -218,8 +218,8 @@ namespace Host
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
 				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D" } },
 			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D",
-				Rows("Panel_Chat/WrapContent/ChatLog+({0})", 0, 19) + ":ChatLog,UISprite,TweenAlpha", Rows("Panel_Chat/WrapContent/ChatLog+({0})/Label", 0, 19) + " " + Rows("Panel_Chat/WrapContent/ChatLog+({0})/Macro", 0, 19) + ":UILabel",
-				Rows("Panel_Chat/WrapContent/ChatLog+({0})/Macro/Sprite", 0, 19) + ":UISprite" } },
+				Rows("Panel_Chat/WrapContent/ChatLog%20({0})", 0, 19) + ":ChatLog,UISprite,TweenAlpha", Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Label", 0, 19) + " " + Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro", 0, 19) + ":UILabel",
+				Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro/Sprite", 0, 19) + ":UISprite" } },
 			{ "Ingame_AliveList", new[] { ":Ingame_AliveList,UIPanel", "ListScroll:UIPanel,UIScrollView", "ListScroll/Grid:UIGrid", "Btn_Reconnoiter:UISprite,ArchTweenButton", "Btn_Reconnoiter/Label:UILabel",
 				"bg_top/team/myTeamScore bg_top/team/otherTeamScore bg_top/classic/aliveCount:UILabel" }
 				.Concat(Enumerable.Range(1, 10).SelectMany(i => PlayerRow(string.Format("ListScroll/Grid/UserListInfo_{0:00}", i), "AliveListItem"))).ToArray() },

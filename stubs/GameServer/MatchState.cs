@@ -102,6 +102,7 @@ namespace GameServer
         public bool RewardTaken;
         public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
+        public readonly Dictionary<int, MatchSkill> Skills = new Dictionary<int, MatchSkill>();    // the skills used, by id
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
@@ -122,7 +123,8 @@ namespace GameServer
                     ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
                 })),
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
-                ["skillStatusList"] = new JArray(SkillIds.Select(x => new JObject { ["skillId"] = x })),
+                ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
+                    .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
                 ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills
             };
         }

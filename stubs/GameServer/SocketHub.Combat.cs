@@ -52,16 +52,6 @@ namespace GameServer
             });
             OnBattle("runaway", (s, p) => s.Player == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject { ["me"] = Me(s) }));
             OnBattle("targetingEnemy", (s, p) => Rival(s, (string)p["nickname"]) != null ? Reply(new JObject()) : Refuse(UNSUPPORTED, "no such player here"));
-            OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject
-            {
-                ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => new JObject
-                {
-                    ["userNum"] = x.UserNum, ["userNickname"] = x.Nickname, ["characterSkinType"] = x.Character["activeCharacterSkinType"], ["teamNumber"] = x.TeamNumber,
-                    ["rank"] = s.Match.RankOf(x), ["level"] = x.Level, ["lastOffence"] = x.Offence, ["lastDefence"] = DefenceOf(x), ["playerKillCount"] = x.Kills,
-                    ["monsterKillCount"] = x.MonsterKills, ["weaponType"] = WeaponTypeOf(x), ["potentialSkillId"] = x.PotentialSkillId,
-                    ["equipments"] = x.FieldCharacter()["equipments"]
-                }))
-            }));
         }
 
         private JToken GameRow(string table, string key, int value)
@@ -216,6 +206,11 @@ namespace GameServer
         {
             MatchPlayer me = session.Player;
             MatchState match = session.Match;
+            MatchSkill skill = skillId == 0 ? null : ReadySkill(me, skillId, "Combat");
+            if (skillId != 0 && skill == null)
+                return Refuse(UNSUPPORTED, "no such skill ready");
+            if (skill != null)
+                StartSkill(session, skill);
             JObject mine = Blow(me, target, weaponType, skillId);
             bool killed = (string)mine["frt"] == "DEAD";
             JObject theirs = killed ? null : Blow(target, me, null, 0);
