@@ -68,7 +68,7 @@ public class J46_FieldSkillTests
 	{
 		EngineLoop.Reset();
 		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		TestScene_testb.SoloMatch(",\"characterClass\":3,\"activeCharacterSkinType\":3001", ",\"fieldType\":1");
+		TestScene_testb.SoloMatch(",\"characterClass\":1,\"activeCharacterSkinType\":1001", ",\"fieldType\":1");
 		TestScene_testb.CastingUI();
 		Ingame_Basic hud = TestScene_testb.Basic();
 		GameObject coolDown = TestScene_testb.Inactive("MoveCoolDown");
