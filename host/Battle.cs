@@ -217,7 +217,7 @@ namespace Host
 			{ "Ingame_RememberBox", new[] { ":Ingame_RememberBox,UIPanel", Rows("Remember_Box_Grid/Box_0{0}/Empty", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/BrokenMark", 1, 4),
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
 				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D" } },
-			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D",
+			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D", "Label_Input.onSubmit=#SendChatMessage(Label_Input.value)",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})", 0, 19) + ":ChatLog,UISprite,TweenAlpha", Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Label", 0, 19) + " " + Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro", 0, 19) + ":UILabel",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro/Sprite", 0, 19) + ":UISprite" } },
 			{ "Ingame_AliveList", new[] { ":Ingame_AliveList,UIPanel", "ListScroll:UIPanel,UIScrollView", "ListScroll/Grid:UIGrid", "Btn_Reconnoiter:UISprite,ArchTweenButton", "Btn_Reconnoiter/Label:UILabel",
@@ -253,7 +253,8 @@ namespace Host
 				".prefabStatusIcon=Prefabs/StatusIcon" } },
 			{ "Emoji", new[] { ":Ingame_Emoji", "SelectEmoji!", "More/closeArea:UIEventTrigger", ".selectEmojiPanel=SelectEmoji", Rows("SelectEmoji/Emoji_{0:00}", 1, 4) + ":EmojiProperty,ArchTweenButton",
 				Rows("SelectEmoji/Emoji_{0:00}/Sprite", 1, 4) + ":UISprite", ".emojis=" + Rows("SelectEmoji/Emoji_{0:00}", 1, 4) }
-				.Concat(Enumerable.Range(1, 4).Select(i => string.Format("SelectEmoji/Emoji_{0:00}.sprite=SelectEmoji/Emoji_{0:00}/Sprite", i))).ToArray() },
+				.Concat(Enumerable.Range(1, 4).Select(i => string.Format("SelectEmoji/Emoji_{0:00}.sprite=SelectEmoji/Emoji_{0:00}/Sprite", i)))
+				.Concat(new[] { "Hi", "Thanks", "Sorry", "Comeon" }.Select((t, i) => string.Format("SelectEmoji/Emoji_{0:00}.type=Emoji_{1}", i + 1, t))).ToArray() },
 			{ "EventEffect", new[] { ":EventEffect,UIPanel", "EventEffect:UIWidget", "EventEffect/QueueEffectControl:DelegateQueueControl", "EventEffect/LabelBack EventEffect/SpriteBack EventEffect/SpriteBar:UISprite",
 				"EventEffect/LabelBack/Label EventEffect/Damage:UILabel", "EventEffect/SpriteMain EventEffect/SpriteCover EventEffect/SpriteCircle EventEffect/SpriteAdd:UISprite,UISpriteAnimation",
 				"EventEffect/TextureMain:UITexture", "EventEffect/Miss EventEffect/Guard" } },

@@ -103,6 +103,10 @@ namespace GameServer
         public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
         public readonly Dictionary<int, MatchSkill> Skills = new Dictionary<int, MatchSkill>();    // the skills used, by id
+        public readonly HashSet<string> Muted = new HashSet<string>();   // the players whose chat it does not see
+
+        // The client's AcE_WEAPON_TYPE, by number.
+        public static readonly string[] WeaponTypes = { "NONE", "PUNCH", "BLADE", "BLADE_STAB", "STAB", "BLUNT", "THROW", "BOW", "GUN" };
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
@@ -112,7 +116,8 @@ namespace GameServer
         {
             return new JObject
             {
-                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterClass"] = CharacterClass,
+                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["userWatchword"] = Account?.watchword, ["userLastword"] = Account?.lastword,
+                ["characterClass"] = CharacterClass,
                 ["characterGrade"] = Character["characterGrade"], ["activeCharacterSkinType"] = Character["activeCharacterSkinType"],
                 ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["characterStance"] = Stance, ["potentialSkillId"] = PotentialSkillId,
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
@@ -125,7 +130,8 @@ namespace GameServer
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
-                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills
+                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills,
+                ["muteList"] = new JArray(Muted.Select(x => new JObject { ["userName"] = x, ["mute"] = true }))
             };
         }
 
@@ -146,7 +152,9 @@ namespace GameServer
                 ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
-                ["characterKillCount"] = Kills, ["Dead"] = Dead
+                ["characterKillCount"] = Kills, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
+                ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH")),
+                ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) }
             };
         }
     }

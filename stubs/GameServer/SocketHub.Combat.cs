@@ -124,13 +124,9 @@ namespace GameServer
         {
             JObject info = rival.Information();
             info["signedHealth"] = rival.Health;
-            info["weaponType"] = (int)Enum.Parse(typeof(WeaponType), WeaponTypeOf(rival));
-            info["equipments"] = rival.FieldCharacter()["equipments"];
+            info["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, WeaponTypeOf(rival));
             return new JObject { ["enemyNickname"] = rival.Nickname, ["enemyInformation"] = info };
         }
-
-        // The client's AcE_WEAPON_TYPE, by name.
-        private enum WeaponType { NONE, PUNCH, BLADE, BLADE_STAB, STAB, BLUNT, THROW, BOW, GUN }
 
         private string WeaponTypeOf(MatchPlayer player)
         {

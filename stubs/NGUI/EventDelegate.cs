@@ -1,6 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in the widgets' event lists, either a delegate or a method
 // found by name on a MonoBehaviour and called with its parameters.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -42,7 +43,24 @@ public class EventDelegate
 		}
 		if (target == null || string.IsNullOrEmpty(methodName)) return;
 		MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		if (method != null) method.Invoke(target, parameters);
+		if (method != null) method.Invoke(target, parameters?.Select(p => p is Parameter bound ? bound.value : p).ToArray());
+	}
+
+	// A parameter bound to a member of an object, read when the delegate runs (a control's value, say).
+	public class Parameter
+	{
+		public Object obj;
+		public string field;
+
+		public object value
+		{
+			get
+			{
+				System.Type type = obj.GetType();
+				PropertyInfo property = type.GetProperty(field);
+				return property != null ? property.GetValue(obj) : type.GetField(field)?.GetValue(obj);
+			}
+		}
 	}
 
 	public static void Execute(List<EventDelegate> list)
