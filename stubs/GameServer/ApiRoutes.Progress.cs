@@ -12,6 +12,7 @@ namespace GameServer
         // The client's ErrorType numbers of the errors these routes answer with.
         private const int QUEST_ALREADY_REWARDED = 72;
         private const int NO_GOODS_EXIST = 53;
+        private const int MINI_LEAGUE_NOT_FINISHED_YET = 39;
         private const int ALREADY_OWN_PERSIST_GOODS = 4;
         private const int RACK_OF_EXPERIMENT_MEMORY = 76;
 
@@ -61,7 +62,7 @@ namespace GameServer
             return new JObject
             {
                 ["tournament"] = new JObject { ["md"] = schedule["mode"], ["sd"] = Micros(TournamentStart.Value) },
-                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? "NONE", ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
+                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? LeagueBorderOf(account.league), ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
                 ["modeSetting"] = new JObject { ["md"] = schedule["matchingDuration"], ["sd"] = schedule["stageDuration"], ["ms"] = schedule["maxStage"] },
                 ["stateList"] = new JArray(schedule["leagueBorders"].Select(border => new JObject
                 {
@@ -76,6 +77,12 @@ namespace GameServer
         // The client's TournamentMode in its order.
         private enum TournamentModes { None, Nadja, Tomas, Angelica, Mage }
 
+        // The tournament league a league plays in: its family (FOX1, FOX2 -> FOX), none for the herbivore leagues.
+        private static string LeagueBorderOf(string league)
+        {
+            return Enum.GetNames(typeof(LeagueBorders)).Skip(1).FirstOrDefault(b => league.StartsWith(b)) ?? "NONE";
+        }
+
         // The client's LeagueBorder in its order.
         private enum LeagueBorders { NONE, FOX, WOLF, LION, BEAR, DRAGON }
 
@@ -88,6 +95,30 @@ namespace GameServer
             {
                 ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1, ["sc"] = 0, ["wc"] = 0, ["tel"] = x.tournamentEntries
             }));
+        }
+
+        // The character vote's tallies: each season's candidates (character classes) with their votes counted by the end
+        // of each of its ten days.
+        public readonly JArray VoteTallies = new JArray
+        {
+            new JObject { ["season"] = 1, ["characterClass"] = 1, ["daily"] = new JArray(20, 50, 80, 110, 150, 180, 210, 240, 270, 300) },
+            new JObject { ["season"] = 1, ["characterClass"] = 2, ["daily"] = new JArray(30, 60, 70, 90, 100, 105, 110, 115, 118, 120) },
+            new JObject { ["season"] = 1, ["characterClass"] = 3, ["daily"] = new JArray(10, 20, 30, 40, 50, 60, 65, 70, 75, 80) }
+        };
+
+        // The season's tallies as the client's VoteCharacterRank rows: one a candidate a day, ranked by that day's votes.
+        private JArray VoteRanks(int season)
+        {
+            var tallies = VoteTallies.Where(t => (int)t["season"] == season).ToList();
+            var rows = new JArray();
+            for (int day = 1; day <= 10; day++)
+                foreach (JToken tally in tallies)
+                    rows.Add(new JObject
+                    {
+                        ["snm"] = season, ["chc"] = tally["characterClass"], ["pha"] = 200, ["phd"] = day, ["vcn"] = tally["daily"][day - 1],
+                        ["rnk"] = 1 + tallies.Count(t => (int)t["daily"][day - 1] > (int)tally["daily"][day - 1])
+                    });
+            return rows;
         }
 
         // The promotions the game's operators post, shown in the notice popup; a test may post more or take them down.
@@ -245,7 +276,8 @@ namespace GameServer
                         return Error(RACK_OF_TOURNAMENT_TICKET, "no ticket");
                     ticket["amount"] = (int)ticket["amount"] - 1;
                 }
-                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = b["leagueBorder"], ["tournamentMode"] = b["tournamentType"] });
+                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = b["leagueBorder"].Type == JTokenType.Integer ? Enum.GetName(typeof(LeagueBorders), (int)b["leagueBorder"]) : (string)b["leagueBorder"],
+                    ["tournamentMode"] = b["tournamentType"] });
                 return Seat(SocketKind.Matching, a, null);
             });
             On("POST", "/tournament/lastUpdate", (p, a, b) => Ok(a.tournamentEntries.LastOrDefault() ?? new JObject()));
@@ -281,6 +313,22 @@ namespace GameServer
                 JToken goods = product["goods"];
                 JObject provided = Provide(a, (string)goods["goodsType"], (string)goods["subType"], (int)goods["amount"]);
                 return Ok(new JObject { ["userAsset"] = a.UserAsset(), ["provideResult"] = provided, ["titleCode"] = 0 });
+            });
+            On("GET", @"/vote/result/(\d+)", (p, a, b) => Ok(new JObject { ["voteRanks"] = VoteRanks(int.Parse(p.Groups[1].Value)) }));
+            On("GET", "/miniLeague/join", (p, a, b) =>
+            {
+                if (a.miniLeague["leagueUser"]["groupId"].Type == JTokenType.Null)
+                    a.miniLeague["leagueUser"]["groupId"] = a.userNum;
+                return Ok(new JObject { ["miniLeague"] = a.miniLeague });
+            });
+            On("GET", "/miniLeague/reward", (p, a, b) =>
+            {
+                if (!(bool)a.miniLeague["group"]["rewardable"])
+                    return Error(MINI_LEAGUE_NOT_FINISHED_YET, "no reward yet");
+                a.miniLeague["group"]["rewardable"] = false;
+                var reward = new JObject { ["goodsType"] = "ASSET", ["subType"] = "GOLD", ["amount"] = 500 };
+                Give(a, reward);
+                return Ok(new JObject { ["miniLeague"] = a.miniLeague, ["reward"] = reward });
             });
             On("GET", "/quest/shareGameResult", (p, a, b) => Ok(new JObject { ["quest"] = a.Count(Table("quest"), "SHARE_GAME_RESULT") }));
         }

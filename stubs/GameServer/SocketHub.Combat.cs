@@ -266,7 +266,7 @@ namespace GameServer
             foreach (SocketSession member in Room(match))
                 Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason }
                     : new JObject { ["deathInformations"] = new JArray(death) });
-            Out(match, dead, requester);
+            Out(match, dead, requester, (int)reason["drt"]);
         }
     }
 }
