@@ -9,24 +9,24 @@ namespace Host
 	{
 		static readonly string[] Ingame =
 		{
-			"UI+Root:UIRoot", "UI+Root/Camera:Camera,UICamera",
-			"UI+Root/Camera/InventoryRotate<InventoryRotate", "UI+Root/Camera/BloodEffect<BloodEffect", "UI+Root/Camera/Basic<Basic",
-			"UI+Root/Camera/PopUp!<PopUp", "UI+Root/Camera/CastingUI<CastingUI", "UI+Root/Camera/EffectManager<EffectManager",
-			"UI+Root/Camera/MainCollider<MainCollider", "UI+Root/Camera/IngameRoot/HackObject<HackObject",
-			"UI+Root/Camera/Ingame_ItemPopup<Ingame_ItemPopup", "UI+Root/Camera/Ingame_CharInfo<Ingame_CharInfo", "UI+Root/Camera/Ingame_MakeItem<Ingame_MakeItem",
-			"UI+Root/Camera/Ingame_TreeNavigator<Ingame_TreeNavigator", "UI+Root/Camera/MiniMapDesc<MiniMapDesc", "UI+Root/Camera/Ingame_MiniMap<Ingame_MiniMap",
-			"UI+Root/Camera/Ingame_MiniMap.desc=UI+Root/Camera/MiniMapDesc", "UI+Root/Camera/MoveMapEffect<MoveMapEffect",
-			"UI+Root/Camera/BackGroundMap<BackGroundMap", "UI+Root/Camera/SearchManager<SearchManager", "UI+Root/Camera/Ingame_Choices!<Ingame_Choices",
-			"UI+Root/Camera/Ingame_Corpse<Ingame_Corpse", "UI+Root/Camera/Ingame_Rest<Ingame_Rest", "UI+Root/Camera/Ingame_RememberBox<Ingame_RememberBox",
-			"UI+Root/Camera/Ingame_Chat<Ingame_Chat", "UI+Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI+Root/Camera/FieldSkillPanel<FieldSkillPanel",
-			"UI+Root/Camera/DamageEffect<DamageEffect", "UI+Root/Camera/Ingame_EnemyInfo<Ingame_EnemyInfo", "UI+Root/Camera/BattleCharacter<BattleCharacter",
-			"UI+Root/Camera/PanelStatusIcon<PanelStatusIcon", "UI+Root/Camera/Emoji<Emoji", "UI+Root/Camera/EventEffect<EventEffect",
-			"UI+Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI+Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers", "UI+Root/Camera/TeamStatusSender:TeamStatusSender",
-			"UI+Root/Camera/PanelTextAlert<PanelTextAlert", "UI+Root/Camera/PanelStartWeapon<PanelStartWeapon", "UI+Root/Camera/Ingame_StartEquip<Ingame_StartEquip",
-			"UI+Root/Camera/GameOverEffect<GameOverEffect", "UI+Root/Camera/GameWinEffect<GameWinEffect",
-			"UI+Root/Camera/Ingame_Result<Ingame_Result", "UI+Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI+Root/Camera/Share<Share",
-			"UI+Root/Camera/RankUpEffect<RankUpEffect", "UI+Root/Camera/RankDownEffect<RankDownEffect", "UI+Root/Camera/IngameLoading!<IngameLoading",
-			"UI+Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI+Root/Camera/BackKeyControl:BackKeyControl", "UI+Root/Camera/Ingame_Door<Ingame_Door", "UI+Root/Camera/IntroEffect<IntroEffect",
+			"UI%20Root:UIRoot", "UI%20Root/Camera:Camera,UICamera",
+			"UI%20Root/Camera/BloodEffect<BloodEffect", "UI%20Root/Camera/Basic<Basic",
+			"UI%20Root/Camera/PopUp!<PopUp", "UI%20Root/Camera/CastingUI<CastingUI", "UI%20Root/Camera/EffectManager<EffectManager",
+			"UI%20Root/Camera/MainCollider<MainCollider", "UI%20Root/Camera/IngameRoot/HackObject<HackObject",
+			"UI%20Root/Camera/Ingame_ItemPopup<Ingame_ItemPopup", "UI%20Root/Camera/Ingame_CharInfo<Ingame_CharInfo", "UI%20Root/Camera/Ingame_MakeItem<Ingame_MakeItem",
+			"UI%20Root/Camera/Ingame_TreeNavigator<Ingame_TreeNavigator", "UI%20Root/Camera/MiniMapDesc<MiniMapDesc", "UI%20Root/Camera/Ingame_MiniMap<Ingame_MiniMap",
+			"UI%20Root/Camera/Ingame_MiniMap.desc=UI%20Root/Camera/MiniMapDesc", "UI%20Root/Camera/MoveMapEffect<MoveMapEffect",
+			"UI%20Root/Camera/BackGroundMap<BackGroundMap", "UI%20Root/Camera/SearchManager<SearchManager", "UI%20Root/Camera/Ingame_Choices!<Ingame_Choices",
+			"UI%20Root/Camera/Ingame_Corpse<Ingame_Corpse", "UI%20Root/Camera/Ingame_Rest<Ingame_Rest", "UI%20Root/Camera/Ingame_RememberBox<Ingame_RememberBox",
+			"UI%20Root/Camera/Ingame_Chat!<Ingame_Chat", "UI%20Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI%20Root/Camera/FieldSkillPanel<FieldSkillPanel",
+			"UI%20Root/Camera/DamageEffect<DamageEffect", "UI%20Root/Camera/Ingame_EnemyInfo<Ingame_EnemyInfo", "UI%20Root/Camera/BattleCharacter<BattleCharacter",
+			"UI%20Root/Camera/PanelStatusIcon<PanelStatusIcon", "UI%20Root/Camera/Emoji<Emoji", "UI%20Root/Camera/EventEffect<EventEffect",
+			"UI%20Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI%20Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers", "UI%20Root/Camera/TeamStatusSender:TeamStatusSender",
+			"UI%20Root/Camera/PanelTextAlert<PanelTextAlert", "UI%20Root/Camera/PanelStartWeapon<PanelStartWeapon", "UI%20Root/Camera/Ingame_StartEquip<Ingame_StartEquip",
+			"UI%20Root/Camera/GameOverEffect<GameOverEffect", "UI%20Root/Camera/GameWinEffect<GameWinEffect",
+			"UI%20Root/Camera/Ingame_Result<Ingame_Result", "UI%20Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI%20Root/Camera/Share<Share",
+			"UI%20Root/Camera/RankUpEffect<RankUpEffect", "UI%20Root/Camera/RankDownEffect<RankDownEffect", "UI%20Root/Camera/IngameLoading!<IngameLoading",
+			"UI%20Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI%20Root/Camera/BackKeyControl:BackKeyControl", "UI%20Root/Camera/Ingame_Door<Ingame_Door", "UI%20Root/Camera/IntroEffect<IntroEffect",
 			"IngameProgress:IngameProgress", "BattleSceneObject:AcBattleSceneObject",
 		};
 
@@ -88,7 +88,6 @@ namespace Host
 
 		static readonly Dictionary<string, string[]> BattlePrefabs = new Dictionary<string, string[]>
 		{
-			{ "InventoryRotate", new[] { ":InventoryRotate,BoxCollider2D", "InvenScroll" } },
 			{ "BloodEffect", new[] { ":BloodEffect,UIPanel", "Blood:UIWidget" } },
 			{ "Basic", new[] { ":Ingame_Basic,UIPanel", "InfoCommand:UIWidget", "InfoCommand/LeftTime/Label_Time InfoCommand/LeftTime/Label_Place InfoCommand/Buttons/Btn_Alive/label:UILabel",
 				"InfoCommand/LeftTime/SrirenIcon:UISprite", "InfoCommand/Buttons/Btn_Chat InfoCommand/Buttons/Btn_Alive InfoCommand/Buttons/Emoji/Btn_Emoji InfoCommand/Btn_Team InfoCommand/Btn_Navi:UISprite,ArchTweenButton",
@@ -106,7 +105,7 @@ namespace Host
 				".moveButtonCoolDown=FieldCommand/Button_01/MoveCoolDown",
 				"CombatCommand:UIWidget,TweenAlpha", Rows("CombatCommand/Button_0{0}", 1, 3) + ":UISprite,ArchTweenButton,BoxCollider2D",
 				"CombatCommand/Button_01/Label_Atk CombatCommand/Button_02/Label_Atk CombatCommand/Button_03/Label_RunAway:UILabel", Rows("CombatCommand/Button_0{0}/Spr_Icon", 1, 3) + ":UISprite",
-				"Inventory:UIWidget,TweenAlpha", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}/Tx_Icon", 1, 6) + ":UITexture",
+				"Inventory:UIWidget,TweenAlpha,InventoryRotate,BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}/Tx_Icon", 1, 6) + ":UITexture",
 				Rows("Inventory/InvenScroll/Inven_0{0}/Label_Name", 1, 6) + " " + Rows("Inventory/InvenScroll/Inven_0{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("Inventory/InvenScroll/Inven_0{0}/BrokenMark", 1, 6) + " " + Rows("Inventory/InvenSlots/Inven_0{0}/Spr_InvenFull", 1, 6),
 				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture" }
@@ -122,7 +121,7 @@ namespace Host
 			{ "CastingUI", new[] { ":CastingUI,UIWidget,TweenAlpha", "Label_Title Label_Time:UILabel", "Sprite_Icon ProgressCircle MaskPanel/Potential_Sprite:UISprite", "Texture_Icon:UITexture", "collider" } },
 			{ "EffectManager", new[] { ":EffectManager,UIPanel", "HighDepth:UIPanel", "HighDepth/Effect_Kill HighDepth/Effect_Assist:Animator", "HighDepth/Effect_Kill/KillCount/1 HighDepth/Effect_Kill/KillCount/10:UISprite",
 				"HighDepth/Exhaust HighDepth/StatTwinkle HighDepth/Rest_HP! HighDepth/Rest_ST!", "HighDepth/LevelUp:UISprite,UISpriteAnimation", "HighDepth/FindItem:FindItemEffect", "HighDepth/FindItem/rare HighDepth/FindItem/epic HighDepth/FindItem/legend:ParticleSystem",
-				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap", "ExpCoin:ExpEffect",
+				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap!", "ExpCoin:ExpEffect",
 				"Eat/Eat_HP Eat/Eat_ST:ParticleSystem", "Particles:ParticleScaleManager", ".HighDepthTransform=HighDepth", ".particle_trans=Particles",
 				"Particles/Gun Particles/Bow Particles/Hand Particles/Blunt Particles/Cut Particles/Throw Particles/Stab:ParticleSystem", "Particles.eff_gun=Particles/Gun", "Particles.eff_bow=Particles/Bow",
 				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab" } },

@@ -81,6 +81,14 @@ public sealed class Play : IDisposable
 		Press(go);
 	}
 
+	// The player presses the button under the one (among those shown at the path) that shows this text.
+	public static void Press(string path, string showing, string button)
+	{
+		GameObject go = All(path).FirstOrDefault(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == showing));
+		Assert.True(go != null, path + " showing " + showing + " is not shown");
+		Press(go.transform.Find(button).gameObject);
+	}
+
 	static void Press(GameObject go)
 	{
 		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
@@ -118,6 +126,29 @@ public sealed class Play : IDisposable
 		Wait(seconds);
 		go.SendMessage("OnPress", false);
 		EngineLoop.Step();
+	}
+
+	// The player presses a key and lets it go a frame later.
+	public static void Key(KeyCode key)
+	{
+		Host.Keyboard.Press(key);
+		EngineLoop.Step();
+		Host.Keyboard.Release(key);
+		EngineLoop.Step();
+	}
+
+	// From the lobby, the player starts a normal match (Game Ready, normal mode, solo start) and waits through matching
+	// and the battle's intro until the match is on.
+	public static MatchState InMatch()
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+		Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
+		MatchState match = Me.match;
+		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 20 * Second);
+		return match;
 	}
 
 	// The player types into the input shown at the path.

@@ -1,5 +1,5 @@
-// Stand-in for Unity engine's player loop: runs frames of 1/60 s (Start, Update, coroutines, Invoke, LateUpdate,
-// end of frame, destruction) for the host and the tests.
+// Stand-in for Unity engine's player loop: runs frames of 1/60 s (the input's state, Start, Update, coroutines, Invoke,
+// LateUpdate, the GUI's key events, end of frame, destruction) for the host and the tests.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,6 +48,7 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time._unscaledTime += FrameTime;
 			Time._time += Time.deltaTime;
+			var keys = Input.NextFrame();
 
 			foreach (MonoBehaviour mb in _behaviours.ToList())
 				if (!mb._started && mb.isActiveAndEnabled)
@@ -64,6 +65,13 @@ namespace UnityEngine
 				if (i.owner != null && i.owner.gameObject.activeInHierarchy) MonoBehaviour.Call(i.owner, i.method);
 			}
 			Message("LateUpdate");
+			foreach (var (key, down) in keys)
+				if (key < KeyCode.Mouse0)
+				{
+					Event.current = new Event { isKey = true, keyCode = key };
+					Message("OnGUI");
+					Event.current = null;
+				}
 			RunCoroutines(true);
 			foreach (var d in _destroy.Where(d => Time.time >= d.at).ToList())
 			{
@@ -117,6 +125,7 @@ namespace UnityEngine
 			Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
+			Input.Reset();
 		}
 	}
 }

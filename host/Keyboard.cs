@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Host
+{
+	// The player's keyboard (and pad): a key pressed stays down until it is let go; Unity's part is to pass that to
+	// Input, which the game reads frame by frame.
+	public static class Keyboard
+	{
+		public static void Press(KeyCode key)
+		{
+			Input.SetKey(key, true);
+		}
+
+		public static void Release(KeyCode key)
+		{
+			Input.SetKey(key, false);
+		}
+	}
+}

@@ -1,0 +1,74 @@
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class J37_KeyboardTests
+{
+	// The player binds the map to G in the settings' PC tab, then plays a match from the keyboard: the overlay names the
+	// keys, Page Down walks the cursor along the bag, G opens and closes the map, Space searches the area and shows what
+	// the server has lying there, Escape closes the popup; 2 on a bag item opens the craft panel, Z the rest.
+	[Fact]
+	public void MappedKeysMoveTheCursorOpenThePanelsAndSearchAsRebound()
+	{
+		using (new Play())
+		{
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+			Play.Press("UIL_SettingPopup/Btn_Steam");
+			string rows = "UIL_SettingPopup/Setting_Steam/ScrollView_Key/Grid_Key/SettingItem";
+			Play.Press(rows, "지도", "Btn_Edit");
+			Play.Key(KeyCode.G);
+			Play.Press("UIL_SettingPopup/Setting_Steam/Btn_Apply");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Assert.Equal("단축키가 변경되었습니다.", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_SettingPopup/Button_Close");
+
+			MatchState match = Play.InMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Assert.Equal("G", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/map"));
+			Assert.Equal("Z", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/rest"));
+
+			Play.Key(KeyCode.PageDown);
+			UISprite cursor = Play.Shown<UISprite>("Ingame_Cursor/CursorSprite");
+			Assert.Equal(Play.Shown("Basic/Inventory/InvenScroll/Inven_01").transform.position, cursor.transform.position);
+			Play.Key(KeyCode.PageDown);
+			Assert.Equal(1f, cursor.alpha);
+			Assert.Equal(Play.Shown("Basic/Inventory/InvenScroll/Inven_02").transform.position, cursor.transform.position);
+			Assert.NotEqual(Vector3.zero, cursor.transform.position);
+
+			Play.Key(KeyCode.M);
+			Play.Wait(1);
+			Assert.Null(Play.Shown("Ingame_MiniMap"));
+			Play.Key(KeyCode.G);
+			Play.Wait(1);
+			Assert.NotNull(Play.Shown("Ingame_MiniMap"));
+			Play.Key(KeyCode.G);
+			Play.Wait(1);
+			Assert.Null(Play.Shown("Ingame_MiniMap"));
+
+			Play.Key(KeyCode.Space);
+			string found = LocalizationDB.Dynamic("아이템을 발견했다");
+			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found, 10 * Play.Second);
+			Play.Key(KeyCode.Escape);
+			Play.Wait(1);
+			Assert.Null(Play.Shown("Ingame_ItemPopup"));
+
+			Play.Press("Basic/Inventory/InvenScroll/Inven_01");
+			Play.Key(KeyCode.Alpha2);
+			Play.Wait(1);
+			Assert.NotNull(Play.Shown("Ingame_MakeItem"));
+			Play.Key(KeyCode.Escape);
+			Play.Wait(1);
+			Assert.Null(Play.Shown("Ingame_MakeItem"));
+
+			Play.Key(KeyCode.Z);
+			Play.Wait(1);
+			Assert.NotNull(Play.Shown("Ingame_Rest"));
+			Play.Key(KeyCode.Z);
+			Play.Wait(1);
+			Assert.Null(Play.Shown("Ingame_Rest"));
+		}
+	}
+}
