@@ -243,7 +243,8 @@ namespace Host
 				"Anchor_R/Spr_MainBG/Obj_EnemyInfo_Status/Obj_Slayer", "Anchor_R/Spr_MainBG/StatusGrid:EnemyStatusGrid,UIGrid", "Anchor_R/Spr_MainBG/StatusGridBg:UISprite",
 				Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Texture", 0, 5) + ":UITexture", Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Sprite", 0, 5) + " " + Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Spr_Rand", 0, 5) + ":UISprite",
 				Rows("Anchor_R/Spr_MainBG/Obj_ItemBox/Itembox_{0:00}/Label", 0, 5) + ":UILabel" } },
-			{ "BattleCharacter", new[] { ":BattleCharacter", "Container/Effect:BattleCharacterEffect", "BattleWord_AppearChar/Label_BattleWord:UILabel",
+			{ "BattleCharacter", new[] { ":BattleCharacter", "Container/Effect:BattleCharacterEffect", "Container/Effect/TeamStimuli! Container/Effect/TeamUnstoppable!",
+				"Container/Effect.teamStimuliEffect=Container/Effect/TeamStimuli", "Container/Effect.teamUnStoppableEffect=Container/Effect/TeamUnstoppable", "BattleWord_AppearChar/Label_BattleWord:UILabel",
 				"Container/IngameSkinRenderer/Texture_SubSkin:UITexture", Rows("Container/IngameSkinRenderer/Texture_SubSkin/SubTex_{0}", 0, 7) + ":UITexture" }
 				.Concat(Skin("Container/IngameSkinRenderer", "IngameSkinRenderer,BoxCollider2D")).Concat(new[] { "Container/IngameSkinRenderer.textureSubSkin=Container/IngameSkinRenderer/Texture_SubSkin" }).ToArray() },
 			{ "PanelStatusIcon", new[] { ":PanelStatusIcon,UIPanel", "Container/Grid:StatusIconGrid,UIGrid", "Container/ToolTip!:StatusIconTooltip", "Container/ToolTip/Label_Name Container/ToolTip/Label_Desc:UILabel",
