@@ -25,7 +25,7 @@ public class J37_KeyboardTests
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Press("UIL_SettingPopup/Button_Close");
 
-			MatchState match = Play.InMatch();
+			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Assert.Equal("G", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/map"));
 			Assert.Equal("Z", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/rest"));

@@ -137,20 +137,6 @@ public sealed class Play : IDisposable
 		EngineLoop.Step();
 	}
 
-	// From the lobby, the player starts a normal match (Game Ready, normal mode, solo start) and waits through matching
-	// and the battle's intro until the match is on.
-	public static MatchState InMatch()
-	{
-		Press("UIL_Lobby/Btn_GameReady");
-		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
-		Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
-		MatchState match = Me.match;
-		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 20 * Second);
-		return match;
-	}
-
 	// The player types into the input shown at the path.
 	public static void Type(string path, string text)
 	{
