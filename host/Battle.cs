@@ -300,7 +300,7 @@ namespace Host
 				"Spr_RankDown_League_Icon_Before/Spr_RankDown_League_Level_Icon Spr_RankDown_League_Icon_After/Spr_RankDown_League_Level_Icon:UISprite", "Label_RankDown_Desc:UILabel",
 				"ChangeIcon", ".transChangeIcon=ChangeIcon" } },
 			{ "IngameLoading", new[] { ":IngameLoading,UIPanel", "Spinner:UISprite,TweenAlpha", "BackShade", ".spinner=Spinner", ".backShade=BackShade" } },
-			{ "Ingame_Cursor", new[] { ":Ingame_Cursor", "CursorSprite:UISprite" } },
+			{ "Ingame_Cursor", new[] { ":Ingame_Cursor", "CursorSprite:UISprite", "CursorSprite.mColor=#FFFFFF00" } },
 			{ "Ingame_Door", new[] { ":DoorAnimationManager,Animator", "Label:UILabel" } },
 			{ "IntroEffect", new[] { ":IntroEffect,UIPanel", "Spr_Shade:UISprite" } },
 

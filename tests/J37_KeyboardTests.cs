@@ -30,11 +30,12 @@ public class J37_KeyboardTests
 			Assert.Equal("G", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/map"));
 			Assert.Equal("Z", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/rest"));
 
-			Play.Key(KeyCode.PageDown);
 			UISprite cursor = Play.Shown<UISprite>("Ingame_Cursor/CursorSprite");
-			Assert.Equal(Play.Shown("Basic/Inventory/InvenScroll/Inven_01").transform.position, cursor.transform.position);
+			Assert.Equal(0f, cursor.alpha);
 			Play.Key(KeyCode.PageDown);
 			Assert.Equal(1f, cursor.alpha);
+			Assert.Equal(Play.Shown("Basic/Inventory/InvenScroll/Inven_01").transform.position, cursor.transform.position);
+			Play.Key(KeyCode.PageDown);
 			Assert.Equal(Play.Shown("Basic/Inventory/InvenScroll/Inven_02").transform.position, cursor.transform.position);
 			Assert.NotEqual(Vector3.zero, cursor.transform.position);
 
