@@ -1,4 +1,3 @@
-using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -6,8 +5,9 @@ using Xunit;
 public class J37_KeyboardTests
 {
 	// The player binds the map to G in the settings' PC tab, then plays a match from the keyboard: the overlay names the
-	// keys, Page Down walks the cursor along the bag, G opens and closes the map, Space searches the area and shows what
-	// the server has lying there, Escape closes the popup; 2 on a bag item opens the craft panel, Z the rest.
+	// keys, Page Down walks the cursor along the bag, G opens and closes the map, Space searches the area (the server counts
+	// the search) and shows what was found, Escape closes it; 2 on a bag item opens the craft panel, Z opens and closes
+	// the rest.
 	[Fact]
 	public void MappedKeysMoveTheCursorOpenThePanelsAndSearchAsRebound()
 	{
@@ -52,6 +52,7 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.Space);
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
 			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found, 10 * Play.Second);
+			Assert.True(me.Meeting > 0);
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_ItemPopup"));
