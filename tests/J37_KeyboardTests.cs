@@ -53,6 +53,8 @@ public class J37_KeyboardTests
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
 			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found, 10 * Play.Second);
 			Assert.True(me.Meeting > 0);
+			Play.Wait(0.5f);
+			Assert.Equal(0f, cursor.alpha);
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_ItemPopup"));
@@ -71,6 +73,24 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.Z);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_Rest"));
+		}
+	}
+
+	// With the keyboard the found items' popup leaves the cursor hidden (as above); once the player searches with the
+	// pad's A, the overlay shows the pad's commands and the cursor stands on the first found item's take button.
+	[Fact]
+	public void ThePadPutsTheCursorOnTheFirstFoundItem()
+	{
+		using (new Play())
+		{
+			Play.IntoMatch();
+			UISprite cursor = Play.Shown<UISprite>("Ingame_Cursor/CursorSprite");
+			Assert.Null(Play.Shown("PanelCommandOverlay/OverlayBasicInnerUIPanel/SmartCommand"));
+			Play.Key(KeyCode.JoystickButton0);
+			Assert.NotNull(Play.Shown("PanelCommandOverlay/OverlayBasicInnerUIPanel/SmartCommand"));
+			string found = LocalizationDB.Dynamic("아이템을 발견했다");
+			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found && cursor.alpha == 1f, 10 * Play.Second);
+			Assert.Equal(Play.Shown("Ingame_ItemPopup/ItemFrame_01/Info").transform.Find("Btn_Get").position, cursor.transform.position);
 		}
 	}
 }
