@@ -18,7 +18,7 @@ namespace Host
 			"UI%20Root/Camera/Ingame_MiniMap.desc=UI%20Root/Camera/MiniMapDesc", "UI%20Root/Camera/MoveMapEffect<MoveMapEffect",
 			"UI%20Root/Camera/BackGroundMap<BackGroundMap", "UI%20Root/Camera/SearchManager<SearchManager", "UI%20Root/Camera/Ingame_Choices!<Ingame_Choices",
 			"UI%20Root/Camera/Ingame_Corpse<Ingame_Corpse", "UI%20Root/Camera/Ingame_Rest<Ingame_Rest", "UI%20Root/Camera/Ingame_RememberBox<Ingame_RememberBox",
-			"UI%20Root/Camera/Ingame_Chat!<Ingame_Chat", "UI%20Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI%20Root/Camera/FieldSkillPanel<FieldSkillPanel",
+			"UI%20Root/Camera/Ingame_Chat<Ingame_Chat", "UI%20Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI%20Root/Camera/FieldSkillPanel<FieldSkillPanel",
 			"UI%20Root/Camera/DamageEffect<DamageEffect", "UI%20Root/Camera/Ingame_EnemyInfo<Ingame_EnemyInfo", "UI%20Root/Camera/BattleCharacter<BattleCharacter",
 			"UI%20Root/Camera/PanelStatusIcon<PanelStatusIcon", "UI%20Root/Camera/Emoji<Emoji", "UI%20Root/Camera/EventEffect<EventEffect",
 			"UI%20Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI%20Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers",

@@ -35,7 +35,7 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
 
     protected override void _Awake()
     {
-        SetOption(Options.ALL & ~Options.KEEP_MINIMIZE);
+        SetOption(Options.ALL & ~Options.KEEP_MINIMIZE & ~Options.Static);
 
         chatPrefab = AcSingleton<AcResourceManager>.Instance.LoadPrefab("ChatLog");
         scrollView = transform.Find("Panel_Chat").GetComponent<UIScrollView>();
