@@ -1,37 +1,38 @@
+using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
 public class J36_HudTests
 {
 	[Fact]
-	public void HudShowsTheCharacterAndFollowsHealthAndInventoryUpdates()
+	public void HudShowsTheCharacterAndItsButtonsOpenPanelsTheMainColliderCloses()
 	{
-		EngineLoop.Reset();
-		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		TestScene_testb.SoloMatch(TestScene_testb.ArmedFighter + ",\"characterAbility\":{\"level\":3,\"health\":80,\"maxHealth\":120,\"stamina\":50,\"maxStamina\":100}");
-		Ingame_Basic hud = TestScene_testb.Basic();
-		EngineLoop.Run(5);
-		Transform status = hud.transform.Find("CharacterStatus/Container");
-		UILabel health = status.Find("HealthObject/Label_Point").GetComponent<UILabel>();
-		Assert.Equal("80 / 120", health.text);
-		Assert.Equal("50 / 100", status.Find("StaminaObject/Label_Point").GetComponent<UILabel>().text);
-		Assert.False(hud.transform.Find("Inventory/InvenSlots/Inven_01/Spr_InvenFull").gameObject.activeSelf);
-
-		Ingame_Socket socket = AcSingleton<AcNetworkManager>.Instance.CreateSocket("Ingame_Socket");
-		socket.Notification(PlayMode.NORMAL, false);
-		socket.EndSocketMessage(new WebSocketMessage
+		using (new Play())
 		{
-			method = "restrictField",
-			json = "{\"param\":{\"restrictedFieldTypes\":[],\"restrictionFieldStep\":1,\"characterAbility\":{\"level\":3},\"characterStatUpdate\":{\"health\":-30}}}"
-		});
-		Assert.Equal("50 / 120", health.text);
-		Assert.Equal(0.4f, GameObject.Find("BloodEffect/Blood").GetComponent<UIWidget>().alpha);
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Assert.Equal("1", Play.Text("Basic/CharacterStatus/Container/LevelObject/Label_Level"));
+			Assert.Equal(((int)me.Offence).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));
+			Assert.Equal(((int)me.Defence).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_DfnPoint"));
+			Assert.Equal(LocalizationDB.StringFormat("{0}명", match.Players.Count - 1), Play.Text("Basic/InfoCommand/Buttons/Btn_Alive/label"));
 
-		Ingame.inst.player.inventory.AddInventoryItem(301);
-		Ingame.inst.player.UpdateInventory(Ingame.inst.player.inventory);
-		Transform slot = hud.transform.Find("Inventory/InvenScroll/Inven_01");
-		Assert.True(hud.transform.Find("Inventory/InvenSlots/Inven_01/Spr_InvenFull").gameObject.activeSelf);
-		Assert.Equal(Ingame.inst.player.inventory.FieldItems[0].GetFieldCompleteName(), slot.Find("Label_Name").GetComponent<UILabel>().text);
-		Assert.True(slot.GetComponent<BoxCollider2D>().enabled);
+			Play.Press("Basic/ProfileObject");
+			Assert.True(Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.NotNull(Play.Shown("MainCollider"));
+			Play.Press("MainCollider");
+			Play.Wait(0.5f);
+			Assert.False(Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.Null(Play.Shown("MainCollider"));
+
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Alive");
+			Play.Wait(0.5f);
+			string[] listed = Play.Shown("Ingame_AliveList/ListScroll/Grid").GetComponentsInChildren<AliveListItem>()
+				.Select(i => i.transform.Find("Table/Label_Name").GetComponent<UILabel>().text).ToArray();
+			Assert.Equal(match.Players.Where(p => p != me).Select(p => p.Nickname).OrderBy(n => n), listed.OrderBy(n => n));
+			Play.Press("MainCollider");
+			Play.Wait(0.5f);
+			Assert.False(Ingame_Panel<Ingame_AliveList>.inst.IsOpened());
+		}
 	}
 }

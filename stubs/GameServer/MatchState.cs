@@ -119,7 +119,7 @@ namespace GameServer
                 ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["characterStance"] = Stance, ["potentialSkillId"] = PotentialSkillId,
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
                 ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
-                ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },
+                ["equipments"] = Equipments(),
                 ["weaponVeteranGrades"] = new JArray(MasteryTypes.Select(x => new JObject
                 {
                     ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
@@ -138,9 +138,19 @@ namespace GameServer
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
                 ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = Offence, ["lastDefence"] = Defence,
                 ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
-                ["equipments"] = new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) },
+                ["equipments"] = Equipments(),
                 ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
             };
+        }
+
+        // The client's AcE_WEAPON_TYPE names, in their order (its number).
+        private static readonly string[] WeaponTypes = { "NONE", "PUNCH", "BLADE", "BLADE_STAB", "STAB", "BLUNT", "THROW", "BOW", "GUN" };
+
+        public int WeaponTypeNumber { get { return Math.Max(0, Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH")); } }
+
+        public JObject Equipments()
+        {
+            return new JObject { ["equips"] = new JObject(Equipment.Select(x => new JProperty(x.Key.ToString(), x.Value.ToJson()))) };
         }
 
         public JObject AbilityNow()
@@ -160,7 +170,8 @@ namespace GameServer
                 ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
-                ["characterKillCount"] = Kills, ["Dead"] = Dead
+                ["characterKillCount"] = Kills, ["Dead"] = Dead, ["weaponType"] = WeaponTypeNumber, ["veteranGrade"] = "E_PLUS",
+                ["equipments"] = Equipments(), ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds)
             };
         }
     }
