@@ -23,6 +23,8 @@ namespace Host
 				"Btn_APass/APass_Activated/Label_Time:AcUIL_ExpiredTimeLabel", "Btn_APass/APass_Activated/Label_Time/Label_Time:UILabel", "Btn_APass/APass_Activated/Sprite_GaugeBg:UISlider", "Btn_APass/APass_Activated/Label_Count:UILabel",
 				"Table_LeftButton:UITable", "TournamentInfo!:AcUIL_Lobby_TournamentInfo",
 				"TeamChat:AcUIL_LobbyTeamChat", "TeamChat/Label_Title:UILabel", "TeamChat/Btn_Close", "TeamChat/Chat:AcUIL_Chat_Matching", "TeamChat/Chat/ScrollView:AcUIScrollView,UIPanel", "TeamChat/Chat/ScrollView/Grid:UIGrid", "TeamChat/Chat/Input_Chat:UIInput", "TeamChat/Chat/Input_Chat/Label:UILabel", "TeamChat/Chat/Input_Chat.label=TeamChat/Chat/Input_Chat/Label",
+				"TeamChat/User_0 TeamChat/User_1:AcUIL_LobbyTeamChat_User_Item", "TeamChat/User_0/Sprite_League TeamChat/User_0/Sprite_League/Sprite_Tier TeamChat/User_0/Table/Sprite_TournamentTitle TeamChat/User_1/Sprite_League TeamChat/User_1/Sprite_League/Sprite_Tier TeamChat/User_1/Table/Sprite_TournamentTitle:UISprite",
+				"TeamChat/User_0/Texture_Character TeamChat/User_1/Texture_Character:UITexture", "TeamChat/User_0/Table TeamChat/User_1/Table:UITable", "TeamChat/User_0/Table/Label_NicName TeamChat/User_1/Table/Label_NicName:UILabel", "TeamChat/User_0/Sprite_Empty TeamChat/User_1/Sprite_Empty",
 				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid" } },
 			{ "UIL_LobbyGlobalUI", new[] { ":AcUIL_LobbyGlobalUI,AcNotchAnchor",
 				"NaviBar:AcUIL_LobbyGlobalUI_NaviBar,AcNotchAnchor", "NaviBar/Tb_MainGoods:UITable", string.Join(" ", Enumerable.Range(1, 3).Select(i => "NaviBar/Tb_MainGoods/Goods_" + i)) + ":AcUIL_LobbyGlobalUI_GoodsItem",

@@ -1,83 +1,52 @@
-using System.Collections.Generic;
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
-using static TestScene_testc;
 
 public class J33_TeamChatTests
 {
-	[Fact]
-	public void TeamChatListsTheOtherMatesWithTheirLeagueAndShowsTheRoomChatWhenOpened()
+	static string[] Lines(string chat)
 	{
-		EngineLoop.Reset();
-		GameServer.GameServerHost.Start();
-		try
+		return Play.Shown(chat + "/ScrollView/Grid").GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+	}
+
+	[Fact]
+	public void TeamRoomWithAFriendQueuesTogetherAndTheLobbyTeamChatShowsTheMateAndTheLinesOfBoth()
+	{
+		using (new Play())
+		using (var fox = new OtherPlayer("Fox"))
 		{
-			Lobby();
-			SignInGuest();
-			GameData();
-			GameObject chatItem = TestScene_testa.Prefab("UIL_Chat_Item");
-			Path<UILabel>(chatItem, "Label");
-			chatItem.AddComponent<AcUIL_Chat_Item>();
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_001"));
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			Play.Press("UIG_MessageBox/Button_OK");   // the grade notice of the team queue; the room is made all the same
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Label_RoomCode") != null);
 
-			GameObject go = new GameObject("TeamChat");
-			Path<UILabel>(go, "Label_Title");
-			Path(go, "Btn_Close");
-			List<AcUIL_LobbyTeamChat_User_Item> items = new List<AcUIL_LobbyTeamChat_User_Item>();
-			for (int i = 0; i < 3; i++)
-			{
-				GameObject user = Path(go, "User_" + i);
-				Path<UISprite>(user, "Sprite_League/Sprite_Tier");
-				Path<UISprite>(user, "Sprite_League");
-				Path<UITexture>(user, "Texture_Character");
-				Path<UISprite>(user, "Table/Sprite_TournamentTitle");
-				Path<UILabel>(user, "Table/Label_NicName");
-				Path<UITable>(user, "Table");
-				Path(user, "Sprite_Empty");
-				items.Add(user.AddComponent<AcUIL_LobbyTeamChat_User_Item>());
-			}
-			GameObject chat = Path(go, "Chat");
-			Path<UIGrid>(chat, "ScrollView/Grid");
-			Path<UIPanel>(chat, "ScrollView");
-			Path<AcUIScrollView>(chat, "ScrollView");
-			UIInput input = Path<UIInput>(chat, "Input_Chat");
-			input.label = Path<UILabel>(chat, "Input_Chat/Label");
-			chat.AddComponent<AcUIL_Chat_Matching>();
-			AcUIL_LobbyTeamChat teamChat = go.AddComponent<AcUIL_LobbyTeamChat>();
-			teamChat.Init();
-			Assert.Equal(LocalizationDB.Dynamic("대화를 할 수 있습니다."), input.label.text);
+			fox.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
+			Play.Until(() => Play.Text("UIL_GameReady/Part_TeamRoom/User_01/Table_Info/Label") == "Fox");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			Play.Until(() => Play.Shown("UIL_Lobby/Btn_TeamChat") != null);
 
-			long me = AcSingleton<AcPlayerInfo>.Instance.p_user.userNum;
-			AcSingleton<AcNetworkManager>.Instance.p_teamRoomUserList = new List<MatchingUser>
-			{
-				new MatchingUser { userNum = me, nickname = "Me", rankPoint = 300, isHost = true },
-				new MatchingUser { userNum = me + 1, nickname = "Fox", rankPoint = 1250 },
-				new MatchingUser { userNum = me + 2, nickname = "Rookie", rankPoint = 0, batchEnd = true },
-			};
-			teamChat.UpdateData();
+			Play.Press("UIL_Lobby/Btn_TeamChat");
+			Assert.Equal("Fox", Play.Text("UIL_Lobby/TeamChat/User_0/Table/Label_NicName"));
+			Assert.Equal(string.Empty, Play.Text("UIL_Lobby/TeamChat/User_1/Table/Label_NicName"));
+			fox.Say("ready?");
+			Play.Until(() => Lines("UIL_Lobby/TeamChat/Chat").Contains("Fox : ready?"));
+			Play.Type("UIL_Lobby/TeamChat/Chat/Input_Chat", "go");
+			Play.Shown<UIInput>("UIL_Lobby/TeamChat/Chat/Input_Chat").Submit();
+			Play.Until(() => Lines("UIL_Lobby/TeamChat/Chat").Contains("Survivor : go"));
+			Play.Until(() => fox.Heard("Chat", p => (string)p["userNick"] == "Survivor" && (string)p["message"] == "go"));
 
-			Assert.Equal("Fox", Label(items[0], "Table/Label_NicName"));
-			Assert.Equal("LeagueIcon_FOX1", items[0].transform.Find("Sprite_League").GetComponent<UISprite>().spriteName);
-			Assert.Equal("League_Level_1", items[0].transform.Find("Sprite_League/Sprite_Tier").GetComponent<UISprite>().spriteName);
-			Assert.False(items[0].transform.Find("Sprite_Empty").gameObject.activeSelf);
-			Assert.Equal("Rookie", Label(items[1], "Table/Label_NicName"));
-			Assert.Equal("LeagueIcon_NONE", items[1].transform.Find("Sprite_League").GetComponent<UISprite>().spriteName);
-			Assert.False(items[1].transform.Find("Sprite_League/Sprite_Tier").gameObject.activeSelf);
-			Assert.Equal(string.Empty, Label(items[2], "Table/Label_NicName"));
-			Assert.True(items[2].transform.Find("Sprite_Empty").gameObject.activeSelf);
-			Assert.False(items[2].transform.Find("Sprite_League").gameObject.activeSelf);
-
-			teamChat.Close();
-			new GameObject("MatchingSocket").AddComponent<MatchingSocket>().CreateChat("Fox", "ready?");
-			teamChat.Open();
-			EngineLoop.Step();
-			UILabel[] lines = chat.transform.Find("ScrollView/Grid").GetComponentsInChildren<UILabel>();
-			Assert.Single(lines);
-			Assert.Equal("Fox : ready?", lines[0].text);
-		}
-		finally
-		{
-			AcSingleton<AcNetworkManager>.Instance.p_teamRoomUserList = null;
-			GameServer.GameServerHost.Stop();
+			Play.Until(() => Play.Me.match != null, 30 * Play.Second);
+			MatchState match = Play.Me.match;
+			Assert.Equal(MatchState.TEAM, match.PlayMode);
+			Assert.Equal(match.Player(Play.Me.userNum).TeamNumber, match.Player(fox.Account.userNum).TeamNumber);
+			Play.Until(() => fox.Heard("MatchingComplete", p => (string)p["roomKey"] == match.RoomKey));
 		}
 	}
 }

@@ -46,13 +46,13 @@ namespace GameServer
         }
 
         // Seats a player on the character it entered with; its numbers come from the character's first ability row.
-        public MatchPlayer Seat(Account account, JToken character, JToken classRow, long userNum, string nickname)
+        public MatchPlayer Seat(Account account, JToken character, JToken classRow, long userNum, string nickname, int teamNumber = 0)
         {
             JToken ability = classRow?["ability"]?.FirstOrDefault() ?? new JObject();
             var player = new MatchPlayer
             {
                 Account = account, UserNum = userNum, Nickname = nickname, Character = (JObject)character.DeepClone(),
-                TeamNumber = IsTeamMode ? Players.Count % 2 + 1 : Players.Count + 1,
+                TeamNumber = teamNumber != 0 ? teamNumber : IsTeamMode ? SmallestTeam() : Players.Count + 1,
                 Level = 1, Health = (float?)ability["health"] ?? 100, MaxHealth = (float?)ability["maxHealth"] ?? 100,
                 Stamina = (float?)ability["stamina"] ?? 100, MaxStamina = (float?)ability["maxStamina"] ?? 100,
                 Offence = (float?)ability["offence"] ?? 0, Defence = (float?)ability["defence"] ?? 0,
@@ -66,6 +66,12 @@ namespace GameServer
                 player.Character["activeCharacterSkinType"] = classRow?["defaultSkinCode"];
             Players.Add(player);
             return player;
+        }
+
+        // In a team mode, the team (of two) with the fewest players, the first if they are even.
+        public int SmallestTeam()
+        {
+            return Players.Count(x => x.TeamNumber == 1) <= Players.Count(x => x.TeamNumber == 2) ? 1 : 2;
         }
 
         // How the players stand once one is out: those still alive count from the top.

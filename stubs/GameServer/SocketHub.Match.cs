@@ -14,6 +14,9 @@ namespace GameServer
         // then seats AI players in the empty seats.
         public const int MATCH_SIZE = 4;
         public const int QUEUE_PINGS = 2;
+        // A team room holds up to a team; a team match seats two teams.
+        public const int TEAM_SIZE = 3;
+        public const int TEAM_MATCH_SIZE = 2 * TEAM_SIZE;
         public const int ROOM_SIZE = 10;
 
         // The client's MatchingError numbers the answers use.
@@ -21,9 +24,11 @@ namespace GameServer
         // The client's DeadReasonResult.Type of a player who gave up.
         public const int GIVE_UP = 8;
 
+        // One who waits in the queue: a player alone, or a team room's host with its party.
         private class Waiter
         {
             public SocketSession Session;
+            public List<SocketSession> Party;
             public int PlayMode;
             public int Difficulty;
             public int Pings;
@@ -31,6 +36,7 @@ namespace GameServer
 
         private readonly List<Waiter> _queue = new List<Waiter>();
         private readonly Dictionary<string, MatchState> _matches = new Dictionary<string, MatchState>();
+        private readonly Dictionary<string, List<SocketSession>> _teamRooms = new Dictionary<string, List<SocketSession>>();   // in the order they came: the first is the host
         private readonly Dictionary<string, List<string>> _banned = new Dictionary<string, List<string>>();
         private int _lastRoom = 100000;
 
@@ -45,12 +51,12 @@ namespace GameServer
             OnMatching("EnterMatching", EnterMatching);
             OnMatching("ExitMatching", (s, p) =>
             {
-                _queue.RemoveAll(x => x.Session == s);
+                LeaveQueue(s, s);
                 return Reply(new JObject());
             });
             OnMatching("Ping", (s, p) =>
             {
-                foreach (Waiter waiter in _queue.Where(x => x.Session == s))
+                foreach (Waiter waiter in _queue.Where(x => x.Party.Contains(s)))
                     waiter.Pings++;
                 FormMatches(s);
                 return Reply(new JObject());
@@ -163,11 +169,11 @@ namespace GameServer
         {
             JToken matching = param["matchingParam"];
             session.Account = _server.Api.Find((long?)matching?["userNum"] ?? 0);
-            if (session.Account == null || _queue.Any(x => x.Session == session))
+            if (session.Account == null || _queue.Any(x => x.Party.Contains(session)))
                 return Refuse(UNSUPPORTED, "not a player to queue");
             _queue.Add(new Waiter
             {
-                Session = session, PlayMode = (int?)matching["playMode"] ?? MatchState.NORMAL, Difficulty = (int?)matching["difficulty"] ?? 0,
+                Session = session, Party = new List<SocketSession> { session }, PlayMode = (int?)matching["playMode"] ?? MatchState.NORMAL, Difficulty = (int?)matching["difficulty"] ?? 0,
             });
             FormMatches(session);
             return Reply(new JObject());
@@ -179,18 +185,26 @@ namespace GameServer
             foreach (var group in _queue.GroupBy(x => new { x.PlayMode, x.Difficulty }).ToList())
             {
                 List<Waiter> waiting = group.ToList();
-                if (waiting.Count < MATCH_SIZE && waiting[0].Pings < QUEUE_PINGS)
+                int size = group.Key.PlayMode == MatchState.TEAM ? TEAM_MATCH_SIZE : MATCH_SIZE;
+                if (waiting.Sum(x => x.Party.Count) < size && waiting[0].Pings < QUEUE_PINGS)
                     continue;
                 MatchState match = NewMatch(group.Key.PlayMode, true);
-                foreach (Waiter waiter in waiting.Take(MATCH_SIZE))
+                var taken = new List<Waiter>();
+                foreach (Waiter waiter in waiting.Where(x => match.Players.Count + x.Party.Count <= size))
                 {
                     _queue.Remove(waiter);
-                    SeatAccount(match, waiter.Session.Account);
+                    taken.Add(waiter);
+                    int team = match.IsTeamMode ? match.SmallestTeam() : 0;
+                    foreach (SocketSession member in waiter.Party)
+                        SeatAccount(match, member.Account, team);
                 }
-                while (match.Players.Count < MATCH_SIZE)
+                while (match.Players.Count < size)
                     SeatAI(match);
-                foreach (Waiter waiter in waiting.Take(MATCH_SIZE))
-                    Tell(waiter.Session, requester, "MatchingComplete", new JObject { ["roomKey"] = match.RoomKey, ["host"] = _server.SocketUrl(SocketKind.Battle) });
+                foreach (SocketSession member in taken.SelectMany(x => x.Party))
+                {
+                    Tell(member, requester, "MatchingComplete", new JObject { ["roomKey"] = match.RoomKey, ["host"] = _server.SocketUrl(SocketKind.Battle) });
+                    member.RoomKey = null;
+                }
             }
         }
 
@@ -201,9 +215,13 @@ namespace GameServer
             string roomKey = (string)param["roomKey"];
             if (roomKey != null && Banned(roomKey).Contains(session.Account?.nickname))
                 return Refuse(CANNOT_JOIN_BAN_USER, "banned from the room");
-            if (roomKey != null && TeamRoom(roomKey).Count >= 3)
+            if (roomKey != null && TeamRoom(roomKey).Count >= TEAM_SIZE)
                 return Refuse(NO_MORE_JOIN_ROOM, "the room is full");
             session.RoomKey = roomKey ?? (++_lastRoom).ToString();
+            if (!_teamRooms.TryGetValue(session.RoomKey, out List<SocketSession> members))
+                _teamRooms[session.RoomKey] = members = new List<SocketSession>();
+            members.Remove(session);
+            members.Add(session);
             NotifyTeamRoom(session.RoomKey, session);
             return Reply(new JObject());
         }
@@ -211,25 +229,33 @@ namespace GameServer
         private JObject StartTeamMatching(SocketSession session, JToken param)
         {
             List<SocketSession> room = TeamRoom(session.RoomKey);
-            if (room.FirstOrDefault() != session)
+            if (room.FirstOrDefault() != session || _queue.Any(x => x.Party.Contains(session)))
                 return Refuse(UNSUPPORTED, "only the host starts");
-            MatchState match = NewMatch(MatchState.TEAM, true);
+            // The party waits in the team queue together; its room stays for its chat until the match is made.
+            _queue.Add(new Waiter { Session = session, Party = room, PlayMode = MatchState.TEAM, Difficulty = (int?)param["difficulty"] ?? 0 });
             foreach (SocketSession member in room)
-                SeatAccount(match, member.Account);
-            while (match.Players.Count < MATCH_SIZE)
-                SeatAI(match);
-            foreach (SocketSession member in room)
-            {
                 Tell(member, session, "MatchingStart", null);
-                Tell(member, session, "MatchingComplete", new JObject { ["roomKey"] = match.RoomKey, ["host"] = _server.SocketUrl(SocketKind.Battle) });
-                member.RoomKey = null;
-            }
+            FormMatches(session);
             return Reply(new JObject());
+        }
+
+        // A player leaves the queue; a party waiting with it stops waiting, and its others are told who broke it off.
+        private void LeaveQueue(SocketSession session, SocketSession requester)
+        {
+            foreach (Waiter waiter in _queue.Where(x => x.Party.Contains(session)).ToList())
+            {
+                _queue.Remove(waiter);
+                foreach (SocketSession member in waiter.Party.Where(x => x != session))
+                    Tell(member, requester, "MatchingBreak", new JObject { ["nickname"] = session.Account?.nickname, ["matchingStart"] = true });
+            }
         }
 
         private List<SocketSession> TeamRoom(string roomKey)
         {
-            return roomKey == null ? new List<SocketSession>() : Sessions(x => x.Kind == SocketKind.Matching && x.RoomKey == roomKey);
+            if (roomKey == null || !_teamRooms.TryGetValue(roomKey, out List<SocketSession> members))
+                return new List<SocketSession>();
+            members.RemoveAll(x => x.RoomKey != roomKey);
+            return members.ToList();
         }
 
         private void NotifyTeamRoom(string roomKey, SocketSession requester)
@@ -237,7 +263,7 @@ namespace GameServer
             List<SocketSession> room = TeamRoom(roomKey);
             var users = new JArray(room.Select((x, i) => new JObject
             {
-                ["userNum"] = x.Account?.userNum, ["nickname"] = x.Account?.nickname, ["isHost"] = i == 0
+                ["userNum"] = x.Account?.userNum, ["nickname"] = x.Account?.nickname, ["rankPoint"] = x.Account?.leaguePoint, ["isHost"] = i == 0
             }));
             foreach (SocketSession member in room)
                 Tell(member, requester, "MatchingWaiting", new JObject { ["roomKey"] = roomKey, ["matchingUserList"] = users });
@@ -257,10 +283,10 @@ namespace GameServer
             return match;
         }
 
-        private MatchPlayer SeatAccount(MatchState match, Account account)
+        private MatchPlayer SeatAccount(MatchState match, Account account, int teamNumber = 0)
         {
             JToken character = account.ActiveCharacter();
-            MatchPlayer player = match.Seat(account, character, _server.Api.CharacterRow((int)character["characterClass"]), account.userNum, account.nickname);
+            MatchPlayer player = match.Seat(account, character, _server.Api.CharacterRow((int)character["characterClass"]), account.userNum, account.nickname, teamNumber);
             player.PotentialSkillId = account.activatedPotentialSkillId;
             _server.Api.StartKit(match, player);
             player.Boosters = account.battleGoods.Where(x => (string)x["goodsType"] == "BOOSTER").Select(x => (string)x["subType"]).ToList();
@@ -405,7 +431,7 @@ namespace GameServer
         // A socket that closes leaves the queue and the team room it was in.
         private void Closed(SocketSession session)
         {
-            _queue.RemoveAll(x => x.Session == session);
+            LeaveQueue(session, null);
             if (session.Kind == SocketKind.Matching && session.RoomKey != null)
             {
                 string roomKey = session.RoomKey;

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using GameServer;
+using Newtonsoft.Json.Linq;
+
+// Another player, on a device of its own: an account on the server stand-in, and the matching socket it speaks on
+// as the game's client does (requests with an id, method and param; the server's answers and notifications heard).
+public sealed class OtherPlayer : IDisposable
+{
+	readonly ClientWebSocket _socket = new ClientWebSocket();
+	readonly List<JObject> _heard = new List<JObject>();
+	int _lastId;
+
+	public readonly Account Account;
+
+	public OtherPlayer(string nickname)
+	{
+		Account = Play.Server.SignUp(0, "other-" + nickname);
+		Account.nickname = nickname;
+		_socket.ConnectAsync(new Uri(GameServerHost.Current.SocketUrl(SocketKind.Matching)), CancellationToken.None).Wait();
+		Task.Run(Listen);
+	}
+
+	// Joins the team room with this code, as a friend who was given it.
+	public void JoinTeamRoom(string roomKey)
+	{
+		Send("PrepareMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = 15 }, ["roomKey"] = roomKey });
+	}
+
+	public void Say(string message)
+	{
+		Send("chat", new JObject { ["message"] = message, ["chatType"] = 0, ["chatSubType"] = 0 });
+	}
+
+	public void Send(string method, JObject param)
+	{
+		string text = new JObject { ["id"] = Interlocked.Increment(ref _lastId), ["method"] = method, ["param"] = param }.ToString();
+		_socket.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+	}
+
+	// Whether a notification of this method came whose param passes the check.
+	public bool Heard(string method, Func<JToken, bool> check)
+	{
+		lock (_heard)
+			return _heard.Any(x => (string)x["method"] == method && (int?)x["id"] == 0 && check(x["param"]));
+	}
+
+	async Task Listen()
+	{
+		var buffer = new byte[65536];
+		try
+		{
+			while (_socket.State == WebSocketState.Open)
+			{
+				var text = new StringBuilder();
+				WebSocketReceiveResult received;
+				do
+				{
+					received = await _socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+					text.Append(Encoding.UTF8.GetString(buffer, 0, received.Count));
+				} while (!received.EndOfMessage);
+				if (received.MessageType == WebSocketMessageType.Close)
+					return;
+				lock (_heard)
+					_heard.Add(JObject.Parse(text.ToString()));
+			}
+		}
+		catch (WebSocketException)
+		{
+		}
+	}
+
+	public void Dispose()
+	{
+		_socket.Abort();
+		_socket.Dispose();
+	}
+}
