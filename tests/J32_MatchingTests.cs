@@ -12,7 +12,7 @@ public class J32_MatchingTests
 	}
 
 	[Fact]
-	public void PrivateRoomListsTheJoinedUsersAndAnAiAndItsHostStartsTheCountdownIntoTheBattle()
+	public void PrivateRoomInvitesAFriendListsAnAiAndItsHostStartsTheCountdownIntoTheBattle()
 	{
 		using (new Play())
 		{
@@ -26,6 +26,19 @@ public class J32_MatchingTests
 			MatchState room = Play.Me.match;
 			Assert.Equal(LocalizationDB.StringFormat("방 코드 : {0}", room.RoomKey), Play.Text("UIL_GameWaiting/RoomInfo/Label_RoomCode"));
 			Assert.Equal(1, Users());
+
+			Account fox = Play.Server.SignUp(0, "fox");
+			fox.nickname = "Fox";
+			Play.Me.friends.Add(fox.userNum);
+			fox.friends.Add(Play.Me.userNum);
+			Play.Press("UIL_GameWaiting/Button_Invite/Button_Invite");
+			Play.Until(() => Play.Shown("UIL_InviteFriend_Popup/ScrollView/Grid")?.GetComponentInChildren<AcUIL_InviteFriend_Item>() != null);
+			AcUIL_InviteFriend_Item item = Play.Shown("UIL_InviteFriend_Popup/ScrollView/Grid").GetComponentInChildren<AcUIL_InviteFriend_Item>();
+			Assert.Equal("Fox", item.transform.Find("Label_Nickname").GetComponent<UILabel>().text);
+			Play.Press("UIL_InviteFriend_Popup/ScrollView/Grid/" + item.name + "/Btn_Invite");
+			Play.Until(() => fox.invites.Any(x => (string)x["requestMatchingkey"] == room.RoomKey && (string)x["senderNickname"] == "Survivor"));
+			Play.Until(() => item.transform.Find("Btn_Invite/Label").GetComponent<UILabel>().text == LocalizationDB.Dynamic("초대 완료"));
+			Play.Press("UIL_InviteFriend_Popup/Button_Close");
 
 			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
 			Play.Until(() => Users() == 2);

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -30,7 +31,26 @@ namespace GameServer
             On("POST", @"/ingame/matching/(\w+)(/(\w+))?", (p, a, b) => EnterBattle(SocketKind.Matching, a, b, p.Groups[3].Success ? p.Groups[3].Value : null));
             On("POST", @"/ingame/private/(\w+)(/(\w+))?", (p, a, b) => EnterBattle(SocketKind.Battle, a, b, p.Groups[3].Success ? p.Groups[3].Value : null));
             On("POST", "/battle/result", (p, a, b) => BattleResult(a));
+            // An invite of a friend into the room the player is in: it waits among the friend's received requests.
+            On("POST", @"/community/(\d+)/invites/(\d+)", (p, a, b) =>
+            {
+                Account friend = Find(long.Parse(p.Groups[2].Value));
+                if (friend == null || !a.friends.Contains(friend.userNum))
+                    return Error(ErrorCodes.FAILED_FIND_USER, "not a friend");
+                string roomKey = (string)b?["requestMatchingkey"];
+                if (friend.invites.Any(x => (string)x["requestMatchingkey"] == roomKey))
+                    return Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "already invited");
+                friend.invites.Add(new JObject
+                {
+                    ["index"] = Interlocked.Increment(ref _lastInvite), ["requestType"] = "GAME_INVITE", ["sendUserNum"] = a.userNum, ["recieveUserNum"] = friend.userNum,
+                    ["senderNickname"] = a.nickname, ["nickname"] = a.nickname, ["league"] = a.User()["league"], ["mode"] = b?["mode"],
+                    ["requestMatchingkey"] = roomKey, ["addDtm"] = DateTime.Now
+                });
+                return Ok(new JObject { ["userRequestList"] = new JArray() });
+            });
         }
+
+        private long _lastInvite;
 
         // A seat on a socket for the match to come: the boosters and supply boxes the player did not hold are bought
         // with gem first (supply boxes are free in the herbivore leagues), and go with it into the match.

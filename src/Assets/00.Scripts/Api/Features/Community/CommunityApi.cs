@@ -60,6 +60,18 @@ public static class CommunityApi
         return HttpRequestFactory.Put(ApiConstants.Url("/community/{0}/invites/{1}/accept", userNum, matchingKey));
     }
 
+    // Invites a friend into the room the player is in (its code and play mode): the friend finds it among its received requests.
+    public static HttpRequest InviteRoom(long userNum, long friendUserNum, string matchingKey, int mode)
+    {
+        return HttpRequestFactory.Post(ApiConstants.Url("/community/{0}/invites/{1}", userNum, friendUserNum), new InviteRoomParam { requestMatchingkey = matchingKey, mode = mode });
+    }
+
+    public class InviteRoomParam
+    {
+        public string requestMatchingkey;
+        public int mode;
+    }
+
     public static HttpRequest RejectRoom(long userNum, string matchingKey)
     {
         return HttpRequestFactory.Put(ApiConstants.Url("/community/{0}/invites/{1}/reject", userNum, matchingKey));
