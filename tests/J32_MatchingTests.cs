@@ -12,7 +12,7 @@ public class J32_MatchingTests
 	}
 
 	[Fact]
-	public void PrivateRoomInvitesAFriendListsAnAiAndItsHostStartsTheCountdownIntoTheBattle()
+	public void PrivateRoomInvitesAFriendAndAnAiBansTheAiAndItsHostStartsTheCountdownIntoTheBattle()
 	{
 		using (new Play())
 		{
@@ -43,6 +43,13 @@ public class J32_MatchingTests
 			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
 			Play.Until(() => Users() == 2);
 			Assert.Equal(2, room.Players.Count);
+			Play.Wait(1);   // the stamp of its joining, after which it may be pressed
+			Play.Press("UIL_GameWaiting/Part_Normal/Grid_User/UIL_GameWaiting_Item", "AI_1");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Users() == 1);
+			Assert.Single(room.Players);
+			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+			Play.Until(() => Users() == 2);
 			Play.Press("UIL_GameWaiting/UIL_Chat/Button_Chat");
 			Play.Type("UIL_GameWaiting/UIL_Chat/Label_Input", "ready?");
 			Play.Shown<UIInput>("UIL_GameWaiting/UIL_Chat/Label_Input").Submit();
