@@ -10,7 +10,7 @@ namespace Host
 		static readonly string[] Ingame =
 		{
 			"UI%20Root:UIRoot", "UI%20Root/Camera:Camera,UICamera",
-			"UI%20Root/Camera/InventoryRotate<InventoryRotate", "UI%20Root/Camera/BloodEffect<BloodEffect", "UI%20Root/Camera/Basic<Basic",
+			"UI%20Root/Camera/BloodEffect<BloodEffect", "UI%20Root/Camera/Basic<Basic",
 			"UI%20Root/Camera/PopUp!<PopUp", "UI%20Root/Camera/CastingUI<CastingUI", "UI%20Root/Camera/EffectManager<EffectManager",
 			"UI%20Root/Camera/MainCollider<MainCollider", "UI%20Root/Camera/IngameRoot/HackObject<HackObject",
 			"UI%20Root/Camera/Ingame_ItemPopup<Ingame_ItemPopup", "UI%20Root/Camera/Ingame_CharInfo<Ingame_CharInfo", "UI%20Root/Camera/Ingame_MakeItem<Ingame_MakeItem",
@@ -18,7 +18,7 @@ namespace Host
 			"UI%20Root/Camera/Ingame_MiniMap.desc=UI%20Root/Camera/MiniMapDesc", "UI%20Root/Camera/MoveMapEffect<MoveMapEffect",
 			"UI%20Root/Camera/BackGroundMap<BackGroundMap", "UI%20Root/Camera/SearchManager<SearchManager", "UI%20Root/Camera/Ingame_Choices!<Ingame_Choices",
 			"UI%20Root/Camera/Ingame_Corpse<Ingame_Corpse", "UI%20Root/Camera/Ingame_Rest<Ingame_Rest", "UI%20Root/Camera/Ingame_RememberBox<Ingame_RememberBox",
-			"UI%20Root/Camera/Ingame_Chat!<Ingame_Chat", "UI%20Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI%20Root/Camera/FieldSkillPanel<FieldSkillPanel",
+			"UI%20Root/Camera/Ingame_Chat<Ingame_Chat", "UI%20Root/Camera/Ingame_AliveList<Ingame_AliveList", "UI%20Root/Camera/FieldSkillPanel<FieldSkillPanel",
 			"UI%20Root/Camera/DamageEffect<DamageEffect", "UI%20Root/Camera/Ingame_EnemyInfo<Ingame_EnemyInfo", "UI%20Root/Camera/BattleCharacter<BattleCharacter",
 			"UI%20Root/Camera/PanelStatusIcon<PanelStatusIcon", "UI%20Root/Camera/Emoji<Emoji", "UI%20Root/Camera/EventEffect<EventEffect",
 			"UI%20Root/Camera/PanelTeamStatus<PanelTeamStatus", "UI%20Root/Camera/PanelAllTeamPlayers<PanelAllTeamPlayers",
@@ -26,7 +26,7 @@ namespace Host
 			"UI%20Root/Camera/GameOverEffect<GameOverEffect", "UI%20Root/Camera/GameWinEffect<GameWinEffect",
 			"UI%20Root/Camera/Ingame_Result<Ingame_Result", "UI%20Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI%20Root/Camera/Share<Share",
 			"UI%20Root/Camera/RankUpEffect<RankUpEffect", "UI%20Root/Camera/RankDownEffect<RankDownEffect", "UI%20Root/Camera/IngameLoading!<IngameLoading",
-			"UI%20Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI%20Root/Camera/BackKeyControl:BackKeyControl", "UI%20Root/Camera/Ingame_Door<Ingame_Door", "UI%20Root/Camera/IntroEffect<IntroEffect",
+			"UI%20Root/Camera/Ingame_Cursor<Ingame_Cursor", "UI%20Root/Camera/BackKeyControl:BackKeyControl", "UI%20Root/Camera/Ingame_Door<Ingame_Door", "UI%20Root/Camera/ScenarioManager<ScenarioManager", "UI%20Root/Camera/IntroEffect<IntroEffect",
 			"IngameProgress:IngameProgress", "BattleSceneObject:AcBattleSceneObject",
 		};
 
@@ -84,11 +84,10 @@ namespace Host
 				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last() };
 		}
 
-		static readonly int[] MapFields = { 1, 14, 26, 24 };
+		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
 
 		static readonly Dictionary<string, string[]> BattlePrefabs = new Dictionary<string, string[]>
 		{
-			{ "InventoryRotate", new[] { ":InventoryRotate,BoxCollider2D", "InvenScroll" } },
 			{ "BloodEffect", new[] { ":BloodEffect,UIPanel", "Blood:UIWidget" } },
 			{ "Basic", new[] { ":Ingame_Basic,UIPanel", "InfoCommand:UIWidget", "InfoCommand/LeftTime/Label_Time InfoCommand/LeftTime/Label_Place InfoCommand/Buttons/Btn_Alive/label:UILabel",
 				"InfoCommand/LeftTime/SrirenIcon:UISprite", "InfoCommand/Buttons/Btn_Chat InfoCommand/Buttons/Btn_Alive InfoCommand/Buttons/Emoji/Btn_Emoji InfoCommand/Btn_Team InfoCommand/Btn_Navi:UISprite,ArchTweenButton",
@@ -109,14 +108,14 @@ namespace Host
 				".moveButtonCoolDown=FieldCommand/Button_01/MoveCoolDown",
 				"CombatCommand:UIWidget,TweenAlpha", Rows("CombatCommand/Button_0{0}", 1, 3) + ":UISprite,ArchTweenButton,BoxCollider2D",
 				"CombatCommand/Button_01/Label_Atk CombatCommand/Button_02/Label_Atk CombatCommand/Button_03/Label_RunAway:UILabel", Rows("CombatCommand/Button_0{0}/Spr_Icon", 1, 3) + ":UISprite",
-				"Inventory:UIWidget,TweenAlpha", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}/Tx_Icon", 1, 6) + ":UITexture",
+				"Inventory:UIWidget,TweenAlpha,InventoryRotate,BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}/Tx_Icon", 1, 6) + ":UITexture",
 				Rows("Inventory/InvenScroll/Inven_0{0}/Label_Name", 1, 6) + " " + Rows("Inventory/InvenScroll/Inven_0{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("Inventory/InvenScroll/Inven_0{0}/BrokenMark", 1, 6) + " " + Rows("Inventory/InvenSlots/Inven_0{0}/Spr_InvenFull", 1, 6),
 				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture" }
-				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer"))
+				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer", "SkinRenderer,BoxCollider2D"))
 				.Concat(SkillButton("FieldCommand/Skill")).Concat(SkillButton("FieldCommand/Potential")).Concat(SkillButton("CombatCommand/Skill")).Concat(new[] {
-				"SearchCollider:UIButton", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
-				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
+				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
+				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Potential/PotentialBtn:UISprite", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
 				"CombatCommand/Button_01.onClick=#OnClickAttack1", "CombatCommand/Button_02:UIButtonMessage", "CombatCommand/Button_02.target=", "CombatCommand/Button_02.functionName=OnClickAttack2",
 				"CombatCommand/Button_03.onClick=#OnClickRunAway", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":UIButtonMessage" }
 				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Inventory/InvenScroll/Inven_0" + i + ".target=", "Inventory/InvenScroll/Inven_0" + i + ".functionName=OnClickHaveItem" }))).ToArray() },
@@ -142,11 +141,12 @@ namespace Host
 				"Reconnect!:IngameReconnectUIControl", "Reconnect/Label_Time:UILabel", "Reconnect.progressTimeLabel=Reconnect/Label_Time", "WifiQuality!",
 				".ingameReconnectUIControl=Reconnect", ".ingameWifiQualityCheck=WifiQuality", ".panelSkillCasting=PanelSkillCasting", ".panelReviveGage=PanelReviveGage",
 				".panelHacking=PanelHacking", ".panelTooltip=PanelTooltip" } },
-			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
+			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", ".mAlpha=0", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
 				"ItemFrameBasic/Tx_ItemIcon:UITexture", "VeteranAlertPopup:Item_VeteranAlertPopup", "VeteranAlertPopup/TopLabel VeteranAlertPopup/BottomLabel:UILabel", "VeteranAlertPopup/Alert_BG_Panel/Alert_BG",
 				"ItemFrameBasic/Btn_SkillInfo:UISprite", "ItemFrameBasic/Label_SkillDesc:ItempopupSkillTooptip", "ItemFrameBasic/Label_SkillDesc/Background ItemFrameBasic/Label_SkillDesc/Dummy:UISprite",
 				"ItemFrameBasic/Label_SkillDesc/Area_12:UIWidget", "ItemFrameBasic/Label_SkillDesc/Area_12/Name ItemFrameBasic/Label_SkillDesc/Area_12/Condition ItemFrameBasic/Label_SkillDesc/Desc ItemFrameBasic/Label_SkillDesc/Desc_Affecting:UILabel",
 				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + " Btn_Close:UISprite,ArchTweenButton,BoxCollider2D", Rows("ItemFrameBasic/Btn_{0:00}/Label", 1, 4) + ":UILabel",
+				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + ":ButtonProperty",
 				"ItemFrameBasic/MakeItemList:UIPanel,UIScrollView", "ItemFrameBasic/MakeItemList/Container:UIGrid",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Icon", 0, 4) + ":UITexture", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Name", 0, 4) + " " + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Point", 0, 4) + ":UILabel",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background", 0, 4) + ":UISprite", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background/Focus", 0, 4),
@@ -160,7 +160,8 @@ namespace Host
 					f + ".ItemName=" + f + "/Info/Label_Name", f + ".ItemDesc=" + f + "/Info/Label_Desc", f + ".GetItemType=" + f + "/Info/Label_Type",
 					f + ".GetItemPoint=" + f + "/Info/Label_Point", f + ".BtnGetItem=" + f + "/Info/Btn_Get", f + ".infoObject=" + f + "/Info",
 					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=Option_0 Option_1" }))
-				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2)).ToArray() },
+				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
+				.Concat(Enumerable.Range(1, 4).Select(i => "ItemFrameBasic/Btn_0" + i).SelectMany(b => new[] { b + ".optionNumber=" + (b[b.Length - 1] - '1'), b + ".onClick=#OnClickExcute(" + b + ")" })).ToArray() },
 			{ "Ingame_CharInfo", new[] { ":Ingame_CharInfo,UIPanel", "Label_Title:UILabel",
 				string.Join(" ", new[] { "Spr_NameBox/Label_UserName", "Spr_NameBox/Label_UserLevel", "StatusInfo/Label_ValueAtk", "StatusInfo/Label_ValueDfn", "StatusInfo/Label_ValueStance",
 					"SkillInfo/Obj_Familiarity/Label_Veteran", "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect", "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect" }.Select(l => "Info/" + l)) + ":UILabel",
@@ -186,7 +187,7 @@ namespace Host
 					"CurrentItem/Btn_Target/Label_Target", "CurrentItem/loadingCapacity", "HighRank_Label", "DropInfo/Label_Drop", "DropInfo/Label_Detail", "DropInfo/Place_1/Label_Place",
 					"DropInfo/Place_1/Label_Count", "DropInfo/Place_2/Label_Place", "DropInfo/Place_2/Label_Count" }.Select(l => "MakeParent/" + l)) + ":UILabel",
 				"MakeParent/CurrentItem/AbilityIcon MakeParent/CurrentItem/Btn_Target:UISprite", "MakeParent/CurrentItem/ItemSet/Tx_Icon:UITexture", "MakeParent/CurrentItem/Btn_Make:UISprite,ArchTweenButton,BoxCollider2D",
-				"MakeParent/CurrentItem/Btn_Request", ".requestButton=MakeParent/CurrentItem/Btn_Request",
+				"MakeParent/CurrentItem/Btn_Request", ".requestButton=MakeParent/CurrentItem/Btn_Request", "MakeParent/DropInfo/Place_1/Btn_Move MakeParent/DropInfo/Place_2/Btn_Move:UISprite,BoxCollider2D",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(s => "MakeParent/MakeTree/" + s + "/Tx_Icon")) + ":UITexture",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.SelectMany(s => new[] { "Label_Name", "Label_Point" }.Select(l => "MakeParent/MakeTree/" + s + "/" + l))) + ":UILabel",
 				string.Join(" ", new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(s => "MakeParent/MakeTree/" + s + "/Spr_BG")) + ":UISprite",
@@ -197,7 +198,7 @@ namespace Host
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Tx_Icon", 1, 6) + ":UITexture", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Name", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG/focus", 1, 6) + ":UISprite", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}", 1, 6) + ":ButtonProperty" }
 				.Concat(Enumerable.Range(1, 6).Select(i => "MakeParent/HighRank/Grid/HighRankItem_" + i + ".optionNumber=" + (i - 1))).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
-			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
+			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
 				"Prefabs/Entry/IconBg", "Prefabs/Entry.desc=Prefabs/Entry/Desc", "Prefabs/Entry.icon=Prefabs/Entry/Icon", "Prefabs/Entry.iconBg=Prefabs/Entry/IconBg",
@@ -206,7 +207,7 @@ namespace Host
 				"ListPanel.materialList=ListPanel/List/Entries", "ListPanel.listObject=ListPanel/List", "ListPanel.arrow=ListPanel/Arrow",
 				"TargetList!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=TargetList", ".listPanel=ListPanel" } },
 			{ "MiniMapDesc", new[] { ":MiniMapDesc", "Label_Restriction Label_Reopen:UILabel" } },
-			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.SelectMany(f => MapField("Map/" + f))).ToArray() },
+			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.Where(f => f != 24).SelectMany(f => MapField("Map/" + f))).ToArray() },
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },
@@ -220,7 +221,7 @@ namespace Host
 			{ "Ingame_RememberBox", new[] { ":Ingame_RememberBox,UIPanel", Rows("Remember_Box_Grid/Box_0{0}/Empty", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/BrokenMark", 1, 4),
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
 				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D" } },
-			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D",
+			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D", "Label_Input.onSubmit=#SendChatMessage(Label_Input.value)",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})", 0, 19) + ":ChatLog,UISprite,TweenAlpha", Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Label", 0, 19) + " " + Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro", 0, 19) + ":UILabel",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro/Sprite", 0, 19) + ":UISprite" } },
 			{ "Ingame_AliveList", new[] { ":Ingame_AliveList,UIPanel", "ListScroll:UIPanel,UIScrollView", "ListScroll/Grid:UIGrid", "Btn_Reconnoiter:UISprite,ArchTweenButton", "Btn_Reconnoiter/Label:UILabel",
@@ -256,7 +257,8 @@ namespace Host
 				".prefabStatusIcon=Prefabs/StatusIcon" } },
 			{ "Emoji", new[] { ":Ingame_Emoji", "SelectEmoji!", "More/closeArea:UIEventTrigger", ".selectEmojiPanel=SelectEmoji", Rows("SelectEmoji/Emoji_{0:00}", 1, 4) + ":EmojiProperty,ArchTweenButton",
 				Rows("SelectEmoji/Emoji_{0:00}/Sprite", 1, 4) + ":UISprite", ".emojis=" + Rows("SelectEmoji/Emoji_{0:00}", 1, 4) }
-				.Concat(Enumerable.Range(1, 4).Select(i => string.Format("SelectEmoji/Emoji_{0:00}.sprite=SelectEmoji/Emoji_{0:00}/Sprite", i))).ToArray() },
+				.Concat(Enumerable.Range(1, 4).Select(i => string.Format("SelectEmoji/Emoji_{0:00}.sprite=SelectEmoji/Emoji_{0:00}/Sprite", i)))
+				.Concat(new[] { "Hi", "Thanks", "Sorry", "Comeon" }.Select((t, i) => string.Format("SelectEmoji/Emoji_{0:00}.type=Emoji_{1}", i + 1, t))).ToArray() },
 			{ "EventEffect", new[] { ":EventEffect,UIPanel", "EventEffect:UIWidget", "EventEffect/QueueEffectControl:DelegateQueueControl", "EventEffect/LabelBack EventEffect/SpriteBack EventEffect/SpriteBar:UISprite",
 				"EventEffect/LabelBack/Label EventEffect/Damage:UILabel", "EventEffect/SpriteMain EventEffect/SpriteCover EventEffect/SpriteCircle EventEffect/SpriteAdd:UISprite,UISpriteAnimation",
 				"EventEffect/TextureMain:UITexture", "EventEffect/Miss EventEffect/Guard" } },
@@ -304,7 +306,7 @@ namespace Host
 				"Spr_RankDown_League_Icon_Before/Spr_RankDown_League_Level_Icon Spr_RankDown_League_Icon_After/Spr_RankDown_League_Level_Icon:UISprite", "Label_RankDown_Desc:UILabel",
 				"ChangeIcon", ".transChangeIcon=ChangeIcon" } },
 			{ "IngameLoading", new[] { ":IngameLoading,UIPanel", "Spinner:UISprite,TweenAlpha", "BackShade", ".spinner=Spinner", ".backShade=BackShade" } },
-			{ "Ingame_Cursor", new[] { ":Ingame_Cursor", "CursorSprite:UISprite" } },
+			{ "Ingame_Cursor", new[] { ":Ingame_Cursor", "CursorSprite:UISprite", "CursorSprite.mColor=#FFFFFF00" } },
 			{ "Ingame_Door", new[] { ":DoorAnimationManager,Animator", "Label:UILabel" } },
 			{ "IntroEffect", new[] { ":IntroEffect,UIPanel", "Spr_Shade:UISprite" } },
 

@@ -59,11 +59,12 @@ namespace GameServer
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
                 ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
-                ["labList"] = new JArray(new JObject { ["labNum"] = a.userNum, ["labType"] = "NORMAL", ["bgSubType"] = "DEFAULT" })
+                ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
+                ["labList"] = Labs(a)
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
-            On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject()));
+            On("GET", "/miniLeague/current", (p, a, b) => Ok(new JObject { ["miniLeague"] = a.miniLeague }));
             On("DELETE", @"/users/(\d+)", (p, a, b) =>
             {
                 lock (_accounts)

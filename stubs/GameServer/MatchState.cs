@@ -109,8 +109,11 @@ namespace GameServer
         public bool RewardTaken;
         public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
-        public object Facing;              // the monster or player it fights now (null: none)
-        public object Corpse;              // the monster or player it killed last, whose items it may take
+        public readonly Dictionary<int, MatchSkill> Skills = new Dictionary<int, MatchSkill>();    // the skills used, by id
+        public readonly HashSet<string> Muted = new HashSet<string>();   // the players whose chat it does not see
+
+        // The client's AcE_WEAPON_TYPE, by number.
+        public static readonly string[] WeaponTypes = { "NONE", "PUNCH", "BLADE", "BLADE_STAB", "STAB", "BLUNT", "THROW", "BOW", "GUN" };
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
@@ -120,7 +123,8 @@ namespace GameServer
         {
             return new JObject
             {
-                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterClass"] = CharacterClass,
+                ["userNum"] = UserNum, ["userNickname"] = Nickname, ["userWatchword"] = Account?.watchword, ["userLastword"] = Account?.lastword,
+                ["characterClass"] = CharacterClass,
                 ["characterGrade"] = Character["characterGrade"], ["activeCharacterSkinType"] = Character["activeCharacterSkinType"],
                 ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["characterStance"] = Stance, ["potentialSkillId"] = PotentialSkillId,
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
@@ -131,8 +135,10 @@ namespace GameServer
                     ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
                 })),
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
-                ["skillStatusList"] = new JArray(SkillIds.Select(x => new JObject { ["skillId"] = x })),
-                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills
+                ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
+                    .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
+                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills,
+                ["muteList"] = new JArray(Muted.Select(x => new JObject { ["userName"] = x, ["mute"] = true }))
             };
         }
 
@@ -148,11 +154,6 @@ namespace GameServer
                 ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
             };
         }
-
-        // The client's AcE_WEAPON_TYPE names, in their order (its number).
-        private static readonly string[] WeaponTypes = { "NONE", "PUNCH", "BLADE", "BLADE_STAB", "STAB", "BLUNT", "THROW", "BOW", "GUN" };
-
-        public int WeaponTypeNumber { get { return Math.Max(0, Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH")); } }
 
         public JObject Equipments()
         {
@@ -176,8 +177,9 @@ namespace GameServer
                 ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
-                ["characterKillCount"] = Kills, ["Dead"] = Dead, ["weaponType"] = WeaponTypeNumber, ["veteranGrade"] = "E_PLUS",
-                ["equipments"] = Equipments(), ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds)
+                ["characterKillCount"] = Kills, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
+                ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH")),
+                ["equipments"] = Equipments()
             };
         }
     }

@@ -291,6 +291,7 @@ namespace GameServer
             _server.Api.StartKit(match, player);
             player.Boosters = account.battleGoods.Where(x => (string)x["goodsType"] == "BOOSTER").Select(x => (string)x["subType"]).ToList();
             player.SupplyBoxes = account.battleGoods.Where(x => (string)x["goodsType"] == "SUPPLY_BOX").Select(x => (string)x["subType"]).ToList();
+            player.PerkIds = account.battlePerks;
             account.battleGoods = new List<JToken>();
             player.FieldType = StartField(match);
             account.match = match;

@@ -35,7 +35,10 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
 
     protected override void _Awake()
     {
-        SetOption(Options.ALL & ~Options.KEEP_MINIMIZE);
+        // A closable window that blocks the back event: were it static (opened with the HUD at the start), the main
+        // collider could close no panel and the key state would stay CHAT. It keeps the logs from the start, closed
+        // until the HUD's chat button opens it.
+        SetOption(Options.ALL & ~Options.KEEP_MINIMIZE & ~Options.Static);
 
         chatPrefab = AcSingleton<AcResourceManager>.Instance.LoadPrefab("ChatLog");
         scrollView = transform.Find("Panel_Chat").GetComponent<UIScrollView>();
@@ -62,6 +65,8 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
 
         Ingame.inst.eventManager.OnActionLog += MakeChatLog;
         Ingame.inst.eventManager.OnSendNotiMsg += ReceiveNoticeMessage;
+
+        gameObject.SetActive(false);
     }
 
     protected override void OnInit()
@@ -232,7 +237,7 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
             text = ZString.Format("[ff0000]{0}[-]", _Chat);
             Ingame.inst.eventManager.MakeActionLog(AllLogType.LOG, text, null);
         }
-        else if (_Type == ChatType.Public)
+        else if (_Type == ChatType.Public && _SubType != 0)
         {
             string strName = "";
 
