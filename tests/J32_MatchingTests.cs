@@ -12,7 +12,7 @@ public class J32_MatchingTests
 	}
 
 	[Fact]
-	public void PrivateRoomListsTheJoinedUsersAndAnAiAndItsHostStartsTheCountdownIntoTheBattle()
+	public void PrivateRoomInvitesAFriendAndAnAiBansTheAiAndItsHostStartsTheCountdownIntoTheBattle()
 	{
 		using (new Play())
 		{
@@ -27,9 +27,29 @@ public class J32_MatchingTests
 			Assert.Equal(LocalizationDB.StringFormat("방 코드 : {0}", room.RoomKey), Play.Text("UIL_GameWaiting/RoomInfo/Label_RoomCode"));
 			Assert.Equal(1, Users());
 
+			Account fox = Play.Server.SignUp(0, "fox");
+			fox.nickname = "Fox";
+			Play.Me.friends.Add(fox.userNum);
+			fox.friends.Add(Play.Me.userNum);
+			Play.Press("UIL_GameWaiting/Button_Invite/Button_Invite");
+			Play.Until(() => Play.Shown("UIL_InviteFriend_Popup/ScrollView/Grid")?.GetComponentInChildren<AcUIL_InviteFriend_Item>() != null);
+			AcUIL_InviteFriend_Item item = Play.Shown("UIL_InviteFriend_Popup/ScrollView/Grid").GetComponentInChildren<AcUIL_InviteFriend_Item>();
+			Assert.Equal("Fox", item.transform.Find("Label_Nickname").GetComponent<UILabel>().text);
+			Play.Press("UIL_InviteFriend_Popup/ScrollView/Grid/" + item.name + "/Btn_Invite");
+			Play.Until(() => fox.invites.Any(x => (string)x["requestMatchingkey"] == room.RoomKey && (string)x["senderNickname"] == "Survivor"));
+			Play.Until(() => item.transform.Find("Btn_Invite/Label").GetComponent<UILabel>().text == LocalizationDB.Dynamic("초대 완료"));
+			Play.Press("UIL_InviteFriend_Popup/Button_Close");
+
 			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
 			Play.Until(() => Users() == 2);
 			Assert.Equal(2, room.Players.Count);
+			Play.Wait(1);   // the stamp of its joining, after which it may be pressed
+			Play.Press("UIL_GameWaiting/Part_Normal/Grid_User/UIL_GameWaiting_Item", "AI_1");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Users() == 1);
+			Assert.Single(room.Players);
+			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+			Play.Until(() => Users() == 2);
 			Play.Press("UIL_GameWaiting/UIL_Chat/Button_Chat");
 			Play.Type("UIL_GameWaiting/UIL_Chat/Label_Input", "ready?");
 			Play.Shown<UIInput>("UIL_GameWaiting/UIL_Chat/Label_Input").Submit();
