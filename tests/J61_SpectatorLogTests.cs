@@ -21,6 +21,7 @@ public class J61_SpectatorLogTests
 			MatchState match = Play.Me.match;
 			MatchPlayer killer = match.Players.Single(x => !x.Dead), killed = match.Players.Single(x => x.Dead);
 			Assert.Equal(1, killer.Kills);
+			Assert.Equal("1/2", Play.Text("SpectateCommonUI/Label_Alive"));
 			Assert.Equal(Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_005", killer.Nickname, killed.Nickname)), Play.Text(Rows + "000000/MessageTable/Label_Message"));
 			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), Play.Text(Rows + "000001/MessageTable/Label_Message"));
 			Assert.Equal(new[] { "CharEvent_" + killer.Character["activeCharacterSkinType"], "Ingame_Kill_Icon", "CharEvent_" + killed.Character["activeCharacterSkinType"] },

@@ -81,6 +81,14 @@ public sealed class Play : IDisposable
 		Press(go);
 	}
 
+	// The player presses the button under the one (among those shown at the path) that shows this text.
+	public static void Press(string path, string showing, string button)
+	{
+		GameObject go = All(path).FirstOrDefault(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == showing));
+		Assert.True(go != null, path + " showing " + showing + " is not shown");
+		Press(go.transform.Find(button).gameObject);
+	}
+
 	static void Press(GameObject go)
 	{
 		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
@@ -117,6 +125,15 @@ public sealed class Play : IDisposable
 		go.SendMessage("OnPress", true);
 		Wait(seconds);
 		go.SendMessage("OnPress", false);
+		EngineLoop.Step();
+	}
+
+	// The player presses a key and lets it go a frame later.
+	public static void Key(KeyCode key)
+	{
+		Host.Keyboard.Press(key);
+		EngineLoop.Step();
+		Host.Keyboard.Release(key);
 		EngineLoop.Step();
 	}
 

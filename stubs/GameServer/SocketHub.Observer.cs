@@ -131,8 +131,7 @@ namespace GameServer
             }));
         }
 
-        // What changed in the match since the observer was last shown it: a move, new numbers, a death (by the one whose
-        // kill it is, else for its own reason).
+        // What changed in the match since the observer was last shown it: a move, new numbers, a death with its reason.
         private void Follow(MatchState match, Observation seen)
         {
             foreach (MatchPlayer player in match.Players)
@@ -147,17 +146,7 @@ namespace GameServer
                 if (!JToken.DeepEquals(before["cha"], now["cha"]) || !JToken.DeepEquals(before["ivn"], now["ivn"]) || !JToken.DeepEquals(before["eqp"], now["eqp"]))
                     Record(seen, "UPDATE_STATUS", player, x => x["updateInfoSet"] = Numbers(player, now));
                 if (!(bool)before["ded"] && player.Dead)
-                {
-                    MatchPlayer killer = match.Players.FirstOrDefault(x => x.Corpse == player);
-                    Record(seen, "KILL_CHARACTER", killer ?? player, x =>
-                    {
-                        x["fieldType"] = player.FieldType;
-                        if (killer != null)
-                            x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = player.UserNum });
-                        else
-                            x["Param1"] = player.DeadReason;
-                    });
-                }
+                    Record(seen, "KILL_CHARACTER", player, x => { x["fieldType"] = player.FieldType; x["Param1"] = player.DeadReason; });
             }
         }
 
@@ -225,7 +214,11 @@ namespace GameServer
                 if ((string)blow["frt"] != "DEAD")
                     continue;
                 side[0].Kills++;
-                side[0].Corpse = side[1];
+                Record(seen, "KILL_CHARACTER", side[0], x =>
+                {
+                    x["fieldType"] = side[0].FieldType;
+                    x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = side[1].UserNum });
+                });
                 Kill(match, side[1], side[0], null);
                 return;
             }
