@@ -1,28 +1,33 @@
 using GameServer;
+using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J35_BattleSessionTests
 {
 	[Fact]
-	public void NormalMatchFromTheLobbyLoadsTheBattleWhoseReadyStartsTheMatch()
+	public void ARunningMatchIsRejoinedFromGameReadyAndALostConnectionComesBack()
 	{
-		using (new Play())
+		MatchState running = null;
+		using (new Play("Survivor", account => running = GameServerHost.Current.Sockets.RunningMatch(account)))
 		{
+			// The device went away in a match: choosing a mode, the server says it still runs, and the player goes back in.
 			Play.Press("UIL_Lobby/Btn_GameReady");
 			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
-			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 20 * Play.Second);
-
-			Assert.True(match.Player(Play.Me.userNum).Ready);
-			Assert.Equal(SocketHub.MATCH_SIZE, match.Players.Count);
+			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("진행중인 게임으로 재접속합니다."));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 20 * Play.Second);
+			Play.Until(() => Play.Shown("IntroEffect/Spr_Shade") == null && AcSingleton<AcGameManager>.Instance.p_modeStatus == AcE_GAME_MODE.PLAYING, 20 * Play.Second);
 			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
-			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/StaminaObject/Label_Point"));
-			Assert.Contains(LocalizationDB.Dynamic("Item/Name/301"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
-			Assert.Null(Play.Shown("Basic/Inventory/InvenSlots/Inven_02/Spr_InvenFull"));
+
+			// The connection breaks: the reconnect UI counts while the socket comes back and rejoins the room.
+			GameServerHost.Current.Sockets.Drop(Play.Me.userNum);
+			Play.Until(() => Play.Shown("HackObject/Reconnect") != null);
+			Play.Wait(0.2f);
+			Assert.InRange(int.Parse(Play.Text("HackObject/Reconnect/Label_Time")), IngameClient.RECONNECT_SECONDS - 3, IngameClient.RECONNECT_SECONDS);
+			Play.Until(() => Play.Shown("HackObject/Reconnect") == null && !Ingame_Socket.Instance.isReconnecting());
+			GameServerHost.Push("restrictField", new JObject { ["fieldRestrictRemainSec"] = 100, ["restrictionFieldStep"] = 1, ["restrictedFieldTypes"] = new JArray() });
+			Play.Until(() => Play.Text("Basic/InfoCommand/LeftTime/Label_Time") == "1:39" || Play.Text("Basic/InfoCommand/LeftTime/Label_Time") == "1:40");
 		}
 	}
 }

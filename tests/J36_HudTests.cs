@@ -6,12 +6,18 @@ using Xunit;
 public class J36_HudTests
 {
 	[Fact]
-	public void HudShowsTheCharacterAndItsButtonsOpenPanelsTheMainColliderCloses()
+	public void TheMatchReachedFromTheLobbyShowsTheCharacterOnTheHudWhoseButtonsOpenPanelsTheMainColliderCloses()
 	{
 		using (new Play())
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
+			Assert.True(me.Ready);
+			Assert.Equal(SocketHub.MATCH_SIZE, match.Players.Count);
+			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
+			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/StaminaObject/Label_Point"));
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/301"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
+			Assert.Null(Play.Shown("Basic/Inventory/InvenSlots/Inven_02/Spr_InvenFull"));
 			Assert.Equal("1", Play.Text("Basic/CharacterStatus/Container/LevelObject/Label_Level"));
 			Assert.Equal(((int)me.Offence).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));
 			Assert.Equal(((int)me.Defence).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_DfnPoint"));

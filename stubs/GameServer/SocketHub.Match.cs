@@ -40,6 +40,28 @@ namespace GameServer
         private readonly Dictionary<string, List<string>> _banned = new Dictionary<string, List<string>>();
         private int _lastRoom = 100000;
 
+        // A match the player was playing when its device went away (a test's call): seated in a queued match of the
+        // mode with AI players, started and running, waiting for the player to come back.
+        public MatchState RunningMatch(Account account, int playMode = MatchState.NORMAL)
+        {
+            lock (_gate)
+            {
+                MatchState match = NewMatch(playMode, true);
+                SeatAccount(match, account).Ready = true;
+                while (match.Players.Count < MATCH_SIZE)
+                    SeatAI(match);
+                match.Started = match.Playing = true;
+                return match;
+            }
+        }
+
+        // The player's battle connection breaks (a test's call), as a network that goes away: the match goes on without it.
+        public void Drop(long userNum)
+        {
+            foreach (SocketSession session in Sessions(x => x.Kind == SocketKind.Battle && x.Player?.UserNum == userNum))
+                session.Close();
+        }
+
         public MatchState FindMatch(string roomKey)
         {
             lock (_gate)

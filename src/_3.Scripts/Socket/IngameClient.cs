@@ -14,12 +14,16 @@ public class IngameClient : MonoBehaviour
     public delegate void Response<T>(IngameRequest req, T result = null) where T : class;
 
     private const float CONNECT_TIMEOUT = 5f;
+    // A socket lost in a running match is tried again every few seconds, for as long as the reconnect UI counts.
+    private const float RECONNECT_INTERVAL = 3f;
+    public const int RECONNECT_SECONDS = 60;
     private static readonly HashSet<string> QUEUED_NOTIFICATIONS = new HashSet<string> { "Fight", "AlarmEncounterEnemy", "EnemyDetection", "EnemyMoved", "TrapBomb", "Dead", "Win" };
     private static long _lastRequestId;
 
     private readonly Queue<WebSocketMessage> _notifications = new Queue<WebSocketMessage>();
     private readonly List<IngameRequest> _requests = new List<IngameRequest>();
     private WebSocket _socket;
+    private string _address;
     private float _latency;
 
     public IngameClientStates State { get; private set; } = IngameClientStates.Closed;
@@ -28,6 +32,7 @@ public class IngameClient : MonoBehaviour
     public void Connect(string address, Action onConnect)
     {
         Close();
+        _address = address;
         _socket = new WebSocket();
         _socket.OnOpen += sender =>
         {
@@ -38,12 +43,18 @@ public class IngameClient : MonoBehaviour
         _socket.OnError += (sender, exception) =>
         {
             if (sender == _socket)
+            {
                 OnClosed(exception);
+                Dropped();
+            }
         };
         _socket.OnClose += (sender, wasClean, code, reason) =>
         {
             if (sender == _socket)
+            {
                 OnClosed(new Exception(reason));
+                Dropped();
+            }
         };
         _socket.Open(address);
         StartCoroutine(WaitConnected(_socket, onConnect));
@@ -80,6 +91,37 @@ public class IngameClient : MonoBehaviour
         State = IngameClientStates.Closed;
         _requests.ForEach(x => x.Exception = exception);
         _requests.Clear();
+    }
+
+    // The server went away in a running match (not closed by the game): the reconnect UI shows while the socket is
+    // opened again and the room rejoined (Ingame_Socket.ReJoinRoom), whose ready ends the reconnecting.
+    private void Dropped()
+    {
+        if (IsReconnecting || AcSingleton<AcGameManager>.Instance.p_modeStatus != AcE_GAME_MODE.PLAYING
+            || !AcSingleton<AcGameManager>.Instance.IsLoadedScene(AcE_GAMESCENE_TYPE.Ingame) || GetComponent<Ingame_Socket>() == null)
+            return;
+        StartCoroutine(Reconnect());
+    }
+
+    private IEnumerator Reconnect()
+    {
+        IsReconnecting = true;
+        if (IngameUIManager.inst != null)
+            IngameUIManager.inst.ShowReconnectUI(RECONNECT_SECONDS);
+        float waited = 0f, next = RECONNECT_INTERVAL;
+        while (IsReconnecting && waited < RECONNECT_SECONDS)
+        {
+            yield return null;
+            waited += Time.deltaTime;
+            if (waited >= next && State == IngameClientStates.Closed)
+            {
+                next = waited + RECONNECT_INTERVAL;
+                Connect(_address, () => GetComponent<Ingame_Socket>().ReJoinRoom(false, AcSingleton<AcPlayerInfo>.Instance.p_IsChatRestricted));
+            }
+        }
+        if (IngameUIManager.inst != null)
+            IngameUIManager.inst.HideReconnectUI();
+        IsReconnecting = false;
     }
 
     public void Close()
