@@ -4,17 +4,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// What the lobby jobs' tests share: a server with the game's data loaded through the game's loader, a guest signed in
-// as the login step does, and named children as a prefab holds them.
+// What the lobby jobs' tests share: a guest signed in as the login step does, the lobby scene, and named children as a
+// prefab holds them.
 public static class TestScene_testa
 {
-	public static void StartServerWithGameDB()
-	{
-		GameServer.GameServerHost.Start();
-		GameDBLoader.Instance.Load();
-		Assert.True(EngineLoop.RunUntil(() => GameDBLoader.Instance.isInitialized, 3000));
-	}
-
 	public static void SignInGuest()
 	{
 		UserApi.LoginResult login = null;
@@ -34,21 +27,6 @@ public static class TestScene_testa
 		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 		AcSingleton<AcResourceManager>.Instance.Init();
 		Prefab("UI_Global");
-	}
-
-	// The lobby scene with the global UI its asset bundles hold: loading, message box, lobby global UI (matching bar).
-	public static void LobbyGlobalUI()
-	{
-		LobbyScene();
-		Prefab("UIG_Loading").AddComponent<AcUIG_Loading>().gameObject.SetActive(false);
-		MessageBox(Prefab("UIG_MessageBox"));
-		Build(Prefab("UIL_LobbyGlobalUI"), ":AcUIL_LobbyGlobalUI", "MatchingUI:AcUIL_MatchingUI");
-		Build(Prefab("UI_Root"), ":UIRoot", "Camera:Camera");
-		Prefab("UIL_Lobby").AddComponent<AcUIL_Lobby>();
-		Prefab("UIL_GameWaiting").AddComponent<AcUIL_GameWaiting>();
-		// The UI manager outlives a test's objects: start with no screen open, as a fresh client does.
-		AcSingleton<AcUIManager>.Instance.CloseUI();
-		AcSingleton<AcUIManager>.Instance.CreateSceneUI();
 	}
 
 	// Objects by path under a root, as a prefab holds them: "Path/To/Child:Component,Component" ("" is the root).

@@ -25,31 +25,9 @@ public static class TestScene_testc
 		AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter = active.activeCharacter;
 	}
 
-	// The lobby scene with its global UI (loading, message box) and the root popups hang under, no screen shown yet.
-	public static AcUIG_MessageBox Lobby()
-	{
-		AcSingleton<AcUIManager>.Instance.CloseUI();
-		TestScene_testa.LobbyScene();
-		TestScene_testa.Prefab("UIG_Loading").AddComponent<AcUIG_Loading>();
-		GameObject box = TestScene_testa.Prefab("UIG_MessageBox");
-		foreach (string label in new[] { "Label_Title", "Label_Message", "Button_OK/Label", "Button_Cancel/Label" })
-			Path<UILabel>(box, label);
-		box.AddComponent<AcUIG_MessageBox>();
-		AcSingleton<AcUIManager>.Instance.CreateGlobalUI();
-		GameObject root = new GameObject("UI_Root");
-		Path<Camera>(root, "Camera");
-		AcSingleton<AcUIManager>.Instance.p_goUIRoot = root;
-		return AcSingleton<AcUIManager>.Instance.p_messageBox;
-	}
-
 	public static string Label(Component ui, string path)
 	{
 		return ui.transform.Find(path).GetComponent<UILabel>().text;
-	}
-
-	public static void Click(Component ui, string path)
-	{
-		ui.transform.Find(path).gameObject.SendMessage("OnClick");
 	}
 
 	public static GameObject Path(GameObject root, string path)
