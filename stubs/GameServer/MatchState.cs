@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
-    public class MatchState
+    public partial class MatchState
     {
         // The client's PlayMode numbers the server tells apart.
         public const int NORMAL = 8, RANK = 9, SCENARIO = 10, TEAM = 15, TEAM_PRIVATE = 16;
@@ -81,7 +81,7 @@ namespace GameServer
         }
     }
 
-    public class MatchPlayer
+    public partial class MatchPlayer
     {
         public Account Account;            // null for an AI player
         public long UserNum;
@@ -184,7 +184,7 @@ namespace GameServer
         }
     }
 
-    public class MatchItem
+    public partial class MatchItem
     {
         public string Code;
         public int Item;
