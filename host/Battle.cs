@@ -171,14 +171,15 @@ namespace Host
 				"Info/AbilityInfo.scrollView=Info/AbilityInfo/Scroll", "Info/AbilityInfo.wrapContent=Info/AbilityInfo/Scroll/Wrap",
 				Rows("Info/Equip_{0}/Tx_Icon", 1, 6) + ":UITexture", Rows("Info/Equip_{0}/Label_Name", 1, 6) + " " + Rows("Info/Equip_{0}/Label_Script", 1, 6) + ":UILabel",
 				string.Join(" ", Enumerable.Range(1, 6).SelectMany(i => new[] { "Spr_Broken", "Spr_Button", "Spr_IconStat", "Spr_IconEmpty", "Label_NameEmpty" }.Select(c => "Info/Equip_" + i + "/" + c))),
-				Rows("Info/Equip_{0}", 1, 6) + ":CharInfoEquipItem",
+				Rows("Info/Equip_{0}", 1, 6) + ":CharInfoEquipItem,ArchTweenButton,ButtonProperty,BoxCollider2D",
 				"Info/Research/Sprite_ResearchAchievement " + Rows("Info/Research/Achievement_0{0}/Sprite_Icon", 1, 3) + " Info/Research/Info/Sprite_Bg:UISprite", Rows("Info/Research/Achievement_0{0}", 1, 3) + ":ArchTweenButton",
 				"Info/Research/Info/ContentsLabel Info/Research/Info/TitleLabel:UILabel", "Info/Research:Ingame_CharInfo_Research",
 				"Btn_GiveUp:UISprite,ArchTweenButton", "Btn_BlockTooltip", ".giveupButton=Btn_GiveUp", ".blockTooltipButton=Btn_BlockTooltip", "Btn_GiveUp.onClick=#OnClickGiveUp" }
 				.Concat(Skin("SkinRenderer")).Concat(Mastery("Info/SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Obj_RankMark")).Concat(Mastery("Info/SkillInfo/Obj_MasteryRank/Spr_NextRank/Obj_RankMark"))
 				.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ":Item_PropertyItem", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value:UILabel",
 					"Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".prop_nameLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".valueLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value" }))
-				.Concat(new[] { "Info/AbilityInfo.items=" + Rows("Info/AbilityInfo/Scroll/Wrap/Stat_{0}", 0, 2) }).ToArray() },
+				.Concat(new[] { "Info/AbilityInfo.items=" + Rows("Info/AbilityInfo/Scroll/Wrap/Stat_{0}", 0, 2) })
+				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Info/Equip_" + i + ".optionNumber=" + i, "Info/Equip_" + i + ".onClick=#OnClickEquipedItem(Info/Equip_" + i + ")" })).ToArray() },
 			{ "Ingame_MakeItem", new[] { ":Ingame_MakeItem,UIPanel", "TitleLabel:UILabel", "MakeParent SearchParent:UIWidget,TweenAlpha", Rows("SearchParent/BigType_0{0}", 1, 4) + ":UISprite",
 				"SearchParent/Check_Weapon SearchParent/Check_Armor SearchParent/Check_Food SearchParent/Check_Miscellany", "SearchParent/SearchList/Grid:UIGrid",
 				Rows("SearchParent/SearchList/Grid/SearchItem_{0:00}/Tx_Icon", 1, 12) + ":UITexture", Rows("SearchParent/SearchList/Grid/SearchItem_{0:00}/Label_Name", 1, 12) + " " + Rows("SearchParent/SearchList/Grid/SearchItem_{0:00}/Label_Point", 1, 12) + ":UILabel",

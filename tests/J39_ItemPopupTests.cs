@@ -1,52 +1,62 @@
-using BlackSurvival.Model;
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J39_ItemPopupTests
 {
-	[Fact]
-	public void InventoryWeaponShowsItsPowerRecipesAndWarnsBeforeEquippingWithoutMastery()
+	public const string Popup = "Ingame_ItemPopup/ItemFrameBasic/";
+
+	// The HUD's bag slot that shows the item (null: none).
+	public static string Slot(int item)
 	{
-		EngineLoop.Reset();
-		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		TestScene_testb.SoloMatch(TestScene_testb.ArmedFighter);
-		TestScene_testb.CastingUI();
-		Ingame_Basic hud = TestScene_testb.Basic();
-		TestScene_testb.MainCollider();
-		TestScene_teste.CharInfo();
-		Ingame_ItemPopup popup = TestScene_teste.ItemPopup();
-		ArchUIRecyclePool.instance.Return(new GameObject("ArchUIRecycle_NewIcon").AddComponent<ArchUIRecycle_NewIcon>());
-		Ingame.inst.player.inventory.AddInventoryItem(102);
-		Ingame.inst.player.inventory.AddInventoryItem(401);
-		Ingame.inst.player.UpdateInventory(Ingame.inst.player.inventory);
-		EngineLoop.Run(5);
+		return Enumerable.Range(1, 6).Select(i => "Basic/Inventory/InvenScroll/Inven_0" + i).FirstOrDefault(slot =>
+			Play.Shown(slot + "/Label_Name")?.GetComponent<UILabel>().text.Contains(LocalizationDB.Dynamic("Item/Name/" + item)) == true);
+	}
 
-		hud.OnClickHaveItem(1);
-		EngineLoop.Run(20);
+	// The popup shows the item and the button reads so; the player presses it.
+	static void Press(int item, string button, string use)
+	{
+		Assert.Contains(LocalizationDB.Dynamic("Item/Name/" + item), Play.Text(Popup + "Label_Name"));
+		Assert.Equal(LocalizationDB.Dynamic("ItemUseType/" + use), Play.Text(Popup + button + "/Label"));
+		Play.Press(Popup + button);
+		Play.Wait(1);
+	}
 
-		Assert.True(popup.IsOpened());
-		Transform frame = popup.transform.Find("ItemFrameBasic");
-		Assert.Equal(Ingame.inst.player.inventory.FieldItems[0].GetFieldCompleteName(), frame.Find("Label_Name").GetComponent<UILabel>().text);
-		Assert.Equal("6", frame.Find("Properties/Prop_0/Label_Value").GetComponent<UILabel>().text);
-		Assert.False(frame.Find("Properties/Prop_1").gameObject.activeSelf);
-		Assert.Equal(ItemOption.LOW_VETERAN_GRADE.GetDesc(), popup.transform.Find("Option_0/Label").GetComponent<UILabel>().text);
-		Assert.Equal(ItemUseType.Equip.GetButtonName(), frame.Find("Btn_01/Label").GetComponent<UILabel>().text);
-		Assert.Equal(ItemUseType.Mix.GetButtonName(), frame.Find("Btn_02/Label").GetComponent<UILabel>().text);
-		Assert.Equal(ItemUseType.Drop.GetButtonName(), frame.Find("Btn_03/Label").GetComponent<UILabel>().text);
-		Assert.False(frame.Find("Btn_04").gameObject.activeSelf);
+	[Fact]
+	public void TheBagsItemsOpenThePopupWhoseButtonsEatEquipTakeOffAndDropThemOnTheServer()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// Hurt, with a hat found: the next answer (a stance change) brings both to the HUD.
+			me.Health = 40;
+			me.Inventory.Add(match.NewItem(201, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => Slot(201) != null);
 
-		Transform recipe = frame.Find("MakeItemList/Container/MakeItem_0");
-		Assert.True(recipe.gameObject.activeSelf);
-		Assert.Contains(GameDB.item.GetItemName(103), recipe.Find("Name").GetComponent<UILabel>().text);
-		Assert.True(recipe.Find("Background/Focus").gameObject.activeSelf);
-		Assert.False(frame.Find("MakeItemList/Container/MakeItem_1").gameObject.activeSelf);
-		Assert.False(frame.Find("emptyMark").gameObject.activeSelf);
+			Play.Press(Slot(301));
+			Press(301, "Btn_01", "Use");
+			Assert.Equal(70, me.Health);
+			Assert.Equal(1, me.Inventory.Single(x => x.Item == 301).Quantity);
+			Assert.Equal("70 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 
-		ButtonProperty equip = new GameObject("Btn_01").AddComponent<ButtonProperty>();
-		popup.OnClickExcute(equip);
-		Transform alert = popup.transform.Find("VeteranAlertPopup");
-		Assert.True(alert.gameObject.activeSelf);
-		Assert.Contains(AcE_WEAPON_TYPE.BLUNT.GetName(), alert.Find("TopLabel").GetComponent<UILabel>().text);
-		Assert.Equal(ItemPopupStatus.OPENED, popup.GetItemPopUpStatus());
+			Play.Press(Slot(201));
+			Press(201, "Btn_01", "Equip");
+			Assert.Equal(201, me.Equipment[2].Item);
+			Assert.Null(Slot(201));
+
+			Play.Press("Basic/ProfileObject");
+			Play.Press("Ingame_CharInfo/Info/Equip_4");
+			Press(201, "Btn_01", "UnEquip");
+			Assert.False(me.Equipment.ContainsKey(2));
+			Assert.NotNull(Slot(201));
+
+			Play.Press(Slot(301));
+			Press(301, "Btn_03", "Drop");
+			Assert.DoesNotContain(me.Inventory, x => x.Item == 301);
+			Assert.Contains(match.FieldItems[me.FieldType], x => x.Item == 301);
+			Assert.Null(Slot(301));
+		}
 	}
 }

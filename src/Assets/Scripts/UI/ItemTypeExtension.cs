@@ -23,10 +23,10 @@ public static class ItemTypeExtension
         return order < 0 ? 999 : order;
     }
 
-    /// <summary>아이템 팝업에 사용/장착 버튼을 보여 줄지.</summary>
+    /// <summary>아이템 팝업의 사용 버튼을 특수 아이템일 때만 켜는 종류 (재료, 탄).</summary>
     public static bool IsCheckItemPopupButton(this ItemType type)
     {
-        return type != ItemType.MATERIAL && type != ItemType.AMMO;
+        return type == ItemType.MATERIAL || type == ItemType.AMMO;
     }
 
     /// <summary>내비게이터 분류 칸: 무기, 방어구, 음식, 기타.</summary>
