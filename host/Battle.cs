@@ -197,8 +197,13 @@ namespace Host
 				string.Join(" ", new[] { "Left", "Right" }.SelectMany(s => new[] { "Line_Top", "Line_LeftMid", "Line_LeftBot", "Line_RightMid", "Line_RightBot" }.Select(l => "MakeParent/MakeTree/LineSet/" + s + "/" + l))) + ":UISprite",
 				"MakeParent/MakeTree/Label_NoMake MakeParent/Label_NoHighRank " + Rows("MakeParent/MakeTree/More/More_0{0}", 1, 4), "MakeParent/HighRank:UIPanel,UIScrollView", "MakeParent/HighRank/Grid:UIWrapContent",
 				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Tx_Icon", 1, 6) + ":UITexture", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Name", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Label_Point", 1, 6) + ":UILabel",
-				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG/focus", 1, 6) + ":UISprite", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}", 1, 6) + ":ButtonProperty" }
-				.Concat(Enumerable.Range(1, 6).Select(i => "MakeParent/HighRank/Grid/HighRankItem_" + i + ".optionNumber=" + (i - 1))).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
+				Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG", 1, 6) + " " + Rows("MakeParent/HighRank/Grid/HighRankItem_{0}/Spr_BG/focus", 1, 6) + ":UISprite", Rows("MakeParent/HighRank/Grid/HighRankItem_{0}", 1, 6) + ":ButtonProperty,ArchTweenButton,BoxCollider2D",
+				"MakeParent/CurrentItem/Btn_Make.onClick=#OnClickMakeSelectItem", "MakeParent/Return:ArchTweenButton", "MakeParent/Return.onClick=#OnClickBeforeItem" }
+				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "MakeParent/HighRank/Grid/HighRankItem_" + i + ".optionNumber=" + (i - 1),
+					"MakeParent/HighRank/Grid/HighRankItem_" + i + ".onClick=#OnClickHighRankItem(MakeParent/HighRank/Grid/HighRankItem_" + i + ")" }))
+				.Concat(new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(x => "MakeParent/MakeTree/" + x)
+					.SelectMany(x => new[] { x + ":ButtonProperty,ArchTweenButton,BoxCollider2D", x + ".optionText=" + x.Split('/').Last().Split('_')[0], x + ".optionNumber=" + (x.Last() == 't' ? "0" : x.Last().ToString()),
+					x + ".onClick=#OnClickTreeItem(" + x + ")" })).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
 			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",

@@ -10,7 +10,7 @@ public class J39_ItemPopupTests
 	public static string Slot(int item)
 	{
 		return Enumerable.Range(1, 6).Select(i => "Basic/Inventory/InvenScroll/Inven_0" + i).FirstOrDefault(slot =>
-			Play.Shown(slot + "/Label_Name")?.GetComponent<UILabel>().text.Contains(LocalizationDB.Dynamic("Item/Name/" + item)) == true);
+			Play.Shown(slot + "/Label_Name")?.GetComponent<UILabel>().text.Contains("]" + LocalizationDB.Dynamic("Item/Name/" + item) + "[") == true);
 	}
 
 	// The popup shows the item and the button reads so; the player presses it.

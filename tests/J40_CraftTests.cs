@@ -1,55 +1,50 @@
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J40_CraftTests
 {
-	[Fact]
-	public void MixOpensTheCraftPanelWhichListsWhatTheItemMakesAndEnablesMakingOnlyWithBothMaterials()
+	const string Make = "Ingame_MakeItem/MakeParent/";
+
+	static string Name(int item)
 	{
-		EngineLoop.Reset();
-		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		TestScene_testb.SoloMatch(TestScene_testb.ArmedFighter);
-		TestScene_testb.CastingUI();
-		Ingame_Basic hud = TestScene_testb.Basic();
-		TestScene_testb.MainCollider();
-		TestScene_teste.CharInfo();
-		Ingame_ItemPopup popup = TestScene_teste.ItemPopup();
-		Ingame_MakeItem craft = TestScene_teste.MakeItem();
-		ArchUIRecyclePool.instance.Return(new GameObject("ArchUIRecycle_NewIcon").AddComponent<ArchUIRecycle_NewIcon>());
-		Ingame.inst.player.inventory.AddInventoryItem(102);
-		Ingame.inst.player.UpdateInventory(Ingame.inst.player.inventory);
-		EngineLoop.Run(5);
-		hud.OnClickHaveItem(1);
-		EngineLoop.Run(20);
+		return LocalizationDB.Dynamic("Item/Name/" + item);
+	}
 
-		Transform make = craft.transform.Find("MakeParent");
-		Transform first = make.Find("HighRank/Grid/HighRankItem_1");
-		ButtonProperty mix = new GameObject("Btn_02").AddComponent<ButtonProperty>();
-		mix.optionNumber = 1;
-		popup.OnClickExcute(mix);
-		EngineLoop.Run(20);
+	[Fact]
+	public void MixOnAMaterialShowsWhatItMakesAndMakingSpendsBothMaterialsForTheMadeItem()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A hammer and two nails found: the next answer (a stance change) brings them to the HUD.
+			me.Inventory.Add(match.NewItem(102, 1));
+			me.Inventory.Add(match.NewItem(401, 2));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(401) != null);
 
-		Assert.True(craft.IsOpened());
-		Assert.Equal(GameDB.item.GetItemName(102), make.Find("CurrentItem/Name/Label_Name").GetComponent<UILabel>().text);
-		Assert.True(make.Find("MakeTree/Label_NoMake").gameObject.activeSelf);
-		Assert.Contains(GameDB.item.GetItemName(103), first.Find("Label_Name").GetComponent<UILabel>().text);
-		ArchTweenButton makeButton = make.Find("CurrentItem/Btn_Make").GetComponent<ArchTweenButton>();
-		Assert.False(makeButton.isColliderEnabled);
+			Play.Press(J39_ItemPopupTests.Slot(102));
+			Assert.Equal(LocalizationDB.Dynamic("ItemUseType/Mix"), Play.Text(J39_ItemPopupTests.Popup + "Btn_02/Label"));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_02");
+			Play.Wait(0.5f);
+			Assert.Equal(Name(102), Play.Text(Make + "CurrentItem/Name/Label_Name"));
+			Assert.Contains(Name(103), Play.Text(Make + "HighRank/Grid/HighRankItem_0/Label_Name"));
 
-		craft.OnClickHighRankItem(first.GetComponent<ButtonProperty>());
-		Assert.Equal(GameDB.item.GetItemName(103), make.Find("CurrentItem/Name/Label_Name").GetComponent<UILabel>().text);
-		Assert.Equal("11", make.Find("CurrentItem/Properties/Prop_0/Label_Value").GetComponent<UILabel>().text);
-		Assert.False(make.Find("MakeTree/Label_NoMake").gameObject.activeSelf);
-		Assert.Contains(GameDB.item.GetItemName(102), make.Find("MakeTree/Middle_ItemSet_1/Label_Name").GetComponent<UILabel>().text);
-		Assert.Contains(GameDB.item.GetItemName(401), make.Find("MakeTree/Middle_ItemSet_2/Label_Name").GetComponent<UILabel>().text);
-		Assert.False(makeButton.isColliderEnabled);
+			Play.Press(Make + "HighRank/Grid/HighRankItem_0");
+			Assert.Equal(Name(103), Play.Text(Make + "CurrentItem/Name/Label_Name"));
+			Assert.Equal("11", Play.Text(Make + "CurrentItem/Properties/Prop_0/Label_Value"));
+			Assert.Contains(Name(102), Play.Text(Make + "MakeTree/Middle_ItemSet_1/Label_Name"));
+			Assert.Contains(Name(401), Play.Text(Make + "MakeTree/Middle_ItemSet_2/Label_Name"));
 
-		Ingame.inst.player.inventory.AddInventoryItem(401);
-		Ingame.inst.player.UpdateInventory(Ingame.inst.player.inventory);
-		ButtonProperty top = new GameObject("Top_ItemSet").AddComponent<ButtonProperty>();
-		top.optionText = "Top";
-		craft.OnClickTreeItem(top);
-		Assert.Equal(GameDB.item.GetItemName(103), make.Find("CurrentItem/Name/Label_Name").GetComponent<UILabel>().text);
-		Assert.True(makeButton.isColliderEnabled);
+			Play.Press(Make + "CurrentItem/Btn_Make");
+			Play.Wait(1);
+			Assert.Equal(new[] { 301, 401, 103 }, me.Inventory.Select(x => x.Item));
+			Assert.Equal(1, me.Inventory.Single(x => x.Item == 401).Quantity);
+			Assert.False(Ingame_Panel<Ingame_MakeItem>.inst.IsOpened());
+			Assert.Contains(Name(103), Play.Text(J39_ItemPopupTests.Popup + "Label_Name"));
+			Assert.NotNull(J39_ItemPopupTests.Slot(103));
+			Assert.Null(J39_ItemPopupTests.Slot(102));
+		}
 	}
 }
