@@ -81,7 +81,8 @@ namespace Host
 		{
 			return new[] { path + ":UISprite,UIPlayAnimation,ArchTweenButton,ButtonProperty", path + "/Nameback:UISprite", path + "/Nameback/Label_MapName:UILabel", path + "/Nameback/MapSkill:UIGrid",
 				path + "/Spr_Warning:UISprite", path + "/Spr_Warning/Spr_WarningIcon", path + "/Spr_Warning/Sprite:UISprite", path + "/SafetyEffect:UISprite,TweenAlpha", path + "/Spr_Ban",
-				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last() };
+				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last(),
+				path + ".onClick=#OnClickPlace(" + path + ")" };
 		}
 
 		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
@@ -127,7 +128,9 @@ namespace Host
 				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap!", "ExpCoin:ExpEffect",
 				"Eat/Eat_HP Eat/Eat_ST:ParticleSystem", "Particles:ParticleScaleManager", ".HighDepthTransform=HighDepth", ".particle_trans=Particles",
 				"Particles/Gun Particles/Bow Particles/Hand Particles/Blunt Particles/Cut Particles/Throw Particles/Stab:ParticleSystem", "Particles.eff_gun=Particles/Gun", "Particles.eff_bow=Particles/Bow",
-				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab" } },
+				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab",
+				"RestrictionAlert:RestrictionAlertControl", "RestrictionAlert/BG:UISprite", "RestrictionAlert/Label_Desc!:UILabel", "Siren!", ".restrictionAlert=RestrictionAlert", ".sirenObject=Siren",
+				"Mono:Ingame_Monologue", "Mono/Monologue!:UISprite,TweenAlpha", "Mono/Monologue/Label_Monologue_Title Mono/Monologue/Label_Monologue_Sub:UILabel", ".mono=Mono" } },
 			{ "MainCollider", new[] { ":Ingame_MainCollider,BoxCollider2D,UIButton", ".onClick=#OnClickCloseCollider" } },
 			{ "HackObject", new[] { ":IngameUIManager", "PanelHacking!:PanelHacking,UIPanel", "PanelHacking/ProgressBar:UIProgressBar", "PanelHacking/ProgressBar/Foreground:UISprite",
 				"PanelHacking/ProgressBar.foregroundWidget=PanelHacking/ProgressBar/Foreground", "PanelHacking/Label_Count:UILabel", "PanelHacking/WarningFrame:UISprite,TweenAlpha",

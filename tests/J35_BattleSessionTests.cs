@@ -1,5 +1,4 @@
 using GameServer;
-using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -26,8 +25,8 @@ public class J35_BattleSessionTests
 			Play.Wait(0.2f);
 			Assert.InRange(int.Parse(Play.Text("HackObject/Reconnect/Label_Time")), IngameClient.RECONNECT_SECONDS - 3, IngameClient.RECONNECT_SECONDS);
 			Play.Until(() => Play.Shown("HackObject/Reconnect") == null && !Ingame_Socket.Instance.isReconnecting());
-			GameServerHost.Push("restrictField", new JObject { ["fieldRestrictRemainSec"] = 100, ["restrictionFieldStep"] = 1, ["restrictedFieldTypes"] = new JArray() });
-			Play.Until(() => Play.Text("Basic/InfoCommand/LeftTime/Label_Time") == "1:39" || Play.Text("Basic/InfoCommand/LeftTime/Label_Time") == "1:40");
+			running.NextRestriction = System.DateTime.UtcNow;
+			Play.Until(() => Play.Text("Basic/InfoCommand/LeftTime/Label_Time") == "2:29" || Play.Text("Basic/InfoCommand/LeftTime/Label_Time") == "2:30");
 		}
 	}
 }

@@ -1,74 +1,60 @@
-using UnityEngine;
+using System;
+using GameServer;
 using Xunit;
 
 public class J42_MiniMapTests
 {
-	private static void Field(Transform map, int code)
+	const string Map = "Ingame_MiniMap/Map/";
+
+	// The time of the step running out (as a test hook would have it), the server closes the areas it announced.
+	static void StepEnds(MatchState match)
 	{
-		Transform field = TestScene_testb.Node(map, code.ToString(), typeof(UISprite), typeof(UIPlayAnimation)).transform;
-		TestScene_testb.Node(field, "Nameback", typeof(UISprite));
-		TestScene_testb.Node(field, "Nameback/Label_MapName", typeof(UILabel));
-		TestScene_testb.Node(field, "Nameback/MapSkill", typeof(UIGrid));
-		TestScene_testb.Node(field, "Spr_Warning", typeof(UISprite));
-		TestScene_testb.Node(field, "Spr_Warning/Spr_WarningIcon");
-		TestScene_testb.Node(field, "Spr_Warning/Sprite", typeof(UISprite));
-		TestScene_testb.Node(field, "SafetyEffect", typeof(UISprite), typeof(TweenAlpha));
-		TestScene_testb.Node(field, "Spr_Ban");
-		TestScene_testb.Node(field, "Position", typeof(UISprite));
-		TestScene_testb.Node(field, "Position/Label_Count", typeof(UILabel));
-		TestScene_testb.Node(field, "teamPlayer", typeof(MiniMapTeamCountView));
+		int step = match.RestrictionStep;
+		match.NextRestriction = DateTime.UtcNow;
+		Play.Until(() => match.RestrictionStep == step + 1);
+		Play.Wait(1.2f);
 	}
 
 	[Fact]
-	public void MapMarksRestrictedAreasAndMovesOnlyToOpenOnes()
+	public void TheMapShowsTheAreasTheServerClosesMovesOnlyToOpenOnesAndAPlayerLeftInAClosedAreaDies()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.SoloMatch("", ",\"fieldType\":1");
-		TestScene_testb.MainCamera();
-		TestScene_testb.Active<IngameUIManager>(TestScene_testb.Inactive("IngameUIManager"));
-		TestScene_testb.CastingUI();
-		GameObject moveGo = TestScene_testb.Inactive("MoveMapEffect", typeof(UIPanel));
-		foreach (string sprite in new[] { "SpriteLeft", "SpriteRight", "SpriteMain" })
-			TestScene_testb.Node(moveGo.transform, sprite, typeof(UISprite));
-		TestScene_testb.Node(moveGo.transform, "SpriteFade", typeof(UISprite), typeof(TweenAlpha));
-		TestScene_testb.Node(moveGo.transform, "BlankCollider");
-		TestScene_testb.Active<MoveMapEffect>(moveGo);
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Assert.Equal(new[] { 18, 23 }, match.WillRestrict);
+			Play.Wait(1.2f);
+			Assert.Contains(Play.Text("Basic/InfoCommand/LeftTime/Label_Time"), new[] { "2:59", "2:58" });
+			StepEnds(match);
+			Assert.Equal(new[] { 1, 15 }, match.WillRestrict);
+			Assert.Contains(Play.Text("Basic/InfoCommand/LeftTime/Label_Time"), new[] { "2:30", "2:29" });
 
-		GameObject desc = TestScene_testb.Inactive("MiniMapDesc");
-		TestScene_testb.Node(desc.transform, "Label_Restriction", typeof(UILabel));
-		TestScene_testb.Node(desc.transform, "Label_Reopen", typeof(UILabel));
-		TestScene_testb.Active<MiniMapDesc>(desc);
-		GameObject go = TestScene_testb.Inactive("Ingame_MiniMap", typeof(UIPanel));
-		Transform map = TestScene_testb.Node(go.transform, "Map").transform;
-		foreach (int code in new[] { 1, 14, 26 })
-			Field(map, code);
-		Ingame_MiniMap minimap = TestScene_testb.Active<Ingame_MiniMap>(go, m => m.desc = desc.GetComponent<MiniMapDesc>());
-		go.SetActive(false);
+			// The map marks where the player stands, the closed area and the ones to close next.
+			Play.Press("Basic/FieldCommand/Button_01");
+			Assert.Equal("Ingame_Map_Icon_Me", Play.Shown<UISprite>(Map + "1/Position").spriteName);
+			Assert.Equal("2", Play.Text("MiniMapDesc/Label_Restriction"));
+			Assert.NotNull(Play.Shown(Map + "18/Spr_Ban"));
+			Assert.Null(Play.Shown(Map + "18/Spr_Warning"));
+			Assert.NotNull(Play.Shown(Map + "1/Spr_Warning"));
+			Assert.Null(Play.Shown(Map + "14/Spr_Warning"));
 
-		Ingame_Socket_Notification notification = new GameObject("Notification").AddComponent<Ingame_Socket_Notification>();
-		notification.EndSocketMessage(new WebSocketMessage { method = "restrictField", json = "{\"param\":{\"restrictedFieldTypes\":[14],\"willRestrictFieldTypes\":[26],\"restrictionFieldStep\":1}}" });
-		minimap.openPopup();
-		EngineLoop.Run(20);
+			// A closed area does not take the player; an open one does, with the move's effect.
+			Play.Press(Map + "18");
+			Assert.NotNull(Play.Shown("Ingame_MiniMap"));
+			Play.Press(Map + "26");
+			Assert.NotNull(Play.Shown("MoveMapEffect/BlankCollider"));
+			Play.Until(() => me.FieldType == 26 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			Assert.Null(Play.Shown("Ingame_MiniMap"));
+			Assert.Equal(LocalizationDB.FieldName(26), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
 
-		Assert.Equal("1", desc.transform.Find("Label_Restriction").GetComponent<UILabel>().text);
-		Assert.True(map.Find("1/Position").gameObject.activeSelf);
-		Assert.Equal("Ingame_Map_Icon_Me", map.Find("1/Position").GetComponent<UISprite>().spriteName);
-		Assert.False(map.Find("14/Spr_Warning").gameObject.activeSelf);
-		Assert.False(map.Find("14").GetComponent<UIPlayAnimation>().enabled);
-		Assert.True(map.Find("26/Spr_Warning").gameObject.activeSelf);
-
-		ButtonProperty banned = new GameObject("Btn").AddComponent<ButtonProperty>();
-		banned.optionNumber = 14;
-		minimap.OnClickPlace(banned);
-		Assert.True(minimap.IsOpened());
-		Assert.Equal(1, Ingame.inst.player.currentFieldType);
-
-		ButtonProperty open = new GameObject("Btn").AddComponent<ButtonProperty>();
-		open.optionNumber = 26;
-		minimap.OnClickPlace(open);
-		EngineLoop.Run(20);
-		Assert.Equal(26, Ingame.inst.player.currentFieldType);
-		Assert.True(moveGo.transform.Find("BlankCollider").gameObject.activeSelf);
-		Assert.False(minimap.IsOpened());
+			// Back in an area about to close, the player is still there when it closes, and dies.
+			Play.Press("Basic/FieldCommand/Button_01");
+			Play.Press(Map + "1");
+			Play.Until(() => me.FieldType == 1 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			StepEnds(match);
+			Play.Until(() => Play.Shown("GameOverEffect/DeadReason") != null, 10 * Play.Second);
+			Assert.True(me.Dead);
+			Assert.Equal(4, me.DeadReason);
+		}
 	}
 }

@@ -522,16 +522,15 @@ namespace GameServer
         // match, the areas the restriction closes first.
         private JObject StartInfo(MatchState match, MatchPlayer player)
         {
-            JToken restriction = _server.Api.Restriction();
-            return new JObject
+            JObject info = Restrictions(match);
+            info.Merge(new JObject
             {
                 ["mode"] = match.PlayMode, ["userNum"] = player.UserNum, ["userNick"] = player.Nickname, ["teamNumber"] = player.TeamNumber,
                 ["fieldCharacter"] = player.FieldCharacter(), ["fieldType"] = player.FieldType,
-                ["fieldRestrictRemainSec"] = restriction?["durations"]?.FirstOrDefault(), ["restrictionFieldStep"] = 0,
-                ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
                 ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information())),
                 ["averageLeague"] = "League_4", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
-            };
+            });
+            return info;
         }
     }
 }

@@ -42,6 +42,7 @@ namespace GameServer
             SkillHandlers();
             TeamHandlers();
             ObserverHandlers();
+            MapHandlers();
         }
 
         // The requests of each part of the game, in the files beside this one.
@@ -52,6 +53,7 @@ namespace GameServer
         partial void SkillHandlers();
         partial void TeamHandlers();
         partial void ObserverHandlers();
+        partial void MapHandlers();
 
         private void OnBattle(string method, Handler handler)
         {

@@ -1,0 +1,177 @@
+// Stand-in for the BlackSurvival game server: the map of a match. The restriction schedule of the game data: from the
+// start of play each step lasts its duration, then the areas announced close (in the table's order, so many a step)
+// and the next ones are announced; every player is told (restrictField), and a player still in an area that closes
+// dies there. Moving between areas (not into a closed one), resting to recover health or stamina over the time rested,
+// and the robot drone carrying an item of the bag to the area picked.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    public partial class MatchState
+    {
+        public int RestrictionStep;                        // 0 until the schedule starts; then the steps begun
+        public DateTime NextRestriction;                   // when the areas announced close (default: play not begun)
+        public readonly List<int> Restricted = new List<int>();
+        public readonly List<int> WillRestrict = new List<int>();
+    }
+
+    public partial class MatchPlayer
+    {
+        public int Resting;                                // the client's CastingType of the rest (0: none)
+        public DateTime RestSince;
+    }
+
+    public partial class SocketHub
+    {
+        // How often the server looks at its matches' restriction schedules.
+        public const int RESTRICTION_TICK_MS = 200;
+        // The client's CastingType numbers of resting, and the DeadReasonResult.Type of a closed area.
+        private const int ST_CURE = 1, HP_CURE = 2, DEAD_BY_RESTRICTION = 4;
+
+        private Timer _restrictions;
+
+        partial void MapHandlers()
+        {
+            _restrictions = new Timer(_ =>
+            {
+                lock (_gate)
+                    if (GameServerHost.Current?.Sockets != this)
+                        _restrictions.Dispose();
+                    else
+                        foreach (MatchState match in _matches.Values.Where(x => x.Playing && !x.Ended).ToList())
+                            Restrict(match);
+            }, null, RESTRICTION_TICK_MS, RESTRICTION_TICK_MS);
+
+            Handler move = _battle["moveMap"];
+            OnBattle("moveMap", (s, p) =>
+            {
+                if (s.Player == null || s.Player.Dead || s.Match.Restricted.Contains((int?)p["fieldType"] ?? 0))
+                    return Refuse(UNSUPPORTED, "a closed area");
+                JObject answer = move(s, p);
+                if (answer["result"] is JObject result)
+                    result["restrictRemainSec"] = RemainSec(s.Match);
+                return answer;
+            });
+            OnBattle("restInformation", (s, p) => Reply((JObject)RestRow().DeepClone()));
+            OnBattle("startRest", (s, p) =>
+            {
+                MatchPlayer me = s.Player;
+                int type = (int?)p["castingType"] ?? 0;
+                if (me == null || me.Dead || me.Resting != 0 || !(type == HP_CURE && me.Health < me.MaxHealth || type == ST_CURE && me.Stamina < me.MaxStamina))
+                    return Refuse(UNSUPPORTED, "nothing to rest for");
+                me.Resting = type;
+                me.RestSince = DateTime.UtcNow;
+                return Reply(new JObject());
+            });
+            OnBattle("endRest", (s, p) =>
+            {
+                MatchPlayer me = s.Player;
+                if (me == null)
+                    return Refuse(UNSUPPORTED, "not in a match");
+                int seconds = (int)(DateTime.UtcNow - me.RestSince).TotalSeconds;
+                if (me.Resting == HP_CURE)
+                    me.Health = Math.Min(me.MaxHealth, me.Health + seconds * (float)RestRow()["healthTic"]);
+                if (me.Resting == ST_CURE)
+                    me.Stamina = Math.Min(me.MaxStamina, me.Stamina + seconds * (float)RestRow()["staminaTic"]);
+                me.Resting = 0;
+                return Reply(new JObject { ["me"] = Me(s) });
+            });
+            OnBattle("selectRobotField", (s, p) =>
+            {
+                MatchPlayer me = s.Player;
+                int field = (int?)p["fieldType"] ?? 0;
+                MatchItem item = me?.Inventory.FirstOrDefault(x => x.Code == (string)p["fieldItemCode"]);
+                if (item == null || me.Dead || s.Match.Restricted.Contains(field) || _server.Api.Field(field) == null)
+                    return Refuse(UNSUPPORTED, "no such item or area");
+                me.Inventory.Remove(item);
+                if (!s.Match.FieldItems.TryGetValue(field, out List<MatchItem> lying))
+                    s.Match.FieldItems[field] = lying = new List<MatchItem>();
+                lying.Add(item);
+                return Reply(new JObject { ["me"] = Me(s) });
+            });
+        }
+
+        private JToken RestRow()
+        {
+            return _server.Api.GameTable("rest").FirstOrDefault() ?? new JObject { ["healthTic"] = 0, ["staminaTic"] = 0, ["cureTime"] = 0 };
+        }
+
+        private int[] Durations()
+        {
+            return _server.Api.Restriction()?["durations"]?.Values<int>().ToArray() ?? new[] { 0 };
+        }
+
+        private int RemainSec(MatchState match)
+        {
+            return match.NextRestriction == default(DateTime) ? Durations()[0] : Math.Max(0, (int)Math.Ceiling((match.NextRestriction - DateTime.UtcNow).TotalSeconds));
+        }
+
+        // The first step is announced with the match; its time runs once play begins.
+        private void Announce(MatchState match)
+        {
+            if (match.RestrictionStep > 0)
+                return;
+            match.RestrictionStep = 1;
+            match.WillRestrict.AddRange(NextAreas(match));
+        }
+
+        // The areas that close next: the table's order, so many a step, one area always left open.
+        private List<int> NextAreas(MatchState match)
+        {
+            JToken row = _server.Api.Restriction();
+            List<int> open = (row?["closeOrder"]?.Values<int>() ?? Enumerable.Empty<int>()).Where(x => !match.Restricted.Contains(x)).ToList();
+            return open.Take(Math.Min((int?)row?["fieldsPerStep"] ?? 0, open.Count - 1)).ToList();
+        }
+
+        // What a player is told of the restriction (at the start, on a rejoin, at each step).
+        private JObject Restrictions(MatchState match)
+        {
+            Announce(match);
+            return new JObject
+            {
+                ["fieldRestrictRemainSec"] = RemainSec(match), ["restrictionFieldStep"] = match.RestrictionStep,
+                ["restrictedFieldTypes"] = new JArray(match.Restricted), ["willRestrictFieldTypes"] = new JArray(match.WillRestrict),
+                ["remainRestrictionCounts"] = new JObject()
+            };
+        }
+
+        // The schedule of a match at play: its clock starts with the first step's time, and when a step's time is up its
+        // areas close; the players are told each time.
+        private void Restrict(MatchState match)
+        {
+            Announce(match);
+            int[] durations = Durations();
+            if (match.NextRestriction != default(DateTime) && (DateTime.UtcNow < match.NextRestriction || match.WillRestrict.Count == 0))
+                return;
+            if (match.NextRestriction != default(DateTime))
+            {
+                match.Restricted.AddRange(match.WillRestrict);
+                match.WillRestrict.Clear();
+                match.WillRestrict.AddRange(NextAreas(match));
+                match.RestrictionStep++;
+            }
+            match.NextRestriction = DateTime.UtcNow.AddSeconds(durations[Math.Min(match.RestrictionStep - 1, durations.Length - 1)]);
+            foreach (SocketSession member in Room(match).Where(x => x.Player != null))
+            {
+                JObject told = Restrictions(match);
+                told["characterAbility"] = member.Player.AbilityNow();
+                told["characterOffence"] = member.Player.Offence;
+                told["characterDefence"] = member.Player.Defence;
+                member.Notify("restrictField", told).Wait();
+            }
+            foreach (MatchPlayer caught in match.Alive.Where(x => match.Restricted.Contains(x.FieldType)).ToList())
+            {
+                var reason = new JObject { ["drt"] = DEAD_BY_RESTRICTION };
+                var death = new JObject { ["nickname"] = caught.Nickname, ["characterSkinType"] = caught.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
+                foreach (SocketSession member in Room(match))
+                    member.Notify("dead", member.Player == caught ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) }).Wait();
+                if (!match.Ended)
+                    Out(match, caught, null, DEAD_BY_RESTRICTION);
+            }
+        }
+    }
+}
