@@ -220,7 +220,8 @@ namespace Host
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",
 					s + "/BG:UISprite", s + "/BrokenMark " + s + "/Label_None", s + ".InvenItemWidget=" + s, s + ".InvenItemIcon=" + s + "/Tx_Item", s + ".InvenItemName=" + s + "/Label_Name",
 					s + ".InvenItemPoint=" + s + "/Label_Point", s + ".MainBG=" + s + "/BG", s + ".brokenMark=" + s + "/BrokenMark", s + ".LabelNone=" + s + "/Label_None" })).ToArray() },
-			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel" } },
+			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel", "Box_01 Box_02 Box_03:UISprite,ArchTweenButton,ButtonProperty,BoxCollider2D" }
+				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Box_0" + i + ".optionNumber=" + i, "Box_0" + i + ".onClick=#OnClickStartRest(Box_0" + i + ")" })).ToArray() },
 			{ "Ingame_RememberBox", new[] { ":Ingame_RememberBox,UIPanel", Rows("Remember_Box_Grid/Box_0{0}/Empty", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/BrokenMark", 1, 4),
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
 				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D" } },

@@ -1,41 +1,46 @@
-using BlackSurvival.Model;
-using UnityEngine;
+using GameServer;
 using Xunit;
 
 public class J48_RestTests
 {
+	const string Health = "Basic/CharacterStatus/Container/HealthObject/Label_Point";
+
 	[Fact]
-	public void ChosenCureCastsForTheMissingHealthAndHealsEachSecond()
+	public void RestRecoversHealthOverTheTimeRestedAsTheServerCountsIt()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		Ingame.InitScenario();
-		Ingame.inst.player.AddHealth(40, 100);
-		TestScene_testb.EffectManager();
-		CastingUI casting = TestScene_testb.CastingUI();
-		TestScene_testb.MainCollider();
-		GameObject go = TestScene_testb.Inactive("Ingame_Rest", typeof(UIPanel));
-		UILabel title = TestScene_testb.Node(go.transform, "TitleLabel", typeof(UILabel)).GetComponent<UILabel>();
-		UILabel health = TestScene_testb.Node(go.transform, "Box_02/Label", typeof(UILabel)).GetComponent<UILabel>();
-		TestScene_testb.Node(go.transform, "Box_01/Label", typeof(UILabel));
-		TestScene_testb.Node(go.transform, "Box_03/Label", typeof(UILabel));
-		Ingame_Rest rest = TestScene_testb.Active<Ingame_Rest>(go);
-		go.SetActive(false);
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// Hurt (as a test hook would leave the player); a change of stance brings the server's numbers to the HUD.
+			me.Health = 60;
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => Play.Text(Health) == "60 / 100");
 
-		rest.openPopup();
-		EngineLoop.Run(20);
-		Assert.True(rest.IsOpened());
-		Assert.Equal("휴식이 필요해...", title.text);
-		Assert.Contains("[38FF29]2[-]", health.text);
+			Play.Press("Basic/FieldCommand/Button_02");
+			Play.Until(() => Play.Text("Ingame_Rest/Box_02/Label").Contains("[38FF29]2[-]"));
+			Assert.Contains("[1BD9F3]3[-]", Play.Text("Ingame_Rest/Box_01/Label"));
 
-		ButtonProperty hpCure = new GameObject("Btn_Cure").AddComponent<ButtonProperty>();
-		hpCure.optionNumber = 2;
-		rest.OnClickStartRest(hpCure);
+			// Stamina is full: the server has nothing to rest for, and no rest starts.
+			Play.Press("Ingame_Rest/Box_01");
+			Play.Wait(0.5f);
+			Assert.Equal(0, me.Resting);
+			Assert.False(CastingUI.inst.IsOpened());
 
-		Assert.True(casting.IsOpened());
-		Assert.Equal(CastingType.HP_CURE, casting.getCastingType());
-		Assert.Equal("00:30", casting.transform.Find("Label_Time").GetComponent<UILabel>().text);
-		EngineLoop.RunFor(3.05f);
-		Assert.Equal(46f, Ingame.inst.player.GetHealth());
+			// Health: the rest casts for the health missing, two a second.
+			Play.Press("Ingame_Rest/Box_02");
+			Play.Until(() => CastingUI.inst.IsOpened());
+			Assert.Equal(2, me.Resting);
+			Assert.Equal("00:20", Play.Text("CastingUI/Label_Time"));
+			Play.Wait(3.2f);
+			Assert.Equal("66 / 100", Play.Text(Health));
+
+			// The rest button again ends it; the server counts the seconds rested.
+			Play.Press("Basic/FieldCommand/Button_02");
+			Play.Until(() => me.Resting == 0 && !CastingUI.inst.IsOpened());
+			Assert.InRange(me.Health, 66, 68);
+			Play.Wait(0.5f);
+			Assert.Equal(me.Health + " / 100", Play.Text(Health));
+		}
 	}
 }
