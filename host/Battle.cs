@@ -81,7 +81,8 @@ namespace Host
 		{
 			return new[] { path + ":UISprite,UIPlayAnimation,ArchTweenButton,ButtonProperty", path + "/Nameback:UISprite", path + "/Nameback/Label_MapName:UILabel", path + "/Nameback/MapSkill:UIGrid",
 				path + "/Spr_Warning:UISprite", path + "/Spr_Warning/Spr_WarningIcon", path + "/Spr_Warning/Sprite:UISprite", path + "/SafetyEffect:UISprite,TweenAlpha", path + "/Spr_Ban",
-				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last() };
+				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last(),
+				path + ".onClick=#OnClickPlace(" + path + ")" };
 		}
 
 		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
@@ -127,7 +128,9 @@ namespace Host
 				"HighDepth/StatAtkArrow HighDepth/StatDfnArrow:UISpriteAnimation", "Battle_Apear:UILabel", "Battle_Apear_BG Battle_Hit:UISprite", "Trap/Attack_Trap!", "ExpCoin:ExpEffect",
 				"Eat/Eat_HP Eat/Eat_ST:ParticleSystem", "Particles:ParticleScaleManager", ".HighDepthTransform=HighDepth", ".particle_trans=Particles",
 				"Particles/Gun Particles/Bow Particles/Hand Particles/Blunt Particles/Cut Particles/Throw Particles/Stab:ParticleSystem", "Particles.eff_gun=Particles/Gun", "Particles.eff_bow=Particles/Bow",
-				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab" } },
+				"Particles.eff_hand=Particles/Hand", "Particles.eff_blunt=Particles/Blunt", "Particles.eff_cut=Particles/Cut", "Particles.eff_throw=Particles/Throw", "Particles.eff_stab=Particles/Stab",
+				"RestrictionAlert:RestrictionAlertControl", "RestrictionAlert/BG:UISprite", "RestrictionAlert/Label_Desc!:UILabel", "Siren!", ".restrictionAlert=RestrictionAlert", ".sirenObject=Siren",
+				"Mono:Ingame_Monologue", "Mono/Monologue!:UISprite,TweenAlpha", "Mono/Monologue/Label_Monologue_Title Mono/Monologue/Label_Monologue_Sub:UILabel", ".mono=Mono" } },
 			{ "MainCollider", new[] { ":Ingame_MainCollider,BoxCollider2D,UIButton", ".onClick=#OnClickCloseCollider" } },
 			{ "HackObject", new[] { ":IngameUIManager", "PanelHacking!:PanelHacking,UIPanel", "PanelHacking/ProgressBar:UIProgressBar", "PanelHacking/ProgressBar/Foreground:UISprite",
 				"PanelHacking/ProgressBar.foregroundWidget=PanelHacking/ProgressBar/Foreground", "PanelHacking/Label_Count:UILabel", "PanelHacking/WarningFrame:UISprite,TweenAlpha",
@@ -223,7 +226,8 @@ namespace Host
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",
 					s + "/BG:UISprite", s + "/BrokenMark " + s + "/Label_None", s + ".InvenItemWidget=" + s, s + ".InvenItemIcon=" + s + "/Tx_Item", s + ".InvenItemName=" + s + "/Label_Name",
 					s + ".InvenItemPoint=" + s + "/Label_Point", s + ".MainBG=" + s + "/BG", s + ".brokenMark=" + s + "/BrokenMark", s + ".LabelNone=" + s + "/Label_None" })).ToArray() },
-			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel" } },
+			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel", "Box_01 Box_02 Box_03:UISprite,ArchTweenButton,ButtonProperty,BoxCollider2D" }
+				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Box_0" + i + ".optionNumber=" + i, "Box_0" + i + ".onClick=#OnClickStartRest(Box_0" + i + ")" })).ToArray() },
 			{ "Ingame_RememberBox", new[] { ":Ingame_RememberBox,UIPanel", Rows("Remember_Box_Grid/Box_0{0}/Empty", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/BrokenMark", 1, 4),
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
 				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D" } },
