@@ -84,6 +84,30 @@ namespace Host
 				path + "/Position:UISprite", path + "/Position/Label_Count:UILabel", path + "/teamPlayer:MiniMapTeamCountView", path + ".optionNumber=" + path.Split('/').Last() };
 		}
 
+		// The navigator's item dictionary: the slots of a page (and of a preset group), the pages, the item types and the
+		// weapon types' toggles, the dictionary and preset tabs.
+		static IEnumerable<string> TargetList(string path)
+		{
+			string[] slots = Enumerable.Range(1, 8).SelectMany(i => new[] { string.Format("Dictionary/items/list/grid/SearchItem_{0:00}", i), string.Format("Preset/list/grid/SearchItem_{0:00}", i) })
+				.Select(x => path + "/" + x).ToArray();
+			string types = path + "/Dictionary/items/check_itemSubType/";
+			return slots.SelectMany(x => new[] { x + ":UIWidget,ButtonProperty,ArchTweenButton,BoxCollider2D", x + "/Tx_Icon:UITexture", x + "/Label_Name " + x + "/Label_Point:UILabel",
+				x + "/selected " + x + "/nonMakeable " + x + "/randomDrop " + x + "/unableToUse", x + ".optionNumber=" + (int.Parse(x.Substring(x.Length - 2)) - 1),
+				x + ".onClick=" + path + "#" + (x.Contains("Preset") ? "OnClickPresetItem(" : "OnClickSearchItem(") + x + ")" })
+				.Concat(new[] { path + "/Dictionary/items/list/pages:UIGrid", Rows(path + "/Dictionary/items/list/pages/Circle_{0:00}", 1, 9) + ":UISprite",
+					string.Join(" ", new[] { 1, 6, 4, 8, 5, 2, 7, 12 }.Select(i => types + "check_weapon/Check_Weapon_" + i + "/Collider")) + ":UIToggle",
+					types + "check_armor " + types + "check_food " + types + "check_miscellany", path + "/PageLeft " + path + "/PageRight " + path + "/UnableToUse",
+					path + "/Btn_Dictionary " + path + "/Btn_Preset " + path + "/Btn_Dictionary/Sprite " + path + "/Btn_Preset/Sprite:UISprite", path + "/Preset/Empty:UILabel",
+					path + "/Btn_Dictionary " + path + "/Btn_Preset:ButtonProperty,ArchTweenButton,BoxCollider2D", path + "/Btn_Dictionary.optionText=dictionary", path + "/Btn_Preset.optionText=preset",
+					path + "/Btn_Dictionary.onClick=" + path + "#OnClickTypeButton(" + path + "/Btn_Dictionary)", path + "/Btn_Preset.onClick=" + path + "#OnClickTypeButton(" + path + "/Btn_Preset)",
+					path + "/Btn_Close:UISprite,ArchTweenButton,BoxCollider2D", path + "/Btn_Close.onClick=" + path + "#OnClckClose",
+					path + ".pageLeft=" + path + "/PageLeft", path + ".pageRight=" + path + "/PageRight", path + ".dictionaryButton=" + path + "/Btn_Dictionary", path + ".presetButton=" + path + "/Btn_Preset",
+					path + ".dictionarySprite=" + path + "/Btn_Dictionary/Sprite", path + ".presetSprite=" + path + "/Btn_Preset/Sprite", path + ".emptyPreset=" + path + "/Preset/Empty",
+					path + ".dictionaryPage=" + path + "/Dictionary", path + ".presetPage=" + path + "/Preset", path + ".unableToUseDesc=" + path + "/UnableToUse",
+					Rows(path + "/Preset/Tabs/Tab_{0}", 0, 2) + ":UISprite", Rows(path + "/Preset/Tabs/Tab_{0}/Label", 0, 2) + ":UILabel",
+					path + ".groupTabs=" + Rows(path + "/Preset/Tabs/Tab_{0}", 0, 2), path + ".groupNames=" + Rows(path + "/Preset/Tabs/Tab_{0}/Label", 0, 2) });
+		}
+
 		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
 
 		static readonly Dictionary<string, string[]> BattlePrefabs = new Dictionary<string, string[]>
@@ -206,12 +230,13 @@ namespace Host
 					x + ".onClick=#OnClickTreeItem(" + x + ")" })).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
 			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
-				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
+				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar:UIScrollBar", "ListPanel/List/Entries/Scroll.verticalScrollBar=ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
 				"Prefabs/Entry/IconBg", "Prefabs/Entry.desc=Prefabs/Entry/Desc", "Prefabs/Entry.icon=Prefabs/Entry/Icon", "Prefabs/Entry.iconBg=Prefabs/Entry/IconBg",
 				"ListPanel/List/Entries.prefabNaviMateiral=Prefabs/Entry", "ListPanel/List/Entries.background=ListPanel/List/Entries/Background", "ListPanel/List/Entries.startingPosition=ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries.scrollView=ListPanel/List/Entries/Scroll", "ListPanel/List/Entries.scrollbar=ListPanel/List/Entries/ScrollBar", "ListPanel/List/Entries.scrollPanel=ListPanel/List/Entries/Scroll",
 				"ListPanel.materialList=ListPanel/List/Entries", "ListPanel.listObject=ListPanel/List", "ListPanel.arrow=ListPanel/Arrow",
-				"TargetList!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=TargetList", ".listPanel=ListPanel" } },
+				"TargetList!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=TargetList", ".listPanel=ListPanel",
+				"target/btn_select:ArchTweenButton,BoxCollider2D", "target/btn_select.onClick=#OnOpenMaterialList" }.Concat(TargetList("TargetList")).ToArray() },
 			{ "MiniMapDesc", new[] { ":MiniMapDesc", "Label_Restriction Label_Reopen:UILabel" } },
 			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.Where(f => f != 24).SelectMany(f => MapField("Map/" + f))).ToArray() },
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },

@@ -1,29 +1,51 @@
-using System.Collections.Generic;
-using BlackSurvival.Model;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J41_NavigatorTests
 {
-	[Fact]
-	public void TargetTreeListsItsMaterialsAndMarksWhatTheBagAlreadyHolds()
+	const string Navi = "Ingame_TreeNavigator/";
+
+	static string Name(int item)
 	{
-		UnityEngine.EngineLoop.Reset();
-		TestScene_testb.SoloMatch();
-		Ingame.inst.player.inventory.AddInventoryItem(102);
+		return LocalizationDB.Dynamic("Item/Name/" + item);
+	}
 
-		NavigatorTreeRecipe shown = null;
-		bool changed = false;
-		TreeNavigator navigator = new TreeNavigator((recipe, isChangedTarget) => { shown = recipe; changed = isChangedTarget; });
-		navigator.SetTargetItem(103, false, false);
+	// The lines the material list shows.
+	static string[] Materials()
+	{
+		return Play.Shown(Navi + "ListPanel/List").GetComponentsInChildren<UILabel>().Where(l => l.name == "Desc").Select(l => l.text).ToArray();
+	}
 
-		Assert.True(changed);
-		Assert.Equal(103, shown.targetItem);
-		Assert.Equal(new[] { 103, 102, 401 }, shown.materials.ConvertAll(x => x.item.code).ToArray());
-		Assert.Equal(new[] { false, true, false }, shown.materials.ConvertAll(x => x.isHaveItem).ToArray());
+	[Fact]
+	public void ATargetPickedFromTheDictionaryListsItsMaterialsWithTheAreasTheyLieInUntilTheBagHoldsThem()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A hammer in hand: the next answer (a stance change) brings it to the client.
+			me.Equipment[MatchState.WEAPON] = match.NewItem(102, 1);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => Ingame.inst.player.GetEquipedWeaponType() == BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT);
 
-		Ingame.inst.player.inventory.AddInventoryItem(103);
-		Ingame.inst.player.UpdateInventory(Ingame.inst.player.inventory);
-		Assert.False(changed);
-		Assert.Null(shown.materials);
+			Play.Press(Navi + "target/btn_select");
+			Assert.Equal(LocalizationDB.Dynamic("도감에서 목표를 선택해주세요."), Play.Text(Navi + "TargetDesc/Label"));
+			// The dictionary opens on the hand's weapon type: the hammer, and what it makes.
+			const string Slot = Navi + "TargetList/Dictionary/items/list/grid/SearchItem_02";
+			Assert.Contains(Name(103), Play.Text(Slot + "/Label_Name"));
+			Play.Press(Slot);
+
+			Assert.Equal(LocalizationDB.Dynamic("목표") + " : " + Name(103), Play.Text(Navi + "TargetDesc/Label"));
+			Assert.NotNull(Play.Shown(Slot + "/selected"));
+			string areas = string.Join(", ", new[] { 1, 26 }.Select(f => GameDB.fieldType.Find(f).Name));
+			Assert.Equal(new[] { Name(102), Name(401) + " : " + areas }, Materials());
+
+			// Nails picked up: the list marks them had.
+			me.Inventory.Add(match.NewItem(401, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => Materials().Contains(Name(401)));
+			Assert.Equal(new[] { Name(102), Name(401) }, Materials());
+		}
 	}
 }
