@@ -167,6 +167,8 @@ namespace Host
 				".panelHacking=PanelHacking", ".panelTooltip=PanelTooltip" } },
 			{ "Ingame_ItemPopup", new[] { ":Ingame_ItemPopup,UIPanel", ".mAlpha=0", "ItemFrameBasic/emptyMark", "Spr_Shade:UISprite", "Label_Title ItemFrameBasic/Label_Name ItemFrameBasic/Label_Type:UILabel",
 				"ItemFrameBasic/Tx_ItemIcon:UITexture", "VeteranAlertPopup:Item_VeteranAlertPopup", "VeteranAlertPopup/TopLabel VeteranAlertPopup/BottomLabel:UILabel", "VeteranAlertPopup/Alert_BG_Panel/Alert_BG",
+				"VeteranAlertPopup/Btn_Apply VeteranAlertPopup/Btn_Cancel:UISprite,ArchTweenButton,BoxCollider2D", "VeteranAlertPopup/Btn_Apply.onClick=VeteranAlertPopup#OnClickApply",
+				"VeteranAlertPopup/Btn_Cancel.onClick=VeteranAlertPopup#OnClickCancle",
 				"ItemFrameBasic/Btn_SkillInfo:UISprite", "ItemFrameBasic/Label_SkillDesc:ItempopupSkillTooptip", "ItemFrameBasic/Label_SkillDesc/Background ItemFrameBasic/Label_SkillDesc/Dummy:UISprite",
 				"ItemFrameBasic/Label_SkillDesc/Area_12:UIWidget", "ItemFrameBasic/Label_SkillDesc/Area_12/Name ItemFrameBasic/Label_SkillDesc/Area_12/Condition ItemFrameBasic/Label_SkillDesc/Desc ItemFrameBasic/Label_SkillDesc/Desc_Affecting:UILabel",
 				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + " Btn_Close:UISprite,ArchTweenButton,BoxCollider2D", Rows("ItemFrameBasic/Btn_{0:00}/Label", 1, 4) + ":UILabel",

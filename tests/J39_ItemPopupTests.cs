@@ -59,4 +59,30 @@ public class J39_ItemPopupTests
 			Assert.Null(Slot(301));
 		}
 	}
+
+	[Fact]
+	public void EquippingAWeaponOfALowMasteryAsksFirstThenSwapsTheWeaponInHandIntoTheBag()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			int knife = me.Equipment[MatchState.WEAPON].Item;
+			me.Inventory.Add(match.NewItem(102, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => Slot(102) != null);
+
+			Play.Press(Slot(102));
+			Press(102, "Btn_01", "Equip");
+			Assert.Contains(BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT.GetName(), Play.Text("Ingame_ItemPopup/VeteranAlertPopup/TopLabel"));
+			Assert.Equal(knife, me.Equipment[MatchState.WEAPON].Item);
+
+			Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");
+			Play.Wait(1);
+			Assert.Equal(102, me.Equipment[MatchState.WEAPON].Item);
+			Assert.Contains(me.Inventory, x => x.Item == knife);
+			Assert.NotNull(Slot(knife));
+			Assert.Null(Slot(102));
+		}
+	}
 }
