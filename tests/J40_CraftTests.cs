@@ -47,4 +47,29 @@ public class J40_CraftTests
 			Assert.Null(J39_ItemPopupTests.Slot(102));
 		}
 	}
+
+	[Fact]
+	public void AMaterialInHandIsSpentFromTheHand()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			me.Equipment[MatchState.WEAPON] = match.NewItem(102, 1);
+			me.Inventory.Add(match.NewItem(401, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(401) != null);
+
+			Play.Press(J39_ItemPopupTests.Slot(401));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_02");
+			Play.Wait(0.5f);
+			Play.Press(Make + "HighRank/Grid/HighRankItem_0");
+			Assert.Equal(Name(103), Play.Text(Make + "CurrentItem/Name/Label_Name"));
+			Play.Press(Make + "CurrentItem/Btn_Make");
+			Play.Wait(1);
+			Assert.False(me.Equipment.ContainsKey(MatchState.WEAPON));
+			Assert.Equal(new[] { 301, 103 }, me.Inventory.Select(x => x.Item));
+			Assert.Null(J39_ItemPopupTests.Slot(401));
+		}
+	}
 }
