@@ -34,11 +34,13 @@ public class J48_RestTests
 			Assert.Equal("00:20", Play.Text("CastingUI/Label_Time"));
 			Play.Wait(3.2f);
 			Assert.Equal("66 / 100", Play.Text(Health));
+			Assert.NotNull(Play.Shown("EffectManager/HighDepth/Rest_HP"));
 
 			// The rest button again ends it; the server counts the seconds rested.
 			Play.Press("Basic/FieldCommand/Button_02");
 			Play.Until(() => me.Resting == 0 && !CastingUI.inst.IsOpened());
 			Assert.InRange(me.Health, 66, 68);
+			Assert.Null(Play.Shown("EffectManager/HighDepth/Rest_HP"));
 			Play.Wait(0.5f);
 			Assert.Equal(me.Health + " / 100", Play.Text(Health));
 		}

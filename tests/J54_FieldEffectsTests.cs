@@ -1,35 +1,33 @@
-using UnityEngine;
+using System;
+using GameServer;
 using Xunit;
 
 public class J54_FieldEffectsTests
 {
+	const string Alert = "EffectManager/RestrictionAlert/Label_Desc";
+
 	[Fact]
-	public void KillEffectSpellsTheKillCountAndHitEffectEndsAfterItsFade()
+	public void TheAlertSoundsInAnAreaAboutToCloseAndStopsOnArrivingElsewhereWithTheAreasMonologue()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		Ingame.InitScenario();
-		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		EffectManager effects = TestScene_testb.EffectManager();
-		Transform high = effects.HighDepthTransform;
-		UISprite ones = high.Find("Effect_Kill/KillCount/1").GetComponent<UISprite>();
-		UISprite tens = high.Find("Effect_Kill/KillCount/10").GetComponent<UISprite>();
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Assert.Null(Play.Shown(Alert));
 
-		effects.OnStartKillEffect(12, false);
-		Assert.True(high.Find("Effect_Kill").gameObject.activeSelf);
-		Assert.Equal("Number_1", tens.spriteName);
-		Assert.Equal("Number_2", ones.spriteName);
-		Assert.Equal(1f, tens.alpha);
+			// The step's time is up (a test hook): the server announces the player's area next.
+			match.NextRestriction = DateTime.UtcNow;
+			Play.Until(() => match.WillRestrict.Contains(me.FieldType));
+			Play.Until(() => Play.Shown(Alert) != null);
+			Assert.Equal(LocalizationDB.Dynamic("곧 금지구역이 됩니다."), Play.Text(Alert));
+			Assert.NotNull(Play.Shown("EffectManager/Siren"));
 
-		effects.OnStartKillEffect(3, true);
-		Assert.Equal(0f, ones.alpha);
-		Assert.Equal(0f, tens.alpha);
-
-		GameObject hit = effects.transform.Find("Battle_Hit").gameObject;
-		effects.OnStartHitEffect(true);
-		Assert.True(hit.activeSelf);
-		Assert.Equal("Fx_Battle_Attacked", hit.GetComponent<UISprite>().spriteName);
-		EngineLoop.RunFor(0.6f);
-		Assert.False(hit.activeSelf);
+			Play.Press("Basic/FieldCommand/Button_01");
+			Play.Press("Ingame_MiniMap/Map/14");
+			Play.Until(() => Play.Shown(Alert) == null);
+			Assert.Null(Play.Shown("EffectManager/Siren"));
+			Assert.Equal(LocalizationDB.FieldName(14), Play.Text("EffectManager/Mono/Monologue/Label_Monologue_Title"));
+			Assert.DoesNotContain("Map_Mono", Play.Text("EffectManager/Mono/Monologue/Label_Monologue_Sub"));
+		}
 	}
 }

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// 게임 화면의 지역 배경. 지역 그림을 바꾸고, 탐색(다가가며 살피기), 흔들림, 회전 연출과 금지 구역 경고를 보여준다.
+/// 게임 화면의 지역 배경. 지역 그림을 바꾸고 (그 지역의 금지 구역 경고와 함께), 탐색(다가가며 살피기), 흔들림, 회전 연출과 금지 구역 경고를 보여준다.
 /// 탐색 연출 중에는 새 탐색을 막도록 진행 상태(SequenceBackground)를 알려준다.
 /// </summary>
 public class BackGroundMapEffect : MonoBehaviourInstance<BackGroundMapEffect>
@@ -50,6 +50,8 @@ public class BackGroundMapEffect : MonoBehaviourInstance<BackGroundMapEffect>
             _background.mainTexture = data.Background;
         if (is_animate && _animator != null)
             _animator.Play("FadeIO");
+        if (Ingame.inst != null && Ingame_Panel<EffectManager>.inst != null)
+            SetRestrictionAlert();
     }
 
     /// <summary>
