@@ -233,12 +233,12 @@ namespace Host
 				.Concat(Enumerable.Range(1, 10).SelectMany(i => PlayerRow(string.Format("ListScroll/Grid/UserListInfo_{0:00}", i), "AliveListItem"))).ToArray() },
 			{ "FieldSkillPanel", new[] { ":FieldSkillPanel,UIPanel", "Robot!:RobotSubPanel", "Minimap:FieldSkillPanelMinimap", "Minimap/MapAll/Seoul", "Minimap/Anchor", "Minimap/SelectIcon:UISprite",
 				"Minimap.robotSubPanel=Robot", "Minimap.anchor=Minimap/Anchor", "Minimap.selectIcon=Minimap/SelectIcon", "Robot.minimap=Minimap", "Robot/Items:UIPanel,UIScrollView", "Robot.scrollView=Robot/Items",
-				"Robot/Btn_Confirm:UISprite,ArchTweenButton", "Robot/Btn_Confirm/Label:UILabel", "Robot.confirmButton=Robot/Btn_Confirm",
+				"Robot/Btn_Confirm:UISprite,ArchTweenButton", "Robot/Btn_Confirm/Label:UILabel", "Robot.confirmButton=Robot/Btn_Confirm", "Robot/Btn_Confirm.onClick=Robot#OnActivate",
 				"CallOfCadmus!:CallOfCadmusSubPanelItem", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
 				.Concat(MapFields.SelectMany(f => new[] { "Minimap/MapAll/Lumia/" + f + ":UISprite,ArchTweenButton,PolygonCollider2D,ButtonProperty", "Minimap/MapAll/Lumia/" + f + ".optionNumber=" + f,
 					"Minimap/MapAll/Lumia/" + f + "/Nameback:UISprite", "Minimap/MapAll/Lumia/" + f + "/Nameback/Label_MapName:UILabel", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning:UISprite",
 					"Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Sprite:UISprite", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Spr_WarningIcon", "Minimap/MapAll/Lumia/" + f + "/Spr_Ban",
-					"Minimap/MapAll/Lumia/" + f + ":FieldSkillPanelField" }))
+					"Minimap/MapAll/Lumia/" + f + ":FieldSkillPanelField", "Minimap/MapAll/Lumia/" + f + ".onClick=Minimap#SelectMap(Minimap/MapAll/Lumia/" + f + ")" }))
 				.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Robot/Items/Item_" + i + "!:RobotSubPanelItem,UISprite,ArchTweenButton", "Robot/Items/Item_" + i + "/Icon:UITexture",
 					"Robot/Items/Item_" + i + "/Name Robot/Items/Item_" + i + "/Point:UILabel", "Robot/Items/Item_" + i + "/Selected", "Robot/Items/Item_" + i + ".itemButton=Robot/Items/Item_" + i,
 					"Robot/Items/Item_" + i + ".tex=Robot/Items/Item_" + i + "/Icon", "Robot/Items/Item_" + i + ".itemName=Robot/Items/Item_" + i + "/Name",

@@ -2,7 +2,7 @@
 // start of play each step lasts its duration, then the areas announced close (in the table's order, so many a step)
 // and the next ones are announced; every player is told (restrictField), and a player still in an area that closes
 // dies there. Moving between areas (not into a closed one), resting to recover health or stamina over the time rested,
-// and the robot drone carrying an item of the bag to the area picked.
+// and the robot drone setting a trap of the bag in the area picked (here or near), its skill ready.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,7 @@ namespace GameServer
         public DateTime NextRestriction;                   // when the areas announced close (default: play not begun)
         public readonly List<int> Restricted = new List<int>();
         public readonly List<int> WillRestrict = new List<int>();
+        public readonly Dictionary<int, List<MatchItem>> Traps = new Dictionary<int, List<MatchItem>>();   // set in an area, by area
     }
 
     public partial class MatchPlayer
@@ -85,12 +86,14 @@ namespace GameServer
                 MatchPlayer me = s.Player;
                 int field = (int?)p["fieldType"] ?? 0;
                 MatchItem item = me?.Inventory.FirstOrDefault(x => x.Code == (string)p["fieldItemCode"]);
-                if (item == null || me.Dead || s.Match.Restricted.Contains(field) || _server.Api.Field(field) == null)
-                    return Refuse(UNSUPPORTED, "no such item or area");
+                bool near = field == me?.FieldType || (_server.Api.Field(me?.FieldType ?? 0)?["nearField"]?.Values<int>().Contains(field) ?? false);
+                if (item == null || me.Dead || !near || s.Match.Restricted.Contains(field) || (string)GameRow("item", "code", item.Item)?["itemType"] != "TRAP"
+                    || !me.SkillIds.Any(x => ReadySkill(me, x, "Field") != null))
+                    return Refuse(UNSUPPORTED, "no trap, area or drone ready");
                 me.Inventory.Remove(item);
-                if (!s.Match.FieldItems.TryGetValue(field, out List<MatchItem> lying))
-                    s.Match.FieldItems[field] = lying = new List<MatchItem>();
-                lying.Add(item);
+                if (!s.Match.Traps.TryGetValue(field, out List<MatchItem> set))
+                    s.Match.Traps[field] = set = new List<MatchItem>();
+                set.Add(item);
                 return Reply(new JObject { ["me"] = Me(s) });
             });
         }
