@@ -136,7 +136,7 @@ namespace Host
 				"PanelSkillCasting.progressBar=PanelSkillCasting/ProgressBar", "PanelSkillCasting.label=PanelSkillCasting/Label", "PanelSkillCasting.icon=PanelSkillCasting/Icon",
 				"PanelReviveGage!:PanelReviveGage,UIPanel", "PanelReviveGage/ProgressBar:UIProgressBar", "PanelReviveGage/Label:UILabel", "PanelReviveGage/Icon:UITexture",
 				"PanelReviveGage.progressBar=PanelReviveGage/ProgressBar", "PanelReviveGage.label=PanelReviveGage/Label", "PanelReviveGage.icon=PanelReviveGage/Icon",
-				"PanelTooltip!:PanelTooltip,UIPanel", "PanelTooltip/Tooltip/Label_Desc:UILabel", "PanelTooltip/Tooltip/Button", "PanelTooltip/Tooltip/Arrow:UpDownEffect",
+				"PanelTooltip!:PanelTooltip,UIPanel", "PanelTooltip/Tooltip/Label_Desc:UILabel", "PanelTooltip/Tooltip/Button:UIButton", "PanelTooltip/Tooltip/Button.onClick=PanelTooltip#OnClickButton", "PanelTooltip/Tooltip/Arrow:UpDownEffect",
 				"PanelTooltip.tooltip=PanelTooltip/Tooltip", "PanelTooltip.desc=PanelTooltip/Tooltip/Label_Desc", "PanelTooltip.button=PanelTooltip/Tooltip/Button", "PanelTooltip.arrow=PanelTooltip/Tooltip/Arrow",
 				"Reconnect!:IngameReconnectUIControl", "Reconnect/Label_Time:UILabel", "Reconnect.progressTimeLabel=Reconnect/Label_Time", "WifiQuality!",
 				".ingameReconnectUIControl=Reconnect", ".ingameWifiQualityCheck=WifiQuality", ".panelSkillCasting=PanelSkillCasting", ".panelReviveGage=PanelReviveGage",
@@ -155,11 +155,12 @@ namespace Host
 				"Option_0.sprite=Option_0/Sprite", "Option_0.label=Option_0/Label", "Option_1.sprite=Option_1/Sprite", "Option_1.label=Option_1/Label", ".itemPopup_Options=Option_0 Option_1",
 				Rows("ItemFrame_0{0}", 1, 3) + ":FindedItemFrame,UISprite", Rows("ItemFrame_0{0}/Info/Tx_Icon", 1, 3) + ":UITexture",
 				Rows("ItemFrame_0{0}/Info/Label_Name", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Desc", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Type", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Point", 1, 3) + ":UILabel",
-				Rows("ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":BoxCollider2D", Rows("ItemFrame_0{0}/Empty", 1, 3) }
+				Rows("ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":BoxCollider2D", Rows("ItemFrame_0{0}/Empty", 1, 3), Rows("ItemFrame_0{0} ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":UIButton,ButtonProperty" }
 				.Concat(Enumerable.Range(1, 3).Select(i => "ItemFrame_0" + i).SelectMany(f => new[] { f + ".ParentSpr=" + f, f + ".ItemIcon=" + f + "/Info/Tx_Icon",
 					f + ".ItemName=" + f + "/Info/Label_Name", f + ".ItemDesc=" + f + "/Info/Label_Desc", f + ".GetItemType=" + f + "/Info/Label_Type",
 					f + ".GetItemPoint=" + f + "/Info/Label_Point", f + ".BtnGetItem=" + f + "/Info/Btn_Get", f + ".infoObject=" + f + "/Info",
-					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=Option_0 Option_1" }))
+					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=Option_0 Option_1", f + ".optionNumber=" + f[f.Length - 1], f + ".onClick=#OnClickFocusItem(" + f + ")",
+					f + "/Info/Btn_Get.optionNumber=" + f[f.Length - 1], f + "/Info/Btn_Get.onClick=#OnClickGetFocusItem(" + f + "/Info/Btn_Get)" }))
 				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
 				.Concat(Enumerable.Range(1, 4).Select(i => "ItemFrameBasic/Btn_0" + i).SelectMany(b => new[] { b + ".optionNumber=" + (b[b.Length - 1] - '1'), b + ".onClick=#OnClickExcute(" + b + ")" })).ToArray() },
 			{ "Ingame_CharInfo", new[] { ":Ingame_CharInfo,UIPanel", "Label_Title:UILabel",
@@ -211,16 +212,20 @@ namespace Host
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },
-			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel" } },
-			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Btn_Get Btn_Memory", "Arrow:UpDownEffect",
+			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel", Rows("Select_0{0}", 1, 3) + ":UIButton,ButtonProperty" }
+				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Select_0" + i + ".optionNumber=" + i, "Select_0" + i + ".onClick=#SelectQuestion(Select_0" + i + ")" })).ToArray() },
+			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Btn_Get:UIButton", "Btn_Get.onClick=#GetSelectedItem", "Btn_Memory", "Arrow:UpDownEffect",
 				".buttonGet=Btn_Get", ".buttonMemory=Btn_Memory", ".buttonArrowEffect=Arrow", Rows("ItemParent/Inven_{0:00}", 1, 12) + ":CorpseInvenItem,UIWidget" }
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",
 					s + "/BG:UISprite", s + "/BrokenMark " + s + "/Label_None", s + ".InvenItemWidget=" + s, s + ".InvenItemIcon=" + s + "/Tx_Item", s + ".InvenItemName=" + s + "/Label_Name",
-					s + ".InvenItemPoint=" + s + "/Label_Point", s + ".MainBG=" + s + "/BG", s + ".brokenMark=" + s + "/BrokenMark", s + ".LabelNone=" + s + "/Label_None" })).ToArray() },
+					s + ".InvenItemPoint=" + s + "/Label_Point", s + ".MainBG=" + s + "/BG", s + ".brokenMark=" + s + "/BrokenMark", s + ".LabelNone=" + s + "/Label_None",
+					s + ":UIButton,ButtonProperty", s + ".optionNumber=" + (int.Parse(s.Substring(s.Length - 2)) - 1), s + ".onClick=#OnClickHaveItem(" + s + ")" })).ToArray() },
 			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel" } },
 			{ "Ingame_RememberBox", new[] { ":Ingame_RememberBox,UIPanel", Rows("Remember_Box_Grid/Box_0{0}/Empty", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/BrokenMark", 1, 4),
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
-				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D" } },
+				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D,UIButton,ButtonProperty" }
+				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "Remember_Box_Grid/Box_0" + i + "/BG.optionNumber=" + (i - 1),
+					"Remember_Box_Grid/Box_0" + i + "/BG.onClick=#OnClickRememberItem(Remember_Box_Grid/Box_0" + i + "/BG)" })).ToArray() },
 			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D", "Label_Input.onSubmit=#SendChatMessage(Label_Input.value)",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})", 0, 19) + ":ChatLog,UISprite,TweenAlpha", Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Label", 0, 19) + " " + Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro", 0, 19) + ":UILabel",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro/Sprite", 0, 19) + ":UISprite" } },
