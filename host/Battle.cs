@@ -214,7 +214,7 @@ namespace Host
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },
 			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel", Rows("Select_0{0}", 1, 3) + ":UIButton,ButtonProperty" }
 				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Select_0" + i + ".optionNumber=" + i, "Select_0" + i + ".onClick=#SelectQuestion(Select_0" + i + ")" })).ToArray() },
-			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Btn_Get:UIButton", "Btn_Get.onClick=#GetSelectedItem", "Btn_Memory", "Arrow:UpDownEffect",
+			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Tx_Corpse.material=Sprites/Default", "Btn_Get:UIButton", "Btn_Get.onClick=#GetSelectedItem", "Btn_Memory", "Arrow:UpDownEffect",
 				".buttonGet=Btn_Get", ".buttonMemory=Btn_Memory", ".buttonArrowEffect=Arrow", Rows("ItemParent/Inven_{0:00}", 1, 12) + ":CorpseInvenItem,UIWidget" }
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",
 					s + "/BG:UISprite", s + "/BrokenMark " + s + "/Label_None", s + ".InvenItemWidget=" + s, s + ".InvenItemIcon=" + s + "/Tx_Item", s + ".InvenItemName=" + s + "/Label_Name",

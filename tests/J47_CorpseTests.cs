@@ -1,73 +1,34 @@
-using System.Collections.Generic;
-using BlackSurvival.Model;
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J47_CorpseTests
 {
-	private static Ingame_Corpse Corpse()
-	{
-		GameObject go = TestScene_testb.Inactive("Ingame_Corpse", typeof(UIPanel));
-		TestScene_testb.Node(go.transform, "Label_Title", typeof(UILabel));
-		TestScene_testb.Node(go.transform, "Label_Name", typeof(UILabel));
-		TestScene_testb.Node(go.transform, "Tx_Corpse", typeof(UITexture));
-		for (int i = 1; i <= 12; i++)
-		{
-			GameObject slot = TestScene_testb.Node(go.transform, string.Format("ItemParent/Inven_{0:00}", i), typeof(UIWidget));
-			CorpseInvenItem item = slot.AddComponent<CorpseInvenItem>();
-			item.InvenItemWidget = slot.GetComponent<UIWidget>();
-			item.InvenItemIcon = TestScene_testb.Node(slot.transform, "Tx_Item", typeof(UITexture)).GetComponent<UITexture>();
-			item.InvenItemName = TestScene_testb.Node(slot.transform, "Label_Name", typeof(UILabel)).GetComponent<UILabel>();
-			item.InvenItemPoint = TestScene_testb.Node(slot.transform, "Label_Point", typeof(UILabel)).GetComponent<UILabel>();
-			item.MainBG = TestScene_testb.Node(slot.transform, "BG", typeof(UISprite)).GetComponent<UISprite>();
-			item.brokenMark = TestScene_testb.Node(slot.transform, "BrokenMark");
-			item.LabelNone = TestScene_testb.Node(slot.transform, "Label_None");
-		}
-		Ingame_Corpse corpse = TestScene_testb.Active<Ingame_Corpse>(go, c =>
-		{
-			c.buttonGet = TestScene_testb.Node(go.transform, "Btn_Get");
-			c.buttonMemory = TestScene_testb.Node(go.transform, "Btn_Memory");
-			c.buttonArrowEffect = TestScene_testb.Node(go.transform, "Arrow", typeof(UpDownEffect)).GetComponent<UpDownEffect>();
-		});
-		go.SetActive(false);
-		return corpse;
-	}
-
 	[Fact]
-	public void PickedCorpseItemOffersGetWhileTheBagHasRoomAndRememberWhenFull()
+	public void SearchFindsARivalsCorpseAndGetTakesThePickedItemIntoTheBag()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		Ingame.InitScenario();
-		Ingame.inst.player.inventory.capacity = 6;
-		TestScene_testb.MainCollider();
-		Ingame_Corpse corpse = Corpse();
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A rival lies dead in the player's area with what it carried.
+			MatchPlayer rival = match.Players.First(x => x.IsAI);
+			rival.FieldType = me.FieldType;
+			rival.Dead = true;
+			MatchItem bread = rival.Inventory.Single();
 
-		corpse.SetupCorpseName(1, "Me");
-		corpse.SetupCorpseMonster(1);
-		corpse.SetupCorpseItems(new List<FieldItem> { new FieldItem { item = 301, quantity = 2, fieldItemCode = "f-301" } });
-		corpse.openPopup();
-		EngineLoop.Run(20);
-		Transform first = corpse.transform.Find("ItemParent/Inven_01");
-		Assert.False(first.Find("Label_None").gameObject.activeSelf);
-		Assert.True(corpse.transform.Find("ItemParent/Inven_02/Label_None").gameObject.activeSelf);
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_Corpse>.inst.IsOpened(), 5 * Play.Second);
+			Assert.Equal(LocalizationDB.StringFormat("삶을 포기한 {0}의 시체", rival.Nickname, null), Play.Text("Ingame_Corpse/Label_Name"));
+			Assert.Equal(GameDB.item.GetItemName(bread.Item) + " x" + bread.Quantity, Play.Text("Ingame_Corpse/ItemParent/Inven_01/Label_Name"));
+			Assert.Equal(rival.Equipment.Count > 0, Play.Shown("Ingame_Corpse/ItemParent/Inven_02/Label_None") == null);
 
-		ButtonProperty empty = new GameObject("Btn").AddComponent<ButtonProperty>();
-		empty.optionNumber = 1;
-		corpse.OnClickHaveItem(empty);
-		Assert.Equal(-1, corpse.GetSelectedIndex());
-
-		ButtonProperty slot = new GameObject("Btn").AddComponent<ButtonProperty>();
-		corpse.OnClickHaveItem(slot);
-		Assert.Equal(0, corpse.GetSelectedIndex());
-		Assert.True(corpse.buttonGet.activeSelf);
-		Assert.False(corpse.buttonMemory.activeSelf);
-
-		for (int i = 0; i < 6; i++)
-			Ingame.inst.player.inventory.AddInventoryItem(401);
-		corpse.OnClickHaveItem(slot);
-		Assert.False(corpse.buttonGet.activeSelf);
-		Assert.True(corpse.buttonMemory.activeSelf);
-		Assert.True(corpse.buttonArrowEffect.gameObject.activeSelf);
+			Play.Press("Ingame_Corpse/ItemParent/Inven_01");
+			Play.Press("Ingame_Corpse/Btn_Get");
+			Play.Until(() => !Ingame_Panel<Ingame_Corpse>.inst.IsOpened());
+			Assert.Empty(rival.Inventory);
+			Assert.Equal(4, me.Inventory.Single(x => x.Item == bread.Item).Quantity);
+			Assert.Equal("[FFFFFF]" + GameDB.item.GetItemName(bread.Item) + "[-]", Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
+		}
 	}
 }
