@@ -1,51 +1,39 @@
-using System.Collections.Generic;
-using BlackSurvival.Model;
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J49_RememberTests
 {
 	[Fact]
-	public void RememberedSpotsFillTheBoxAndTheHudButtonOpensIt()
+	public void AFoundItemLeftLyingIsRememberedAndTheRememberBoxFindsItAgain()
 	{
-		EngineLoop.Reset();
-		AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
-		TestScene_testb.SoloMatch(TestScene_testb.ArmedFighter);
-		Ingame_Basic hud = TestScene_testb.Basic();
-		GameObject go = TestScene_testb.Inactive("Ingame_RememberBox", typeof(UIPanel));
-		for (int i = 1; i <= 4; i++)
+		using (new Play())
 		{
-			Transform box = TestScene_testb.Node(go.transform, "Remember_Box_Grid/Box_0" + i).transform;
-			TestScene_testb.Node(box, "Empty");
-			TestScene_testb.Node(box, "Tx_Item", typeof(UITexture));
-			TestScene_testb.Node(box, "Label_Name", typeof(UILabel));
-			TestScene_testb.Node(box, "Label_Point", typeof(UILabel));
-			TestScene_testb.Node(box, "BrokenMark");
-			TestScene_testb.Node(box, "BG", typeof(BoxCollider2D));
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
+			MatchItem left = match.FieldItems[me.FieldType].First();
+			string name = "[FFFFFF]" + GameDB.item.GetItemName(left.Item) + "[-]";
+
+			Play.Press("Ingame_ItemPopup/Btn_Close");
+			Play.Until(() => me.Remembered.Contains(left));
+			Play.Wait(0.5f);
+			Assert.Equal("1", Play.Text("Basic/FieldCommand/Buttons/Button_Remember/Remember_Count"));
+
+			Play.Press("Basic/FieldCommand/Buttons/Button_Remember");
+			Play.Until(() => Ingame_Panel<Ingame_RememberBox>.inst.IsOpened());
+			Assert.Equal(name, Play.Text("Ingame_RememberBox/Remember_Box_Grid/Box_01/Label_Name"));
+			Assert.NotNull(Play.Shown("Ingame_RememberBox/Remember_Box_Grid/Box_02/Empty"));
+
+			Play.Press("Ingame_RememberBox/Remember_Box_Grid/Box_01/BG");
+			Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
+			Assert.Equal(name, Play.Text("Ingame_ItemPopup/ItemFrameBasic/Label_Name"));
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
+			Play.Until(() => me.Inventory.Contains(left));
+			Assert.Empty(me.Remembered);
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("Basic/FieldCommand/Buttons/Button_Remember/Remember_Count"));
 		}
-		Ingame_RememberBox remember = TestScene_testb.Active<Ingame_RememberBox>(go);
-		go.SetActive(false);
-		EngineLoop.Run(5);
-
-		List<FieldItem> spots = new List<FieldItem> { new FieldItem { item = 201, quantity = 1 }, new FieldItem { item = 102, quantity = 1, weaponAlmostBroken = true } };
-		remember.SetRememberBox(spots);
-		Transform grid = go.transform.Find("Remember_Box_Grid");
-		UILabel count = hud.transform.Find("FieldCommand/Buttons/Button_Remember/Remember_Count").GetComponent<UILabel>();
-		Assert.Equal("2", count.text);
-		Assert.True(count.gameObject.activeSelf);
-		Assert.Equal(spots[0].GetFieldCompleteName(), grid.Find("Box_01/Label_Name").GetComponent<UILabel>().text);
-		Assert.False(grid.Find("Box_01/Empty").gameObject.activeSelf);
-		Assert.True(grid.Find("Box_02/BrokenMark").gameObject.activeSelf);
-		Assert.True(grid.Find("Box_03/Empty").gameObject.activeSelf);
-		Assert.False(grid.Find("Box_03/BG").GetComponent<BoxCollider2D>().enabled);
-
-		hud.OnClickRememberButton();
-		EngineLoop.Run(20);
-		Assert.True(remember.IsOpened());
-
-		remember.ClearRememberBox();
-		Assert.False(count.gameObject.activeSelf);
-		Assert.True(grid.Find("Box_01/Empty").gameObject.activeSelf);
-		Assert.Equal(string.Empty, grid.Find("Box_01/Label_Name").GetComponent<UILabel>().text);
 	}
 }
