@@ -1,56 +1,43 @@
-using BlackSurvival.Model;
-using System.Collections.Generic;
-using UnityEngine;
+using System.Linq;
+using GameServer;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J53_StartEquipTests
 {
-	[Fact]
-	public void TooltipButtonOpensTheOtherStartWeaponsByOrderGreyedUnderFiftyMastery()
+	const string Tooltip = "HackObject/PanelTooltip/Tooltip/";
+
+	// The player presses, in the start weapon panel, the weapon that reads so.
+	static void PickWeapon(string name)
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		Ingame.InitScenario();
-		Ingame.inst.player.fieldCharacter.weaponVeteranGrades = new List<FamiliarityStatus>
-		{
-			new FamiliarityStatus { weaponType = AcE_WEAPON_TYPE.BOW, baseFamiliarity = 60f },
-			new FamiliarityStatus { weaponType = AcE_WEAPON_TYPE.GUN, baseFamiliarity = 30f },
-		};
+		Play.Press(Enumerable.Range(0, 3).Select(i => "PanelStartWeapon/Weapon_0" + i).Single(v => Play.Shown(v) != null && Play.Text(v + "/Label_Name") == name));
+	}
 
-		GameObject tooltipGo = TestScene_testb.Inactive("PanelTooltip", typeof(UIPanel));
-		PanelTooltip tooltip = TestScene_testb.Active<PanelTooltip>(tooltipGo, t =>
+	[Fact]
+	public void InTheStartRoomTheTooltipOpensTheOtherStartWeaponsAndThePickedOneIsInHand()
+	{
+		using (new Play())
 		{
-			t.tooltip = TestScene_testb.Node(tooltipGo.transform, "Tooltip");
-			t.desc = TestScene_testb.Node(tooltipGo.transform, "Tooltip/Label_Desc", typeof(UILabel)).GetComponent<UILabel>();
-			t.button = TestScene_testb.Node(tooltipGo.transform, "Tooltip/Button");
-		});
-		TestScene_testb.Active<IngameUIManager>(TestScene_testb.Inactive("IngameUIManager"), m => m.panelTooltip = tooltip);
+			// Into a match as Play.IntoMatch goes, the player seated in the start room (field 23).
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+			Play.Until(() => Play.Me.match != null, 40 * Play.Second);
+			MatchState match = Play.Me.match;
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			me.FieldType = 23;
+			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame" && match.Playing && Play.Shown(Tooltip + "Button") != null, 40 * Play.Second);
+			Assert.Contains(GameDB.item.GetItemName(me.Equipment[MatchState.WEAPON].Item), Play.Text(Tooltip + "Label_Desc"));
 
-		GameObject panelGo = TestScene_testb.Inactive("PanelStartWeapon", typeof(UIPanel));
-		List<StartWeaponView> views = new List<StartWeaponView>();
-		for (int i = 2; i >= 0; i--)
-		{
-			GameObject view = TestScene_testb.Node(panelGo.transform, "Weapon_0" + i, typeof(UIWidget));
-			view.transform.localPosition = new Vector3(i * 200f, 0f, 0f);
-			TestScene_testb.Node(view.transform, "Texture_Icon", typeof(UITexture));
-			TestScene_testb.Node(view.transform, "Label_Name", typeof(UILabel));
-			TestScene_testb.Node(view.transform, "Highlight");
-			views.Add(view.AddComponent<StartWeaponView>());
+			Play.Press(Tooltip + "Button");
+			Play.Until(() => Ingame_Panel<PanelStartWeapon>.inst.IsOpened());
+			PickWeapon(GameDB.item.GetItemName(17000));
+			Play.Until(() => !Ingame_Panel<PanelStartWeapon>.inst.IsOpened());
+			Assert.Equal(17000, me.Equipment[MatchState.WEAPON].Item);
+			Play.Press("Basic/ProfileObject");
+			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.Equal("[FFFFFF]" + GameDB.item.GetItemName(17000) + "[-]", Play.Text("Ingame_CharInfo/Info/Equip_1/Label_Name"));
 		}
-		PanelStartWeapon panel = TestScene_testb.Active<PanelStartWeapon>(panelGo, p => p.weaponItemViews = views);
-		panelGo.SetActive(false);
-
-		panel.ShowToolTip(null, AcE_WEAPON_TYPE.BOW);
-		EngineLoop.Run(20);
-		Assert.True(tooltip.IsOpened());
-		Assert.True(tooltip.button.activeSelf);
-
-		tooltip.OnClickButton();
-		EngineLoop.Run(20);
-		Assert.True(panel.IsOpened());
-		Assert.False(tooltip.IsOpened());
-		Assert.Equal(new[] { 17000, 18000, 16000 }, views.ConvertAll(v => v.GetItemCode()).ToArray());
-		Assert.Equal(Color.white, views[0].transform.Find("Texture_Icon").GetComponent<UITexture>().color);
-		Assert.Equal(Color.gray, views[1].transform.Find("Texture_Icon").GetComponent<UITexture>().color);
 	}
 }

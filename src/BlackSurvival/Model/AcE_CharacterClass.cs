@@ -2,6 +2,6 @@ namespace BlackSurvival.Model
 {
 	public enum AcE_CharacterClass
 	{
-		Echion = 1
+		Echion = 59
 	}
 }
