@@ -29,6 +29,45 @@ public class J47_CorpseTests
 			Assert.Empty(rival.Inventory);
 			Assert.Equal(4, me.Inventory.Single(x => x.Item == bread.Item).Quantity);
 			Assert.Equal("[FFFFFF]" + GameDB.item.GetItemName(bread.Item) + "[-]", Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
+
+			// The corpse keeps its weapon for the next search; walked away from, the search finds the area's items.
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_Corpse>.inst.IsOpened(), 5 * Play.Second);
+			Assert.Equal(GameDB.item.GetItemName(rival.Equipment[MatchState.WEAPON].Item) + " x1", Play.Text("Ingame_Corpse/ItemParent/Inven_01/Label_Name"));
+			Play.Press("MainCollider");
+			Play.Until(() => me.LeftCorpses.Contains(rival));
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
+			Assert.False(Ingame_Panel<Ingame_Corpse>.inst.IsOpened());
+		}
+	}
+
+	[Fact]
+	public void AnAnimalKilledLeavesItsCorpseWhoseDropGetTakesIntoTheBag()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			for (int i = 0; i < 4 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
+			{
+				Play.Press("Ingame_ItemPopup/Btn_Close");
+				Play.Press("Basic/SearchCollider");
+				Play.Wait(3);
+			}
+			MatchMonster monster = match.Monsters.Single(x => x.FieldType == me.FieldType);
+			MatchItem drop = monster.Items.Single();
+			monster.Health = 1;
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Ingame_Panel<Ingame_Corpse>.inst.IsOpened(), 10 * Play.Second);
+			Assert.Equal(GameDB.item.GetItemName(drop.Item) + " x1", Play.Text("Ingame_Corpse/ItemParent/Inven_01/Label_Name"));
+
+			Play.Press("Ingame_Corpse/ItemParent/Inven_01");
+			Play.Press("Ingame_Corpse/Btn_Get");
+			Play.Until(() => monster.Items.Count == 0);
+			Assert.Equal(3, me.Inventory.Single(x => x.Item == drop.Item).Quantity);
 		}
 	}
 }
