@@ -26,4 +26,28 @@ public class J38_SearchTests
 			Assert.Equal("[FFFFFF]" + GameDB.item.GetItemName(lying[1].Item) + "[-]", Play.Text("Basic/Inventory/InvenScroll/Inven_0" + me.Inventory.Count + "/Label_Name"));
 		}
 	}
+
+	[Fact]
+	public void AnAreaSearchedOutShowsItsClueOnceThenNothing()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			match.Stocked = true;   // the areas hold no items
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_Choices>.inst.IsOpened(), 5 * Play.Second);
+			Assert.Equal(LocalizationDB.Dynamic("여기서 시스템을 제어할 수 있을 것 같은데.. (시스템암호코드 필요)"), Play.Text("Ingame_Choices/Select_01/Label_Name"));
+			Assert.Equal(LocalizationDB.Dynamic("아무것도 하지 않는다"), Play.Text("Ingame_Choices/Select_02/Label_Name"));
+			Assert.Null(Play.Shown("Ingame_Choices/Select_03"));
+			Play.Press("Ingame_Choices/Select_02");
+			Play.Until(() => !Ingame_Panel<Ingame_Choices>.inst.IsOpened());
+
+			Play.Press("Basic/SearchCollider");
+			Play.Wait(3);
+			Assert.False(Ingame_Panel<Ingame_Choices>.inst.IsOpened());
+			Assert.False(Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened());
+			Assert.Contains(me.FieldType, me.Clues);
+		}
+	}
 }
