@@ -96,8 +96,9 @@ namespace Host
 			{ "UIL_GameWaiting_Item", new[] { ":AcUIL_GameWaiting_Item", "Season/Sprite_SeasonFrame Season/Sprite_SeasonEffect Potential/Sprite_PotentialIcon:UISprite",
 				"Perk/Sprite_PerkIcon TournamentTitle/Sprite_TournamentTitle Team/Sprite_TeamFrame Team/Btn_ChangeTeam/Sprite_Triangle:UISprite",
 				"Label_UserName Label_SkinName:UILabel", "Sprite_OwnerIcon Sprite_Live2D", "Texture_Character:UITexture" } },
-			{ "UIL_GameWaiting_TeamRoom_Character_Item", new string[0] },
-			{ "UIL_GameWaiting_TeamRoom_Skin_Item", new string[0] },
+			{ "UIL_GameWaiting_TeamRoom_Character_Item", new[] { ":AcUIL_GameWaiting_TeamRoom_Character_Item", "Texture_Skin:UITexture", "Label_Name Sprite_DeadMark/Label:UILabel", "Grid_Grade:UIGrid",
+				"Grid_Grade/Grade_1 Grid_Grade/Grade_2 Grid_Grade/Grade_3 Sprite_Focus", "Sprite_DeadMark:UISprite", "Sprite_Bg_SkinGrade Sprite_Bg_SkinGrade_Line:UISprite" } },
+			{ "UIL_GameWaiting_TeamRoom_Skin_Item", new[] { ":AcUIL_GameWaiting_TeamRoom_Skin_Item", "Texture_Skin:UITexture", "Label_Name:UILabel", "Sprite_Focus", "Sprite_Bg_SkinGrade Sprite_Bg_SkinGrade_Line:UISprite" } },
 		};
 	}
 }

@@ -1,37 +1,62 @@
-using BlackSurvival.Model;
-using Newtonsoft.Json;
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J56_TeamTests
 {
-	[Fact]
-	public void TeamMatchSeesItsMatesAndTheScoreNotificationFromItsSide()
+	// From the lobby, Game Ready's team mode, together: the player's team room goes into the team queue alone; the
+	// queue fills both teams with AI players and the battle scene comes up; the intro ends and the match runs.
+	public static MatchState IntoTeamMatch()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		MyInfoData info = JsonConvert.DeserializeObject<MyInfoData>(
-			"{\"mode\":" + (int)PlayMode.TEAM + ",\"userNum\":1,\"teamNumber\":2,\"scoreRed\":0,\"scoreBlue\":0," +
-			"\"teamInven\":{\"items\":[]},\"fieldCharacter\":{\"nickname\":\"Me\",\"perkIdList\":[],\"skillStatusList\":[],\"characterAbility\":{\"level\":1}}," +
-			"\"allInformations\":[{\"userNickname\":\"Me\",\"userNumber\":1,\"teamNumber\":2}," +
-			"{\"userNickname\":\"Mate\",\"userNumber\":7,\"teamNumber\":2,\"health\":80,\"maxHealth\":120}," +
-			"{\"userNickname\":\"Rival\",\"userNumber\":9,\"teamNumber\":1}]}");
-		Ingame.Init(info);
-		TeamGameContext team = Ingame.inst.game.Casting<TeamGameContext>();
-		Assert.NotNull(team);
-		Assert.True(team.IsMyTeamPlayer("Mate"));
-		Assert.False(team.IsMyTeamPlayer("Rival"));
+		Play.Press("UIL_Lobby/Btn_GameReady");
+		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
+		Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode") != null);
+		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode");
+		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_001"));
+		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+		Play.Press("UIG_MessageBox/Button_OK");
+		Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Label_RoomCode") != null);
+		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
+		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+		Play.Press("UIG_MessageBox/Button_OK");   // without teammates: AI players fill the team
+		Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 60 * Play.Second);
+		MatchState match = Play.Me.match;
+		Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 20 * Play.Second);
+		return match;
+	}
 
-		int shownMine = -1, shownOther = -1;
-		Ingame.inst.eventManager.OnUpdateTeamScore += (mine, other) => { shownMine = mine; shownOther = other; };
-		Ingame_Socket socket = AcSingleton<AcNetworkManager>.Instance.CreateSocket("Ingame_Socket");
-		socket.Notification(Ingame.inst.game.PlayMode, false);
-		Assert.IsType<Team_Socket_Notification>(socket.notification);
-		socket.EndSocketMessage(new WebSocketMessage { method = "updateTeamScore", json = "{\"param\":{\"scoreRed\":3,\"scoreBlue\":5}}" });
+	const string Bag = "PanelAllTeamPlayers/TeamInventory/Box_0/";
 
-		Assert.Equal(5, team.GetMyTeamScore());
-		Assert.Equal(3, team.GetOtherTeamScore());
-		Assert.Equal(5, shownMine);
-		Assert.Equal(3, shownOther);
+	[Fact]
+	public void TheTeamPanelsShowTheMatesAndABagItemGoesIntoTheTeamBagAndBack()
+	{
+		using (new Play())
+		{
+			MatchState match = IntoTeamMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			string[] mates = match.TeamOf(me).Where(x => x != me).Select(x => x.Nickname).ToArray();
+			Assert.Equal(2, mates.Length);
+			Assert.Equal(mates, new[] { Play.Text("PanelTeamStatus/Player_0/NickName"), Play.Text("PanelTeamStatus/Player_1/NickName") });
+			Assert.Equal(mates, new[] { Play.Text("PanelAllTeamPlayers/Player_0/NickName"), Play.Text("PanelAllTeamPlayers/Player_1/NickName") });
+			Assert.Equal("0", Play.Text("Basic/TeamScore/Mine"));
+
+			MatchItem food = me.Inventory[0];
+			Play.Press("Basic/Inventory/InvenScroll/Inven_01");
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
+			Play.Until(() => Play.Text(Bag + "Name") != string.Empty);
+			Assert.Same(food, me.Shared);
+			Assert.DoesNotContain(food, me.Inventory);
+			Assert.Equal("Me", Play.Text(Bag + "Owner"));
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/" + food.Item), Play.Text(Bag + "Name"));
+
+			Play.Wait(1);
+			Play.Press(Bag + "BG");
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
+			Play.Until(() => Play.Text(Bag + "Name") == string.Empty);
+			Assert.Null(me.Shared);
+			Assert.Contains(food, me.Inventory);
+		}
 	}
 }

@@ -523,7 +523,7 @@ namespace GameServer
         private JObject StartInfo(MatchState match, MatchPlayer player)
         {
             JToken restriction = _server.Api.Restriction();
-            return new JObject
+            var info = new JObject
             {
                 ["mode"] = match.PlayMode, ["userNum"] = player.UserNum, ["userNick"] = player.Nickname, ["teamNumber"] = player.TeamNumber,
                 ["fieldCharacter"] = player.FieldCharacter(), ["fieldType"] = player.FieldType,
@@ -532,6 +532,8 @@ namespace GameServer
                 ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information())),
                 ["averageLeague"] = "League_4", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
             };
+            TeamStart(match, player, info);
+            return info;
         }
     }
 }

@@ -1,10 +1,49 @@
 // Stand-in for the BlackSurvival game server: the players of a match among themselves. Whom a player mutes in the
 // chat; in a team match its teammates' status, the team's bag, alerts and revival.
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+    public partial class MatchState
+    {
+        public int ScoreRed, ScoreBlue;   // the kills of team 1 (red) and team 2 (blue)
+
+        public IEnumerable<MatchPlayer> TeamOf(MatchPlayer player)
+        {
+            return Players.Where(x => x.TeamNumber == player.TeamNumber);
+        }
+
+        // The team's bag as the client's TeamInventory reads it: a box for each member, empty until it puts something in.
+        public JObject TeamBag(MatchPlayer player)
+        {
+            return new JObject
+            {
+                ["items"] = new JArray(TeamOf(player).Select(x => new JObject
+                {
+                    ["userNum"] = x.UserNum, ["itemCode"] = x.Shared?.Item ?? 0, ["fieldItem"] = x.Shared?.ToJson()
+                }))
+            };
+        }
+    }
+
+    public partial class MatchPlayer
+    {
+        public MatchItem Shared;           // what it put in its team's bag (its own box)
+        public readonly List<JObject> Alerts = new List<JObject>();   // the alerts it sent its team
+
+        // What a teammate's client keeps of it (TeamPlayer).
+        public JObject TeamStatus()
+        {
+            return new JObject
+            {
+                ["nik"] = Nickname, ["unm"] = UserNum, ["ast"] = Character["activeCharacterSkinType"], ["chp"] = Health, ["mhp"] = MaxHealth,
+                ["exp"] = Exp, ["lvl"] = Level, ["ftp"] = FieldType, ["wpt"] = System.Math.Max(0, System.Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH"))
+            };
+        }
+    }
+
     public partial class SocketHub
     {
         // The client's muteChat types.
@@ -23,6 +62,77 @@ namespace GameServer
                     s.Player.Muted.Remove(nickname);
                 return Reply(new JObject());
             });
+            OnBattle("updateTeamStatus", (s, p) =>
+            {
+                if (!InTeam(s))
+                    return Refuse(UNSUPPORTED, "not in a team match");
+                TellTeam(s, false, "updateTeamPlayer", new JObject { ["teamPlayers"] = new JArray(s.Player.TeamStatus()) });
+                return Reply(new JObject());
+            });
+            OnBattle("uploadTeamItem", (s, p) =>
+            {
+                MatchItem item = InTeam(s) ? s.Player.Inventory.FirstOrDefault(x => x.Code == (string)p["fieldItemCode"]) : null;
+                if (item == null || (s.Player.Shared != null && s.Player.Shared.Item != item.Item))
+                    return Refuse(UNSUPPORTED, "no such item to share");
+                s.Player.Inventory.Remove(item);
+                if (s.Player.Shared == null)
+                    s.Player.Shared = item;
+                else
+                    s.Player.Shared.Quantity += item.Quantity;
+                return TeamBagChanged(s);
+            });
+            OnBattle("downloadTeamItem", (s, p) =>
+            {
+                MatchPlayer owner = InTeam(s) ? s.Match.TeamOf(s.Player).FirstOrDefault(x => x.Shared?.Code == (string)p["fieldItemCode"]) : null;
+                if (owner == null || s.Player.Inventory.Count >= MatchState.BAG_CAPACITY)
+                    return Refuse(UNSUPPORTED, "no such item in the team's bag");
+                s.Player.Inventory.Add(owner.Shared);
+                owner.Shared = null;
+                return TeamBagChanged(s);
+            });
+            OnBattle("teamAlert", (s, p) =>
+            {
+                if (!InTeam(s))
+                    return Refuse(UNSUPPORTED, "not in a team match");
+                var alert = new JObject
+                {
+                    ["alertType"] = (int?)p["alertType"] ?? 0, ["nickName"] = s.Player.Nickname, ["activeSkinType"] = s.Player.Character["activeCharacterSkinType"],
+                    ["fieldType"] = s.Player.FieldType, ["option1"] = (int?)p["option1"] ?? 0, ["option2"] = (string)p["option2"]
+                };
+                s.Player.Alerts.Add(alert);
+                TellTeam(s, false, "alertTeam", alert);
+                return Reply(new JObject());
+            });
+        }
+
+        private static bool InTeam(SocketSession session)
+        {
+            return session.Player != null && !session.Player.Dead && session.Match.IsTeamMode && session.Match.Playing;
+        }
+
+        // Each client of the player's team (the player's own too, after its answer) is told.
+        private void TellTeam(SocketSession session, bool self, string method, JToken param)
+        {
+            foreach (SocketSession member in Room(session.Match).Where(x => x.Player != null && x.Player.TeamNumber == session.Player.TeamNumber && (self || x != session)))
+                Tell(member, session, method, param);
+        }
+
+        private JObject TeamBagChanged(SocketSession session)
+        {
+            TellTeam(session, true, "updateTeamInventory", new JObject { ["teamInventory"] = session.Match.TeamBag(session.Player) });
+            return Reply(new JObject { ["me"] = Me(session) });
+        }
+
+        // What a team match's start adds for a player: its team's bag, the score, where its teammates were last seen.
+        partial void TeamStart(MatchState match, MatchPlayer player, JObject info)
+        {
+            if (!match.IsTeamMode)
+                return;
+            info["teamInven"] = match.TeamBag(player);
+            info["scoreRed"] = match.ScoreRed;
+            info["scoreBlue"] = match.ScoreBlue;
+            foreach (JObject other in info["allInformations"].Where(x => (int)x["teamNumber"] == player.TeamNumber))
+                other["lastEncounteredFieldType"] = other["currentFildType"];
         }
     }
 }

@@ -51,6 +51,7 @@ namespace GameServer
         partial void CombatHandlers();
         partial void SkillHandlers();
         partial void TeamHandlers();
+        partial void TeamStart(MatchState match, MatchPlayer player, JObject info);
         partial void ObserverHandlers();
 
         private void OnBattle(string method, Handler handler)

@@ -31,10 +31,6 @@ public class AcUIL_GameWaitingPart_TeamRoom : AcUIPart
         AcGameObject.FindComponent(gameObject, "Label_Time", ref _timeLabel);
         AcGameObject.FindComponent(gameObject, "Chat", ref _chat);
         _readyBtnObj = AcUIButton.EventClick(gameObject, "Btn_Ready", OnClick_Btn_Ready, AcE_SOUND_FX_TYPE.UI_BTN);
-    }
-
-    private void Start()
-    {
         _characterScrollView.SetPrefab(AcSingleton<AcResourceManager>.Instance.LoadPrefab("UIL_GameWaiting_TeamRoom_Character_Item"));
         _skinScrollView.SetPrefab(AcSingleton<AcResourceManager>.Instance.LoadPrefab("UIL_GameWaiting_TeamRoom_Skin_Item"));
     }
