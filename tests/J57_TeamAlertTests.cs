@@ -1,50 +1,35 @@
-using BlackSurvival.Model;
+using System.Linq;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
 public class J57_TeamAlertTests
 {
-	private static TeamAlertEntry Entry(Transform panel, string name)
+	// The player holds the alert toggle, drags the pointer this far from it (world units) and lets go.
+	static void PickAlert(float dx, float dy)
 	{
-		GameObject go = TestScene_testb.Node(panel, name, typeof(FadeControl), typeof(UIWidget));
-		TeamAlertEntry entry = go.AddComponent<TeamAlertEntry>();
-		entry.desc = TestScene_testb.Node(go.transform, "Label_Desc", typeof(UILabel)).GetComponent<UILabel>();
-		entry.descBg = TestScene_testb.Node(go.transform, "Sprite_DescBg");
-		entry.arrow = TestScene_testb.Node(go.transform, "Sprite_Arrow");
-		entry.assist = TestScene_testb.Node(go.transform, "Assist", typeof(Animator)).GetComponent<Animator>();
-		entry.kill = TestScene_testb.Node(go.transform, "Kill", typeof(Animator)).GetComponent<Animator>();
-		return entry;
-	}
-
-	private static TeamPlayerLog Log(TeamAlertType type, string nickName)
-	{
-		return new TeamPlayerLog { alertType = type, nickName = nickName, desc = type.GetDesc(0, string.Empty) };
+		Vector3 toggle = Camera.main.WorldToScreenPoint(Play.Shown("PanelAllTeamPlayers/Toggle").transform.position);
+		Input.SetMousePosition(toggle + new Vector3(dx, dy) * Screen.height / 2);
+		Play.Hold("PanelAllTeamPlayers/Toggle", 0.3f);
+		Play.Wait(0.5f);
 	}
 
 	[Fact]
-	public void RepeatedPingIsDroppedAndANewPingReplacesTheOneInFlight()
+	public void TheHelpCornerOfTheAlertToggleTellsTheTeamAndShowsThePlayersOwnAlert()
 	{
-		EngineLoop.Reset();
-		GameObject go = TestScene_testb.Inactive("MyTeamAlert");
-		TeamAlertEntry first = Entry(go.transform, "Alert_01");
-		TeamAlertEntry second = Entry(go.transform, "Alert_02");
-		PanelTeamAlert panel = TestScene_testb.Active<PanelTeamAlert>(go, p => p.alertEntries = new[] { first, second });
-		Assert.False(first.gameObject.activeSelf);
+		using (new Play())
+		{
+			MatchState match = J56_TeamTests.IntoTeamMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			PickAlert(-0.3f, 0.1f);
+			Assert.Equal((int)TeamAlertType.Help, (int)me.Alerts.Single()["alertType"]);
+			Assert.Equal(LocalizationDB.Dynamic("도와줘"), Play.Text("PanelAllTeamPlayers/MyTeamAlert/Alert_01/Label_Desc"));
 
-		panel.ShowLog(Log(TeamAlertType.Help, "Hyejin"));
-		panel.ShowLog(Log(TeamAlertType.Help, "Hyejin"));
-		EngineLoop.RunFor(0.3f);
-		Assert.True(first.gameObject.activeSelf);
-		Assert.Equal("도와줘", first.desc.text);
-		Assert.True(first.arrow.activeSelf);
-		Assert.False(second.gameObject.activeSelf);
-
-		panel.ShowLog(Log(TeamAlertType.Enemy, "Nadja"));
-		EngineLoop.RunFor(0.3f);
-		Assert.Equal("여기 적이 있어!", first.desc.text);
-		Assert.False(second.gameObject.activeSelf);
-
-		EngineLoop.RunFor(4f);
-		Assert.True(first.IsDone());
+			PickAlert(0.02f, 0.02f);   // let go on the toggle itself: no alert
+			Assert.Single(me.Alerts);
+			PickAlert(0.3f, -0.1f);
+			Assert.Equal((int)TeamAlertType.Monster, (int)me.Alerts.Last()["alertType"]);
+			Assert.Equal(LocalizationDB.Dynamic("여기 야생동물이 있어!"), Play.Text("PanelAllTeamPlayers/MyTeamAlert/Alert_01/Label_Desc"));
+		}
 	}
 }
