@@ -211,7 +211,9 @@ namespace Host
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },
-			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel" } },
+			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}", 1, 3) + ":UISprite,BoxCollider2D,UIButton,ButtonProperty", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel" }
+				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Select_0" + i + ".optionNumber=" + i, "Select_0" + i + ".onClick=#SelectQuestion(Select_0" + i + ")" })).ToArray() },
+			{ "Hacking_Camera_Obj", new[] { ":Animator,CheckHackStatus", "Hacking:Animator", ".clipEvents=CheckDead@2 PasscodeEnter@4" } },
 			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Btn_Get Btn_Memory", "Arrow:UpDownEffect",
 				".buttonGet=Btn_Get", ".buttonMemory=Btn_Memory", ".buttonArrowEffect=Arrow", Rows("ItemParent/Inven_{0:00}", 1, 12) + ":CorpseInvenItem,UIWidget" }
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",

@@ -1,44 +1,37 @@
-using UnityEngine;
+using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J50_HackingTests
 {
 	[Fact]
-	public void HackingProgressTurnsToWarningAfterItsTimeAndEndsInTheCallback()
+	public void ThePasscodeEnteredAtTheLabsTerminalShutsTheSystemDownOnEveryRivalAndThePlayerWins()
 	{
-		EngineLoop.Reset();
-		TestScene_testb.GameData();
-		Ingame.InitScenario();
-		AcSingleton<AcNetworkManager>.Instance.CreateSocket("Ingame_Socket").Notification(PlayMode.NORMAL, false);
-
-		GameObject go = TestScene_testb.Inactive("PanelHacking", typeof(UIPanel));
-		PanelHacking panel = TestScene_testb.Active<PanelHacking>(go, p =>
+		using (new Play())
 		{
-			p.progressBar = TestScene_testb.Node(go.transform, "ProgressBar", typeof(UIProgressBar)).GetComponent<UIProgressBar>();
-			p.progressBar.foregroundWidget = TestScene_testb.Node(go.transform, "ProgressBar/Foreground", typeof(UISprite)).GetComponent<UISprite>();
-			p.labelCount = TestScene_testb.Node(go.transform, "Label_Count", typeof(UILabel)).GetComponent<UILabel>();
-			p.barWarningFrame = TestScene_testb.Node(go.transform, "WarningFrame", typeof(UISprite), typeof(TweenAlpha));
-		});
-		IngameUIManager ui = TestScene_testb.Active<IngameUIManager>(TestScene_testb.Inactive("IngameUIManager"), m => m.panelHacking = panel);
-		Assert.False(go.activeSelf);
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// The player stands in the laboratory with the system passcode in its bag.
+			me.FieldType = (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "Laboratory")["code"];
+			me.Inventory.Add(match.NewItem(SocketHub.SYSTEM_PASSCODE, 1));
+			Play.Press("Basic/FieldCommand/Button_03");   // the stance's answer brings the bag as the server holds it
+			Play.Until(() => Play.Text("Basic/Inventory/InvenScroll/Inven_02/Label_Name").Contains(LocalizationDB.Dynamic("Item/Name/53004")));
 
-		float casting = Ingame.inst.game.PlayMode.GetHackingCastingTime();
-		float warning = Ingame.inst.game.PlayMode.GetHackingWarningTime(false);
-		bool hacked = false;
-		ui.ShowHackingUI(() => hacked = true);
-		EngineLoop.RunFor(warning * 0.5f);
-		Assert.True(panel.isEnable);
-		Assert.Equal(0.5f * warning / casting, panel.progressBar.value, 1);
-		Assert.Equal((Color)new Color32(0, 194, 112, 255), panel.labelCount.color);
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Play.Shown("Ingame_Choices") != null, 5 * Play.Second);
+			Assert.Equal(LocalizationDB.Dynamic("시스템 해제 코드 사용"), Play.Text("Ingame_Choices/Select_01/Label_Name"));
+			Assert.Equal(LocalizationDB.Dynamic("아무것도 하지 않는다"), Play.Text("Ingame_Choices/Select_02/Label_Name"));
 
-		EngineLoop.RunFor(warning * 0.5f + 0.1f);
-		Assert.Equal((Color)new Color32(245, 0, 0, 255), panel.labelCount.color);
-		Assert.False(hacked);
-
-		EngineLoop.RunFor(casting - warning + 0.3f);
-		Assert.True(hacked);
-		Assert.False(panel.isEnable);
-		Assert.Equal(1f, panel.progressBar.value);
-		Assert.False(panel.IsOpened());
+			Play.Press("Ingame_Choices/Select_01");
+			Assert.NotNull(Play.Shown("HackObject/Hacking_Camera_Obj"));
+			Play.Wait(1);
+			Assert.Null(Play.Shown("Ingame_Choices"));
+			Play.Until(() => match.Ended, 5 * Play.Second);
+			Play.Until(() => Play.Shown("HackObject/Hacking_Camera_Obj") == null, 5 * Play.Second);
+			Play.Until(() => Play.Text("GameWinEffect/Message") == LocalizationDB.Dynamic("실험체가 생존에 성공하였습니다."), 10 * Play.Second);
+			Assert.Equal(1, me.Rank);
+			Assert.DoesNotContain(me.Inventory, x => x.Item == SocketHub.SYSTEM_PASSCODE);
+			Assert.All(match.Players.Where(x => x != me), x => Assert.Equal(9, x.DeadReason));
+		}
 	}
 }

@@ -48,6 +48,8 @@ namespace GameServer
     {
         // The client's muteChat types.
         private const int MUTE = 1, UNMUTE = 2;
+        // The client's BattleActionErrorType numbers of the team bag's refusals.
+        private const int INVENTORY_IS_FULL = 18, NO_ITEM_EXISTS = 41, NO_TEAM_ITEM_EXISTS = 51;
 
         partial void TeamHandlers()
         {
@@ -73,7 +75,7 @@ namespace GameServer
             {
                 MatchItem item = InTeam(s) ? s.Player.Inventory.FirstOrDefault(x => x.Code == (string)p["fieldItemCode"]) : null;
                 if (item == null || (s.Player.Shared != null && s.Player.Shared.Item != item.Item))
-                    return Refuse(UNSUPPORTED, "no such item to share");
+                    return Refuse(NO_ITEM_EXISTS, "no such item to share");
                 s.Player.Inventory.Remove(item);
                 if (s.Player.Shared == null)
                     s.Player.Shared = item;
@@ -84,8 +86,10 @@ namespace GameServer
             OnBattle("downloadTeamItem", (s, p) =>
             {
                 MatchPlayer owner = InTeam(s) ? s.Match.TeamOf(s.Player).FirstOrDefault(x => x.Shared?.Code == (string)p["fieldItemCode"]) : null;
-                if (owner == null || s.Player.Inventory.Count >= MatchState.BAG_CAPACITY)
-                    return Refuse(UNSUPPORTED, "no such item in the team's bag");
+                if (owner == null)
+                    return Refuse(NO_TEAM_ITEM_EXISTS, "no such item in the team's bag");
+                if (s.Player.Inventory.Count >= MatchState.BAG_CAPACITY)
+                    return Refuse(INVENTORY_IS_FULL, "the bag is full");
                 s.Player.Inventory.Add(owner.Shared);
                 owner.Shared = null;
                 return TeamBagChanged(s);

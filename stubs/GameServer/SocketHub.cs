@@ -41,6 +41,7 @@ namespace GameServer
             CombatHandlers();
             SkillHandlers();
             TeamHandlers();
+            HackHandlers();
             ObserverHandlers();
         }
 
@@ -52,6 +53,7 @@ namespace GameServer
         partial void SkillHandlers();
         partial void TeamHandlers();
         partial void TeamStart(MatchState match, MatchPlayer player, JObject info);
+        partial void HackHandlers();
         partial void ObserverHandlers();
 
         private void OnBattle(string method, Handler handler)

@@ -10,6 +10,17 @@ namespace UnityEngine
 		readonly Dictionary<string, object> _params = new Dictionary<string, object>();
 		string _state;
 
+		// The events of the clip it plays as it comes alive (Unity's AnimationEvent): "Method@seconds ...", each sent to
+		// the object's scripts that long after.
+		public string clipEvents;
+
+		internal void PlayClipEvents()
+		{
+			foreach (string[] e in (clipEvents ?? string.Empty).Split(' ').Where(x => x.Contains("@")).Select(x => x.Split('@')))
+				foreach (MonoBehaviour mb in gameObject.GetComponents<MonoBehaviour>().Where(m => MonoBehaviour.Find(m.GetType(), e[0]) != null))
+					mb.Invoke(e[0], float.Parse(e[1], System.Globalization.CultureInfo.InvariantCulture));
+		}
+
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }

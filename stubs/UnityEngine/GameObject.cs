@@ -128,6 +128,8 @@ namespace UnityEngine
 				if (now) mb.Wake();
 				else mb.Sleep(true);
 			}
+			foreach (Animator animator in g._components.OfType<Animator>().Where(a => now && a.enabled))
+				animator.PlayClipEvents();
 			foreach (Transform child in g._transform._children.ToList())
 				if (child.gameObject._activeSelf) Propagate(child.gameObject, now);
 		}
