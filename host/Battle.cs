@@ -248,8 +248,9 @@ namespace Host
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },
-			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel", Rows("Select_0{0}", 1, 3) + ":UIButton,ButtonProperty" }
+			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}", 1, 3) + ":UISprite,BoxCollider2D,UIButton,ButtonProperty", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel" }
 				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Select_0" + i + ".optionNumber=" + i, "Select_0" + i + ".onClick=#SelectQuestion(Select_0" + i + ")" })).ToArray() },
+			{ "Hacking_Camera_Obj", new[] { ":Animator,CheckHackStatus", "Hacking:Animator", ".clipEvents=CheckDead@2 PasscodeEnter@4" } },
 			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Tx_Corpse.material=Sprites/Default", "Btn_Get:UIButton", "Btn_Get.onClick=#GetSelectedItem", "Btn_Memory", "Arrow:UpDownEffect",
 				".buttonGet=Btn_Get", ".buttonMemory=Btn_Memory", ".buttonArrowEffect=Arrow", Rows("ItemParent/Inven_{0:00}", 1, 12) + ":CorpseInvenItem,UIWidget" }
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",
@@ -304,11 +305,6 @@ namespace Host
 			{ "EventEffect", new[] { ":EventEffect,UIPanel", "EventEffect:UIWidget", "EventEffect/QueueEffectControl:DelegateQueueControl", "EventEffect/LabelBack EventEffect/SpriteBack EventEffect/SpriteBar:UISprite",
 				"EventEffect/LabelBack/Label EventEffect/Damage:UILabel", "EventEffect/SpriteMain EventEffect/SpriteCover EventEffect/SpriteCircle EventEffect/SpriteAdd:UISprite,UISpriteAnimation",
 				"EventEffect/TextureMain:UITexture", "EventEffect/Miss EventEffect/Guard" } },
-			{ "PanelTeamStatus", new[] { ":PanelTeamStatus,UIPanel", "TeamStatusSender:TeamStatusSender" } },
-			{ "PanelAllTeamPlayers", new[] { ":PanelAllTeamPlayers,UIPanel", "MyTeamAlert<MyTeamAlert", ".myTeamAlert=MyTeamAlert" } },
-			{ "MyTeamAlert", new[] { ":PanelTeamAlert" }.Concat(new[] { "Alert_01", "Alert_02" }.SelectMany(a => new[] { a + ":FadeControl,UIWidget,TeamAlertEntry", a + "/Label_Desc:UILabel",
-				a + "/Sprite_DescBg " + a + "/Sprite_Arrow", a + "/Assist " + a + "/Kill:Animator", a + ".desc=" + a + "/Label_Desc", a + ".descBg=" + a + "/Sprite_DescBg",
-				a + ".arrow=" + a + "/Sprite_Arrow", a + ".assist=" + a + "/Assist", a + ".kill=" + a + "/Kill" })).Concat(new[] { ".alertEntries=Alert_01 Alert_02" }).ToArray() },
 			{ "PanelTextAlert", new[] { ":PanelTextAlert,UIPanel", "BackShade", "Label_Desc Button/Label:UILabel", "Button:UIButton", ".backShade=BackShade", ".desc=Label_Desc", ".button=Button", ".buttonDesc=Button/Label" } },
 			{ "PanelStartWeapon", new[] { ":PanelStartWeapon,UIPanel", Rows("Weapon_0{0}", 0, 2) + ":StartWeaponView,UIWidget", Rows("Weapon_0{0}/Texture_Icon", 0, 2) + ":UITexture",
 				Rows("Weapon_0{0}/Label_Name", 0, 2) + ":UILabel", Rows("Weapon_0{0}/Highlight", 0, 2), ".weaponItemViews=Weapon_02 Weapon_01 Weapon_00" } },

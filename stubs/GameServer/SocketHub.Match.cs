@@ -530,6 +530,7 @@ namespace GameServer
                 ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information())),
                 ["averageLeague"] = "League_4", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
             });
+            TeamStart(match, player, info);
             return info;
         }
     }

@@ -41,6 +41,7 @@ namespace GameServer
             CombatHandlers();
             SkillHandlers();
             TeamHandlers();
+            HackHandlers();
             ObserverHandlers();
             MapHandlers();
         }
@@ -52,6 +53,8 @@ namespace GameServer
         partial void CombatHandlers();
         partial void SkillHandlers();
         partial void TeamHandlers();
+        partial void TeamStart(MatchState match, MatchPlayer player, JObject info);
+        partial void HackHandlers();
         partial void ObserverHandlers();
         partial void MapHandlers();
 
