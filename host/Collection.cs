@@ -155,7 +155,7 @@ namespace Host
 				string.Join(" ", Enumerable.Range(1, 5).Select(i => "Part_Friend/InfoBox/Conservation/SelectList/RemoveUserItem_" + i + "/Label_NicName")) + ":UILabel",
 				string.Join(" ", Enumerable.Range(1, 5).Select(i => "Part_Friend/InfoBox/Conservation/SelectList/RemoveUserItem_" + i + "/Btn_Delete")),
 				"Part_Request:AcUIL_CommunityPart_Request", "Part_Request/ScrollView:AcUIScrollView,UIPanel", "Part_Request/ScrollView/Grid:UIGrid", "Part_Request/Label_NoData Part_Request/Label_Title Part_Request/Button_Delete/Label:UILabel",
-				"Part_Add:AcUIL_CommunityPart_AddFriend", "Part_Add/Input:UIInput", "Part_Add/Input/Label:UILabel", "Part_Add/Input.label=Part_Add/Input/Label", "Part_Add/Btn_Search", "Part_Add/Btn_Request/Label:UILabel",
+				"Part_Add:AcUIL_CommunityPart_AddFriend", "Part_Add/Input:UIInput", "Part_Add/Input/Label:UILabel", "Part_Add/Input.label=Part_Add/Input/Label", "Part_Add/Btn_Search", "Part_Add/Recommend_Item/Btn_Request/Label:UILabel",
 				string.Join(" ", new[] { "RecommendTitle", "ListTitle", "Search", "Result", "Empty", "NoData", "RecommendEmpty" }.Select(l => "Part_Add/Label_" + l)) + ":UILabel",
 				"Part_Add/ScrollView:AcUIScrollView,UIPanel", "Part_Add/ScrollView/Grid:UIGrid", "Part_Add/Recommend_Item/Sprite_Rank Part_Add/Recommend_Item/Sprite_TournamentTitle:UISprite", "Part_Add/Recommend_Item/Label_NicName:UILabel",
 				"Part_Add/UserInfo:AcUIL_Community_SearchInfo", "Part_Add/UserInfo/Table:UITable", "Part_Add/UserInfo/Sprite_Rank Part_Add/UserInfo/Sprite_Number Part_Add/UserInfo/Sprite_TournamentTitle:UISprite",
