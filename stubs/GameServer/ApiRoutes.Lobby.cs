@@ -18,7 +18,7 @@ namespace GameServer
         {
             On("GET", "/products/all", (p, a, b) => Ok(new JObject
             {
-                ["productIds"] = new JArray(Table("product").Select(x => x["productId"])),
+                ["productIds"] = new JArray(Table("product").Where(x => (string)x["goods"]["goodsType"] != "SEASON_VOTE" || VoteOpen(a)).Select(x => x["productId"])),
                 ["ownCharacters"] = a.characters, ["ownSkins"] = a.skins, ["newProduct"] = newProducts, ["promotions"] = promotions,
                 ["userPromotions"] = new JArray(), ["purchaseHistories"] = a.PurchaseHistories(false)
             }));
@@ -155,6 +155,13 @@ namespace GameServer
             else
                 goods["amount"] = Persist.IsMatch(goodsType) ? 1 : (int)goods["amount"] + amount;
             return new JObject { ["invenGoods"] = goods.DeepClone() };
+        }
+
+        // Vote tokens are sold while the account's vote phase runs.
+        private static bool VoteOpen(Account account)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() * 1000;
+            return account.votePhase != null && (long)account.votePhase["bdtm"] <= now && now < (long)account.votePhase["edtm"];
         }
 
         private readonly Random _random = new Random();
