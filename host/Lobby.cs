@@ -8,6 +8,11 @@ namespace Host
 	{
 		static readonly string[] LobbyScene = { "Main+Camera:Camera", "LobbySceneObject:AcLobbySceneObject", "Main+Camera/BroadcastPanel!<BroadcastPanel", "Main+Camera/BigPopupControl<BigPopupControl" };
 
+		// Pictures the lobby's screens load by name from the bundles: the lobby's default background, a character's
+		// card, the shop's pack banner, the animals' portraits and the dictionary's marks, the pass's pages.
+		static readonly string[] LobbyAssets = { "LobbyDefault.png", "C4.png", "rainbow.png", "MobFull_001.png", "MobFull_002.png", "UI_Mark.png",
+			"Guide_Restrict.png", "Background_Page.png", "AglaiaPass_00.png", "AglaiaPass_01.png", "AglaiaPass_02.png" };
+
 		static readonly Dictionary<string, string[]> LobbyPrefabs = new Dictionary<string, string[]>
 		{
 			{ "UIL_Lobby", new[] { ":AcUIL_Lobby,AcFadeControl,AcNotchAnchor",

@@ -4,6 +4,10 @@ namespace BlackSurvival.Model
 	public enum LeagueTypeDetail
 	{
 		MOUSE = 1,
+		RABBIT,
+		HORSE,
+		BUFFALO,
+		ELEPHANT,
 		FOX = 6
 	}
 }
