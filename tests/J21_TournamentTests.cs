@@ -33,4 +33,19 @@ public class J21_TournamentTests
 			Assert.Equal(0, (int)Play.Me.InvenGoods("TICKET", "TOURNAMENT")["amount"]);
 		}
 	}
+
+	[Fact]
+	public void BetweenTournamentsTheScreenCountsDownToTheNextOneWithItsLeaguesLocked()
+	{
+		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; }))
+		{
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			string fox = "UIL_Tournament/Part_Preliminary/FirstRound/League_1";
+			Play.Until(() => Play.Shown(fox) != null);
+			Assert.NotEmpty(Play.Text("UIL_Tournament/Label_Time"));
+			Assert.NotNull(Play.Shown(fox + "/Lock"));
+			Play.Press(fox);
+			Assert.Null(Play.Shown("UIL_Tournament_SelectMode_Popup"));
+		}
+	}
 }

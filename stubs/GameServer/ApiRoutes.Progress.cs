@@ -54,14 +54,14 @@ namespace GameServer
         {
             JToken schedule = Table("tournament").First();
             int stage = TournamentStage(schedule);
-            if (stage == 0)
-                return new JObject { ["serverTime"] = Micros(DateTime.Now), ["stage"] = 0 };
+            // Between tournaments the summary names the next one, due tomorrow unless a start was set.
+            DateTime start = TournamentStart ?? DateTime.Today.AddDays(1);
             List<Account> players;
             lock (_accounts)
                 players = _accounts.Where(x => x.tournamentEntries.Count > 0).ToList();
             return new JObject
             {
-                ["tournament"] = new JObject { ["md"] = schedule["mode"], ["sd"] = Micros(TournamentStart.Value) },
+                ["tournament"] = new JObject { ["md"] = schedule["mode"], ["sd"] = Micros(start) },
                 ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? LeagueBorderOf(account.league), ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
                 ["modeSetting"] = new JObject { ["md"] = schedule["matchingDuration"], ["sd"] = schedule["stageDuration"], ["ms"] = schedule["maxStage"] },
                 ["stateList"] = new JArray(schedule["leagueBorders"].Select(border => new JObject
