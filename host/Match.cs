@@ -29,8 +29,8 @@ namespace Host
 				path + "/Input_Chat/Label:UILabel", path + "/Input_Chat.label=" + path + "/Input_Chat/Label" };
 		}
 
-		// The textures the waiting room's items load (the character mask).
-		static readonly string[] MatchAssets = { "256.png" };
+		// The textures the waiting room's items load (the character mask) and the team guide's pages.
+		static readonly string[] MatchAssets = { "256.png", "team_guide_01.png", "team_guide_02.png", "team_guide_03.png", "team_guide_04.png", "team_guide_05.png" };
 
 		static readonly string[] Modes = { "Btn_ClassicGame/Grid_Btns/Btn_RankMode", "Btn_ClassicGame/Grid_Btns/Btn_NomalMode", "Btn_ClassicGame/Grid_Btns/Btn_PrivateMode",
 			"Btn_TeamGame/Grid_Btns/Btn_NormalMode", "Btn_TeamGame/Grid_Btns/Btn_TogetherMode", "Btn_TeamGame/Grid_Btns/Btn_PrivateMode" };
@@ -77,6 +77,7 @@ namespace Host
 				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
 			{ "UIL_InviteFriend_Item", new[] { ":AcUIL_InviteFriend_Item", "Label_Nickname:UILabel", "Sprite_League:UISprite", "Btn_Invite:AcUIButton,BoxCollider2D", "Btn_Invite/Label:UILabel" } },
 			{ "LobbyUI", new[] { ":UIAtlas" } },
+			{ "UIL_Guide_Popup", new[] { ":AcUIL_Guide_Popup,AcFadeControl,UIPanel", "Label_Title Label_GuideTitle Label_GuideDesc:UILabel", "Texture_Guide:UITexture", "Grid_Dots:UIGrid", "Button_Left Button_Right Button_Close" } },
 			{ "UIL_GameReady_Help", new[] { ":AcUIL_GameReady_Help_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_GameReadySetting_Perk_Popup", new[] { ":AcUIL_GameReadySetting_Perk_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title:UILabel", "Button_Close",
 				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
