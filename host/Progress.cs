@@ -51,7 +51,7 @@ namespace Host
 				.Concat(GrowthItem("Part_Growth/Detail/Item")).Concat(new[] {
 				"Part_Growth/Detail/Label_Help Part_Growth/Detail/Label_Title:UILabel", "Part_Growth/Detail/ScrollView:AcUIScrollView,UIPanel", "Part_Growth/Detail/ScrollView/Grid:UIGrid",
 				Under("Part_Growth/Detail/", "Btn_Help", "Btn_Close", "Btn_Prev", "Btn_Next"),
-				"Part_Aglaia:AcUIL_QuestPart_Aglaia", "Part_Aglaia/Info/Btn_ApassInfo/Sprite_Condition Part_Aglaia/Info/Btn_ApassInfo/Slider_Progress/Sprite_Foreground:UISprite",
+				"Part_Aglaia:AcUIL_QuestPart_Aglaia", "Part_Aglaia/Info!", "Part_Aglaia/Info/Btn_ApassInfo/Sprite_Condition Part_Aglaia/Info/Btn_ApassInfo/Slider_Progress/Sprite_Foreground:UISprite",
 				Under("Part_Aglaia/Info/Btn_ApassInfo/", "Sprite_Condition/Label_Lv", "Label_Desc", "Label_Progress") + ":UILabel", "Part_Aglaia/Info/Btn_ApassInfo/Slider_Progress:UISlider",
 				"Part_Aglaia/Info/Texture_EPCard:UITexture", "Part_Aglaia/Info/Texture_EPCard/Label_Title Part_Aglaia/Info/Texture_EPCard/Label_Time/Label_Time:UILabel",
 				"Part_Aglaia/Info/Texture_EPCard/Label_Time:AcUIL_ExpiredTimeLabel", "Part_Aglaia/Info/ScrollView:AcUIScrollView,UIPanel", "Part_Aglaia/Info/ScrollView/Grid:UIGrid",
@@ -124,7 +124,8 @@ namespace Host
 				"Item/Label_Title Item/Label_Goods:UILabel", "Item/Sprite_New", "Item/Btn_Read Item/Btn_Receive Item/Btn_Delete", "Detail/Label_Title Detail/Label_Message:UILabel" } },
 			{ "UIL_MailBox_RewardPopup", new[] { ":AcUIL_MailBoxRewardPopup,AcFadeControl,UIPanel", "Sprite_Icon:UISprite", "Label_Name Label_Count:UILabel", "Button_Close" } },
 			{ "TutorialUI_CombatTrainingGuide", new[] { ":UIPanel,AcTutorialUI_CombatTrainingGuide", "StepObject" } },
-			{ "TutorialUI_Research", new[] { ":UIPanel,AcTutorialUI_Research", "StepObject" } },
+			{ "TutorialUI_Research", new[] { ":UIPanel,AcTutorialUI_Research", "StepObject", "Sprite_Mark:UISprite",
+				"PurchasePopup/Label_Message PurchasePopup/Button_Purchase/Label_Button MessageBoxPopup/Label_Message MessageBoxPopup/BTN_OK/Label:UILabel" } },
 			{ "TutorialUI_TouchBackBG", new[] { ":AcTutorialUI_TouchBackBG", "TopRigth:UIAnchor,UIPanel", "BTN_TouchBG:UISprite", "TopRigth/BTN_Skip" } },
 			{ "TutorialUI_GuideArrow", new[] { ":UISprite" } },
 			{ "TutorialUI_Dialogue", new[] { ":AcTutorialUI_Dialogue,UIPanel", "Label_Name Label_Text:UILabel", "Label_Text:TypewriterEffect", "Tex:UITexture", "Spr_SelectMiddle:UISprite" } },
