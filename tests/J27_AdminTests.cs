@@ -40,4 +40,27 @@ public class J27_AdminTests
 			Assert.Equal(string.Empty, Play.Me.nickname);
 		}
 	}
+
+	// The characters it lacks come free too; the operator's kill and revival of the active character change what the
+	// server holds.
+	[Fact]
+	public void AnOperatorGetsTheMissingCharactersFreeAndKillsAndRevivesTheActiveCharacter()
+	{
+		using (new Play("Survivor", me => { me.isAdmin = true; me.gem = 1000; }))
+		{
+			Play.Press("UIL_Lobby/Btn_Admin");
+			Play.Wait(1);
+			Play.Press("UIL_AdminPopup/Btn_Characters");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("미보유 캐릭터 구매 완료", Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal(4, Play.Me.characters.Count);
+			Assert.Equal(1000, Play.Me.gem);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Btn_EnterDead");
+			Play.Until(() => (string)Play.Me.ActiveCharacter()["characterStatus"] == "DEAD");
+			Play.Press("UIL_AdminPopup/Btn_EnterRevival");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null && Play.Text("UIG_MessageBox/Label_Message") == "출전 캐릭 부활 완료");
+			Assert.Equal("NORMAL", (string)Play.Me.ActiveCharacter()["characterStatus"]);
+		}
+	}
 }

@@ -204,11 +204,13 @@ namespace GameServer
             On("PUT", @"/characters/(\d+)/dead", (p, a, b) =>
             {
                 JToken active = a.ActiveCharacter();
-                return active == null ? Error(ErrorCodes.NO_CHARACTER_EXISTS, "no character") : EditCharacter(a, (int)active["characterClass"], c =>
+                JObject answer = active == null ? Error(ErrorCodes.NO_CHARACTER_EXISTS, "no character") : EditCharacter(a, (int)active["characterClass"], c =>
                 {
                     c["characterStatus"] = "DEAD";
                     c["reviveDtm"] = DateTimeOffset.Now.AddHours(1).ToUnixTimeMilliseconds();
                 });
+                // The operator's kill answers with the character's new status.
+                return answer["rst"] == null ? answer : Ok((string)answer["rst"]["character"]["characterStatus"]);
             });
         }
 
