@@ -231,7 +231,7 @@ namespace Host
 					.SelectMany(x => new[] { x + ":ButtonProperty,ArchTweenButton,BoxCollider2D", x + ".optionText=" + x.Split('/').Last().Split('_')[0], x + ".optionNumber=" + (x.Last() == 't' ? "0" : x.Last().ToString()),
 					x + ".onClick=#OnClickTreeItem(" + x + ")" })).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
 			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
-				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
+				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow:UISprite,UIButton,BoxCollider2D", "ListPanel/Arrow.onClick=ListPanel#OnClickFoldButton", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar:UIScrollBar", "ListPanel/List/Entries/Scroll.verticalScrollBar=ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
 				"Prefabs/Entry/IconBg", "Prefabs/Entry.desc=Prefabs/Entry/Desc", "Prefabs/Entry.icon=Prefabs/Entry/Icon", "Prefabs/Entry.iconBg=Prefabs/Entry/IconBg",
 				"ListPanel/List/Entries.prefabNaviMateiral=Prefabs/Entry", "ListPanel/List/Entries.background=ListPanel/List/Entries/Background", "ListPanel/List/Entries.startingPosition=ListPanel/List/Entries/Start",

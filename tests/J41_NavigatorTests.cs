@@ -40,6 +40,13 @@ public class J41_NavigatorTests
 			Assert.NotNull(Play.Shown(Slot + "/selected"));
 			string areas = string.Join(", ", new[] { 1, 26 }.Select(f => GameDB.fieldType.Find(f).Name));
 			Assert.Equal(new[] { Name(102), Name(401) + " : " + areas }, Materials());
+			Play.Press(Navi + "TargetList/Btn_Close");
+			Assert.Null(Play.Shown(Navi + "TargetList"));
+			Play.Press(Navi + "ListPanel/Arrow");
+			Assert.Null(Play.Shown(Navi + "ListPanel/List"));
+			Play.Press(Navi + "target/btn_select");
+			Assert.Null(Play.Shown(Navi + "TargetList"));
+			Assert.Equal(new[] { Name(102), Name(401) + " : " + areas }, Materials());
 
 			// Nails picked up: the list marks them had.
 			me.Inventory.Add(match.NewItem(401, 1));
