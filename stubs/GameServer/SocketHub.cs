@@ -34,7 +34,6 @@ namespace GameServer
             _server = server;
             OnBattle("ping", (s, p) => Reply(new JObject()));
             OnBattle("moveMap", MoveMap);
-            OnBattle("startSearch", StartSearch);
             MatchHandlers();
             SearchHandlers();
             ItemHandlers();
@@ -114,14 +113,6 @@ namespace GameServer
             if (session.Player != null)
                 session.Player.FieldType = target;
             return Reply(new JObject { ["me"] = Me(session), ["restrictRemainSec"] = 0, ["shiftFieldCoolTime"] = 0 });
-        }
-
-        private JObject StartSearch(SocketSession session, JToken param)
-        {
-            var items = new JArray();
-            foreach (JProperty item in (_server.Api.Field(session.FieldType)?["fixedItems"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-                items.Add(new JObject { ["fieldItemCode"] = Guid.NewGuid().ToString("N"), ["item"] = int.Parse(item.Name), ["quantity"] = item.Value });
-            return Reply(new JObject { ["me"] = Me(session), ["searchResultType"] = items.Count > 0 ? "FIND_FIELD_ITEM" : "NONE", ["itemList"] = items });
         }
 
         // The player's character as the match holds it.
