@@ -71,12 +71,12 @@ namespace GameServer
             });
             OnBattle("takeStartEquip", (s, p) =>
             {
-                JToken row = StartRow("startEquip", p["familiarity"]);
                 if (Searcher(s) == null || s.Player.StartEquipTaken)
                     return Refuse(ALREADY_GOT_START_ITEM, "the start equipment is given");
-                s.Player.StartEquipTaken = true;
+                JToken row = StartRow("startEquip", p["familiarity"]);   // none for NONE: the player takes nothing
                 if (row != null && !Bag(s.Player, s.Match.NewItem((int)row["code"], 1)))
                     return Refuse(INVENTORY_IS_FULL, "the bag is full");
+                s.Player.StartEquipTaken = true;
                 return Reply(new JObject { ["me"] = Mine(s) });
             });
         }
