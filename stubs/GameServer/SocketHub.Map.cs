@@ -158,7 +158,7 @@ namespace GameServer
                 match.RestrictionStep++;
             }
             match.NextRestriction = DateTime.UtcNow.AddSeconds(durations[Math.Min(match.RestrictionStep - 1, durations.Length - 1)]);
-            foreach (SocketSession member in Room(match).Where(x => x.Player != null))
+            foreach (SocketSession member in Room(match).Where(x => match.Players.Contains(x.Player)))
             {
                 JObject told = Restrictions(match);
                 told["characterAbility"] = member.Player.AbilityNow();
