@@ -27,8 +27,8 @@ public class J48_RestTests
 			Assert.Equal(0, me.Resting);
 			Assert.False(CastingUI.inst.IsOpened());
 
-			// Health: the rest casts for the health missing, two a second.
-			Play.Press("Ingame_Rest/Box_02");
+			// Health (the rest panel's key 2): the rest casts for the health missing, two a second.
+			Play.Key(UnityEngine.KeyCode.Alpha2);
 			Play.Until(() => CastingUI.inst.IsOpened());
 			Assert.Equal(2, me.Resting);
 			Assert.Equal("00:20", Play.Text("CastingUI/Label_Time"));
