@@ -36,8 +36,7 @@ public class J46_FieldSkillTests
 			Play.Press(Panel + "Minimap/MapAll/Lumia/14");
 			Assert.NotNull(Play.Shown(Panel + "Minimap/SelectIcon"));
 			Play.Press(Panel + "Robot/Btn_Confirm");
-			Play.Until(() => match.Traps.ContainsKey(14));
-			Assert.Equal(new[] { trap }, match.Traps[14]);
+			Play.Until(() => match.Traps.Any(x => x.FieldType == 14 && x.Item == trap && x.Owner == me));
 			Assert.DoesNotContain(trap, me.Inventory);
 			Assert.Null(Play.Shown(Panel + "Robot"));
 			Play.Until(() => me.Skills.TryGetValue(1, out MatchSkill skill) && skill.Cooling, 5 * Play.Second);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -7,7 +8,7 @@ public class J54_FieldEffectsTests
 	const string Alert = "EffectManager/RestrictionAlert/Label_Desc";
 
 	[Fact]
-	public void TheAlertSoundsInAnAreaAboutToCloseAndStopsOnArrivingElsewhereWithTheAreasMonologue()
+	public void TheAlertSoundsInAnAreaAboutToCloseAndStopsOnArrivingElsewhereWithTheAreasMonologueAndATrapsBlow()
 	{
 		using (new Play())
 		{
@@ -22,12 +23,26 @@ public class J54_FieldEffectsTests
 			Assert.Equal(LocalizationDB.Dynamic("곧 금지구역이 됩니다."), Play.Text(Alert));
 			Assert.NotNull(Play.Shown("EffectManager/Siren"));
 
+			// A rival's trap lies in the next area (as a test hook leaves it): coming in, the player steps on it.
+			var trap = new MatchTrap { FieldType = 14, Item = match.NewItem(501, 1), Owner = match.Players.Find(x => x.IsAI) };
+			match.Traps.Add(trap);
 			Play.Press("Basic/FieldCommand/Button_01");
 			Play.Press("Ingame_MiniMap/Map/14");
+			Play.Until(() => Play.Shown("EffectManager/Battle_Hit") != null);
+			Assert.Equal("Fx_Battle_Attacked", Play.Shown<UISprite>("EffectManager/Battle_Hit").spriteName);
+			Assert.Equal(80, me.Health);
+			Assert.DoesNotContain(trap, match.Traps);
 			Play.Until(() => Play.Shown(Alert) == null);
+			Assert.Equal("80 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 			Assert.Null(Play.Shown("EffectManager/Siren"));
 			Assert.Equal(LocalizationDB.FieldName(14), Play.Text("EffectManager/Mono/Monologue/Label_Monologue_Title"));
 			Assert.DoesNotContain("Map_Mono", Play.Text("EffectManager/Mono/Monologue/Label_Monologue_Sub"));
+			// The blow stands in the log.
+			Play.Until(() => Play.Shown("MoveMapEffect/BlankCollider") == null);
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			Assert.Contains(string.Format(LocalizationDB.Dynamic("{0}에서 {1}가 폭발했다! [FF4500]{2}[-]의 피해를 입었다."), LocalizationDB.FieldName(14), LocalizationDB.ItemName(501), 20),
+				Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text));
 		}
 	}
 }

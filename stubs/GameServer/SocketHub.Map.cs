@@ -2,7 +2,8 @@
 // start of play each step lasts its duration, then the areas announced close (in the table's order, so many a step)
 // and the next ones are announced; every player is told (restrictField), and a player still in an area that closes
 // dies there. Moving between areas (not into a closed one), resting to recover health or stamina over the time rested,
-// and the robot drone setting a trap of the bag in the area picked (here or near), its skill ready.
+// and the robot drone setting a trap of the bag in the area picked (here or near), its skill ready; a trap goes off on the
+// next other player who comes into its area.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +18,15 @@ namespace GameServer
         public DateTime NextRestriction;                   // when the areas announced close (default: play not begun)
         public readonly List<int> Restricted = new List<int>();
         public readonly List<int> WillRestrict = new List<int>();
-        public readonly Dictionary<int, List<MatchItem>> Traps = new Dictionary<int, List<MatchItem>>();   // set in an area, by area
+        public readonly List<MatchTrap> Traps = new List<MatchTrap>();
+    }
+
+    // A trap set in an area: it goes off on the next other player who comes into the area.
+    public class MatchTrap
+    {
+        public int FieldType;
+        public MatchItem Item;
+        public MatchPlayer Owner;
     }
 
     public partial class MatchPlayer
@@ -31,7 +40,7 @@ namespace GameServer
         // How often the server looks at its matches' restriction schedules.
         public const int RESTRICTION_TICK_MS = 200;
         // The client's CastingType numbers of resting, and the DeadReasonResult.Type of a closed area.
-        private const int ST_CURE = 1, HP_CURE = 2, DEAD_BY_RESTRICTION = 4;
+        private const int ST_CURE = 1, HP_CURE = 2, DEAD_BY_TRAP = 2, DEAD_BY_RESTRICTION = 4;
 
         private Timer _restrictions;
 
@@ -53,8 +62,19 @@ namespace GameServer
                 if (s.Player == null || s.Player.Dead || s.Match.Restricted.Contains((int?)p["fieldType"] ?? 0))
                     return Refuse(UNSUPPORTED, "a closed area");
                 JObject answer = move(s, p);
-                if (answer["result"] is JObject result)
-                    result["restrictRemainSec"] = RemainSec(s.Match);
+                if (!(answer["result"] is JObject result))
+                    return answer;
+                result["restrictRemainSec"] = RemainSec(s.Match);
+                MatchTrap trap = s.Match.Traps.FirstOrDefault(x => x.FieldType == s.Player.FieldType && x.Owner != s.Player);
+                if (trap != null)
+                {
+                    s.Match.Traps.Remove(trap);
+                    float damage = (float?)GameRow("item", "code", trap.Item.Item)?["activePoint"] ?? 0;
+                    s.Player.Health = Math.Max(0, s.Player.Health - damage);
+                    s.NotifyAfterReply("trapBomb", new JObject { ["fieldType"] = trap.FieldType, ["trap"] = trap.Item.Item, ["damage"] = damage });
+                    if (s.Player.Health <= 0)
+                        Die(s.Match, s.Player, DEAD_BY_TRAP, s);
+                }
                 return answer;
             });
             OnBattle("restInformation", (s, p) => Reply((JObject)RestRow().DeepClone()));
@@ -91,9 +111,7 @@ namespace GameServer
                     || !me.SkillIds.Any(x => ReadySkill(me, x, "Field") != null))
                     return Refuse(UNSUPPORTED, "no trap, area or drone ready");
                 me.Inventory.Remove(item);
-                if (!s.Match.Traps.TryGetValue(field, out List<MatchItem> set))
-                    s.Match.Traps[field] = set = new List<MatchItem>();
-                set.Add(item);
+                s.Match.Traps.Add(new MatchTrap { FieldType = field, Item = item, Owner = me });
                 return Reply(new JObject { ["me"] = Me(s) });
             });
         }
@@ -167,14 +185,18 @@ namespace GameServer
                 member.Notify("restrictField", told).Wait();
             }
             foreach (MatchPlayer caught in match.Alive.Where(x => match.Restricted.Contains(x.FieldType)).ToList())
-            {
-                var reason = new JObject { ["drt"] = DEAD_BY_RESTRICTION };
-                var death = new JObject { ["nickname"] = caught.Nickname, ["characterSkinType"] = caught.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
-                foreach (SocketSession member in Room(match))
-                    member.Notify("dead", member.Player == caught ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) }).Wait();
-                if (!match.Ended)
-                    Out(match, caught, null, DEAD_BY_RESTRICTION);
-            }
+                Die(match, caught, DEAD_BY_RESTRICTION, null);
+        }
+
+        // A player dies of the area (closed, a trap): every player is told, and it is out of the match.
+        private void Die(MatchState match, MatchPlayer dead, int type, SocketSession requester)
+        {
+            var reason = new JObject { ["drt"] = type };
+            var death = new JObject { ["nickname"] = dead.Nickname, ["characterSkinType"] = dead.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
+            foreach (SocketSession member in Room(match))
+                Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });
+            if (!match.Ended)
+                Out(match, dead, requester, type);
         }
     }
 }
