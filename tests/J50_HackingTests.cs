@@ -4,6 +4,16 @@ using Xunit;
 
 public class J50_HackingTests
 {
+	static int Lab { get { return (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "Laboratory")["code"]; } }
+
+	// The server puts an item in the player's bag; the stance's answer brings the bag to the screen as the server holds it.
+	static void Given(MatchState match, MatchPlayer me, int item)
+	{
+		me.Inventory.Add(match.NewItem(item, 1));
+		Play.Press("Basic/FieldCommand/Button_03");
+		Play.Until(() => Play.Text("Basic/Inventory/InvenScroll/Inven_02/Label_Name").Contains(LocalizationDB.Dynamic("Item/Name/" + item)));
+	}
+
 	[Fact]
 	public void ThePasscodeEnteredAtTheLabsTerminalShutsTheSystemDownOnEveryRivalAndThePlayerWins()
 	{
@@ -12,10 +22,8 @@ public class J50_HackingTests
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			// The player stands in the laboratory with the system passcode in its bag.
-			me.FieldType = (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "Laboratory")["code"];
-			me.Inventory.Add(match.NewItem(SocketHub.SYSTEM_PASSCODE, 1));
-			Play.Press("Basic/FieldCommand/Button_03");   // the stance's answer brings the bag as the server holds it
-			Play.Until(() => Play.Text("Basic/Inventory/InvenScroll/Inven_02/Label_Name").Contains(LocalizationDB.Dynamic("Item/Name/53004")));
+			me.FieldType = Lab;
+			Given(match, me, SocketHub.SYSTEM_PASSCODE);
 
 			Play.Press("Basic/SearchCollider");
 			Play.Until(() => Play.Shown("Ingame_Choices") != null, 5 * Play.Second);
@@ -32,6 +40,39 @@ public class J50_HackingTests
 			Assert.Equal(1, me.Rank);
 			Assert.DoesNotContain(me.Inventory, x => x.Item == SocketHub.SYSTEM_PASSCODE);
 			Assert.All(match.Players.Where(x => x != me), x => Assert.Equal(9, x.DeadReason));
+		}
+	}
+
+	[Fact]
+	public void ALaptopHacksOnlyInTheLabAndItsHackOnceRunOpensTheRestrictedAreas()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Given(match, me, SocketHub.LAPTOP);
+			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
+			Play.Wait(1);
+			Assert.Null(me.Hacking);
+			Assert.Null(Play.Shown("HackObject/PanelHacking"));
+
+			me.FieldType = Lab;
+			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
+			Play.Until(() => Play.Shown("HackObject/PanelHacking") != null, 5 * Play.Second);
+			Assert.NotNull(me.Hacking);
+			Play.Wait(3.5f);
+			Assert.Equal((UnityEngine.Color)new UnityEngine.Color32(245, 0, 0, 255), Play.Shown<UILabel>("HackObject/PanelHacking/Label_Count").color);
+			Play.Until(() => match.HackedBy == me.Nickname, 5 * Play.Second);
+			Assert.Null(me.Hacking);
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("HackObject/PanelHacking"));
+
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			string[] log = Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text).ToArray();
+			Assert.Contains(log, x => x.Contains(LocalizationDB.StringFormat("{0}초 뒤 해킹이 발각됩니다!", 3)));   // the warning the hack sent
 		}
 	}
 }

@@ -1,14 +1,22 @@
 // Stand-in for the BlackSurvival game server: hacking the lab's system. A search in the laboratory by a player who
 // carries the system passcode finds the lab's terminal; entering the passcode there shuts the system down on every
-// other player (the player wins). A laptop's hack is checked before it starts and stops when the player calls it off.
+// other player (the player wins). A laptop hacks the system from the laboratory: once its hack has run its time the
+// restricted areas open for everyone (the others are told it was hacked); a hack called off or a system already
+// hacked gives nothing.
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
+    public partial class MatchState
+    {
+        public string HackedBy;            // who hacked the system with a laptop (the restrictions are lifted)
+    }
+
     public partial class MatchPlayer
     {
-        public bool Hacking;               // a laptop's hack under way
+        public DateTime? Hacking;          // when its laptop's hack began (null: none under way)
     }
 
     public partial class SocketHub
@@ -17,7 +25,9 @@ namespace GameServer
         public const int SYSTEM_PASSCODE = 53004, LAPTOP = 53009;
         private const int SYSTEM_SHUTDOWN = 9;
         // The client's BattleActionErrorType numbers the refusals use.
-        private const int ALREADY_HACKED = 1, NO_PASSCODE_EXISTS = 46;
+        private const int ALREADY_HACKED = 1, NO_PASSCODE_EXISTS = 46, ONLY_AVAILABLE_IN_LABORATORY = 54;
+        // How long a laptop's hack takes (the client's hacking casting time, less a frame's leeway).
+        private static readonly TimeSpan HACK_TIME = TimeSpan.FromSeconds(4.5);
 
         partial void HackHandlers()
         {
@@ -44,16 +54,43 @@ namespace GameServer
             OnBattle("checkHackStatus", (s, p) =>
             {
                 if (s.Player == null || s.Player.Dead || !s.Match.Playing || !s.Player.Inventory.Any(x => x.Item == LAPTOP))
-                    return Refuse(UNSUPPORTED, "no hack to start");
-                if (s.Player.Hacking)
-                    return Refuse(ALREADY_HACKED, "already hacking");
+                    return Refuse(UNSUPPORTED, "no laptop to hack with");
+                if (!AtTerminal(s))
+                    return Refuse(ONLY_AVAILABLE_IN_LABORATORY, "hacking is for the laboratory");
+                return s.Match.HackedBy != null || s.Player.Hacking != null ? Refuse(ALREADY_HACKED, "already hacked") : Reply(new JObject());
+            });
+            Handler use = _battle.TryGetValue("useMyItem", out Handler item) ? item : null;
+            OnBattle("useMyItem", (s, p) =>
+            {
+                if (s.Player?.Inventory.FirstOrDefault(x => x.Code == (string)p["fieldItemCode"])?.Item != LAPTOP)
+                    return use?.Invoke(s, p) ?? Refuse(UNSUPPORTED, "no such item to use");
+                if (!AtTerminal(s))
+                    return Refuse(ONLY_AVAILABLE_IN_LABORATORY, "hacking is for the laboratory");
+                bool free = s.Match.HackedBy == null && s.Player.Hacking == null;
+                if (free)
+                    s.Player.Hacking = DateTime.Now;
+                return Reply(new JObject { ["me"] = Me(s), ["hackResult"] = free ? "SUCCESS" : "FAIL" });
+            });
+            OnBattle("unlockMap", (s, p) =>
+            {
+                if (s.Player?.Hacking == null || s.Player.Dead || DateTime.Now - s.Player.Hacking < HACK_TIME || s.Match.HackedBy != null)
+                    return Refuse(UNSUPPORTED, "no hack done");
+                s.Player.Hacking = null;
+                s.Match.HackedBy = s.Player.Nickname;
+                var open = new JObject
+                {
+                    ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
+                    ["restrictionFieldStep"] = 0, ["fieldRestrictRemainSec"] = _server.Api.Restriction()?["durations"]?.FirstOrDefault()
+                };
+                foreach (SocketSession member in Room(s.Match).Where(x => x != s))
+                    member.Notify("hacked", open).Wait();
                 return Reply(new JObject());
             });
             OnBattle("cancelHackingProgress", (s, p) =>
             {
-                if (s.Player == null || !s.Player.Hacking)
+                if (s.Player?.Hacking == null)
                     return Refuse(UNSUPPORTED, "not hacking");
-                s.Player.Hacking = false;
+                s.Player.Hacking = null;
                 return Reply(new JObject());
             });
         }
