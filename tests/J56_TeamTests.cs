@@ -59,4 +59,32 @@ public class J56_TeamTests
 			Assert.Contains(food, me.Inventory);
 		}
 	}
+
+	[Fact]
+	public void KillingARivalOfTheOtherTeamRaisesThePlayersTeamScore()
+	{
+		using (new Play())
+		{
+			MatchState match = IntoTeamMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			// A rival of the other team, worn down, comes to the player's area.
+			MatchPlayer rival = match.Players.First(x => x.TeamNumber != me.TeamNumber);
+			rival.FieldType = me.FieldType;
+			rival.Health = 1;
+			for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
+			{
+				if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
+					Play.Press("Ingame_ItemPopup/Btn_Close");
+				Play.Press("Basic/SearchCollider");
+				Play.Wait(3);
+			}
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Text("Basic/TeamScore/Mine") == "1", 10 * Play.Second);
+			Assert.True(rival.Dead);
+			Assert.Equal("0", Play.Text("Basic/TeamScore/Other"));
+			Assert.False(match.Ended);
+		}
+	}
 }

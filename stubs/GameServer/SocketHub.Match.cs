@@ -425,6 +425,7 @@ namespace GameServer
             player.Dead = true;
             player.DeadReason = deadReason;
             player.Health = 0;
+            TeamOut(match, player, requester);
             List<MatchPlayer> alive = match.Alive.ToList();
             match.Ended = !alive.Any(x => !x.IsAI);
             if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))

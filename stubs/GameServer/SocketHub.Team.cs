@@ -8,7 +8,11 @@ namespace GameServer
 {
     public partial class MatchState
     {
-        public int ScoreRed, ScoreBlue;   // the kills of team 1 (red) and team 2 (blue)
+        // A team's score: the players of the other team out of the match (team 1 is red, team 2 blue).
+        public int Score(int teamNumber)
+        {
+            return Players.Count(x => x.TeamNumber != teamNumber && x.Dead);
+        }
 
         public IEnumerable<MatchPlayer> TeamOf(MatchPlayer player)
         {
@@ -127,14 +131,24 @@ namespace GameServer
             return Reply(new JObject { ["me"] = Me(session) });
         }
 
+        // A player out of a team match scores for the other team: every client is told the score.
+        partial void TeamOut(MatchState match, MatchPlayer player, SocketSession requester)
+        {
+            if (!match.IsTeamMode)
+                return;
+            var score = new JObject { ["scoreRed"] = match.Score(1), ["scoreBlue"] = match.Score(2) };
+            foreach (SocketSession member in Room(match))
+                Tell(member, requester, "updateTeamScore", score);
+        }
+
         // What a team match's start adds for a player: its team's bag, the score, where its teammates were last seen.
         partial void TeamStart(MatchState match, MatchPlayer player, JObject info)
         {
             if (!match.IsTeamMode)
                 return;
             info["teamInven"] = match.TeamBag(player);
-            info["scoreRed"] = match.ScoreRed;
-            info["scoreBlue"] = match.ScoreBlue;
+            info["scoreRed"] = match.Score(1);
+            info["scoreBlue"] = match.Score(2);
             foreach (JObject other in info["allInformations"].Where(x => (int)x["teamNumber"] == player.TeamNumber))
                 other["lastEncounteredFieldType"] = other["currentFildType"];
         }

@@ -53,6 +53,7 @@ namespace GameServer
         partial void SkillHandlers();
         partial void TeamHandlers();
         partial void TeamStart(MatchState match, MatchPlayer player, JObject info);
+        partial void TeamOut(MatchState match, MatchPlayer player, SocketSession requester);
         partial void HackHandlers();
         partial void ObserverHandlers();
 
