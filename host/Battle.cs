@@ -287,9 +287,9 @@ namespace Host
 				"Panel/btn_chat Panel/btn_players Panel/btn_sns Panel/btn_end:UIButton", "Panel/btn_chat.onClick=#OnClickChatBtn", "Panel/btn_players.onClick=#OnOpenPlayers",
 				"Panel/btn_sns.onClick=#OnClickSnsBtn", "Panel/btn_end.onClick=#OnClickLeft" }
 				.Concat(Skin("SkinRenderer")).Concat(RewardEntry("Left/Point", 0, false, false)).Concat(RewardEntry("Left/Boost", 0, false, false)).Concat(RewardEntry("Left/Players", 1, false, false))
-				.Concat(RewardEntry("Left/Kills", 1, false, false)).Concat(RewardEntry("Left/Monsters", 1, false, false)).Concat(RewardEntry("Left/Exp", 1, false, true))
+				.Concat(RewardEntry("Left/Kills", 1, false, false)).Concat(RewardEntry("Left/Monsters", 1, false, false)).Concat(RewardEntry("Left/Assists", 1, false, false)).Concat(RewardEntry("Left/Exp", 1, false, true))
 				.Concat(Enumerable.Range(0, 3).SelectMany(g => RewardEntry("Right/Title_" + g, g, true, false).Concat(Enumerable.Range(0, 5).SelectMany(i => RewardEntry("Right/Entry_" + g + "_" + i, g, false, false)))))
-				.Concat(new[] { "Left.rewards=Left/Point Left/Boost Left/Players Left/Kills Left/Monsters Left/Exp",
+				.Concat(new[] { "Left.rewards=Left/Point Left/Boost Left/Players Left/Kills Left/Monsters Left/Assists Left/Exp",
 					"Right.rewards=" + string.Join(" ", Enumerable.Range(0, 3).SelectMany(g => new[] { "Right/Title_" + g }.Concat(Enumerable.Range(0, 5).Select(i => "Right/Entry_" + g + "_" + i)))) }).ToArray() },
 			{ "Ingame_Result_Players", new[] { ":Ingame_Result_Players,UIPanel", ".mAlpha=0", "Panel_Rank:UIPanel,UIScrollView", "Panel_Rank/Grid:UIGrid", "Scrollbar:UIScrollBar", "Btn_Detail:UILabel,UIButton", "Btn_Detail.onClick=#OnClickDetail", "Btn_Close Btn_Left:UIButton",
 				"Btn_Close.onClick=#OnClickClose", "Btn_Left.onClick=#OnClickLeft",

@@ -61,7 +61,7 @@ public class J56_TeamTests
 	}
 
 	[Fact]
-	public void KillingARivalOfTheOtherTeamRaisesThePlayersTeamScore()
+	public void KillingTheLastRivalOfTheOtherTeamScoresAndWinsTheTeamMatch()
 	{
 		using (new Play())
 		{
@@ -69,10 +69,11 @@ public class J56_TeamTests
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => me.Stance == 2);
-			// A rival of the other team, worn down, comes to the player's area.
-			MatchPlayer rival = match.Players.First(x => x.TeamNumber != me.TeamNumber);
-			rival.FieldType = me.FieldType;
-			rival.Health = 1;
+			// The other team's last player standing, worn down, comes to the player's area.
+			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
+			rivals[1].Dead = rivals[2].Dead = true;
+			rivals[0].FieldType = me.FieldType;
+			rivals[0].Health = 1;
 			for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
 			{
 				if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
@@ -81,10 +82,12 @@ public class J56_TeamTests
 				Play.Wait(3);
 			}
 			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => Play.Text("Basic/TeamScore/Mine") == "1", 10 * Play.Second);
-			Assert.True(rival.Dead);
+			Play.Until(() => Play.Text("Basic/TeamScore/Mine") == "3", 10 * Play.Second);
 			Assert.Equal("0", Play.Text("Basic/TeamScore/Other"));
-			Assert.False(match.Ended);
+			Assert.True(rivals[0].Dead);
+			Assert.True(match.Ended);
+			string won = LocalizationDB.StringFormat("{0}팀이 승리했습니다", ((BlackSurvival.Model.TeamNumber)me.TeamNumber).GetTeamName());
+			Play.Until(() => Play.Text("GameWinEffect/Message") == won, 10 * Play.Second);
 		}
 	}
 }

@@ -433,7 +433,9 @@ namespace GameServer
             match.Ended = true;
             foreach (MatchPlayer winner in alive)
                 winner.Rank = 1;
-            foreach (SocketSession member in Room(match).Where(x => alive.Contains(x.Player)))
+            bool told = false;
+            TeamEnd(match, alive, requester, ref told);
+            foreach (SocketSession member in Room(match).Where(x => alive.Contains(x.Player) && !told))
                 Tell(member, requester, "win", new JObject { ["userNick"] = member.Player.Nickname });
             ObserveEnd(match, alive);
         }

@@ -141,6 +141,17 @@ namespace GameServer
                 Tell(member, requester, "updateTeamScore", score);
         }
 
+        // A team match ends when one team is left: every client is told which team won (none: -1) and the score.
+        partial void TeamEnd(MatchState match, List<MatchPlayer> alive, SocketSession requester, ref bool told)
+        {
+            if (!match.IsTeamMode)
+                return;
+            told = true;
+            var end = new JObject { ["winTeamNumber"] = alive.FirstOrDefault()?.TeamNumber ?? -1, ["scoreRed"] = match.Score(1), ["scoreBlue"] = match.Score(2) };
+            foreach (SocketSession member in Room(match))
+                Tell(member, requester, "winTeam", end);
+        }
+
         // What a team match's start adds for a player: its team's bag, the score, where its teammates were last seen.
         partial void TeamStart(MatchState match, MatchPlayer player, JObject info)
         {

@@ -54,6 +54,7 @@ namespace GameServer
         partial void TeamHandlers();
         partial void TeamStart(MatchState match, MatchPlayer player, JObject info);
         partial void TeamOut(MatchState match, MatchPlayer player, SocketSession requester);
+        partial void TeamEnd(MatchState match, List<MatchPlayer> alive, SocketSession requester, ref bool told);
         partial void HackHandlers();
         partial void ObserverHandlers();
 
