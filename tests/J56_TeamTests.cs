@@ -59,4 +59,35 @@ public class J56_TeamTests
 			Assert.Contains(food, me.Inventory);
 		}
 	}
+
+	[Fact]
+	public void KillingTheLastRivalOfTheOtherTeamScoresAndWinsTheTeamMatch()
+	{
+		using (new Play())
+		{
+			MatchState match = IntoTeamMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			// The other team's last player standing, worn down, comes to the player's area.
+			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
+			rivals[1].Dead = rivals[2].Dead = true;
+			rivals[0].FieldType = me.FieldType;
+			rivals[0].Health = 1;
+			for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
+			{
+				if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
+					Play.Press("Ingame_ItemPopup/Btn_Close");
+				Play.Press("Basic/SearchCollider");
+				Play.Wait(3);
+			}
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Text("Basic/TeamScore/Mine") == "3", 10 * Play.Second);
+			Assert.Equal("0", Play.Text("Basic/TeamScore/Other"));
+			Assert.True(rivals[0].Dead);
+			Assert.True(match.Ended);
+			string won = LocalizationDB.StringFormat("{0}팀이 승리했습니다", ((BlackSurvival.Model.TeamNumber)me.TeamNumber).GetTeamName());
+			Play.Until(() => Play.Text("GameWinEffect/Message") == won, 10 * Play.Second);
+		}
+	}
 }

@@ -425,6 +425,7 @@ namespace GameServer
             player.Dead = true;
             player.DeadReason = deadReason;
             player.Health = 0;
+            TeamOut(match, player, requester);
             List<MatchPlayer> alive = match.Alive.ToList();
             match.Ended = !alive.Any(x => !x.IsAI);
             if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))
@@ -432,7 +433,9 @@ namespace GameServer
             match.Ended = true;
             foreach (MatchPlayer winner in alive)
                 winner.Rank = 1;
-            foreach (SocketSession member in Room(match).Where(x => alive.Contains(x.Player)))
+            bool told = false;
+            TeamEnd(match, alive, requester, ref told);
+            foreach (SocketSession member in Room(match).Where(x => alive.Contains(x.Player) && !told))
                 Tell(member, requester, "win", new JObject { ["userNick"] = member.Player.Nickname });
             ObserveEnd(match, alive);
         }
