@@ -5,6 +5,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+// Every test drives the one engine loop and its clock: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // A run of the game as the player plays it: the program's start, presses on what the screen shows, and what the
 // screen and the server stand-in then hold.
 public sealed class Play : IDisposable

@@ -59,7 +59,7 @@ namespace GameServer
                 if (slot == 0)
                     return Refuse(UNSUPPORTED, "not worn");
                 if (!s.Player.PutInBag(s.Player.Equipment[slot], 0))
-                    return Refuse(UNSUPPORTED, "the bag is full");
+                    return Refuse(INVENTORY_IS_FULL, "the bag is full");
                 s.Player.Equipment.Remove(slot);
                 return Reply(new JObject { ["me"] = Me(s) });
             });
@@ -67,7 +67,7 @@ namespace GameServer
             {
                 MatchItem item = s.Player?.Carried((string)p["fieldItemCode"]);
                 if (item == null)
-                    return Refuse(UNSUPPORTED, "not in the bag");
+                    return Refuse(NO_ITEM_EXISTS, "not in the bag");
                 s.Player.Inventory.Remove(item);
                 if (!s.Match.FieldItems.TryGetValue(s.Player.FieldType, out var lying))
                     s.Match.FieldItems[s.Player.FieldType] = lying = new System.Collections.Generic.List<MatchItem>();
@@ -84,7 +84,7 @@ namespace GameServer
             JToken row = item == null ? null : GameRow("item", "code", item.Item);
             string type = (string)row?["itemType"];
             if (row == null || me.Dead)
-                return Refuse(UNSUPPORTED, "not in the bag");
+                return Refuse(NO_ITEM_EXISTS, "not in the bag");
             int slot = Array.IndexOf(MatchPlayer.ItemTypes, type);
             float health = 0, stamina = 0, point = (float?)row["activePoint"] ?? 0;
             if (slot > 0)

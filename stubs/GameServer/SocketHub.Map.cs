@@ -41,6 +41,8 @@ namespace GameServer
         public const int RESTRICTION_TICK_MS = 200;
         // The client's CastingType numbers of resting, and the DeadReasonResult.Type of a closed area.
         private const int ST_CURE = 1, HP_CURE = 2, DEAD_BY_TRAP = 2, DEAD_BY_RESTRICTION = 4;
+        // The client's BattleActionErrorType numbers of a rest refused.
+        private const int ALREADY_MAX_HEALTH = 3, ALREADY_MAX_STAMINA = 4, ALREADY_RESTING = 5;
 
         private Timer _restrictions;
 
@@ -60,7 +62,7 @@ namespace GameServer
             OnBattle("moveMap", (s, p) =>
             {
                 if (s.Player == null || s.Player.Dead || s.Match.Restricted.Contains((int?)p["fieldType"] ?? 0))
-                    return Refuse(UNSUPPORTED, "a closed area");
+                    return Refuse(ErrorCodes.NOT_ALLOWED_FIELD_TYPE, "a closed area");
                 JObject answer = move(s, p);
                 if (!(answer["result"] is JObject result))
                     return answer;
@@ -83,7 +85,7 @@ namespace GameServer
                 MatchPlayer me = s.Player;
                 int type = (int?)p["castingType"] ?? 0;
                 if (me == null || me.Dead || me.Resting != 0 || !(type == HP_CURE && me.Health < me.MaxHealth || type == ST_CURE && me.Stamina < me.MaxStamina))
-                    return Refuse(UNSUPPORTED, "nothing to rest for");
+                    return Refuse(me?.Resting != 0 ? ALREADY_RESTING : type == HP_CURE ? ALREADY_MAX_HEALTH : ALREADY_MAX_STAMINA, "nothing to rest for");
                 me.Resting = type;
                 me.RestSince = DateTime.UtcNow;
                 return Reply(new JObject());
