@@ -41,6 +41,27 @@ public class J06_ShopTests
 	}
 
 	// The text the game's table holds for a key in the player's language.
+	// Vote tokens are on the item tab while the account's vote runs, and only then.
+	[Theory]
+	[InlineData(1, true)]
+	[InlineData(-1, false)]
+	public void VoteTokensAreSoldWhileTheVoteRuns(int daysLeft, bool sold)
+	{
+		long now = System.DateTimeOffset.Now.ToUnixTimeMilliseconds() * 1000, day = 86400L * 1000000;
+		using (new Play("Survivor", a => a.votePhase = new Newtonsoft.Json.Linq.JObject
+		{
+			["snm"] = 1, ["pha"] = 100, ["vcn"] = 3, ["bdtm"] = now - 2 * day, ["edtm"] = now + daysLeft * day
+		}))
+		{
+			Play.Press("UIL_Lobby/BTN_Shop");
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Item");
+			string[] names = UnityEngine.Object.FindObjectsOfType<AcUIL_ShopItem>().Where(i => i.gameObject.activeInHierarchy)
+				.Select(i => i.transform.Find("Label_GoodsName").GetComponent<UILabel>().text).ToArray();
+			string[] tokens = new[] { "SVGD", "SVGM", "SVBP" }.SelectMany(p => new[] { 1, 2, 3 }.Select(i => T("Lobby_LUI/Shop_Item_Name/" + p + "00" + i))).ToArray();
+			Assert.Equal(sold ? 9 : 0, names.Count(n => tokens.Contains(n)));
+		}
+	}
+
 	static string T(string key)
 	{
 		return LocalizationDB.Dynamic(key);
