@@ -82,12 +82,42 @@ public class J56_TeamTests
 				Play.Wait(3);
 			}
 			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => Play.Text("Basic/TeamScore/Mine") == "3", 10 * Play.Second);
-			Assert.Equal("0", Play.Text("Basic/TeamScore/Other"));
-			Assert.True(rivals[0].Dead);
+			Play.Until(() => rivals[0].Dead, 10 * Play.Second);
+			Assert.Equal(1, match.Score(me.TeamNumber));
 			Assert.True(match.Ended);
 			string won = LocalizationDB.StringFormat("{0}팀이 승리했습니다", ((BlackSurvival.Model.TeamNumber)me.TeamNumber).GetTeamName());
 			Play.Until(() => Play.Text("GameWinEffect/Message") == won, 10 * Play.Second);
+		}
+	}
+
+	[Fact]
+	public void APlayerKilledWhileItsTeamStandsComesBackAfterTheReviveGauge()
+	{
+		using (new Play())
+		{
+			MatchState match = IntoTeamMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			// The player, worn down, meets a rival of the other team who strikes back.
+			me.Health = 1;
+			match.Players.First(x => x.TeamNumber != me.TeamNumber).FieldType = me.FieldType;
+			for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
+			{
+				if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
+					Play.Press("Ingame_ItemPopup/Btn_Close");
+				Play.Press("Basic/SearchCollider");
+				Play.Wait(3);
+			}
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => me.Dead);
+			Play.Until(() => Play.Text("Basic/TeamScore/Other") == "1");
+			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") != null, 10 * Play.Second);
+			Assert.False(me.Dead);
+			Assert.StartsWith(LocalizationDB.Dynamic("부활중"), Play.Text("HackObject/PanelReviveGage/Label"));
+			Play.Wait(4);
+			Assert.Equal(me.MaxHealth + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
+			Assert.False(match.Ended);
 		}
 	}
 }

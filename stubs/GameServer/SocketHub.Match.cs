@@ -427,7 +427,7 @@ namespace GameServer
             player.Health = 0;
             TeamOut(match, player, requester);
             List<MatchPlayer> alive = match.Alive.ToList();
-            match.Ended = !alive.Any(x => !x.IsAI);
+            match.Ended = !alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
             if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))
                 return;
             match.Ended = true;

@@ -1,17 +1,19 @@
 // Stand-in for the BlackSurvival game server: the players of a match among themselves. Whom a player mutes in the
 // chat; in a team match its teammates' status, the team's bag, alerts and revival.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
     public partial class MatchState
     {
-        // A team's score: the players of the other team out of the match (team 1 is red, team 2 blue).
+        // A team's score: the deaths of the other team's players (team 1 is red, team 2 blue).
         public int Score(int teamNumber)
         {
-            return Players.Count(x => x.TeamNumber != teamNumber && x.Dead);
+            return Players.Where(x => x.TeamNumber != teamNumber).Sum(x => x.Deaths);
         }
 
         public IEnumerable<MatchPlayer> TeamOf(MatchPlayer player)
@@ -36,6 +38,8 @@ namespace GameServer
     {
         public MatchItem Shared;           // what it put in its team's bag (its own box)
         public readonly List<JObject> Alerts = new List<JObject>();   // the alerts it sent its team
+        public int Deaths;                 // how often it died in a team match
+        public bool ComesBack;             // dead in a team match whose team stands: it is revived soon
 
         // What a teammate's client keeps of it (TeamPlayer).
         public JObject TeamStatus()
@@ -54,6 +58,9 @@ namespace GameServer
         private const int MUTE = 1, UNMUTE = 2;
         // The client's BattleActionErrorType numbers of the team bag's refusals.
         private const int INVENTORY_IS_FULL = 18, NO_ITEM_EXISTS = 41, NO_TEAM_ITEM_EXISTS = 51;
+        // In a team match a dead player whose team still stands comes back this long after, and its revival takes this long.
+        public const int REVIVE_MS = 5000;
+        private const float REVIVE_SECONDS = 3;
 
         partial void TeamHandlers()
         {
@@ -131,14 +138,42 @@ namespace GameServer
             return Reply(new JObject { ["me"] = Me(session) });
         }
 
-        // A player out of a team match scores for the other team: every client is told the score.
+        // A player out of a team match scores for the other team: every client is told the score. While its team stands,
+        // the player comes back after a while.
         partial void TeamOut(MatchState match, MatchPlayer player, SocketSession requester)
         {
             if (!match.IsTeamMode)
                 return;
+            player.Deaths++;
             var score = new JObject { ["scoreRed"] = match.Score(1), ["scoreBlue"] = match.Score(2) };
             foreach (SocketSession member in Room(match))
                 Tell(member, requester, "updateTeamScore", score);
+            if (!match.Alive.Any(x => x.TeamNumber == player.TeamNumber && x != player))
+                return;
+            player.ComesBack = true;
+            Timer revive = null;
+            revive = new Timer(_ =>
+            {
+                revive.Dispose();
+                lock (_gate)
+                    if (GameServerHost.Current?.Sockets == this && !match.Ended && player.Dead)
+                        Revive(match, player);
+            }, null, REVIVE_MS, Timeout.Infinite);
+        }
+
+        // The player is back on its feet in the area it fell in, and its client is told.
+        private void Revive(MatchState match, MatchPlayer player)
+        {
+            player.Dead = player.ComesBack = false;
+            player.Rank = player.DeadReason = 0;
+            player.Health = player.MaxHealth;
+            SocketSession session = Room(match).FirstOrDefault(x => x.Player == player);
+            session?.Notify("revive", new JObject
+            {
+                ["me"] = player.FieldCharacter(), ["reviveTime"] = REVIVE_SECONDS, ["fieldType"] = player.FieldType, ["isNight"] = false,
+                ["fieldRestrictRemainSec"] = _server.Api.Restriction()?["durations"]?.FirstOrDefault(), ["restrictedFieldTypes"] = new JArray(),
+                ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(), ["restrictionFieldStep"] = 0, ["skillEffects"] = new JArray()
+            }).Wait();
         }
 
         // A team match ends when one team is left: every client is told which team won (none: -1) and the score.
