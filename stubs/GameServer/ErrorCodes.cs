@@ -32,7 +32,7 @@ namespace GameServer
         public const int UNABLE_PURCHASE_BY_CONDITION_ONCE_A_DAY = 94;
         public const int UNABLE_TO_PURCHASE_ROULETTE = 95;
 
-        public const int NOT_ALLOWED_FIELD_TYPE = 23;
+        public const int NOT_ALLOWED_FIELD_TYPE = 4000 + 23;   // a BattleActionErrorType: those count from 4000
 
         public const int ALREADY_CANCELED_REQUE = 1;
         public const int ALREADY_REGISTED_FRIEND = 6;

@@ -25,7 +25,7 @@ namespace GameServer
         public const int SYSTEM_PASSCODE = 53004, LAPTOP = 53009;
         private const int SYSTEM_SHUTDOWN = 9;
         // The client's BattleActionErrorType numbers the refusals use.
-        private const int ALREADY_HACKED = 1, NO_PASSCODE_EXISTS = 46, ONLY_AVAILABLE_IN_LABORATORY = 54;
+        private const int ALREADY_HACKED = BATTLE_ERROR + 1, NO_PASSCODE_EXISTS = BATTLE_ERROR + 46, ONLY_AVAILABLE_IN_LABORATORY = BATTLE_ERROR + 54;
         // How long a laptop's hack takes (the client's hacking casting time, less a frame's leeway).
         private static readonly TimeSpan HACK_TIME = TimeSpan.FromSeconds(4.5);
 

@@ -42,7 +42,7 @@ namespace GameServer
         // The client's CastingType numbers of resting, and the DeadReasonResult.Type of a closed area.
         private const int ST_CURE = 1, HP_CURE = 2, DEAD_BY_TRAP = 2, DEAD_BY_RESTRICTION = 4;
         // The client's BattleActionErrorType numbers of a rest refused.
-        private const int ALREADY_MAX_HEALTH = 3, ALREADY_MAX_STAMINA = 4, ALREADY_RESTING = 5;
+        private const int ALREADY_MAX_HEALTH = BATTLE_ERROR + 3, ALREADY_MAX_STAMINA = BATTLE_ERROR + 4, ALREADY_RESTING = BATTLE_ERROR + 5;
 
         private Timer _restrictions;
 

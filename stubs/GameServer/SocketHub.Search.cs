@@ -27,8 +27,8 @@ namespace GameServer
     public partial class SocketHub
     {
         // The client's BattleActionErrorType numbers the search answers with.
-        private const int ALREADY_GOT_START_ITEM = 0, INVENTORY_IS_FULL = 18, NOT_ALLOWED_SEARCH = 26,
-            NO_DEAD_ENEMY_EXISTS = 38, NO_DEAD_MONSTER_EXISTS = 39, NO_ITEM_EXISTS = 41, NO_REMEMBER_ITEM = 48;
+        private const int ALREADY_GOT_START_ITEM = BATTLE_ERROR + 0, INVENTORY_IS_FULL = BATTLE_ERROR + 18, NOT_ALLOWED_SEARCH = BATTLE_ERROR + 26,
+            NO_DEAD_ENEMY_EXISTS = BATTLE_ERROR + 38, NO_DEAD_MONSTER_EXISTS = BATTLE_ERROR + 39, NO_ITEM_EXISTS = BATTLE_ERROR + 41, NO_REMEMBER_ITEM = BATTLE_ERROR + 48;
         // How many found items a player remembers (the start's memoryItemSize).
         private const int MEMORY_SIZE = 5;
         // How many lying items a search finds at once (the found items' frames).

@@ -57,7 +57,7 @@ namespace GameServer
         // The client's muteChat types.
         private const int MUTE = 1, UNMUTE = 2;
         // The client's BattleActionErrorType number of an empty team bag (a full bag, a missing item: as the search's).
-        private const int NO_TEAM_ITEM_EXISTS = 51;
+        private const int NO_TEAM_ITEM_EXISTS = BATTLE_ERROR + 51;
         // In a team match a dead player whose team still stands comes back this long after, and its revival takes this long.
         public const int REVIVE_MS = 5000;
         private const float REVIVE_SECONDS = 3;

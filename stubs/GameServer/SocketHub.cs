@@ -15,6 +15,8 @@ namespace GameServer
     public partial class SocketHub
     {
         private const int UNSUPPORTED = 500;
+        // The client numbers its BattleActionErrorType from here.
+        private const int BATTLE_ERROR = 4000;
 
         // Answers one request of a session from its parameters ({"code", "result"} as the client reads it).
         public delegate JObject Handler(SocketSession session, JToken param);

@@ -1,8 +1,9 @@
 namespace BlackSurvival.Model
 {
+	// 전투 소켓의 오류 코드: 4000 ~ 8999 (IngameRequestFailed)
 	public enum BattleActionErrorType
 	{
-		ALREADY_GOT_START_ITEM,
+		ALREADY_GOT_START_ITEM = 4000,
 		ALREADY_HACKED,
 		ALREADY_JOINED,
 		ALREADY_MAX_HEALTH,
