@@ -85,7 +85,7 @@ namespace Host
 					Under(pass + "/", "Goods/GoodsItem/Label_Amount", "Assets/AssetItem/Label_Amount") + ":UILabel" })).ToArray() },
 			{ "UIL_AglaiaPass_Story_Popup", new[] { ":AcUIL_AglaiaPassStoryPopup,AcFadeControl,UIPanel", "Label_Title Label_SubTitle Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_AglaiaPass_Story", new[] { ":AcUIL_AglaiaPassStoryArchivePopup,AcFadeControl,UIPanel", "Button_Close" } },
-			{ "UIL_Tournament", new[] { ":AcUIL_Tournament,AcFadeControl,AcNotchAnchor", "Label_Time:UILabel", "Btn_StartMatching",
+			{ "UIL_Tournament", new[] { ":AcUIL_Tournament,AcFadeControl,AcNotchAnchor", "Label_Time:UILabel", "Btn_StartMatching", "Btn_Rank Btn_Shop",
 				"Part_Preliminary:AcUIL_TournamentPart_Preliminary" }
 				.Concat(Enumerable.Range(1, 5).SelectMany(i => new[] { "Part_Preliminary/FirstRound/League_" + i + ":AcUIL_Tournament_League_Item",
 					Under("Part_Preliminary/FirstRound/League_" + i + "/", "Label_Participant", "Label_Reward") + ":UILabel", Under("Part_Preliminary/FirstRound/League_" + i + "/", "Lock", "End") }))

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using GameServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -47,5 +48,46 @@ public class J21_TournamentTests
 			Play.Press(fox);
 			Assert.Null(Play.Shown("UIL_Tournament_SelectMode_Popup"));
 		}
+	}
+
+	[Fact]
+	public void TheFinalsRankingShowsTheServersRowsAndTheShopSellsASkinForTournamentPoints()
+	{
+		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.AddAsset("TOURNAMENT_POINT", 500); }))
+		{
+			Entrant("Hunter", 2);
+			Entrant("Ranger", 1);
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-70));
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_Rank") != null);
+			Play.Press("UIL_Tournament/Btn_Rank");
+			string rows = "UIL_TournamentRank/RankInfo/Grid_RankItem";
+			Play.Until(() => Play.Shown(rows + "/UIL_TournamentRank_Item") != null);
+			Assert.Equal(new[] { "Ranger", "Hunter" }, Play.Shown(rows).GetComponentsInChildren<AcUIL_TournamentRank_Item>().Where(x => x.gameObject.activeInHierarchy)
+				.Select(x => x.transform.Find("UserName").GetComponent<UILabel>().text).ToArray());
+
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_Shop") != null);
+			Play.Press("UIL_Tournament/Btn_Shop");
+			string goods = "UIL_TournamentShop/ScrollView/Grid/UIL_TournamentShop_Item(Clone)";
+			Play.Until(() => Play.Shown(goods + "1") != null);
+			Assert.Equal(LocalizationDB.Dynamic("skinName_01002"), Play.Text(goods + "1/Label_GoodsName"));
+			Play.Press(goods + "1");
+			Assert.Equal("200", Play.Text("UIL_Purchase_Popup/Button_Purchase/Price/Label"));
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(300, Play.Me.Asset("TOURNAMENT_POINT"));
+			Assert.Contains(Play.Me.skins, s => (int)s["characterSkinType"] == 1002);
+			Assert.Equal("300", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
+		}
+	}
+
+	// Another player who entered the dragon league's tournament and took this place in its preliminary.
+	static void Entrant(string nickname, int place)
+	{
+		Account account = Play.Server.SignUp((int)AuthProvider.NONE, Guid.NewGuid().ToString("N"));
+		account.nickname = nickname;
+		account.tournamentEntries.Add(new JObject { ["stage"] = 1, ["ranking"] = place, ["leagueBorder"] = "DRAGON", ["tournamentMode"] = 3 });
 	}
 }

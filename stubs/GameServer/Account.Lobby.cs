@@ -56,7 +56,7 @@ namespace GameServer
             return new JObject
             {
                 ["gem"] = gem, ["gold"] = gold, ["bearPoint"] = bearPoint, ["mileage"] = mileage, ["credit"] = credit,
-                ["experimentMemory"] = experimentMemory
+                ["experimentMemory"] = experimentMemory, ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = InvenGoods("TICKET", "TOURNAMENT")?["amount"] ?? 0
             };
         }
 

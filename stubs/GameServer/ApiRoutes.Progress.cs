@@ -91,6 +91,8 @@ namespace GameServer
             List<Account> players;
             lock (_accounts)
                 players = _accounts.Where(x => x.tournamentEntries.Count > 0 && which(x)).ToList();
+            // Ranked by the stage reached, then by the place taken at it (a place not yet decided last).
+            players = players.OrderByDescending(x => x.tournamentEntries.Count).ThenBy(x => (uint)((int)x.tournamentEntries.Last()["ranking"] - 1)).ToList();
             return new JArray(players.Select((x, i) => new JObject
             {
                 ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1, ["sc"] = 0, ["wc"] = 0, ["tel"] = x.tournamentEntries
@@ -284,11 +286,14 @@ namespace GameServer
             On("GET", @"/tournament/rank/summary(/accrue)?", (p, a, b) =>
             {
                 JArray ranks = TournamentRanks(x => true);
+                // The rows of the league the player entered (the top league for one who has not).
+                string league = (string)a.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? "DRAGON";
+                JArray mine = TournamentRanks(x => (string)x.tournamentEntries[0]["leagueBorder"] == league);
                 return Ok(new JObject
                 {
-                    ["rankEntry"] = ranks.FirstOrDefault(r => (long)r["un"] == a.userNum) ?? new JObject { ["un"] = a.userNum, ["nn"] = a.nickname, ["tel"] = new JArray() },
+                    ["rankEntry"] = mine.FirstOrDefault(r => (long)r["un"] == a.userNum) ?? new JObject { ["un"] = a.userNum, ["nn"] = a.nickname, ["tel"] = new JArray() },
                     ["rankEntryCount"] = new JObject(Table("tournament").First()["leagueBorders"].Select(border => new JProperty((string)border, ranks.Count(r => (string)r["lg"] == (string)border)))),
-                    ["rankEntryList"] = ranks
+                    ["rankEntryList"] = mine
                 });
             });
             On("GET", @"/tournament/rank(/accrue)?/(\d+)/(\d+)/(\d+)", (p, a, b) =>

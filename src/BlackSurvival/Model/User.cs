@@ -53,6 +53,8 @@ namespace BlackSurvival.Model
             mileage = asset.mileage;
             credit = asset.credit;
             experimentMemory = asset.experimentMemory;
+            tournamentPoint = asset.tournamentPoint;
+            tournamentTicket = asset.tournamentTicket;
         }
 
         public int getAssetValue(AssetType assetType)

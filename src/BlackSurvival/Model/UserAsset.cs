@@ -9,5 +9,7 @@ namespace BlackSurvival.Model
         public int mileage;
         public int credit;
         public int experimentMemory;
+        public int tournamentPoint;
+        public int tournamentTicket;
     }
 }

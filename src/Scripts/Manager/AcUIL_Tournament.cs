@@ -19,6 +19,8 @@ public class AcUIL_Tournament : AcUIScene
         _gameReadySetting.Init(AcE_UI_SCENE.L_Tournament);
         AcGameObject.FindComponent(gameObject, "Label_Time", ref _timeLabel);
         _startBtnObj = AcUIButton.EventClick(gameObject, "Btn_StartMatching", OnClick_Btn_StartMatching, AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_Rank", () => AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_TournamentRank), AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_Shop", () => AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_TournamentShop), AcE_SOUND_FX_TYPE.UI_BTN);
         ClosedGameReadySetting();
     }
 

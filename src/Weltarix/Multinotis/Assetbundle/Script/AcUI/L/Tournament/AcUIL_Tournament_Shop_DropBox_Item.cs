@@ -5,8 +5,10 @@ using UnityEngine;
 /// </summary>
 public class AcUIL_Tournament_Shop_DropBox_Item : MonoBehaviour
 {
+    // None: nothing chosen yet, so the shop's first choice (All) fills its list.
     public enum AcE_TYPE
     {
+        None,
         All,
         ArtBook,
         Live2DSkin,
