@@ -83,6 +83,27 @@ public class J21_TournamentTests
 		}
 	}
 
+	[Fact]
+	public void TheShopRefusesASkinThePlayersTournamentPointsCannotPay()
+	{
+		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.AddAsset("TOURNAMENT_POINT", 150); }))
+		{
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_Shop") != null);
+			Play.Press("UIL_Tournament/Btn_Shop");
+			string skin = "UIL_TournamentShop/ScrollView/Grid/UIL_TournamentShop_Item(Clone)1";
+			Play.Until(() => Play.Shown(skin) != null);
+			Play.Press(skin);
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.StartsWith(LocalizationDB.Dynamic("PurchaseMethod/TOURNAMENT_POINT"), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal(150, Play.Me.Asset("TOURNAMENT_POINT"));
+			Assert.DoesNotContain(Play.Me.skins, s => (int)s["characterSkinType"] == 1002);
+			Assert.Equal("150", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
+		}
+	}
+
 	// Another player who entered the dragon league's tournament and took this place in its preliminary.
 	static void Entrant(string nickname, int place)
 	{
