@@ -67,6 +67,10 @@ public class J21_TournamentTests
 			Assert.Equal(new[] { "Ranger", "Hunter" }, Play.Shown(rows).GetComponentsInChildren<AcUIL_TournamentRank_Item>().Where(x => x.gameObject.activeInHierarchy)
 				.Select(x => x.transform.Find("UserName").GetComponent<UILabel>().text).ToArray());
 
+			Play.Press("UIL_TournamentRank/Tab_Accumulate");
+			Play.Until(() => Play.Shown(rows + "/UIL_TournamentRank_Item/Accumulate_info") != null);
+			Assert.Equal(LocalizationDB.StringFormat("TOURNAMENT_41", "1"), Play.Text(rows + "/UIL_TournamentRank_Item/Accumulate_info/Win"));
+
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_Shop") != null);
 			Play.Press("UIL_Tournament/Btn_Shop");

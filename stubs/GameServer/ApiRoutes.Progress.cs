@@ -95,7 +95,7 @@ namespace GameServer
             players = players.OrderByDescending(x => x.tournamentEntries.Count).ThenBy(x => (uint)((int)x.tournamentEntries.Last()["ranking"] - 1)).ToList();
             return new JArray(players.Select((x, i) => new JObject
             {
-                ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1, ["sc"] = 0, ["wc"] = 0, ["tel"] = x.tournamentEntries
+                ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1, ["sc"] = 0, ["wc"] = x.tournamentEntries.Count(e => (int)e["ranking"] == 1), ["tel"] = x.tournamentEntries
             }));
         }
 
