@@ -267,13 +267,18 @@ namespace Host
 			{ "Ingame_Chat", new[] { ":ChattingManager,UIPanel", "Panel_Chat:UIPanel,UIScrollView", "Panel_Chat/WrapContent:UITable", "Panel_Chat/Dummy:UIWidget", "Label_Input:UILabel,UIInput,BoxCollider2D", "Label_Input.onSubmit=#SendChatMessage(Label_Input.value)",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})", 0, 19) + ":ChatLog,UISprite,TweenAlpha", Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Label", 0, 19) + " " + Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro", 0, 19) + ":UILabel",
 				Rows("Panel_Chat/WrapContent/ChatLog%20({0})/Macro/Sprite", 0, 19) + ":UISprite" } },
-			{ "Ingame_AliveList", new[] { ":Ingame_AliveList,UIPanel", "ListScroll:UIPanel,UIScrollView", "ListScroll/Grid:UIGrid", "Btn_Reconnoiter:UISprite,ArchTweenButton", "Btn_Reconnoiter/Label:UILabel",
+			{ "Ingame_AliveList", new[] { ":Ingame_AliveList,UIPanel", "ListScroll:UIPanel,UIScrollView", "ListScroll/Grid:UIGrid", "Btn_Reconnoiter:UISprite,ArchTweenButton", "Btn_Reconnoiter/Label:UILabel", "Btn_Reconnoiter.onClick=#OnClickReconnoiter",
 				"bg_top/team/myTeamScore bg_top/team/otherTeamScore bg_top/classic/aliveCount:UILabel" }
 				.Concat(Enumerable.Range(1, 10).SelectMany(i => PlayerRow(string.Format("ListScroll/Grid/UserListInfo_{0:00}", i), "AliveListItem"))).ToArray() },
 			{ "FieldSkillPanel", new[] { ":FieldSkillPanel,UIPanel", "Robot!:RobotSubPanel", "Minimap:FieldSkillPanelMinimap", "Minimap/MapAll/Seoul", "Minimap/Anchor", "Minimap/SelectIcon:UISprite",
 				"Minimap.robotSubPanel=Robot", "Minimap.anchor=Minimap/Anchor", "Minimap.selectIcon=Minimap/SelectIcon", "Robot.minimap=Minimap", "Robot/Items:UIPanel,UIScrollView", "Robot.scrollView=Robot/Items",
 				"Robot/Btn_Confirm:UISprite,ArchTweenButton", "Robot/Btn_Confirm/Label:UILabel", "Robot.confirmButton=Robot/Btn_Confirm", "Robot/Btn_Confirm.onClick=Robot#OnActivate",
-				"CallOfCadmus!:CallOfCadmusSubPanelItem", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
+				"CallOfCadmus!:CallOfCadmusSubPanelItem", "CallOfCadmus/Icon:UITexture", "CallOfCadmus/SkillInfo!", "CallOfCadmus/Name CallOfCadmus/Veteran CallOfCadmus/Info CallOfCadmus/Condition CallOfCadmus/SkillInfo/Label:UILabel",
+				"CallOfCadmus/SkillIcon:UISprite", "CallOfCadmus/Btn_Select:UISprite,ArchTweenButton", "CallOfCadmus/Btn_Select.onClick=CallOfCadmus#OnClickSelectButton",
+				"CallOfCadmus.itemTexture=CallOfCadmus/Icon", "CallOfCadmus.itemNameLable=CallOfCadmus/Name",
+				"CallOfCadmus.itemVeteranLable=CallOfCadmus/Veteran", "CallOfCadmus.itemInfoLabel=CallOfCadmus/Info", "CallOfCadmus.itemConditionLabel=CallOfCadmus/Condition",
+				"CallOfCadmus.skillIconSprite=CallOfCadmus/SkillIcon", "CallOfCadmus.skillInfoPanel=CallOfCadmus/SkillInfo", "CallOfCadmus.skillInfoLabel=CallOfCadmus/SkillInfo/Label",
+				"CallOfCadmus.selectButton=CallOfCadmus/Btn_Select", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
 				.Concat(MapFields.SelectMany(f => new[] { "Minimap/MapAll/Lumia/" + f + ":UISprite,ArchTweenButton,PolygonCollider2D,ButtonProperty", "Minimap/MapAll/Lumia/" + f + ".optionNumber=" + f,
 					"Minimap/MapAll/Lumia/" + f + "/Nameback:UISprite", "Minimap/MapAll/Lumia/" + f + "/Nameback/Label_MapName:UILabel", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning:UISprite",
 					"Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Sprite:UISprite", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Spr_WarningIcon", "Minimap/MapAll/Lumia/" + f + "/Spr_Ban",

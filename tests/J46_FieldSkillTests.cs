@@ -1,5 +1,6 @@
 using System.Linq;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J46_FieldSkillTests
@@ -42,6 +43,38 @@ public class J46_FieldSkillTests
 			Play.Until(() => me.Skills.TryGetValue(1, out MatchSkill skill) && skill.Cooling, 5 * Play.Second);
 			Play.Wait(1.2f);
 			Assert.InRange(int.Parse(Play.Text("Basic/FieldCommand/Skill/Label_Cooltime")), 55, 60);
+		}
+	}
+
+	[Fact]
+	public void TheCallOfCadmusRaisesTheSpartoiWeaponOutOfTheBagsDragonTooth()
+	{
+		using (new Play())
+		{
+			// Character 2 owned and chosen (as the server holds the account) before the match.
+			int num = Play.Me.characters.Count + 1;
+			Play.Me.characters.Add(new JObject { ["characterNum"] = num, ["characterClass"] = 2, ["characterGrade"] = 1, ["enhanceExp"] = 0,
+				["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "PURCHASED", ["activeCharacterSkinType"] = 2001 });
+			Play.Me.activeCharacterNum = num;
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			MatchItem tooth = match.NewItem(53010, 1);
+			me.Inventory.Add(tooth);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			Play.Wait(0.5f);
+
+			// The panel offers the tooth's child; the server's check lets it be picked, and the pick evolves it.
+			Play.Press("Basic/FieldCommand/Skill");
+			Play.Until(() => Play.Shown(Panel + "CallOfCadmus") != null);
+			Assert.Equal(LocalizationDB.Dynamic("Skill/Name/10"), Play.Text(Panel + "Label_Title"));
+			Assert.Equal(LocalizationDB.Dynamic("Item/Name/12001"), Play.Text(Panel + "CallOfCadmus/Name"));
+			Play.Until(() => Play.Shown<ArchTweenButton>(Panel + "CallOfCadmus/Btn_Select").isColliderEnabled);
+			Play.Press(Panel + "CallOfCadmus/Btn_Select");
+			Play.Until(() => me.Inventory.Any(x => x.Item == 12001));
+			Assert.DoesNotContain(tooth, me.Inventory);
+			Assert.Null(Play.Shown(Panel + "CallOfCadmus"));
+			Assert.True(me.Skills[10].Cooling);
 		}
 	}
 }

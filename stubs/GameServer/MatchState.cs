@@ -137,7 +137,7 @@ namespace GameServer
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
-                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills,
+                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount,
                 ["muteList"] = new JArray(Muted.Select(x => new JObject { ["userName"] = x, ["mute"] = true }))
             };
         }

@@ -45,6 +45,7 @@ namespace GameServer
             HackHandlers();
             ObserverHandlers();
             MapHandlers();
+            EvolutionHandlers();
         }
 
         // The requests of each part of the game, in the files beside this one.
@@ -60,6 +61,7 @@ namespace GameServer
         partial void HackHandlers();
         partial void ObserverHandlers();
         partial void MapHandlers();
+        partial void EvolutionHandlers();
 
         private void OnBattle(string method, Handler handler)
         {
