@@ -28,6 +28,12 @@ public class J52_AliveListTests
 			Play.Wait(0.2f);
 			Assert.Equal(new[] { first.Nickname }, me.Muted);
 			Assert.Equal("Ingame_Chat_Icon_Off", Play.Shown<UISprite>(Rows + "1/Mute_Icon").spriteName);
+
+			// A reconnaissance spends one of the match's two, as the button counts.
+			Assert.Equal(LocalizationDB.Dynamic("정찰") + "\n(2/2)", Play.Text("Ingame_AliveList/Btn_Reconnoiter/Label"));
+			Play.Press("Ingame_AliveList/Btn_Reconnoiter");
+			Play.Until(() => Play.Text("Ingame_AliveList/Btn_Reconnoiter/Label").EndsWith("(1/2)"));
+			Assert.Equal(1, me.ReconCount);
 		}
 	}
 }
