@@ -46,6 +46,7 @@ namespace GameServer
             ObserverHandlers();
             MapHandlers();
             EvolutionHandlers();
+            RoomHandlers();
         }
 
         // The requests of each part of the game, in the files beside this one.
@@ -62,6 +63,7 @@ namespace GameServer
         partial void ObserverHandlers();
         partial void MapHandlers();
         partial void EvolutionHandlers();
+        partial void RoomHandlers();
 
         private void OnBattle(string method, Handler handler)
         {

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    // The waiting room before the battle: a player picks the character, skin, potential and perks it enters with.
+    public partial class SocketHub
+    {
+        partial void RoomHandlers()
+        {
+            OnBattle("changeEnterCharacter", (s, p) =>
+            {
+                if (s.Match == null || s.Match.Started || s.Player == null)
+                    return Refuse(UNSUPPORTED, "no waiting room to change the character in");
+                MatchPlayer player = s.Player;
+                int characterClass = (int?)p["characterClass"] ?? player.CharacterClass;
+                if (characterClass != player.CharacterClass)
+                {
+                    JToken row = _server.Api.CharacterRow(characterClass);
+                    player.SkillIds = row?["skillIds"]?.Values<int>().ToList() ?? new List<int>();
+                    player.MasteryTypes = row?["randomMasteryType"]?.Values<string>().ToList() ?? new List<string>();
+                }
+                player.Character["characterClass"] = characterClass;
+                player.Character["activeCharacterSkinType"] = p["skinType"] ?? player.Character["activeCharacterSkinType"];
+                player.Character["characterGrade"] = p["grade"] ?? player.Character["characterGrade"];
+                player.PotentialSkillId = (int?)p["potentialSkillId"] ?? player.PotentialSkillId;
+                player.PerkIds = new[] { p["perkMain"], p["perkFirst"], p["perkSecond"] }.Select(x => (int?)x ?? 0).Where(x => x != 0).ToList();
+                return Reply(new JObject { ["character"] = Listed(player) });
+            });
+        }
+    }
+}
