@@ -41,14 +41,7 @@ namespace GameServer
                 MatchState match = s.Match;
                 MatchPlayer me = s.Player;
                 me.Inventory.Remove(passcode);
-                var reason = new JObject { ["drt"] = SYSTEM_SHUTDOWN };
-                foreach (MatchPlayer other in match.Alive.Where(x => x != me && !(match.IsTeamMode && x.TeamNumber == me.TeamNumber)).ToList())
-                {
-                    var death = new JObject { ["nickname"] = other.Nickname, ["characterSkinType"] = other.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
-                    foreach (SocketSession member in Room(match))
-                        Tell(member, s, "dead", member.Player == other ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });
-                    Out(match, other, s, SYSTEM_SHUTDOWN);
-                }
+                ShutDown(s);
                 return Reply(new JObject());
             });
             OnBattle("checkHackStatus", (s, p) =>
@@ -93,6 +86,21 @@ namespace GameServer
                 s.Player.Hacking = null;
                 return Reply(new JObject());
             });
+        }
+
+        // The system shuts down on every rival of the player (in a team mode, every player of the other teams).
+        private void ShutDown(SocketSession s)
+        {
+            MatchState match = s.Match;
+            MatchPlayer me = s.Player;
+            var reason = new JObject { ["drt"] = SYSTEM_SHUTDOWN };
+            foreach (MatchPlayer other in match.Alive.Where(x => x != me && !(match.IsTeamMode && x.TeamNumber == me.TeamNumber)).ToList())
+            {
+                var death = new JObject { ["nickname"] = other.Nickname, ["characterSkinType"] = other.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
+                foreach (SocketSession member in Room(match))
+                    Tell(member, s, "dead", member.Player == other ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });
+                Out(match, other, s, SYSTEM_SHUTDOWN);
+            }
         }
 
         // The laboratory, by its game data row.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -27,6 +28,18 @@ namespace GameServer
                 player.PotentialSkillId = (int?)p["potentialSkillId"] ?? player.PotentialSkillId;
                 player.PerkIds = new[] { p["perkMain"], p["perkFirst"], p["perkSecond"] }.Select(x => (int?)x ?? 0).Where(x => x != 0).ToList();
                 return Reply(new JObject { ["character"] = Listed(player) });
+            });
+            // In a team mode, a laptop's hack that has run its time shuts the system down on the hacker's enemy teams.
+            OnBattle("killEnemy", (s, p) =>
+            {
+                if (s.Player?.Hacking == null || s.Player.Dead || !s.Match.IsTeamMode || DateTime.Now - s.Player.Hacking < HACK_TIME)
+                    return Refuse(UNSUPPORTED, "no hack done");
+                if (s.Match.HackedBy != null)
+                    return Refuse(ALREADY_HACKED, "already hacked");
+                s.Player.Hacking = null;
+                s.Match.HackedBy = s.Player.Nickname;
+                ShutDown(s);
+                return Reply(new JObject { ["me"] = Me(s) });
             });
         }
     }
