@@ -15,16 +15,7 @@ public class J33_TeamChatTests
 		using (new Play())
 		using (var fox = new OtherPlayer("Fox"))
 		{
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode") != null);
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_001"));
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
-			Play.Press("UIG_MessageBox/Button_OK");   // the grade notice of the team queue; the room is made all the same
-			Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Label_RoomCode") != null);
+			Play.TeamRoom();
 
 			fox.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
 			Play.Until(() => Play.Text("UIL_GameReady/Part_TeamRoom/User_01/Table_Info/Label") == "Fox");

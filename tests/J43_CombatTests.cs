@@ -6,16 +6,9 @@ public class J43_CombatTests
 {
 	const string Enemy = "Ingame_EnemyInfo/Anchor_R/Spr_MainBG/Obj_EnemyInfo_Status/";
 
-	// The player searches (closing what the search finds) until it meets someone.
 	static void SearchUntilMet()
 	{
-		for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
-		{
-			if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
-				Play.Press("Ingame_ItemPopup/Btn_Close");
-			Play.Press("Basic/SearchCollider");
-			Play.Wait(3);
-		}
+		Play.SearchUntilMet();
 		Assert.Equal(GameContext.IngameStatus.Battle, Ingame.inst.game.gameStatus);
 	}
 

@@ -8,16 +8,7 @@ public class J56_TeamTests
 	// queue fills both teams with AI players and the battle scene comes up; the intro ends and the match runs.
 	public static MatchState IntoTeamMatch()
 	{
-		Play.Press("UIL_Lobby/Btn_GameReady");
-		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
-		Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode") != null);
-		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode");
-		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_001"));
-		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
-		Play.Press("UIG_MessageBox/Button_OK");
-		Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Label_RoomCode") != null);
+		Play.TeamRoom();
 		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
 		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 		Play.Press("UIG_MessageBox/Button_OK");   // without teammates: AI players fill the team
@@ -74,13 +65,7 @@ public class J56_TeamTests
 			rivals[1].Dead = rivals[2].Dead = true;
 			rivals[0].FieldType = me.FieldType;
 			rivals[0].Health = 1;
-			for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
-			{
-				if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
-					Play.Press("Ingame_ItemPopup/Btn_Close");
-				Play.Press("Basic/SearchCollider");
-				Play.Wait(3);
-			}
+			Play.SearchUntilMet();
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Until(() => rivals[0].Dead, 10 * Play.Second);
 			Assert.Equal(1, match.Score(me.TeamNumber));
@@ -102,13 +87,7 @@ public class J56_TeamTests
 			// The player, worn down, meets a rival of the other team who strikes back.
 			me.Health = 1;
 			match.Players.First(x => x.TeamNumber != me.TeamNumber).FieldType = me.FieldType;
-			for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
-			{
-				if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
-					Play.Press("Ingame_ItemPopup/Btn_Close");
-				Play.Press("Basic/SearchCollider");
-				Play.Wait(3);
-			}
+			Play.SearchUntilMet();
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Until(() => me.Dead);
 			Play.Until(() => Play.Text("Basic/TeamScore/Other") == "1");

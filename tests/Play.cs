@@ -170,6 +170,34 @@ public sealed class Play : IDisposable
 		return match;
 	}
 
+	// The player searches (closing what the search finds) until it meets someone, six searches at most.
+	public static void SearchUntilMet()
+	{
+		for (int i = 0; i < 6 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
+		{
+			if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
+				Play.Press("Ingame_ItemPopup/Btn_Close");
+			Play.Press("Basic/SearchCollider");
+			Play.Wait(3);
+		}
+	}
+
+	// From the lobby, Game Ready's team mode, together: the player's team room is made (the team queue's grade notice
+	// passed) and shows its code.
+	public static void TeamRoom()
+	{
+		Play.Press("UIL_Lobby/Btn_GameReady");
+		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
+		Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode") != null);
+		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode");
+		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_001"));
+		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+		Play.Press("UIG_MessageBox/Button_OK");
+		Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Label_RoomCode") != null);
+	}
+
 	// The player hosts a private room to watch a match in: Game Ready, classic, private, the observer room. The waiting
 	// room is up.
 	public static void ObserverRoom()
