@@ -94,7 +94,7 @@ namespace Host
 				"Part_Team/Button_TeamSwapComplete/Label Part_TeamRoom/Label_Time:UILabel", "Part_TeamRoom/Btn_Ready",
 				"Part_TeamRoom/ScrollView_Character Part_TeamRoom/ScrollView_Skin:AcUIScrollView,UIPanel", "Part_TeamRoom/ScrollView_Character/Grid Part_TeamRoom/ScrollView_Skin/Grid:UIGrid" }
 				.Concat(Chat("UIL_Chat", "AcUIL_Chat")).Concat(MatchingChat("Part_TeamRoom/Chat")).ToArray() },
-			{ "UIL_GameWaiting_Item", new[] { ":AcUIL_GameWaiting_Item", "Season/Sprite_SeasonFrame Season/Sprite_SeasonEffect Potential/Sprite_PotentialIcon:UISprite",
+			{ "UIL_GameWaiting_Item", new[] { ":AcUIL_GameWaiting_Item,BoxCollider2D", "Season/Sprite_SeasonFrame Season/Sprite_SeasonEffect Potential/Sprite_PotentialIcon:UISprite",
 				"Perk/Sprite_PerkIcon TournamentTitle/Sprite_TournamentTitle Team/Sprite_TeamFrame Team/Btn_ChangeTeam/Sprite_Triangle:UISprite",
 				"Label_UserName Label_SkinName:UILabel", "Sprite_OwnerIcon Sprite_Live2D", "Texture_Character:UITexture" } },
 			{ "UIL_GameWaiting_TeamRoom_Character_Item", new[] { ":AcUIL_GameWaiting_TeamRoom_Character_Item", "Texture_Skin:UITexture", "Label_Name Sprite_DeadMark/Label:UILabel", "Grid_Grade:UIGrid",

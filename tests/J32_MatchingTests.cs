@@ -61,4 +61,38 @@ public class J32_MatchingTests
 			Play.Until(() => room.Playing, 20 * Play.Second);
 		}
 	}
+	[Fact]
+	public void PrivateTeamRoomsHostMovesPlayersBetweenTheTeamsAndTheMatchKeepsThem()
+	{
+		using (new Play())
+		{
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_PrivateMode") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			for (int i = 0; i < 5; i++)
+				Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+			MatchState room = Play.Me.match;
+			Play.Until(() => room.Players.Count == 6);
+			Assert.Equal(1, room.Player(Play.Me.userNum).TeamNumber);
+
+			Play.Press("UIL_GameWaiting/Part_Team/Button_TeamSwap");
+			Play.Press("UIL_GameWaiting/Part_Team/Grid_RedTeam/UIL_GameWaiting_Item", "Survivor", "Team/Btn_ChangeTeam");
+			Play.Press("UIL_GameWaiting/Part_Team/Grid_BlueTeam/UIL_GameWaiting_Item", "AI_1", "Team/Btn_ChangeTeam");
+			Play.Press("UIL_GameWaiting/Part_Team/Button_TeamSwapComplete");
+			Play.Until(() => room.Player(Play.Me.userNum).TeamNumber == 2);
+			Assert.Equal(1, room.Players.Single(x => x.Nickname == "AI_1").TeamNumber);
+			Assert.Equal(new[] { "AI_1", "AI_2", "AI_4" }, Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>()
+				.Select(x => x.p_character.userNickname).OrderBy(x => x));
+
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame" && room.Playing, 30 * Play.Second);
+			Assert.Equal(1, Ingame.inst.game.Casting<TeamGameContext>().GetTeamNumber("AI_1"));
+		}
+	}
 }

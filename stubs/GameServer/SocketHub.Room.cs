@@ -29,6 +29,24 @@ namespace GameServer
                 player.PerkIds = new[] { p["perkMain"], p["perkFirst"], p["perkSecond"] }.Select(x => (int?)x ?? 0).Where(x => x != 0).ToList();
                 return Reply(new JObject { ["character"] = Listed(player) });
             });
+            // The host of a private team room puts its players in the red (1) and blue (2) teams; the room sees the change.
+            OnBattle("changeTeam", (s, p) =>
+            {
+                if (s.Match == null || s.Match.Started || !(s.Player?.Host ?? false) || !s.Match.IsTeamMode)
+                    return Refuse(UNSUPPORTED, "no team room of the player's to change the teams of");
+                JToken formation = p["teamFormationInfo"];
+                foreach (MatchPlayer player in s.Match.Players)
+                {
+                    if (formation?["redUserNum"]?.Values<long>().Contains(player.UserNum) ?? false)
+                        player.TeamNumber = 1;
+                    else if (formation?["blueUserNum"]?.Values<long>().Contains(player.UserNum) ?? false)
+                        player.TeamNumber = 2;
+                }
+                var changed = new JObject { ["characters"] = new JArray(s.Match.Players.Select(Listed)) };
+                foreach (SocketSession member in Room(s.Match))
+                    Tell(member, s, "changeTeamUser", changed);
+                return Reply(new JObject());
+            });
             // In a team mode, a laptop's hack that has run its time shuts the system down on the hacker's enemy teams.
             OnBattle("killEnemy", (s, p) =>
             {
