@@ -97,6 +97,17 @@ public class J56_TeamTests
 			Play.Wait(4);
 			Assert.Equal(me.MaxHealth + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 			Assert.False(match.Ended);
+
+			// It came back in the underground passage, where staying draws the warnings; leaving in time ends them.
+			Assert.Equal(LocalizationDB.FieldName(24), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
+			Play.Until(() => Play.Text("Basic/DebuffMsg/Label") == LocalizationDB.Dynamic("메이지가 당신을 지켜보고 있습니다."), 15 * Play.Second);
+			Play.Press("Basic/FieldCommand/Button_01");
+			Play.Press("Ingame_MiniMap/Map/26");
+			Play.Until(() => me.FieldType == 26 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			int left = me.StayLeft;
+			Play.Wait(7);
+			Assert.Equal(left, me.StayLeft);
+			Assert.False(me.Dead);
 		}
 	}
 }

@@ -137,7 +137,7 @@ namespace GameServer
                 ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
-                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount,
+                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount, ["deadCount"] = Deaths,
                 ["muteList"] = new JArray(Muted.Select(x => new JObject { ["userName"] = x, ["mute"] = true }))
             };
         }

@@ -40,6 +40,7 @@ namespace GameServer
         public readonly List<JObject> Alerts = new List<JObject>();   // the alerts it sent its team
         public int Deaths;                 // how often it died in a team match
         public bool ComesBack;             // dead in a team match whose team stands: it is revived soon
+        public int StayLeft;               // the checks a revived player may still stay in the underground passage
 
         // What a teammate's client keeps of it (TeamPlayer).
         public JObject TeamStatus()
@@ -61,9 +62,20 @@ namespace GameServer
         // In a team match a dead player whose team still stands comes back this long after, and its revival takes this long.
         public const int REVIVE_MS = 5000;
         private const float REVIVE_SECONDS = 3;
+        // The dead of a team match are taken to the underground passage (the POW camp, the client's FieldType 24); a
+        // revived player who stays there past its checks (the client asks every 3 seconds) dies of no action.
+        private const int POWCAMP = 24, STAY_CHECKS = 6, DEAD_BY_NO_ACTION = 7;
 
         partial void TeamHandlers()
         {
+            OnBattle("checkNoMove", (s, p) =>
+            {
+                if (s.Player == null || s.Player.Dead || !s.Match.IsTeamMode)
+                    return Refuse(UNSUPPORTED, "not in a team match");
+                if (s.Player.FieldType == POWCAMP && s.Player.StayLeft > 0 && --s.Player.StayLeft == 0)
+                    Die(s.Match, s.Player, DEAD_BY_NO_ACTION, s);
+                return Reply(new JObject { ["remainCount"] = s.Player.StayLeft });
+            });
             OnBattle("muteChat", (s, p) =>
             {
                 string nickname = (string)p["nickname"];
@@ -151,6 +163,8 @@ namespace GameServer
             if (!match.Alive.Any(x => x.TeamNumber == player.TeamNumber && x != player))
                 return;
             player.ComesBack = true;
+            if (_server.Api.Field(POWCAMP) != null)
+                player.FieldType = POWCAMP;
             Timer revive = null;
             revive = new Timer(_ =>
             {
@@ -167,7 +181,10 @@ namespace GameServer
             player.Dead = player.ComesBack = false;
             player.Rank = player.DeadReason = 0;
             player.Health = player.MaxHealth;
+            player.StayLeft = STAY_CHECKS;
             SocketSession session = Room(match).FirstOrDefault(x => x.Player == player);
+            if (session != null)
+                session.FieldType = player.FieldType;
             session?.Notify("revive", new JObject
             {
                 ["me"] = player.FieldCharacter(), ["reviveTime"] = REVIVE_SECONDS, ["fieldType"] = player.FieldType, ["isNight"] = false,

@@ -173,7 +173,9 @@ public class MoveMapEffect : Ingame_Panel<MoveMapEffect>
 
         if (onFinishedCallback != null)
         {
-            onFinishedCallback();
+            System.Action callback = onFinishedCallback;
+            onFinishedCallback = null;
+            callback();
         }
 
         moveEffectCoroutine = StartCoroutine(MoveEffectEndFadeIn());
