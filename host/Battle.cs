@@ -127,7 +127,7 @@ namespace Host
 				"CharacterStatus/Container/HealthObject.foregroundWidget=CharacterStatus/Container/HealthObject/Health",
 				"CharacterStatus/Container/StaminaObject.foregroundWidget=CharacterStatus/Container/StaminaObject/Stamina",
 				"CharacterStatus/Container/HealthObject/HealthResult CharacterStatus/Container/StaminaObject/StaminaResult:UIProgressBar,TweenColor",
-				"FieldCommand:UIWidget,TweenAlpha", "FieldCommand/Button_01 FieldCommand/Button_02 FieldCommand/Button_03 FieldCommand/Buttons/Button_Remember FieldCommand/Buttons/Button_Quick:UISprite,ArchTweenButton,BoxCollider2D",
+				"FieldCommand:UIWidget,TweenAlpha", "FieldCommand/Buttons:UIWidget", "FieldCommand/Buttons/Sprite_Line:UISprite", "FieldCommand/Button_01 FieldCommand/Button_02 FieldCommand/Button_03 FieldCommand/Buttons/Button_Remember FieldCommand/Buttons/Button_Quick:UISprite,ArchTweenButton,BoxCollider2D",
 				"FieldCommand/Button_03/Spr_Icon FieldCommand/Buttons/Button_Quick/Sprite_State:UISprite", "FieldCommand/Buttons/Button_Remember/Remember_Count FieldCommand/Buttons/Button_Quick/Label:UILabel",
 				"FieldCommand/Button_01/MoveCoolDown:ButtonCoolDownControl", "FieldCommand/Button_01/MoveCoolDown/Cover:UISprite", "FieldCommand/Button_01/MoveCoolDown.buttonCover=FieldCommand/Button_01/MoveCoolDown/Cover",
 				".moveButtonCoolDown=FieldCommand/Button_01/MoveCoolDown",

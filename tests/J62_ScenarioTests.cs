@@ -63,4 +63,37 @@ public class J62_ScenarioTests
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 30 * Play.Second);
 		}
 	}
+	// Combat training, open once the tutorial is cleared: its room takes an AI rival and starts; a player who falls
+	// there stands again at full health and the match goes on.
+	[Fact]
+	public void CombatTrainingStartsWithAnAiRivalAndAPlayerWhoFallsStandsAgain()
+	{
+		using (new Play())
+		{
+			Play.Me.clearedScenarios.Add(10101);
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Tab/UIL_Tab_02");
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_SinglePlay/Btn_Combat") != null);
+			Play.Press("UIL_GameReady/Part_SinglePlay/Btn_Combat");
+			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "Combat training");
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+			GameServer.MatchState match = Play.Me.match;
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Normal/Grid_User").GetComponentsInChildren<AcUIL_GameWaiting_Item>().Length == 2);
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame" && match.Playing, 30 * Play.Second);
+			Play.Wait(4);
+
+			// Worn down, the player meets its rival and strikes; the rival's blow fells it.
+			GameServer.MatchPlayer me = match.Player(Play.Me.userNum);
+			me.Health = 1;
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => me.Health == me.MaxHealth, 10 * Play.Second);
+			Assert.False(me.Dead);
+			Assert.False(match.Ended);
+			Play.Until(() => Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point") == me.MaxHealth + " / " + me.MaxHealth);
+		}
+	}
 }

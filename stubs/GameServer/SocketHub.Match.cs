@@ -426,6 +426,8 @@ namespace GameServer
             player.DeadReason = deadReason;
             player.Health = 0;
             TeamOut(match, player, requester);
+            if (match.PlayMode == MatchState.SCENARIO)
+                return;   // practice: the player stands again when its client asks (reviveForPractice)
             List<MatchPlayer> alive = match.Alive.ToList();
             match.Ended = !alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
             if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))

@@ -68,6 +68,13 @@ namespace GameServer
 
         partial void TeamHandlers()
         {
+            // Combat training (the scenario mode) is practice: a player who dies there asks to stand again.
+            OnBattle("reviveForPractice", (s, p) =>
+            {
+                if (s.Player == null || s.Match.PlayMode != MatchState.SCENARIO)
+                    return Refuse(UNSUPPORTED, "not in combat training");
+                return Reply(Revived(s.Match, s.Player));
+            });
             OnBattle("checkNoMove", (s, p) =>
             {
                 if (s.Player == null || s.Player.Dead || !s.Match.IsTeamMode)
@@ -175,22 +182,33 @@ namespace GameServer
             }, null, REVIVE_MS, Timeout.Infinite);
         }
 
-        // The player is back on its feet in the area it fell in, and its client is told.
+        // The player is back on its feet in the area it was taken to, and its client is told.
         private void Revive(MatchState match, MatchPlayer player)
         {
-            player.Dead = player.ComesBack = false;
-            player.Rank = player.DeadReason = 0;
-            player.Health = player.MaxHealth;
-            player.StayLeft = STAY_CHECKS;
+            JObject revived = Revived(match, player);
+            revived["reviveTime"] = REVIVE_SECONDS;
+            Room(match).FirstOrDefault(x => x.Player == player)?.Notify("revive", revived).Wait();
+        }
+
+        // A dead player stands again with full health, in an open area; what its client is told of it and the map (a
+        // player already standing is told where it is).
+        private JObject Revived(MatchState match, MatchPlayer player)
+        {
+            if (player.Dead)
+            {
+                player.Dead = player.ComesBack = false;
+                player.Rank = player.DeadReason = 0;
+                player.Health = player.MaxHealth;
+                player.StayLeft = STAY_CHECKS;
+                if (match.Restricted.Contains(player.FieldType))
+                    player.FieldType = _server.Api.FieldCodes().FirstOrDefault(x => !match.Restricted.Contains(x));
+            }
             SocketSession session = Room(match).FirstOrDefault(x => x.Player == player);
             if (session != null)
                 session.FieldType = player.FieldType;
-            session?.Notify("revive", new JObject
-            {
-                ["me"] = player.FieldCharacter(), ["reviveTime"] = REVIVE_SECONDS, ["fieldType"] = player.FieldType, ["isNight"] = false,
-                ["fieldRestrictRemainSec"] = _server.Api.Restriction()?["durations"]?.FirstOrDefault(), ["restrictedFieldTypes"] = new JArray(),
-                ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(), ["restrictionFieldStep"] = 0, ["skillEffects"] = new JArray()
-            }).Wait();
+            JObject revived = Restrictions(match);
+            revived.Merge(new JObject { ["me"] = player.FieldCharacter(), ["fieldType"] = player.FieldType, ["isNight"] = false, ["skillEffects"] = new JArray() });
+            return revived;
         }
 
         // A team match ends when one team is left: every client is told which team won (none: -1) and the score.

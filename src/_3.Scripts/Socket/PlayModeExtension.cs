@@ -21,10 +21,10 @@ public static class PlayModeExtension
         return mode == PlayMode.NORMAL || mode == PlayMode.RANK || mode == PlayMode.TEAM || mode == PlayMode.TOURNURMENT || mode == PlayMode.SOLO_RAID || mode == PlayMode.SQUAD_RAID;
     }
 
-    /// <summary>방장이 만드는 방 (사설 방, AI 방).</summary>
+    /// <summary>방장이 만드는 방 (사설 방, AI 방, 시나리오 방).</summary>
     public static bool IsNecessaryRoomKey(this PlayMode mode)
     {
-        return mode == PlayMode.FRIEND || mode == PlayMode.HIDDEN || mode == PlayMode.TEAM_PRIVATE || mode == PlayMode.AI;
+        return mode == PlayMode.FRIEND || mode == PlayMode.HIDDEN || mode == PlayMode.TEAM_PRIVATE || mode == PlayMode.AI || mode == PlayMode.SCENARIO;
     }
 
     /// <summary>방 코드가 있지만 보여 주지 않는 방: 대기열 매칭의 방, 혼자 만드는 AI 방.</summary>
