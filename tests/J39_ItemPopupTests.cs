@@ -34,6 +34,7 @@ public class J39_ItemPopupTests
 			me.Inventory.Add(match.NewItem(201, 1));
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => Slot(201) != null);
+			Assert.Equal(LocalizationDB.StringFormat("방어력 +{0}", 3), Play.Text(Slot(201) + "/Label_Point"));   // the hat's defence in the item table
 
 			Play.Press(Slot(301));
 			Press(301, "Btn_01", "Use");

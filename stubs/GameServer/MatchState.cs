@@ -20,6 +20,7 @@ namespace GameServer
         public string RoomKey;
         public int PlayMode;
         public bool Queue;                 // made by the matching queue (else a room its host starts)
+        public Func<int, JToken> ItemRow;  // an item's row of the game data
         public long ObserverUserNum;       // the host who watches instead of playing (0: none)
         public readonly List<MatchPlayer> Players = new List<MatchPlayer>();
         public bool Started;               // startGame sent: the players are in the battle
@@ -42,7 +43,12 @@ namespace GameServer
         // A new item of the match, with its own code the client names it by.
         public MatchItem NewItem(int item, int quantity)
         {
-            return new MatchItem { Code = RoomKey + "-" + (++_lastItemCode), Item = item, Quantity = quantity };
+            JToken row = ItemRow?.Invoke(item);
+            return new MatchItem
+            {
+                Code = RoomKey + "-" + (++_lastItemCode), Item = item, Quantity = quantity,
+                Offence = (float?)row?["baseOffence"] ?? 0, Defence = (float?)row?["defence"] ?? 0
+            };
         }
 
         // Seats a player on the character it entered with; its numbers come from the character's first ability row.
@@ -189,10 +195,11 @@ namespace GameServer
         public string Code;
         public int Item;
         public int Quantity;
+        public float Offence, Defence;   // the item table's numbers, the points the bag shows
 
         public JObject ToJson()
         {
-            return new JObject { ["fieldItemCode"] = Code, ["item"] = Item, ["quantity"] = Quantity };
+            return new JObject { ["fieldItemCode"] = Code, ["item"] = Item, ["quantity"] = Quantity, ["offence"] = Offence, ["defence"] = Defence };
         }
     }
 }

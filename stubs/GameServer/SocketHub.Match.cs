@@ -300,7 +300,7 @@ namespace GameServer
 
         private MatchState NewMatch(int playMode, bool queue)
         {
-            var match = new MatchState { RoomKey = (++_lastRoom).ToString(), PlayMode = playMode, Queue = queue };
+            var match = new MatchState { RoomKey = (++_lastRoom).ToString(), PlayMode = playMode, Queue = queue, ItemRow = x => _server.Api.GameRow("item", "code", x) };
             _matches[match.RoomKey] = match;
             return match;
         }
