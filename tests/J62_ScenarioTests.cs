@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class J62_ScenarioTests
@@ -63,10 +64,11 @@ public class J62_ScenarioTests
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 30 * Play.Second);
 		}
 	}
+
 	// Combat training, open once the tutorial is cleared: its room takes an AI rival and starts; a player who falls
-	// there stands again at full health and the match goes on.
+	// there stands again at full health and the match goes on; its win clears the training on the server, which pays.
 	[Fact]
-	public void CombatTrainingStartsWithAnAiRivalAndAPlayerWhoFallsStandsAgain()
+	public void CombatTrainingStartsWithAnAiRivalAPlayerWhoFallsStandsAgainAndTheWinPays()
 	{
 		using (new Play())
 		{
@@ -85,7 +87,7 @@ public class J62_ScenarioTests
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame" && match.Playing, 30 * Play.Second);
 			Play.Wait(4);
 
-			// Worn down, the player meets its rival and strikes; the rival's blow fells it.
+			// Worn down, the player strikes what its search meets, and the blow back fells it.
 			GameServer.MatchPlayer me = match.Player(Play.Me.userNum);
 			me.Health = 1;
 			Play.SearchUntilMet();
@@ -94,6 +96,19 @@ public class J62_ScenarioTests
 			Assert.False(me.Dead);
 			Assert.False(match.Ended);
 			Play.Until(() => Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point") == me.MaxHealth + " / " + me.MaxHealth);
+
+			// Back on its feet once the fight is over, the player meets the rival, worn down in turn, and fells it.
+			long gold = Play.Me.gold;
+			GameServer.MatchPlayer rival = match.Players.Single(x => x != me);
+			rival.Health = 1;
+			rival.FieldType = me.FieldType;
+			Play.Until(() => Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle);
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect")?.alpha == 1f, 30 * Play.Second);
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Me.clearedScenarios.Contains(20001), 30 * Play.Second);
+			Assert.True(Play.Me.gold >= gold + 1000);   // the training's reward, beside the match's own gold
 		}
 	}
 }

@@ -426,7 +426,7 @@ namespace GameServer
             player.DeadReason = deadReason;
             player.Health = 0;
             TeamOut(match, player, requester);
-            if (match.PlayMode == MatchState.SCENARIO)
+            if (match.PlayMode == MatchState.SCENARIO && !player.IsAI)
                 return;   // practice: the player stands again when its client asks (reviveForPractice)
             List<MatchPlayer> alive = match.Alive.ToList();
             match.Ended = !alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
