@@ -73,7 +73,7 @@ namespace GameServer
             {
                 if (s.Player == null || s.Match.PlayMode != MatchState.SCENARIO)
                     return Refuse(UNSUPPORTED, "not in combat training");
-                return Reply(Revived(s.Match, s.Player));
+                return Reply(Revived(s.Match, s.Player, s));
             });
             OnBattle("checkNoMove", (s, p) =>
             {
@@ -185,14 +185,15 @@ namespace GameServer
         // The player is back on its feet in the area it was taken to, and its client is told.
         private void Revive(MatchState match, MatchPlayer player)
         {
-            JObject revived = Revived(match, player);
+            SocketSession session = Room(match).FirstOrDefault(x => x.Player == player);
+            JObject revived = Revived(match, player, session);
             revived["reviveTime"] = REVIVE_SECONDS;
-            Room(match).FirstOrDefault(x => x.Player == player)?.Notify("revive", revived).Wait();
+            session?.Notify("revive", revived).Wait();
         }
 
         // A dead player stands again with full health, in an open area; what its client is told of it and the map (a
         // player already standing is told where it is).
-        private JObject Revived(MatchState match, MatchPlayer player)
+        private JObject Revived(MatchState match, MatchPlayer player, SocketSession session)
         {
             if (player.Dead)
             {
@@ -203,7 +204,6 @@ namespace GameServer
                 if (match.Restricted.Contains(player.FieldType))
                     player.FieldType = _server.Api.FieldCodes().FirstOrDefault(x => !match.Restricted.Contains(x));
             }
-            SocketSession session = Room(match).FirstOrDefault(x => x.Player == player);
             if (session != null)
                 session.FieldType = player.FieldType;
             JObject revived = Restrictions(match);
