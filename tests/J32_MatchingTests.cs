@@ -66,12 +66,7 @@ public class J32_MatchingTests
 	{
 		using (new Play())
 		{
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_PrivateMode") != null);
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_PrivateMode");
+			Play.TeamGame("Btn_PrivateMode");
 			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);

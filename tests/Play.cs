@@ -182,16 +182,23 @@ public sealed class Play : IDisposable
 		}
 	}
 
+	// From the lobby, Game Ready's team game: the player picks one of its modes (a button of its Grid_Btns).
+	public static void TeamGame(string mode)
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
+		string button = "UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/" + mode;
+		Until(() => Shown(button) != null);
+		Press(button);
+	}
+
 	// From the lobby, Game Ready's team mode, together: the player's team room is made (the team queue's grade notice
 	// passed) and shows its code.
 	public static void TeamRoom()
 	{
-		Play.Press("UIL_Lobby/Btn_GameReady");
-		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
-		Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode") != null);
-		Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/Btn_TogetherMode");
+		TeamGame("Btn_TogetherMode");
 		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_001"));
 		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 		Play.Press("UIG_MessageBox/Button_OK");
