@@ -12,9 +12,7 @@ public class J31_GameReadyTests
 	{
 		using (new Play())
 		{
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.ClassicGame();
 			Assert.Equal(LocalizationDB.Dynamic("LOBBY_START_STATUS_02"), Play.Text("UIL_GameReady/UIL_GameReadySetting/Title/Label_Title"));
 			AcUIL_GameReady_Booster_Item[] boosters = Play.Shown(Setting + "Booster/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
 			AcUIL_GameReady_Booster_Item[] boxes = Play.Shown(Setting + "SupplyBox/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();

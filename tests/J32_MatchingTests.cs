@@ -16,9 +16,7 @@ public class J32_MatchingTests
 	{
 		using (new Play())
 		{
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.ClassicGame();
 			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
 			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");

@@ -19,9 +19,7 @@ public class J53_StartEquipTests
 		using (new Play())
 		{
 			// Into a match as Play.IntoMatch goes, the player seated in the start room (field 23).
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.ClassicGame();
 			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
 			Play.Until(() => Play.Me.match != null, 40 * Play.Second);
 			MatchState match = Play.Me.match;

@@ -9,13 +9,7 @@ public class J55_ResultTests
 	{
 		using (new Play())
 		{
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
-			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 20 * Play.Second);
+			MatchState match = Play.IntoMatch();
 
 			Play.Press("Basic/ProfileObject");
 			Play.Press("Ingame_CharInfo/Btn_GiveUp");

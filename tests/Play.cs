@@ -156,13 +156,19 @@ public sealed class Play : IDisposable
 		EngineLoop.RunFor(seconds);
 	}
 
-	// From the lobby, Game Ready's normal mode queues for a match; the queue fills with AI players and the battle
-	// scene comes up; the intro ends and the match runs.
-	public static MatchState IntoMatch()
+	// From the lobby, Game Ready's classic game: its start buttons are up.
+	public static void ClassicGame()
 	{
 		Press("UIL_Lobby/Btn_GameReady");
 		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
 		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+	}
+
+	// From the lobby, Game Ready's normal mode queues for a match; the queue fills with AI players and the battle
+	// scene comes up; the intro ends and the match runs.
+	public static MatchState IntoMatch()
+	{
+		ClassicGame();
 		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
 		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
 		MatchState match = Me.match;
@@ -185,9 +191,7 @@ public sealed class Play : IDisposable
 	// From the lobby, Game Ready's team game: the player picks one of its modes (a button of its Grid_Btns).
 	public static void TeamGame(string mode)
 	{
-		Press("UIL_Lobby/Btn_GameReady");
-		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		ClassicGame();
 		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
 		string button = "UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/" + mode;
 		Until(() => Shown(button) != null);
@@ -209,9 +213,7 @@ public sealed class Play : IDisposable
 	// room is up.
 	public static void ObserverRoom()
 	{
-		Press("UIL_Lobby/Btn_GameReady");
-		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		ClassicGame();
 		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
 		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_03") != null);
 		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_03");
