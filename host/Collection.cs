@@ -42,7 +42,7 @@ namespace Host
 				"Sprite_New Sprite_Update Sprite_Easy Sprite_Discount Have NotHave Sprite_FreeTrial Sprite_Selected", "Grid_Star:UIGrid",
 				"Grid_Star/Star1/Sprite_Star Grid_Star/Star2/Sprite_Star Grid_Star/Star3/Sprite_Star Grid_Star/Star4/Sprite_Star Grid_Star/Star5/Sprite_Star",
 				"Texture_Character:UITexture", "Label_CharacterName:UILabel", "Sprite_DeadMark:AcUIL_DeadMark", "Sprite_DeadMark/Label_Dead Sprite_DeadMark/Label_Time:UILabel" } },
-			{ "UIL_CharacterDetail", Layout(":AcUIL_CharacterDetail,AcFadeControl,AcNotchAnchor", "Button_Boast",
+			{ "UIL_CharacterDetail", Layout(":AcUIL_CharacterDetail,AcFadeControl,AcNotchAnchor", "Button_Boast Button_Purchase",
 				"Stat:AcUIL_CharacterDetail_Stat", "Stat/Label_Name Stat/Button_Diary/Label_Diary Stat/Button_CharacterAbility/Label_CharacterAbility:UILabel",
 				"Stat/Grid_Stat Stat/Grid_Mastery Stat/Grid_Star:UIGrid", "Stat/Button_MasteryTooltip", "Stat/Grid_Star/Star1 Stat/Grid_Star/Star2 Stat/Grid_Star/Star3 Stat/Grid_Star/Star4 Stat/Grid_Star/Star5:UISprite",
 				"Stat/Promotion/Slider_Promotion:UISlider", "Stat/Promotion/Slider_Promotion/Sprite_Foreground:UISprite", "Stat/Promotion/Button_Promotion:AcUIButton,UISprite",

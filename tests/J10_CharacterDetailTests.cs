@@ -13,6 +13,7 @@ public class J10_CharacterDetailTests
 		using (new Play("Survivor", a =>
 		{
 			a.gold = 1000;
+			a.gem = 1300;
 			a.battleHistories.Add(new JObject { ["characterClass"] = 1, ["rank"] = 1, ["isWin"] = true, ["playerKill"] = 2 });
 		}))
 		{
@@ -51,6 +52,29 @@ public class J10_CharacterDetailTests
 			Play.Until(() => Play.Shown("UIL_CharacterDetail_Promotion_Ani_Popup") != null);
 			Assert.Equal(2, (int)Play.Me.Character(1)["characterGrade"]);
 			Assert.Equal(0, (int)Play.Me.Character(1)["enhanceExp"]);
+
+			// The detail's buy button buys the chosen skin the player lacks, then a character the player lacks, with gems.
+			Play.Until(() => Play.Shown("UIL_CharacterDetail_Promotion_Ani_Popup/Button_Confirm") != null);
+			Play.Press("UIL_CharacterDetail_Promotion_Ani_Popup/Button_Confirm");
+			Assert.Null(Play.Shown(Detail + "Button_Purchase"));
+			Play.Press(Detail + "Skin/ScrollView/Grid/UIL_CharacterDetail_Item(Clone)1");
+			Play.Press(Detail + "Button_Purchase");
+			Assert.Equal("800", Play.Text("UIL_Purchase_Popup/Button_Purchase/Price/Label"));
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown(Detail + "Button_Purchase") == null);
+			Assert.Contains(Play.Me.skins, x => (int)x["characterSkinType"] == 1002);
+			int owned = Play.Me.characters.Count;
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Character");
+			Play.Press("UIL_Character/ScrollView/Grid/UIL_Character_Item(Clone)1");
+			Play.Until(() => Play.Shown(Detail + "Button_Purchase") != null);
+			Play.Press(Detail + "Button_Purchase");
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown(Detail + "Button_Purchase") == null);
+			Assert.Equal(0, Play.Me.gem);
+			Assert.Equal(owned + 1, Play.Me.characters.Count);
 		}
 	}
 }

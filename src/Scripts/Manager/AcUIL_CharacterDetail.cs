@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using BlackSurvival.Model;
+using UnityEngine;
 
 /// <summary>
 /// 캐릭터 상세 화면. 고른 캐릭터의 스탯과 스킨 목록을 보여준다.
@@ -10,6 +11,7 @@ public class AcUIL_CharacterDetail : AcUIScene
     private AcUIL_CharacterDetail_Stat _stat;
     private AcUIL_CharacterDetail_Skin _skin;
     private AcUIL_Share _share;
+    private GameObject _purchaseBtn;
 
     public AcUIL_CharacterDetail_Skin p_characterDetailSkin { get { return _skin; } }
     public List<Character> p_characters { get { return AcSingleton<AcPlayerInfo>.Instance.p_characters; } }
@@ -23,6 +25,9 @@ public class AcUIL_CharacterDetail : AcUIScene
         AcGameObject.FindComponent(gameObject, "UIL_Share", ref _share);
         _share.gameObject.SetActive(false);
         AcUIButton.EventClick(gameObject, "Button_Boast", () => _share.Show());
+        // 구매: 고른 캐릭터나 보유하지 않은 스킨의 상품을 구매 팝업으로 연다.
+        _purchaseBtn = AcUIButton.EventClick(gameObject, "Button_Purchase", OnClick_Btn_Purchase);
+        _purchaseBtn.SetActive(false);
     }
 
     public override bool _OnBack()
@@ -45,6 +50,7 @@ public class AcUIL_CharacterDetail : AcUIScene
             skinType = AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter.activeCharacterSkinType;
         _skin.p_entrySkinType = skinType;
         _skin.p_selectedSkinType = skinType;
+        _skin.p_purchaseSkinType = 0;
 
         if (isUpdateUI)
             StartCoroutine(UpdateUI(character, characterClass));
@@ -61,6 +67,28 @@ public class AcUIL_CharacterDetail : AcUIScene
         else if (IsHaveCharacterForSelectedCharacter())
             _stat.UpdateData_Promotion();
         _skin.SetData(character, AcSingleton<AcProductManager>.Instance.GetAllSkinList.FindAll(x => GameDB.character.FindSkinData(x.characterSkinType).p_characterClass == characterClass));
+        _purchaseBtn.SetActive(GetPurchaseProduct() != null);
+    }
+
+    // 살 상품: 고른 캐릭터를 보유하지 않았으면 그 캐릭터(보석, 골드 순), 보유했으면 고른 미보유 스킨.
+    private Product GetPurchaseProduct()
+    {
+        int characterClass = p_selectedCharacterClassData.characterNum;
+        Character character = p_characters.Find(x => x.characterClass == characterClass);
+        if (character == null || (character.characterPurchaseType != CharacterPurchaseType.PURCHASED && character.characterPurchaseType != CharacterPurchaseType.FREE))
+            return GameDB.product.FindCharacter(characterClass, PurchaseMethod.GEM) ?? GameDB.product.FindCharacter(characterClass, PurchaseMethod.GOLD);
+        return _skin.p_purchaseSkinType != 0 ? GameDB.product.FindCharacterSkin(_skin.p_purchaseSkinType) : null;
+    }
+
+    private void OnClick_Btn_Purchase()
+    {
+        int characterClass = p_selectedCharacterClassData.characterNum;
+        // 산 다음 보유 캐릭터와 스킨을 다시 받아 화면을 다시 그린다.
+        AcSingleton<AcUIPopupManager>.Instance.p_purchase.SetData(new AcUIL_Purchase_Popup.PopupData
+        {
+            product = GetPurchaseProduct(),
+            purchasedCallback = res => AcSingleton<AcProductManager>.Instance.UpdateAllProduct(all => CharacterApi.RequestAllCharacterSkinList(skins => SetDataRequestCharacters(characterClass)))
+        });
     }
 
     public void SelectCharacterSkin(int skinType)
@@ -68,8 +96,11 @@ public class AcUIL_CharacterDetail : AcUIScene
         if (_skin.p_selectedSkinType == skinType)
             return;
         _skin.p_selectedSkinType = skinType;
+        CharacterSkin skin = _skin.p_characterSkins.Find(x => x.characterSkinType == skinType);
+        _skin.p_purchaseSkinType = skin != null && !skin.owned && !GameDB.character.IsDefaultSkin(skinType) ? skinType : 0;
         _skin.UpdateSkins(skinType);
         _stat.UpdateSkinName();
+        _purchaseBtn.SetActive(GetPurchaseProduct() != null);
     }
 
     public void SetSelectedCharacterClassData(int characterClass)
