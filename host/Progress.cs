@@ -41,7 +41,7 @@ namespace Host
 
 		static readonly Dictionary<string, string[]> ProgressPrefabs = new Dictionary<string, string[]>
 		{
-			{ "UIL_Quest", new[] { ":AcUIL_Quest,AcFadeControl,AcNotchAnchor", "Title",
+			{ "UIL_Quest", new[] { ":AcUIL_Quest,AcFadeControl,AcNotchAnchor", "Title Btn_AllClear",
 				"Btn_TabDaily/RedDot Btn_TabWeekly/RedDot Btn_TabGrowth/RedDot Btn_TabAglaia/RedDot",
 				"Part_Daily:AcUIL_QuestPart_Daily", "Part_Daily/ScrollView:AcUIScrollView,UIPanel", "Part_Daily/ScrollView/Grid:UIGrid",
 				"Part_Weekly:AcUIL_QuestPart_Weekly", "Part_Weekly/Award", "Part_Weekly/Slider_Progress:UISlider", "Part_Weekly/Slider_Progress/Sprite_Foreground:UISprite",
@@ -59,7 +59,7 @@ namespace Host
 			{ "UIL_Quest_Item", new[] { ":AcUIL_Quest_Item", "Sprite_Event", "Label_Desc:UILabel" }.Concat(QuestItem).ToArray() },
 			{ "UIL_Quest_Aglaia_Item", new[] { ":AcUIL_QuestAglaia_Item", "Label_Rank Label_Difficulty:UILabel" }.Concat(QuestItem)
 				.Concat(Enumerable.Range(1, 5).Select(i => "Anchor_Difficulty/Difficulty_" + i + "/Sprite_Difficulty")).Concat(new[] { "Anchor_Difficulty/Btn_Refresh:AcUIButton" }).ToArray() },
-			{ "UIL_Quest_Help_Popup", new[] { ":AcUIL_Quest_Help_Popup,AcFadeControl", "Label_Title:UILabel", "Button_Close" } },
+			{ "UIL_Quest_Help_Popup", new[] { ":AcUIL_Quest_Help_Popup,AcFadeControl", "Label_Title Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_AglaiaPass_Archives", new[] { ":AcUIL_AglaiaPassArchive,AcFadeControl,AcNotchAnchor", "Texture_Bg:UITexture", "Label_Title:UILabel",
 				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
 			{ "UIL_AglaiaPass_Archive_Item", new[] { ":UITexture,AcUIButton,AcUIL_AglaiaPassArchiveItem", "Sprite_Selected", "Label_Title:UILabel",

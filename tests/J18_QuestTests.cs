@@ -24,6 +24,14 @@ public class J18_QuestTests
 			Assert.True(Play.Shown(done + "/Clear") != null);
 			Assert.Equal(100, Play.Me.gold);
 
+			// Three games played: "clear all" receives every daily quest done.
+			var games = Play.Me.quests.First(q => (int)q["questId"] == 102);
+			games["progress"] = 3;
+			games["cleared"] = true;
+			Play.Press("UIL_Quest/Btn_AllClear");
+			Play.Until(() => Play.Shown("UIL_Quest/Part_Daily/ScrollView/Grid").GetComponentsInChildren<UILabel>().Any(x => x.name == "Label_Progress" && x.text == "3/3"));
+			Assert.Equal(400, Play.Me.gold);
+
 			Play.Press("UIL_Quest/Btn_TabGrowth");
 			Play.Until(() => Play.Shown("UIL_Quest/Part_Growth/Home") != null);
 			Assert.Equal("0/1", Play.Text("UIL_Quest/Part_Growth/Home/ScrollView/Table/Item_1/Label_Progress"));
@@ -31,6 +39,8 @@ public class J18_QuestTests
 			Assert.Equal(LocalizationDB.Dynamic("QUEST_GROWTH_LEAGUE_06"), Play.Text("UIL_Quest/Part_Growth/Detail/Label_Title"));
 			Play.Press("UIL_Quest/Part_Growth/Detail/Btn_Help");
 			Assert.Equal(LocalizationDB.Dynamic("QUEST_GROWTH_LEAGUE_06"), Play.Text("UIL_Quest_Help_Popup/Label_Title"));
+			Assert.Equal(LocalizationDB.Dynamic("QUEST_GROWTH_HELP_06"), Play.Text("UIL_Quest_Help_Popup/Label_Desc"));
+			Assert.NotEqual("QUEST_GROWTH_HELP_06", Play.Text("UIL_Quest_Help_Popup/Label_Desc"));
 			Assert.True((bool)Play.Me.quests.First(q => (int)q["questId"] == 101)["rewarded"]);
 		}
 	}

@@ -9,6 +9,7 @@ public class AcUIL_Quest_Help_Popup : AcUIPopup
     {
         int league = (int)(LeagueTypeDetail)data;
         AcSingleton<AcUIManager>.Instance.SetUILabel(gameObject, "Label_Title", "QUEST_GROWTH_LEAGUE_" + league.ToString("00"));
+        AcSingleton<AcUIManager>.Instance.SetUILabel(gameObject, "Label_Desc", "QUEST_GROWTH_HELP_" + league.ToString("00"));
     }
 
     protected override void _Close() { }

@@ -31,6 +31,16 @@ public class AcUIL_Quest : AcUIScene
         AcUIButton.EventClick(gameObject, "Btn_TabWeekly", () => ChangePart(AcE_UI_PART.L_Quest_Weekly), AcE_SOUND_FX_TYPE.UI_BTN);
         AcUIButton.EventClick(gameObject, "Btn_TabGrowth", () => ChangePart(AcE_UI_PART.L_Quest_Growth), AcE_SOUND_FX_TYPE.UI_BTN);
         AcUIButton.EventClick(gameObject, "Btn_TabAglaia", () => ChangePart(AcE_UI_PART.L_Quest_Aglaia), AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_AllClear", OnClick_Btn_AllClear, AcE_SOUND_FX_TYPE.UI_BTN);
+    }
+
+    // 모두 받기: 보고 있는 파트의 완료한 퀘스트 보상을 한 번에 받는다.
+    private void OnClick_Btn_AllClear()
+    {
+        QuestRenewalType renewalType = curPart == AcE_UI_PART.L_Quest_Weekly ? QuestRenewalType.WEEKLY
+            : curPart == AcE_UI_PART.L_Quest_Growth ? QuestRenewalType.TUTORIAL
+            : curPart == AcE_UI_PART.L_Quest_Aglaia ? QuestRenewalType.AGLAIA_PASS : QuestRenewalType.DAILY;
+        AcSingleton<AcLobbyQuestManager>.Instance.AllClear(renewalType);
     }
 
     public override void _ChangeScene(AcE_UI_PART partType)
