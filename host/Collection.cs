@@ -185,7 +185,7 @@ namespace Host
 				"Part_SeasonRankStatistics/Btn_DetailRecord/Label Part_SeasonRankStatistics/Btn_Main/Label:UILabel") },
 			{ "UIL_Profile_RecordItem", new[] { ":AcUIL_ProfileRecordItem", "Sprite_RankIcon Sprite_Number:UISprite", "Label_Count Label_Title:UILabel" } },
 			{ "UIL_Profile_LeagueItem", new[] { ":AcUIL_ProfileLeagueItem", "Label_Name Label_Point:UILabel", "Sprite_Mark:UISprite" } },
-			{ "UIL_Profile_RankRecord_CharacterItem", new[] { ":CharacterRecordItem", "Image:UITexture", "NameLabel:UILabel",
+			{ "UIL_Profile_RankRecord_CharacterItem", new[] { ":AcUIL_Profile_RankRecord_CharacterItem,CharacterRecordItem", "Image:UITexture", "NameLabel:UILabel",
 				string.Join(" ", new[] { "PlayLabel", "WinLabel", "ProficiencyLabel", "SurvivalTimeLabel", "KillGameLabel", "RPLabel" }.SelectMany(l => new[] { "Grid/" + l, "Grid/" + l + "/Label" })) + ":UILabel" } },
 			{ "UIL_Profile_RecentGamesItem", Layout(":AcUIL_ProfileRecentItem,Animator", "Btn_Default:AcUIButton,UIDragScrollView", "Texture_Character:UITexture", "Sprite_Perk Sprite_Potential Tag/Sprite_Bg:UISprite",
 				"Tag/Label Label_Date Label_Time Grid_RankLabel/Label_Team Grid_RankLabel/Label_Rank:UILabel", "Grid_RankLabel:UIGrid",

@@ -6,11 +6,11 @@ public class J16_ProfileTests
 {
 	const string Profile = "UIL_Profile/";
 
-	static JObject Match(int rank, int kills, int seconds)
+	static JObject Match(int rank, int kills, int seconds, PlayMode mode = PlayMode.NORMAL)
 	{
 		return new JObject
 		{
-			["characterClass"] = 1, ["gameMode"] = (int)PlayMode.NORMAL, ["battleDtm"] = System.DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["players"] = 2,
+			["characterClass"] = 1, ["gameMode"] = (int)mode, ["battleDtm"] = System.DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["players"] = 2,
 			["playerKill"] = kills, ["monsterKill"] = 2, ["characterSkinType"] = 1001, ["characterLevel"] = 4, ["playTimeSeconds"] = seconds
 		};
 	}
@@ -18,25 +18,37 @@ public class J16_ProfileTests
 	[Fact]
 	public void TheProfileCountsTheSeasonFromTheMatchesTheServerRanAndListsThemAsRecentGames()
 	{
-		using (new Play())
+		// A carnivore player three games into the league's placement, with a rank game this season and one the last.
+		using (new Play("Survivor", a => { a.league = "FOX1"; a.carnivBattle = 3; }))
 		{
+			JObject lastSeason = Match(3, 0, 100, PlayMode.RANK);
+			lastSeason["season"] = 1;
+			Play.Me.battleHistories.Add(lastSeason);
 			Play.Me.battleHistories.Add(Match(1, 1, 300));
-			Play.Me.battleHistories.Add(Match(2, 0, 200));
+			Play.Me.battleHistories.Add(Match(2, 0, 200, PlayMode.RANK));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
 			Play.Until(() => Play.Shown(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem") != null
-				&& Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count") != string.Empty && Play.Shown(Profile + "Part_Profile/Grid_RecordItem/UIL_Profile_RecordItem") != null);
+				&& Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count") != string.Empty && Play.Shown(Profile + "Part_Profile/Grid_RecordItem/UIL_Profile_RecordItem") != null
+				&& Play.Shown(Profile + "Part_RankRecord/ScrollView/Grid/UIL_Profile_RankRecord_CharacterItem(Clone)0") != null);
 
 			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Name"));
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 2), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count"));
 			Assert.Equal(new[] { "2", "1", "0.5" }, Play.Shown(Profile + "Part_Profile/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>()
 				.Skip(1).Select(x => x.transform.Find("Label_Count").GetComponent<UILabel>().text));
-			Assert.Equal(new[] { 1, 2 }.Select(r => LocalizationDB.StringFormat("최종 {0}위", r)), Play.Shown(Profile + "Part_RecentGames/ScrollView/Table")
-				.GetComponentsInChildren<UILabel>().Where(x => x.name == "Label_Rank").Select(x => x.text));
+			UILabel[] labels = Play.Shown(Profile + "Part_RecentGames/ScrollView/Table").GetComponentsInChildren<UILabel>();
+			Assert.Equal(new[] { 3, 1, 2 }.Select(r => LocalizationDB.StringFormat("최종 {0}위", r)), labels.Where(x => x.name == "Label_Rank").Select(x => x.text));
+			Assert.Equal(new[] { "랭크", "일반", "랭크" }.Select(LocalizationDB.Dynamic), labels.Where(x => x.name == "Label" && x.transform.parent.name == "Tag").Select(x => x.text));
 
-			// The last season holds no match the server ran.
+			// The rank record lists this season's rank game by its character; the league info counts the placement games.
+			string row = Profile + "Part_RankRecord/ScrollView/Grid/UIL_Profile_RankRecord_CharacterItem(Clone)0";
+			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(row + "/NameLabel"));
+			Assert.Equal(LocalizationDB.StringFormat("{0}회", 1), Play.Text(row + "/Grid/PlayLabel/Label"));
+			Assert.Equal(new[] { "3", "7" }, new[] { "Label_CurrentCount", "Label_TargetCount" }.Select(l => Play.Text(Profile + "Part_LeagueInfo/" + l)));
+
+			// The review of the last season shows its one game.
 			Play.Press(Profile + "Part_SeasonRankStatistics/Btn_Main");
-			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
-			Assert.Equal(LocalizationDB.StringFormat("Rank_Record_No_Info_Txt", 0), Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
+			Assert.Equal(LocalizationDB.StringFormat("{0}회", 1), Play.Text("UIL_SeasonalReview/Box_01/Data/Label_02"));
 		}
 	}
 }

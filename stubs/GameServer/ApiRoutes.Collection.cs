@@ -190,8 +190,9 @@ namespace GameServer
             On("POST", "/navpreset/group", (p, a, b) => WithNavPresetGroup(a, (long)b["groupId"], g => g["groupName"] = b["groupName"]));
         }
 
-        // The season the server runs: every match it ran belongs to it (the client counts seasons from its version's major).
-        public const int Season = 1;
+        // The season the server runs: every match it ran belongs to it, a history that names another season to that one
+        // (the client counts seasons from its version's major and reviews the one before).
+        public const int Season = 2;
 
         // The server's battle mode of a match's play mode (a history's gameMode is the client's PlayMode number): normal 20,
         // rank 30, team 40 and 41.
@@ -222,7 +223,7 @@ namespace GameServer
         // of the player and of each league's players.
         private JObject SeasonRecord(int season, Account account, int? battleMode)
         {
-            List<JObject> played = season == Season && account != null ? account.battleHistories.Where(x => battleMode == null || BattleMode(x) == battleMode).ToList() : new List<JObject>();
+            List<JObject> played = account != null ? account.battleHistories.Where(x => ((int?)x["season"] ?? Season) == season && (battleMode == null || BattleMode(x) == battleMode)).ToList() : new List<JObject>();
             var details = new JArray(played.GroupBy(x => (BattleMode(x), (int?)x["characterClass"] ?? 0)).Select(g => new JObject
             {
                 ["battleMode"] = g.Key.Item1, ["characterClass"] = g.Key.Item2, ["characterSkinType"] = g.Last()["characterSkinType"],
@@ -240,7 +241,7 @@ namespace GameServer
                 {
                     ["totalBattle"] = played.Count, ["rankWin"] = played.Count(x => BattleMode(x) == 30 && (bool?)x["isWin"] == true),
                     ["characterKill"] = played.Sum(x => (int?)x["playerKill"] ?? 0), ["averageRank"] = played.Count == 0 ? 0 : played.Average(x => (int?)x["rank"] ?? 0),
-                    ["bestLeaguePoint"] = leaguePoint ?? 0
+                    ["bestLeaguePoint"] = leaguePoint ?? 0, ["carnivBattle"] = account?.carnivBattle ?? 0
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])

@@ -43,7 +43,7 @@ namespace BlackSurvival.Model
 
         public bool IsTeamMode()
         {
-            return gameMode == 40 || gameMode == 41 || gameMode == 6;
+            return ((PlayMode)gameMode).IsTeamMode();
         }
 
         public List<int> GetEquipmentList()
@@ -78,13 +78,14 @@ namespace BlackSurvival.Model
         {
             if (IsTeamMode())
                 return (LocalizationDB.Dynamic("팀대전"), new Color32(141, 199, 133, 255));
-            switch (gameMode)
+            switch ((PlayMode)gameMode)
             {
-                case 1:
+                case PlayMode.SCENARIO:
                     return (LocalizationDB.Dynamic("시나리오"), new Color(118f / 255f, 83f / 255f, 121f / 255f));
-                case 2:
+                case PlayMode.FRIEND:
+                case PlayMode.HIDDEN:
                     return (LocalizationDB.Dynamic("비공개"), new Color(145f / 255f, 145f / 255f, 145f / 255f));
-                case 3:
+                case PlayMode.RANK:
                     return (LocalizationDB.Dynamic("랭크"), new Color(216f / 255f, 30f / 255f, 38f / 255f));
                 default:
                     return (LocalizationDB.Dynamic("일반"), new Color(243f / 255f, 143f / 255f, 91f / 255f));

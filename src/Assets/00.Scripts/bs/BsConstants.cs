@@ -1,4 +1,4 @@
 public static class BsConstants
 {
-    public const string appVersion = "1.0.0";
+    public const string appVersion = "2.0.0";
 }
