@@ -32,6 +32,11 @@ public class J21_TournamentTests
 			Assert.Equal("FOX", (string)Play.Me.tournamentEntries[0]["leagueBorder"]);
 			Assert.Equal(3, (int)Play.Me.tournamentEntries[0]["tournamentMode"]);
 			Assert.Equal(0, (int)Play.Me.InvenGoods("TICKET", "TOURNAMENT")["amount"]);
+
+			// While it waits for the match, the lobby shows the tournament it entered.
+			Play.Until(() => Play.Shown("UIL_Lobby/TournamentInfo") != null);
+			Assert.Equal(BlackSurvival.Model.AcTournamentMode.GetModeTitle(BlackSurvival.Model.AcE_TOURNAMENT_MODE.Angelica), Play.Text("UIL_Lobby/TournamentInfo/Label_ModeTitle"));
+			Assert.NotNull(Play.Shown("UIL_Lobby/TournamentInfo/Texture_Angelika"));
 		}
 	}
 
