@@ -66,7 +66,7 @@ namespace Host
 				".rewardActiveSprite=Reward_On", ".rewardDeactiveSprite=Reward_Off", ".observerActiveSprite=Observer_On", ".observerDeactiveSprite=Observer_Off",
 				".privateActiveSprite=Private_On", ".privateDeactiveSprite=Private_Off", ".dragScrollView=" } },
 			{ "BigPopupControl", Lines(new[] { ":UIPanel,BigPopupControl", "Default/CloseButton:UIButton", "Default/CloseButton.onClick=#OnClickClose",
-				"BroadcastReadyView!<BroadcastReadyView", "BroadcastSettingView!:BroadcastSettingView", "BroadcastSettingView.category=BroadcastSettingView", "BroadcastSettingView/Deco_Close BroadcastSettingView/Deco_Open",
+				"BroadcastReadyView!<BroadcastReadyView", "MatchingReadyView!:MatchingReadyView", "MatchingReadyView.category=MatchingReadyView", "BroadcastSettingView!:BroadcastSettingView", "BroadcastSettingView.category=BroadcastSettingView", "BroadcastSettingView/Deco_Close BroadcastSettingView/Deco_Open",
 				"BroadcastSettingView/Label_TitleCount BroadcastSettingView/Label_PlatformCount:UILabel",
 				"BroadcastSettingView/Btn_Regist BroadcastSettingView/Btn_Release:UISprite,ArchTweenButton", "BroadcastSettingView/Btn_Regist/Label BroadcastSettingView/Btn_Release/Label:UILabel",
 				"BroadcastSettingView/Btn_Regist.onClick=BroadcastSettingView#OnClickRegistRoomButton", "BroadcastSettingView/Btn_Release.onClick=BroadcastSettingView#OnClickReleseRoomButton",

@@ -67,7 +67,7 @@ public sealed class Play : IDisposable
 		return Shown<UILabel>(path).text;
 	}
 
-	// The player presses what is shown at the path; the frame it is pressed in runs. The same button is not pressed twice
+	// The player presses what is shown at the path (NGUI selects it); the frame it is pressed in runs. The same button is not pressed twice
 	// within the half second the game's buttons ignore a second press in (AcUIButton, AcUITabButton: real time).
 	public static void Press(string path)
 	{
@@ -97,6 +97,7 @@ public sealed class Play : IDisposable
 		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
 			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
 		_pressed[go] = DateTime.Now;
+		UICamera.selectedObject = go;
 		go.SendMessage("OnClick");
 		EngineLoop.Step();
 	}

@@ -42,6 +42,26 @@ namespace GameServer
         // The custom ready rooms streamers have opened.
         private readonly List<JObject> _openRooms = new List<JObject>();
 
+        public JObject[] OpenRooms
+        {
+            get { lock (_openRooms) return _openRooms.ToArray(); }
+        }
+
+        // The battle server made the room a streamer opened: it is listed under the title and password its host gave it,
+        // by the key its players join it with.
+        public void ReadyRoomMade(JToken readyRoom, string roomKey)
+        {
+            lock (_openRooms)
+            {
+                JObject room = _openRooms.FirstOrDefault(r => (string)r["roomKey"] == (string)readyRoom?["roomKey"]);
+                if (room == null)
+                    return;
+                room["roomKey"] = roomKey;
+                room["title"] = readyRoom["title"];
+                room["password"] = readyRoom["password"];
+            }
+        }
+
         // Coupons the operators have issued (none until a test's own call): code to the goods it gives, once an account.
         public Dictionary<string, JObject> coupons = new Dictionary<string, JObject>();
 
@@ -130,7 +150,7 @@ namespace GameServer
                     _openRooms.RemoveAll(r => (long)r["hostUserNum"] == a.userNum);
                     _openRooms.Add(new JObject
                     {
-                        ["roomKey"] = server["roomKey"], ["address"] = server["address"], ["title"] = a.nickname, ["hostUserNum"] = a.userNum,
+                        ["roomKey"] = server["roomKey"], ["address"] = server["address"], ["hostUserNum"] = a.userNum,
                         ["hostUserNick"] = a.nickname, ["hostObserver"] = (bool?)b?["useObserver"] ?? false, ["playMode"] = playMode.ToString(),
                         ["leaguePoint"] = a.leaguePoint, ["curCapacity"] = 1, ["maxCapacity"] = playMode == PlayModes.TEAM_PRIVATE ? 6 : 10,
                         ["createdAT"] = DateTimeOffset.Now.ToUnixTimeMilliseconds(), ["enablePrize"] = false

@@ -105,7 +105,13 @@ namespace GameServer
             });
 
             OnBattle("createRoom", CreateRoom);
-            OnBattle("createReadyRoom", CreateRoom);
+            OnBattle("createReadyRoom", (s, p) =>
+            {
+                JObject reply = CreateRoom(s, p);
+                if (s.Match != null)
+                    _server.Api.ReadyRoomMade(p["readyRoom"], s.Match.RoomKey);
+                return reply;
+            });
             OnBattle("joinRoom", JoinRoom);
             OnBattle("joinReadyRoom", JoinRoom);
             OnBattle("joinMatchedRoom", JoinMatchedRoom);

@@ -11,7 +11,6 @@ namespace BlackSurvival.Model
         public long hostUserNum;
         public string hostUserNick;
         public bool hostObserver;
-        public string titleWarning;
         public PlayMode playMode;
         public int leaguePoint;
         public Dictionary<int, int> prizeMap;
@@ -27,7 +26,7 @@ namespace BlackSurvival.Model
         {
         }
 
-        public BroadcastReadyRoom(string roomKey, string address, string title, long hostUserNum, string hostUserNick, bool hostObserver, string titleWarning,
+        public BroadcastReadyRoom(string roomKey, string address, string title, long hostUserNum, string hostUserNick, bool hostObserver, string password,
             PlayMode playMode, int leaguePoint, Dictionary<int, int> prizeMap, bool isChatRestricted, bool enablePrize, int curCapacity, int maxCapacity, long createdAT)
         {
             this.roomKey = roomKey;
@@ -36,7 +35,7 @@ namespace BlackSurvival.Model
             this.hostUserNum = hostUserNum;
             this.hostUserNick = hostUserNick;
             this.hostObserver = hostObserver;
-            this.titleWarning = titleWarning;
+            this.password = password;
             this.playMode = playMode;
             this.leaguePoint = leaguePoint;
             this.prizeMap = prizeMap;
