@@ -5,12 +5,13 @@ using Xunit;
 public class J23_SDRoomTests
 {
 	[Fact]
-	public void AvatarsThePlayerHoldsArePlacedInTheAvatarRoomAndKeptAndASecondRoomIsBoughtWithGems()
+	public void AvatarsAndFurnitureThePlayerHoldsArePlacedInTheAvatarRoomAndKeptAndASecondRoomIsBoughtWithGems()
 	{
 		using (new Play("Survivor", account =>
 		{
 			account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "AVATAR", ["subType"] = "1001", ["amount"] = 1 });
 			account.inven.Add(new JObject { ["num"] = 2, ["goodsType"] = "AVATAR", ["subType"] = "2001", ["amount"] = 1 });
+			account.inven.Add(new JObject { ["num"] = 3, ["goodsType"] = "FURNITURE", ["subType"] = "DESK", ["amount"] = 1 });
 			account.gem = 300;
 		}))
 		{
@@ -31,6 +32,15 @@ public class J23_SDRoomTests
 			Play.Until(() => room["labComponentList"].Count() == 2);
 			Assert.Equal(new[] { "1001", "2001" }, room["labComponentList"].Select(c => (string)c["subType"]));
 
+			// A desk is drawn in the room's back row (the room's own child, as its prefab holds it) and kept with the avatars.
+			string desk = "UIL_SDRoom/Furniture_Backward/FurnitureInstnace";
+			Play.Press("UIL_SDRoom/NaviBar/Furniture");
+			Play.Press(items + "0");
+			Assert.NotNull(Play.Shown(desk));
+			Play.Press("UIL_SDRoom/Anchor_L/SDRoomItemViwer/Btn_Close");
+			Play.Until(() => room["labComponentList"].Count() == 3);
+			Assert.Equal("DESK", (string)room["labComponentList"][2]["subType"]);
+
 			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/Button_DropDown");
 			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/UIL_DropDown_View/Grid/UIL_DropDown_Item", "+");
 			Play.Until(() => Play.Shown("UIL_SDRoom_Simple_Purchase_Popup") != null);
@@ -38,6 +48,13 @@ public class J23_SDRoomTests
 			Play.Press("UIL_SDRoom_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Me.labs.Count(l => (string)l["labType"] == "AVATAR") == 2);
 			Assert.Equal(0, Play.Me.gem);
+
+			// The new room is bare; back in the first, its desk is drawn again.
+			Play.Press("UIG_MessageBox/Button_OK");
+			Assert.Null(Play.Shown(desk));
+			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/Button_DropDown");
+			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/UIL_DropDown_View/Grid/UIL_DropDown_Item", LocalizationDB.Dynamic("아바타 연구실") + " 1");
+			Assert.NotNull(Play.Shown(desk));
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity engine's object copy behind Object.Instantiate: the hierarchy, its components and their
 // serialized fields (public or [SerializeField]; every field of an engine stand-in), references into the copy remapped.
-// A field of a kind Unity does not serialize (a Dictionary, a HashSet, a Queue) keeps what the copy's own constructor gave it.
+// A field of a kind Unity does not serialize (a Dictionary, a HashSet, a Queue) keeps what the copy's own constructor gave it;
+// a reference to an engine object (a Transform too, though it enumerates its children) is serialized.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +49,7 @@ namespace UnityEngine
 
 		static bool Serialized(Type type)
 		{
-			return !typeof(IEnumerable).IsAssignableFrom(type) || type == typeof(string) || type.IsArray
+			return !typeof(IEnumerable).IsAssignableFrom(type) || typeof(Object).IsAssignableFrom(type) || type == typeof(string) || type.IsArray
 				|| type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 		}
 
