@@ -11,7 +11,7 @@ public class J29_VoteTests
 	}
 
 	[Fact]
-	public void AnEndedVoteOpensTheAwardsWhereTheServersDailyTalliesRunUpAndTheLosersStopGreyedAtTheirTotals()
+	public void AnEndedVoteOpensTheAwardsWhereTheServersDailyTalliesRunUpAndTheLosersStopGreyedAtTheirTotalsTillTheAwardsAreClosed()
 	{
 		using (new Play("Survivor", account => account.votePhase = new JObject
 		{
@@ -23,6 +23,9 @@ public class J29_VoteTests
 			Play.Until(() => Play.Text("UIL_Award/Vote_0") == "300", 30 * Play.Second);
 			Assert.Equal(Color.white, Play.Shown<UITexture>("UIL_Award/Champ_0").color);
 			Assert.Equal("80", Play.Text("UIL_Award/Vote_2"));
+
+			Play.Press("UIL_Award/Btn_Close");
+			Play.Until(() => Play.Shown("UIL_Award") == null);
 		}
 	}
 }
