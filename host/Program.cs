@@ -93,8 +93,9 @@ namespace Host
 			}
 			EngineLoop.Reset();
 			PlayerPrefs.DeleteAll();
-			// A new launch speaks the device's language.
+			// A new launch speaks the device's language, and knows no game text until its start scene and the server give it.
 			LocalizationDB.SetLanguage(SupportLanguageExtension.FromSystemLanguage());
+			((System.Collections.IDictionary)typeof(LocalizationDB).GetField("_texts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			LocalizationDB.SetVoiceLanguage(SupportLanguage.Japanese);
 			Type[] game = typeof(AcGameManager).Assembly.GetTypes();
 			foreach (Type type in game)

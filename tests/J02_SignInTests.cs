@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -9,14 +10,15 @@ public class J02_SignInTests
 {
 	const int Frames = 180 * Play.Second;
 
-	// Starts the program with the server holding what `before` sets; what the game shows, and the accounts the server
-	// then holds.
-	static string Start(string nickname, Action<Account> before, out int accounts)
+	// Starts the program with the server holding what `before` sets, for so many frames at most, and goes on as `then`
+	// says; what the game shows, and the accounts the server then holds.
+	static string Start(string nickname, Action<Account> before, out int accounts, int frames = Frames, Action then = null)
 	{
 		try
 		{
-			string shown = Host.Program.Start(nickname, Frames, before);
+			string shown = Host.Program.Start(nickname, frames, before);
 			accounts = Play.Server.Accounts;
+			then?.Invoke();
 			return shown;
 		}
 		finally
@@ -26,12 +28,28 @@ public class J02_SignInTests
 		}
 	}
 
+	// Its contact button opens the server's support page for the account.
 	[Fact]
-	public void ABlockedAccountIsToldOfItsBlockAtStart()
+	public void ABlockedAccountIsToldOfItsBlockAtStartAndItsContactOpensTheSupportPage()
 	{
 		DateTime until = DateTime.Now.AddDays(3);
+		Account blocked = null;
+		var opened = new StringWriter();
 
-		string shown = Start("Survivor", me => me.Block(until), out _);
+		string shown = Start("Survivor", me => (blocked = me).Block(until), out _, then: () =>
+		{
+			TextWriter console = Console.Out;
+			Console.SetOut(opened);
+			try
+			{
+				Play.Press("UIS_MessageBox/Button_OK");
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains("OpenURL " + GameServerHost.Current.Url + "/support?nickname=Survivor&userNum=" + blocked.userNum, opened.ToString());
+		});
 
 		Assert.Equal("the game shows a message: 정지 계정: 사용 정지된 아이디입니다.\n ~ " + until, shown);
 	}
@@ -44,6 +62,36 @@ public class J02_SignInTests
 		string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _);
 
 		Assert.Equal("the game shows a message: 점검안내: 서버 점검이 진행중입니다.\n" + start + " ~ " + end, shown);
+	}
+
+	// On an English device the start scene's own texts are in English before the game text loads: the terms the player
+	// reads and agrees to, and the maintenance box.
+	[Fact]
+	public void OnAnEnglishDeviceTheTermsAndTheMaintenanceBoxAreInEnglish()
+	{
+		const string Terms = "UI_Root/UIS_StartSceneUI/UIS_AccessTerms";
+		DateTime start = DateTime.Now.AddHours(-1), end = DateTime.Now.AddHours(2);
+		Application.systemLanguage = SystemLanguage.English;
+		try
+		{
+			Start("Survivor", null, out _, 1, () =>
+			{
+				Play.Until(() => Play.Shown(Terms) != null, 60 * Play.Second);
+				Assert.Equal("You must agree to the Black Survival Terms of Service to play.", Play.Text(Terms + "/AccessTerms_1/Label_AccessTerms_Desc"));
+				Assert.Equal("Privacy Policy", Play.Text(Terms + "/AccessTerms_2/Label_AccessTerms_Subtitle"));
+				Play.Press(Terms + "/BTN_AccessTerms_1");
+				Play.Press(Terms + "/BTN_AccessTerms_2");
+				Assert.Equal("Y", PlayerPrefs.GetString("TermsAgree"));
+			});
+
+			string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _);
+
+			Assert.Equal("the game shows a message: Maintenance: The server is under maintenance.\n" + start + " ~ " + end, shown);
+		}
+		finally
+		{
+			Application.systemLanguage = SystemLanguage.Korean;
+		}
 	}
 
 	// A device that last signed in with a Google account signs in with Google again, not as a new guest.
