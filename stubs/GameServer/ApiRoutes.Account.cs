@@ -1,5 +1,5 @@
 // Stand-in for the BlackSurvival game server: the account's routes (sign-in state, settings, the operator's tools, bans,
-// broadcast rooms) and the server's maintenance.
+// broadcast rooms, the support page) and the server's maintenance.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,6 +70,15 @@ namespace GameServer
 
         partial void AccountRoutes()
         {
+            // The support page a player is sent to from the game (its 문의, with the nickname and number it asks for):
+            // the standing of that account.
+            Open("GET", "/support", (p, a, b) =>
+            {
+                Account asking = long.TryParse((string)b?["userNum"], out long userNum) ? Find(userNum) : null;
+                if (asking == null || asking.nickname != (string)b["nickname"])
+                    return Error(ErrorCodes.NO_USER_EXISTS, "no such player");
+                return Ok(new JObject { ["nickname"] = asking.nickname, ["userNum"] = asking.userNum, ["userStatus"] = asking.userStatus, ["userRestrictionEndDtm"] = asking.restrictionEnd });
+            });
             // Device transfer: the old device is handed a code; the new device that gives it takes that account over
             // (its sign-in finds that account from then on) and leaves its own.
             On("GET", @"/users/(\d+)/sendValidationCode", (p, a, b) =>

@@ -9,7 +9,8 @@ public class AcGameManager : AcSingleton<AcGameManager>
 	public string storeAndroid = string.Empty;
 	public string storeIOS = string.Empty;
 	public string storeChaina = string.Empty;
-	public string helpShift = string.Empty;
+	// 고객 문의 페이지: 게임 서버가 내어 준다 (버전 정보의 help_shift가 있으면 그것).
+	public string helpShift = ApiConstants.Url("/support");
 	public string cafeQQ = string.Empty;
 	public string cafeJapan = string.Empty;
 	public string cafeDefault = string.Empty;
