@@ -36,10 +36,10 @@ public class J22_ResearchRoomTests
 			Assert.Equal(700, Play.Me.gem);
 			Play.Press("UIG_MessageBox/Button_Cancel");
 
-			// The bought background comes first and is no longer locked; choosing it sets the lab's background.
-			Play.Until(() => Names()[0] == LocalizationDB.Dynamic("GoodsName/BACKGROUND/LAB"));
-			Assert.Null(Play.Shown(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0/Lock"));
-			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0");
+			// The bought background is no longer locked (it stays beside the basic one, both owned and both holding
+			// furniture); choosing it sets the lab's background.
+			Play.Until(() => Play.Shown(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)1/Lock") == null);
+			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)1");
 			Play.Until(() => (string)Play.Me.labs[0]["bgSubType"] == "LAB");
 			Play.Press(Viewer + "Btn_Close");
 
