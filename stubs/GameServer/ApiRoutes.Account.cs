@@ -1,5 +1,5 @@
 // Stand-in for the BlackSurvival game server: the account's routes (sign-in state, settings, the operator's tools, bans,
-// broadcast rooms) and the server's maintenance.
+// broadcast rooms, the support page) and the server's maintenance.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,6 +42,26 @@ namespace GameServer
         // The custom ready rooms streamers have opened.
         private readonly List<JObject> _openRooms = new List<JObject>();
 
+        public JObject[] OpenRooms
+        {
+            get { lock (_openRooms) return _openRooms.ToArray(); }
+        }
+
+        // The battle server made the room a streamer opened: it is listed under the title and password its host gave it,
+        // by the key its players join it with.
+        public void ReadyRoomMade(JToken readyRoom, string roomKey)
+        {
+            lock (_openRooms)
+            {
+                JObject room = _openRooms.FirstOrDefault(r => (string)r["roomKey"] == (string)readyRoom?["roomKey"]);
+                if (room == null)
+                    return;
+                room["roomKey"] = roomKey;
+                room["title"] = readyRoom["title"];
+                room["password"] = readyRoom["password"];
+            }
+        }
+
         // Coupons the operators have issued (none until a test's own call): code to the goods it gives, once an account.
         public Dictionary<string, JObject> coupons = new Dictionary<string, JObject>();
 
@@ -50,6 +70,15 @@ namespace GameServer
 
         partial void AccountRoutes()
         {
+            // The support page a player is sent to from the game (its 문의, with the nickname and number it asks for):
+            // the standing of that account.
+            Open("GET", "/support", (p, a, b) =>
+            {
+                Account asking = long.TryParse((string)b?["userNum"], out long userNum) ? Find(userNum) : null;
+                if (asking == null || asking.nickname != (string)b["nickname"])
+                    return Error(ErrorCodes.NO_USER_EXISTS, "no such player");
+                return Ok(new JObject { ["nickname"] = asking.nickname, ["userNum"] = asking.userNum, ["userStatus"] = asking.userStatus, ["userRestrictionEndDtm"] = asking.restrictionEnd });
+            });
             // Device transfer: the old device is handed a code; the new device that gives it takes that account over
             // (its sign-in finds that account from then on) and leaves its own.
             On("GET", @"/users/(\d+)/sendValidationCode", (p, a, b) =>
@@ -130,7 +159,7 @@ namespace GameServer
                     _openRooms.RemoveAll(r => (long)r["hostUserNum"] == a.userNum);
                     _openRooms.Add(new JObject
                     {
-                        ["roomKey"] = server["roomKey"], ["address"] = server["address"], ["title"] = a.nickname, ["hostUserNum"] = a.userNum,
+                        ["roomKey"] = server["roomKey"], ["address"] = server["address"], ["hostUserNum"] = a.userNum,
                         ["hostUserNick"] = a.nickname, ["hostObserver"] = (bool?)b?["useObserver"] ?? false, ["playMode"] = playMode.ToString(),
                         ["leaguePoint"] = a.leaguePoint, ["curCapacity"] = 1, ["maxCapacity"] = playMode == PlayModes.TEAM_PRIVATE ? 6 : 10,
                         ["createdAT"] = DateTimeOffset.Now.ToUnixTimeMilliseconds(), ["enablePrize"] = false
