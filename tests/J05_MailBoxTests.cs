@@ -8,7 +8,10 @@ public class J05_MailBoxTests
 	{
 		using (new Play())
 		{
+			// The server holds unread mails and a cleared quest not yet claimed: the lobby's red dots say so.
+			Assert.NotNull(Play.Shown("UIL_Lobby/BTN_Quest/Sprite_RedDot"));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Assert.NotNull(Play.Shown("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_MailBox/Sprite_RedDot"));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_MailBox");
 			long first = Play.Me.userNum * 100 + 1, second = first + 1;
 			Play.Until(() => Play.Shown("UIL_MailBox/ScrollView/Grid/Mail_" + first) != null);
@@ -20,6 +23,7 @@ public class J05_MailBoxTests
 			Play.Until(() => Play.Shown("UIL_MailBox_RewardPopup") != null);
 			Assert.Equal("100", Play.Text("UIL_MailBox_RewardPopup/Label_Count"));
 			Assert.Equal(100, Play.Me.gem);
+			Assert.Equal("100", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
 			Play.Press("UIL_MailBox_RewardPopup/Button_Close");
 			Play.Until(() => Play.Shown(welcome + "/Btn_Receive") == null && Play.Shown(welcome + "/Sprite_New") == null);
 

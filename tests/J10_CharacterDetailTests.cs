@@ -46,6 +46,8 @@ public class J10_CharacterDetailTests
 			Assert.Equal("100", Play.Text(Promotion + "Result/Label_ToValue"));
 			Assert.Equal(600, Play.Me.gold);
 			Play.Press(Promotion + "Result/Button_Confirm");
+			Play.Until(() => Play.Shown("UIL_CharacterDetail_Promotion_Popup") == null);
+			Assert.Equal("600", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
 			Play.Until(() => Play.Text(Detail + "Stat/Promotion/Button_Promotion/Label_PromotionDesc") == LocalizationDB.Dynamic("진급"));
 			Play.Press(Detail + "Stat/Promotion/Button_Promotion");
 			Play.Until(() => Play.Shown("UIL_CharacterDetail_Promotion_Ani_Popup") != null);

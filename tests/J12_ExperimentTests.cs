@@ -17,7 +17,7 @@ public class J12_ExperimentTests
 	{
 		using (new Play("Survivor", a =>
 		{
-			a.gold = 5000;
+			a.gold = 2500;
 			a.potentialSkills.Add(new JObject { ["skillId"] = 6002, ["expireDtm"] = DateTime.Now.AddDays(2) });
 		}))
 		{
@@ -43,7 +43,7 @@ public class J12_ExperimentTests
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.Equal(2, Play.Me.perkPresets.Count);
-			Assert.Equal(4000, Play.Me.gold);
+			Assert.Equal(1500, Play.Me.gold);
 
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
 			Play.Press("UIL_Lobby/BTN_Experiment");
@@ -58,6 +58,31 @@ public class J12_ExperimentTests
 			Play.Press("UIL_Experiment_Preset_Popup/Grid_SearchItem/SearchItem_0");
 			Play.Until(() => Play.Shown(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Detail") != null);
 			Assert.Equal(101, (int)Play.Me.navPresetGroups[0]["presets"][0]["item"]);
+
+			// A second favourites group is bought for gold under a name: an empty name is asked again, the bought group
+			// closes the name box and the gold shown is what the server holds.
+			const string NameBox = "UIG_MessageBox_Input_Purchase", Gold = "UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count";
+			Assert.Equal("1,500", Play.Text(Gold));
+			Play.Press(Lab + "Part_Preset/Table_Tab/Btn_AddGroup");
+			Play.Press(NameBox + "/Button_OK");
+			Assert.Equal(T("즐겨찾기 제목을 입력해주세요."), Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Type(NameBox + "/Input", "Traps");
+			Play.Press(NameBox + "/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(T("상품 구매 성공"), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Null(Play.Shown(NameBox));
+			Assert.Equal(new[] { "", "Traps" }, Play.Me.navPresetGroups.Select(g => (string)g["groupName"]));
+			Assert.Equal("500", Play.Text(Gold));
+			Play.Press("UIG_MessageBox/Button_OK");
+
+			// The third costs more than is left: the server refuses it and the game says gold is lacking.
+			Play.Press(Lab + "Part_Preset/Table_Tab/Btn_AddGroup");
+			Play.Type(NameBox + "/Input", "Loot");
+			Play.Press(NameBox + "/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(T("금화부족"), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal(2, Play.Me.navPresetGroups.Count);
 		}
 	}
 }

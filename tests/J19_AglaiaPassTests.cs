@@ -51,12 +51,17 @@ public class J19_AglaiaPassTests
 			Play.Press(Step(1) + "/Btn_BSItem");
 			Play.Until(() => Play.Me.gem == 20);
 
-			// With the BS pass, levels are bought with memory.
-			Play.Me.AddAsset("EXPERIMENT_MEMORY", 200);
+			// With the BS pass, levels are bought with memory: the server refuses two with too little, and the game says so.
+			Play.Me.AddAsset("EXPERIMENT_MEMORY", 50);
 			Play.Press(Detail + "Button_BS");
 			Assert.Equal("Lv.1 → Lv.2", Play.Text("UIL_AglaiaPass_LevelPurchase/Label_Level"));
 			Play.Press("UIL_AglaiaPass_LevelPurchase/Btn_Plus");
 			Assert.Equal("200", Play.Text("UIL_AglaiaPass_LevelPurchase/Label_Price"));
+			Play.Press("UIL_AglaiaPass_LevelPurchase/Btn_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(LocalizationDB.Dynamic("SB_AP_21"), Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_Cancel");
+			Play.Me.AddAsset("EXPERIMENT_MEMORY", 150);
 			Play.Press("UIL_AglaiaPass_LevelPurchase/Btn_Purchase");
 			Play.Until(() => Play.Shown("UIL_AglaiaPass_LevelPurchase") == null);
 			Assert.Equal(300, (int)Play.Me.ActivePass()["point"]);

@@ -38,6 +38,15 @@ public class J23_SDRoomTests
 			Play.Press("UIL_SDRoom_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Me.labs.Count(l => (string)l["labType"] == "AVATAR") == 2);
 			Assert.Equal(0, Play.Me.gem);
+
+			// A third with no gem left: the server refuses it and the room's own popup says gem is lacking, alone.
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/Button_DropDown");
+			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/UIL_DropDown_View/Grid/UIL_DropDown_Item", "+");
+			Play.Press("UIL_SDRoom_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIL_SDRoomPopup") != null);
+			Assert.Equal(LocalizationDB.Dynamic("보석부족"), Play.Text("UIL_SDRoomPopup/Label_Message"));
+			Assert.Null(Play.Shown("UIG_MessageBox"));
 		}
 	}
 }

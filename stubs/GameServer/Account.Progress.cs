@@ -47,6 +47,12 @@ namespace GameServer
             return quests;
         }
 
+        // A quest of this renewal the player cleared and has not been rewarded for (the lobby's quest red dot).
+        public bool QuestWaiting(string renewal)
+        {
+            return quests != null && quests.Any(q => (string)q["renewalType"] == renewal && (bool)q["cleared"] && !(bool)q["rewarded"]);
+        }
+
         // The mail box: a new account finds the operators' welcome mails in it.
         public JArray Mails()
         {

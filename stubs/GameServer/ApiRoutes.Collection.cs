@@ -327,7 +327,9 @@ namespace GameServer
                 account.gem -= price;
             else
                 account.gold -= price;
-            return Ok(give());
+            JObject given = give();
+            given["userAsset"] = account.UserAsset();
+            return Ok(given);
         }
 
         private JToken Perk(int id)
@@ -404,7 +406,7 @@ namespace GameServer
                 return Error(ErrorCodes.RACK_OF_GOLD, "not enough GOLD");
             account.gold -= price;
             character["enhanceExp"] = Math.Min((int)character["enhanceExp"] + ExpPerTicket * amount, MaxExp(character));
-            return Ok(new JObject { ["character"] = character });
+            return Ok(new JObject { ["character"] = character, ["userAsset"] = account.UserAsset() });
         }
 
         // Promotion: a character whose adaptation is full goes up a grade and starts the next one empty.

@@ -188,8 +188,9 @@ namespace GameServer
                 if ((bool)mail["received"] || mail["goods"].Type == JTokenType.Null)
                     return Error(NO_GOODS_EXIST, "nothing to receive");
                 mail["read"] = mail["received"] = true;
-                Give(a, mail["goods"]);
-                return Ok(new JObject { ["provideResult"] = new JObject() });
+                JToken goods = mail["goods"];
+                JObject provided = Provide(a, (string)goods["goodsType"], (string)goods["subType"], (int)goods["amount"]);
+                return Ok(new JObject { ["provideResult"] = provided, ["userAsset"] = a.UserAsset() });
             }));
             On("DELETE", @"/mails/(\d+)", (p, a, b) => Mail(a, p, mail =>
             {
@@ -354,7 +355,7 @@ namespace GameServer
             JObject pass = account.Pass(int.Parse(path.Groups[1].Value));
             if (pass == null)
                 return Error(NO_GOODS_EXIST, "episode not opened");
-            return change(pass) ?? Ok(new JObject { ["aglaiaPassProgress"] = pass });
+            return change(pass) ?? Ok(new JObject { ["aglaiaPassProgress"] = pass, ["userAsset"] = account.UserAsset() });
         }
 
         // A step's reward is reached when the episode's points reach it; a paid one also needs the paid pass.

@@ -60,6 +60,8 @@ namespace GameServer
                 ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
+                ["dailyQuestClear"] = a.QuestWaiting("DAILY"), ["weeklyQuestClear"] = a.QuestWaiting("WEEKLY"), ["tutorialQuestClear"] = a.QuestWaiting("TUTORIAL"),
+                ["dailyEventQuestClear"] = a.QuestWaiting("DAILY_EVENT"), ["aPassQuestClear"] = a.QuestWaiting("AGLAIA_PASS"),
                 ["labList"] = Labs(a)
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));

@@ -90,6 +90,9 @@ public class AcUIL_MailBox : AcUIScene
             if (err != null)
                 return;
             mail.read = mail.received = true;
+            // 받은 것은 구매와 같이 인벤토리와 재화 바에 반영한다 (재화는 응답의 userAsset)
+            AcSingleton<AcPlayerInfo>.Instance.p_invenManager.Update(res.provideResult?.invenGoods, true);
+            AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh();
             UpdateData();
             AcSingleton<AcUIPopupManager>.Instance.p_mailBoxReward.SetData(mail.goods);
         });

@@ -1,11 +1,11 @@
-// 메시지 박스에서 눌린 버튼. 확인 버튼은 박스 종류마다 부르는 이름이 다를 뿐 같은 버튼이다 (대기방은 0으로 확인한다).
+// 메시지 박스에서 눌린 버튼. 박스 종류마다 확인 버튼의 값이 다르다 (AcUIG_MessageBox.ConfirmType).
 public enum AcE_MESSAGE_BOX_CONFIRM_TYPE
 {
 	OK,
 	CANCEL,
-	YES = OK,
-	CONFIRM = OK,
-	ERROR_OK = OK,
-	MBC_OK = OK,
-	RIGHT = OK
+	YES,
+	CONFIRM,
+	ERROR_OK,
+	MBC_OK,
+	RIGHT
 }

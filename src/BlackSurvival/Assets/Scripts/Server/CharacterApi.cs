@@ -153,5 +153,6 @@ public static class CharacterApi
     {
         public Character character;
         public InvenGoods invenGoods;
+        public UserAsset userAsset;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using BlackSurvival.Model;
 using Neptune.Http;
+using Newtonsoft.Json.Linq;
 
 // Sends the game's HTTP requests, hands the typed result (or the error) to the caller, keeps the latency figures.
 public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
@@ -60,15 +61,33 @@ public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
             else if (result.code != 200)
             {
                 err = new RequestDelegateError(RequestDelegateError.ErrorType.None, (ErrorType)result.code, result.errorAction, result.msg);
-                if (result.errorAction != ErrorAction.NONE)
-                    ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message);
+                // An error the game's handler takes (a currency lacking, a session expired...) shows its message alone: the caller is not called.
+                if (ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message))
+                {
+                    AcSingleton<AcUIManager>.Instance.p_loading.Show(false);
+                    yield break;
+                }
             }
             else
+            {
                 res = result.results;
+                UpdateUserAsset(req.ResponseText);
+            }
         }
 
         if (callback != null)
             callback(err, res);
+    }
+
+    // The currencies an answer carries (userAsset, after a purchase or a reward) become the player's.
+    private static void UpdateUserAsset(string responseText)
+    {
+        User user = AcSingleton<AcPlayerInfo>.Instance.p_user;
+        if (user == null || !responseText.Contains("\"userAsset\""))
+            return;
+        JToken asset = JObject.Parse(responseText)["rst"]?["userAsset"];
+        if (asset != null && asset.Type == JTokenType.Object)
+            user.updateAsset(asset.ToObject<UserAsset>());
     }
 
     private void Record(int latency)

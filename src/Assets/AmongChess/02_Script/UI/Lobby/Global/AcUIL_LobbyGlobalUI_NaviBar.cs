@@ -341,8 +341,6 @@ public class AcUIL_LobbyGlobalUI_NaviBar : MonoBehaviour
 
     public void GoodsListRefresh(UserAsset userAsset = null)
     {
-        if (userAsset != null)
-            AcSingleton<AcPlayerInfo>.Instance.p_user.updateAsset(userAsset);
         _listGoods.ForEach(goods => { goods.RefreshUI(); });
         _listMainGoods.ForEach(goods => { goods.RefreshUI(); });        
     }
