@@ -85,7 +85,7 @@ public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
         User user = AcSingleton<AcPlayerInfo>.Instance.p_user;
         if (user == null || !responseText.Contains("\"userAsset\""))
             return;
-        JToken asset = JObject.Parse(responseText)["rst"]?["userAsset"];
+        JToken asset = (JObject.Parse(responseText)["rst"] as JObject)?["userAsset"];
         if (asset != null && asset.Type == JTokenType.Object)
             user.updateAsset(asset.ToObject<UserAsset>());
     }
