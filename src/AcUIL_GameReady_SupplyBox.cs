@@ -61,7 +61,7 @@ public class AcUIL_GameReady_SupplyBox : MonoBehaviour
 
 	private void GoToShop(AcE_MESSAGE_BOX_CONFIRM_TYPE type)
 	{
-		if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.YES)
+		if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
 		{
 			AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Shop, AcE_UI_PART.L_Shop_IAP);
 		}

@@ -129,8 +129,6 @@ public class AcUIG_MessageBox : AcUIGlobal
 
         switch (_type)
         {
-            case AcE_MESSAGE_BOX_TYPE.YES_NO:
-                return AcE_MESSAGE_BOX_CONFIRM_TYPE.YES;
             case AcE_MESSAGE_BOX_TYPE.ERROR_OK:
             case AcE_MESSAGE_BOX_TYPE.ERROR_OK_CANCEL:
             case AcE_MESSAGE_BOX_TYPE.ERROR_YES_NO:

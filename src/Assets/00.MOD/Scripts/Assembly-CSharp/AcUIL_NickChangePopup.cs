@@ -60,7 +60,7 @@ public class AcUIL_NickChangePopup : AcUIPopup
 		{
 			AcSingleton<AcUIManager>.Instance.p_messageBox.ShowCustomMessage(LocalizationDB.Dynamic("보석부족"), LocalizationDB.Dynamic("알림"), LocalizationDB.Dynamic("구매하기"), LocalizationDB.Dynamic("취소"), AcE_MESSAGE_BOX_TYPE.YES_NO, delegate(AcE_MESSAGE_BOX_CONFIRM_TYPE type)
 			{
-				if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.YES)
+				if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
 				{
 					AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Shop, AcE_UI_PART.L_Shop_IAP);
 				}

@@ -113,7 +113,7 @@ public class NicknameChange
                     LocalizationDB.Dynamic("닉네임 변경 확인"), AcE_MESSAGE_BOX_TYPE.OK_CANCEL,
                     (AcE_MESSAGE_BOX_CONFIRM_TYPE type) =>
                     {
-                        if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
+                        if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.MBC_OK)
                         {
                             BuyNickName(name);
                         }

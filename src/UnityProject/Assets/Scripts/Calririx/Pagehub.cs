@@ -220,7 +220,7 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 			AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessage(text, builder.ToString(), AcE_MESSAGE_BOX_TYPE.YES_NO, delegate(AcE_MESSAGE_BOX_CONFIRM_TYPE type)
 			{
 				AcE_MESSAGE_BOX_CONFIRM_TYPE e = type;
-				if (e != AcE_MESSAGE_BOX_CONFIRM_TYPE.YES)
+				if (e != AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
 				{
 					if (e != AcE_MESSAGE_BOX_CONFIRM_TYPE.CANCEL)
 					{
@@ -278,7 +278,7 @@ public class AcPurchaseManager : AcSingleton<AcPurchaseManager>
 						{
 							AcSingleton<AcUIManager>.Instance.p_messageBox.ShowCustomMessage(Model.PurcharseMethodExtension.GetAlertText(method), LocalizationDB.Dynamic("알림"), LocalizationDB.Dynamic("구매하기"), LocalizationDB.Dynamic("취소"), AcE_MESSAGE_BOX_TYPE.YES_NO, delegate(AcE_MESSAGE_BOX_CONFIRM_TYPE type)
 							{
-								if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.YES)
+								if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
 								{
 									AcSingleton<AcUIManager>.Instance.ChangeScene(AcE_UI_SCENE.L_Shop, (method == Model.PurchaseMethod.EXPERIMENT_MEMORY) ? AcE_UI_PART.SHOP_LIMITED : AcE_UI_PART.SHOP_CURRENCY_ACHIEVEMENT);
 								}

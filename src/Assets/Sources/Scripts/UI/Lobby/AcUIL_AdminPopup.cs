@@ -460,7 +460,7 @@ public class AcUIL_AdminPopup: AcUIPopup
         AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("모든 데이터를\\n초기화 하시겠습니까?", "경고", AcE_MESSAGE_BOX_TYPE.OK_CANCEL,
             (AcE_MESSAGE_BOX_CONFIRM_TYPE type) =>
             {
-                if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
+                if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.YES)
                 {
                     RequestClearUser();
                 }

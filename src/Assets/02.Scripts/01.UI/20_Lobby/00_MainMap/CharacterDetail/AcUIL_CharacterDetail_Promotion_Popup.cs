@@ -179,7 +179,7 @@ public class AcUIL_CharacterDetail_Promotion_Popup : AcUIPopup
 
     void GoToShop_IAP(AcE_MESSAGE_BOX_CONFIRM_TYPE resType)
     {
-        if (AcE_MESSAGE_BOX_CONFIRM_TYPE.YES == resType)
+        if (AcE_MESSAGE_BOX_CONFIRM_TYPE.RIGHT == resType)
         {
             Close();
             //1. 상점으로 이동
