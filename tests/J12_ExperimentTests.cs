@@ -38,6 +38,26 @@ public class J12_ExperimentTests
 			Assert.Equal(T("Perk/2/Title_Main"), Play.Text(Lab + "Part_Perk/Label_PerkName_Main"));
 			Assert.Equal(new[] { 2, 201, 202 }, new[] { "cat", "fst", "snd" }.Select(x => (int)Play.Me.perkPresets[0][x]));
 
+			// A base perk's icon names it; each later main perk is taken with its own base perks.
+			Play.Press(Lab + "Part_Perk/Perk_Normal_1");
+			Assert.Equal(T("Perk/201/Title_Normal"), Play.Text(Lab + "Part_Perk/Label_Name"));
+			Play.Press(Lab + "Part_Perk/Button_Edit");
+			int[] mains = { 10001, 10101, 10201 };
+			for (int i = 0; i < mains.Length; i++)
+			{
+				Play.Press(Edit + "Button_PerkIcon");
+				Play.Press(Select + "Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)" + (i + 2));
+				Assert.Equal(T("Perk/" + mains[i] + "/Title_Main"), Play.Text(Edit + "Label_PerkName"));
+				Play.Press(Edit + "RightInfo/Perk_Normal_1/Button_Icon");
+				Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+				Assert.Equal(T("Perk/" + (mains[i] * 100 + 1) + "/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_1/Label_Name"));
+			}
+			Play.Press(Edit + "RightInfo/Perk_Normal_2/Button_Icon");
+			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
+			Play.Until(() => (int)Play.Me.perkPresets[0]["cat"] == 10201);
+			Assert.Equal(new[] { 1020101, 1020102 }, new[] { "fst", "snd" }.Select(x => (int)Play.Me.perkPresets[0][x]));
+
 			// The empty slot after the presets sells a new one for gold.
 			Play.Press(Lab + "Part_Perk/Grid_Item/Item_01");
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");

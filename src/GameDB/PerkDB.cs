@@ -10,8 +10,7 @@ public class PerkDB
         None,
         Main,
         Normal_1,
-        Normal_2,
-        Normal
+        Normal_2
     }
 
     private readonly List<PerkData> _perks;
@@ -38,9 +37,10 @@ public class PerkDB
         return _perks.FindAll(x => x.isBasePerk() && x.category == preset.category && x.level == (int)type);
     }
 
+    /// <summary>칸의 종류: level 1 은 메인, 2 는 Normal_1, 3 은 Normal_2.</summary>
     public AcE_PERK_TYPE GetPerkType(int level)
     {
-        return level == 1 ? AcE_PERK_TYPE.Main : AcE_PERK_TYPE.Normal;
+        return (AcE_PERK_TYPE)level;
     }
 
     public bool isPerkSkill(int skillId)
