@@ -20,6 +20,12 @@ public class J13_DictionaryTests
 			Assert.Equal(LocalizationDB.Dynamic("Concept/Map_Name/HOSPITAL"), Play.Text("UIL_Dictionary_AreaDetailPopup/Label_Title"));
 			Assert.Equal(new[] { GameDB.item.GetItemName(201), GameDB.item.GetItemName(301) }, Play.Shown("UIL_Dictionary_AreaDetailPopup/ItemView/ScrollView/Table")
 				.GetComponentsInChildren<UILabel>().Where(x => x.name == "Label_Name").Select(x => x.text));
+			// Bread is no quiver: its detail has no loading line. The next area's title is its name.
+			Play.Press("UIL_Dictionary_AreaDetailPopup/ItemView/ScrollView/Table/CategoryItem/Table_Category/Item", GameDB.item.GetItemName(301));
+			Assert.Equal(string.Empty, Play.Text("UIL_Dictionary_ItemDetailPopup/Table_Info/Label_Bullet"));
+			Play.Press("UIL_Dictionary_ItemDetailPopup/Button_Close");
+			Play.Press("UIL_Dictionary_AreaDetailPopup/Button_Right");
+			Assert.Equal(LocalizationDB.FieldName(15), Play.Text("UIL_Dictionary_AreaDetailPopup/Label_Title"));
 			Play.Press("UIL_Dictionary_AreaDetailPopup/Button_Close");
 
 			Play.Press("UIL_Dictionary/Btn_WildAnimals");
