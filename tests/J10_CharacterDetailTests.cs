@@ -24,6 +24,8 @@ public class J10_CharacterDetailTests
 			Assert.Equal(new[] { "WeaponIcon_BLADE", "WeaponIcon_STAB" }, masteries.Take(2).Select(x => x.transform.Find("Sprite_Icon").GetComponent<UISprite>().spriteName));
 			Play.Press(Detail + "Stat/Button_CharacterAbility");
 			Assert.Equal("16", Play.Text("UIL_CharacterDetail_Stat_Popup/Attack/Label_MinValue"));
+			Play.Press("UIL_CharacterDetail_Stat_Popup/Tab_TwoStar");
+			Assert.Equal("18", Play.Text("UIL_CharacterDetail_Stat_Popup/Attack/Label_MinValue"));
 			Play.Press("UIL_CharacterDetail_Stat_Popup/Button_Close");
 
 			Play.Press(Detail + "Stat/Button_Diary");
