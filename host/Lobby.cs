@@ -9,9 +9,12 @@ namespace Host
 		static readonly string[] LobbyScene = { "Main+Camera:Camera", "LobbySceneObject:AcLobbySceneObject", "Main+Camera/BroadcastPanel!<BroadcastPanel", "Main+Camera/BigPopupControl<BigPopupControl" };
 
 		// Pictures the lobby's screens load by name from the bundles: the lobby's default background, a character's
-		// card, the shop's pack banner, the animals' portraits and the dictionary's marks, the pass's pages.
+		// card, the picture missing art falls back to, the animals' portraits and the dictionary's marks, the pass's pages, the banners of
+		// the packs and the first-purchase event.
 		static readonly string[] LobbyAssets = { "LobbyDefault.png", "C4.png", "rainbow.png", "MobFull_001.png", "MobFull_002.png", "UI_Mark.png",
-			"Guide_Restrict.png", "Background_Page.png", "AglaiaPass_00.png", "AglaiaPass_01.png", "AglaiaPass_02.png" };
+			"Guide_Restrict.png", "Background_Page.png", "AglaiaPass_00.png", "AglaiaPass_01.png", "AglaiaPass_02.png",
+			"Banner_BEGINNERS_PACK.png", "Banner_CHARACTER_PACK2.png", "Banner_NEW_CHARACTER_PACK.png", "Banner_LEAGUE_UP_HORSE.png", "Banner_LEAGUE_UP_ELEPHANT.png",
+			"Banner_FIRST_IAP.png" };
 
 		static readonly Dictionary<string, string[]> LobbyPrefabs = new Dictionary<string, string[]>
 		{
@@ -31,6 +34,7 @@ namespace Host
 				"TeamChat/User_0 TeamChat/User_1:AcUIL_LobbyTeamChat_User_Item", "TeamChat/User_0/Sprite_League TeamChat/User_0/Sprite_League/Sprite_Tier TeamChat/User_0/Table/Sprite_TournamentTitle TeamChat/User_1/Sprite_League TeamChat/User_1/Sprite_League/Sprite_Tier TeamChat/User_1/Table/Sprite_TournamentTitle:UISprite",
 				"TeamChat/User_0/Texture_Character TeamChat/User_1/Texture_Character:UITexture", "TeamChat/User_0/Table TeamChat/User_1/Table:UITable", "TeamChat/User_0/Table/Label_NicName TeamChat/User_1/Table/Label_NicName:UILabel", "TeamChat/User_0/Sprite_Empty TeamChat/User_1/Sprite_Empty",
 				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid" } },
+			{ "UIL_Lobby_EventBanner_Item", new[] { ":UITexture" } },
 			{ "UIL_LobbyGlobalUI", new[] { ":AcUIL_LobbyGlobalUI,AcNotchAnchor",
 				"NaviBar:AcUIL_LobbyGlobalUI_NaviBar,AcNotchAnchor", "NaviBar/Tb_MainGoods:UITable", string.Join(" ", Enumerable.Range(1, 3).Select(i => "NaviBar/Tb_MainGoods/Goods_" + i)) + ":AcUIL_LobbyGlobalUI_GoodsItem",
 				string.Join(" ", Enumerable.Range(1, 3).Select(i => "NaviBar/Tb_MainGoods/Goods_" + i + "/Label_Count")) + ":UILabel",

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 public class J04_LobbyHomeTests
@@ -13,6 +14,13 @@ public class J04_LobbyHomeTests
 			Assert.Equal(T("SB_AP_25"), Play.Text("UIL_Lobby/BTN_Quest/Label"));
 			Assert.Equal(T("LOBBY_START_BTN_01"), Play.Text("UIL_Lobby/Btn_GameReady/Label"));
 			Assert.NotNull(Play.Shown("UIL_Lobby/BTN_Technology/Sprite_RedDot"));
+
+			// The banners: the packs on sale and the first-purchase event; a pack's banner offers it.
+			Assert.Equal(new[] { "Banner_NEW_CHARACTER_PACK", "Banner_LEAGUE_UP_HORSE", "Banner_LEAGUE_UP_ELEPHANT", "Banner_FIRST_IAP" },
+				Play.Shown("UIL_Lobby/EventBanner/Grid").GetComponentsInChildren<UITexture>().Select(x => x.mainTexture.name));
+			Play.Press("UIL_Lobby/EventBanner/Grid/UIL_Lobby_EventBanner_Item");
+			Assert.Contains(T("Goods/PACK/NEW_CHARACTER_PACK/Name"), Play.Text("UIL_Purchase_Popup/Label_Info"));
+			Play.Press("UIL_Purchase_Popup/Button_Close");
 
 			Play.Me.lastFreeBpRoulette = DateTime.Now;
 			Play.Press("UIL_Lobby/BTN_Shop");

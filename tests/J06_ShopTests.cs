@@ -12,6 +12,7 @@ public class J06_ShopTests
 		{
 			Play.Me.gem = 1000;
 			Play.Press("UIL_Lobby/BTN_Shop");
+			Assert.Equal("Banner_BEGINNERS_PACK", Play.Shown<UITexture>("UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopBannerViewer/BannerList/UIL_ShopBannerItem/BannerTexture").mainTexture.name);
 			// The day's free gift: its answer brings the gem the server holds.
 			Play.Press("UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopCategoryItem/Table/UIL_ShopItem", T("Lobby_LUI/Shop_Item_Name/DEM3"));
 			Assert.Equal(T("무료"), Play.Text("UIL_Simple_Purchase_Popup/Button_Purchase/Table/Label"));

@@ -15,6 +15,13 @@ public class J65_TutorialTests
 			Assert.Null(Play.Shown("Tutorial"));
 
 			Play.Press("UIL_NoticePopup/Button_Close");
+			// The packs' and the first-purchase event's banners come next; the guide starts once they are closed.
+			Play.Until(() => Play.Shown("UIL_EventBanner_Popup") != null);
+			foreach (string banner in new[] { "Banner_LEAGUE_UP_HORSE", "Banner_LEAGUE_UP_ELEPHANT", "Banner_FIRST_IAP" })
+			{
+				Assert.Equal(banner, Play.Shown<UITexture>("UIL_EventBanner_Popup/Texture_Banner").mainTexture.name);
+				Play.Press("UIL_EventBanner_Popup/Button_Close");
+			}
 			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/Btn_GameReady") != null);
 			Assert.Null(Play.Shown("UIL_NoticePopup"));
 			Assert.Equal(Play.Text("UIL_Lobby/Btn_GameReady/Label"), Play.Text("Tutorial/StepObject/Step1/Btn_GameReady/Label"));

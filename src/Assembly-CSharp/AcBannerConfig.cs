@@ -3,7 +3,7 @@ using BlackSurvival.Model;
 using UnityEngine;
 
 /// <summary>
-/// 상점/로비 배너 하나: 상품 이름으로 그림, 글, 순서를 상품 설정(AcProductConfig)에서 찾는다.
+/// 상점/로비 배너 하나: 상품 이름으로 배너 그림(Banner_상품 이름)을 싣고, 글과 순서를 상품 설정(AcProductConfig)에서 찾는다.
 /// </summary>
 public class AcBannerConfig
 {
@@ -29,9 +29,10 @@ public class AcBannerConfig
 		return (int)_productName;
 	}
 
+	// 배너 그림은 상품 아이콘(스프라이트)과 따로 있는 텍스처: Banner_상품 이름
 	public Texture2D GetTexture()
 	{
-		return _productName.GetTexture();
+		return AcSingleton<AcResourceManager>.Instance.LoadTexture2D("Banner_" + _productName);
 	}
 
 	public string GetLabel(AcE_BannerLabelType labelType)

@@ -17,6 +17,10 @@ namespace GameServer
         public JArray potentialSkills = new JArray();
         public List<(string productId, DateTime at)> purchases = new List<(string, DateTime)>();
         public DateTime lastFreeBpRoulette = DateTime.MinValue;
+        // The first-purchase event (the game's event 3): open for a week from the account's making, rewarded by a first
+        // purchase with real money, which is never granted here.
+        public DateTime firstPurchaseEventEnd = DateTime.Now.AddDays(7);
+        public bool firstPurchaseRewarded;
 
         // The currencies the game's products are paid in (real money, IAP, is not one of them).
         public static readonly string[] Currencies = { "GEM", "GOLD", "BEARPOINT", "MILEAGE", "CREDIT", "EXPERIMENT_MEMORY" };
@@ -63,6 +67,15 @@ namespace GameServer
         public JToken InvenGoods(string goodsType, string subType)
         {
             return inven.FirstOrDefault(x => (string)x["goodsType"] == goodsType && (string)x["subType"] == subType);
+        }
+
+        public JArray AttendanceEventRecords()
+        {
+            return new JArray(new JObject
+            {
+                ["eventId"] = 3, ["rewarded"] = firstPurchaseRewarded, ["isActivatedNow"] = firstPurchaseEventEnd > DateTime.Now,
+                ["showEventView"] = false, ["expireDtm"] = firstPurchaseEventEnd
+            });
         }
 
         public JArray PurchaseHistories(bool today)

@@ -8,9 +8,9 @@ namespace BlackSurvival.Model
         public enum EventID
         {
             NONE = 0,
-            FIRST_INAPP = 1,
-            ATTENDANCE = 2,
-            COMEBACK = 3,
+            ATTENDANCE = 1,
+            COMEBACK = 2,
+            FIRST_INAPP = 3,
         }
 
         public int eventId;
