@@ -44,7 +44,10 @@ namespace Host
 			{ "UIL_Quest", new[] { ":AcUIL_Quest,AcFadeControl,AcNotchAnchor", "Title",
 				"Btn_TabDaily/RedDot Btn_TabWeekly/RedDot Btn_TabGrowth/RedDot Btn_TabAglaia/RedDot",
 				"Part_Daily:AcUIL_QuestPart_Daily", "Part_Daily/ScrollView:AcUIScrollView,UIPanel", "Part_Daily/ScrollView/Grid:UIGrid",
-				"Part_Weekly:AcUIL_QuestPart_Weekly", "Part_Weekly/Award", "Part_Weekly/Slider_Progress:UISlider", "Part_Weekly/Slider_Progress/Sprite_Foreground:UISprite",
+				"Part_Weekly:AcUIL_QuestPart_Weekly", "Part_Weekly/Award", "Part_Weekly/Award/Award_1 Part_Weekly/Award/Award_2 Part_Weekly/Award/Award_3:AcUIL_QuestWeekly_Award_Item",
+				"Part_Weekly/Award/Award_1/Btn_Receive Part_Weekly/Award/Award_2/Btn_Receive Part_Weekly/Award/Award_3/Btn_Receive Part_Weekly/Award/Award_1/Sprite_Clear Part_Weekly/Award/Award_2/Sprite_Clear Part_Weekly/Award/Award_3/Sprite_Clear",
+				"Part_Weekly/Award/Award_1/Label Part_Weekly/Award/Award_2/Label Part_Weekly/Award/Award_3/Label:UILabel",
+				"Part_Weekly/Slider_Progress:UISlider", "Part_Weekly/Slider_Progress/Sprite_Foreground:UISprite",
 				"Part_Weekly/ScrollView:AcUIScrollView,UIPanel", "Part_Weekly/ScrollView/Grid:UIGrid",
 				"Part_Growth:AcUIL_QuestPart_Growth", "Part_Growth/Home/Label:UILabel", "Part_Growth/Home/ScrollView:AcUIScrollView,UIPanel", "Part_Growth/Home/ScrollView/Table:UITable" }
 				.Concat(Enumerable.Range(1, 6).SelectMany(i => GrowthItem("Part_Growth/Home/ScrollView/Table/Item_" + i)))

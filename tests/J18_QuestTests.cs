@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J18_QuestTests
@@ -8,6 +9,9 @@ public class J18_QuestTests
 	{
 		using (new Play())
 		{
+			JToken week = Play.Me.quests.First(q => (int)q["questId"] == 201);
+			week["progress"] = 10;
+			week["cleared"] = true;
 			Play.Press("UIL_Lobby/BTN_Quest");
 			string login = "UIL_Quest/Part_Daily/ScrollView/Grid/UIL_Quest_Item(Clone)0";
 			Play.Until(() => Play.Shown(login) != null);
@@ -23,6 +27,18 @@ public class J18_QuestTests
 			Assert.Equal(LocalizationDB.Dynamic("완료"), Play.Text(done + "/Btn_Receive/Label"));
 			Assert.True(Play.Shown(done + "/Clear") != null);
 			Assert.Equal(100, Play.Me.gold);
+
+			// A weekly quest's reward counts toward the week's first award, which pays its gems.
+			long gem = Play.Me.gem;
+			const string award = "UIL_Quest/Part_Weekly/Award/Award_1/";
+			Play.Press("UIL_Quest/Btn_TabWeekly");
+			Assert.Null(Play.Shown(award + "Btn_Receive"));
+			Play.Press("UIL_Quest/Part_Weekly/ScrollView/Grid/UIL_Quest_Item(Clone)0/Btn_Receive");
+			Play.Until(() => Play.Shown(award + "Btn_Receive") != null);
+			Assert.Equal("10", Play.Text(award + "Label"));
+			Play.Press(award + "Btn_Receive");
+			Play.Until(() => Play.Shown(award + "Sprite_Clear") != null);
+			Assert.Equal(gem + 10, Play.Me.gem);
 
 			Play.Press("UIL_Quest/Btn_TabGrowth");
 			Play.Until(() => Play.Shown("UIL_Quest/Part_Growth/Home") != null);

@@ -402,6 +402,9 @@ namespace GameServer
             quest["rewarded"] = true;
             JToken reward = Account.Quest(table, quest)["rewardGoods"];
             Give(account, reward);
+            // A weekly quest's reward counts toward the week's awards.
+            if ((string)quest["renewalType"] == "WEEKLY" && (string)Account.Quest(table, quest)["questTarget"] != "CLEAR_WEEKLY_QUEST")
+                account.Count(table, "CLEAR_WEEKLY_QUEST");
             return Ok(new JObject { ["reward"] = reward, ["progress"] = quest });
         }
 

@@ -9,6 +9,7 @@ namespace BlackSurvival.Model
 		PLAY_GAME,
 		MOUSE_PLAY_GAME,
 		FOX_PLAY_GAME,
-		SHARE_GAME_RESULT
+		SHARE_GAME_RESULT,
+		CLEAR_WEEKLY_QUEST	// 주간 퀘스트 보상을 받은 수 (주간 달성 보상 1001~1003)
 	}
 }
