@@ -76,7 +76,10 @@ public class J21_TournamentTests
 			Play.Press("UIL_Tournament/Btn_Shop");
 			string goods = "UIL_TournamentShop/ScrollView/Grid/UIL_TournamentShop_Item(Clone)";
 			Play.Until(() => Play.Shown(goods + "1") != null);
+			// The shop holds only goods its items sell: the skins.
+			Assert.Equal(LocalizationDB.Dynamic("skinName_02002"), Play.Text(goods + "0/Label_GoodsName"));
 			Assert.Equal(LocalizationDB.Dynamic("skinName_01002"), Play.Text(goods + "1/Label_GoodsName"));
+			Assert.Null(Play.Shown(goods + "2"));
 			Play.Press(goods + "1");
 			Assert.Equal("200", Play.Text("UIL_Purchase_Popup/Button_Purchase/Price/Label"));
 			Play.Press("UIL_Purchase_Popup/Button_Purchase");
