@@ -25,6 +25,8 @@ public class J21_TournamentTests
 			Assert.Null(Play.Shown(fox + "/Lock"));
 
 			Play.Press(fox);
+			Assert.Equal(LocalizationDB.Dynamic("TOURNAMENT_14"), Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
+			Assert.NotEqual("TOURNAMENT_14", Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
 			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
 			Play.Press("UIL_Tournament/Btn_StartMatching");

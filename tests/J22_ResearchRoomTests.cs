@@ -31,6 +31,7 @@ public class J22_ResearchRoomTests
 			Assert.Equal(new[] { "BASIC", "LAB", "NIGHT" }.Select(x => LocalizationDB.Dynamic("GoodsName/BACKGROUND/" + x)), Names());
 			Assert.NotNull(Play.Shown(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)1/Lock"));
 			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)1");
+			Assert.Equal(LocalizationDB.Dynamic("Goods/BACKGROUND/LAB/Desc"), Play.Text("UIL_Purchase_Popup/Label_Desc"));
 			Play.Press("UIL_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.Equal(700, Play.Me.gem);

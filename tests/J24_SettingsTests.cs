@@ -13,7 +13,8 @@ public class J24_SettingsTests
 			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_terms");
 			Assert.Equal("개인정보 보호정책", Play.Text("UIL_TermAgreePopup/AccessTerms_2/Label_AccessTerms_Subtitle"));
 			Play.Press("UIL_TermAgreePopup/Button_Close");
-			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "English");
+			// A language the texts have no column for reads them in English.
+			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "简体中文");
 			Assert.Equal("정말로 언어 설정을 변경할까요?", Play.Text("UIG_MessageBox/Label_Message"));
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
@@ -21,11 +22,12 @@ public class J24_SettingsTests
 			Play.Press("UIG_MessageBox/Button_OK");
 
 			Play.Restarted();
+			Assert.Equal("Shop", Play.Text("UIL_Lobby/BTN_Shop/Label"));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
 			Assert.Equal("Settings", Play.Text("UIL_SettingPopup/Label_SettingTitle"));
-			Assert.Equal("English", Play.Text("UIL_SettingPopup/Setting_Basic/ComboBox_Language/Label_Select"));
-			Assert.Equal("en", (string)Play.Me.settings["appLanguage"]);
+			Assert.Equal("简体中文", Play.Text("UIL_SettingPopup/Setting_Basic/ComboBox_Language/Label_Select"));
+			Assert.Equal("zh_CN", (string)Play.Me.settings["appLanguage"]);
 		}
 	}
 }

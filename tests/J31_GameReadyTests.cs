@@ -39,4 +39,20 @@ public class J31_GameReadyTests
 			Assert.Equal(0, Play.Me.gem);
 		}
 	}
+
+	// A carnivore league's normal classic game starts Normal 5 beside solo.
+	[Fact]
+	public void ACarnivoreLeaguesNormalGameStartsNormal5()
+	{
+		using (new Play("Survivor", a => { a.league = "FOX1"; a.carnivBattle = 10; }))
+		{
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_NomalMode") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_NomalMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Assert.Equal(LocalizationDB.StringFormat("{0} 시작", LocalizationDB.Dynamic("NormalMatchingMode/Normal5")), Play.Text("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01/Label"));
+			Assert.DoesNotContain("NormalMatchingMode", Play.Text("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01/Label"));
+		}
+	}
 }

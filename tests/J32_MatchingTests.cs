@@ -68,6 +68,11 @@ public class J32_MatchingTests
 			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			// The room starts only with six players in two teams of three.
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			Assert.Equal(LocalizationDB.Dynamic("SB_FM_020"), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.NotEqual("SB_FM_020", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
 			for (int i = 0; i < 5; i++)
 				Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
 			MatchState room = Play.Me.match;

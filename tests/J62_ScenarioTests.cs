@@ -41,8 +41,8 @@ public class J62_ScenarioTests
 			long gem = Play.Me.gem;
 			Play.Press("UIL_Lobby/Btn_GameReady");
 			Play.Press("UIL_GameReady/Tab/UIL_Tab_02");
-			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "Basic tutorial");
-			Assert.Contains("Finish the tutorial", Play.Text("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Mission_01"));
+			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "기본 튜토리얼");
+			Assert.Contains("튜토리얼 끝내기", Play.Text("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Mission_01"));
 			Assert.Contains("50" + LocalizationDB.Dynamic("보석"), Play.Text("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Mission_02"));
 
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
@@ -77,7 +77,7 @@ public class J62_ScenarioTests
 			Play.Press("UIL_GameReady/Tab/UIL_Tab_02");
 			Play.Until(() => Play.Shown("UIL_GameReady/Part_SinglePlay/Btn_Combat") != null);
 			Play.Press("UIL_GameReady/Part_SinglePlay/Btn_Combat");
-			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "Combat training");
+			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "전투 훈련");
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");

@@ -83,12 +83,12 @@ public static class LocalizationDB
         }
     }
 
-    /// <summary>키의 현재 언어 텍스트, 없으면 빈 문자열.</summary>
+    /// <summary>키의 현재 언어 텍스트 (그 언어의 열이 없으면 영어), 없으면 빈 문자열.</summary>
     public static string FindKey(string key)
     {
         StringValue row;
         string text;
-        if (key != null && _texts.TryGetValue(key, out row) && row.TryGetValue(language.FromAppLanguage(), out text))
+        if (key != null && _texts.TryGetValue(key, out row) && (row.TryGetValue(language.FromAppLanguage(), out text) || row.TryGetValue(SupportLanguage.English.FromAppLanguage(), out text)))
             return text;
         return string.Empty;
     }
@@ -99,9 +99,10 @@ public static class LocalizationDB
         return text.Length > 0 ? text : key;
     }
 
+    /// <summary>키의 텍스트, 없는 키는 빈 문자열 (있을 때만 덧붙이는 글).</summary>
     public static string IgnoreDynamic(string key)
     {
-        return Dynamic(key);
+        return FindKey(key);
     }
 
     public static string Label(string key)
