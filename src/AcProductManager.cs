@@ -13,7 +13,7 @@ public class AcProductManager : AcSingleton<AcProductManager>
     public delegate void UpdatePurchaseHistoriesHandler();
     public delegate void UpdateAllProductHandler();
 
-    private List<CharacterSkin> _cacheAllSkinList = new List<CharacterSkin>();
+    private List<CharacterSkin> _cacheAllSkinList;
     private List<Character> _ownCharacterList = new List<Character>();
     private List<NewProduct> _newProducts;
     private List<Product> _availableProducts = new List<Product>();

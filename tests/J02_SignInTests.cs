@@ -55,6 +55,7 @@ public class J02_SignInTests
 			Account google = Play.Server.SignUp((int)AuthProvider.GOOGLE, "google-player");
 			google.nickname = "Grace";
 			PlayerPrefs.SetString("UserNum", google.userNum.ToString());
+			PlayerPrefs.SetString("AuthProvider", "GOOGLE");
 		}, out int accounts);
 
 		Assert.Equal("the game shows a message: 계정 정보 요청 실패: 소셜 로그인에 실패했습니다.", shown);

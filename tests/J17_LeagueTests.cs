@@ -27,14 +27,14 @@ public class J17_LeagueTests
 	{
 		using (new Play("Survivor", a => a.leaguePoint = 60))
 		{
-			Other("Ace", "League_4", 80);
-			Other("Bee", "League_4", 50);
+			Other("Ace", "MOUSE1", 80);
+			Other("Bee", "MOUSE1", 50);
 			Other("Wolf", "FOX1", 1300);
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Ranking");
 			Play.Until(() => Names().Length > 0);
 			Assert.Equal(new[] { "Ace", "Survivor", "Bee" }, Names());
-			Assert.Equal("LeagueIcon_League_4", Play.Shown<UISprite>(Ranking + "LeagueButton/Icon").spriteName);
+			Assert.Equal("LeagueIcon_MOUSE1", Play.Shown<UISprite>(Ranking + "LeagueButton/Icon").spriteName);
 			Assert.Equal(LocalizationDB.Dynamic("초식 리그"), Play.Text(Ranking + "MyRanking/PointLabel"));
 
 			Play.Press(Ranking + "Tab_Top100");

@@ -28,7 +28,7 @@ public class J18_QuestTests
 			Assert.True(Play.Shown(done + "/Clear") != null);
 			Assert.Equal(100, Play.Me.gold);
 
-			// A weekly quest's reward counts toward the week's first award, which pays its gems.
+			// A weekly quest's reward (30 gems) counts toward the week's first award, which pays its 10 gems.
 			long gem = Play.Me.gem;
 			const string award = "UIL_Quest/Part_Weekly/Award/Award_1/";
 			Play.Press("UIL_Quest/Btn_TabWeekly");
@@ -38,7 +38,7 @@ public class J18_QuestTests
 			Assert.Equal("10", Play.Text(award + "Label"));
 			Play.Press(award + "Btn_Receive");
 			Play.Until(() => Play.Shown(award + "Sprite_Clear") != null);
-			Assert.Equal(gem + 10, Play.Me.gem);
+			Assert.Equal(gem + 30 + 10, Play.Me.gem);
 
 			Play.Press("UIL_Quest/Btn_TabGrowth");
 			Play.Until(() => Play.Shown("UIL_Quest/Part_Growth/Home") != null);

@@ -19,7 +19,7 @@ namespace GameServer
         public JObject broadcastRoom;
         public System.Collections.Generic.List<string> usedCoupons = new System.Collections.Generic.List<string>();
 
-        public string league = "League_4";
+        public string league = "MOUSE1";
         public int leaguePoint;
         public int carnivBattle;
 

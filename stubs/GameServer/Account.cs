@@ -55,6 +55,7 @@ namespace GameServer
                     JToken seated = character.DeepClone();
                     seated["userNickname"] = nickname;
                     seated["userNum"] = userNum;
+                    seated["league"] = league;
                     return seated;
                 }
             return null;

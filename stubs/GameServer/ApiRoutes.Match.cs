@@ -70,11 +70,11 @@ namespace GameServer
             return Ok(new JObject { ["isChatRestricted"] = false, ["ingameServerInfo"] = seat });
         }
 
-        // The herbivore leagues (the client's League_N up to ELEPHANT1) take their supply boxes free.
+        // The herbivore leagues (mouse, rabbit, horse, buffalo and elephant) take their supply boxes free.
         private static bool Herbivore(Account account)
         {
             string league = (string)account.User()["league"];
-            return league.StartsWith("League_") || league == "ELEPHANT1";
+            return new[] { "MOUSE", "RABBIT", "HORSE", "BUFFALO", "ELEPHANT" }.Any(league.StartsWith);
         }
 
         private JObject SeatInfo(SocketKind kind, Account account, string roomKey, JToken option)

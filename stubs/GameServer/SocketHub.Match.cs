@@ -327,7 +327,7 @@ namespace GameServer
             JToken row = _server.Api.CharacterRow(0, ai);
             var character = new JObject
             {
-                ["characterNum"] = 0, ["characterClass"] = row?["characterClass"], ["characterGrade"] = 1, ["characterStatus"] = "NORMAL", ["league"] = "League_4"
+                ["characterNum"] = 0, ["characterClass"] = row?["characterClass"], ["characterGrade"] = 1, ["characterStatus"] = "NORMAL", ["league"] = "MOUSE1"
             };
             MatchPlayer player = match.Seat(null, character, row, -ai, "AI_" + ai);
             player.FieldType = StartField(match);
@@ -533,7 +533,7 @@ namespace GameServer
                 ["mode"] = match.PlayMode, ["userNum"] = player.UserNum, ["userNick"] = player.Nickname, ["teamNumber"] = player.TeamNumber,
                 ["fieldCharacter"] = player.FieldCharacter(), ["fieldType"] = player.FieldType,
                 ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information())),
-                ["averageLeague"] = "League_4", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
+                ["averageLeague"] = "MOUSE1", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
             });
             TeamStart(match, player, info);
             return info;

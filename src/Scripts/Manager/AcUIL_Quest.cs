@@ -33,9 +33,10 @@ public class AcUIL_Quest : AcUIScene
         AcUIButton.EventClick(gameObject, "Btn_TabAglaia", () => ChangePart(AcE_UI_PART.L_Quest_Aglaia), AcE_SOUND_FX_TYPE.UI_BTN);
     }
 
+    // 화면을 열 때마다 서버의 퀘스트를 받아온다 (패스를 연 뒤라면 패스 퀘스트도).
     public override void _ChangeScene(AcE_UI_PART partType)
     {
-        RequestData(false);
+        RequestData(true);
     }
 
     // 보상을 받거나 퀘스트가 갱신되면 다시 채운다.

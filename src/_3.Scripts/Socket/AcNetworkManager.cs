@@ -15,14 +15,14 @@ public class AcNetworkManager : AcSingleton<AcNetworkManager>
 
     public List<MatchingUser> p_teamRoomUserList { get; set; }
 
-    // 로그인 전에 서버에 확인한, 이 기기에 저장된 계정의 신원 (AcUIS_Step_Login.CheckIfOldGuest)
-    public UserApi.UserIdentity p_savedUserIdentity { get; set; }
-
-    // 계정 정보를 불러오기 전에는 이 기기에 저장된 계정의 플랫폼으로 로그인한다.
+    // 로그인한 계정의 플랫폼은 이 기기에 남겨 두고, 계정 정보를 불러오기 전에는 남겨 둔 플랫폼으로 로그인한다.
     public AuthProvider GetAuthProvider()
     {
-        UserApi.UserIdentity identity = AcSingleton<AcPlayerInfo>.Instance.p_userIdentity ?? p_savedUserIdentity;
-        return identity == null ? AuthProvider.NONE : identity.authProvider;
+        UserApi.UserIdentity identity = AcSingleton<AcPlayerInfo>.Instance.p_userIdentity;
+        if (identity == null)
+            return AcSingleton<AcUserConfig>.Instance.GetAuthProvider();
+        AcSingleton<AcUserConfig>.Instance.SaveAuthProvider(identity.authProvider);
+        return identity.authProvider;
     }
 
     // 인게임 소켓 오브젝트: IngameClient가 먼저 붙어야 Ingame_Socket.Awake에서 찾는다.

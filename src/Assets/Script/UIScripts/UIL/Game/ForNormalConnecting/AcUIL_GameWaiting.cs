@@ -909,8 +909,7 @@ public class AcUIL_GameWaiting : AcUIScene
             string leagueName = userLeague.ToString().Remove(userLeague.ToString().Length - 1);
             AcE_SOUND_FX_TYPE fxType = AcE_SOUND_FX_TYPE.COMMAND_MOVE;
             
-            if (Enum.TryParse(string.Format("WAITROOM_READY_{0}", leagueName), out AcE_SOUND_FX_TYPE leagueFxType))
-                fxType = leagueFxType;
+            fxType = (AcE_SOUND_FX_TYPE)Enum.Parse(typeof(AcE_SOUND_FX_TYPE), string.Format("WAITROOM_READY_{0}", leagueName));
             PlaySound(fxType);
         }
     }

@@ -144,7 +144,6 @@ public class AcAglaiaPassManager : AcSingleton<AcAglaiaPassManager>
 
             this.p_activeAglaiaPass = res.aglaiaPassProgress;
             _aglaiaPassProgressDic[episode] = res.aglaiaPassProgress;
-            AcSingleton<AcLobbyQuestManager>.Instance.ResetQuestList();
             callback?.Invoke(res.aglaiaPassProgress, null);
         });
     }

@@ -25,6 +25,7 @@ public class AcUserConfig : AcSingleton<AcUserConfig>
 	private const string KEY_TUTORIAL = "Tutorial_";
 	private const string KEY_USER_NUM = "UserNum";
 	private const string KEY_ENCRYPTED_USER_NUM = "EncryptedUserNum";
+	private const string KEY_AUTH_PROVIDER = "AuthProvider";
 	private const string KEY_RESTORE_PAYMENTS = "RestorePayments";
 
 	// AcRestorePayments는 영수증을 private 필드에 담는다.
@@ -108,6 +109,14 @@ public class AcUserConfig : AcSingleton<AcUserConfig>
 	// 예전 게스트 계정 번호
 	public int GetUserNum() { return GetInt(KEY_USER_NUM); }
 	public void RemoveUserNum() { SetString(KEY_USER_NUM, string.Empty); }
+
+	// 마지막으로 로그인한 계정의 플랫폼
+	public AuthProvider GetAuthProvider()
+	{
+		AuthProvider provider;
+		return System.Enum.TryParse(GetString(KEY_AUTH_PROVIDER), out provider) ? provider : AuthProvider.NONE;
+	}
+	public void SaveAuthProvider(AuthProvider provider) { SetString(KEY_AUTH_PROVIDER, provider.ToString()); }
 
 	public string GetEncryptedUserNum() { return GetString(KEY_ENCRYPTED_USER_NUM); }
 	public void SaveEncryptedUserNum(string encryptedUserNum) { SetString(KEY_ENCRYPTED_USER_NUM, encryptedUserNum ?? string.Empty); }

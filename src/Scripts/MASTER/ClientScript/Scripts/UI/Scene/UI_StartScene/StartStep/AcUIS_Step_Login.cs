@@ -82,7 +82,6 @@ public class AcUIS_Step_Login : AcUIS_StepBase
                 }
                 else
                 {
-                    AcSingleton<AcNetworkManager>.Instance.p_savedUserIdentity = res.userIdentity;
                     if (res.userIdentity != null && res.userIdentity.authProvider == AuthProvider.NONE)
                         cb(true);
                     else
