@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J18_QuestTests
@@ -8,6 +9,9 @@ public class J18_QuestTests
 	{
 		using (new Play())
 		{
+			JToken week = Play.Me.quests.First(q => (int)q["questId"] == 201);
+			week["progress"] = 10;
+			week["cleared"] = true;
 			Play.Press("UIL_Lobby/BTN_Quest");
 			string login = "UIL_Quest/Part_Daily/ScrollView/Grid/UIL_Quest_Item(Clone)0";
 			Play.Until(() => Play.Shown(login) != null);
@@ -31,6 +35,18 @@ public class J18_QuestTests
 			Play.Press("UIL_Quest/Btn_AllClear");
 			Play.Until(() => Play.Shown("UIL_Quest/Part_Daily/ScrollView/Grid").GetComponentsInChildren<UILabel>().Any(x => x.name == "Label_Progress" && x.text == "3/3"));
 			Assert.Equal(400, Play.Me.gold);
+
+			// A weekly quest's reward (30 gems) counts toward the week's first award, which pays its 10 gems.
+			long gem = Play.Me.gem;
+			const string award = "UIL_Quest/Part_Weekly/Award/Award_1/";
+			Play.Press("UIL_Quest/Btn_TabWeekly");
+			Assert.Null(Play.Shown(award + "Btn_Receive"));
+			Play.Press("UIL_Quest/Part_Weekly/ScrollView/Grid/UIL_Quest_Item(Clone)0/Btn_Receive");
+			Play.Until(() => Play.Shown(award + "Btn_Receive") != null);
+			Assert.Equal("10", Play.Text(award + "Label"));
+			Play.Press(award + "Btn_Receive");
+			Play.Until(() => Play.Shown(award + "Sprite_Clear") != null);
+			Assert.Equal(gem + 30 + 10, Play.Me.gem);
 
 			Play.Press("UIL_Quest/Btn_TabGrowth");
 			Play.Until(() => Play.Shown("UIL_Quest/Part_Growth/Home") != null);

@@ -25,6 +25,8 @@ public class J21_TournamentTests
 			Assert.Null(Play.Shown(fox + "/Lock"));
 
 			Play.Press(fox);
+			Assert.Equal(LocalizationDB.Dynamic("TOURNAMENT_14"), Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
+			Assert.NotEqual("TOURNAMENT_14", Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
 			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
 			Play.Press("UIL_Tournament/Btn_StartMatching");
@@ -81,7 +83,10 @@ public class J21_TournamentTests
 			Play.Press("UIL_Tournament/Btn_Shop");
 			string goods = "UIL_TournamentShop/ScrollView/Grid/UIL_TournamentShop_Item(Clone)";
 			Play.Until(() => Play.Shown(goods + "1") != null);
+			// The shop holds only goods its items sell: the skins.
+			Assert.Equal(LocalizationDB.Dynamic("skinName_02002"), Play.Text(goods + "0/Label_GoodsName"));
 			Assert.Equal(LocalizationDB.Dynamic("skinName_01002"), Play.Text(goods + "1/Label_GoodsName"));
+			Assert.Null(Play.Shown(goods + "2"));
 			Play.Press(goods + "1");
 			Assert.Equal("200", Play.Text("UIL_Purchase_Popup/Button_Purchase/Price/Label"));
 			Play.Press("UIL_Purchase_Popup/Button_Purchase");
