@@ -51,7 +51,7 @@ public class J37_KeyboardTests
 
 			Play.Key(KeyCode.Space);
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
-			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found, 10 * Play.Second);
+			Play.Until(() => Play.Shown("Ingame_ItemPopup/Label_Title")?.GetComponent<UILabel>().text == found, 10 * Play.Second);
 			Assert.True(me.Meeting > 0);
 			Play.Wait(0.5f);
 			Assert.Equal(0f, cursor.alpha);
@@ -89,7 +89,7 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.JoystickButton0);
 			Assert.NotNull(Play.Shown("PanelCommandOverlay/OverlayBasicInnerUIPanel/SmartCommand"));
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
-			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found && cursor.alpha == 1f, 10 * Play.Second);
+			Play.Until(() => Play.Shown("Ingame_ItemPopup/Label_Title")?.GetComponent<UILabel>().text == found && cursor.alpha == 1f, 10 * Play.Second);
 			Assert.Equal(Play.Shown("Ingame_ItemPopup/ItemFrame_01/Info").transform.Find("Btn_Get").position, cursor.transform.position);
 		}
 	}

@@ -36,6 +36,10 @@ public class J39_ItemPopupTests
 			Play.Until(() => Slot(201) != null);
 			Assert.Equal(LocalizationDB.StringFormat("방어력 +{0}", 3), Play.Text(Slot(201) + "/Label_Point"));   // the hat's defence in the item table
 
+			// The match's first popup closes by a tap outside it, as every later one.
+			Play.Press(Slot(301));
+			Play.Press("MainCollider");
+			Assert.Null(Play.Shown("Ingame_ItemPopup"));
 			Play.Press(Slot(301));
 			Press(301, "Btn_01", "Use");
 			Assert.Equal(70, me.Health);

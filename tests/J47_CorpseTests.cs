@@ -51,12 +51,7 @@ public class J47_CorpseTests
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => me.Stance == 2);
-			for (int i = 0; i < 4 && Ingame.inst.game.gameStatus != GameContext.IngameStatus.Battle; i++)
-			{
-				Play.Press("Ingame_ItemPopup/Btn_Close");
-				Play.Press("Basic/SearchCollider");
-				Play.Wait(3);
-			}
+			Play.SearchUntilMet();
 			MatchMonster monster = match.Monsters.Single(x => x.FieldType == me.FieldType);
 			MatchItem drop = monster.Items.Single();
 			monster.Health = 1;
