@@ -58,6 +58,7 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_ItemPopup"));
+			Assert.Null(Play.Shown("PopUp"));   // Escape closed the popup without asking to give up the game
 
 			Play.Press("Basic/Inventory/InvenScroll/Inven_01");
 			Play.Key(KeyCode.Alpha2);
@@ -66,6 +67,7 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_MakeItem"));
+			Assert.Null(Play.Shown("PopUp"));
 
 			Play.Key(KeyCode.Z);
 			Play.Wait(1);
