@@ -85,19 +85,25 @@ namespace Host
 				path + ".onClick=#OnClickPlace(" + path + ")" };
 		}
 
-		// The navigator's item dictionary: the slots of a page (and of a preset group), the pages, the item types and the
-		// weapon types' toggles, the dictionary and preset tabs.
+		// The navigator's item dictionary: the slots of a page (and of a preset group), the pages, the item types' buttons
+		// and each type's toggles (weapon types, armour slots, foods, others), the dictionary and preset tabs.
 		static IEnumerable<string> TargetList(string path)
 		{
 			string[] slots = Enumerable.Range(1, 8).SelectMany(i => new[] { string.Format("Dictionary/items/list/grid/SearchItem_{0:00}", i), string.Format("Preset/list/grid/SearchItem_{0:00}", i) })
 				.Select(x => path + "/" + x).ToArray();
-			string types = path + "/Dictionary/items/check_itemSubType/";
+			string types = path + "/Dictionary/items/check_itemSubType/", buttons = path + "/Dictionary/items/btns_itemType/btnItemType_0";
+			string[] checks = { "weapon/Check_Weapon_1", "weapon/Check_Weapon_6", "weapon/Check_Weapon_4", "weapon/Check_Weapon_8", "weapon/Check_Weapon_5", "weapon/Check_Weapon_2",
+				"weapon/Check_Weapon_7", "weapon/Check_Weapon_12", "armor/Check_Armor_2", "armor/Check_Armor_3", "armor/Check_Armor_1", "armor/Check_Armor_4", "armor/Check_Armor_5",
+				"food/Check_Food_6", "food/Check_Food_7", "miscellany/Check_Miscellany_9", "miscellany/Check_Miscellany_14", "miscellany/Check_Miscellany_13" };
 			return slots.SelectMany(x => new[] { x + ":UIWidget,ButtonProperty,ArchTweenButton,BoxCollider2D", x + "/Tx_Icon:UITexture", x + "/Label_Name " + x + "/Label_Point:UILabel",
 				x + "/selected " + x + "/nonMakeable " + x + "/randomDrop " + x + "/unableToUse", x + ".optionNumber=" + (int.Parse(x.Substring(x.Length - 2)) - 1),
 				x + ".onClick=" + path + "#" + (x.Contains("Preset") ? "OnClickPresetItem(" : "OnClickSearchItem(") + x + ")" })
 				.Concat(new[] { path + "/Dictionary/items/list/pages:UIGrid", Rows(path + "/Dictionary/items/list/pages/Circle_{0:00}", 1, 9) + ":UISprite",
-					string.Join(" ", new[] { 1, 6, 4, 8, 5, 2, 7, 12 }.Select(i => types + "check_weapon/Check_Weapon_" + i + "/Collider")) + ":UIToggle",
-					types + "check_armor " + types + "check_food " + types + "check_miscellany", path + "/PageLeft " + path + "/PageRight " + path + "/UnableToUse",
+					string.Join(" ", checks.Select(c => types + "check_" + c + "/Collider")) + ":UIToggle", path + "/PageLeft " + path + "/PageRight " + path + "/UnableToUse",
+					Rows(buttons + "{0}", 1, 4) + ":UISprite,ButtonProperty,ArchTweenButton,BoxCollider2D" })
+				.Concat(checks.Select(c => types + "check_" + c + "/Collider.onChange=" + path + "#OnClickItemSubType(" + types + "check_" + c + "," + types + "check_" + c + "/Collider.value)"))
+				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { buttons + i + ".optionNumber=" + i, buttons + i + ".onClick=" + path + "#OnClickItemType(" + buttons + i + ")" }))
+				.Concat(new[] {
 					path + "/Btn_Dictionary " + path + "/Btn_Preset " + path + "/Btn_Dictionary/Sprite " + path + "/Btn_Preset/Sprite:UISprite", path + "/Preset/Empty:UILabel",
 					path + "/Btn_Dictionary " + path + "/Btn_Preset:ButtonProperty,ArchTweenButton,BoxCollider2D", path + "/Btn_Dictionary.optionText=dictionary", path + "/Btn_Preset.optionText=preset",
 					path + "/Btn_Dictionary.onClick=" + path + "#OnClickTypeButton(" + path + "/Btn_Dictionary)", path + "/Btn_Preset.onClick=" + path + "#OnClickTypeButton(" + path + "/Btn_Preset)",
@@ -109,7 +115,10 @@ namespace Host
 					path + ".groupTabs=" + Rows(path + "/Preset/Tabs/Tab_{0}", 0, 2), path + ".groupNames=" + Rows(path + "/Preset/Tabs/Tab_{0}/Label", 0, 2) });
 		}
 
-		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15 };
+		static readonly int[] MapFields = { 1, 14, 26, 24, 18, 17, 15, 23 };
+
+		// The minimap draws the whole island: its areas 1 to 22, each at its cell (a row A-F, a column 1-8).
+		static readonly string[] Island = { "A1", "A3", "A4", "B2", "B3", "B5", "B6", "B8", "C1", "C2", "C4", "C6", "C7", "D1", "D3", "D5", "E2", "E3", "E5", "E7", "F4", "F8" };
 
 		static readonly Dictionary<string, string[]> BattlePrefabs = new Dictionary<string, string[]>
 		{
@@ -241,10 +250,11 @@ namespace Host
 				"ListPanel/List/Entries.prefabNaviMateiral=Prefabs/Entry", "ListPanel/List/Entries.background=ListPanel/List/Entries/Background", "ListPanel/List/Entries.startingPosition=ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries.scrollView=ListPanel/List/Entries/Scroll", "ListPanel/List/Entries.scrollbar=ListPanel/List/Entries/ScrollBar", "ListPanel/List/Entries.scrollPanel=ListPanel/List/Entries/Scroll",
 				"ListPanel.materialList=ListPanel/List/Entries", "ListPanel.listObject=ListPanel/List", "ListPanel.arrow=ListPanel/Arrow",
-				"TargetList!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=TargetList", ".listPanel=ListPanel",
-				"target/btn_select:ArchTweenButton,BoxCollider2D", "target/btn_select.onClick=#OnOpenMaterialList" }.Concat(TargetList("TargetList")).ToArray() },
+				"select!:NavigatorTargetList", ".targetDesc=TargetDesc", ".targetSelectList=select", ".listPanel=ListPanel",
+				"target/btn_select:ArchTweenButton,BoxCollider2D", "target/btn_select.onClick=#OnOpenMaterialList" }.Concat(TargetList("select")).ToArray() },
 			{ "MiniMapDesc", new[] { ":MiniMapDesc", "Label_Restriction Label_Reopen:UILabel" } },
-			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.Where(f => f != 24).SelectMany(f => MapField("Map/" + f))).ToArray() },
+			{ "Ingame_MiniMap", new[] { ":Ingame_MiniMap,UIPanel", "Map" }.Concat(MapFields.Union(Enumerable.Range(1, Island.Length)).SelectMany(f => MapField("Map/" + f)))
+				.Concat(Island.Select((cell, i) => "Map/" + (i + 1) + ".localPosition=" + (cell[1] - '0') * 100 + "," + ('A' - cell[0]) * 100 + ",0")).ToArray() },
 			{ "MoveMapEffect", new[] { ":MoveMapEffect,UIPanel", "SpriteLeft SpriteRight SpriteMain:UISprite", "SpriteFade:UISprite,TweenAlpha", "BlankCollider" } },
 			{ "BackGroundMap", new[] { ":BackGroundMapEffect,Animator", "Background:UITexture" } },
 			{ "SearchManager", new[] { ":SearchManager", "TouchCollider PreventiveCollider", ".touchCollider=TouchCollider", ".preventiveCollider=PreventiveCollider" } },

@@ -24,35 +24,38 @@ public class J41_NavigatorTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			// A hammer in hand: the next answer (a stance change) brings it to the client.
-			me.Equipment[MatchState.WEAPON] = match.NewItem(102, 1);
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => Ingame.inst.player.GetEquipedWeaponType() == BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT);
 
 			Play.Press(Navi + "target/btn_select");
 			Assert.Equal(LocalizationDB.Dynamic("도감에서 목표를 선택해주세요."), Play.Text(Navi + "TargetDesc/Label"));
-			// The dictionary opens on the hand's weapon type: the hammer, and what it makes.
-			const string Slot = Navi + "TargetList/Dictionary/items/list/grid/SearchItem_02";
+			// The dictionary opens on the hand's weapon type (a blade); the armour button shows the armour's types and the
+			// weapon button the weapons' again, whose blunt toggle lists the hammer and what it makes.
+			const string Slot = Navi + "select/Dictionary/items/list/grid/SearchItem_02", Types = Navi + "select/Dictionary/items/";
+			Assert.DoesNotContain(Name(103), Play.Text(Slot + "/Label_Name"));
+			Play.Press(Types + "btns_itemType/btnItemType_02");
+			Assert.Null(Play.Shown(Types + "check_itemSubType/check_weapon"));
+			Assert.NotNull(Play.Shown(Types + "check_itemSubType/check_armor"));
+			Play.Press(Types + "btns_itemType/btnItemType_01");
+			Play.Press(Types + "check_itemSubType/check_weapon/Check_Weapon_5/Collider");
 			Assert.Contains(Name(103), Play.Text(Slot + "/Label_Name"));
 			Play.Press(Slot);
 
 			Assert.Equal(LocalizationDB.Dynamic("목표") + " : " + Name(103), Play.Text(Navi + "TargetDesc/Label"));
 			Assert.NotNull(Play.Shown(Slot + "/selected"));
-			string areas = string.Join(", ", new[] { 1, 26 }.Select(f => GameDB.fieldType.Find(f).Name));
-			Assert.Equal(new[] { Name(102), Name(401) + " : " + areas }, Materials());
-			Play.Press(Navi + "TargetList/Btn_Close");
-			Assert.Null(Play.Shown(Navi + "TargetList"));
+			string areas = string.Join(", ", new[] { 1, 26 }.Select(f => GameDB.fieldType.Find(f).Name)), hammer = Name(102) + " : " + GameDB.fieldType.Find(26).Name;
+			Assert.Equal(new[] { hammer, Name(401) + " : " + areas }, Materials());
+			Play.Press(Navi + "select/Btn_Close");
+			Assert.Null(Play.Shown(Navi + "select"));
 			Play.Press(Navi + "ListPanel/Arrow");
 			Assert.Null(Play.Shown(Navi + "ListPanel/List"));
 			Play.Press(Navi + "target/btn_select");
-			Assert.Null(Play.Shown(Navi + "TargetList"));
-			Assert.Equal(new[] { Name(102), Name(401) + " : " + areas }, Materials());
+			Assert.Null(Play.Shown(Navi + "select"));
+			Assert.Equal(new[] { hammer, Name(401) + " : " + areas }, Materials());
 
 			// Nails picked up: the list marks them had.
 			me.Inventory.Add(match.NewItem(401, 1));
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => Materials().Contains(Name(401)));
-			Assert.Equal(new[] { Name(102), Name(401) }, Materials());
+			Assert.Equal(new[] { hammer, Name(401) }, Materials());
 		}
 	}
 }

@@ -34,9 +34,19 @@ public class J42_MiniMapTests
 			Assert.Equal("Ingame_Map_Icon_Me", Play.Shown<UISprite>(Map + "1/Position").spriteName);
 			Assert.Equal("2", Play.Text("MiniMapDesc/Label_Restriction"));
 			Assert.NotNull(Play.Shown(Map + "18/Spr_Ban"));
+			Assert.NotNull(Play.Shown(Map + "23/Spr_Ban"));
+			Assert.NotNull(Play.Shown(Map + "24"));
 			Assert.Null(Play.Shown(Map + "18/Spr_Warning"));
 			Assert.NotNull(Play.Shown(Map + "1/Spr_Warning"));
 			Assert.Null(Play.Shown(Map + "14/Spr_Warning"));
+
+			// The arrow keys move the map's cursor from the player's area to the next one that way.
+			UnityEngine.Transform cursor = Play.Shown("Ingame_Cursor/CursorSprite").transform;
+			Play.Wait(0.1f);
+			Play.Key(UnityEngine.KeyCode.RightArrow);
+			Assert.Equal(Play.Shown(Map + "2").transform.position, cursor.position);
+			Play.Key(UnityEngine.KeyCode.DownArrow);
+			Assert.Equal(Play.Shown(Map + "5").transform.position, cursor.position);
 
 			// A closed area does not take the player; an open one does, with the move's effect.
 			Play.Press(Map + "18");

@@ -4,7 +4,7 @@ using Xunit;
 
 public class J50_HackingTests
 {
-	static int Lab { get { return (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "Laboratory")["code"]; } }
+	static int Lab { get { return (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "E2")["code"]; } }
 
 	// The server puts an item in the player's bag; the stance's answer brings the bag to the screen as the server holds it.
 	static void Given(MatchState match, MatchPlayer me, int item)

@@ -103,10 +103,10 @@ namespace GameServer
             }
         }
 
-        // The laboratory, by its game data row.
+        // The laboratory, by its game data row (its cell on the island's map, E2).
         private int Lab()
         {
-            return (int?)_server.Api.GameTable("fieldType").FirstOrDefault(x => (string)x["MapCode"] == "Laboratory")?["code"] ?? 0;
+            return (int?)_server.Api.GameTable("fieldType").FirstOrDefault(x => (string)x["MapCode"] == "E2")?["code"] ?? 0;
         }
 
         private bool AtTerminal(SocketSession session)
