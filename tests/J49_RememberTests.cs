@@ -29,6 +29,8 @@ public class J49_RememberTests
 			Play.Press("Ingame_RememberBox/Remember_Box_Grid/Box_01/BG");
 			Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
 			Assert.Equal(name, Play.Text("Ingame_ItemPopup/ItemFrameBasic/Label_Name"));
+			Assert.Equal("획득", Play.Text("Ingame_ItemPopup/ItemFrameBasic/Btn_01/Label"));
+			Assert.Equal("두고 가기", Play.Text("Ingame_ItemPopup/ItemFrameBasic/Btn_03/Label"));
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Until(() => me.Inventory.Contains(left));
 			Assert.Empty(me.Remembered);
