@@ -79,9 +79,10 @@ public class J37_KeyboardTests
 	}
 
 	// With the keyboard the found items' popup leaves the cursor hidden (as above); once the player searches with the
-	// pad's A, the overlay shows the pad's commands and the cursor stands on the first found item's take button.
+	// pad's A, the overlay shows the pad's commands, and the pad's stick pushed right puts the cursor on the first found
+	// item's take button.
 	[Fact]
-	public void ThePadPutsTheCursorOnTheFirstFoundItem()
+	public void ThePadsStickPutsTheCursorOnTheFirstFoundItem()
 	{
 		using (new Play())
 		{
@@ -91,7 +92,13 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.JoystickButton0);
 			Assert.NotNull(Play.Shown("PanelCommandOverlay/OverlayBasicInnerUIPanel/SmartCommand"));
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
-			Play.Until(() => Play.Shown("Ingame_ItemPopup/Label_Title")?.GetComponent<UILabel>().text == found && cursor.alpha == 1f, 10 * Play.Second);
+			Play.Until(() => Play.Shown("Ingame_ItemPopup/Label_Title")?.GetComponent<UILabel>().text == found, 10 * Play.Second);
+			Play.Wait(0.5f);
+			Assert.Equal(0f, cursor.alpha);
+			Host.Keyboard.Tilt("Horizontal", 1f);
+			Play.Wait(0.1f);
+			Host.Keyboard.Tilt("Horizontal", 0f);
+			Assert.Equal(1f, cursor.alpha);
 			Assert.Equal(Play.Shown("Ingame_ItemPopup/ItemFrame_01/Info").transform.Find("Btn_Get").position, cursor.transform.position);
 		}
 	}

@@ -131,6 +131,6 @@ public abstract class BaseKeyController : IKeyController
 
     public bool IsPlayerUsingPad()
     {
-        return CommandOverlay.Instance.IsUsingPad();
+        return false;
     }
 }
