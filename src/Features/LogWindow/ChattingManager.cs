@@ -35,10 +35,7 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
 
     protected override void _Awake()
     {
-        // A closable window that blocks the back event: were it static (opened with the HUD at the start), the main
-        // collider could close no panel and the key state would stay CHAT. It keeps the logs from the start, closed
-        // until the HUD's chat button opens it.
-        SetOption(Options.ALL & ~Options.KEEP_MINIMIZE & ~Options.Static);
+        SetOption(Options.ALL & ~Options.KEEP_MINIMIZE);
 
         chatPrefab = AcSingleton<AcResourceManager>.Instance.LoadPrefab("ChatLog");
         scrollView = transform.Find("Panel_Chat").GetComponent<UIScrollView>();
@@ -65,8 +62,6 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
 
         Ingame.inst.eventManager.OnActionLog += MakeChatLog;
         Ingame.inst.eventManager.OnSendNotiMsg += ReceiveNoticeMessage;
-
-        gameObject.SetActive(false);
     }
 
     protected override void OnInit()
