@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BlackSurvival.Model;
 using UnityEngine;
 
@@ -91,11 +92,27 @@ public class AcUIL_MatchingUI : MonoBehaviour
         CancelMatch();
     }
 
+    /// <summary>
+    /// 대기를 그만둔다: 팀 대기방의 유저 목록을 비워(AcUIManager.CheckChangeScene) 대기방에서 나갈 수 있게 하고,
+    /// 매칭에서 나가면 로비를 대기 전처럼 되돌린다.
+    /// </summary>
     public void CancelMatch()
     {
         SetWaiting(false);
         Close();
+        AcSingleton<AcNetworkManager>.Instance.p_teamRoomUserList = new List<MatchingUser>();
         if (MatchingSocket.inst != null)
-            MatchingSocket.inst.ExitMatching(null);
+            MatchingSocket.inst.ExitMatching(ShowLobby);
+        else
+            ShowLobby();
+    }
+
+    private void ShowLobby()
+    {
+        AcUIManager uiManager = AcSingleton<AcUIManager>.Instance;
+        if (uiManager.p_curUIScene == AcE_UI_SCENE.L_Lobby)
+            uiManager.p_lobbyUI.UpdateData();
+        else if (uiManager.p_curUIScene == AcE_UI_SCENE.L_GameReady && uiManager.p_curUIPart == AcE_UI_PART.L_GameReady_TeamRoom)
+            uiManager.ChangeScene(AcE_UI_SCENE.L_Lobby);
     }
 }

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -7,23 +9,48 @@ public class J31_GameReadyTests
 {
 	const string Setting = "UIL_GameReady/UIL_GameReadySetting/MatchingSetting/";
 
+	// A player who holds two gold boosters, a potential of every mode and one of the team modes.
+	static void Holding(Account account)
+	{
+		account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "BOOSTER", ["subType"] = "GOLD", ["amount"] = 2 });
+		foreach (int potential in new[] { 6002, 6301 })
+			account.potentialSkills.Add(new JObject { ["skillId"] = potential, ["expireDtm"] = DateTime.Now.AddDays(1) });
+	}
+
 	[Fact]
 	public void NormalModeOffersTheBoostersAndSupplyBoxesTheGameSellsAndGoesIntoTheMatchWithThePickedBoxes()
 	{
-		using (new Play())
+		using (new Play("Survivor", Holding))
 		{
+			// The queue, cancelled, gives the lobby back as it was.
+			Play.ClassicGame();
+			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+			Play.Until(() => Play.Shown("UIL_Lobby/Btn_GameWaiting") != null && MatchingSocket.inst != null);
+			Play.Press("UIL_Lobby/Btn_GameWaiting");
+			Play.Until(() => Play.Shown("UIL_Lobby/Btn_GameReady") != null && MatchingSocket.inst == null);
+			Assert.Null(Play.Shown("UIL_Lobby/Btn_GameWaiting"));
+
 			Play.ClassicGame();
 			Assert.Equal(LocalizationDB.Dynamic("LOBBY_START_STATUS_02"), Play.Text("UIL_GameReady/UIL_GameReadySetting/Title/Label_Title"));
+			// The potentials offered outside the team modes: not the team's.
+			Play.Press(Setting + "Potential");
+			Assert.Equal(new[] { GameDB.skill.Find(6002).GetIconSprite() }, Play.Shown("UIL_GameReadySetting_Potential_Popup/ScrollView/Grid")
+				.GetComponentsInChildren<UISprite>().Where(x => x.name == "Sprite_Icon").Select(x => x.spriteName));
+			Play.Press("UIL_GameReadySetting_Potential_Popup/Button_Close");
+
 			AcUIL_GameReady_Booster_Item[] boosters = Play.Shown(Setting + "Booster/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
 			AcUIL_GameReady_Booster_Item[] boxes = Play.Shown(Setting + "SupplyBox/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
 			Assert.Equal(new[] { "30", "30", "30" }, boosters.Select(b => b.transform.Find("Label_Price").GetComponent<UILabel>().text));
 			Assert.Equal(4, boxes.Length);
 
-			// No gem for a booster: the game says so and leaves it unpicked.
+			// A held booster is picked without gem; no gem for another: the game says so and leaves it unpicked.
+			Assert.Equal("2", Play.Text(Setting + "Booster/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)0/Label_Count"));
 			Play.Press(Setting + "Booster/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)0");
+			Assert.Equal("1", Play.Text(Setting + "Booster/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)0/Label_Count"));
+			Play.Press(Setting + "Booster/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)1");
 			Assert.Equal(LocalizationDB.Dynamic("보석부족"), Play.Text("UIG_MessageBox/Label_Message"));
 			Play.Press("UIG_MessageBox/Button_Cancel");
-			Assert.False(boosters[0].IsSelected());
+			Assert.False(boosters[1].IsSelected());
 			// A herbivore league takes every supply box free.
 			Play.Press(Setting + "SupplyBox/ScrollView/Grid/UIL_GameReady_Booster_Item(Clone)0");
 			Assert.True(boxes.All(b => b.IsSelected()));
@@ -35,7 +62,8 @@ public class J31_GameReadyTests
 			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
 			MatchPlayer me = Play.Me.match.Player(Play.Me.userNum);
 			Assert.Equal(new[] { "OFFENSIVE_BOX", "DEFENSIVE_BOX", "ICE_BOX" }, me.SupplyBoxes);
-			Assert.Empty(me.Boosters);
+			Assert.Equal(new[] { "GOLD" }, me.Boosters);
+			Assert.Equal(1, (int)Play.Me.InvenGoods("BOOSTER", "GOLD")["amount"]);
 			Assert.Equal(0, Play.Me.gem);
 		}
 	}

@@ -11,6 +11,21 @@ public class J32_MatchingTests
 		return Play.Shown("UIL_GameWaiting/Part_Normal/Grid_User").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
 	}
 
+	// The player says a line in the waiting room's chat; it shows there.
+	static void Say(string line)
+	{
+		Play.Press("UIL_GameWaiting/UIL_Chat/Button_Chat");
+		Play.Type("UIL_GameWaiting/UIL_Chat/Label_Input", line);
+		Play.Shown<UIInput>("UIL_GameWaiting/UIL_Chat/Label_Input").Submit();
+		Play.Until(() => Said("Survivor : " + line) > 0);
+	}
+
+	// How many times the waiting room's chat shows the line.
+	static int Said(string line)
+	{
+		return Play.Shown("UIL_GameWaiting/UIL_Chat/ChatLog/ScrollView/Grid").GetComponentsInChildren<UILabel>().Count(l => l.text == line);
+	}
+
 	[Fact]
 	public void PrivateRoomInvitesAFriendAndAnAiBansTheAiAndItsHostStartsTheCountdownIntoTheBattle()
 	{
@@ -48,13 +63,11 @@ public class J32_MatchingTests
 			Assert.Single(room.Players);
 			Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
 			Play.Until(() => Users() == 2);
-			Play.Press("UIL_GameWaiting/UIL_Chat/Button_Chat");
-			Play.Type("UIL_GameWaiting/UIL_Chat/Label_Input", "ready?");
-			Play.Shown<UIInput>("UIL_GameWaiting/UIL_Chat/Label_Input").Submit();
-			Play.Until(() => Play.Shown("UIL_GameWaiting/UIL_Chat/ChatLog/ScrollView/Grid").GetComponentsInChildren<UILabel>().Any(l => l.text == "Survivor : ready?"));
+			Say("ready?");
 
 			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Label_WaitRoomState")?.GetComponent<UILabel>().text == LocalizationDB.StringFormat("게임이 시작됩니다... {0}", 3));
+			Assert.Equal(1, Said("Survivor : ready?"));
 			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 10 * Play.Second);
 			Play.Until(() => room.Playing, 20 * Play.Second);
 		}
@@ -68,10 +81,11 @@ public class J32_MatchingTests
 			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			Say("teams?");
 			for (int i = 0; i < 5; i++)
 				Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
 			MatchState room = Play.Me.match;
-			Play.Until(() => room.Players.Count == 6);
+			Play.Until(() => room.Players.Count == 6 && AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_joinedUserCharacters.Count == 6);   // the room has seen them all
 			Assert.Equal(1, room.Player(Play.Me.userNum).TeamNumber);
 
 			Play.Press("UIL_GameWaiting/Part_Team/Button_TeamSwap");
@@ -79,6 +93,7 @@ public class J32_MatchingTests
 			Play.Press("UIL_GameWaiting/Part_Team/Grid_BlueTeam/UIL_GameWaiting_Item", "AI_1", "Team/Btn_ChangeTeam");
 			Play.Press("UIL_GameWaiting/Part_Team/Button_TeamSwapComplete");
 			Play.Until(() => room.Player(Play.Me.userNum).TeamNumber == 2);
+			Assert.Equal(1, Said("Survivor : teams?"));
 			Assert.Equal(1, room.Players.Single(x => x.Nickname == "AI_1").TeamNumber);
 			Assert.Equal(new[] { "AI_1", "AI_2", "AI_4" }, Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>()
 				.Select(x => x.p_character.userNickname).OrderBy(x => x));

@@ -15,6 +15,22 @@ public class J33_TeamChatTests
 		using (new Play())
 		using (var fox = new OtherPlayer("Fox"))
 		{
+			// A code nobody holds: the server finds no room and the game says so.
+			Play.TeamGame("Btn_TogetherMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIG_MessageBox_Input/Input") != null);
+			Play.Type("UIG_MessageBox_Input/Input", "777");
+			Play.Press("UIG_MessageBox_Input/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("방을 찾을 수 없습니다."));
+			Play.Press("UIG_MessageBox/Button_OK");
+			// A room made and left: the lobby is back, and a room is made again.
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Btn_Close") != null);
+			Play.Press("UIL_GameReady/Part_TeamRoom/Btn_Close");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIL_Lobby/Btn_GameReady") != null);
 			Play.TeamRoom();
 
 			fox.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);

@@ -199,12 +199,14 @@ namespace GameServer
             return new JArray(characters.Select(x => Skin(DefaultSkin((int)x["characterClass"]))));
         }
 
-        // The account's potentials as the game reads them (remain time in milliseconds).
-        private static JArray PotentialSkills(Account account)
+        // The account's potentials as the game reads them (remain time in milliseconds), each with the mode it is for: the
+        // client's GameModeType, MODE_BATTLE (1) for a team mode's potential, else MODE_NORMAL (0).
+        private JArray PotentialSkills(Account account)
         {
             return new JArray(account.potentialSkills.Where(x => (DateTime)x["expireDtm"] > DateTime.Now).Select(x => new JObject
             {
-                ["si"] = x["skillId"], ["rt"] = (long)((DateTime)x["expireDtm"] - DateTime.Now).TotalMilliseconds, ["fi"] = false, ["bmd"] = 0
+                ["si"] = x["skillId"], ["rt"] = (long)((DateTime)x["expireDtm"] - DateTime.Now).TotalMilliseconds, ["fi"] = false,
+                ["bmd"] = Table("potentialSkill").Any(y => (int)y["characterSpecialty"] == (int)x["skillId"] && (string)y["playMode"] == "TEAM") ? 1 : 0
             }));
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the BlackSurvival game server's HTTP API: the way into a match and out again. The servers to ping,
-// the seats on the matching and battle sockets (with the boosters and supply boxes bought for the match), the running
-// match a player comes back to, and the result of a finished match with its rewards and record.
+// the seats on the matching and battle sockets (with the boosters and supply boxes bought or held for the match), the
+// running match a player comes back to, and the result of a finished match with its rewards, rank points, league and record.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,6 +65,16 @@ namespace GameServer
                 return Error(ErrorCodes.RACK_OF_GEM, "not enough GEM");
             account.gem -= price;
             account.battleGoods = products.Select(x => x["goods"]).ToList();
+            // A booster or supply box the player holds goes into the match out of its inventory, one each.
+            foreach (JToken sent in option?["supplyBoxes"] ?? new JArray())
+            {
+                JToken held = account.inven.FirstOrDefault(x => ((string)x["goodsType"] == "BOOSTER" || (string)x["goodsType"] == "SUPPLY_BOX")
+                    && (string)x["subType"] == (string)sent["subType"] && (int)x["amount"] > 0);
+                if (held == null)
+                    continue;
+                held["amount"] = (int)held["amount"] - 1;
+                account.battleGoods.Add(new JObject { ["goodsType"] = held["goodsType"], ["subType"] = held["subType"], ["amount"] = 1 });
+            }
             account.battlePerks = option?["perks"]?.Values<int>().ToList() ?? new List<int>();
             JObject seat = SeatInfo(kind, account, roomKey, option);
             return Ok(new JObject { ["isChatRestricted"] = false, ["ingameServerInfo"] = seat });

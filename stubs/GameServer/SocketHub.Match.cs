@@ -20,7 +20,7 @@ namespace GameServer
         public const int ROOM_SIZE = 10;
 
         // The client's MatchingError numbers the answers use.
-        private const int CANNOT_FIND_ROOM = 3, NO_MORE_JOIN_ROOM = 4, CANNOT_JOIN_BAN_USER = 5;
+        private const int CANNOT_FIND_ROOM = 1, NO_MORE_JOIN_ROOM = 8, CANNOT_JOIN_BAN_USER = 3;
         // The client's DeadReasonResult.Type of a player who gave up.
         public const int GIVE_UP = 8;
 
@@ -178,9 +178,11 @@ namespace GameServer
             });
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
                 : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
+            // A line goes to the others in the room; in a team room that waits for its match it comes back to its sender
+            // too, whose team waiting room does not write its own line.
             OnBattle("chat", (s, p) =>
             {
-                foreach (SocketSession member in Room(s.Match).Where(x => x != s))
+                foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing))
                     member.Notify("userChat", new JObject { ["userNick"] = s.Account?.nickname, ["message"] = p["message"], ["chatType"] = p["chatType"], ["chatSubType"] = p["chatSubType"] }).Wait();
                 return Reply(new JObject());
             });
@@ -235,6 +237,8 @@ namespace GameServer
         {
             session.Account = _server.Api.Find((long?)param["matchingParam"]?["userNum"] ?? 0);
             string roomKey = (string)param["roomKey"];
+            if (roomKey != null && TeamRoom(roomKey).Count == 0)
+                return Refuse(CANNOT_FIND_ROOM, "no such room");
             if (roomKey != null && Banned(roomKey).Contains(session.Account?.nickname))
                 return Refuse(CANNOT_JOIN_BAN_USER, "banned from the room");
             if (roomKey != null && TeamRoom(roomKey).Count >= TEAM_SIZE)
