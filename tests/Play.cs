@@ -161,15 +161,16 @@ public sealed class Play : IDisposable
 	{
 		Press("UIL_Lobby/Btn_GameReady");
 		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-		Until(() => Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+		Until(() => (Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") ?? Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01")) != null);
 	}
 
-	// From the lobby, Game Ready's normal mode queues for a match; the queue fills with AI players and the battle
-	// scene comes up; the intro ends and the match runs.
-	public static MatchState IntoMatch()
+	// From the lobby, Game Ready's classic game queues for a match (normal; a carnivore league's player, rank: its start
+	// is Grid_Btn_Normal/Btn_Main_01); the queue fills with AI players and the battle scene comes up; the intro ends and the
+	// match runs.
+	public static MatchState IntoMatch(string start = "Grid_Btn_Limited/Btn_Main_01")
 	{
 		ClassicGame();
-		Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+		Press("UIL_GameReady/" + start);
 		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Second);
 		MatchState match = Me.match;
 		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 20 * Second);

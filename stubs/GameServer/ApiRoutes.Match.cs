@@ -96,8 +96,8 @@ namespace GameServer
             return new JObject { ["address"] = _server.SocketUrl(kind), ["battleSeatKey"] = seat, ["roomKey"] = roomKey };
         }
 
-        // The result of the account's finished match, once: its place, kills and rewards (gold, character exp, the
-        // boosters' share), kept on the account with the match's record.
+        // The result of the account's finished match, once: its place, kills and rewards (gold, bear points, character exp,
+        // the boosters' share) and its rank points with the league they reach, kept on the account with the match's record.
         private JObject BattleResult(Account account)
         {
             MatchState match = account.match;
@@ -117,6 +117,11 @@ namespace GameServer
             int beforeExp = (int?)character?["enhanceExp"] ?? 0;
             int grade = (int?)character?["characterGrade"] ?? 1;
             account.gold += gold + boostGold;
+            account.AddAsset("BEARPOINT", bearpoint + boostBear);
+            JToken beforeLeague = account.league;
+            if (match.PlayMode == MatchState.RANK && !Herbivore(account))
+                account.carnivBattle++;   // a carnivore league's rank games, the first ten of which place it
+            int rankPoint = RankPoint(account, match, rank, player.Kills);
             if (character != null)
                 character["enhanceExp"] = beforeExp + exp + boostExp;
             account.battleHistories.Add(new JObject
@@ -127,16 +132,30 @@ namespace GameServer
                 ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId
             });
             account.match = null;
-            JToken league = account.User()["league"];
             return Ok(new JObject { ["battleResult"] = new JObject
             {
                 ["rank"] = rank, ["showRank"] = rank, ["playerCount"] = players, ["playerKillCount"] = player.Kills, ["monsterKillCount"] = player.MonsterKills,
-                ["beforeLeague"] = league, ["afterLeague"] = league, ["gainedGold"] = gold + boostGold, ["boostBonusGold"] = boostGold,
+                ["beforeLeague"] = beforeLeague, ["afterLeague"] = account.league, ["gainedRankPoint"] = rankPoint,
+                ["gainedGold"] = gold + boostGold, ["boostBonusGold"] = boostGold,
                 ["bearpoint"] = bearpoint + boostBear, ["boostBonusBearpoint"] = boostBear,
                 ["beforeExp"] = beforeExp, ["gainedExp"] = exp + boostExp, ["boostExp"] = boostExp,
                 ["maxExp"] = (int?)Table("characterGrade").ElementAtOrDefault(grade)?["p_maxExp"] ?? 0,
-                ["carnivBattleTenCount"] = 0, ["cleardDiaries"] = new JArray()
+                ["carnivBattleTenCount"] = account.carnivBattle, ["cleardDiaries"] = new JArray()
             } });
+        }
+
+        // The rank points a match gives the account, which it keeps with the league of the league table they reach: a
+        // queue's match (not a private room's) gives five a place above the middle of its places and five a kill, and takes
+        // five a place below it, twice so in a rank game; the points do not go under zero.
+        private int RankPoint(Account account, MatchState match, int rank, int kills)
+        {
+            int change = !match.Queue ? 0 : ((match.Players.Count + 1 - 2 * rank) * 5 + kills * 5) * (match.PlayMode == MatchState.RANK ? 2 : 1);
+            int before = account.leaguePoint;
+            account.leaguePoint = Math.Max(0, before + change);
+            JToken league = Table("league").Where(x => (int)x["minPoint"] <= account.leaguePoint).OrderBy(x => (int)x["minPoint"]).LastOrDefault();
+            if (league != null)
+                account.league = (string)league["league"];
+            return account.leaguePoint - before;
         }
 
         // What a player carries into the match: two rations, and in hand the first weapon of its character's mastery.
