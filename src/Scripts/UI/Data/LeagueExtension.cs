@@ -32,11 +32,11 @@ public static class LeagueExtension
         return data == null ? 0 : data.GetWinGoldPercent();
     }
 
-    /// <summary>바로 위 리그.</summary>
+    /// <summary>바로 위 리그 (리그 테이블에 있는 리그만: League_N 같은 경계는 건너뛴다).</summary>
     public static League NextLeague(this League league)
     {
         foreach (League next in (League[])Enum.GetValues(typeof(League)))
-            if (next > league)
+            if (next > league && GameDB.league.Find(next) != null)
                 return next;
         return league;
     }
