@@ -23,6 +23,9 @@ namespace Host
 			PrologueTutorial = Ingame;
 		}
 
+		// The prologue's story scripts the bundles hold (their text is the game's Resources).
+		static readonly string[] PrologueStoryAssets = { "E01S06.nani", "E01S11.nani" };
+
 		// The sound banks, for each voice the settings offer: the master bank's strings and a bank for each sound type
 		// SoundTypeData.xml names.
 		static readonly string[] SoundAssets = new[] { "Korean", "English", "Japanese" }

@@ -33,6 +33,12 @@ public class J20_StoryTests
 			Assert.Equal("E01S05", played.Name);
 			Assert.Equal("@char Nadja", played.Lines[2]);
 			Assert.Equal(LocalizationDB.Dynamic("Apass/Desc/1/5").Replace("\\n", "\n").Split('\n'), new[] { played.Lines[3], played.Lines[5] });
+
+			// The script's last line ends the story and the game comes back to the pass's detail in the lobby.
+			Assert.Equal("@endStory", played.Lines.Last());
+			Play.Until(() => step5() != null, 30 * Play.Second);
+			Assert.Equal((int)AcE_GAMESCENE_TYPE.LobbyScene, SceneManager.GetActiveScene().buildIndex);
+			Assert.Null(Engine.RootObject);
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace Naninovel
 			RootObject = new GameObject("Naninovel<Runtime>");
 			UnityEngine.Object.DontDestroyOnLoad(RootObject);
 			_services.Clear();
-			_services.Add(new ScriptPlayer());
+			_services.Add(new ScriptPlayer(RootObject));
 			_services.Add(new StateManager());
 			_services.Add(new CustomVariableManager());
 			_services.Add(new CameraManager(RootObject));
