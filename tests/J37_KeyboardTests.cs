@@ -51,13 +51,14 @@ public class J37_KeyboardTests
 
 			Play.Key(KeyCode.Space);
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
-			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found, 10 * Play.Second);
+			Play.Until(() => Play.Shown("Ingame_ItemPopup/Label_Title")?.GetComponent<UILabel>().text == found, 10 * Play.Second);
 			Assert.True(me.Meeting > 0);
 			Play.Wait(0.5f);
 			Assert.Equal(0f, cursor.alpha);
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_ItemPopup"));
+			Assert.Null(Play.Shown("PopUp"));   // Escape closed the popup without asking to give up the game
 
 			Play.Press("Basic/Inventory/InvenScroll/Inven_01");
 			Play.Key(KeyCode.Alpha2);
@@ -66,6 +67,7 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 			Assert.Null(Play.Shown("Ingame_MakeItem"));
+			Assert.Null(Play.Shown("PopUp"));
 
 			Play.Key(KeyCode.Z);
 			Play.Wait(1);
@@ -89,7 +91,7 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.JoystickButton0);
 			Assert.NotNull(Play.Shown("PanelCommandOverlay/OverlayBasicInnerUIPanel/SmartCommand"));
 			string found = LocalizationDB.Dynamic("아이템을 발견했다");
-			Play.Until(() => Play.Text("Ingame_ItemPopup/Label_Title") == found && cursor.alpha == 1f, 10 * Play.Second);
+			Play.Until(() => Play.Shown("Ingame_ItemPopup/Label_Title")?.GetComponent<UILabel>().text == found && cursor.alpha == 1f, 10 * Play.Second);
 			Assert.Equal(Play.Shown("Ingame_ItemPopup/ItemFrame_01/Info").transform.Find("Btn_Get").position, cursor.transform.position);
 		}
 	}
