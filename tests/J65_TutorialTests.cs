@@ -28,4 +28,20 @@ public class J65_TutorialTests
 			Play.Until(() => Play.Shown("Tutorial") == null);
 		}
 	}
+
+	// A player of a league that has the research guide, whose perks are still the ones the game gave: skipping the
+	// combat training guide, the research guide points at the lab.
+	[Fact]
+	public void ThePlayerOfALeagueWithTheResearchGuideAndTheGivenPerksIsGuidedToTheLab()
+	{
+		using (new Play("Survivor", a => a.league = "League_9"))
+		{
+			Play.Until(() => Play.Shown("UIL_NoticePopup/Texture_Notice") != null);
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/Btn_GameReady") != null);
+			Play.Press("Tutorial/TutorialUI_TouchBackBG/TopRigth/BTN_Skip");
+			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/BTN_Experiment") != null);
+			Assert.Equal(LocalizationDB.Dynamic("Tutorial_Research_Perk_scene1_1_1"), Play.Text("Tutorial/TutorialUI_Dialogue/Label_Text"));
+		}
+	}
 }

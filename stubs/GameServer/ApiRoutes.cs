@@ -59,6 +59,7 @@ namespace GameServer
                 ["activeCharacter"] = a.ActiveCharacter(), ["ownSkins"] = a.skins, ["invenGoodsList"] = a.inven,
                 ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
+                ["isDefaultPerk"] = JToken.DeepEquals(PerkPresets(a), new JArray(PerkPreset(a, 1, true))),
                 ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
                 ["labList"] = Labs(a)
             }));
