@@ -99,6 +99,7 @@ public class J62_ScenarioTests
 
 			// Back on its feet once the fight is over, the player meets the rival, worn down in turn, and fells it.
 			long gold = Play.Me.gold;
+			int points = Play.Me.leaguePoint;
 			GameServer.MatchPlayer rival = match.Players.Single(x => x != me);
 			rival.Health = 1;
 			rival.FieldType = me.FieldType;
@@ -109,6 +110,7 @@ public class J62_ScenarioTests
 			Play.Press("GameWinEffect/Button");
 			Play.Until(() => Play.Me.clearedScenarios.Contains(20001), 30 * Play.Second);
 			Assert.True(Play.Me.gold >= gold + 1000);   // the training's reward, beside the match's own gold
+			Assert.Equal(points + 10, Play.Me.leaguePoint);   // and its 10XP
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the BlackSurvival game server: the scenario routes. Each scenario row of the game data with a goal is a
 // task (the story's rows have none); a task whose row names "needClear" opens once that one is cleared; the first clear
-// pays the row's reward.
+// pays the row's reward (gold, gems and rank points).
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -47,6 +47,7 @@ namespace GameServer
                     a.clearedScenarios.Add(taskNum);
                     a.gold += (long)reward["gold"];
                     a.gem += (long)reward["gem"];
+                    a.leaguePoint += (int)reward["rankPoint"];
                 }
                 return Ok(new JObject { ["taskReward"] = reward, ["serverCheck"] = false });
             });
