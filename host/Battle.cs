@@ -119,7 +119,7 @@ namespace Host
 				"SearchCollider:UIWidget,BoxCollider2D", "TeamScore:TeamScore", "TeamScore/Goal TeamScore/Mine TeamScore/Other:UILabel", "TeamScore/MineMark TeamScore/OtherMark:UISprite",
 				"TeamScore.goalScore=TeamScore/Goal", "TeamScore.myTeamScore=TeamScore/Mine", "TeamScore.otherTeamScore=TeamScore/Other", "TeamScore.myTeamMark=TeamScore/MineMark", "TeamScore.otherTeamMark=TeamScore/OtherMark",
 				"TeamBuff/desc TeamBuff/atk/desc TeamBuff/def/desc TeamDesc/desc:UILabel", "TeamTagSlayer TeamPlayers TreetNavigator",
-				"CharacterStatus:UIWidget,TweenAlpha", "CharacterStatus/Container/LevelObject/Label_Level CharacterStatus/Container/StatBox/Label_AtkPoint CharacterStatus/Container/StatBox/Label_DfnPoint:UILabel",
+				"CharacterStatus:UIWidget,TweenAlpha,UIPanel", "CharacterStatus/Container/LevelObject/Label_Level CharacterStatus/Container/StatBox/Label_AtkPoint CharacterStatus/Container/StatBox/Label_DfnPoint:UILabel",
 				"CharacterStatus/Container/ExpObject CharacterStatus/Container/MasteryBox/Obj_MasteryExp:UIProgressBar", "CharacterStatus/Container/MasteryBox/Bg_MasteryType/Spr_MasteryType:UISprite",
 				"CharacterStatus/Container/HealthObject CharacterStatus/Container/StaminaObject:UIProgressBar", "CharacterStatus/Container/HealthObject/Label_Point CharacterStatus/Container/StaminaObject/Label_Point:UILabel",
 				"CharacterStatus/Container/HealthObject/Health CharacterStatus/Container/StaminaObject/Stamina:UISprite",
@@ -139,7 +139,7 @@ namespace Host
 				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture" }
 				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer", "SkinRenderer,BoxCollider2D"))
 				.Concat(SkillButton("FieldCommand/Skill")).Concat(SkillButton("FieldCommand/Potential")).Concat(SkillButton("CombatCommand/Skill")).Concat(new[] {
-				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo",
+				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo", "ProfileObject/Container/SkinRenderer:UIButton", "ProfileObject/Container/SkinRenderer.onClick=#OnClickMyInfo",
 				"FieldCommand/Skill/SkillBtn FieldCommand/Potential/PotentialBtn CombatCommand/Skill/SkillBtn:BoxCollider2D", "FieldCommand/Potential/PotentialBtn:UISprite", "FieldCommand/Skill.onClick=#OnUseFieldSkill", "FieldCommand/Potential.onClick=#OnUsePotential", "CombatCommand/Skill.onClick=#OnUseCombatSkill",
 				"CombatCommand/Button_01.onClick=#OnClickAttack1", "CombatCommand/Button_02:UIButtonMessage", "CombatCommand/Button_02.target=", "CombatCommand/Button_02.functionName=OnClickAttack2",
 				"CombatCommand/Button_03.onClick=#OnClickRunAway", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":UIButtonMessage" }
@@ -176,7 +176,7 @@ namespace Host
 				"ItemFrameBasic/Label_SkillDesc/Area_12:UIWidget", "ItemFrameBasic/Label_SkillDesc/Area_12/Name ItemFrameBasic/Label_SkillDesc/Area_12/Condition ItemFrameBasic/Label_SkillDesc/Desc ItemFrameBasic/Label_SkillDesc/Desc_Affecting:UILabel",
 				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + " Btn_Close:UISprite,ArchTweenButton,BoxCollider2D", Rows("ItemFrameBasic/Btn_{0:00}/Label", 1, 4) + ":UILabel",
 				Rows("ItemFrameBasic/Btn_{0:00}", 1, 4) + ":ButtonProperty",
-				"ItemFrameBasic/MakeItemList:UIPanel,UIScrollView", "ItemFrameBasic/MakeItemList/Container:UIGrid",
+				"ItemFrameBasic/MakeItemList:UIPanel,UIScrollView", "ItemFrameBasic/MakeItemList/Container:UIGrid", "ItemFrameBasic/Label_MakeItemList:UILabel",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Icon", 0, 4) + ":UITexture", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Name", 0, 4) + " " + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Point", 0, 4) + ":UILabel",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background", 0, 4) + ":UISprite", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background/Focus", 0, 4),
 				".makeItem=" + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}", 0, 4),
@@ -234,7 +234,7 @@ namespace Host
 				.Concat(new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(x => "MakeParent/MakeTree/" + x)
 					.SelectMany(x => new[] { x + ":ButtonProperty,ArchTweenButton,BoxCollider2D", x + ".optionText=" + x.Split('/').Last().Split('_')[0], x + ".optionNumber=" + (x.Last() == 't' ? "0" : x.Last().ToString()),
 					x + ".onClick=#OnClickTreeItem(" + x + ")" })).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
-			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
+			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "panel:UIPanel", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow:UISprite,UIButton,BoxCollider2D", "ListPanel/Arrow.onClick=ListPanel#OnClickFoldButton", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar:UIScrollBar", "ListPanel/List/Entries/Scroll.verticalScrollBar=ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",
 				"Prefabs/Entry/IconBg", "Prefabs/Entry.desc=Prefabs/Entry/Desc", "Prefabs/Entry.icon=Prefabs/Entry/Icon", "Prefabs/Entry.iconBg=Prefabs/Entry/IconBg",
@@ -251,14 +251,14 @@ namespace Host
 			{ "Ingame_Choices", new[] { ":Ingame_Choices,UIPanel", Rows("Select_0{0}", 1, 3) + ":UISprite,BoxCollider2D,UIButton,ButtonProperty", Rows("Select_0{0}/Label_Name", 1, 3) + ":UILabel" }
 				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Select_0" + i + ".optionNumber=" + i, "Select_0" + i + ".onClick=#SelectQuestion(Select_0" + i + ")" })).ToArray() },
 			{ "Hacking_Camera_Obj", new[] { ":Animator,CheckHackStatus", "Hacking:Animator", ".clipEvents=CheckDead@2 PasscodeEnter@4" } },
-			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Tx_Corpse.material=Sprites/Default", "Btn_Get:UIButton", "Btn_Get.onClick=#GetSelectedItem", "Btn_Memory", "Arrow:UpDownEffect",
-				".buttonGet=Btn_Get", ".buttonMemory=Btn_Memory", ".buttonArrowEffect=Arrow", Rows("ItemParent/Inven_{0:00}", 1, 12) + ":CorpseInvenItem,UIWidget" }
+			{ "Ingame_Corpse", new[] { ":Ingame_Corpse,UIPanel", "Label_Title Label_Name:UILabel", "Tx_Corpse:UITexture", "Tx_Corpse.material=Sprites/Default", "btn_Get:UIButton", "btn_Get.onClick=#GetSelectedItem", "Btn_Memory", "Arrow:UpDownEffect",
+				".buttonGet=btn_Get", ".buttonMemory=Btn_Memory", ".buttonArrowEffect=Arrow", Rows("ItemParent/Inven_{0:00}", 1, 12) + ":CorpseInvenItem,UIWidget" }
 				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("ItemParent/Inven_{0:00}", i)).SelectMany(s => new[] { s + "/Tx_Item:UITexture", s + "/Label_Name " + s + "/Label_Point:UILabel",
 					s + "/BG:UISprite", s + "/BrokenMark " + s + "/Label_None", s + ".InvenItemWidget=" + s, s + ".InvenItemIcon=" + s + "/Tx_Item", s + ".InvenItemName=" + s + "/Label_Name",
 					s + ".InvenItemPoint=" + s + "/Label_Point", s + ".MainBG=" + s + "/BG", s + ".brokenMark=" + s + "/BrokenMark", s + ".LabelNone=" + s + "/Label_None",
 					s + ":UIButton,ButtonProperty", s + ".optionNumber=" + (int.Parse(s.Substring(s.Length - 2)) - 1), s + ".onClick=#OnClickHaveItem(" + s + ")" })).ToArray() },
-			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel", "Box_01 Box_02 Box_03:UISprite,ArchTweenButton,ButtonProperty,BoxCollider2D" }
-				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Box_0" + i + ".optionNumber=" + i, "Box_0" + i + ".onClick=#OnClickStartRest(Box_0" + i + ")" })).ToArray() },
+			{ "Ingame_Rest", new[] { ":Ingame_Rest,UIPanel", "TitleLabel Box_01/Label Box_02/Label Box_03/Label:UILabel", "Box_01 Box_02 Box_03:UISprite", "Btn_01 Btn_02 Btn_03:UISprite,ArchTweenButton,ButtonProperty,BoxCollider2D" }
+				.Concat(Enumerable.Range(1, 3).SelectMany(i => new[] { "Btn_0" + i + ".optionNumber=" + i, "Btn_0" + i + ".onClick=#OnClickStartRest(Btn_0" + i + ")" })).ToArray() },
 			{ "Ingame_RememberBox", new[] { ":Ingame_RememberBox,UIPanel", Rows("Remember_Box_Grid/Box_0{0}/Empty", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/BrokenMark", 1, 4),
 				Rows("Remember_Box_Grid/Box_0{0}/Tx_Item", 1, 4) + ":UITexture", Rows("Remember_Box_Grid/Box_0{0}/Label_Name", 1, 4) + " " + Rows("Remember_Box_Grid/Box_0{0}/Label_Point", 1, 4) + ":UILabel",
 				Rows("Remember_Box_Grid/Box_0{0}/BG", 1, 4) + ":BoxCollider2D,UIButton,ButtonProperty" }

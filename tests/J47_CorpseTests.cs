@@ -24,7 +24,7 @@ public class J47_CorpseTests
 			Assert.Equal(rival.Equipment.Count > 0, Play.Shown("Ingame_Corpse/ItemParent/Inven_02/Label_None") == null);
 
 			Play.Press("Ingame_Corpse/ItemParent/Inven_01");
-			Play.Press("Ingame_Corpse/Btn_Get");
+			Play.Press("Ingame_Corpse/btn_Get");
 			Play.Until(() => !Ingame_Panel<Ingame_Corpse>.inst.IsOpened());
 			Assert.Empty(rival.Inventory);
 			Assert.Equal(4, me.Inventory.Single(x => x.Item == bread.Item).Quantity);
@@ -60,7 +60,7 @@ public class J47_CorpseTests
 			Assert.Equal(GameDB.item.GetItemName(drop.Item) + " x1", Play.Text("Ingame_Corpse/ItemParent/Inven_01/Label_Name"));
 
 			Play.Press("Ingame_Corpse/ItemParent/Inven_01");
-			Play.Press("Ingame_Corpse/Btn_Get");
+			Play.Press("Ingame_Corpse/btn_Get");
 			Play.Until(() => monster.Items.Count == 0);
 			Assert.Equal(3, me.Inventory.Single(x => x.Item == drop.Item).Quantity);
 		}

@@ -22,7 +22,7 @@ public class J48_RestTests
 			Assert.Contains("[1BD9F3]3[-]", Play.Text("Ingame_Rest/Box_01/Label"));
 
 			// Stamina is full: the server has nothing to rest for, and no rest starts.
-			Play.Press("Ingame_Rest/Box_01");
+			Play.Press("Ingame_Rest/Btn_01");
 			Play.Wait(0.5f);
 			Assert.Equal(0, me.Resting);
 			Assert.False(CastingUI.inst.IsOpened());

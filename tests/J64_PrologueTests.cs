@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -8,10 +10,28 @@ public class J64_PrologueTests
 		return J63_IntroTests.Label(path);
 	}
 
+	// The player's next move in the prologue, once no fight is playing out: a press on what the guide points at (once),
+	// or a tap on through the character's line once it is written out.
+	static void FollowTheGuide(ref GameObject pressed)
+	{
+		BattleManager.Sequence fight = BattleManager.Instance.GetSequence();
+		if (fight == BattleManager.Sequence.Fighting || fight == BattleManager.Sequence.PostProcess)
+			return;
+		Transform cursor = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "CursorUI" && t.gameObject.activeInHierarchy && t.parent.parent?.parent?.name == "StepObject");
+		if (cursor != null && cursor.parent.gameObject != pressed)
+		{
+			pressed = cursor.parent.gameObject;
+			Play.Press("Tutorial/StepObject/" + cursor.parent.parent.name + "/" + cursor.parent.name);
+		}
+		else if (cursor == null && Play.Shown("Tutorial/TutorialUI_Dialogue")?.GetComponent<AcTutorialUI_Dialogue>().state == AcTutorialUI_Dialogue.State.TypeFinished)
+			Play.Press("Tutorial/TutorialUI_TouchBackBG/BTN_TouchBG");
+	}
+
 	// After the intro the new guest plays the prologue's scripted match on the battle HUD: a guide points at the
-	// search, the search finds an item, the guide points at taking it, and the prologue's character speaks.
+	// search, the search finds an item, the guide points at taking it, and the prologue's character speaks; the guide
+	// goes on through fights, crafting and the prologue's two stories, whose end brings the player to the lobby.
 	[Fact]
-	public void AfterTheIntroThePrologueGuidesTheFirstSearchAndTake()
+	public void AfterTheIntroThePrologueGuidesTheFirstSearchAndTakeAndPlaysThroughToTheLobby()
 	{
 		using (new Play(null))
 		{
@@ -32,6 +52,24 @@ public class J64_PrologueTests
 			Play.Until(() => Label("Tutorial/TutorialUI_Dialogue/Label_Text") == LocalizationDB.Dynamic("speechbubble_char_hyunwoo_001"), 30 * Play.Second);
 			Assert.Null(Play.Shown("Tutorial/SystemMessageUI"));
 			Assert.Contains(LocalizationDB.Dynamic("Item/Name/51013"), Play.Text("Basic/Inventory/InvenScroll/Inven_03/Label_Name"));
+
+			var stories = new System.Collections.Generic.List<string>();
+			GameObject pressed = null;
+			for (int i = 0; i < 800 && SceneManager.GetActiveScene().buildIndex != (int)AcE_GAMESCENE_TYPE.LobbyScene; i++)
+			{
+				// Half a second, the story each frame plays kept.
+				EngineLoop.RunUntil(() =>
+				{
+					string story = Naninovel.Engine.GetService<Naninovel.ScriptPlayer>()?.PlayedScript?.Name;
+					if (story != null && !stories.Contains(story))
+						stories.Add(story);
+					return false;
+				}, Play.Second / 2);
+				FollowTheGuide(ref pressed);
+			}
+			Assert.Equal(new[] { "E01S06", "E01S11" }, stories);
+			Assert.Equal(LocalizationDB.Dynamic("Item/Name/11022"), Ingame.inst.player.GetEquipedFieldItem(BlackSurvival.Model.ItemType.WEAPON).ItemData.GetItemName());
+			Play.Until(() => Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
 		}
 	}
 }

@@ -17,7 +17,16 @@ public class EventDelegate
 	Callback mCallback;
 
 	public EventDelegate() { }
-	public EventDelegate(Callback call) { mCallback = call; }
+	// A MonoBehaviour's method is kept as its target and name too, as NGUI keeps it, so a copy of the widget calls it.
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+		if (call != null && call.Target is MonoBehaviour owner)
+		{
+			target = owner;
+			methodName = call.Method.Name;
+		}
+	}
 
 	public void Set(MonoBehaviour target, string methodName)
 	{

@@ -10,7 +10,13 @@ namespace BlackSurvival.Model
         public Inventory inventory;
         public List<FieldItem> items;
         public List<FightInfo> fightInfoList;
-        public FightInfo myFightResult;
+        // 내 공격 결과: 서버는 fightInfoList 안의 내 공격을 가리켜 보낸다
+        public FightInfo myFightResult
+        {
+            get { return _myFightResult ?? fightInfoList?.Find(fight => fight.IsMyAttack()); }
+            set { _myFightResult = value; }
+        }
+        private FightInfo _myFightResult;
         public FightInfo enemyFightResult;
         public string enemyNickname;
         public EnemyInfomation enemyInformation;
