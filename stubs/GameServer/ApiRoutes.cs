@@ -60,6 +60,7 @@ namespace GameServer
                 ["progressList"] = a.Quests(Table("quest")), ["isAdmin"] = a.isAdmin, ["activeAglaiaPass"] = a.ActivePass(), ["newPostArrived"] = a.Mails().Any(m => !(bool)m["read"]),
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["attendanceEventRecords"] = a.AttendanceEventRecords(),
+                ["isDefaultPerk"] = JToken.DeepEquals(PerkPresets(a), new JArray(PerkPreset(a, 1, true))),
                 ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
                 ["dailyQuestClear"] = a.QuestWaiting("DAILY"), ["weeklyQuestClear"] = a.QuestWaiting("WEEKLY"), ["tutorialQuestClear"] = a.QuestWaiting("TUTORIAL"),
                 ["dailyEventQuestClear"] = a.QuestWaiting("DAILY_EVENT"), ["aPassQuestClear"] = a.QuestWaiting("AGLAIA_PASS"),
