@@ -51,7 +51,7 @@ namespace GameServer
             _restrictions = new Timer(_ =>
             {
                 lock (_gate)
-                    if (GameServerHost.Current?.Sockets != this)
+                    if (_closed)
                         _restrictions.Dispose();
                     else
                         foreach (MatchState match in _matches.Values.Where(x => x.Playing && !x.Ended).ToList())

@@ -43,7 +43,7 @@ namespace GameServer
                     seen.Turns = new Timer(_ =>
                     {
                         lock (_gate)
-                            if (GameServerHost.Current?.Sockets == this)
+                            if (!_closed)
                                 AITurns(match, seen);
                             else
                                 seen.Turns.Dispose();

@@ -177,7 +177,7 @@ namespace GameServer
             {
                 revive.Dispose();
                 lock (_gate)
-                    if (GameServerHost.Current?.Sockets == this && !match.Ended && player.Dead)
+                    if (!_closed && !match.Ended && player.Dead)
                         Revive(match, player);
             }, null, REVIVE_MS, Timeout.Infinite);
         }

@@ -26,6 +26,7 @@ namespace GameServer
         private readonly Dictionary<string, Handler> _battle = new Dictionary<string, Handler>();
         private readonly Dictionary<string, Handler> _matching = new Dictionary<string, Handler>();
         private readonly object _gate = new object();
+        private volatile bool _closed;   // the server stopped: its timers stop at their next tick
 
         // The seats the API hands out: who takes each, and the battle options it came with.
         public ConcurrentDictionary<string, Account> Seats { get; } = new ConcurrentDictionary<string, Account>();
@@ -107,6 +108,7 @@ namespace GameServer
 
         public void CloseAll()
         {
+            _closed = true;
             foreach (SocketSession session in Sessions(x => true))
                 session.Abort();
         }
