@@ -7,6 +7,22 @@ public class J46_FieldSkillTests
 {
 	const string Panel = "FieldSkillPanel/";
 
+	// The player searches its area and takes the item the first frame shows, then closes the popup.
+	static MatchItem Found(MatchState match, MatchPlayer me, int item)
+	{
+		Play.Press("Basic/SearchCollider");
+		Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
+		MatchItem found = match.FieldItems[me.FieldType].First();
+		Assert.Equal(item, found.Item);
+		Play.Press("Ingame_ItemPopup/ItemFrame_01");
+		Play.Press("Ingame_ItemPopup/ItemFrame_01/Info/Btn_Get");
+		Play.Until(() => me.Inventory.Contains(found));
+		Play.Wait(0.5f);
+		Play.Press("Ingame_ItemPopup/Btn_Close");
+		Play.Until(() => !Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened());
+		return found;
+	}
+
 	[Fact]
 	public void TheTurretSetsATrapOfTheBagInTheNearAreaPickedOnTheMap()
 	{
@@ -14,12 +30,8 @@ public class J46_FieldSkillTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			// A trap in the bag (as a test hook puts it); a change of stance brings the bag to the HUD.
-			MatchItem trap = match.NewItem(501, 1);
-			me.Inventory.Add(trap);
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => me.Stance == 2);
-			Play.Wait(0.5f);
+			// A trap lies in the alley.
+			MatchItem trap = Found(match, me, 501);
 
 			// The panel offers the bag's traps and the areas here and near.
 			Play.Press("Basic/FieldCommand/Skill");

@@ -6,12 +6,29 @@ public class J50_HackingTests
 {
 	static int Lab { get { return (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "Laboratory")["code"]; } }
 
-	// The server puts an item in the player's bag; the stance's answer brings the bag to the screen as the server holds it.
-	static void Given(MatchState match, MatchPlayer me, int item)
+	// The player goes to an area on the map.
+	static void Move(MatchPlayer me, int area)
 	{
-		me.Inventory.Add(match.NewItem(item, 1));
-		Play.Press("Basic/FieldCommand/Button_03");
-		Play.Until(() => Play.Text("Basic/Inventory/InvenScroll/Inven_02/Label_Name").Contains(LocalizationDB.Dynamic("Item/Name/" + item)));
+		Play.Press("Basic/FieldCommand/Button_01");
+		Play.Press("Ingame_MiniMap/Map/" + area);
+		Play.Until(() => me.FieldType == area && Play.Shown("MoveMapEffect/BlankCollider") == null);
+	}
+
+	// From the alley the player goes to the laboratory (the areas are linked) and searches it: the system passcode and a
+	// laptop lie there. It takes one of them and closes the popup.
+	static void FoundInTheLab(MatchPlayer me, int frame, int item)
+	{
+		Move(me, Lab);
+		Play.Press("Basic/SearchCollider");
+		Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
+		string found = "Ingame_ItemPopup/ItemFrame_0" + frame;
+		Assert.Contains(LocalizationDB.Dynamic("Item/Name/" + item), Play.Text(found + "/Info/Label_Name"));
+		Play.Press(found);
+		Play.Press(found + "/Info/Btn_Get");
+		Play.Until(() => me.Inventory.Any(x => x.Item == item));
+		Play.Wait(0.5f);
+		Play.Press("Ingame_ItemPopup/Btn_Close");
+		Play.Until(() => !Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened());
 	}
 
 	[Fact]
@@ -21,9 +38,7 @@ public class J50_HackingTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			// The player stands in the laboratory with the system passcode in its bag.
-			me.FieldType = Lab;
-			Given(match, me, SocketHub.SYSTEM_PASSCODE);
+			FoundInTheLab(me, 1, SocketHub.SYSTEM_PASSCODE);
 
 			Play.Press("Basic/SearchCollider");
 			Play.Until(() => Play.Shown("Ingame_Choices") != null, 5 * Play.Second);
@@ -50,14 +65,15 @@ public class J50_HackingTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			Given(match, me, SocketHub.LAPTOP);
+			FoundInTheLab(me, 2, SocketHub.LAPTOP);
+			Move(me, 1);
 			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Wait(1);
 			Assert.Null(me.Hacking);
 			Assert.Null(Play.Shown("HackObject/PanelHacking"));
 
-			me.FieldType = Lab;
+			Move(me, Lab);
 			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Until(() => Play.Shown("HackObject/PanelHacking") != null, 5 * Play.Second);

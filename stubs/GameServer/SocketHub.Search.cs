@@ -1,9 +1,10 @@
 // Stand-in for the BlackSurvival game server: searching an area and what a search finds. Each area holds the items
 // the game data gives it from the match's start; a search finds a corpse there the player has not walked away from
 // (a dead rival's or a dead animal's, with what it carried), else the items lying there that the player has not left
-// (up to three), else, the area searched out, its clue once, else nothing. An item found and left is remembered while
-// it lies in the player's area, and the remember box finds it again. At the start the weapon in hand may be changed once for the
-// start weapon of another type, and the start equipment of a weapon type taken once.
+// (up to three), else, the laboratory searched out, the clue of its system once, else nothing. An item found and left
+// is remembered while it lies in the player's area, and the remember box finds it again (the player's answers carry
+// what it remembers of the area it stands in). At the start the weapon in hand may be changed once for the start
+// weapon of another type, and the start equipment of a weapon type taken once.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -99,7 +100,7 @@ namespace GameServer
             List<MatchItem> items = Area(session.Match, me.FieldType).Where(x => !me.Remembered.Contains(x)).Take(FOUND_AT_ONCE).ToList();
             if (items.Count > 0)
                 return Found(session, "FIND_FIELD_ITEM", new JObject(), items);
-            return Found(session, me.Clues.Add(me.FieldType) ? "FIND_CLUE" : "NONE", new JObject(), null);
+            return Found(session, me.FieldType == Lab() && me.Clues.Add(me.FieldType) ? "FIND_CLUE" : "NONE", new JObject(), null);
         }
 
         private JObject Found(SocketSession session, string type, JObject result, IEnumerable<MatchItem> items)
