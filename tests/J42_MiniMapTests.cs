@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -37,6 +38,10 @@ public class J42_MiniMapTests
 			Assert.Null(Play.Shown(Map + "18/Spr_Warning"));
 			Assert.NotNull(Play.Shown(Map + "1/Spr_Warning"));
 			Assert.Null(Play.Shown(Map + "14/Spr_Warning"));
+			// What the server tells of the match (everythingLocation): the rival standing in the hospital.
+			Play.Until(() => Play.Shown(Map + "14/Position") != null);
+			Assert.Equal("Ingame_Map_Icon_Enemy", Play.Shown<UISprite>(Map + "14/Position").spriteName);
+			Assert.Equal(match.Alive.Count(x => x.FieldType == 14).ToString(), Play.Text(Map + "14/Position/Label_Count"));
 
 			// A closed area does not take the player; an open one does, with the move's effect.
 			Play.Press(Map + "18");
@@ -55,6 +60,8 @@ public class J42_MiniMapTests
 			Play.Until(() => Play.Shown("GameOverEffect/DeadReason") != null, 10 * Play.Second);
 			Assert.True(me.Dead);
 			Assert.Equal(4, me.DeadReason);
+			Assert.StartsWith(me.Nickname, Play.Text("GameOverEffect/DeadReason"));
+			Assert.Equal(Korean.ReplaceJosa(string.Format(LocalizationDB.DeadReason("player_dead", "restrictedfield"), me.Nickname)), Play.Text("GameOverEffect/DeadReason"));
 		}
 	}
 }

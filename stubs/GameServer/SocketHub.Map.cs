@@ -1,9 +1,10 @@
 // Stand-in for the BlackSurvival game server: the map of a match. The restriction schedule of the game data: from the
 // start of play each step lasts its duration, then the areas announced close (in the table's order, so many a step)
 // and the next ones are announced; every player is told (restrictField), and a player still in an area that closes
-// dies there. Moving between areas (not into a closed one), resting to recover health or stamina over the time rested,
-// and the robot drone setting a trap of the bag in the area picked (here or near), its skill ready; a trap goes off on the
-// next other player who comes into its area.
+// dies there. What the map shows of where the others are (the dead, the animals, the players in each area); moving
+// between areas (not into a closed one), resting to recover health or stamina over the time rested, and the robot
+// drone setting a trap of the bag in the area picked (here or near), its skill ready; a trap goes off on the next
+// other player who comes into its area.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,6 +79,20 @@ namespace GameServer
                         Die(s.Match, s.Player, DEAD_BY_TRAP, s);
                 }
                 return answer;
+            });
+            // What the map shows of the match: where the dead lie, where the living animals are (one area a kind), how
+            // many others stand in each area.
+            OnBattle("everythingLocation", (s, p) =>
+            {
+                MatchPlayer me = s.Player;
+                if (me == null || !s.Match.Playing)
+                    return Refuse(UNSUPPORTED, "not in a match");
+                return Reply(new JObject
+                {
+                    ["corpseLocation"] = new JObject(s.Match.Players.Where(x => x.Dead && x != me).Select(x => new JProperty(x.UserNum.ToString(), x.FieldType))),
+                    ["monsterLocation"] = new JObject(Monsters(s.Match).Where(x => !x.Dead).GroupBy(x => x.Class).Select(x => new JProperty(x.Key.ToString(), x.First().FieldType))),
+                    ["fieldTypeAndCharacterCount"] = new JObject(s.Match.Alive.Where(x => x != me).GroupBy(x => x.FieldType).Select(x => new JProperty(x.Key.ToString(), x.Count())))
+                });
             });
             OnBattle("restInformation", (s, p) => Reply((JObject)RestRow().DeepClone()));
             OnBattle("startRest", (s, p) =>
