@@ -12,15 +12,32 @@ public class J44_CharInfoTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A hat found (as a test hook puts it; a change of stance brings it to the bag) is put on: the HUD's attack and
+			// defence count the weapon in hand and the hat.
+			me.Inventory.Add(match.NewItem(201, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(201) != null);
+			Play.Press(J39_ItemPopupTests.Slot(201));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+			Play.Until(() => me.Equipment.ContainsKey(2));
+			Play.Wait(0.5f);
+			string atk = (me.Offence + me.Equipment[MatchState.WEAPON].Offence).ToString(), dfn = (me.Defence + 3).ToString();
+			Assert.Equal(atk, Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));
+			Assert.Equal(dfn, Play.Text("Basic/CharacterStatus/Container/StatBox/Label_DfnPoint"));
+
 			Play.Press("Basic/ProfileObject");
 			Play.Wait(0.5f);
-
 			Assert.Equal(me.Nickname, Play.Text(Info + "Spr_NameBox/Label_UserName"));
 			Assert.Equal("Lv." + me.Level, Play.Text(Info + "Spr_NameBox/Label_UserLevel"));
-			Assert.Equal(me.Offence.ToString(), Play.Text(Info + "StatusInfo/Label_ValueAtk"));
-			Assert.Equal(me.Defence.ToString(), Play.Text(Info + "StatusInfo/Label_ValueDfn"));
+			Assert.Equal(atk, Play.Text(Info + "StatusInfo/Label_ValueAtk"));
+			Assert.Equal(dfn, Play.Text(Info + "StatusInfo/Label_ValueDfn"));
 			Assert.Contains(LocalizationDB.Dynamic("Item/Name/" + me.Equipment[MatchState.WEAPON].Item), Play.Text(Info + "Equip_1/Label_Name"));
-			Assert.NotNull(Play.Shown(Info + "Equip_4/Label_NameEmpty"));
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/201"), Play.Text(Info + "Equip_4/Label_Name"));
+			// The stat rows: what the equipment adds, the weapon's attack and the hat's defence.
+			const string Stat = Info + "AbilityInfo/Scroll/Wrap/Stat_";
+			Assert.Equal(new[] { LocalizationDB.Dynamic("ItemOption/ITEM_AP"), ((int)me.Equipment[MatchState.WEAPON].Offence).ToString() },
+				new[] { Play.Text(Stat + "0/Label_Name"), Play.Text(Stat + "0/Label_Value") });
+			Assert.Equal(new[] { LocalizationDB.Dynamic("ItemOption/ITEM_DP"), "3" }, new[] { Play.Text(Stat + "1/Label_Name"), Play.Text(Stat + "1/Label_Value") });
 
 			// The weapon in hand is a blade, whose mastery (10 points of rank E+'s 50) shows with the next rank's effect.
 			Assert.Equal("BLADE", me.MasteryTypes[0]);

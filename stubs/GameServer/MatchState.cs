@@ -47,7 +47,7 @@ namespace GameServer
             return new MatchItem
             {
                 Code = RoomKey + "-" + (++_lastItemCode), Item = item, Quantity = quantity,
-                Offence = (float?)row?["baseOffence"] ?? 0, Defence = (float?)row?["defence"] ?? 0
+                Offence = (float?)row?["baseOffence"] ?? 0, Defence = (float?)row?["defence"] ?? 0, Properties = row?["properties"] as JArray ?? new JArray()
             };
         }
 
@@ -133,7 +133,7 @@ namespace GameServer
                 ["characterClass"] = CharacterClass,
                 ["characterGrade"] = Character["characterGrade"], ["activeCharacterSkinType"] = Character["activeCharacterSkinType"],
                 ["characterStatus"] = Dead ? "DEAD" : "NORMAL", ["characterStance"] = Stance, ["potentialSkillId"] = PotentialSkillId,
-                ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = Offence, ["CharacterDefence"] = Defence,
+                ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = OffenceNow, ["CharacterDefence"] = DefenceNow, ["properties"] = Properties(),
                 ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
                 ["equipments"] = Equipments(),
                 ["weaponVeteranGrades"] = new JArray(MasteryTypes.Select(x => new JObject
@@ -154,7 +154,7 @@ namespace GameServer
             return new JObject
             {
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
-                ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = Offence, ["lastDefence"] = Defence,
+                ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = OffenceNow, ["lastDefence"] = DefenceNow,
                 ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
                 ["equipments"] = Equipments(),
                 ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
@@ -171,8 +171,21 @@ namespace GameServer
             return new JObject
             {
                 ["level"] = Level, ["exp"] = Exp, ["health"] = Health, ["maxHealth"] = MaxHealth, ["inherentMaxHealth"] = MaxHealth,
-                ["stamina"] = Stamina, ["maxStamina"] = MaxStamina, ["offence"] = Offence, ["defence"] = Defence
+                ["stamina"] = Stamina, ["maxStamina"] = MaxStamina, ["offence"] = OffenceNow, ["defence"] = DefenceNow
             };
+        }
+
+        // The character's attack and defence with what it wears: its own and its equipment's item table numbers.
+        public float OffenceNow { get { return Offence + Equipment.Values.Sum(x => x.Offence); } }
+        public float DefenceNow { get { return Defence + Equipment.Values.Sum(x => x.Defence); } }
+
+        // The stats its equipment adds (the character info's rows): the items' table properties, summed by ability.
+        public JArray Properties()
+        {
+            return new JArray(Equipment.Values.SelectMany(x => x.Properties).GroupBy(x => (string)x["baseAbility"]).Select(x => new JObject
+            {
+                ["baseAbility"] = x.Key, ["value"] = x.Sum(y => (float?)y["value"] ?? 0), ["optionData"] = new JObject { ["baseAbility"] = x.Key }
+            }));
         }
 
         // What another player knows of this one (the alive list, an encounter).
@@ -196,6 +209,7 @@ namespace GameServer
         public int Item;
         public int Quantity;
         public float Offence, Defence;   // the item table's numbers, the points the bag shows
+        public JArray Properties = new JArray();   // the item table's properties (what it adds worn)
 
         public JObject ToJson()
         {

@@ -197,8 +197,8 @@ namespace GameServer
             {
                 JObject told = Restrictions(match);
                 told["characterAbility"] = member.Player.AbilityNow();
-                told["characterOffence"] = member.Player.Offence;
-                told["characterDefence"] = member.Player.Defence;
+                told["characterOffence"] = member.Player.OffenceNow;
+                told["characterDefence"] = member.Player.DefenceNow;
                 member.Notify("restrictField", told).Wait();
             }
             foreach (MatchPlayer caught in match.Alive.Where(x => match.Restricted.Contains(x.FieldType)).ToList())
