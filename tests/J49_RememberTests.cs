@@ -21,6 +21,16 @@ public class J49_RememberTests
 			Play.Wait(0.5f);
 			Assert.Equal("1", Play.Text("Basic/FieldCommand/Buttons/Button_Remember/Remember_Count"));
 
+			// Away from the area the box is empty; back, it holds what the server still remembers there.
+			foreach (int area in new[] { 14, me.FieldType })
+			{
+				Play.Press("Basic/FieldCommand/Button_01");
+				Play.Press("Ingame_MiniMap/Map/" + area);
+				Play.Until(() => me.FieldType == area && Play.Shown("MoveMapEffect/BlankCollider") == null);
+				Play.Wait(0.5f);
+				Assert.Equal(area == 14 ? null : "1", Play.Shown("Basic/FieldCommand/Buttons/Button_Remember/Remember_Count")?.GetComponent<UILabel>().text);
+			}
+
 			Play.Press("Basic/FieldCommand/Buttons/Button_Remember");
 			Play.Until(() => Ingame_Panel<Ingame_RememberBox>.inst.IsOpened());
 			Assert.Equal(name, Play.Text("Ingame_RememberBox/Remember_Box_Grid/Box_01/Label_Name"));

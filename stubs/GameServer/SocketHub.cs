@@ -127,7 +127,7 @@ namespace GameServer
             session.FieldType = target;
             if (session.Player != null)
                 session.Player.FieldType = target;
-            return Reply(new JObject { ["me"] = Me(session), ["restrictRemainSec"] = 0, ["shiftFieldCoolTime"] = 0 });
+            return Reply(new JObject { ["me"] = Mine(session), ["restrictRemainSec"] = 0, ["shiftFieldCoolTime"] = 0 });
         }
 
         // The player's character as the match holds it.
