@@ -274,12 +274,7 @@ namespace Host
 			{ "FieldSkillPanel", new[] { ":FieldSkillPanel,UIPanel", "Robot!:RobotSubPanel", "Minimap:FieldSkillPanelMinimap", "Minimap/MapAll/Seoul", "Minimap/Anchor", "Minimap/SelectIcon:UISprite",
 				"Minimap.robotSubPanel=Robot", "Minimap.anchor=Minimap/Anchor", "Minimap.selectIcon=Minimap/SelectIcon", "Robot.minimap=Minimap", "Robot/Items:UIPanel,UIScrollView", "Robot.scrollView=Robot/Items",
 				"Robot/Btn_Confirm:UISprite,ArchTweenButton", "Robot/Btn_Confirm/Label:UILabel", "Robot.confirmButton=Robot/Btn_Confirm", "Robot/Btn_Confirm.onClick=Robot#OnActivate",
-				"CallOfCadmus!:CallOfCadmusSubPanelItem", "CallOfCadmus/Icon:UITexture", "CallOfCadmus/SkillInfo!", "CallOfCadmus/Name CallOfCadmus/Veteran CallOfCadmus/Info CallOfCadmus/Condition CallOfCadmus/SkillInfo/Label:UILabel",
-				"CallOfCadmus/SkillIcon:UISprite", "CallOfCadmus/Btn_Select:UISprite,ArchTweenButton", "CallOfCadmus/Btn_Select.onClick=CallOfCadmus#OnClickSelectButton",
-				"CallOfCadmus.itemTexture=CallOfCadmus/Icon", "CallOfCadmus.itemNameLable=CallOfCadmus/Name",
-				"CallOfCadmus.itemVeteranLable=CallOfCadmus/Veteran", "CallOfCadmus.itemInfoLabel=CallOfCadmus/Info", "CallOfCadmus.itemConditionLabel=CallOfCadmus/Condition",
-				"CallOfCadmus.skillIconSprite=CallOfCadmus/SkillIcon", "CallOfCadmus.skillInfoPanel=CallOfCadmus/SkillInfo", "CallOfCadmus.skillInfoLabel=CallOfCadmus/SkillInfo/Label",
-				"CallOfCadmus.selectButton=CallOfCadmus/Btn_Select", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
+				"CallOfCadmus!:CallOfCadmusSubPanel", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
 				.Concat(MapFields.SelectMany(f => new[] { "Minimap/MapAll/Lumia/" + f + ":UISprite,ArchTweenButton,PolygonCollider2D,ButtonProperty", "Minimap/MapAll/Lumia/" + f + ".optionNumber=" + f,
 					"Minimap/MapAll/Lumia/" + f + "/Nameback:UISprite", "Minimap/MapAll/Lumia/" + f + "/Nameback/Label_MapName:UILabel", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning:UISprite",
 					"Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Sprite:UISprite", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Spr_WarningIcon", "Minimap/MapAll/Lumia/" + f + "/Spr_Ban",
@@ -288,7 +283,13 @@ namespace Host
 					"Robot/Items/Item_" + i + "/Name Robot/Items/Item_" + i + "/Point:UILabel", "Robot/Items/Item_" + i + "/Selected", "Robot/Items/Item_" + i + ".itemButton=Robot/Items/Item_" + i,
 					"Robot/Items/Item_" + i + ".tex=Robot/Items/Item_" + i + "/Icon", "Robot/Items/Item_" + i + ".itemName=Robot/Items/Item_" + i + "/Name",
 					"Robot/Items/Item_" + i + ".itemPoint=Robot/Items/Item_" + i + "/Point", "Robot/Items/Item_" + i + ".selected=Robot/Items/Item_" + i + "/Selected" }))
-				.Concat(new[] { "Robot.items=" + Rows("Robot/Items/Item_{0}", 0, 2) }).ToArray() },
+				.Concat(new[] { "Robot.items=" + Rows("Robot/Items/Item_{0}", 0, 2) })
+				.Concat(Enumerable.Range(0, 3).Select(i => "CallOfCadmus/Items/Item_" + i).SelectMany(x => new[] { x + "!:CallOfCadmusSubPanelItem", x + "/Icon:UITexture", x + "/SkillInfo!",
+					x + "/Name " + x + "/Veteran " + x + "/Info " + x + "/Condition " + x + "/SkillInfo/Label:UILabel", x + "/SkillIcon:UISprite", x + "/Btn_Select:UISprite,ArchTweenButton",
+					x + "/Btn_Select.onClick=" + x + "#OnClickSelectButton", x + ".itemTexture=" + x + "/Icon", x + ".itemNameLable=" + x + "/Name", x + ".itemVeteranLable=" + x + "/Veteran",
+					x + ".itemInfoLabel=" + x + "/Info", x + ".itemConditionLabel=" + x + "/Condition", x + ".skillIconSprite=" + x + "/SkillIcon", x + ".skillInfoPanel=" + x + "/SkillInfo",
+					x + ".skillInfoLabel=" + x + "/SkillInfo/Label", x + ".selectButton=" + x + "/Btn_Select" }))
+				.Concat(new[] { "CallOfCadmus.items=" + Rows("CallOfCadmus/Items/Item_{0}", 0, 2) }).ToArray() },
 			{ "DamageEffect", new[] { ":DamageEffect" }.Concat(new[] { "Attack", "Hit" }.SelectMany(n => new[] { n + "!:DamageNumber", n + "/Label_Damage:UILabel", n + "/Critical " + n + "/Miss " + n + "/Guard " + n + "/Sprite_Damage:UISprite",
 				n + ".damageLabel=" + n + "/Label_Damage", n + ".critical=" + n + "/Critical", n + ".miss=" + n + "/Miss", n + ".guard=" + n + "/Guard", n + ".damageSprite=" + n + "/Sprite_Damage", "." + n + "=" + n })).ToArray() },
 			{ "Ingame_EnemyInfo", new[] { ":Ingame_EnemyInfo,UIPanel",

@@ -70,19 +70,21 @@ public class J46_FieldSkillTests
 			Play.Me.activeCharacterNum = num;
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			MatchItem tooth = match.NewItem(53010, 1);
-			me.Inventory.Add(tooth);
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => me.Stance == 2);
-			Play.Wait(0.5f);
+			// A Dragon's Tooth lies in the school.
+			Play.Press("Basic/FieldCommand/Button_01");
+			Play.Press("Ingame_MiniMap/Map/26");
+			Play.Until(() => me.FieldType == 26 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			MatchItem tooth = Found(match, me, 53010);
 
-			// The panel offers the tooth's child; the server's check lets it be picked, and the pick evolves it.
+			// The panel lists the bag's evolving items, the tooth's child; the server's check lets it be picked, and the
+			// pick evolves it.
 			Play.Press("Basic/FieldCommand/Skill");
 			Play.Until(() => Play.Shown(Panel + "CallOfCadmus") != null);
 			Assert.Equal(LocalizationDB.Dynamic("Skill/Name/10"), Play.Text(Panel + "Label_Title"));
-			Assert.Equal(LocalizationDB.Dynamic("Item/Name/12001"), Play.Text(Panel + "CallOfCadmus/Name"));
-			Play.Until(() => Play.Shown<ArchTweenButton>(Panel + "CallOfCadmus/Btn_Select").isColliderEnabled);
-			Play.Press(Panel + "CallOfCadmus/Btn_Select");
+			Assert.Equal(LocalizationDB.Dynamic("Item/Name/12001"), Play.Text(Panel + "CallOfCadmus/Items/Item_0/Name"));
+			Assert.Null(Play.Shown(Panel + "CallOfCadmus/Items/Item_1"));
+			Play.Until(() => Play.Shown<ArchTweenButton>(Panel + "CallOfCadmus/Items/Item_0/Btn_Select").isColliderEnabled);
+			Play.Press(Panel + "CallOfCadmus/Items/Item_0/Btn_Select");
 			Play.Until(() => me.Inventory.Any(x => x.Item == 12001));
 			Assert.DoesNotContain(tooth, me.Inventory);
 			Assert.Null(Play.Shown(Panel + "CallOfCadmus"));

@@ -22,14 +22,6 @@ public class CallOfCadmusSubPanelItem : FieldSkillSubPanel
   {
   }
 
-  protected override void SetData()
-  {
-    base.SetData();
-    BlackSurvival.Model.FieldItem motherItem = Ingame.inst.player.inventory.FieldItems.Find(x => x.ItemData?.childItemList != null && x.ItemData.childItemList.Count > 0);
-    if (motherItem != null && this.bindSkillContext != null)
-      this.SetItemData(this.bindSkillContext.skillData, motherItem.item, motherItem.ItemData.childItemList[0], this.close);
-  }
-
   private void OnDisable()
   {
     this.selectAction = (System.Action) null;
