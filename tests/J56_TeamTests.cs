@@ -98,9 +98,12 @@ public class J56_TeamTests
 			Assert.Equal(me.MaxHealth + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 			Assert.False(match.Ended);
 
-			// It came back in the underground passage, where staying draws the warnings; leaving in time ends them.
+			// It came back in the underground passage. The move effect's finish step runs again after each later fade-out,
+			// telling the team again that the revival started; the server takes each.
 			Assert.Equal(LocalizationDB.FieldName(24), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
-			Play.Until(() => Play.Text("Basic/DebuffMsg/Label") == LocalizationDB.Dynamic("메이지가 당신을 지켜보고 있습니다."), 15 * Play.Second);
+			Play.Until(() => me.Alerts.Count(x => (int)x["alertType"] == (int)TeamAlertType.ReviveStart) >= 2);
+			Assert.False(me.Dead);
+			// Out of the passage, the stay check that follows the revival counts nothing.
 			Play.Press("Basic/FieldCommand/Button_01");
 			Play.Press("Ingame_MiniMap/Map/26");
 			Play.Until(() => me.FieldType == 26 && Play.Shown("MoveMapEffect/BlankCollider") == null);

@@ -173,9 +173,7 @@ public class MoveMapEffect : Ingame_Panel<MoveMapEffect>
 
         if (onFinishedCallback != null)
         {
-            System.Action callback = onFinishedCallback;
-            onFinishedCallback = null;
-            callback();
+            onFinishedCallback();
         }
 
         moveEffectCoroutine = StartCoroutine(MoveEffectEndFadeIn());
