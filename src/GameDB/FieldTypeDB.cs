@@ -20,10 +20,13 @@ public class FieldTypeDB
         return _fields.Find(x => x.code == code);
     }
 
-    /// <summary>맵의 지역들. 포로 수용소는 includePowCamp 일 때만.</summary>
-    public List<FieldTypeData> FindAll(MapType mapType, bool includePowCamp = true)
+    /// <summary>미니맵에 없는 관문 (Ingame_MiniMap 의 MAP_GATE).</summary>
+    public const int GATE = 23;
+
+    /// <summary>맵의 지역들. exceptGate 이면 관문은 빼고 (미니맵에 그리는 지역), 아니면 전부 (지역 상태).</summary>
+    public List<FieldTypeData> FindAll(MapType mapType, bool exceptGate = true)
     {
-        return _fields.FindAll(x => x.mapType == mapType && (includePowCamp || x.code != (int)FieldType.POWCAMP));
+        return _fields.FindAll(x => x.mapType == mapType && !(exceptGate && x.code == GATE));
     }
 
     public string GetFieldName(int code)
@@ -34,7 +37,7 @@ public class FieldTypeDB
     public PlacedItemData FindPlacedItemData(MapType mapType, int itemCode)
     {
         PlacedItemData placed = new PlacedItemData();
-        foreach (FieldTypeData field in FindAll(mapType))
+        foreach (FieldTypeData field in FindAll(mapType, false))
         {
             int count;
             if (field.fixedItems.TryGetValue(itemCode, out count))

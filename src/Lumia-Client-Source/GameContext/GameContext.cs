@@ -121,7 +121,7 @@ public class GameContext : IGameContext
             reservedRestrictFieldTypes.Clear();
         }
 
-        List<FieldTypeData> list = GameDB.fieldType.FindAll(mapType);
+        List<FieldTypeData> list = GameDB.fieldType.FindAll(mapType, false);
 
         for (int i = 0; i < list.Count; i++)
         {
