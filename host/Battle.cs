@@ -206,7 +206,8 @@ namespace Host
 					"SkillInfo/Obj_Familiarity/Label_Veteran", "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect", "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect" }.Select(l => "Info/" + l)) + ":UILabel",
 				"Info:UIPanel", "Info/StatusInfo/Spr_IconStance Info/SkillInfo/Obj_Familiarity/Spr_FamiliarityType:UISprite", "Info/SkillInfo/Obj_Familiarity/Obj_ExpProgress:UIProgressBar",
 				Rows("Info/SkillInfo/Tooltip_Veteran/Mastery/Label_TypeStat_0{0}", 1, 7) + " " + Rows("Info/SkillInfo/Tooltip_Veteran/Mastery/Label_Type_0{0}", 1, 7) + ":UILabel",
-				"Info/AbilityInfo:Ingame_CharInfo_Stat", "Info/AbilityInfo/Scroll:UIPanel,UIScrollView", "Info/AbilityInfo/Scroll/Wrap:UIWrapContent",
+				"Info/AbilityInfo:Ingame_CharInfo_Stat", "Info/AbilityInfo/Scroll:UIPanel,UIScrollView", "Info/AbilityInfo/Scroll.movement=Vertical", "Info/AbilityInfo/Scroll/Wrap:UIWrapContent",
+				"Info/AbilityInfo/Scroll/Wrap.cullContent=false",
 				"Info/AbilityInfo.scrollView=Info/AbilityInfo/Scroll", "Info/AbilityInfo.wrapContent=Info/AbilityInfo/Scroll/Wrap",
 				Rows("Info/Equip_{0}/Tx_Icon", 1, 6) + ":UITexture", Rows("Info/Equip_{0}/Label_Name", 1, 6) + " " + Rows("Info/Equip_{0}/Label_Script", 1, 6) + ":UILabel",
 				string.Join(" ", Enumerable.Range(1, 6).SelectMany(i => new[] { "Spr_Broken", "Spr_Button", "Spr_IconStat", "Spr_IconEmpty", "Label_NameEmpty" }.Select(c => "Info/Equip_" + i + "/" + c))),
@@ -283,12 +284,7 @@ namespace Host
 			{ "FieldSkillPanel", new[] { ":FieldSkillPanel,UIPanel", "Robot!:RobotSubPanel", "Minimap:FieldSkillPanelMinimap", "Minimap/MapAll/Seoul", "Minimap/Anchor", "Minimap/SelectIcon:UISprite",
 				"Minimap.robotSubPanel=Robot", "Minimap.anchor=Minimap/Anchor", "Minimap.selectIcon=Minimap/SelectIcon", "Robot.minimap=Minimap", "Robot/Items:UIPanel,UIScrollView", "Robot.scrollView=Robot/Items",
 				"Robot/Btn_Confirm:UISprite,ArchTweenButton", "Robot/Btn_Confirm/Label:UILabel", "Robot.confirmButton=Robot/Btn_Confirm", "Robot/Btn_Confirm.onClick=Robot#OnActivate",
-				"CallOfCadmus!:CallOfCadmusSubPanelItem", "CallOfCadmus/Icon:UITexture", "CallOfCadmus/SkillInfo!", "CallOfCadmus/Name CallOfCadmus/Veteran CallOfCadmus/Info CallOfCadmus/Condition CallOfCadmus/SkillInfo/Label:UILabel",
-				"CallOfCadmus/SkillIcon:UISprite", "CallOfCadmus/Btn_Select:UISprite,ArchTweenButton", "CallOfCadmus/Btn_Select.onClick=CallOfCadmus#OnClickSelectButton",
-				"CallOfCadmus.itemTexture=CallOfCadmus/Icon", "CallOfCadmus.itemNameLable=CallOfCadmus/Name",
-				"CallOfCadmus.itemVeteranLable=CallOfCadmus/Veteran", "CallOfCadmus.itemInfoLabel=CallOfCadmus/Info", "CallOfCadmus.itemConditionLabel=CallOfCadmus/Condition",
-				"CallOfCadmus.skillIconSprite=CallOfCadmus/SkillIcon", "CallOfCadmus.skillInfoPanel=CallOfCadmus/SkillInfo", "CallOfCadmus.skillInfoLabel=CallOfCadmus/SkillInfo/Label",
-				"CallOfCadmus.selectButton=CallOfCadmus/Btn_Select", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
+				"CallOfCadmus!:CallOfCadmusSubPanel", "Label_Title:UILabel", "Tooltip:UISprite,ArchTooltip", ".robotSubPanel=Robot", ".callOfCadmusSubPanel=CallOfCadmus", ".titleLabel=Label_Title", ".spriteToolTip=Tooltip" }
 				.Concat(MapFields.SelectMany(f => new[] { "Minimap/MapAll/Lumia/" + f + ":UISprite,ArchTweenButton,PolygonCollider2D,ButtonProperty", "Minimap/MapAll/Lumia/" + f + ".optionNumber=" + f,
 					"Minimap/MapAll/Lumia/" + f + "/Nameback:UISprite", "Minimap/MapAll/Lumia/" + f + "/Nameback/Label_MapName:UILabel", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning:UISprite",
 					"Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Sprite:UISprite", "Minimap/MapAll/Lumia/" + f + "/Spr_Warning/Spr_WarningIcon", "Minimap/MapAll/Lumia/" + f + "/Spr_Ban",
@@ -297,7 +293,13 @@ namespace Host
 					"Robot/Items/Item_" + i + "/Name Robot/Items/Item_" + i + "/Point:UILabel", "Robot/Items/Item_" + i + "/Selected", "Robot/Items/Item_" + i + ".itemButton=Robot/Items/Item_" + i,
 					"Robot/Items/Item_" + i + ".tex=Robot/Items/Item_" + i + "/Icon", "Robot/Items/Item_" + i + ".itemName=Robot/Items/Item_" + i + "/Name",
 					"Robot/Items/Item_" + i + ".itemPoint=Robot/Items/Item_" + i + "/Point", "Robot/Items/Item_" + i + ".selected=Robot/Items/Item_" + i + "/Selected" }))
-				.Concat(new[] { "Robot.items=" + Rows("Robot/Items/Item_{0}", 0, 2) }).ToArray() },
+				.Concat(new[] { "Robot.items=" + Rows("Robot/Items/Item_{0}", 0, 2) })
+				.Concat(Enumerable.Range(0, 3).Select(i => "CallOfCadmus/Items/Item_" + i).SelectMany(x => new[] { x + "!:CallOfCadmusSubPanelItem", x + "/Icon:UITexture", x + "/SkillInfo!",
+					x + "/Name " + x + "/Veteran " + x + "/Info " + x + "/Condition " + x + "/SkillInfo/Label:UILabel", x + "/SkillIcon:UISprite", x + "/Btn_Select:UISprite,ArchTweenButton",
+					x + "/Btn_Select.onClick=" + x + "#OnClickSelectButton", x + ".itemTexture=" + x + "/Icon", x + ".itemNameLable=" + x + "/Name", x + ".itemVeteranLable=" + x + "/Veteran",
+					x + ".itemInfoLabel=" + x + "/Info", x + ".itemConditionLabel=" + x + "/Condition", x + ".skillIconSprite=" + x + "/SkillIcon", x + ".skillInfoPanel=" + x + "/SkillInfo",
+					x + ".skillInfoLabel=" + x + "/SkillInfo/Label", x + ".selectButton=" + x + "/Btn_Select" }))
+				.Concat(new[] { "CallOfCadmus.items=" + Rows("CallOfCadmus/Items/Item_{0}", 0, 2) }).ToArray() },
 			{ "DamageEffect", new[] { ":DamageEffect" }.Concat(new[] { "Attack", "Hit" }.SelectMany(n => new[] { n + "!:DamageNumber", n + "/Label_Damage:UILabel", n + "/Critical " + n + "/Miss " + n + "/Guard " + n + "/Sprite_Damage:UISprite",
 				n + ".damageLabel=" + n + "/Label_Damage", n + ".critical=" + n + "/Critical", n + ".miss=" + n + "/Miss", n + ".guard=" + n + "/Guard", n + ".damageSprite=" + n + "/Sprite_Damage", "." + n + "=" + n })).ToArray() },
 			{ "Ingame_EnemyInfo", new[] { ":Ingame_EnemyInfo,UIPanel",
