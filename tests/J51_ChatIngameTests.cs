@@ -5,12 +5,13 @@ public class J51_ChatIngameTests
 {
 	const string Lines = "Ingame_Chat/Panel_Chat/WrapContent";
 
+	// A team match: what is typed goes to the team (in a solo match the game takes a public line for a field skill's notice).
 	[Fact]
 	public void ASaidLineAndAnEmojiComeBackFromTheServerIntoTheChatWindowBesideTheActionLog()
 	{
 		using (new Play())
 		{
-			Play.IntoMatch();
+			J56_TeamTests.IntoTeamMatch();
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Wait(0.5f);
 			Play.Type("Ingame_Chat/Label_Input", "over here");

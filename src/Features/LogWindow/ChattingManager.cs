@@ -232,7 +232,7 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
             text = ZString.Format("[ff0000]{0}[-]", _Chat);
             Ingame.inst.eventManager.MakeActionLog(AllLogType.LOG, text, null);
         }
-        else if (_Type == ChatType.Public && _SubType != 0)
+        else if (_Type == ChatType.Public)
         {
             string strName = "";
 
