@@ -41,11 +41,17 @@ public class J65_TutorialTests
 	[Fact]
 	public void ThePlayerOfALeagueWithTheResearchGuideAndTheGivenPerksIsGuidedToTheLab()
 	{
-		using (new Play("Survivor", a => a.league = "League_9"))
+		using (new Play("Survivor", a => a.league = "RABBIT1"))
 		{
 			Play.Until(() => Play.Shown("UIL_NoticePopup/Texture_Notice") != null);
 			Play.Press("UIL_NoticePopup/Button_Close");
-			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/Btn_GameReady") != null);
+			// The event banners come first.
+			while (Play.Shown("UIL_EventBanner_Popup") != null || Play.Shown("Tutorial/StepObject/Step1/Btn_GameReady") == null)
+			{
+				Play.Until(() => Play.Shown("UIL_EventBanner_Popup") != null || Play.Shown("Tutorial/StepObject/Step1/Btn_GameReady") != null);
+				if (Play.Shown("UIL_EventBanner_Popup") != null)
+					Play.Press("UIL_EventBanner_Popup/Button_Close");
+			}
 			Play.Press("Tutorial/TutorialUI_TouchBackBG/TopRigth/BTN_Skip");
 			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/BTN_Experiment") != null);
 			Assert.Equal(LocalizationDB.Dynamic("Tutorial_Research_Perk_scene1_1_1"), Play.Text("Tutorial/TutorialUI_Dialogue/Label_Text"));
