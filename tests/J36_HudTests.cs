@@ -19,8 +19,8 @@ public class J36_HudTests
 			Assert.Contains(LocalizationDB.Dynamic("Item/Name/301"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
 			Assert.Null(Play.Shown("Basic/Inventory/InvenSlots/Inven_02/Spr_InvenFull"));
 			Assert.Equal("1", Play.Text("Basic/CharacterStatus/Container/LevelObject/Label_Level"));
-			Assert.Equal(((int)me.Offence).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));
-			Assert.Equal(((int)me.Defence).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_DfnPoint"));
+			Assert.Equal(((int)me.OffenceNow).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));
+			Assert.Equal(((int)me.DefenceNow).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_DfnPoint"));
 			Assert.Equal(LocalizationDB.StringFormat("{0}명", match.Players.Count - 1), Play.Text("Basic/InfoCommand/Buttons/Btn_Alive/label"));
 
 			Play.Press("Basic/ProfileObject");
