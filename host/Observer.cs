@@ -4,8 +4,8 @@ using System.Linq;
 namespace Host
 {
 	// The observer scene (Observer) as its scene file holds it: the UI root with its camera and under it the spectator's
-	// background, the common HUD that switches between the map overview and the watched player's detail, the alive list,
-	// the end effect and the result; and the prefabs its panels load.
+	// background, the common HUD that switches between the map overview and the watched player's detail, the collider
+	// that closes an open panel, the alive list, the back key, the end effect and the result; and the prefabs its panels load.
 	public static partial class Scenes
 	{
 		static readonly string[] Observer =
@@ -17,16 +17,23 @@ namespace Host
 			"UI%20Root/Camera/SpectatorUIManager.ingameWifiQualityCheck=UI%20Root/Camera/SpectatorUIManager/WifiQuality",
 			"UI%20Root/Camera/Spectator_Background<Spectator_Background", "UI%20Root/Camera/Ingame_Door<Ingame_Door",
 			"UI%20Root/Camera/SpectatorDefaultPanel!<SpectatorDefaultPanel", "UI%20Root/Camera/SpectatorDetailPanel!<SpectatorDetailPanel",
-			"UI%20Root/Camera/SpectateCommonUI<SpectateCommonUI", "UI%20Root/Camera/Panel_PopUp!<PopUp", "UI%20Root/Camera/Spectator_AliveList!<Spectator_AliveList",
+			"UI%20Root/Camera/SpectateCommonUI<SpectateCommonUI", "UI%20Root/Camera/MainCollider<MainCollider", "UI%20Root/Camera/Panel_PopUp!<PopUp",
+			"UI%20Root/Camera/Spectator_AliveList!<Spectator_AliveList", "UI%20Root/Camera/BackKeyControl:BackKeyControl",
 			"UI%20Root/Camera/Observer_EndEffect!<Observer_EndEffect", "UI%20Root/Camera/Observer_Result<Observer_Result",
 			"UI%20Root/Camera/Ingame_Result_Players<Ingame_Result_Players", "UI%20Root/Camera/IngameLoading!<IngameLoading",
+		};
+
+		// The names the area labels of the spectator's map hold, as drawn on it.
+		static readonly Dictionary<int, string> ZoneNames = new Dictionary<int, string>
+		{
+			{ 1, "골목길" }, { 14, "병원" }, { 15, "호텔" }, { 17, "연구소" }, { 18, "호수" }, { 23, "파멸의 섬" }, { 24, "포로수용소" }, { 26, "학교" },
 		};
 
 		// The files the spectator's panels load blank: the default background, the kill icon of the log, the profile mask.
 		static readonly string[] ObserverAssets = { "S1.png", "Ingame_Kill_Icon.png", "rounder10_bg_white_90.png" };
 
-		// An area of the spectator's map: its zone button, the monsters, trap, sounds and field effects on it, and the
-		// marks of the players (alive or dead) in it.
+		// An area of the spectator's map: its zone button with its name, the monsters, trap, sounds and field effects on it,
+		// and the marks of the players (alive or dead) in it.
 		static string[] SpectateZone(string path, int field)
 		{
 			string zone = path + "/Zone", icons = path + "/MapIcons", mark = path + "/PlayerMark", corpse = mark + "/Corpse/corpseAlpha";
@@ -40,7 +47,8 @@ namespace Host
 				icons + "/FieldStatusEffect:MapFieldStatusEffect",
 				mark + ":PlayerMapMark", mark + "/OnePlayer " + mark + "/Players:UISprite", mark + "/OnePlayer/Situation_Dead:PlayerDeadEffect", mark + "/OnePlayer/Texture:UITexture",
 				mark + "/Players/PlayersLabel:UILabel", mark + "/Corpse:UIPanel", corpse + ":TweenAlpha", corpse + "/DeadPlayer " + corpse + "/DeadPlayers:UISprite",
-				corpse + "/DeadPlayer/Texture:UITexture", corpse + "/DeadPlayers/Label:UILabel" };
+				corpse + "/DeadPlayer/Texture:UITexture", corpse + "/DeadPlayers/Label:UILabel" }
+				.Concat(ZoneNames.Where(x => x.Key == field).Select(x => zone + "/Nameback/Label_MapName.mText=" + x.Value)).ToArray();
 		}
 
 		// An item slot of the watched player's equipment or bag.

@@ -1,10 +1,17 @@
 using System.Linq;
+using FMODUnity;
 using GameServer;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J58_SpectatorCoreTests
 {
+	// The BGM playing now (the events of its bank).
+	static string[] Bgm()
+	{
+		return RuntimeManager.PlayingEvents.Where(e => e.StartsWith("event:/AMB/")).ToArray();
+	}
+
 	[Fact]
 	public void TheHostOfAnObserverRoomWatchesItsMatchToTheResultAndGoesBackToTheLobby()
 	{
@@ -24,15 +31,20 @@ public class J58_SpectatorCoreTests
 			MatchPlayer winner = match.Alive.Single();
 			Assert.Equal(LocalizationDB.Dynamic("실험체가 생존에 성공하였습니다."), Play.Text("Observer_EndEffect/ResultMessage"));
 			Assert.Equal(GameDB.character.FindClassDataBySkinType((int)winner.Character["activeCharacterSkinType"]).Code, Play.Text("Observer_EndEffect/SubjectCode"));
+			// The map overview plays the start island's BGM, once however often the map is shown anew.
+			Assert.Equal(new[] { "event:/AMB/AMB_Water" }, Bgm());
 
 			Play.Press("Observer_EndEffect/Button");
 			Play.Wait(1);
 			Assert.Equal(1f, Play.Shown<UIPanel>("Ingame_Result_Players").alpha);
 			Assert.Equal(winner.Nickname, Play.Text("Ingame_Result_Players/Panel_Rank/Grid/UserListInfo_01/Table/Label_Name"));
+			Assert.True(winner.DamageToPlayer > 0);
+			Assert.Equal(LocalizationDB.Dynamic("플레이어 데미지") + " " + (int)winner.DamageToPlayer, Play.Text("Ingame_Result_Players/Panel_Rank/Grid/UserListInfo_01/ParentView2/PlayerDamage"));
 
 			Play.Press("Ingame_Result_Players/Btn_Left");
 			Play.Until(() => SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
 			Assert.Null(Play.Me.RunningPlayer());
+			Play.Until(() => Bgm().SequenceEqual(new[] { "event:/AMB/Lobby" }));
 		}
 	}
 }

@@ -1,12 +1,19 @@
+using System;
 using System.Linq;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 public class J59_SpectatorMapTests
 {
+	static string Area(int field)
+	{
+		return "SpectatorDefaultPanel/Minimap/Map_Lumia/Zone_" + field + "/";
+	}
+
 	static string Zone(int field)
 	{
-		return "SpectatorDefaultPanel/Minimap/Map_Lumia/Zone_" + field + "/PlayerMark/";
+		return Area(field) + "PlayerMark/";
 	}
 
 	[Fact]
@@ -22,20 +29,48 @@ public class J59_SpectatorMapTests
 			Assert.Equal("CharEvent_" + first.Character["activeCharacterSkinType"], Play.Shown<UITexture>(Zone(first.FieldType) + "OnePlayer/Texture").mainTexture.name);
 			Assert.NotNull(Play.Shown(Zone(second.FieldType) + "OnePlayer"));
 			Assert.Null(Play.Shown(Zone(1) + "OnePlayer"));
+			// Each area by its name; the areas the restriction closes first are marked.
+			Assert.Equal(LocalizationDB.FieldName(14), Play.Text(Area(14) + "Zone/Nameback/Label_MapName"));
+			Play.Until(() => Play.Shown(Area(18) + "Zone/Spr_Warning") != null);
+			Assert.Null(Play.Shown(Area(1) + "Zone/Spr_Warning"));
+			// The first step's time runs out now; a trap is set in the hotel (as the drone sets it).
+			match.NextRestriction = DateTime.UtcNow;
+			match.Traps.Add(new MatchTrap { FieldType = 15, Item = match.NewItem(501, 1), Owner = first });
 
-			// The first moves into the second's area: its mark there counts both.
+			// The first moves into the second's area: its mark there counts both, and their fight is heard there.
 			Play.Until(() => Play.Shown(Zone(second.FieldType) + "Players") != null, 30 * Play.Second);
 			Assert.Equal(second.FieldType, first.FieldType);
 			Assert.Equal("2", Play.Text(Zone(second.FieldType) + "Players/PlayersLabel"));
 			Assert.Equal("2/2", Play.Text("SpectateCommonUI/Label_Alive"));
 			Assert.Matches(@"^00 : \d\d $", Play.Text("SpectateCommonUI/Label_PlayTime"));
-			Assert.StartsWith("2:5", Play.Text("SpectateCommonUI/RestrictionTime/Label_Time"));
 			Assert.Equal(LocalizationDB.Dynamic("SB_OM_004"), Play.Text("SpectateCommonUI/Btn_Toggle/Label"));
+			Play.Until(() => Play.Shown(Area(second.FieldType) + "MapIcons/Fx/Situation") != null, 3 * Play.Second);
+
+			// The first areas closed, the next marked; the animals where they stand and the trap, each shown by its button.
+			Assert.Matches("^2:(30|2)", Play.Text("SpectateCommonUI/RestrictionTime/Label_Time"));
+			Assert.True(Play.Shown<UISprite>(Area(18) + "Zone").IsGrayScale());
+			Assert.Null(Play.Shown(Area(18) + "Zone/Spr_Warning"));
+			Assert.NotNull(Play.Shown(Area(1) + "Zone/Spr_Warning"));
+			Play.Press("SpectatorDefaultPanel/Btn_Mob");
+			Assert.Equal("Ingame_Mob_Abil_Icon_001", Play.Shown<UISprite>(Area(1) + "MapIcons/Monster/Grid/Mob_0").spriteName);
+			Assert.Equal("Ingame_Mob_Abil_Icon_002", Play.Shown<UISprite>(Area(14) + "MapIcons/Monster/Grid/Mob_0").spriteName);
+			Assert.Null(Play.Shown(Area(15) + "MapIcons/Monster/Grid/Mob_0"));
+			Play.Press("SpectatorDefaultPanel/Btn_Trap");
+			Assert.Equal("ItemIcon_501", Play.Shown<UITexture>(Area(15) + "MapIcons/Trap/TrapIcon").mainTexture.name);
+			Assert.Null(Play.Shown(Area(14) + "MapIcons/Trap"));
 
 			Play.Press("SpectateCommonUI/Btn_Alive");
 			Play.Until(() => Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_02") != null);
 			Assert.Equal(new[] { "AI_1", "AI_2" }, new[] { "01", "02" }.Select(i => Play.Text("Spectator_AliveList/ListScroll/Grid/UserListInfo_" + i + "/Table/Label_Name")).OrderBy(x => x));
 			Assert.Null(Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_03"));
+
+			// A tap beside the list closes it; Escape asks whether to stop watching.
+			Play.Press("MainCollider");
+			Play.Until(() => Play.Shown("Spectator_AliveList/ListScroll") == null);
+			Play.Key(KeyCode.Escape);
+			Assert.Equal(LocalizationDB.Dynamic("게임을 종료하시겠습니까?"), Play.Text("Panel_PopUp/Label_Desc"));
+			Play.Press("Panel_PopUp/Btn_Right");
+			Assert.Null(Play.Shown("Panel_PopUp"));
 		}
 	}
 }

@@ -7,7 +7,7 @@ public class J61_SpectatorLogTests
 	const string Rows = "SpectatorDefaultPanel/LogPanel/ScrollView/Table/";
 
 	[Fact]
-	public void TheLiveLogTellsTheStartAndTheKillNewestFirst()
+	public void TheLiveLogTellsTheStartTheFightsNoiseAndTheKillNewestFirst()
 	{
 		using (new Play())
 		{
@@ -17,15 +17,18 @@ public class J61_SpectatorLogTests
 			Assert.Equal("[00:00]", Play.Text(Rows + "000000/Label_Time"));
 			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), Play.Text(Rows + "000000/MessageTable/Label_Message"));
 
-			Play.Until(() => Play.Shown(Rows + "000001") != null, 60 * Play.Second);
 			MatchState match = Play.Me.match;
+			Play.Until(() => Play.Text("SpectateCommonUI/Label_Alive") == "1/2", 60 * Play.Second);
 			MatchPlayer killer = match.Players.Single(x => !x.Dead), killed = match.Players.Single(x => x.Dead);
 			Assert.Equal(1, killer.Kills);
-			Assert.Equal("1/2", Play.Text("SpectateCommonUI/Label_Alive"));
-			Assert.Equal(Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_005", killer.Nickname, killed.Nickname)), Play.Text(Rows + "000000/MessageTable/Label_Message"));
-			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), Play.Text(Rows + "000001/MessageTable/Label_Message"));
+			string[] rows = Enumerable.Range(0, 22).Select(i => Rows + i.ToString("000000")).Where(r => Play.Shown(r) != null).ToArray();
+			string[] messages = rows.Select(r => Play.Text(r + "/MessageTable/Label_Message")).ToArray();
+			Assert.Equal(Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_005", killer.Nickname, killed.Nickname)), messages.First());
+			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), messages.Last());
+			// Each exchange of blows before it is heard in the area they fought in.
+			Assert.Contains(Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_011", LocalizationDB.FieldName(killer.FieldType))), messages.Skip(1));
 			Assert.Equal(new[] { "CharEvent_" + killer.Character["activeCharacterSkinType"], "Ingame_Kill_Icon", "CharEvent_" + killed.Character["activeCharacterSkinType"] },
-				Play.Shown(Rows + "000000/MessageTable/ImageGrid").GetComponentsInChildren<ArchImageRenderer>().Select(x => x.resource.name));
+				Play.Shown(rows[0] + "/MessageTable/ImageGrid").GetComponentsInChildren<ArchImageRenderer>().Select(x => x.resource.name));
 		}
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for FMOD.Studio.EventInstance (FMOD Studio API): a handle to a playing event. The instance keeps its
-// volume, pause, timeline position and playback state until released; nothing sounds.
+// volume, pause, timeline position and playback state; nothing sounds. A released instance lives on, its handle valid,
+// while it plays; once stopped, the next update (frame) destroys it.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace FMOD.Studio
 {
@@ -14,6 +16,7 @@ namespace FMOD.Studio
 			public bool paused;
 			public bool playing;
 			public float timelinePosition;
+			public int released = -1, stopped;   // the frames release() and the last stop() came in
 		}
 
 		private static readonly Dictionary<IntPtr, State> _states = new Dictionary<IntPtr, State>();
@@ -21,8 +24,16 @@ namespace FMOD.Studio
 
 		public IntPtr handle;
 
+		private static bool Destroyed(State s)
+		{
+			return s.released >= 0 && !s.playing && Time.frameCount > Math.Max(s.released, s.stopped);
+		}
+
 		internal static EventInstance Create(string path)
 		{
+			foreach (var dead in new List<KeyValuePair<IntPtr, State>>(_states))
+				if (Destroyed(dead.Value))
+					_states.Remove(dead.Key);
 			var instance = new EventInstance { handle = new IntPtr(++_lastHandle) };
 			_states[instance.handle] = new State { path = path };
 			return instance;
@@ -45,7 +56,7 @@ namespace FMOD.Studio
 			get
 			{
 				State s;
-				return _states.TryGetValue(handle, out s) ? s : null;
+				return _states.TryGetValue(handle, out s) && !Destroyed(s) ? s : null;
 			}
 		}
 
@@ -70,12 +81,12 @@ namespace FMOD.Studio
 
 		public RESULT stop(STOP_MODE mode)
 		{
-			return Apply(s => { s.playing = false; });
+			return Apply(s => { s.playing = false; s.stopped = Time.frameCount; });
 		}
 
 		public RESULT release()
 		{
-			return _states.Remove(handle) ? RESULT.OK : RESULT.ERR_INVALID_HANDLE;
+			return Apply(s => { s.released = Time.frameCount; });
 		}
 
 		public RESULT setVolume(float volume)

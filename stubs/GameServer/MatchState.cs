@@ -112,6 +112,7 @@ namespace GameServer
         public int DeadReason;             // the client's DeadReasonResult.Type
         public int Rank;
         public int Kills, MonsterKills;
+        public float DamageToPlayer, DamageToMonster;   // what its blows dealt
         public bool RewardTaken;
         public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
@@ -156,6 +157,7 @@ namespace GameServer
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
                 ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = Offence, ["lastDefence"] = Defence,
                 ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
+                ["damageToPlayer"] = DamageToPlayer, ["damageToMonster"] = DamageToMonster,
                 ["equipments"] = Equipments(),
                 ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
             };

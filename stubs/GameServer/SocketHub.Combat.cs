@@ -167,6 +167,10 @@ namespace GameServer
                 offence += ((MatchPlayer)attacker).Offence;
             float defence = defender is MatchMonster animal ? animal.Defence : DefenceOf((MatchPlayer)defender);
             float damage = Math.Max(1, offence - defence);
+            if (attacker is MatchPlayer striker && defender is MatchMonster)
+                striker.DamageToMonster += damage;
+            else if (attacker is MatchPlayer hitter)
+                hitter.DamageToPlayer += damage;
             bool dead;
             if (defender is MatchMonster monster)
             {
@@ -207,6 +211,7 @@ namespace GameServer
                 return Refuse(UNSUPPORTED, "no such skill ready");
             if (skill != null)
                 StartSkill(session, skill);
+            Heard(match, me.FieldType, weaponType);
             JObject mine = Blow(me, target, weaponType, skillId);
             bool killed = (string)mine["frt"] == "DEAD";
             JObject theirs = killed ? null : Blow(target, me, null, 0);

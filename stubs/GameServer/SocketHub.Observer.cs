@@ -3,7 +3,9 @@
 // the areas the restriction closes), and from then on asks observerLog for what happened since it last asked. What it
 // is shown follows the match state: the moves, numbers and deaths the other requests make, and the AI players' turns.
 // While no human plays, the AI players act on a timer from the time the observer starts watching (search, move towards
-// a rival, fight it to the death as a player's attack does) until one stands; the observer is told who won.
+// a rival, fight it to the death as a player's attack does) until one stands; the observer is told who won. The map the
+// observer sees follows the match too: the wild animals where they stand and those killed, the traps set and gone off,
+// the noise of each fight (a gunshot when a gun strikes) and each step of the restriction.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,7 +30,13 @@ namespace GameServer
             public Timer Turns;
             public string Winner;              // once the match is won
             public readonly HashSet<SocketSession> Told = new HashSet<SocketSession>();
+            public int Step;                   // the restriction step last shown
+            public readonly HashSet<MatchTrap> Traps = new HashSet<MatchTrap>();
+            public readonly HashSet<MatchMonster> Killed = new HashSet<MatchMonster>();
         }
+
+        // The client's FieldSoundType numbers of a fight's noise.
+        private const int GUN_SOUND = 1, NOISY_SOUND = 2;
 
         private readonly Dictionary<MatchState, Observation> _observations = new Dictionary<MatchState, Observation>();
 
@@ -73,8 +81,10 @@ namespace GameServer
             var seen = new Observation { Start = DateTime.UtcNow };
             _observations[match] = seen;
             Record(seen, "GAME_START", null);
+            JObject info = ObserveInfo(match);
+            seen.Step = match.RestrictionStep;
             Follow(match, seen);
-            Tell(observer, requester, "startObserve", ObserveInfo(match));
+            Tell(observer, requester, "startObserve", info);
             if (match.Players.All(x => x.IsAI))
             {
                 match.Playing = true;
@@ -93,17 +103,19 @@ namespace GameServer
             seen.Winner = winners.FirstOrDefault()?.Nickname ?? string.Empty;
         }
 
-        // What startObserve tells: the mode, the areas and every player as the observer sees them.
+        // What startObserve tells: the mode, the areas (closed, closing next), where the wild animals stand (one area a
+        // kind) and every player as the observer sees them.
         private JObject ObserveInfo(MatchState match)
         {
-            JToken restriction = _server.Api.Restriction();
-            return new JObject
+            JObject info = Restrictions(match);
+            info.Merge(new JObject
             {
                 ["mode"] = match.PlayMode, ["observer"] = true, ["observerRoom"] = true,
-                ["fieldRestrictRemainSec"] = restriction?["durations"]?.FirstOrDefault(), ["restrictionFieldStep"] = 0,
-                ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
+                ["monsterLocation"] = new JObject(Monsters(match).Where(x => !x.Dead).GroupBy(x => x.Class)
+                    .Select(x => new JProperty(x.Key.ToString(), x.First().FieldType))),
                 ["observerPlayers"] = new JArray(match.Players.Select(Observed))
-            };
+            });
+            return info;
         }
 
         // A player as the observer knows it (the client's PlayerInformation).
@@ -131,9 +143,19 @@ namespace GameServer
             }));
         }
 
-        // What changed in the match since the observer was last shown it: a move, new numbers, a death with its reason.
+        // What changed in the match since the observer was last shown it: a step of the restriction; a move, new numbers,
+        // a death with its reason; a trap set or gone off, an animal killed.
         private void Follow(MatchState match, Observation seen)
         {
+            if (seen.Step != match.RestrictionStep)
+            {
+                seen.Step = match.RestrictionStep;
+                Record(seen, "RESTRICT_FIELD", null, x => x["restrictInfoSet"] = new JObject
+                {
+                    ["warnFieldList"] = new JArray(match.WillRestrict), ["banFieldList"] = new JArray(match.Restricted),
+                    ["remainRestrictionCounts"] = new JObject(), ["fieldRestrictRemainSec"] = RemainSec(match)
+                });
+            }
             foreach (MatchPlayer player in match.Players)
             {
                 JObject now = Observed(player);
@@ -148,6 +170,32 @@ namespace GameServer
                 if (!(bool)before["ded"] && player.Dead)
                     Record(seen, "KILL_CHARACTER", player, x => { x["fieldType"] = player.FieldType; x["Param1"] = player.DeadReason; });
             }
+            foreach (MatchTrap trap in match.Traps.Where(seen.Traps.Add).ToList())
+                Record(seen, "ITEM_USE", trap.Owner, x => { x["fieldType"] = trap.FieldType; x["Param1"] = trap.Item.Item; });
+            foreach (MatchTrap trap in seen.Traps.Where(x => !match.Traps.Contains(x)).ToList())
+            {
+                // It went off on the one who came into its area: found as a search finds a trap.
+                seen.Traps.Remove(trap);
+                MatchPlayer caught = match.Players.FirstOrDefault(x => x.FieldType == trap.FieldType && x != trap.Owner);
+                Record(seen, "SEARCH", caught, x =>
+                {
+                    x["fieldType"] = trap.FieldType; x["subParam1"] = "TRAP"; x["Param2"] = trap.Item.Item;
+                    x["damage"] = (float?)GameRow("item", "code", trap.Item.Item)?["activePoint"] ?? 0;
+                });
+            }
+            foreach (MatchMonster monster in match.Monsters.Where(x => x.Dead && seen.Killed.Add(x)).ToList())
+                Record(seen, "KILL_MONSTER", match.Players.FirstOrDefault(x => x.Nickname == monster.Killer), x =>
+                {
+                    x["fieldType"] = monster.FieldType;
+                    x["enemyInfoList"] = new JArray(new JObject { ["monsterClass"] = monster.Class });
+                });
+        }
+
+        // A fight in an observed match is heard in its area: a gunshot when a gun strikes, else noise.
+        private void Heard(MatchState match, int field, string weaponType)
+        {
+            if (match != null && _observations.TryGetValue(match, out Observation seen))
+                Record(seen, "FIELD_SOUND", null, x => { x["fieldType"] = field; x["Param1"] = weaponType == "GUN" ? GUN_SOUND : NOISY_SOUND; });
         }
 
         // The client's UpdateInfoSet: a player's numbers, weapon, equipment and bag.
@@ -202,6 +250,7 @@ namespace GameServer
         // The AI strikes its rival as a player's attack does, and the rival strikes back if it lives; a killed player is out.
         private void Fight(MatchState match, Observation seen, MatchPlayer attacker, MatchPlayer defender)
         {
+            Heard(match, attacker.FieldType, WeaponTypeOf(attacker));
             foreach (MatchPlayer[] side in new[] { new[] { attacker, defender }, new[] { defender, attacker } })
             {
                 JObject blow = Blow(side[0], side[1], null, 0);

@@ -1,5 +1,6 @@
 namespace BlackSurvival.Model
 {
+	// 지역: 값은 서버와 fieldType 테이블이 쓰는 지역 번호 (23: 실험이 시작되는 파멸의 섬)
 	public enum FieldType
 	{
 		NONE,
@@ -18,14 +19,14 @@ namespace BlackSurvival.Model
 		HARBOR,
 		HOSPITAL,
 		HOTEL,
-		ISLAND,
+		POST_OFFICE = 16,
 		LABORATORY,
 		LAKE,
 		LIGHTHOUSE,
 		MILITARY_BASE,
 		MOUNTAIN,
 		POND,
-		POST_OFFICE,
+		ISLAND = 23,
 		POWCAMP,
 		SANDY_BEACH,
 		SCHOOL,
