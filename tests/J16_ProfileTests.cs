@@ -29,7 +29,8 @@ public class J16_ProfileTests
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
 			Play.Until(() => Play.Shown(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem") != null
 				&& Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count") != string.Empty && Play.Shown(Profile + "Part_Profile/Grid_RecordItem/UIL_Profile_RecordItem") != null
-				&& Play.Shown(Profile + "Part_RankRecord/ScrollView/Grid/UIL_Profile_RankRecord_CharacterItem(Clone)0") != null);
+				&& Play.Shown(Profile + "Part_RankRecord/ScrollView/Grid/UIL_Profile_RankRecord_CharacterItem(Clone)0") != null
+				&& Play.Text(Profile + "Part_LeagueInfo/Label_CurrentCount") != string.Empty);
 
 			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Name"));
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 2), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count"));

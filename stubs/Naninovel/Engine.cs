@@ -1,5 +1,5 @@
 // Stand-in for Naninovel.Engine (Naninovel): the story engine's root object and services, made by Initialize and
-// gone after Destroy.
+// gone after Destroy or when the engine stops (the player's run ends).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +10,11 @@ namespace Naninovel
 		private static readonly List<object> _services = new List<object>();
 
 		public static GameObject RootObject { get; private set; }
+
+		static Engine()
+		{
+			EngineLoop.Stopped += Destroy;
+		}
 
 		internal static void Initialize()
 		{
