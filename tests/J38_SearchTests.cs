@@ -40,9 +40,7 @@ public class J38_SearchTests
 			Assert.False(Ingame_Panel<Ingame_Choices>.inst.IsOpened());
 			Assert.Empty(me.Clues);
 
-			Play.Press("Basic/FieldCommand/Button_01");
-			Play.Press("Ingame_MiniMap/Map/17");
-			Play.Until(() => me.FieldType == 17 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			Play.MoveTo(me, 17);
 			Play.Press("Basic/SearchCollider");
 			Play.Until(() => Ingame_Panel<Ingame_Choices>.inst.IsOpened(), 5 * Play.Second);
 			Assert.Equal(LocalizationDB.Dynamic("여기서 시스템을 제어할 수 있을 것 같은데.. (시스템암호코드 필요)"), Play.Text("Ingame_Choices/Select_01/Label_Name"));

@@ -71,9 +71,7 @@ public class J46_FieldSkillTests
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			// A Dragon's Tooth lies in the school.
-			Play.Press("Basic/FieldCommand/Button_01");
-			Play.Press("Ingame_MiniMap/Map/26");
-			Play.Until(() => me.FieldType == 26 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			Play.MoveTo(me, 26);
 			MatchItem tooth = Found(match, me, 53010);
 
 			// The panel lists the bag's evolving items, the tooth's child; the server's check lets it be picked, and the

@@ -24,9 +24,7 @@ public class J49_RememberTests
 			// Away from the area the box is empty; back, it holds what the server still remembers there.
 			foreach (int area in new[] { 14, me.FieldType })
 			{
-				Play.Press("Basic/FieldCommand/Button_01");
-				Play.Press("Ingame_MiniMap/Map/" + area);
-				Play.Until(() => me.FieldType == area && Play.Shown("MoveMapEffect/BlankCollider") == null);
+				Play.MoveTo(me, area);
 				Play.Wait(0.5f);
 				Assert.Equal(area == 14 ? null : "1", Play.Shown("Basic/FieldCommand/Buttons/Button_Remember/Remember_Count")?.GetComponent<UILabel>().text);
 			}

@@ -6,19 +6,11 @@ public class J50_HackingTests
 {
 	static int Lab { get { return (int)Play.Server.GameTable("fieldType").First(x => (string)x["MapCode"] == "E2")["code"]; } }
 
-	// The player goes to an area on the map.
-	static void Move(MatchPlayer me, int area)
-	{
-		Play.Press("Basic/FieldCommand/Button_01");
-		Play.Press("Ingame_MiniMap/Map/" + area);
-		Play.Until(() => me.FieldType == area && Play.Shown("MoveMapEffect/BlankCollider") == null);
-	}
-
 	// From the alley the player goes to the laboratory (the areas are linked) and searches it: the system passcode and a
 	// laptop lie there. It takes one of them and closes the popup.
 	static void FoundInTheLab(MatchPlayer me, int frame, int item)
 	{
-		Move(me, Lab);
+		Play.MoveTo(me, Lab);
 		Play.Press("Basic/SearchCollider");
 		Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
 		string found = "Ingame_ItemPopup/ItemFrame_0" + frame;
@@ -66,14 +58,14 @@ public class J50_HackingTests
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			FoundInTheLab(me, 2, SocketHub.LAPTOP);
-			Move(me, 1);
+			Play.MoveTo(me, 1);
 			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Wait(1);
 			Assert.Null(me.Hacking);
 			Assert.Null(Play.Shown("HackObject/PanelHacking"));
 
-			Move(me, Lab);
+			Play.MoveTo(me, Lab);
 			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Until(() => Play.Shown("HackObject/PanelHacking") != null, 5 * Play.Second);

@@ -104,9 +104,7 @@ public class J56_TeamTests
 			Play.Until(() => me.Alerts.Count(x => (int)x["alertType"] == (int)TeamAlertType.ReviveStart) >= 2);
 			Assert.False(me.Dead);
 			// Out of the passage, the stay check that follows the revival counts nothing.
-			Play.Press("Basic/FieldCommand/Button_01");
-			Play.Press("Ingame_MiniMap/Map/26");
-			Play.Until(() => me.FieldType == 26 && Play.Shown("MoveMapEffect/BlankCollider") == null);
+			Play.MoveTo(me, 26);
 			int left = me.StayLeft;
 			Play.Wait(7);
 			Assert.Equal(left, me.StayLeft);

@@ -178,6 +178,14 @@ public sealed class Play : IDisposable
 		return match;
 	}
 
+	// The player goes to an area on the map: the move's effect is over and the server holds it there.
+	public static void MoveTo(MatchPlayer me, int area)
+	{
+		Press("Basic/FieldCommand/Button_01");
+		Press("Ingame_MiniMap/Map/" + area);
+		Until(() => me.FieldType == area && Shown("MoveMapEffect/BlankCollider") == null);
+	}
+
 	// The player searches (closing what the search finds) until it meets someone, six searches at most.
 	public static void SearchUntilMet()
 	{

@@ -53,6 +53,12 @@ namespace GameServer
             return quests != null && quests.Any(q => (string)q["renewalType"] == renewal && (bool)q["cleared"] && !(bool)q["rewarded"]);
         }
 
+        // A mail not read yet lies in the mail box (the lobby's mail red dot).
+        public bool NewPostArrived()
+        {
+            return Mails().Any(m => !(bool)m["read"]);
+        }
+
         // The mail box: a new account finds the operators' welcome mails in it.
         public JArray Mails()
         {

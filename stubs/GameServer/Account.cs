@@ -1,6 +1,5 @@
 // Stand-in for the BlackSurvival game server: one player's account as the server keeps it (a guest made at sign-in).
 using System.Collections.Generic;
-using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -33,7 +32,7 @@ namespace GameServer
                 ["experimentMemory"] = Asset("EXPERIMENT_MEMORY"), ["lastFreeBpRouletteDtm"] = lastFreeBpRoulette, ["activeCharacterNum"] = activeCharacterNum,
                 ["activatedPotentialSkillId"] = activatedPotentialSkillId, ["league"] = league, ["leaguePoint"] = leaguePoint,
                 ["tournamentPoint"] = Asset("TOURNAMENT_POINT"), ["tournamentTicket"] = InvenGoods("TICKET", "TOURNAMENT")?["amount"] ?? 0,
-                ["newPostArrived"] = Mails().Any(m => !(bool)m["read"])
+                ["newPostArrived"] = NewPostArrived()
             };
             user.Merge(settings);
             return user;
