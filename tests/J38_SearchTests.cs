@@ -41,6 +41,7 @@ public class J38_SearchTests
 			Assert.Empty(me.Clues);
 
 			Play.MoveTo(me, 17);
+			Assert.DoesNotContain("Map_Mono", Play.Text("EffectManager/Mono/Monologue/Label_Monologue_Sub"));
 			Play.Press("Basic/SearchCollider");
 			Play.Until(() => Ingame_Panel<Ingame_Choices>.inst.IsOpened(), 5 * Play.Second);
 			Assert.Equal(LocalizationDB.Dynamic("여기서 시스템을 제어할 수 있을 것 같은데.. (시스템암호코드 필요)"), Play.Text("Ingame_Choices/Select_01/Label_Name"));
