@@ -37,6 +37,16 @@ public class J07_PurchaseTests
 			Play.Wait(3);
 			Assert.Equal(100, Play.Me.gem);
 			Assert.DoesNotContain(Play.Me.purchases, x => x.productId == "GMIP001");
+
+			// A skin of a character the player lacks: the popup sends the player to that character's detail, not the one entered with.
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Skin");
+			Play.Press("UIL_Shop/WrapScrollViewAnchor/ScrollView/Grid/UIL_ShopItem(Clone)1");
+			Assert.Contains("토마스를 보유하고 있지 않아요.", Play.Text("UIL_Purchase_Popup/Label_Info"));
+			Play.Press("UIL_Purchase_Popup/Button_Action");
+			Play.Until(() => Play.Shown("UIL_CharacterDetail/Button_Purchase") != null);
+			Assert.Equal(T("skinName_02001"), Play.Text("UIL_CharacterDetail/Stat/Label_Name"));
+			Play.Press("UIL_CharacterDetail/Button_Purchase");
+			Assert.Equal("토마스를 구매하시겠습니까?", Play.Text("UIL_Purchase_Popup/Label_Info"));
 		}
 	}
 

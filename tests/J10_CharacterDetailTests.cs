@@ -74,6 +74,9 @@ public class J10_CharacterDetailTests
 			Play.Press("UIL_Lobby/BTN_Character");
 			Play.Press("UIL_Character/ScrollView/Grid/UIL_Character_Item(Clone)1");
 			Play.Until(() => Play.Shown(Detail + "Button_Purchase") != null);
+			Play.Press(Detail + "Stat/Button_CharacterAbility");
+			Assert.Equal("14", Play.Text("UIL_CharacterDetail_Stat_Popup/Attack/Label_MinValue"));
+			Play.Press("UIL_CharacterDetail_Stat_Popup/Button_Close");
 			Play.Press(Detail + "Button_Purchase");
 			Play.Press("UIL_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown(Detail + "Button_Purchase") == null);

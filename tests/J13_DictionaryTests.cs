@@ -12,6 +12,7 @@ public class J13_DictionaryTests
 			Play.Press("UIL_Dictionary/Part_Item/Grid_SearchItem/SearchItem_0");
 			Assert.Contains(GameDB.item.GetItemName(101), Play.Text("UIL_Dictionary_ItemDetailPopup/Table_Info/Label_CurrentItemName"));
 			Assert.Equal(string.Format(LocalizationDB.Dynamic("에 등장합니다."), LocalizationDB.FieldName(1)), Play.Text("UIL_Dictionary_ItemDetailPopup/Label_FindDescDetail"));
+			Assert.Equal("제작 : 식칼로 만들기", Play.Text("UIL_Dictionary_ItemDetailPopup/Label_HighRank"));
 			Play.Press("UIL_Dictionary_ItemDetailPopup/Button_Close");
 
 			Play.Press("UIL_Dictionary/Btn_Area");

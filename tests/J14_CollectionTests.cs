@@ -27,6 +27,12 @@ public class J14_CollectionTests
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.False((bool)Play.Me.InvenGoods("BGM", "BGM_01")["isActivated"]);
 			Assert.True((bool)Play.Me.InvenGoods("BGM", "BGM_02")["isActivated"]);
+
+			// The special effect tab holds the announcer alone, not the music, lantern, emoticon or background.
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press(Collection + "Grid_Tab/BTN_SpecialEffect");
+			Assert.Single(Play.Shown(Collection + "ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>());
+			Assert.Equal(LocalizationDB.Dynamic("Goods/ANNOUNCE/TOMAS/Name"), Play.Text(Collection + "ItemInfo/Label_Name"));
 		}
 	}
 }

@@ -19,13 +19,15 @@ public class J16_ProfileTests
 	public void TheProfileCountsTheSeasonFromTheMatchesTheServerRanAndListsThemAsRecentGames()
 	{
 		// A carnivore player three games into the league's placement, with a rank game this season and one the last.
-		using (new Play("Survivor", a => { a.league = "FOX1"; a.carnivBattle = 3; }))
+		using (new Play("Survivor", a => { a.league = "FOX2"; a.leaguePoint = 1120; a.carnivBattle = 3; }))
 		{
 			JObject lastSeason = Match(3, 0, 100, PlayMode.RANK);
 			lastSeason["season"] = 1;
 			Play.Me.battleHistories.Add(lastSeason);
 			Play.Me.battleHistories.Add(Match(1, 1, 300));
-			Play.Me.battleHistories.Add(Match(2, 0, 200, PlayMode.RANK));
+			JObject rankGame = Match(2, 0, 200, PlayMode.RANK);
+			rankGame["gainRankPoint"] = 30;
+			Play.Me.battleHistories.Add(rankGame);
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
 			Play.Until(() => Play.Shown(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem") != null
 				&& Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count") != string.Empty && Play.Shown(Profile + "Part_Profile/Grid_RecordItem/UIL_Profile_RecordItem") != null
@@ -45,11 +47,26 @@ public class J16_ProfileTests
 			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(row + "/NameLabel"));
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 1), Play.Text(row + "/Grid/PlayLabel/Label"));
 			Assert.Equal(new[] { "3", "7" }, new[] { "Label_CurrentCount", "Label_TargetCount" }.Select(l => Play.Text(Profile + "Part_LeagueInfo/" + l)));
+			// The row shows the rank points the games gained; the record names its best league and averages the rank games alone.
+			Assert.Equal("획득 RP", Play.Text(row + "/Grid/RPLabel"));
+			Assert.Equal("30 RP", Play.Text(row + "/Grid/RPLabel/Label"));
+			AcUIL_ProfileRecordItem[] rankRecord = Play.Shown(Profile + "Part_RankRecord/Record/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>();
+			Assert.Equal("최고 리그", rankRecord[0].transform.Find("Label_Title").GetComponent<UILabel>().text);
+			Assert.Equal("2", rankRecord[3].transform.Find("Label_Count").GetComponent<UILabel>().text);
+
+			// Placed, a minute later, the league info counts the points within the carnivore league and those left to its top.
+			Play.Me.carnivBattle = 10;
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Wait(60);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+			Play.Until(() => Play.Text(Profile + "Part_LeagueInfo/Label_CurrentCount") == "120");
+			Assert.Equal("80", Play.Text(Profile + "Part_LeagueInfo/Label_TargetCount"));
 
 			// The review of the last season shows its one game.
 			Play.Press(Profile + "Part_SeasonRankStatistics/Btn_Main");
 			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 1), Play.Text("UIL_SeasonalReview/Box_01/Data/Label_02"));
+			Assert.Equal(new[] { "시즌 돌아보기", "플레이 횟수", "0킬" }, new[] { "Title/Label", "Box_01/Category/Label_02", "Box_01/Data/Label_03" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
 		}
 	}
 }

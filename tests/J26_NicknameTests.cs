@@ -26,17 +26,18 @@ public class J26_NicknameTests
 			Play.Press("UIG_MessageBox/Button_OK");
 			Assert.Equal("Survivor", Play.Me.nickname);
 
-			Play.Type(Popup + "NameInput", "Hunter");
+			Play.Type(Popup + "NameInput", "사냥꾼");
 			Play.Press(Popup + "ConfirmButton");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.Equal(T("닉네임 변경 확인"), Play.Text("UIG_MessageBox/Label_Title"));
+			Assert.Equal("사냥꾼은 사용 가능한 닉네임입니다. 변경할까요?", Play.Text("UIG_MessageBox/Label_Message"));
 			Play.Press("UIG_MessageBox/Button_OK");
-			Play.Until(() => Play.Me.nickname == "Hunter");
+			Play.Until(() => Play.Me.nickname == "사냥꾼");
 			Assert.Equal(700, Play.Me.gem);
 			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == T("닉네임 변경 성공"));
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
-			Assert.Equal("Hunter", Play.Text("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Label_NickName"));
+			Assert.Equal("사냥꾼", Play.Text("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Label_NickName"));
 		}
 	}
 

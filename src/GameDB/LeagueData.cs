@@ -14,7 +14,7 @@ public class LeagueData
 
     public int UpperLimitPoint
     {
-        get { return p_rankPointUpperLimit; }
+        get { return GameDB.league.GetPointFromServer(!league.IsHerbivoreLeague(), p_rankPointUpperLimit); }
     }
 
     public string name

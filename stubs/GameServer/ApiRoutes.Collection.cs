@@ -228,7 +228,8 @@ namespace GameServer
             {
                 ["battleMode"] = g.Key.Item1, ["characterClass"] = g.Key.Item2, ["characterSkinType"] = g.Last()["characterSkinType"],
                 ["playCount"] = g.Count(), ["winCount"] = g.Count(x => (bool?)x["isWin"] == true), ["playerKillCount"] = g.Sum(x => (int?)x["playerKill"] ?? 0),
-                ["monsterKillCount"] = g.Sum(x => (int?)x["monsterKill"] ?? 0), ["totalPlayTime"] = g.Sum(x => (int?)x["playTimeSeconds"] ?? 0)
+                ["monsterKillCount"] = g.Sum(x => (int?)x["monsterKill"] ?? 0), ["totalPlayTime"] = g.Sum(x => (int?)x["playTimeSeconds"] ?? 0),
+                ["gainRankPoint"] = g.Sum(x => (int?)x["gainRankPoint"] ?? 0)
             }));
             List<Account> everyone;
             lock (_accounts)
@@ -240,7 +241,7 @@ namespace GameServer
                 ["battleRecord"] = new JObject
                 {
                     ["totalBattle"] = played.Count, ["rankWin"] = played.Count(x => BattleMode(x) == 30 && (bool?)x["isWin"] == true),
-                    ["characterKill"] = played.Sum(x => (int?)x["playerKill"] ?? 0), ["averageRank"] = played.Count == 0 ? 0 : played.Average(x => (int?)x["rank"] ?? 0),
+                    ["characterKill"] = played.Sum(x => (int?)x["playerKill"] ?? 0), ["averageRank"] = played.Where(x => BattleMode(x) == 30).Select(x => (int?)x["rank"] ?? 0).DefaultIfEmpty().Average(),
                     ["bestLeaguePoint"] = leaguePoint ?? 0, ["carnivBattle"] = account?.carnivBattle ?? 0
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),

@@ -129,7 +129,7 @@ namespace GameServer
                 ["characterClass"] = player.CharacterClass, ["gameMode"] = match.PlayMode, ["battleDtm"] = DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["teamNumber"] = player.TeamNumber,
                 ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
                 ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
-                ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId
+                ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint
             });
             account.match = null;
             return Ok(new JObject { ["battleResult"] = new JObject

@@ -32,9 +32,10 @@ namespace BlackSurvival.Model
             return goodsType.GetAmountType() == AmountType.COUNT;
         }
 
+        // 탭이 따로 없는 영구 재화: 안내 음성, 독백, 연구원 칭호
         public bool IsSpecialEffectCategory()
         {
-            return goodsType.GetAmountType() == AmountType.PERSIST;
+            return goodsType == GoodsType.ANNOUNCE || goodsType == GoodsType.MONOLOGUE || goodsType == GoodsType.RESEARCHER_TITLE;
         }
 
         // 장착/적용을 바꿀 수 있는 재화

@@ -46,7 +46,7 @@ public class AcUIL_CharacterDetail : AcUIScene
         SetSelectedCharacterClassData(characterClass);
         Character character = p_characters.Find(x => x.characterClass == characterClass);
         int skinType = character != null ? character.activeCharacterSkinType : p_selectedCharacterClassData.defaultSkinCode;
-        if (isEnterSkin)
+        if (isEnterSkin && AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter.characterClass == characterClass)
             skinType = AcSingleton<AcPlayerInfo>.Instance.p_enterCharacter.activeCharacterSkinType;
         _skin.p_entrySkinType = skinType;
         _skin.p_selectedSkinType = skinType;

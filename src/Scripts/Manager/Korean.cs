@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 /// </summary>
 public static class Korean
 {
-	private static readonly Regex JOSA = new Regex(@"(을|를|이|가|은|는|과|와|아|야|으로|로)\((을|를|이|가|은|는|과|와|아|야|으로|로)\)");
+	private static readonly Regex JOSA = new Regex(@"(을|를|이|가|은|는|과|와|아|야|으로|로)\((을|를|이|가|은|는|과|와|아|야|으로|로)\)(?![가-힣])|\((을|이|은|으)\)(를|가|는|로)");
 
 	private static readonly string[][] PAIRS =
 	{
@@ -22,10 +22,11 @@ public static class Korean
 			char prev = m.Index > 0 ? text[m.Index - 1] : ' ';
 			foreach (string[] pair in PAIRS)
 			{
-				if (pair[0] != m.Groups[1].Value && pair[1] != m.Groups[1].Value)
+				string josa = m.Groups[1].Success ? m.Groups[1].Value : m.Groups[4].Value;
+				if (pair[0] != josa && pair[1] != josa)
 					continue;
 				if (prev < '가' || prev > '힣')
-					return pair[0] + "(" + pair[1] + ")";
+					return m.Value;
 				int batchim = (prev - '가') % 28;
 				bool useFirst = batchim != 0 && !(pair[0] == "으로" && batchim == 8);
 				return useFirst ? pair[0] : pair[1];
