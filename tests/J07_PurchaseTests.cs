@@ -26,10 +26,10 @@ public class J07_PurchaseTests
 			Assert.Equal("300", Play.Text("UIL_Simple_Purchase_Popup/Button_Purchase/Table/Label"));
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
-			Assert.Equal(T("보석부족"), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal("not enough GEM", Play.Text("UIG_MessageBox/Label_Title"));
 			Assert.Equal(100, Play.Me.gem);
 			Assert.DoesNotContain(Play.Me.inven, x => (string)x["goodsType"] == "MEMBERSHIP");
-			Play.Press("UIG_MessageBox/Button_Cancel");
+			Play.Press("UIG_MessageBox/Button_OK");
 
 			Play.Press("UIL_Shop/Grid_Tab/BTN_IAP");
 			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/GMIP001"));

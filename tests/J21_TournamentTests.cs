@@ -13,7 +13,6 @@ public class J21_TournamentTests
 		{
 			account.league = "FOX1";
 			account.carnivBattle = 10;
-			account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "TICKET", ["subType"] = "TOURNAMENT", ["amount"] = 1 });
 		}))
 		{
 			Play.Server.StartTournament(DateTime.Now.AddMinutes(-1));
@@ -29,6 +28,17 @@ public class J21_TournamentTests
 			Assert.NotEqual("TOURNAMENT_14", Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
 			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			// Without a ticket the server refuses the entry and the game says so once; with a ticket bought, the entry queues.
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("참가권 부족", Play.Text("UIG_MessageBox/Label_Title"));
+			Play.Press("UIG_MessageBox/Button_Cancel");
+			Assert.Null(Play.Shown("UIG_MessageBox"));
+			Assert.Empty(Play.Me.tournamentEntries);
+			Play.Me.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "TICKET", ["subType"] = "TOURNAMENT", ["amount"] = 1 });
+			Play.Press(fox);
+			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
 			Play.Press("UIL_Tournament/Btn_StartMatching");
 			Play.Until(() => Play.Me.tournamentEntries.Count == 1);
 			Assert.Equal("FOX", (string)Play.Me.tournamentEntries[0]["leagueBorder"]);
@@ -39,6 +49,11 @@ public class J21_TournamentTests
 			Play.Until(() => Play.Shown("UIL_Lobby/TournamentInfo") != null);
 			Assert.Equal(BlackSurvival.Model.AcTournamentMode.GetModeTitle(BlackSurvival.Model.AcE_TOURNAMENT_MODE.Angelica), Play.Text("UIL_Lobby/TournamentInfo/Label_ModeTitle"));
 			Assert.NotNull(Play.Shown("UIL_Lobby/TournamentInfo/Texture_Angelika"));
+			const string Info = "UIL_Lobby/TournamentInfo/";
+			Play.Until(() => Play.Text(Info + "Label_Participant_Count") == "1");
+			Assert.Equal("5,000,000", Play.Text(Info + "Label_PrizeMoney_Count"));
+			Assert.Equal(new[] { "여우 리그 예선", "안젤리카 모드", "참가자", "상금", "참가 중" },
+				new[] { "Label_Title", "Label_ModeTitle", "Label_Participant", "Label_PrizeMoney", "Label_UserState" }.Select(x => Play.Text(Info + x)));
 		}
 	}
 

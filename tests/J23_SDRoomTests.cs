@@ -55,13 +55,13 @@ public class J23_SDRoomTests
 			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/Button_DropDown");
 			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/UIL_DropDown_View/Grid/UIL_DropDown_Item", LocalizationDB.Dynamic("아바타 연구실") + " 1");
 			Assert.NotNull(Play.Shown(desk));
-			// A third with no gem left: the server refuses it and the room's own popup says gem is lacking, alone.
+			// A third with no gem left: the server refuses it and the room says the purchase failed, once.
 			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/Button_DropDown");
 			Play.Press("UIL_SDRoom/NaviBar/RoomComboBox/UIL_DropDown_View/Grid/UIL_DropDown_Item", "+");
 			Play.Press("UIL_SDRoom_Simple_Purchase_Popup/Button_Purchase");
-			Play.Until(() => Play.Shown("UIL_SDRoomPopup") != null);
-			Assert.Equal(LocalizationDB.Dynamic("보석부족"), Play.Text("UIL_SDRoomPopup/Label_Message"));
-			Assert.Null(Play.Shown("UIG_MessageBox"));
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal(LocalizationDB.Dynamic("상품 구매 오류 발생"), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Null(Play.Shown("UIL_SDRoomPopup"));
 		}
 	}
 }

@@ -61,8 +61,8 @@ public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
             else if (result.code != 200)
             {
                 err = new RequestDelegateError(RequestDelegateError.ErrorType.None, (ErrorType)result.code, result.errorAction, result.msg);
-                // An error the game's handler takes (a currency lacking, a session expired...) shows its message alone: the caller is not called.
-                if (ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message))
+                // An error action the game's handler takes (a session expired, the running match to rejoin) leaves the request there: the caller is not called.
+                if (err.errorAction != ErrorAction.NONE && ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message))
                 {
                     AcSingleton<AcUIManager>.Instance.p_loading.Show(false);
                     yield break;
@@ -77,6 +77,9 @@ public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
 
         if (callback != null)
             callback(err, res);
+        // A refusal the caller's own branch leaves unsaid (no message up after it) is told by the game's handler (a currency lacking...).
+        if (err != null && err.type == RequestDelegateError.ErrorType.None && !AcSingleton<AcUIManager>.Instance.p_messageBox.gameObject.activeSelf)
+            ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message);
     }
 
     // The currencies an answer carries (userAsset, after a purchase or a reward) become the player's.
