@@ -74,6 +74,13 @@ namespace GameServer
             };
         }
 
+        // The entrants of the league the player entered in the running tournament and its prize, as the matching socket tells them.
+        public JObject TournamentParticipants(Account account)
+        {
+            JToken state = TournamentSummary(account)["stateList"].FirstOrDefault(x => (string)x["LeagueBorder"] == (string)account.tournamentEntries.FirstOrDefault()?["leagueBorder"]);
+            return new JObject { ["count"] = state?["participantCount"] ?? 0, ["reward"] = state?["totalReward"] ?? 0 };
+        }
+
         // The client's TournamentMode in its order.
         private enum TournamentModes { None, Nadja, Tomas, Angelica, Mage }
 

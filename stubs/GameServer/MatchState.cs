@@ -11,7 +11,7 @@ namespace GameServer
     public partial class MatchState
     {
         // The client's PlayMode numbers the server tells apart.
-        public const int NORMAL = 8, RANK = 9, SCENARIO = 10, TEAM = 15, TEAM_PRIVATE = 16;
+        public const int NORMAL = 8, RANK = 9, SCENARIO = 10, TEAM = 15, TEAM_PRIVATE = 16, TOURNAMENT = 17;
 
         public const int BAG_CAPACITY = 6;
         // The client's ItemType number of the weapon slot.

@@ -205,6 +205,9 @@ namespace GameServer
             {
                 Session = session, Party = new List<SocketSession> { session }, PlayMode = (int?)matching["playMode"] ?? MatchState.NORMAL, Difficulty = (int?)matching["difficulty"] ?? 0,
             });
+            // Each tournament entrant waiting is told how many entered its league and the prize.
+            foreach (Waiter waiter in _queue.Where(x => x.PlayMode == MatchState.TOURNAMENT).ToList())
+                Tell(waiter.Session, session, "TournamentParticipantCount", _server.Api.TournamentParticipants(waiter.Session.Account));
             FormMatches(session);
             return Reply(new JObject());
         }
