@@ -1,3 +1,4 @@
+using GameServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -29,6 +30,29 @@ public class J01_BootTests
 		{
 			Assert.Equal(AcE_GAMESCENE_TYPE.Story, Scene);
 			Assert.Equal(string.Empty, Play.Me.nickname);
+		}
+	}
+
+	// A player whose match still runs when the game starts goes back into it from the start, not to the lobby.
+	[Fact]
+	public void APlayerWhoseMatchStillRunsGoesBackIntoItAtTheStart()
+	{
+		const string Terms = "UI_Root/UIS_StartSceneUI/UIS_AccessTerms";
+		MatchState running = null;
+		try
+		{
+			Host.Program.Start("Survivor", 1, account => running = GameServerHost.Current.Sockets.RunningMatch(account));
+			Play.Until(() => Play.Shown(Terms) != null);
+			Play.Press(Terms + "/BTN_AccessTerms_1");
+			Play.Press(Terms + "/BTN_AccessTerms_2");
+			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.Ingame && AcSingleton<AcGameManager>.Instance.p_modeStatus == AcE_GAME_MODE.PLAYING, 60 * Play.Second);
+			MatchPlayer me = running.Player(Play.Me.userNum);
+			Assert.Equal(me.Health + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
+		}
+		finally
+		{
+			GameServerHost.Stop();
+			EngineLoop.Reset();
 		}
 	}
 

@@ -7,9 +7,9 @@ public class J35_BattleSessionTests
 	[Fact]
 	public void ARunningMatchIsRejoinedFromGameReadyAndALostConnectionComesBack()
 	{
-		MatchState running = null;
-		using (new Play("Survivor", account => running = GameServerHost.Current.Sockets.RunningMatch(account)))
+		using (new Play())
 		{
+			MatchState running = GameServerHost.Current.Sockets.RunningMatch(Play.Me);
 			// The device went away in a match: choosing a mode, the server says it still runs, and the player goes back in.
 			Play.Press("UIL_Lobby/Btn_GameReady");
 			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");

@@ -15,7 +15,9 @@ namespace GameServer
 
         partial void StoryRoutes()
         {
-            On("GET", "/scenario/clearedScenario", (p, a, b) => Ok(new JObject { ["tasks"] = new JArray(Tasks().Select(x => new JObject
+            // The tasks a player's start asks for: one whose match still runs is sent back into it.
+            On("GET", "/scenario/clearedScenario", (p, a, b) => a.RunningPlayer() != null
+                ? Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "a match is running", ErrorCodes.ACTION_BATTLE_RESUME) : Ok(new JObject { ["tasks"] = new JArray(Tasks().Select(x => new JObject
             {
                 ["taskNum"] = (int)x["id"], ["cleared"] = a.clearedScenarios.Contains((int)x["id"]),
                 ["playable"] = x["needClear"] == null || a.clearedScenarios.Contains((int)x["needClear"])
