@@ -62,6 +62,9 @@ public class J02_SignInTests
 		string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _);
 
 		Assert.Equal("the game shows a message: 점검안내: 서버 점검이 진행중입니다.\n" + start + " ~ " + end, shown);
+
+		// A block that ended yesterday and a maintenance that ended an hour ago no longer keep the player out.
+		Assert.Null(Start("Survivor", me => { me.Block(DateTime.Now.AddDays(-1)); Play.Server.Maintenance(start.AddHours(-2), start); }, out _));
 	}
 
 	// On an English device the start scene's own texts are in English before the game text loads: the terms the player

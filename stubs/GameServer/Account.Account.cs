@@ -32,6 +32,12 @@ namespace GameServer
             restrictionEnd = until;
         }
 
+        // The status the clock makes of the block: it stands until its end.
+        public string Status()
+        {
+            return restrictionEnd > DateTime.Now ? userStatus : "NORMAL";
+        }
+
         public JObject BattleRecord()
         {
             return new JObject { ["carnivBattle"] = carnivBattle, ["bestLeaguePoint"] = leaguePoint };

@@ -77,7 +77,7 @@ namespace GameServer
                 Account asking = long.TryParse((string)b?["userNum"], out long userNum) ? Find(userNum) : null;
                 if (asking == null || asking.nickname != (string)b["nickname"])
                     return Error(ErrorCodes.NO_USER_EXISTS, "no such player");
-                return Ok(new JObject { ["nickname"] = asking.nickname, ["userNum"] = asking.userNum, ["userStatus"] = asking.userStatus, ["userRestrictionEndDtm"] = asking.restrictionEnd });
+                return Ok(new JObject { ["nickname"] = asking.nickname, ["userNum"] = asking.userNum, ["userStatus"] = asking.Status(), ["userRestrictionEndDtm"] = asking.restrictionEnd });
             });
             // Device transfer: the old device is handed a code; the new device that gives it takes that account over
             // (its sign-in finds that account from then on) and leaves its own.

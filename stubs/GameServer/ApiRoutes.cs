@@ -180,8 +180,8 @@ namespace GameServer
                 ["session"] = new JObject { ["shardNum"] = 1, ["sessionKey"] = account.sessionKey },
                 ["user"] = account.User(), ["userIdentity"] = account.Identity(),
                 ["encryptedUserNum"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(account.userNum.ToString())),
-                ["userStatus"] = account.userStatus, ["userRestrictionEndDtm"] = account.restrictionEnd,
-                ["serverCheck"] = serverCheck, ["serverCheckStartDtm"] = serverCheckStart, ["serverCheckEndDtm"] = serverCheckEnd
+                ["userStatus"] = account.Status(), ["userRestrictionEndDtm"] = account.restrictionEnd,
+                ["serverCheck"] = serverCheck && serverCheckStart <= DateTime.Now && DateTime.Now < serverCheckEnd, ["serverCheckStartDtm"] = serverCheckStart, ["serverCheckEndDtm"] = serverCheckEnd
             });
         }
 
