@@ -147,7 +147,7 @@ namespace GameServer
                 var cleared = new JArray();
                 foreach (JToken quest in a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == renewal && (bool)q["cleared"] && !(bool)q["rewarded"]).ToList())
                     cleared.Add(((JObject)ClearQuest(a, (long)quest["questProgressId"])["rst"])["progress"]);
-                return Ok(new JObject { ["isExistExpiredReward"] = false, ["progressList"] = cleared });
+                return Ok(new JObject { ["isExistExpiredReward"] = false, ["progressList"] = cleared, ["userAsset"] = a.UserAsset() });
             });
             On("GET", "/quest/clear/check", (p, a, b) =>
             {
@@ -406,7 +406,7 @@ namespace GameServer
             // A weekly quest's reward counts toward the week's awards.
             if ((string)quest["renewalType"] == "WEEKLY" && (string)Account.Quest(table, quest)["questTarget"] != "CLEAR_WEEKLY_QUEST")
                 account.Count(table, "CLEAR_WEEKLY_QUEST");
-            return Ok(new JObject { ["reward"] = reward, ["progress"] = quest });
+            return Ok(new JObject { ["reward"] = reward, ["progress"] = quest, ["userAsset"] = account.UserAsset() });
         }
 
         private void Give(Account account, JToken goods)
