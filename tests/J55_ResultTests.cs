@@ -31,6 +31,9 @@ public class J55_ResultTests
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_GameReady") != null);
 			Assert.Null(Play.Me.match);
+			// The lobby's currency bar shows what the match brought.
+			Play.Until(() => Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count") == "10");
+			Assert.Equal("2", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_3/Label_Count"));
 		}
 	}
 }

@@ -64,7 +64,7 @@ namespace GameServer
                 ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
                 ["dailyQuestClear"] = a.QuestWaiting("DAILY"), ["weeklyQuestClear"] = a.QuestWaiting("WEEKLY"), ["tutorialQuestClear"] = a.QuestWaiting("TUTORIAL"),
                 ["dailyEventQuestClear"] = a.QuestWaiting("DAILY_EVENT"), ["aPassQuestClear"] = a.QuestWaiting("AGLAIA_PASS"),
-                ["labList"] = Labs(a)
+                ["labList"] = Labs(a), ["userAsset"] = a.UserAsset()
             }));
             On("GET", "/inven", (p, a, b) => Ok(new JObject { ["invenGoodsList"] = a.inven }));
             On("GET", @"/aglaiaPass/(\d+)/progress", (p, a, b) => Ok(new JObject { ["aglaiaPassProgressList"] = a.passes }));
