@@ -23,6 +23,9 @@ public class J24_SettingsTests
 
 			Play.Restarted();
 			Assert.Equal("Shop", Play.Text("UIL_Lobby/BTN_Shop/Label"));
+			Assert.Equal(Play.Me.gem.ToString(), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
+			Assert.Null(Play.Shown("UIL_GameWaiting"));
+			Assert.Null(Play.Shown("UIL_Chat"));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
 			Assert.Equal("Settings", Play.Text("UIL_SettingPopup/Label_SettingTitle"));

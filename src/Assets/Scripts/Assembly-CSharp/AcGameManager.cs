@@ -41,6 +41,7 @@ public class AcGameManager : AcSingleton<AcGameManager>
 	public void ChangeScene(AcE_GAMESCENE_TYPE type)
 	{
 		AcLogger.Log("[AcGameManager.ChangeScene] {0} -> {1}", p_currnetGameScene, type);
+		AcSingleton<AcUIManager>.Instance.CloseUI();
 		SceneManager.LoadScene((int)type);
 	}
 
