@@ -21,6 +21,11 @@ public class J04_LobbyHomeTests
 			Play.Press("UIL_Lobby/EventBanner/Grid/UIL_Lobby_EventBanner_Item");
 			Assert.Contains(T("Goods/PACK/NEW_CHARACTER_PACK/Name"), Play.Text("UIL_Purchase_Popup/Label_Info"));
 			Play.Press("UIL_Purchase_Popup/Button_Close");
+			// The first-purchase event's banner shows the event's banner popup.
+			Play.Press(Play.Shown("UIL_Lobby/EventBanner/Grid").GetComponentsInChildren<UITexture>().Last().gameObject);
+			Play.Until(() => Play.Shown("UIL_EventBanner_Popup") != null);
+			Assert.Equal("Banner_FIRST_IAP", Play.Shown<UITexture>("UIL_EventBanner_Popup/Texture_Banner").mainTexture.name);
+			Play.Press("UIL_EventBanner_Popup/Button_Close");
 
 			Play.Me.lastFreeBpRoulette = DateTime.Now;
 			Play.Press("UIL_Lobby/BTN_Shop");

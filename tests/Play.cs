@@ -92,7 +92,7 @@ public sealed class Play : IDisposable
 		Press(go.transform.Find(button).gameObject);
 	}
 
-	static void Press(GameObject go)
+	public static void Press(GameObject go)
 	{
 		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
 			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);

@@ -3,7 +3,7 @@ using BlackSurvival.Model;
 using UnityEngine;
 
 /// <summary>
-/// 로비 왼쪽의 이벤트 배너 목록. 상품 배너를 누르면 구매 팝업을 연다.
+/// 로비 왼쪽의 이벤트 배너 목록. 상품 배너를 누르면 구매 팝업을, 이벤트 배너를 누르면 이벤트 배너 팝업을 연다.
 /// </summary>
 public class AcUIL_Lobby_EventBanner : MonoBehaviour
 {
@@ -42,6 +42,8 @@ public class AcUIL_Lobby_EventBanner : MonoBehaviour
             {
                 if (info.product != null)
                     AcSingleton<AcUIPopupManager>.Instance.p_purchase.SetData(new AcUIL_Purchase_Popup.PopupData { product = info.product });
+                else
+                    AcSingleton<AcUIPopupManager>.Instance.p_eventBanner.SetData(new List<AcUIL_EventBannerPopup_Base.PopupInfo> { new AcUIL_EventBannerPopup_Base.PopupInfo { bannerConfig = info.bannerConfig } });
             }, AcE_SOUND_FX_TYPE.UI_BTN);
         }
         _grid.Reposition();
