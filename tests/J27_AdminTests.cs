@@ -61,6 +61,21 @@ public class J27_AdminTests
 			Play.Press("UIL_AdminPopup/Btn_EnterRevival");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null && Play.Text("UIG_MessageBox/Label_Message") == "출전 캐릭 부활 완료");
 			Assert.Equal("NORMAL", (string)Play.Me.ActiveCharacter()["characterStatus"]);
+
+			// The quick league buttons and the league list move the account to the carnivore leagues they name.
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Btn_LeagueWolf");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("늑대로 리그 변경 완료.", Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal("WOLF1", Play.Me.league);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Btn_LeagueLion");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("LION1", Play.Me.league);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Choose("UIL_AdminPopup/Combo_League", "늑대");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("WOLF1", Play.Me.league);
 		}
 	}
 }
