@@ -38,20 +38,21 @@ public class J34_BroadcastTests
 			Assert.Equal("커스텀 게임", Play.Text("BroadcastPanel/Label_SubViewTitle"));
 			Play.Press("BroadcastPanel/Btn_Setting");
 			Assert.Equal("커스텀 게임 만들기", Play.Text(Ready + "Label_Head"));
+			Assert.Equal(new[] { "방 제목", "만들기", "필요한 보석" }, new[] { "Label_Top", "Btn_Confirm/Label", "Label_TotalGem" }.Select(l => Play.Text(Ready + l)));
 
-			// A private room, the streamer playing in it: Game Ready's "enter" opens it on the battle server, which lists
-			// it under its title with its password.
+			// A private classic room the streamer watches: it opens at once on the battle server, which lists it under its
+			// title with its password and seats the streamer as its observer.
 			Play.Type(Ready + "Input_Title", "Survivors only");
 			Play.Press(Ready + "ComboBox_Private/SeletedBox");
 			Play.Press(Ready + "ComboBox_Private/Container/비공개/Bg");
 			Play.Type(Ready + "PassInput/Input", "4321");
+			Play.Press(Ready + "ComboBox_Observer/SeletedBox");
+			Play.Press(Ready + "ComboBox_Observer/Container/관전/Bg");
 			Play.Press(Ready + "Btn_Confirm");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01") != null);
-			Assert.Equal("입장하기", Play.Text("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label"));
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 			Play.Until(() => Play.Shown("UIL_GameWaiting") != null);
 			JObject room = Play.Server.OpenRooms.Single();
-			Assert.Equal(new[] { "Survivors only", "4321", Play.Me.match.RoomKey }, new[] { "title", "password", "roomKey" }.Select(k => (string)room[k]));
+			Assert.Equal(new[] { "Survivors only", "4321", Play.Me.match.RoomKey, "HIDDEN" }, new[] { "title", "password", "roomKey", "playMode" }.Select(k => (string)room[k]));
+			Assert.Equal(Play.Me.userNum, Play.Me.match.ObserverUserNum);
 		}
 	}
 }

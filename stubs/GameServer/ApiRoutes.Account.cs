@@ -153,6 +153,7 @@ namespace GameServer
                     return Error(ErrorCodes.NO_EXIST_BROADCAST_ROOM, "not a streamer");
                 JObject seat = Seat(SocketKind.Battle, a, Guid.NewGuid().ToString("N").Substring(0, 8));
                 JToken server = seat["rst"]["ingameServerInfo"];
+                _server.Sockets.SeatOptions[(string)server["battleSeatKey"]] = b;
                 var playMode = (PlayModes)int.Parse(p.Groups[1].Value);
                 lock (_openRooms)
                 {

@@ -64,7 +64,7 @@ public static class PlayModeExtension
     /// <summary>대기실 설정의 방 모드(RoomMode) 순번의 게임 모드.</summary>
     public static PlayMode ConvertPlayMode(this int roomMode)
     {
-        return (RoomMode)roomMode == RoomMode.Team ? PlayMode.TEAM : PlayMode.NORMAL;
+        return (RoomMode)roomMode == RoomMode.Team ? PlayMode.TEAM_PRIVATE : PlayMode.HIDDEN;
     }
 
     /// <summary>탐색 연출의 시간 배율: 스피드 모드는 절반.</summary>
