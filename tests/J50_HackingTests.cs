@@ -66,6 +66,8 @@ public class J50_HackingTests
 			Assert.Null(Play.Shown("HackObject/PanelHacking"));
 
 			Play.MoveTo(me, Lab);
+			match.NextRestriction = System.DateTime.UtcNow;   // the step's time is up (a test hook): the lake and the start island close
+			Play.Until(() => match.Restricted.Contains(18));
 			Play.Press("Basic/Inventory/InvenScroll/Inven_02");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Until(() => Play.Shown("HackObject/PanelHacking") != null, 5 * Play.Second);
@@ -74,8 +76,10 @@ public class J50_HackingTests
 			Assert.Equal((UnityEngine.Color)new UnityEngine.Color32(245, 0, 0, 255), Play.Shown<UILabel>("HackObject/PanelHacking/Label_Count").color);
 			Play.Until(() => match.HackedBy == me.Nickname, 5 * Play.Second);
 			Assert.Null(me.Hacking);
+			Assert.Empty(match.Restricted);
 			Play.Wait(0.5f);
 			Assert.Null(Play.Shown("HackObject/PanelHacking"));
+			Play.MoveTo(me, 18);   // the lake is open again
 
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Wait(0.5f);

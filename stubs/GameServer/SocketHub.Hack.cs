@@ -1,8 +1,8 @@
 // Stand-in for the BlackSurvival game server: hacking the lab's system. A search in the laboratory by a player who
 // carries the system passcode finds the lab's terminal; entering the passcode there shuts the system down on every
 // other player (the player wins). A laptop hacks the system from the laboratory: once its hack has run its time the
-// restricted areas open for everyone (the others are told it was hacked); a hack called off or a system already
-// hacked gives nothing.
+// restricted areas open for everyone (the others are told it was hacked) and the restriction's schedule starts over;
+// a hack called off or a system already hacked gives nothing.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -70,6 +70,10 @@ namespace GameServer
                     return Refuse(UNSUPPORTED, "no hack done");
                 s.Player.Hacking = null;
                 s.Match.HackedBy = s.Player.Nickname;
+                s.Match.Restricted.Clear();
+                s.Match.WillRestrict.Clear();
+                s.Match.RestrictionStep = 0;
+                s.Match.NextRestriction = default(DateTime);
                 var open = new JObject
                 {
                     ["restrictedFieldTypes"] = new JArray(), ["willRestrictFieldTypes"] = new JArray(), ["remainRestrictionCounts"] = new JObject(),
