@@ -87,6 +87,10 @@ public class J46_FieldSkillTests
 			Assert.DoesNotContain(tooth, me.Inventory);
 			Assert.Null(Play.Shown(Panel + "CallOfCadmus"));
 			Assert.True(me.Skills[10].Cooling);
+			Play.Wait(1.2f);
+			Assert.InRange(int.Parse(Play.Text("Basic/FieldCommand/Skill/Label_Cooltime")), 55, 60);
+			Play.Press("Basic/FieldCommand/Skill");
+			Assert.Null(Play.Shown(Panel + "CallOfCadmus"));
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the BlackSurvival game server: the Call of Cadmus and the reconnaissance. An item of the bag whose row
-// names child items evolves into one of them by the player's ready field skill, which then cools down; the check
-// tells whether it may. A player reconnoiters a few times a match: each time it learns where the living rivals are
-// and how they stand.
+// names child items evolves into one of them by the player's ready field skill, which then cools down (the player is
+// told the skill's new status); the check tells whether it may. A player reconnoiters a few times a match: each time
+// it learns where the living rivals are and how they stand.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -28,6 +28,7 @@ namespace GameServer
                     return Refuse(CANNOT_EVOLUTION, "no such item to evolve or no skill ready");
                 s.Player.Inventory[s.Player.Inventory.IndexOf(mother)] = s.Match.NewItem((int)p["childItemCode"], 1);
                 StartSkill(s, skill);
+                s.NotifyAfterReply("specialtyUpdated", new JObject { ["skillStatus"] = skill.Status() });
                 return Reply(new JObject { ["me"] = Me(s) });
             });
             OnBattle("reconnoiter", (s, p) =>
