@@ -98,10 +98,10 @@ public class J56_TeamTests
 			Assert.Equal(me.MaxHealth + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 			Assert.False(match.Ended);
 
-			// It came back in the underground passage. The move effect's finish step runs again after each later fade-out,
-			// telling the team again that the revival started; the server takes each.
+			// It came back in the underground passage: the team was told once that the revival started, and the gauge ran out.
 			Assert.Equal(LocalizationDB.FieldName(24), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
-			Play.Until(() => me.Alerts.Count(x => (int)x["alertType"] == (int)TeamAlertType.ReviveStart) >= 2);
+			Assert.Single(me.Alerts, x => (int)x["alertType"] == (int)TeamAlertType.ReviveStart);
+			Assert.Null(Play.Shown("HackObject/PanelReviveGage"));
 			Assert.False(me.Dead);
 			// Out of the passage, the stay check that follows the revival counts nothing.
 			Play.MoveTo(me, 26);

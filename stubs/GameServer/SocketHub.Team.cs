@@ -96,7 +96,7 @@ namespace GameServer
             });
             OnBattle("updateTeamStatus", (s, p) =>
             {
-                if (!InTeam(s))
+                if (s.Player == null || !s.Match.IsTeamMode || !s.Match.Playing)   // a dead player's status too (its health gone)
                     return Refuse(UNSUPPORTED, "not in a team match");
                 TellTeam(s, false, "updateTeamPlayer", new JObject { ["teamPlayers"] = new JArray(s.Player.TeamStatus()) });
                 return Reply(new JObject());

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UITweener: moves a value from `from` to `to` over `duration` seconds of the engine clock
-// (after `delay`), once, looping or ping-ponging, and runs onFinished when a one-shot tween ends.
+// (after `delay`), once, looping or ping-ponging, and runs onFinished when a one-shot tween ends. A tween begun anew
+// (Begin) starts with no finish callbacks but those set since its last run ended.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,7 +12,10 @@ public abstract class UITweener : MonoBehaviour
 	public AnimationCurve animationCurve;
 	public float delay;
 	public float duration = 1f;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
+	public List<EventDelegate> onFinished { get { return mOnFinished; } set { mOnFinished = value; mEnded = false; } }
+
+	List<EventDelegate> mOnFinished = new List<EventDelegate>();
+	bool mEnded;   // the last run ended and ran its finish callbacks; none set since
 
 	bool mStarted;
 	float mStartTime;
@@ -74,16 +78,17 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
+			mEnded = true;
 			EventDelegate.Execute(onFinished);
 		}
 		else Sample(mFactor, false);
 	}
 
-	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
+	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); mEnded = false; }
 
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
+	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); mEnded = false; }
 
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
+	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); mEnded = false; }
 
 	public void Sample(float factor, bool isFinished)
 	{
@@ -127,6 +132,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.style = Style.Once;
 		comp.animationCurve = null;
 		comp.delay = delay;
+		if (comp.mEnded) comp.onFinished = new List<EventDelegate>();
 		comp.enabled = true;
 		return comp;
 	}
