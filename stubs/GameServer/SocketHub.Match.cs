@@ -19,8 +19,9 @@ namespace GameServer
         public const int TEAM_MATCH_SIZE = 2 * TEAM_SIZE;
         public const int ROOM_SIZE = 10;
 
-        // The client's MatchingError numbers the answers use.
+        // The client's MatchingError numbers the answers use, and the BattleActionErrorType numbers of a battle room refused.
         private const int CANNOT_FIND_ROOM = 1, NO_MORE_JOIN_ROOM = 8, CANNOT_JOIN_BAN_USER = 3;
+        private const int NO_JOIN_AGAIN = BATTLE_ERROR + 42, NO_ROOM_EXISTS = BATTLE_ERROR + 49, ROOM_IS_FULL = BATTLE_ERROR + 57;
         // The client's DeadReasonResult.Type of a player who gave up.
         public const int GIVE_UP = 8;
 
@@ -373,11 +374,11 @@ namespace GameServer
             Account account = SeatedAccount(session, (string)param["battleSeatKey"]);
             MatchState match = FindMatch((string)param["roomKey"]);
             if (account == null || match == null || match.Queue || match.Started)
-                return Refuse(CANNOT_FIND_ROOM, "no such room");
+                return Refuse(NO_ROOM_EXISTS, "no such room");
             if (Banned(match.RoomKey).Contains(account.nickname))
-                return Refuse(CANNOT_JOIN_BAN_USER, "banned from the room");
+                return Refuse(NO_JOIN_AGAIN, "banned from the room");
             if (match.Players.Count >= ROOM_SIZE)
-                return Refuse(NO_MORE_JOIN_ROOM, "the room is full");
+                return Refuse(ROOM_IS_FULL, "the room is full");
             MatchPlayer player = match.Player(account.userNum) ?? SeatAccount(match, account);
             foreach (SocketSession member in Room(match))
                 member.Notify("userJoin", Joined(player)).Wait();
