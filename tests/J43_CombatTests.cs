@@ -34,12 +34,27 @@ public class J43_CombatTests
 			Assert.Equal(me.Health + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 			Assert.NotNull(Play.Shown("Basic/SearchCollider"));
 
-			// The last rival standing, worn down, comes to the player's area.
-			MatchPlayer rival = match.Players.First(x => x.IsAI);
-			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI && x != rival))
+			// The last two rivals standing, worn down, come to the player's area. The log names the weapon the player kills
+			// the first with.
+			MatchPlayer[] rivals = match.Players.Where(x => x.IsAI).Take(2).ToArray();
+			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI && !rivals.Contains(x)))
 				other.Dead = true;
-			rival.FieldType = me.FieldType;
-			rival.Health = 1;
+			foreach (MatchPlayer worn in rivals)
+			{
+				worn.FieldType = me.FieldType;
+				worn.Health = 1;
+			}
+			SearchUntilMet();
+			MatchPlayer rival = rivals.Single(x => x.Nickname == Play.Text(Enemy + "Obj_Name/Label_Name"));
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => rival.Dead && Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle, 10 * Play.Second);
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			string weapon = LocalizationDB.Dynamic("Item/Name/" + me.Equipment[MatchState.WEAPON].Item);
+			Assert.Contains(Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>(), x => x.text.Contains(rival.Nickname) && x.text.Contains(weapon));
+			Play.Key(UnityEngine.KeyCode.Escape);
+
+			rival = rivals.Single(x => !x.Dead);
 			SearchUntilMet();
 			Assert.Equal(rival.Nickname, Play.Text(Enemy + "Obj_Name/Label_Name"));
 			Play.Press("Basic/CombatCommand/Button_01");
@@ -48,7 +63,7 @@ public class J43_CombatTests
 			Assert.Equal(0, rival.Health);
 			Assert.True(match.Ended);
 			Assert.Equal(1, me.Rank);
-			Assert.Equal(1, me.Kills);
+			Assert.Equal(2, me.Kills);
 		}
 	}
 }

@@ -198,7 +198,8 @@ namespace GameServer
         private static JObject DeadReason(object killer)
         {
             return killer is MatchMonster monster ? new JObject { ["drt"] = DEAD_BY_MONSTER, ["klm"] = monster.Class }
-                : new JObject { ["drt"] = DEAD_BY_DAMAGE, ["knn"] = ((MatchPlayer)killer).Nickname };
+                : new JObject { ["drt"] = DEAD_BY_DAMAGE, ["knn"] = ((MatchPlayer)killer).Nickname,
+                    ["kwi"] = ((MatchPlayer)killer).Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.Item : 0 };
         }
 
         // The player strikes what it met; if that lives, it strikes back. The meeting ends with the exchange.
