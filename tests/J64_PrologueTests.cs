@@ -55,6 +55,7 @@ public class J64_PrologueTests
 
 			var stories = new System.Collections.Generic.List<string>();
 			GameObject pressed = null;
+			bool metInAFight = false;
 			for (int i = 0; i < 800 && SceneManager.GetActiveScene().buildIndex != (int)AcE_GAMESCENE_TYPE.LobbyScene; i++)
 			{
 				// Half a second, the story each frame plays kept.
@@ -66,8 +67,11 @@ public class J64_PrologueTests
 					return false;
 				}, Play.Second / 2);
 				FollowTheGuide(ref pressed);
+				// The enemy met in a fight stands on the screen.
+				metInAFight |= Play.Shown("BattleCharacter") != null && Ingame.inst?.game?.gameStatus == GameContext.IngameStatus.Battle;
 			}
 			Assert.Equal(new[] { "E01S06", "E01S11" }, stories);
+			Assert.True(metInAFight);
 			Assert.Equal(LocalizationDB.Dynamic("Item/Name/11022"), Ingame.inst.player.GetEquipedFieldItem(BlackSurvival.Model.ItemType.WEAPON).ItemData.GetItemName());
 			Play.Until(() => Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
 		}

@@ -99,7 +99,9 @@ namespace GameServer
                 return Ok(new JObject { ["potentialSkillId"] = a.activatedPotentialSkillId });
             });
             On("GET", "/characters", (p, a, b) => Ok(new JObject { ["characters"] = AllCharacters(a) }));
-            On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = new JArray(Table("characterSkin").Select(x => new JObject
+            // The skins the shop holds (a scripted enemy's skin is none of them).
+            On("GET", "/characters/skins", (p, a, b) => Ok(new JObject { ["skins"] = new JArray(Table("characterSkin")
+                .Where(x => Table("product").Any(g => (string)g["goods"]?["goodsType"] == "CHARACTER_SKIN" && (string)g["goods"]["subType"] == (string)x["p_skinCode"])).Select(x => new JObject
             {
                 ["characterSkinType"] = x["p_skinCode"], ["characterClass"] = x["p_characterClass"],
                 ["owned"] = a.skins.Any(s => (int)s["characterSkinType"] == (int)x["p_skinCode"])
