@@ -32,11 +32,17 @@ public class J39_ItemPopupTests
 			// Hurt, with a hat found: the next answer (a stance change) brings both to the HUD.
 			me.Health = 40;
 			me.Inventory.Add(match.NewItem(201, 1));
+			me.Inventory.Add(match.NewItem(501, 1));
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => Slot(201) != null);
 			Assert.Equal(LocalizationDB.StringFormat("방어력 +{0}", 3), Play.Text(Slot(201) + "/Label_Point"));   // the hat's defence in the item table
+			// A trap heals nothing: no recovery in its slot nor its popup.
+			Assert.Equal(string.Empty, Play.Text(Slot(501) + "/Label_Point"));
+			Play.Press(Slot(501));
+			Assert.DoesNotContain(Play.Shown("Ingame_ItemPopup").GetComponentsInChildren<UILabel>(), l => l.text.Contains(LocalizationDB.StringFormat("회복량 +{0}", 20)));
+			Play.Press("MainCollider");
 
-			// The match's first popup closes by a tap outside it, as every later one.
+			// A popup closes by a tap outside it.
 			Play.Press(Slot(301));
 			Play.Press("MainCollider");
 			Assert.Null(Play.Shown("Ingame_ItemPopup"));

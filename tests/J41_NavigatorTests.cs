@@ -37,6 +37,10 @@ public class J41_NavigatorTests
 			Play.Press(Types + "btns_itemType/btnItemType_01");
 			Play.Press(Types + "check_itemSubType/check_weapon/Check_Weapon_5/Collider");
 			Assert.Contains(Name(103), Play.Text(Slot + "/Label_Name"));
+			// One type is on at a time: pressing the one on keeps it on and its list.
+			Play.Press(Types + "check_itemSubType/check_weapon/Check_Weapon_5/Collider");
+			Assert.Contains(Name(103), Play.Text(Slot + "/Label_Name"));
+			Assert.Equal(new[] { "Check_Weapon_5" }, Play.Shown(Types + "check_itemSubType/check_weapon").GetComponentsInChildren<UIToggle>().Where(t => t.value).Select(t => t.transform.parent.name));
 			Play.Press(Slot);
 
 			Assert.Equal(LocalizationDB.Dynamic("목표") + " : " + Name(103), Play.Text(Navi + "TargetDesc/Label"));

@@ -16,6 +16,12 @@ public class J42_MiniMapTests
 		Play.Wait(1.2f);
 	}
 
+	// The icons the map shows in an area.
+	static string[] Icons(int area)
+	{
+		return Play.Shown(Map + area + "/Nameback/MapSkill").GetComponentsInChildren<FieldMapSkillIcon>().Select(x => x.SkillIcon.spriteName).ToArray();
+	}
+
 	[Fact]
 	public void TheMapShowsTheAreasTheServerClosesMovesOnlyToOpenOnesAndAPlayerLeftInAClosedAreaDies()
 	{
@@ -44,6 +50,9 @@ public class J42_MiniMapTests
 			Play.Until(() => Play.Shown(Map + "14/Position") != null);
 			Assert.Equal("Ingame_Map_Icon_Enemy", Play.Shown<UISprite>(Map + "14/Position").spriteName);
 			Assert.Equal(match.Alive.Count(x => x.FieldType == 14).ToString(), Play.Text(Map + "14/Position/Label_Count"));
+			// ... and the animals: the wild dog in the alley, the bear in the hospital.
+			Assert.Equal(new[] { "Ingame_Mob_Abil_Icon_001" }, Icons(1));
+			Assert.Equal(new[] { "Ingame_Mob_Abil_Icon_002" }, Icons(14));
 
 			// The arrow keys move the map's cursor from the player's area to the next one that way.
 			UnityEngine.Transform cursor = Play.Shown("Ingame_Cursor/CursorSprite").transform;
@@ -62,9 +71,15 @@ public class J42_MiniMapTests
 			Assert.Null(Play.Shown("Ingame_MiniMap"));
 			Assert.Equal(LocalizationDB.FieldName(26), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
 
-			// Back in an area about to close, the player is still there when it closes, and dies.
+			// Back in an area about to close (by the keys: the cursor starts on the school's cell, Up reaches the alley and
+			// Return picks it), the player is still there when it closes, and dies. The map opened again adds no animal.
 			Play.Press("Basic/FieldCommand/Button_01");
-			Play.Press(Map + "1");
+			Play.Wait(0.5f);
+			Assert.Equal(Play.Shown(Map + "9").transform.position, cursor.position);
+			Assert.Equal(new[] { "Ingame_Mob_Abil_Icon_001" }, Icons(1));
+			Play.Key(UnityEngine.KeyCode.UpArrow);
+			Assert.Equal(Play.Shown(Map + "1").transform.position, cursor.position);
+			Play.Key(UnityEngine.KeyCode.Return);
 			Play.Until(() => me.FieldType == 1 && Play.Shown("MoveMapEffect/BlankCollider") == null);
 			StepEnds(match);
 			Play.Until(() => Play.Shown("GameOverEffect/DeadReason") != null, 10 * Play.Second);

@@ -38,6 +38,7 @@ public class J44_CharInfoTests
 			Assert.Equal(new[] { LocalizationDB.Dynamic("ItemOption/ITEM_AP"), ((int)me.Equipment[MatchState.WEAPON].Offence).ToString() },
 				new[] { Play.Text(Stat + "0/Label_Name"), Play.Text(Stat + "0/Label_Value") });
 			Assert.Equal(new[] { LocalizationDB.Dynamic("ItemOption/ITEM_DP"), "3" }, new[] { Play.Text(Stat + "1/Label_Name"), Play.Text(Stat + "1/Label_Value") });
+			Assert.Null(Play.Shown(Stat + "2"));
 
 			// The weapon in hand is a blade, whose mastery (10 points of rank E+'s 50) shows with the next rank's effect.
 			Assert.Equal("BLADE", me.MasteryTypes[0]);

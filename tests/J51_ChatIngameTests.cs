@@ -19,6 +19,17 @@ public class J51_ChatIngameTests
 			Play.Wait(0.5f);
 			Assert.Equal("Survivor : over here", Play.Text(Lines + "/00/Label"));
 			Assert.Equal(string.Empty, Play.Shown<UIInput>("Ingame_Chat/Label_Input").value);
+			// Escape closes the window, and so does a tap beside it.
+			Play.Key(UnityEngine.KeyCode.Escape);
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("Ingame_Chat/Label_Input"));
+			Assert.Null(Play.Shown("PopUp"));
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Press("MainCollider");
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("Ingame_Chat/Label_Input"));
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
 
 			Play.Press("Basic/InfoCommand/Buttons/Emoji/Btn_Emoji");
 			Play.Press("Emoji/SelectEmoji/Emoji_02");

@@ -126,7 +126,7 @@ public class ItemData
             return LocalizationDB.StringFormat("공격력 +{0}", point);
         if (IsEquipable())
             return LocalizationDB.StringFormat("방어력 +{0}", point);
-        return LocalizationDB.StringFormat("회복량 +{0}", point);
+        return IsFoodItem() ? LocalizationDB.StringFormat("회복량 +{0}", point) : string.Empty;
     }
 
     public string StatDesc(int addPoint)

@@ -1,6 +1,8 @@
-// Stand-in for NGUI's UICamera: the UI event source. Nothing is ray-cast here: the hovered object is whatever was set,
-// and FakeInput presses, releases and clicks it by sending NGUI's messages (OnPress, OnClick).
+// Stand-in for NGUI's UICamera: the UI event source. FakeInput hovers the object whose 2D collider lies under the
+// screen point (of several, the one deepest in the hierarchy, as a child widget is drawn over its parent), then
+// presses, releases and clicks it by sending NGUI's messages (OnPress, OnClick).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -32,6 +34,11 @@ public class UICamera : MonoBehaviour
 	{
 		lastEventPosition = pos;
 		current = this;
+		if (hover)
+		{
+			Vector2 world = GetComponent<Camera>().ScreenToWorldPoint(pos);
+			hoveredObject = Physics2D.OverlapPointAll(world).Select(c => c.gameObject).OrderByDescending(g => Depth(g.transform)).FirstOrDefault();
+		}
 		if (pressed && hoveredObject != null)
 		{
 			mPressed = selectedObject = hoveredObject;
@@ -45,5 +52,12 @@ public class UICamera : MonoBehaviour
 			if (go == hoveredObject) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 		current = null;
+	}
+
+	static int Depth(Transform t)
+	{
+		int depth = 0;
+		for (; t != null; t = t.parent) depth++;
+		return depth;
 	}
 }

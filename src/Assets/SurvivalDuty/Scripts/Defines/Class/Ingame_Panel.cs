@@ -18,7 +18,7 @@ public class Ingame_Panel<T> : MonoBehaviour, Ingame_Panel_Interface where T : I
         KEEP_MINIMIZE = 1 << 6,
         ALL_ANIMATION_END = 1 << 7,
         LEVEL1 = 1 << 8,
-        ALL = ~Static,                          // 정적 패널(게임 시작 때 함께 열리는 Panel)이 아닌 모든 옵션
+        ALL = ~(Static | BlockBackEvent),       // 정적 패널(게임 시작 때 함께 열리는 Panel)도, 백키를 막는 Panel도 아닌 모든 옵션
     }
 
     List<EventDelegate> eventOnFinishedFadeList = new List<EventDelegate>();
