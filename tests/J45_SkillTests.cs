@@ -41,7 +41,7 @@ public class J45_SkillTests
 			// The skill's log stands in the chat window.
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Wait(0.5f);
-			Assert.Contains(string.Format(LocalizationDB.Dynamic("actionlog/skill_field/" + me.PotentialSkillId), regroup),
+			Assert.Contains(Korean.ReplaceJosa(string.Format(LocalizationDB.Dynamic("actionlog/skill_field/" + me.PotentialSkillId), regroup)),
 				Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text));
 		}
 	}
