@@ -34,6 +34,7 @@ public class J31_GameReadyTests
 			Assert.Equal(LocalizationDB.Dynamic("LOBBY_START_STATUS_02"), Play.Text("UIL_GameReady/UIL_GameReadySetting/Title/Label_Title"));
 			// The potentials offered outside the team modes: not the team's.
 			Play.Press(Setting + "Potential");
+			Play.Until(() => Play.Shown("UIL_GameReadySetting_Potential_Popup/ScrollView/Grid")?.GetComponentsInChildren<UISprite>().Any(x => x.name == "Sprite_Icon") == true);
 			Assert.Equal(new[] { GameDB.skill.Find(6002).GetIconSprite() }, Play.Shown("UIL_GameReadySetting_Potential_Popup/ScrollView/Grid")
 				.GetComponentsInChildren<UISprite>().Where(x => x.name == "Sprite_Icon").Select(x => x.spriteName));
 			Play.Press("UIL_GameReadySetting_Potential_Popup/Button_Close");

@@ -38,6 +38,11 @@ public class J37_KeyboardTests
 			Play.Key(KeyCode.PageDown);
 			Assert.Equal(Play.Shown("Basic/Inventory/InvenScroll/Inven_02").transform.position, cursor.transform.position);
 			Assert.NotEqual(Vector3.zero, cursor.transform.position);
+			Play.Key(KeyCode.Return);
+			Play.Wait(1);
+			Assert.NotNull(Play.Shown("Ingame_ItemPopup"));   // Return on the bag slot under the cursor opens its item
+			Play.Key(KeyCode.Escape);
+			Play.Wait(1);
 
 			Play.Key(KeyCode.M);
 			Play.Wait(1);

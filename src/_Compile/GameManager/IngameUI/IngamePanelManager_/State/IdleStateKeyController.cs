@@ -194,6 +194,7 @@ class IdleStateKeyController:BaseKeyController {
                 return true;
             });
         }
+        BindCursor(cursorController);
     }
 
     override public IngameState CheckState() {
