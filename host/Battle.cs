@@ -86,14 +86,15 @@ namespace Host
 		}
 
 		// The navigator's item dictionary: the slots of a page (and of a preset group), the pages, the item types' buttons
-		// and each type's toggles (weapon types, armour slots, foods, others), the dictionary and preset tabs.
+		// and each type's toggles (weapon types, armour slots, foods, others; the first armour, food and other toggle starts
+		// on), the dictionary and preset tabs.
 		static IEnumerable<string> TargetList(string path)
 		{
 			string[] slots = Enumerable.Range(1, 8).SelectMany(i => new[] { string.Format("Dictionary/items/list/grid/SearchItem_{0:00}", i), string.Format("Preset/list/grid/SearchItem_{0:00}", i) })
 				.Select(x => path + "/" + x).ToArray();
 			string types = path + "/Dictionary/items/check_itemSubType/", buttons = path + "/Dictionary/items/btns_itemType/btnItemType_0";
 			string[] checks = { "weapon/Check_Weapon_1", "weapon/Check_Weapon_6", "weapon/Check_Weapon_4", "weapon/Check_Weapon_8", "weapon/Check_Weapon_5", "weapon/Check_Weapon_2",
-				"weapon/Check_Weapon_7", "weapon/Check_Weapon_12", "armor/Check_Armor_2", "armor/Check_Armor_3", "armor/Check_Armor_6", "armor/Check_Armor_4", "armor/Check_Armor_5",
+				"weapon/Check_Weapon_7", "weapon/Check_Weapon_12", "armor/Check_Armor_2", "armor/Check_Armor_3", "armor/Check_Armor_1", "armor/Check_Armor_4", "armor/Check_Armor_5",
 				"food/Check_Food_6", "food/Check_Food_7", "miscellany/Check_Miscellany_9", "miscellany/Check_Miscellany_14", "miscellany/Check_Miscellany_13" };
 			return slots.SelectMany(x => new[] { x + ":UIWidget,ButtonProperty,ArchTweenButton,BoxCollider2D", x + "/Tx_Icon:UITexture", x + "/Label_Name " + x + "/Label_Point:UILabel",
 				x + "/selected " + x + "/nonMakeable " + x + "/randomDrop " + x + "/unableToUse", x + ".optionNumber=" + (int.Parse(x.Substring(x.Length - 2)) - 1),
@@ -101,6 +102,7 @@ namespace Host
 				.Concat(new[] { path + "/Dictionary/items/list/pages:UIGrid", Rows(path + "/Dictionary/items/list/pages/Circle_{0:00}", 1, 9) + ":UISprite",
 					string.Join(" ", checks.Select(c => types + "check_" + c + "/Collider")) + ":UIToggle", path + "/PageLeft " + path + "/PageRight " + path + "/UnableToUse",
 					Rows(buttons + "{0}", 1, 4) + ":UISprite,ButtonProperty,ArchTweenButton,BoxCollider2D" })
+				.Concat(new[] { "armor/Check_Armor_2", "food/Check_Food_6", "miscellany/Check_Miscellany_9" }.Select(c => types + "check_" + c + "/Collider.value=True"))
 				.Concat(checks.Select(c => types + "check_" + c + "/Collider.onChange=" + path + "#OnClickItemSubType(" + types + "check_" + c + "," + types + "check_" + c + "/Collider.value)"))
 				.Concat(checks.Select(c => types + "check_" + c + "/Collider.group=" + (new[] { "weapon", "armor", "food", "miscellany" }.ToList().IndexOf(c.Split('/')[0]) + 1)))
 				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { buttons + i + ".optionNumber=" + i, buttons + i + ".onClick=" + path + "#OnClickItemType(" + buttons + i + ")" }))

@@ -118,7 +118,7 @@ namespace Host
 				.Concat(Mastery("PlayerUI/Profile/Mastery/Rank")).Concat(SpectateIcon("PlayerUI/Status/Prefabs/StatusIcon"))
 				.Concat(Enumerable.Range(0, 4).SelectMany(i => SpectateIcon("PlayerUI/Skills/Skill_" + i)))
 				.Concat(Enumerable.Range(0, 6).SelectMany(i => SpectateSlot("PlayerUI/Equip/Slot%20(" + i + ")", "SpectatePlayerEquipSlot,EquipmentSlotType")
-					.Append("PlayerUI/Equip/Slot%20(" + i + ").SlotType=" + (BlackSurvival.Model.ItemType)(i + 1))))
+					.Append("PlayerUI/Equip/Slot%20(" + i + ").SlotType=" + (i == 0 ? BlackSurvival.Model.ItemType.WEAPON : (BlackSurvival.Model.ItemType)i))))
 				.Concat(Enumerable.Range(0, 6).SelectMany(i => SpectateSlot("PlayerUI/Inven/Slot%20(" + i + ")", "SpectatePlayerInventorySlot")))
 				.Concat(Enumerable.Range(1, 10).Select(i => "AllPlayerUI/Player_" + i).SelectMany(p => new[] { p + ":PlayerIcon,UIWidget,ArchTweenButton,Animator",
 					p + "/Frame/ActiveFrame " + p + "/Frame/Target", p + "/Frame/HpStatus " + p + "/Frame/Skin:UITexture", p + "/Frame/Nickname:UILabel", p + "/Damage:DamageUILabel,Animator" }))

@@ -54,13 +54,13 @@ public class J39_ItemPopupTests
 
 			Play.Press(Slot(201));
 			Press(201, "Btn_01", "Equip");
-			Assert.Equal(201, me.Equipment[2].Item);
+			Assert.Equal(201, me.Equipment[(int)BlackSurvival.Model.ItemType.HEAD_PROTECTOR].Item);
 			Assert.Null(Slot(201));
 
 			Play.Press("Basic/ProfileObject");
 			Play.Press("Ingame_CharInfo/Info/Equip_4");
 			Press(201, "Btn_01", "UnEquip");
-			Assert.False(me.Equipment.ContainsKey(2));
+			Assert.False(me.Equipment.ContainsKey((int)BlackSurvival.Model.ItemType.HEAD_PROTECTOR));
 			Assert.NotNull(Slot(201));
 
 			Play.Press(Slot(301));

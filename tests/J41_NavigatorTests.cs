@@ -17,6 +17,12 @@ public class J41_NavigatorTests
 		return Play.Shown(Navi + "ListPanel/List").GetComponentsInChildren<UILabel>().Where(l => l.name == "Desc").Select(l => l.text).ToArray();
 	}
 
+	// The names the dictionary's page lists.
+	static string Listed()
+	{
+		return string.Join(",", Play.Shown(Navi + "select/Dictionary/items/list/grid").GetComponentsInChildren<UILabel>().Where(l => l.name == "Label_Name").Select(l => l.text));
+	}
+
 	[Fact]
 	public void ATargetPickedFromTheDictionaryListsItsMaterialsWithTheAreasTheyLieInUntilTheBagHoldsThem()
 	{
@@ -34,6 +40,14 @@ public class J41_NavigatorTests
 			Play.Press(Types + "btns_itemType/btnItemType_02");
 			Assert.Null(Play.Shown(Types + "check_itemSubType/check_weapon"));
 			Assert.NotNull(Play.Shown(Types + "check_itemSubType/check_armor"));
+			// Each type's button lists its first toggle's items (the chest's armour, the bread, the nails); the last toggle of the others the specials.
+			Assert.Contains(Name(22017), Listed());
+			Play.Press(Types + "btns_itemType/btnItemType_03");
+			Assert.Contains(Name(301), Listed());
+			Play.Press(Types + "btns_itemType/btnItemType_04");
+			Assert.Contains(Name(401), Listed());
+			Play.Press(Types + "check_itemSubType/check_miscellany/Check_Miscellany_13/Collider");
+			Assert.Contains(Name(53004), Listed());
 			Play.Press(Types + "btns_itemType/btnItemType_01");
 			Play.Press(Types + "check_itemSubType/check_weapon/Check_Weapon_5/Collider");
 			Assert.Contains(Name(103), Play.Text(Slot + "/Label_Name"));

@@ -19,7 +19,7 @@ public class J44_CharInfoTests
 			Play.Until(() => J39_ItemPopupTests.Slot(201) != null);
 			Play.Press(J39_ItemPopupTests.Slot(201));
 			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
-			Play.Until(() => me.Equipment.ContainsKey(2));
+			Play.Until(() => me.Equipment.ContainsKey((int)BlackSurvival.Model.ItemType.HEAD_PROTECTOR));
 			Play.Wait(0.5f);
 			string atk = (me.Offence + me.Equipment[MatchState.WEAPON].Offence).ToString(), dfn = (me.Defence + 3).ToString();
 			Assert.Equal(atk, Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));

@@ -15,7 +15,7 @@ namespace GameServer
 
         public const int BAG_CAPACITY = 6;
         // The client's ItemType number of the weapon slot.
-        public const int WEAPON = 1;
+        public const int WEAPON = 8;
 
         public string RoomKey;
         public int PlayMode;

@@ -25,7 +25,7 @@ namespace GameServer
     {
         // The client's FightAttackType, ItemType and DeadReasonResult.Type numbers the fights use.
         private const int NORMAL_ATTACK = 1, COMBAT_ATTACK = 2;
-        private const int ARMOUR_FIRST = 2, ARMOUR_LAST = 5;
+        private const int ARMOUR_FIRST = 1, ARMOUR_LAST = 4;
         private const int DEAD_BY_DAMAGE = 3, DEAD_BY_MONSTER = 11;
 
         partial void CombatHandlers()

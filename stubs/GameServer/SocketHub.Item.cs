@@ -10,8 +10,8 @@ namespace GameServer
 {
     public partial class MatchPlayer
     {
-        // The client's ItemType, by number: the equipment slots are WEAPON..TRINKET.
-        public static readonly string[] ItemTypes = { "NONE", "WEAPON", "HEAD_PROTECTOR", "CHEST_PROTECTOR", "ARM_PROTECTOR", "LEG_PROTECTOR", "TRINKET" };
+        // The client's ItemType, by number: the equipment slots are ARM_PROTECTOR..TRINKET and WEAPON.
+        public static readonly string[] ItemTypes = { "NONE", "ARM_PROTECTOR", "CHEST_PROTECTOR", "HEAD_PROTECTOR", "LEG_PROTECTOR", "TRINKET", null, null, "WEAPON" };
 
         public MatchItem Carried(string fieldItemCode)
         {

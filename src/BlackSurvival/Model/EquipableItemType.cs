@@ -2,6 +2,6 @@ namespace BlackSurvival.Model
 {
 	public enum EquipableItemType
 	{
-		WEAPON
+		WEAPON = 8
 	}
 }
