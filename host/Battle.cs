@@ -148,7 +148,10 @@ namespace Host
 				"Inventory:UIWidget,TweenAlpha,InventoryRotate,BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}", 1, 6) + ":BoxCollider2D", Rows("Inventory/InvenScroll/Inven_0{0}/Tx_Icon", 1, 6) + ":UITexture",
 				Rows("Inventory/InvenScroll/Inven_0{0}/Label_Name", 1, 6) + " " + Rows("Inventory/InvenScroll/Inven_0{0}/Label_Point", 1, 6) + ":UILabel",
 				Rows("Inventory/InvenScroll/Inven_0{0}/BrokenMark", 1, 6) + " " + Rows("Inventory/InvenSlots/Inven_0{0}/Spr_InvenFull", 1, 6),
-				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture" }
+				"ActionLog/ActionLog:ActionLogUI", "DebuffMsg:UIWidget", "DebuffMsg/Label:UILabel", "SkillEffect/SkillEffect:Animator,SkillEffectManager", "SkillEffect/SkillEffect/Texture_Character:UITexture",
+				// The bag's slots stand a slot's width apart (the bag turns the chosen one to its front), below the buttons and the map's areas.
+				"Inventory.localPosition=0,-700,0" }
+				.Concat(Enumerable.Range(1, 6).Select(i => "Inventory/InvenScroll/Inven_0" + i + ".localPosition=" + (i - 1) * 100 + ",0,0"))
 				.Concat(Mastery("CharacterStatus/Container/MasteryBox/Obj_Rank")).Concat(Skin("ProfileObject/Container/SkinRenderer", "SkinRenderer,BoxCollider2D"))
 				.Concat(SkillButton("FieldCommand/Skill")).Concat(SkillButton("FieldCommand/Potential")).Concat(SkillButton("CombatCommand/Skill")).Concat(new[] {
 				"SearchCollider:UIEventTrigger", "SearchCollider.onClick=#OnClickSearch", "ProfileObject:UIButton", "ProfileObject.onClick=#OnClickMyInfo", "ProfileObject/Container/SkinRenderer:UIButton", "ProfileObject/Container/SkinRenderer.onClick=#OnClickMyInfo",

@@ -30,6 +30,10 @@ public class J37_KeyboardTests
 			Assert.Equal("G", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/map"));
 			Assert.Equal("Z", Play.Text("PanelCommandOverlay/OverlayBasicUIPanel/FieldCommand/rest"));
 
+			// A trap found beside the bread: the next answer (a stance change) brings it to the bag's second slot.
+			me.Inventory.Add(match.NewItem(501, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(501) == "Basic/Inventory/InvenScroll/Inven_02");
 			UISprite cursor = Play.Shown<UISprite>("Ingame_Cursor/CursorSprite");
 			Assert.Equal(0f, cursor.alpha);
 			Play.Key(KeyCode.PageDown);
@@ -40,7 +44,7 @@ public class J37_KeyboardTests
 			Assert.NotEqual(Vector3.zero, cursor.transform.position);
 			Play.Key(KeyCode.Return);
 			Play.Wait(1);
-			Assert.NotNull(Play.Shown("Ingame_ItemPopup"));   // Return on the bag slot under the cursor opens its item
+			Assert.Contains(LocalizationDB.Dynamic("Item/Name/501"), Play.Text(J39_ItemPopupTests.Popup + "Label_Name"));   // Return on the bag slot under the cursor opens its item
 			Play.Key(KeyCode.Escape);
 			Play.Wait(1);
 
