@@ -34,16 +34,17 @@ public class J32_MatchingTests
 			Play.ClassicGame();
 			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
 			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			// A code no room holds: the server finds none and the game says so; its OK goes back to the lobby.
+			// A code no room holds: the server gives it no seat and the game says so; the next Enter asks for a code again.
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 			Play.Until(() => Play.Shown("UIG_MessageBox_Input/Input") != null);
 			Play.Type("UIG_MessageBox_Input/Input", "4242");
 			Play.Press("UIG_MessageBox_Input/Button_OK");
-			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("방이 존재하지 않습니다."));
+			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("방을 찾을 수 없습니다."));
+			Assert.Null(Play.Me.match);
 			Play.Press("UIG_MessageBox/Button_OK");
-			Play.ClassicGame();
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			Play.Until(() => Play.Shown("UIG_MessageBox_Input/Input") != null);
+			Play.Press("UIG_MessageBox_Input/Button_Cancel");
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start") != null);
 			MatchState room = Play.Me.match;

@@ -58,6 +58,12 @@ namespace GameServer
         {
             if (account.RunningPlayer() != null)
                 return Error(ErrorCodes.CANNOT_SEND_SAME_REQUEST, "a match is running", ErrorCodes.ACTION_BATTLE_RESUME);
+            // A private room's key names a room that waits for its players, with a seat free.
+            MatchState room = kind == SocketKind.Battle ? _server.Sockets.FindMatch(roomKey) : null;
+            if (kind == SocketKind.Battle && roomKey != null && (room == null || room.Queue || room.Started))
+                return Error(ErrorCodes.INVALID_BATTLE_ROOM_KEY, "no such room");
+            if (room != null && room.Players.Count >= SocketHub.ROOM_SIZE)
+                return Error(ErrorCodes.NO_BATTLE_WAITING_ROOM_EXISTS, "the room is full");
             List<JToken> products = (option?["productIds"]?.Values<string>() ?? Enumerable.Empty<string>())
                 .Select(id => Table("product").FirstOrDefault(x => (string)x["productId"] == id)).Where(x => x != null && (string)x["purchaseMethod"] == "GEM").ToList();
             long price = products.Where(x => !(Herbivore(account) && (string)x["goods"]["goodsType"] == "SUPPLY_BOX")).Sum(x => (long)x["price"]);

@@ -21,6 +21,8 @@ namespace GameServer
         public const int COUPON_CODE_MISSMATCHED = 21;
         public const int FULL_GAME_ROOM = 30;
         public const int INVALID_BATTLE_ROOM_PASSWORD = 32;
+        public const int INVALID_BATTLE_ROOM_KEY = 31;
+        public const int NO_BATTLE_WAITING_ROOM_EXISTS = 50;
         public const int ALREADY_OWN_CHARACTER = 3;
         public const int ALREADY_OWN_PERSIST_GOODS = 4;
         public const int ALREADY_OWN_SKIN = 5;

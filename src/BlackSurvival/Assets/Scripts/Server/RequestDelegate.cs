@@ -77,8 +77,10 @@ public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
 
         if (callback != null)
             callback(err, res);
-        // A refusal the caller's own branch leaves unsaid (no message up after it) is told by the game's handler (a currency lacking...).
-        if (err != null && err.type == RequestDelegateError.ErrorType.None && !AcSingleton<AcUIManager>.Instance.p_messageBox.gameObject.activeSelf)
+        // A refusal the caller's own branch leaves unsaid (no message up after it, or one that only repeats the server's words) is told by
+        // the game's handler (a currency lacking, a room key that names no room...).
+        AcUIG_MessageBox box = AcSingleton<AcUIManager>.Instance.p_messageBox;
+        if (err != null && err.type == RequestDelegateError.ErrorType.None && (!box.gameObject.activeSelf || box.transform.Find("Label_Message")?.GetComponent<UILabel>()?.text == err.message))
             ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message);
     }
 
