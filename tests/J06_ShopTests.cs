@@ -4,6 +4,7 @@ using Xunit;
 public class J06_ShopTests
 {
 	const string Gem = "UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count";
+	const string Items = "UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopCategoryItem/Table/UIL_ShopItem";
 
 	[Fact]
 	public void ShopSellsASkinForGemAndTheGemShownFollowsTheServer()
@@ -38,6 +39,15 @@ public class J06_ShopTests
 
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Until(() => Play.Text(skin + "/Label_Not_Img") == T("보유중"));
+
+			// 300 gem for a membership is more than the 200 left: the game offers gems and its 구매하기 opens the shop on them.
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Item");
+			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/AR001"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Assert.Equal("보석이 부족합니다. 구매하시겠습니까?", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Assert.NotNull(Play.Shown("UIL_Shop/Grid_Tab/BTN_IAP/Selected"));
+			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/GMIP001"));
 		}
 	}
 

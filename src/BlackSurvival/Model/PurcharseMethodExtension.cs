@@ -12,7 +12,7 @@ namespace BlackSurvival.Model
 
 		public static string GetAlertText(this PurchaseMethod method)
 		{
-			return LocalizationDB.StringFormat("{0}(이)가 부족합니다. 구매하시겠습니까?", LocalizationDB.Dynamic("PurchaseMethod/" + method));
+			return Korean.ReplaceJosa(LocalizationDB.StringFormat("{0}(이)가 부족합니다. 구매하시겠습니까?", LocalizationDB.Dynamic("PurchaseMethod/" + method)));
 		}
 	}
 }

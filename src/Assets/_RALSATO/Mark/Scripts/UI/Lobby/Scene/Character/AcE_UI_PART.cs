@@ -45,6 +45,6 @@ public enum AcE_UI_PART
 	L_TournamentRank_RealTime,
 	L_Tournament_Final,
 	L_Tournament_Preliminary,
-	SHOP_CURRENCY_ACHIEVEMENT,
-	SHOP_LIMITED
+	SHOP_CURRENCY_ACHIEVEMENT = L_Shop_IAP,
+	SHOP_LIMITED = L_Shop_Item
 }
