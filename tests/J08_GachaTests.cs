@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 public class J08_GachaTests
@@ -10,7 +11,7 @@ public class J08_GachaTests
 	{
 		using (new Play())
 		{
-			Play.Me.gem = 1000;
+			Play.Me.gem = 2000;
 			Play.Press("UIL_Lobby/BTN_Technology");
 			Assert.Equal(T("skinName_01002"), Play.Text(Technology + "Part_Season/ScrollView/Table/UIL_Technology_Item_Group(Clone)0/Table/Grid_Item/UIL_Technology_Item/Label_Name"));
 			Assert.Equal("100", Play.Text(Technology + "Part_Season/Btn_Gacha1/Label_Price"));
@@ -41,6 +42,15 @@ public class J08_GachaTests
 			Assert.Equal("10", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
 			Play.Press(Technology + "Tabs/BTN_Mileage");
 			Assert.Equal("50", Play.Text(Technology + "Part_Mileage/MileageAndCredit/ScrollView/Grid/UIL_Technology_Item(Clone)0/Label_Price"));
+
+			// Eleven turns: what the turns won is the player's as the server holds it, its skins (so no longer for sale) and goods.
+			Play.Press(Technology + "Tabs/BTN_Season");
+			Play.Press(Technology + "Part_Season/Btn_Gacha11");
+			Play.Hold("UIL_TechnologyGacha/GachaRoot/Lock/Box", 1);
+			Play.Until(() => Play.Me.gem == gem - 1100 && !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
+			AcPlayerInfo info = AcSingleton<AcPlayerInfo>.Instance;
+			Assert.Equal(Play.Me.skins.Select(x => (int)x["characterSkinType"]).OrderBy(x => x), info.p_characterSkins.Select(x => x.characterSkinType).OrderBy(x => x));
+			Assert.All(Play.Me.inven, x => Assert.NotNull(info.p_invenManager.GetInvenGoods(Enum.Parse<BlackSurvival.Model.GoodsType>((string)x["goodsType"]), (string)x["subType"])));
 		}
 	}
 

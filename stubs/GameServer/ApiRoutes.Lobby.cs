@@ -166,7 +166,8 @@ namespace GameServer
 
         private readonly Random _random = new Random();
 
-        // One turn of a roulette: what it gives, or, when the account owns it already, its credit.
+        // One turn of a roulette: what it gives (with what the account then holds of it), or, when the account owns it
+        // already, its credit.
         private JObject Spin(Account account, JToken row)
         {
             string goodsType = (string)row["goodsType"], subType = (string)row["subType"];
@@ -175,11 +176,13 @@ namespace GameServer
                 : Persist.IsMatch(goodsType) && account.InvenGoods(goodsType, subType) != null;
             if (owned)
                 account.AddAsset("CREDIT", (long)row["rouletteGoodsGrade"]["credit"]);
-            else
-                Provide(account, goodsType, subType, (int)row["amount"]);
+            JObject given = owned ? new JObject() : Provide(account, goodsType, subType, (int)row["amount"]);
             JObject goods = (JObject)row.DeepClone();
             goods.Remove("rouletteType");
-            return new JObject { ["rouletteGoods"] = goods, ["isDuplication"] = owned, ["creditBonusRate"] = 1 };
+            given["rouletteGoods"] = goods;
+            given["isDuplication"] = owned;
+            given["creditBonusRate"] = 1;
+            return given;
         }
 
         private JObject Skin(int skinType)

@@ -57,6 +57,7 @@ public class AcUIL_TechnologyBearPoint : AcUIScene
         AcSingleton<AcPurchaseManager>.Instance.Purchase(product, result =>
         {
             RouletteGoods goods = result.provideResult.rouletteGoods;
+            AcSingleton<AcProductManager>.Instance.UpdateAllProduct(null);
             _resultObj.SetActive(true);
             _resultLabel.text = string.Format("{0} x{1}", goods.GetName(), goods.amount);
             UpdatePrice();

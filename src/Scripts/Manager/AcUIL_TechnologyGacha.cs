@@ -51,6 +51,9 @@ public class AcUIL_TechnologyGacha : AcUIScene
             if (result != null && result.provideResult != null)
             {
                 _provideResults = result.provideResult.results ?? new List<ProvideResult> { result.provideResult };
+                // 받은 것은 인벤토리에, 캐릭터와 스킨은 보유 목록을 다시 받아 반영한다
+                _provideResults.ForEach(x => AcSingleton<AcPlayerInfo>.Instance.p_invenManager.Update(x.invenGoods, true));
+                AcSingleton<AcProductManager>.Instance.UpdateAllProduct(null);
                 _productQueue.PlayGacha(_provideResults);
             }
         });
