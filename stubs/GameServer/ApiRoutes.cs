@@ -196,17 +196,11 @@ namespace GameServer
                 return _accounts.FirstOrDefault(x => x.sessionKey != null && x.sessionKey == key);
         }
 
+        // A new account starts with the table's first character (Nadja, the intro's supporter), free; the others are bought.
         private JArray StartCharacters()
         {
-            var characters = new JArray();
-            var sold = new HashSet<string>(Table("product").Where(x => (string)x["goods"]?["goodsType"] == "CHARACTER").Select(x => (string)x["goods"]["subType"]));
-            foreach (JToken row in Table("character"))
-            {
-                JToken characterClass = row["characterClass"] ?? row["characterNum"];
-                if (!sold.Contains((string)characterClass))
-                    characters.Add(Character(characters.Count + 1, (int)characterClass, "FREE"));
-            }
-            return characters;
+            JToken row = Table("character").First();
+            return new JArray(Character(1, (int)(row["characterClass"] ?? row["characterNum"]), "FREE"));
         }
 
         private JObject Character(int characterNum, int characterClass, string purchaseType)
