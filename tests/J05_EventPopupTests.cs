@@ -19,9 +19,7 @@ public class J05_EventPopupTests
 			Play.Until(() => Play.Text(gemEvent + "/Btn_Receive/Label") == LocalizationDB.Dynamic("완료"));
 			Assert.Equal(20, Play.Me.gem);
 			Assert.True((bool)Play.Me.quests.First(q => (int)q["questId"] == 501)["rewarded"]);
-			// The currency bar shows the gems the reward brought once another screen opens and Home comes back.
-			Play.Press("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Btn_Purchase");
-			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			// The currency bar shows the gems the reward brought.
 			Assert.Equal("20", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
 		}
 	}

@@ -16,6 +16,7 @@ public class AcUIL_EventPopup : AcUIPopup
     protected override void _SetData(object data)
     {
         AcSingleton<AcLobbyQuestManager>.Instance.OnUpdateGemEvent += RequestGemEvent;
+        AcSingleton<AcLobbyQuestManager>.Instance.OnGetRewards += OnGetRewards;
         RequestGemEvent();
     }
 
@@ -35,5 +36,12 @@ public class AcUIL_EventPopup : AcUIPopup
     protected override void _Close()
     {
         AcSingleton<AcLobbyQuestManager>.Instance.OnUpdateGemEvent -= RequestGemEvent;
+        AcSingleton<AcLobbyQuestManager>.Instance.OnGetRewards -= OnGetRewards;
+    }
+
+    // 받은 보상(재화)을 재화 바에 반영한다.
+    private void OnGetRewards(bool expiredReward, Goods rewards)
+    {
+        AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh();
     }
 }
