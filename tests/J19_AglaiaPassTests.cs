@@ -4,6 +4,7 @@ using Xunit;
 public class J19_AglaiaPassTests
 {
 	const string Detail = "UIL_AglaiaPass/Compensation/";
+	const string Goods = "UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/";
 
 	// The pass step row showing this step.
 	static string Step(int step)
@@ -69,6 +70,15 @@ public class J19_AglaiaPassTests
 			Play.Until(() => Play.Shown("UIL_AglaiaPass_LevelPurchase") == null);
 			Assert.Equal(300, (int)Play.Me.ActivePass()["point"]);
 			Assert.Equal(0, Play.Me.Asset("EXPERIMENT_MEMORY"));
+
+			// Receive-all brings steps 2 and 3: the currency bar shows what the server then holds, here and at Home.
+			Play.Press(Detail + "ApassInfo/Btn_ReceiveAll");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Assert.Equal("50", Play.Text(Goods + "Goods_1/Label_Count"));
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Assert.Equal(new[] { "60", "700" }, new[] { Play.Text(Goods + "Goods_1/Label_Count"), Play.Text(Goods + "Goods_2/Label_Count") });
+			Assert.Equal(new[] { 60L, 700L }, new[] { Play.Me.gem, Play.Me.gold });
 		}
 	}
 }

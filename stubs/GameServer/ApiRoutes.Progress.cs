@@ -261,14 +261,14 @@ namespace GameServer
                 JToken row = Table("aglaiaPass").FirstOrDefault(r => (int)r["episode"] == episode && (int)r["step"] == step && ((bool?)r["paid"] ?? false) == paid);
                 if (row == null || !Reachable(a, row) || Received(a, row))
                     return Error(NO_GOODS_EXIST, "reward not available");
-                return Ok(new JObject { ["aglaiaPassReward"] = Receive(a, row) });
+                return Ok(new JObject { ["aglaiaPassReward"] = Receive(a, row), ["userAsset"] = a.UserAsset() });
             });
             On("POST", @"/aglaiaPass/reward/(\d+)/available", (p, a, b) =>
             {
                 int episode = int.Parse(p.Groups[1].Value);
                 foreach (JToken row in Table("aglaiaPass").Where(r => (int)r["episode"] == episode && Reachable(a, r) && !Received(a, r)).ToList())
                     Receive(a, row);
-                return Ok(new JObject { ["aglaiaPassProgress"] = a.Pass(episode), ["aglaiaPassRewardList"] = PassRewards(a, episode) });
+                return Ok(new JObject { ["aglaiaPassProgress"] = a.Pass(episode), ["aglaiaPassRewardList"] = PassRewards(a, episode), ["userAsset"] = a.UserAsset() });
             });
             On("GET", "/tournament/summary", (p, a, b) => Ok(TournamentSummary(a)));
             On("GET", "/tournament/reset", (p, a, b) => Ok(TournamentSummary(a)));

@@ -34,6 +34,8 @@ public class AcUIL_AglaiaPassDetail : AcUIScene
             if (err != null)
                 return;
             _compensation.SetData(progress, rewardList, status, isGoLastStep);
+            // 받은 보상의 재화(응답의 userAsset)를 재화 바에 반영한다.
+            AcSingleton<AcUIManager>.Instance.p_lobbyGlobalUI.p_lobbyNaviBar.GoodsListRefresh();
         }, isForce);
     }
 
