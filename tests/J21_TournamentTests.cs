@@ -26,6 +26,8 @@ public class J21_TournamentTests
 			Play.Press(fox);
 			Assert.Equal(LocalizationDB.Dynamic("TOURNAMENT_14"), Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
 			Assert.NotEqual("TOURNAMENT_14", Play.Text("UIL_Tournament_SelectMode_Popup/Label_Title"));
+			// The mode asks the tickets the tournament costs, whatever the player holds.
+			Assert.EndsWith("참가권 1장", Play.Text("UIL_Tournament_SelectMode_Popup/Mode_3/Label_Desc"));
 			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
 			// Without a ticket the server refuses the entry and the game says so once; with a ticket bought, the entry queues.
@@ -54,6 +56,8 @@ public class J21_TournamentTests
 			Assert.Equal("5,000,000", Play.Text(Info + "Label_PrizeMoney_Count"));
 			Assert.Equal(new[] { "여우 리그 예선", "안젤리카 모드", "참가자", "상금", "참가 중" },
 				new[] { "Label_Title", "Label_ModeTitle", "Label_Participant", "Label_PrizeMoney", "Label_UserState" }.Select(x => Play.Text(Info + x)));
+			Play.Press(Info + "Btn_Tooltip");
+			Assert.Equal("예선에서 3위 안에 들면 본선에 진출합니다.", Play.Text("UIG_TooltipBox/Label_Message"));
 		}
 	}
 
@@ -78,7 +82,10 @@ public class J21_TournamentTests
 		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.AddAsset("TOURNAMENT_POINT", 500); }))
 		{
 			Entrant("Hunter", 2);
-			Entrant("Ranger", 1);
+			// The ranger won the final too, taking the league's prize, and holds tournament points.
+			Account ranger = Entrant("Ranger", 1);
+			ranger.tournamentEntries.Add(new JObject { ["stage"] = 2, ["ranking"] = 1, ["leagueBorder"] = "DRAGON", ["tournamentMode"] = 3 });
+			ranger.AddAsset("TOURNAMENT_POINT", 120);
 			Play.Server.StartTournament(DateTime.Now.AddMinutes(-70));
 			Play.Press("UIL_NoticePopup/Button_Close");
 			Play.Press("UIL_Lobby/Btn_Tournament");
@@ -88,10 +95,12 @@ public class J21_TournamentTests
 			Play.Until(() => Play.Shown(rows + "/UIL_TournamentRank_Item") != null);
 			Assert.Equal(new[] { "Ranger", "Hunter" }, Play.Shown(rows).GetComponentsInChildren<AcUIL_TournamentRank_Item>().Where(x => x.gameObject.activeInHierarchy)
 				.Select(x => x.transform.Find("UserName").GetComponent<UILabel>().text).ToArray());
+			Assert.Equal("5,000,000", Play.Text(rows + "/UIL_TournamentRank_Item/RealTime_info/PrizeMoney"));
 
 			Play.Press("UIL_TournamentRank/Tab_Accumulate");
 			Play.Until(() => Play.Shown(rows + "/UIL_TournamentRank_Item/Accumulate_info") != null);
-			Assert.Equal(LocalizationDB.StringFormat("TOURNAMENT_41", "1"), Play.Text(rows + "/UIL_TournamentRank_Item/Accumulate_info/Win"));
+			Assert.Equal(LocalizationDB.StringFormat("TOURNAMENT_41", "2"), Play.Text(rows + "/UIL_TournamentRank_Item/Accumulate_info/Win"));
+			Assert.Equal("120", Play.Text(rows + "/UIL_TournamentRank_Item/Accumulate_info/TP"));
 
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_Shop") != null);
@@ -134,10 +143,11 @@ public class J21_TournamentTests
 	}
 
 	// Another player who entered the dragon league's tournament and took this place in its preliminary.
-	static void Entrant(string nickname, int place)
+	static Account Entrant(string nickname, int place)
 	{
 		Account account = Play.Server.SignUp((int)AuthProvider.NONE, Guid.NewGuid().ToString("N"));
 		account.nickname = nickname;
 		account.tournamentEntries.Add(new JObject { ["stage"] = 1, ["ranking"] = place, ["leagueBorder"] = "DRAGON", ["tournamentMode"] = 3 });
+		return account;
 	}
 }

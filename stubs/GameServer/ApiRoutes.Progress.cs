@@ -70,7 +70,7 @@ namespace GameServer
                     ["totalReward"] = schedule["prize"]
                 })),
                 ["userEntryList"] = account.tournamentEntries, ["rank"] = 0, ["totalParticipant"] = players.Count, ["isFinished"] = false,
-                ["typeTicketMap"] = new JObject { [((int)Enum.Parse(typeof(TournamentModes), (string)schedule["mode"])).ToString()] = account.InvenGoods("TICKET", "TOURNAMENT")?["amount"] ?? 0 }
+                ["typeTicketMap"] = new JObject { [((int)Enum.Parse(typeof(TournamentModes), (string)schedule["mode"])).ToString()] = schedule["ticketCost"] }
             };
         }
 
@@ -93,8 +93,11 @@ namespace GameServer
         // The client's LeagueBorder in its order.
         private enum LeagueBorders { NONE, FOX, WOLF, LION, BEAR, DRAGON }
 
-        private JArray TournamentRanks(Func<Account, bool> which)
+        // Its score: in the running tournament's ranking the prize won (the league's prize to the final's winner), in the
+        // accrued one the player's tournament points.
+        private JArray TournamentRanks(Func<Account, bool> which, bool accrued)
         {
+            JToken schedule = Table("tournament").First();
             List<Account> players;
             lock (_accounts)
                 players = _accounts.Where(x => x.tournamentEntries.Count > 0 && which(x)).ToList();
@@ -102,7 +105,8 @@ namespace GameServer
             players = players.OrderByDescending(x => x.tournamentEntries.Count).ThenBy(x => (uint)((int)x.tournamentEntries.Last()["ranking"] - 1)).ToList();
             return new JArray(players.Select((x, i) => new JObject
             {
-                ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1, ["sc"] = 0, ["wc"] = x.tournamentEntries.Count(e => (int)e["ranking"] == 1), ["tel"] = x.tournamentEntries
+                ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1,
+                ["sc"] = accrued ? x.Asset("TOURNAMENT_POINT") : x.tournamentEntries.Any(e => (int)e["stage"] == (int)schedule["maxStage"] && (int)e["ranking"] == 1) ? (long)schedule["prize"] : 0, ["wc"] = x.tournamentEntries.Count(e => (int)e["ranking"] == 1), ["tel"] = x.tournamentEntries
             }));
         }
 
@@ -293,10 +297,10 @@ namespace GameServer
             On("POST", "/tournament/lastUpdate", (p, a, b) => Ok(a.tournamentEntries.LastOrDefault() ?? new JObject()));
             On("GET", @"/tournament/rank/summary(/accrue)?", (p, a, b) =>
             {
-                JArray ranks = TournamentRanks(x => true);
+                JArray ranks = TournamentRanks(x => true, p.Groups[1].Success);
                 // The rows of the league the player entered (the top league for one who has not).
                 string league = (string)a.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? "DRAGON";
-                JArray mine = TournamentRanks(x => (string)x.tournamentEntries[0]["leagueBorder"] == league);
+                JArray mine = TournamentRanks(x => (string)x.tournamentEntries[0]["leagueBorder"] == league, p.Groups[1].Success);
                 return Ok(new JObject
                 {
                     ["rankEntry"] = mine.FirstOrDefault(r => (long)r["un"] == a.userNum) ?? new JObject { ["un"] = a.userNum, ["nn"] = a.nickname, ["tel"] = new JArray() },
@@ -307,7 +311,7 @@ namespace GameServer
             On("GET", @"/tournament/rank(/accrue)?/(\d+)/(\d+)/(\d+)", (p, a, b) =>
             {
                 string border = Enum.GetName(typeof(LeagueBorders), int.Parse(p.Groups[2].Value));
-                return Ok(new JObject { ["rankEntryList"] = new JArray(TournamentRanks(x => (string)x.tournamentEntries[0]["leagueBorder"] == border)
+                return Ok(new JObject { ["rankEntryList"] = new JArray(TournamentRanks(x => (string)x.tournamentEntries[0]["leagueBorder"] == border, p.Groups[1].Success)
                     .Skip(int.Parse(p.Groups[3].Value)).Take(int.Parse(p.Groups[4].Value))) });
             });
             On("GET", "/tournament/shop", (p, a, b) =>

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer
@@ -14,6 +15,8 @@ namespace GameServer
         // then seats AI players in the empty seats.
         public const int MATCH_SIZE = 4;
         public const int QUEUE_PINGS = 2;
+        // How long after its entry's answer a tournament entrant is told its league's entrants.
+        public const int TOURNAMENT_COUNT_MS = 500;
         // A team room holds up to a team; a team match seats two teams.
         public const int TEAM_SIZE = 3;
         public const int TEAM_MATCH_SIZE = 2 * TEAM_SIZE;
@@ -208,9 +211,17 @@ namespace GameServer
             {
                 Session = session, Party = new List<SocketSession> { session }, PlayMode = (int?)matching["playMode"] ?? MatchState.NORMAL, Difficulty = (int?)matching["difficulty"] ?? 0,
             });
-            // Each tournament entrant waiting is told how many entered its league and the prize.
-            foreach (Waiter waiter in _queue.Where(x => x.PlayMode == MatchState.TOURNAMENT).ToList())
+            // Each tournament entrant waiting is told how many entered its league and the prize; the one entering a moment
+            // after its answer, which its client takes a frame to show the tournament it waits for.
+            foreach (Waiter waiter in _queue.Where(x => x.PlayMode == MatchState.TOURNAMENT && x.Session != session).ToList())
                 Tell(waiter.Session, session, "TournamentParticipantCount", _server.Api.TournamentParticipants(waiter.Session.Account));
+            if (_queue.Last().PlayMode == MatchState.TOURNAMENT)
+                Task.Delay(TOURNAMENT_COUNT_MS).ContinueWith(_ =>
+                {
+                    lock (_gate)
+                        if (!_closed && _queue.Any(x => x.Session == session))
+                            session.Notify("TournamentParticipantCount", _server.Api.TournamentParticipants(session.Account)).Wait();
+                });
             FormMatches(session);
             return Reply(new JObject());
         }
