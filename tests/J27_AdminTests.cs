@@ -76,6 +76,15 @@ public class J27_AdminTests
 			Play.Choose("UIL_AdminPopup/Combo_League", "늑대");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.Equal("WOLF1", Play.Me.league);
+
+			// The list names each league the server holds once (the fox league's two levels both), each moving the account there.
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Combo_League/Btn_SeletedBox");
+			AcUIComboBoxInfo[] leagues = Play.Shown("UIL_AdminPopup/Combo_League").GetComponentsInChildren<AcUIComboBoxInfo>();
+			Assert.Equal(new[] { "쥐", "토끼", "코끼리", "여우", "여우", "늑대", "사자", "곰", "용" }, leagues.Select(x => x.GetComponentInChildren<UILabel>().text));
+			Play.Press(leagues[0].gameObject);
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("MOUSE1", Play.Me.league);
 		}
 	}
 }
