@@ -39,11 +39,6 @@ public class AcUIL_AdminPopup: AcUIPopup
             List<AcUIComboBox.AcDropDownData> dataList = new List<AcUIComboBox.AcDropDownData>();
             foreach (League item in Enum.GetValues(typeof(League)))
             {
-                if (GameDB.league.Find(item) == null || dataList.Exists(x => x.p_type.Equals(item)))
-                {
-                    continue;
-                }
-
                 dataList.Add(new AcUIComboBox.AcDropDownData(item, item.GetLocalizationName()));
             }
 
