@@ -77,14 +77,21 @@ public class J27_AdminTests
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
 			Assert.Equal("WOLF1", Play.Me.league);
 
-			// The list names each league the server holds once (the fox league's two levels both), each moving the account there.
-			Play.Press("UIG_MessageBox/Button_OK");
-			Play.Press("UIL_AdminPopup/Combo_League/Btn_SeletedBox");
-			AcUIComboBoxInfo[] leagues = Play.Shown("UIL_AdminPopup/Combo_League").GetComponentsInChildren<AcUIComboBoxInfo>();
-			Assert.Equal(new[] { "쥐", "토끼", "코끼리", "여우", "여우", "늑대", "사자", "곰", "용" }, leagues.Select(x => x.GetComponentInChildren<UILabel>().text));
-			Play.Press(leagues[0].gameObject);
-			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
-			Assert.Equal("MOUSE1", Play.Me.league);
+			// The list names every league, the unplaced one and the herbivore leagues' levels too (a league with two names twice);
+			// choosing the unplaced one or a level moves the account there (the unplaced one no currency top-up).
+			string[] names = { "배치 전", "쥐", "쥐", "토끼", "토끼", "토끼", "토끼", "말", "코끼리", "코끼리", "여우", "여우", "여우", "늑대", "늑대", "사자", "사자", "곰", "용" };
+			foreach ((int choice, string held) in new[] { (0, "NONE"), (2, "League_4"), (3, "League_5"), (6, "League_9"), (7, "League_10"), (9, "League_24") })
+			{
+				Play.Press("UIG_MessageBox/Button_OK");
+				Play.Press("UIL_AdminPopup/Combo_League/Btn_SeletedBox");
+				AcUIComboBoxInfo[] leagues = Play.Shown("UIL_AdminPopup/Combo_League").GetComponentsInChildren<AcUIComboBoxInfo>();
+				Assert.Equal(names, leagues.Select(x => x.GetComponentInChildren<UILabel>().text));
+				Play.Press(leagues[choice].gameObject);
+				Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+				Assert.Equal(names[choice] + "로 리그 변경 완료.", Play.Text("UIG_MessageBox/Label_Message"));
+				Assert.Equal(held, Play.Me.league);
+			}
+			Assert.Equal(1000, Play.Me.gem);
 		}
 	}
 }

@@ -18,6 +18,13 @@ public class LeagueDB
         return _leagues.Find(x => x.league == league);
     }
 
+    /// <summary>점수 순으로 바로 위 리그. 맨 위 리그는 그대로.</summary>
+    public League FindNext(League league)
+    {
+        int index = _leagues.FindIndex(x => x.league == league);
+        return index + 1 < _leagues.Count ? _leagues[index + 1].league : league;
+    }
+
     /// <summary>초식(HERBIVOROUS) 또는 육식(CARNIVOROUS) 리그들.</summary>
     public List<LeagueData> Find(LeagueType leagueType)
     {

@@ -80,11 +80,12 @@ namespace GameServer
             return Ok(new JObject { ["isChatRestricted"] = false, ["ingameServerInfo"] = seat });
         }
 
-        // The herbivore leagues (mouse, rabbit, horse, buffalo and elephant) take their supply boxes free.
+        // The herbivore leagues (mouse, rabbit, horse, buffalo and elephant, with their levels named by their bounds, League_N),
+        // all but the carnivore ones, take their supply boxes free.
         private static bool Herbivore(Account account)
         {
             string league = (string)account.User()["league"];
-            return new[] { "MOUSE", "RABBIT", "HORSE", "BUFFALO", "ELEPHANT" }.Any(league.StartsWith);
+            return !new[] { "FOX", "WOLF", "LION", "BEAR", "DRAGON" }.Any(league.StartsWith);
         }
 
         private JObject SeatInfo(SocketKind kind, Account account, string roomKey, JToken option)

@@ -1,4 +1,3 @@
-using System;
 using BlackSurvival.Model;
 
 /// <summary>
@@ -8,7 +7,7 @@ public static class LeagueExtension
 {
     public static bool IsHerbivoreLeague(this League league)
     {
-        return league <= League.ELEPHANT1;
+        return league <= League.League_24;
     }
 
     public static string GetIconName(this League league)
@@ -32,13 +31,10 @@ public static class LeagueExtension
         return data == null ? 0 : data.GetWinGoldPercent();
     }
 
-    /// <summary>바로 위 리그 (리그 테이블에 있는 리그만: League_N 같은 경계는 건너뛴다).</summary>
+    /// <summary>바로 위 리그 (리그 테이블의 다음 행).</summary>
     public static League NextLeague(this League league)
     {
-        foreach (League next in (League[])Enum.GetValues(typeof(League)))
-            if (next > league && GameDB.league.Find(next) != null)
-                return next;
-        return league;
+        return GameDB.league.FindNext(league);
     }
 
     /// <summary>승급하면 가는 리그.</summary>
