@@ -21,8 +21,10 @@ public class J16_ProfileTests
 		// A carnivore player three games into the league's placement, with a rank game this season and one the last.
 		using (new Play("Survivor", a => { a.league = "FOX2"; a.leaguePoint = 1120; a.carnivBattle = 3; }))
 		{
-			JObject lastSeason = Match(3, 0, 100, PlayMode.RANK);
+			JObject lastSeason = Match(3, 1, 100, PlayMode.RANK);
 			lastSeason["season"] = 1;
+			lastSeason["playerHitDamage"] = 200;
+			lastSeason["leaguePoint"] = 500;
 			Play.Me.battleHistories.Add(lastSeason);
 			Play.Me.battleHistories.Add(Match(1, 1, 300));
 			JObject rankGame = Match(2, 0, 200, PlayMode.RANK);
@@ -62,11 +64,13 @@ public class J16_ProfileTests
 			Play.Until(() => Play.Text(Profile + "Part_LeagueInfo/Label_CurrentCount") == "120");
 			Assert.Equal("80", Play.Text(Profile + "Part_LeagueInfo/Label_TargetCount"));
 
-			// The review of the last season shows its one game.
+			// The review of the last season shows its one game: the league its points reached, its kill, damage and animals.
 			Play.Press(Profile + "Part_SeasonRankStatistics/Btn_Main");
 			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 1), Play.Text("UIL_SeasonalReview/Box_01/Data/Label_02"));
-			Assert.Equal(new[] { "시즌 돌아보기", "플레이 횟수", "0킬" }, new[] { "Title/Label", "Box_01/Category/Label_02", "Box_01/Data/Label_03" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
+			Assert.Equal(new[] { "시즌 돌아보기", "플레이 횟수", "1킬", "200" }, new[] { "Title/Label", "Box_01/Category/Label_02", "Box_01/Data/Label_03", "Box_02/Data/Label_02" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
+			Assert.Equal(GameDB.league.Find(BlackSurvival.Model.League.ELEPHANT1).name, Play.Text("UIL_SeasonalReview/Box_01/Data/Label_01"));
+			Assert.Equal(new[] { "1킬", "2회", "200" }, new[] { "Label_02", "Label_03", "Label_05" }.Select(l => Play.Text("UIL_SeasonalReview/Box_03/Data_01/" + l)));
 		}
 	}
 }

@@ -229,12 +229,15 @@ namespace GameServer
                 ["battleMode"] = g.Key.Item1, ["characterClass"] = g.Key.Item2, ["characterSkinType"] = g.Last()["characterSkinType"],
                 ["playCount"] = g.Count(), ["winCount"] = g.Count(x => (bool?)x["isWin"] == true), ["playerKillCount"] = g.Sum(x => (int?)x["playerKill"] ?? 0),
                 ["monsterKillCount"] = g.Sum(x => (int?)x["monsterKill"] ?? 0), ["totalPlayTime"] = g.Sum(x => (int?)x["playTimeSeconds"] ?? 0),
-                ["gainRankPoint"] = g.Sum(x => (int?)x["gainRankPoint"] ?? 0)
+                ["gainRankPoint"] = g.Sum(x => (int?)x["gainRankPoint"] ?? 0), ["playerHitDamage"] = g.Sum(x => (int?)x["playerHitDamage"] ?? 0),
+                ["topPlayerKillCount"] = g.Max(x => (int?)x["playerKill"] ?? 0), ["topMonsterKillCount"] = g.Max(x => (int?)x["monsterKill"] ?? 0),
+                ["topPlayerHitDamage"] = g.Max(x => (int?)x["playerHitDamage"] ?? 0)
             }));
             List<Account> everyone;
             lock (_accounts)
                 everyone = _accounts.ToList();
-            JToken leaguePoint = account?.User()["leaguePoint"];
+            // The season's best: the points its games left (and this season's, the points held now).
+            int bestLeaguePoint = Math.Max(season == Season ? account?.leaguePoint ?? 0 : 0, account?.battleHistories.Where(x => ((int?)x["season"] ?? Season) == season).Select(x => (int?)x["leaguePoint"] ?? 0).DefaultIfEmpty().Max() ?? 0);
             return new JObject
             {
                 ["recordDetailList"] = details,
@@ -242,7 +245,7 @@ namespace GameServer
                 {
                     ["totalBattle"] = played.Count, ["rankWin"] = played.Count(x => BattleMode(x) == 30 && (bool?)x["isWin"] == true),
                     ["characterKill"] = played.Sum(x => (int?)x["playerKill"] ?? 0), ["averageRank"] = played.Where(x => BattleMode(x) == 30).Select(x => (int?)x["rank"] ?? 0).DefaultIfEmpty().Average(),
-                    ["bestLeaguePoint"] = leaguePoint ?? 0, ["carnivBattle"] = account?.carnivBattle ?? 0
+                    ["bestLeaguePoint"] = bestLeaguePoint, ["carnivBattle"] = account?.carnivBattle ?? 0
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])

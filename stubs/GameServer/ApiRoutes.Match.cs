@@ -129,7 +129,8 @@ namespace GameServer
                 ["characterClass"] = player.CharacterClass, ["gameMode"] = match.PlayMode, ["battleDtm"] = DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["teamNumber"] = player.TeamNumber,
                 ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
                 ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
-                ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint
+                ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint,
+                ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint
             });
             account.match = null;
             return Ok(new JObject { ["battleResult"] = new JObject
