@@ -21,6 +21,7 @@ namespace Host
 			{ "UIL_Lobby", new[] { ":AcUIL_Lobby,AcFadeControl,AcNotchAnchor",
 				"BTN_Character/Label BTN_Experiment/Label BTN_Technology/Label BTN_Shop/Label BTN_Quest/Label BTN_MockTest/Label BTN_Dictionary/Label BTN_Collection/Label Btn_GameReady/Label Btn_GameWaiting/Label Btn_Tournament/Label Btn_TeamChat/Label:UILabel",
 				"BTN_Technology/Sprite_RedDot BTN_Shop/Sprite_RedDot BTN_Quest/Sprite_RedDot BTN_MockTest/Sprite_RedDot BTN_MockTest/Sprite_Icon BTN_MockTest/Sprite_Lock:UISprite",
+				"BTN_Shop:LobbyVoteAlertIcon", "BTN_Shop/Sprite_Vote!:UISprite", "BTN_Shop.voteIcon=BTN_Shop/Sprite_Vote",
 				"Btn_Google Btn_Laboratory Btn_Admin Btn_Ban Btn_Tournament/Lock", "Btn_Tournament/TournamentWaiting_Time/Label:UILabel",
 				"MainCharacter:AcUIL_LobbyCharacter", "MainCharacter/UIL_SkinRenderer:SkinRenderer", "MainCharacter/UIL_SkinRenderer/UIL_SkinRenderer",
 				"MainCharacter/UIL_SkinRenderer/Texture_Skin MainCharacter/UIL_SkinRenderer/Texture_Overlay:UITexture",

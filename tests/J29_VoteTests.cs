@@ -11,6 +11,18 @@ public class J29_VoteTests
 	}
 
 	[Fact]
+	public void ARunningVoteWithVotesLeftShowsTheLobbysVoteAlert()
+	{
+		using (new Play("Survivor", account => account.votePhase = new JObject
+		{
+			["snm"] = 2, ["pha"] = 100, ["vcn"] = 3, ["bdtm"] = Micros(DateTime.Now.AddDays(-1)), ["edtm"] = Micros(DateTime.Now.AddDays(1))
+		}))
+		{
+			Play.Until(() => Play.Shown("UIL_Lobby/BTN_Shop/Sprite_Vote") != null);
+		}
+	}
+
+	[Fact]
 	public void AnEndedVoteOpensTheAwardsWhereTheServersDailyTalliesRunUpAndTheLosersStopGreyedAtTheirTotalsTillTheAwardsAreClosed()
 	{
 		using (new Play("Survivor", account => account.votePhase = new JObject
@@ -23,6 +35,7 @@ public class J29_VoteTests
 			Play.Until(() => Play.Text("UIL_Award/Vote_0") == "300", 30 * Play.Second);
 			Assert.Equal(Color.white, Play.Shown<UITexture>("UIL_Award/Champ_0").color);
 			Assert.Equal("80", Play.Text("UIL_Award/Vote_2"));
+			Assert.Null(Play.Shown("UIL_Lobby/BTN_Shop/Sprite_Vote"));
 
 			Play.Press("UIL_Award/Btn_Close");
 			Play.Until(() => Play.Shown("UIL_Award") == null);
