@@ -12,6 +12,7 @@ public class J14_CollectionTests
 		{
 			a.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "BGM", ["subType"] = "BGM_01", ["amount"] = 1, ["isActivated"] = true });
 			a.inven.Add(new JObject { ["num"] = 2, ["goodsType"] = "BGM", ["subType"] = "BGM_02", ["amount"] = 1, ["isActivated"] = false });
+			a.inven.Add(new JObject { ["num"] = 3, ["goodsType"] = "CHARACTER_VOICE", ["subType"] = "VOICE_1001", ["amount"] = 1, ["isActivated"] = false });
 		}))
 		{
 			Play.Press("UIL_Lobby/BTN_Collection");
@@ -33,6 +34,13 @@ public class J14_CollectionTests
 			Play.Press(Collection + "Grid_Tab/BTN_SpecialEffect");
 			Assert.Single(Play.Shown(Collection + "ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>());
 			Assert.Equal(LocalizationDB.Dynamic("Goods/ANNOUNCE/TOMAS/Name"), Play.Text(Collection + "ItemInfo/Label_Name"));
+
+			// The voice tab lists Nadja's default voice beside the bought voice pack, each once.
+			Play.Press(Collection + "Grid_Tab/BTN_VoicePack");
+			Assert.Equal(2, Play.Shown(Collection + "ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().Length);
+			Assert.Equal("나쟈 기본 보이스", Play.Text(Collection + "ItemInfo/Label_Name"));
+			Play.Press(Collection + "ScrollView/Grid/UIL_CollectionItem(Clone)1");
+			Assert.Equal("나쟈 보이스팩", Play.Text(Collection + "ItemInfo/Label_Name"));
 		}
 	}
 }
