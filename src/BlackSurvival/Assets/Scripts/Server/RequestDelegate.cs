@@ -77,8 +77,9 @@ public class RequestDelegate : SingletonMonoBehaviour<RequestDelegate>
 
         if (callback != null)
             callback(err, res);
-        // A refusal the caller's own branch leaves unsaid (no message up after it) is told by the game's handler (a currency lacking...).
-        if (err != null && err.type == RequestDelegateError.ErrorType.None && !AcSingleton<AcUIManager>.Instance.p_messageBox.gameObject.activeSelf)
+        // A refusal the caller's own branch leaves unsaid (no message up after it) is told by the game's handler (a currency lacking...),
+        // in a scene that has the message box (the story scene's popups are its own).
+        if (err != null && err.type == RequestDelegateError.ErrorType.None && AcSingleton<AcUIManager>.Instance.p_messageBox?.gameObject.activeSelf == false)
             ApiErrorHandler.OnServerError(err.errorType, err.errorAction, err.message);
     }
 
