@@ -26,13 +26,13 @@ public class J12_ExperimentTests
 			Play.Press("UIL_Lobby/BTN_Experiment");
 			Assert.Equal(T("Perk/1/Title_Main"), Play.Text(Lab + "Part_Perk/Label_PerkName_Main"));
 			Play.Press(Lab + "Part_Perk/Button_Edit");
-			Play.Press(Edit + "Button_PerkIcon");
+			Play.Press(Edit + "Anchor_C/LeftInfo/Button_PerkIcon");
 			Play.Press(Select + "Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)1");
-			Play.Press(Edit + "RightInfo/Perk_Normal_1/Button_Icon");
+			Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_1/Button_Icon");
 			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
-			Play.Press(Edit + "RightInfo/Perk_Normal_2/Button_Icon");
+			Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_2/Button_Icon");
 			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
-			Assert.Equal(T("Perk/202/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_2/Label_Name"));
+			Assert.Equal(T("Perk/202/Title_Normal"), Play.Text(Edit + "Anchor_C/RightInfo/Perk_Normal_2/Label_Name"));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
 			Play.Until(() => Play.Shown(Lab + "Part_Perk") != null);
 			Assert.Equal(T("Perk/2/Title_Main"), Play.Text(Lab + "Part_Perk/Label_PerkName_Main"));
@@ -45,18 +45,18 @@ public class J12_ExperimentTests
 			int[] mains = { 10001, 10101, 10201 };
 			for (int i = 0; i < mains.Length; i++)
 			{
-				Play.Press(Edit + "Button_PerkIcon");
+				Play.Press(Edit + "Anchor_C/LeftInfo/Button_PerkIcon");
 				Play.Press(Select + "Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)" + (i + 2));
-				Assert.Equal(T("Perk/" + mains[i] + "/Title_Main"), Play.Text(Edit + "Label_PerkName"));
-				Play.Press(Edit + "RightInfo/Perk_Normal_1/Button_Icon");
+				Assert.Equal(T("Perk/" + mains[i] + "/Title_Main"), Play.Text(Edit + "Anchor_C/LeftInfo/Label_PerkName"));
+				Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_1/Button_Icon");
 				Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
-				Assert.Equal(T("Perk/" + (mains[i] * 100 + 1) + "/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_1/Label_Name"));
+				Assert.Equal(T("Perk/" + (mains[i] * 100 + 1) + "/Title_Normal"), Play.Text(Edit + "Anchor_C/RightInfo/Perk_Normal_1/Label_Name"));
 			}
-			Play.Press(Edit + "RightInfo/Perk_Normal_2/Button_Icon");
+			Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_2/Button_Icon");
 			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
-			Play.Until(() => (int)Play.Me.perkPresets[0]["cat"] == 10201);
-			Assert.Equal(new[] { 1020101, 1020102 }, new[] { "fst", "snd" }.Select(x => (int)Play.Me.perkPresets[0][x]));
+			Play.Until(() => Play.Shown(Lab + "Part_Perk/Label_PerkName_Main")?.GetComponent<UILabel>().text == T("Perk/10201/Title_Main"));
+			Assert.Equal(new[] { 10201, 1020101, 1020102 }, new[] { "cat", "fst", "snd" }.Select(x => (int)Play.Me.perkPresets[0][x]));
 
 			// The empty slot after the presets sells a new one for gold.
 			Play.Press(Lab + "Part_Perk/Grid_Item/Item_01");

@@ -1,7 +1,37 @@
+using System;
 using Xunit;
 
 public class J65_TutorialTests
 {
+	const string Step = "Tutorial/StepObject/", Line = "Tutorial/TutorialUI_Dialogue/Label_Text", Edit = "UIL_Experiment_Perk_Edit/Anchor_C/";
+
+	static string T(string key)
+	{
+		return LocalizationDB.Dynamic(key);
+	}
+
+	static string Said()
+	{
+		return Play.Shown(Line)?.GetComponent<UILabel>().text;
+	}
+
+	static bool Typing()
+	{
+		return Play.Shown(Line)?.GetComponent<TypewriterEffect>().enabled == true;
+	}
+
+	// The player reads the guide's lines, touching the screen once each is typed out, till what it waits for is shown.
+	static void Read(Func<bool> shown)
+	{
+		while (!shown())
+		{
+			Play.Until(() => shown() || Typing());
+			Play.Until(() => shown() || !Typing());
+			if (!shown())
+				Play.Press("Tutorial/TutorialUI_TouchBackBG/BTN_TouchBG");
+		}
+	}
+
 	[Fact]
 	public void ClosingTheFirstLobbyEntrysNoticesWalksTheNewPlayerThroughTheCombatTrainingGuide()
 	{
@@ -37,11 +67,11 @@ public class J65_TutorialTests
 	}
 
 	// A player of a league that has the research guide, whose perks are still the ones the game gave: skipping the
-	// combat training guide, the research guide points at the lab.
+	// combat training guide, the research guide points at the lab, sells a preset and walks through its perks.
 	[Fact]
-	public void ThePlayerOfALeagueWithTheResearchGuideAndTheGivenPerksIsGuidedToTheLab()
+	public void ThePlayerOfALeagueWithTheResearchGuideAndTheGivenPerksIsGuidedToTheLabAndThroughANewPresetsPerks()
 	{
-		using (new Play("Survivor", a => a.league = "RABBIT1"))
+		using (new Play("Survivor", a => { a.league = "RABBIT1"; a.gold = 1000; }))
 		{
 			Play.Until(() => Play.Shown("UIL_NoticePopup/Texture_Notice") != null);
 			Play.Press("UIL_NoticePopup/Button_Close");
@@ -55,6 +85,31 @@ public class J65_TutorialTests
 			Play.Press("Tutorial/TutorialUI_TouchBackBG/TopRigth/BTN_Skip");
 			Play.Until(() => Play.Shown("Tutorial/StepObject/Step1/BTN_Experiment") != null);
 			Assert.Equal(LocalizationDB.Dynamic("Tutorial_Research_Perk_scene1_1_1"), Play.Text("Tutorial/TutorialUI_Dialogue/Label_Text"));
+
+			// In the lab the guide sells a new preset at its empty slot; the server holds it.
+			Read(() => Said() == T("Tutorial_Research_Perk_scene1_1_3"));
+			Play.Press(Step + "Step1/BTN_Experiment");
+			Read(() => Play.Shown(Step + "Step2/Item_01") != null);
+			Play.Press(Step + "Step2/Item_01");
+			Play.Until(() => Play.Shown(Step + "Step3/PurchasePopup/Button_Purchase") != null);
+			Play.Press(Step + "Step3/PurchasePopup/Button_Purchase");
+			Play.Until(() => Play.Shown(Step + "Step3/MessageBoxPopup/BTN_OK") != null);
+			Assert.Equal(2, Play.Me.perkPresets.Count);
+			Assert.Equal(0, Play.Me.gold);
+			Play.Press(Step + "Step3/MessageBoxPopup/BTN_OK");
+
+			// On the new preset's edit screen it goes on to the research field's choice and the first base perk's.
+			Read(() => Play.Shown(Step + "Step5/LeftInfo/Button_PerkIcon") != null);
+			Play.Press(Step + "Step5/LeftInfo/Button_PerkIcon");
+			Read(() => Said() == T("Tutorial_Research_Perk_scene4_1_3"));
+			Play.Press(Step + "Step6/UIL_Experiment_Perk_Edit_Select_Item(Clone)1");
+			Read(() => Said() == T("Tutorial_Research_Perk_scene5_4_1"));
+			Assert.Equal(T("Perk/2/Title_Main"), Play.Text(Edit + "LeftInfo/Label_PerkName"));
+			Play.Press(Step + "Step8/Perk_Normal_1/Button_Icon");
+			Play.Until(() => Play.Shown(Step + "Step9/UIL_Experiment_Perk_Edit_Select_Item") != null);
+			Play.Press(Step + "Step9/UIL_Experiment_Perk_Edit_Select_Item");
+			Play.Until(() => Play.Shown(Step + "Step10/Perk_Normal_2/Button_Icon") != null);
+			Assert.Equal(T("Perk/201/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_1/Label_Name"));
 		}
 	}
 }
