@@ -374,7 +374,8 @@ namespace GameServer
             return Ok(new JObject { ["navPresetGroup"] = group });
         }
 
-        // Every character of the game as the player has it: those not owned with no purchase and their default skin.
+        // Every character of the game as the player has it: those not owned with no purchase, the first grade and their
+        // default skin.
         private JArray AllCharacters(Account account)
         {
             var all = new JArray();
@@ -383,7 +384,7 @@ namespace GameServer
                 int characterClass = (int)(row["characterClass"] ?? row["characterNum"]);
                 JObject character = (JObject)account.Character(characterClass)?.DeepClone() ?? new JObject
                 {
-                    ["characterNum"] = 0, ["characterClass"] = characterClass, ["characterGrade"] = "NONE", ["enhanceExp"] = 0,
+                    ["characterNum"] = 0, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0,
                     ["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "NONE"
                 };
                 if (character["activeCharacterSkinType"] == null)

@@ -329,7 +329,7 @@ public class AcUIL_CharacterDetail_Stat : MonoBehaviour
     void OnClick_Btn_CharacterAbility()
     {
         Character character = AcSingleton<AcPlayerInfo>.Instance.p_characters.Find(x => x.characterClass == AcSingleton<AcUIManager>.Instance.p_characterDetailUI.p_selectedCharacterClassData.characterNum);
-        CharacterGrade characterGrade = character == null || character.characterGrade == CharacterGrade.NONE ? CharacterGrade.ONE_STAR : character.characterGrade;
+        CharacterGrade characterGrade = character == null ? CharacterGrade.ONE_STAR : character.characterGrade;
 
         AcSingleton<AcUIPopupManager>.Instance.p_characterStat.SetData(new AcUIL_CharacterDetail_Stat_Popup.CharacterData
         {
