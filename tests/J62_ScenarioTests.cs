@@ -85,7 +85,9 @@ public class J62_ScenarioTests
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Normal/Grid_User").GetComponentsInChildren<AcUIL_GameWaiting_Item>().Length == 2);
 			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame" && match.Playing, 30 * Play.Second);
-			Play.Wait(4);
+			// The training's script first advises the player; once its advice is gone the player searches.
+			Play.Until(() => Label("ScenarioManager/Advice/Box/Label") == LocalizationDB.Dynamic("전투 훈련입니다. 적을 찾아 쓰러뜨리세요."));
+			Play.Until(() => Play.Shown("ScenarioManager/Advice") == null);
 
 			// Worn down, the player strikes what its search meets, and the blow back fells it.
 			GameServer.MatchPlayer me = match.Player(Play.Me.userNum);
