@@ -68,7 +68,8 @@ public sealed class Play : IDisposable
 	}
 
 	// The player presses what is shown at the path (NGUI selects it); the frame it is pressed in runs. The same button is not pressed twice
-	// within the half second the game's buttons ignore a second press in (AcUIButton, AcUITabButton: real time).
+	// within the half second the game's buttons ignore a second press in (AcUIButton, AcUITabButton: real time, from when the button took
+	// the last one).
 	public static void Press(string path)
 	{
 		GameObject go = Shown(path);
@@ -96,9 +97,9 @@ public sealed class Play : IDisposable
 	{
 		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
 			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
-		_pressed[go] = DateTime.Now;
 		UICamera.selectedObject = go;
 		go.SendMessage("OnClick");
+		_pressed[go] = DateTime.Now;
 		EngineLoop.Step();
 	}
 
