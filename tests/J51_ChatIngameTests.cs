@@ -1,4 +1,5 @@
 using System.Linq;
+using GameServer;
 using Xunit;
 
 public class J51_ChatIngameTests
@@ -42,6 +43,34 @@ public class J51_ChatIngameTests
 			Assert.Contains(LocalizationDB.Dynamic("통로가 개방되었습니다."), Play.Shown(Lines).GetComponentsInChildren<UILabel>().Select(x => x.text));
 			// The start's shout of a player with no watchword says nothing.
 			Assert.DoesNotContain("Survivor : ", Play.Shown(Lines).GetComponentsInChildren<UILabel>().Where(x => x.name == "Label").Select(x => x.text));
+		}
+	}
+
+	// A classic match with another player: a line typed shows as said, and reaches the other so (not as a public line, which
+	// the chat shows as a field skill's notice); and so does the other's.
+	[Fact]
+	public void InAClassicMatchTheLinesTypedReachTheOtherPlayerAsSaid()
+	{
+		using (new Play())
+		using (var fox = new OtherPlayer("Fox"))
+		{
+			Play.ClassicGame();
+			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/MatchingUI") != null);
+			fox.Queue((int)AcSingleton<AcUIManager>.Instance.p_gameReadyUI.p_selectedNormalMatchingMode);
+			Play.Until(() => Play.Me.match != null, 30 * Play.Second);
+			MatchState match = Play.Me.match;
+			fox.JoinMatch(match.RoomKey);
+			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 60 * Play.Second);
+
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			Play.Type("Ingame_Chat/Label_Input", "over here");
+			Play.Shown<UIInput>("Ingame_Chat/Label_Input").Submit();
+			Play.Until(() => Play.Text(Lines + "/00/Label") == "Survivor : over here");
+			Play.Until(() => fox.Heard("userChat", p => (string)p["userNick"] == "Survivor" && (string)p["message"] == "over here" && (int)p["chatType"] == 10));
+			fox.Say("coming");
+			Play.Until(() => Play.Text(Lines + "/00/Label") == "Fox : coming");
 		}
 	}
 }

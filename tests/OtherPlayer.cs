@@ -8,11 +8,13 @@ using System.Threading.Tasks;
 using GameServer;
 using Newtonsoft.Json.Linq;
 
-// Another player, on a device of its own: an account on the server stand-in, and the matching socket it speaks on
-// as the game's client does (requests with an id, method and param; the server's answers and notifications heard).
+// Another player, on a device of its own: an account on the server stand-in, and the matching socket (then, in a match,
+// the battle socket) it speaks on as the game's client does (requests with an id, method and param; the server's
+// answers and notifications heard).
 public sealed class OtherPlayer : IDisposable
 {
 	readonly ClientWebSocket _socket = new ClientWebSocket();
+	ClientWebSocket _battle;
 	readonly List<JObject> _heard = new List<JObject>();
 	int _lastId;
 
@@ -23,7 +25,23 @@ public sealed class OtherPlayer : IDisposable
 		Account = Play.Server.SignUp(0, "other-" + nickname);
 		Account.nickname = nickname;
 		_socket.ConnectAsync(new Uri(GameServerHost.Current.SocketUrl(SocketKind.Matching)), CancellationToken.None).Wait();
-		Task.Run(Listen);
+		Task.Run(() => Listen(_socket));
+	}
+
+	// Queues for a classic game of this difficulty.
+	public void Queue(int difficulty)
+	{
+		Send("EnterMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = MatchState.NORMAL, ["difficulty"] = difficulty } });
+	}
+
+	// Joins the match the queue made, on the battle socket, and is ready.
+	public void JoinMatch(string roomKey)
+	{
+		_battle = new ClientWebSocket();
+		_battle.ConnectAsync(new Uri(GameServerHost.Current.SocketUrl(SocketKind.Battle)), CancellationToken.None).Wait();
+		Task.Run(() => Listen(_battle));
+		Send("joinMatchedRoom", new JObject { ["userNum"] = Account.userNum, ["roomKey"] = roomKey });
+		Send("ready", new JObject());
 	}
 
 	// Joins the team room with this code, as a friend who was given it.
@@ -32,15 +50,17 @@ public sealed class OtherPlayer : IDisposable
 		Send("PrepareMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = 15 }, ["roomKey"] = roomKey });
 	}
 
+	// A line said in the team room, or in a match as the game's chat sends it (ChatType.TEAM).
 	public void Say(string message)
 	{
-		Send("chat", new JObject { ["message"] = message, ["chatType"] = 0, ["chatSubType"] = 0 });
+		Send("chat", new JObject { ["message"] = message, ["chatType"] = _battle == null ? 0 : 10, ["chatSubType"] = 0 });
 	}
 
+	// On the battle socket once in a match, else on the matching socket.
 	public void Send(string method, JObject param)
 	{
 		string text = new JObject { ["id"] = Interlocked.Increment(ref _lastId), ["method"] = method, ["param"] = param }.ToString();
-		_socket.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+		(_battle ?? _socket).SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
 	}
 
 	// Whether a notification of this method came whose param passes the check.
@@ -50,18 +70,18 @@ public sealed class OtherPlayer : IDisposable
 			return _heard.Any(x => (string)x["method"] == method && (int?)x["id"] == 0 && check(x["param"]));
 	}
 
-	async Task Listen()
+	async Task Listen(ClientWebSocket socket)
 	{
 		var buffer = new byte[65536];
 		try
 		{
-			while (_socket.State == WebSocketState.Open)
+			while (socket.State == WebSocketState.Open)
 			{
 				var text = new StringBuilder();
 				WebSocketReceiveResult received;
 				do
 				{
-					received = await _socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+					received = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
 					text.Append(Encoding.UTF8.GetString(buffer, 0, received.Count));
 				} while (!received.EndOfMessage);
 				if (received.MessageType == WebSocketMessageType.Close)
@@ -79,5 +99,7 @@ public sealed class OtherPlayer : IDisposable
 	{
 		_socket.Abort();
 		_socket.Dispose();
+		_battle?.Abort();
+		_battle?.Dispose();
 	}
 }

@@ -66,7 +66,7 @@ public class ChattingManager : Ingame_Panel<ChattingManager>
 
     protected override void OnInit()
     {
-        MyChatType = Ingame.inst.game.PlayMode.IsTeamMode() ? ChatType.TEAM : ChatType.Public;
+        MyChatType = ChatType.TEAM;  // Public 은 필드 스킬 알림 (ChatTextAdd): 개인전의 말도 TEAM 으로 보내야 말로 보이고 음소거된다
 
         input.enabled = true;
         input.GetComponent<BoxCollider2D>().enabled = true;
