@@ -43,6 +43,21 @@ public class J54_FieldEffectsTests
 			Play.Wait(0.5f);
 			Assert.Contains(string.Format(LocalizationDB.Dynamic("{0}에서 {1}가 폭발했다! [FF4500]{2}[-]의 피해를 입었다."), LocalizationDB.FieldName(14), LocalizationDB.ItemName(501), 20),
 				Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text));
+
+			// The move cost stamina; worn out (as a test hook leaves it), the player searches and pays what it lacks in health.
+			Assert.Equal(95, me.Stamina);
+			Play.Key(UnityEngine.KeyCode.Escape);
+			me.Stamina = 1;
+			Assert.Null(Play.Shown("EffectManager/HighDepth/Exhaust"));
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Play.Shown("EffectManager/HighDepth/Exhaust") != null);
+			Assert.Equal((0f, 78f), (me.Stamina, me.Health));
+			Assert.Equal("78 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
+			Play.Press("Ingame_ItemPopup/Btn_Close");   // what the search found
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			Assert.Contains(LocalizationDB.StringFormat("탈진하여 스태미너 대신 체력이 {0} 감소하였다.", 2),
+				Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text));
 		}
 	}
 }

@@ -2,9 +2,9 @@
 // start of play each step lasts its duration, then the areas announced close (in the table's order, so many a step)
 // and the next ones are announced; every player is told (restrictField), and a player still in an area that closes
 // dies there. What the map shows of where the others are (the dead, the animals, the players in each area); moving
-// between areas (not into a closed one), resting to recover health or stamina over the time rested, and the robot
-// drone setting a trap of the bag in the area picked (here or near), its skill ready; a trap goes off on the next
-// other player who comes into its area.
+// between areas (not into a closed one; a move, like a search, tires the player), resting to recover health or stamina
+// over the time rested, and the robot drone setting a trap of the bag in the area picked (here or near), its skill ready;
+// a trap goes off on the next other player who comes into its area.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,6 +44,9 @@ namespace GameServer
         private const int ST_CURE = 1, HP_CURE = 2, DEAD_BY_TRAP = 2, DEAD_BY_RESTRICTION = 4;
         // The client's BattleActionErrorType numbers of a rest refused.
         private const int ALREADY_MAX_HEALTH = BATTLE_ERROR + 3, ALREADY_MAX_STAMINA = BATTLE_ERROR + 4, ALREADY_RESTING = BATTLE_ERROR + 5;
+        // The stamina a search and a move cost (the prologue's), and the DeadReasonResult.Type of a player worn out.
+        private const float SEARCH_STAMINA = 3, MOVE_STAMINA = 5;
+        private const int DEAD_BY_BURN_OUT = 1;
 
         private Timer _restrictions;
 
@@ -64,11 +67,11 @@ namespace GameServer
             {
                 if (s.Player == null || s.Player.Dead || s.Match.Restricted.Contains((int?)p["fieldType"] ?? 0))
                     return Refuse(ErrorCodes.NOT_ALLOWED_FIELD_TYPE, "a closed area");
-                JObject answer = move(s, p);
+                JObject answer = Tire(s, MOVE_STAMINA, move(s, p));
                 if (!(answer["result"] is JObject result))
                     return answer;
                 result["restrictRemainSec"] = RemainSec(s.Match);
-                MatchTrap trap = s.Match.Traps.FirstOrDefault(x => x.FieldType == s.Player.FieldType && x.Owner != s.Player);
+                MatchTrap trap = s.Match.Traps.FirstOrDefault(x => x.FieldType == s.Player.FieldType && x.Owner != s.Player && !s.Player.Dead);
                 if (trap != null)
                 {
                     s.Match.Traps.Remove(trap);
@@ -131,6 +134,27 @@ namespace GameServer
                 s.Match.Traps.Add(new MatchTrap { FieldType = field, Item = item, Owner = me });
                 return Reply(new JObject { ["me"] = Me(s) });
             });
+        }
+
+        // An action done tires the player: what its stamina lacks of the cost it pays in health, exhausted (the answer says
+        // so, and how much), and at no health left it dies of it.
+        private JObject Tire(SocketSession session, float cost, JObject answer)
+        {
+            MatchPlayer me = session.Player;
+            if (!(answer["result"] is JObject result))
+                return answer;
+            float damage = Math.Max(0, cost - me.Stamina);
+            me.Stamina = Math.Max(0, me.Stamina - cost);
+            me.Health = Math.Max(0, me.Health - damage);
+            result["me"]["characterAbility"] = me.AbilityNow();
+            if (damage > 0)
+            {
+                result["exhaust"] = true;
+                result["exhaustDamage"] = damage;
+            }
+            if (me.Health <= 0)
+                Die(session.Match, me, DEAD_BY_BURN_OUT, session);
+            return answer;
         }
 
         private JToken RestRow()
