@@ -28,6 +28,9 @@ public class J55_ResultTests
 			Assert.Equal(2, Play.Me.bearPoint);
 			Assert.Equal(("ELEPHANT1", 975), (Play.Me.league, Play.Me.leaguePoint));
 			Assert.Equal(SocketHub.MATCH_SIZE, (int)Play.Me.battleHistories[0]["rank"]);
+			// The match's exp (no kill) goes to the researcher too.
+			Assert.Equal(20, Play.Me.researcherExp);
+			Assert.Equal(20, AcSingleton<AcPlayerInfo>.Instance.p_user.researcherExp);
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_GameReady") != null);
 			Assert.Null(Play.Me.match);

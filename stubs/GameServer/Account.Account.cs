@@ -1,5 +1,5 @@
 // Stand-in for the BlackSurvival game server: what it keeps of an account's standing (a block on it, an operator's
-// rights, a streamer's room, its league), and settings.
+// rights, a streamer's room, its league and researcher exp), and settings.
 using System;
 using Newtonsoft.Json.Linq;
 
@@ -22,6 +22,7 @@ namespace GameServer
         public string league = "MOUSE1";
         public int leaguePoint;
         public int carnivBattle;
+        public int researcherExp;                       // what its matches' exp added up to (its researcher level)
 
         // The user's settings as the client last sent them (app and voice language ...), beside watchword and lastword.
         public JObject settings = new JObject();

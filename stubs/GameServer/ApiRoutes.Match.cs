@@ -97,7 +97,8 @@ namespace GameServer
         }
 
         // The result of the account's finished match, once: its place, kills and rewards (gold, bear points, character exp,
-        // the boosters' share) and its rank points with the league they reach, kept on the account with the match's record.
+        // the boosters' share), the researcher's exp (the match's exp added) and its rank points with the league they reach,
+        // kept on the account with the match's record.
         private JObject BattleResult(Account account)
         {
             MatchState match = account.match;
@@ -117,6 +118,7 @@ namespace GameServer
             int beforeExp = (int?)character?["enhanceExp"] ?? 0;
             int grade = (int?)character?["characterGrade"] ?? 1;
             account.gold += gold + boostGold;
+            account.researcherExp += exp;
             account.AddAsset("BEARPOINT", bearpoint + boostBear);
             JToken beforeLeague = account.league;
             if (match.PlayMode == MatchState.RANK && !Herbivore(account))
@@ -140,6 +142,7 @@ namespace GameServer
                 ["bearpoint"] = bearpoint + boostBear, ["boostBonusBearpoint"] = boostBear,
                 ["beforeExp"] = beforeExp, ["gainedExp"] = exp + boostExp, ["boostExp"] = boostExp,
                 ["maxExp"] = (int?)Table("characterGrade").ElementAtOrDefault(grade)?["p_maxExp"] ?? 0,
+                ["beforeResearcherExp"] = account.researcherExp - exp, ["researcherExp"] = account.researcherExp,
                 ["carnivBattleTenCount"] = account.carnivBattle, ["cleardDiaries"] = new JArray()
             } });
         }
