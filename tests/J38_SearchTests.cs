@@ -16,7 +16,10 @@ public class J38_SearchTests
 			MatchItem[] lying = match.FieldItems[me.FieldType].ToArray();
 			Assert.Equal("아이템을 발견했다", Play.Text("Ingame_ItemPopup/Label_Title"));
 			for (int i = 0; i < 3; i++)
+			{
 				Assert.Equal("[FFFFFF]" + GameDB.item.GetItemName(lying[i].Item) + "[-]", Play.Text("Ingame_ItemPopup/ItemFrame_0" + (i + 1) + "/Info/Label_Name"));
+				Assert.DoesNotContain("Item/Desc/", Play.Text("Ingame_ItemPopup/ItemFrame_0" + (i + 1) + "/Info/Label_Desc"));   // the item's description
+			}
 
 			Play.Press("Ingame_ItemPopup/ItemFrame_02");
 			Play.Press("Ingame_ItemPopup/ItemFrame_02/Info/Btn_Get");

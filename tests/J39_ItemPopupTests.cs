@@ -39,6 +39,7 @@ public class J39_ItemPopupTests
 			// A trap heals nothing: no recovery in its slot nor its popup.
 			Assert.Equal(string.Empty, Play.Text(Slot(501) + "/Label_Point"));
 			Play.Press(Slot(501));
+			Assert.Equal("설치", Play.Text(Popup + "Btn_01/Label"));
 			Assert.DoesNotContain(Play.Shown("Ingame_ItemPopup").GetComponentsInChildren<UILabel>(), l => l.text.Contains(LocalizationDB.StringFormat("회복량 +{0}", 20)));
 			Play.Press("MainCollider");
 
@@ -84,6 +85,7 @@ public class J39_ItemPopupTests
 			Play.Until(() => Slot(102) != null);
 
 			Play.Press(Slot(102));
+			Assert.Equal("숙련도 부족", Play.Text("Ingame_ItemPopup/Option_0/Label"));
 			Press(102, "Btn_01", "Equip");
 			Assert.Contains(BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT.GetName(), Play.Text("Ingame_ItemPopup/VeteranAlertPopup/TopLabel"));
 			Assert.Equal(knife, me.Equipment[MatchState.WEAPON].Item);
