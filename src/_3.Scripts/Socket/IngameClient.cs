@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using BlackSurvival.Model;
 using BlackSurvival.Model.Spectator;
 using Neptune.WebSocket;
@@ -20,8 +21,11 @@ public class IngameClient : MonoBehaviour
     private static readonly HashSet<string> QUEUED_NOTIFICATIONS = new HashSet<string> { "Fight", "AlarmEncounterEnemy", "EnemyDetection", "EnemyMoved", "TrapBomb", "Dead", "Win" };
     private static long _lastRequestId;
 
-    private readonly Queue<WebSocketMessage> _notifications = new Queue<WebSocketMessage>();
+    // What came from the server is handled in the order it came: a push waits for the answers that came before it.
+    private readonly Queue<(long arrival, WebSocketMessage message)> _notifications = new Queue<(long, WebSocketMessage)>();
     private readonly List<IngameRequest> _requests = new List<IngameRequest>();
+    private readonly Dictionary<IngameRequest, long> _answered = new Dictionary<IngameRequest, long>();
+    private long _arrivals;
     private WebSocket _socket;
     private string _address;
     private float _latency;
@@ -78,12 +82,15 @@ public class IngameClient : MonoBehaviour
         message.json = text;
         if (message.IsNotification)
         {
-            _notifications.Enqueue(message);
+            _notifications.Enqueue((++_arrivals, message));
             return;
         }
         IngameRequest request = _requests.Find(x => x.RequestId == message.id);
         if (request != null)
+        {
             request.Response = message;
+            _answered[request] = ++_arrivals;
+        }
     }
 
     private void OnClosed(Exception exception)
@@ -91,6 +98,7 @@ public class IngameClient : MonoBehaviour
         State = IngameClientStates.Closed;
         _requests.ForEach(x => x.Exception = exception);
         _requests.Clear();
+        _answered.Clear();
     }
 
     // The server went away in a running match (not closed by the game): the reconnect UI shows while the socket is
@@ -146,8 +154,11 @@ public class IngameClient : MonoBehaviour
 
     public bool TryGetNextNotification(out WebSocketMessage webSocketMsg)
     {
-        webSocketMsg = _notifications.Count > 0 ? _notifications.Dequeue() : null;
-        return webSocketMsg != null;
+        webSocketMsg = null;
+        if (_notifications.Count == 0 || _answered.Values.Any(x => x < _notifications.Peek().arrival))
+            return false;
+        webSocketMsg = _notifications.Dequeue().message;
+        return true;
     }
 
     public string GetExecuteType(string method)
@@ -178,6 +189,7 @@ public class IngameClient : MonoBehaviour
     {
         yield return request;
         _requests.Remove(request);
+        _answered.Remove(request);
         _latency = (float)request.Elasped.TotalMilliseconds;
         if (response == null)
             yield break;
