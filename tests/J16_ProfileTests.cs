@@ -24,7 +24,7 @@ public class J16_ProfileTests
 			JObject lastSeason = Match(3, 1, 100, PlayMode.RANK);
 			lastSeason["season"] = 1;
 			lastSeason["playerHitDamage"] = 200;
-			lastSeason["leaguePoint"] = 500;
+			lastSeason["leaguePoint"] = 900;
 			Play.Me.battleHistories.Add(lastSeason);
 			Play.Me.battleHistories.Add(Match(1, 1, 300));
 			JObject rankGame = Match(2, 0, 200, PlayMode.RANK);

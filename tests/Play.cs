@@ -194,6 +194,7 @@ public sealed class Play : IDisposable
 		{
 			if (Play.Shown("Ingame_ItemPopup/Btn_Close") != null)
 				Play.Press("Ingame_ItemPopup/Btn_Close");
+			Play.Until(() => Play.Shown("Basic/SearchCollider") != null);
 			Play.Press("Basic/SearchCollider");
 			Play.Wait(3);
 		}
