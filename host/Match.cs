@@ -49,7 +49,7 @@ namespace Host
 				"UIL_GameReadySetting/MatchingSetting/Perk/Sprite_Icon UIL_GameReadySetting/MatchingSetting/Potential/Sprite_Icon:UISprite",
 				"UIL_GameReadySetting/MatchingSetting/Booster/ScrollView UIL_GameReadySetting/MatchingSetting/SupplyBox/ScrollView:AcUIScrollView,UIPanel",
 				"UIL_GameReadySetting/MatchingSetting/Booster/ScrollView/Grid UIL_GameReadySetting/MatchingSetting/SupplyBox/ScrollView/Grid:UIGrid",
-				"UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Help UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Lock",
+				"UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Help UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Lock UIL_GameReadySetting/MatchingSetting/Perk/Btn_Change",
 				"Part_MultiPlay:AcUIL_GameReadyPart_MultiPlay", "Part_MultiPlay/Table_MultiPlay:UITable",
 				"Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Sprite_Arrow Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Sprite_Arrow:TweenRotation,UISprite",
 				"Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Sprite_Arrow._enabled=False", "Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Sprite_Arrow._enabled=False",

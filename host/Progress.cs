@@ -100,7 +100,7 @@ namespace Host
 				.Concat(new[] { "UIL_GameReadySetting/MatchingSetting/Perk/Sprite_Icon UIL_GameReadySetting/MatchingSetting/Potential/Sprite_Icon:UISprite",
 				"UIL_GameReadySetting/MatchingSetting/Booster/ScrollView UIL_GameReadySetting/MatchingSetting/SupplyBox/ScrollView:AcUIScrollView,UIPanel",
 				"UIL_GameReadySetting/MatchingSetting/Booster/ScrollView/Grid UIL_GameReadySetting/MatchingSetting/SupplyBox/ScrollView/Grid:UIGrid",
-				"UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Help UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Lock" })).ToArray() },
+				"UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Help UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Lock UIL_GameReadySetting/MatchingSetting/Perk/Btn_Change" })).ToArray() },
 			{ "UIL_Tournament_SelectMode_Popup", new[] { ":AcUIL_Tournament_SelectMode_Popup,AcFadeControl,UIPanel", "Label_Title:UILabel", "Button_Close", "Select/Label:UILabel" }
 				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "Mode_" + i + ":AcUIL_Tournament_SelectMode_Item", Under("Mode_" + i + "/", "Label_Title", "Label_Desc") + ":UILabel", "Mode_" + i + "/Sprite_Event" })).ToArray() },
 			{ "UIL_Tournament_SecondRound_Item", new[] { ":AcUIL_Tournament_History_Item", "Label_Stage Label_Rank:UILabel" } },

@@ -2,7 +2,7 @@ using static PerkApi;
 using UnityEngine;
 
 /// <summary>
-/// 게임 준비 설정의 퍽. 고른 퍽 프리셋을 보여주고, 누르면 프리셋 선택 팝업을 연다.
+/// 게임 준비 설정의 퍽. 고른 퍽 프리셋을 보여주고, 변경 버튼(Btn_Change)을 누르면 프리셋 선택 팝업을 연다.
 /// </summary>
 public class AcUIL_GameReady_Perk : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class AcUIL_GameReady_Perk : MonoBehaviour
 
     public void Init()
     {
-        AcUIButton.EventClick(gameObject, OnClick_Btn, AcE_SOUND_FX_TYPE.UI_BTN);
+        AcUIButton.EventClick(gameObject, "Btn_Change", OnClick_Btn, AcE_SOUND_FX_TYPE.UI_BTN);
         AcGameObject.FindComponent(gameObject, "Label_Name", ref _nameLabel);
         AcGameObject.FindComponent(gameObject, "Sprite_Icon", ref _iconSprite);
     }
