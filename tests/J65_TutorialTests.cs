@@ -110,6 +110,13 @@ public class J65_TutorialTests
 			Play.Press(Step + "Step9/UIL_Experiment_Perk_Edit_Select_Item");
 			Play.Until(() => Play.Shown(Step + "Step10/Perk_Normal_2/Button_Icon") != null);
 			Assert.Equal(T("Perk/201/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_1/Label_Name"));
+
+			// The second base perk is the same list's first item, pressed again: the preset is complete.
+			Play.Press(Step + "Step10/Perk_Normal_2/Button_Icon");
+			Play.Until(() => Play.Shown(Step + "Step11/UIL_Experiment_Perk_Edit_Select_Item") != null);
+			Play.Press(Step + "Step11/UIL_Experiment_Perk_Edit_Select_Item");
+			Play.Until(() => Said() == T("Tutorial_Research_Perk_scene6_1_1"));
+			Assert.Equal(T("Perk/202/Title_Normal"), Play.Text(Edit + "RightInfo/Perk_Normal_2/Label_Name"));
 		}
 	}
 }

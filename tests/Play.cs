@@ -95,15 +95,26 @@ public sealed class Play : IDisposable
 
 	public static void Press(GameObject go)
 	{
-		if (_pressed.TryGetValue(go, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
+		object button = Taken(go);
+		if (_pressed.TryGetValue(button, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
 			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
 		UICamera.selectedObject = go;
 		go.SendMessage("OnClick");
-		_pressed[go] = DateTime.Now;
+		_pressed[button] = DateTime.Now;
 		EngineLoop.Step();
 	}
 
-	static readonly System.Collections.Generic.Dictionary<GameObject, DateTime> _pressed = new System.Collections.Generic.Dictionary<GameObject, DateTime>();
+	// The button that takes a press: a guide's copy of a button (under its StepObject) presses the original of that name
+	// (AcTutorialUI.AddButtonUI), so two copies of one button share its half second.
+	static object Taken(GameObject go)
+	{
+		for (Transform t = go.transform.parent; t != null; t = t.parent)
+			if (t.name == "StepObject")
+				return go.name;
+		return go;
+	}
+
+	static readonly System.Collections.Generic.Dictionary<object, DateTime> _pressed = new System.Collections.Generic.Dictionary<object, DateTime>();
 
 	// The player opens the combo box shown at the path and picks the choice that reads so.
 	public static void Choose(string comboBox, string choice)
