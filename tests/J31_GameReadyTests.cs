@@ -32,7 +32,8 @@ public class J31_GameReadyTests
 
 			Play.ClassicGame();
 			Assert.Equal(LocalizationDB.Dynamic("LOBBY_START_STATUS_02"), Play.Text("UIL_GameReady/UIL_GameReadySetting/Title/Label_Title"));
-			// The potentials offered outside the team modes: not the team's.
+			// The potentials offered outside the team modes: not the team's (the setting shows the player's potential first).
+			Play.Until(() => Play.Text(Setting + "Potential/Label_Name") != string.Empty);
 			Play.Press(Setting + "Potential");
 			Play.Until(() => Play.Shown("UIL_GameReadySetting_Potential_Popup/ScrollView/Grid")?.GetComponentsInChildren<UISprite>().Any(x => x.name == "Sprite_Icon") == true);
 			Assert.Equal(new[] { GameDB.skill.Find(6002).GetIconSprite() }, Play.Shown("UIL_GameReadySetting_Potential_Popup/ScrollView/Grid")

@@ -61,7 +61,7 @@ namespace GameServer
                 ["existBanCharacter"] = banCharacters.Count > 0, ["existBanMode"] = banModes.Count > 0,
                 ["attendanceEventRecords"] = a.AttendanceEventRecords(),
                 ["isDefaultPerk"] = JToken.DeepEquals(PerkPresets(a), new JArray(PerkPreset(a, 1, true))),
-                ["rankPoint"] = a.leaguePoint, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
+                ["rankPoint"] = a.leaguePoint, ["activatedPotentialSkillId"] = a.activatedPotentialSkillId, ["carnivorousTenPlay"] = a.carnivBattle, ["votePhase"] = a.votePhase,
                 ["dailyQuestClear"] = a.QuestWaiting("DAILY"), ["weeklyQuestClear"] = a.QuestWaiting("WEEKLY"), ["tutorialQuestClear"] = a.QuestWaiting("TUTORIAL"),
                 ["dailyEventQuestClear"] = a.QuestWaiting("DAILY_EVENT"), ["aPassQuestClear"] = a.QuestWaiting("AGLAIA_PASS"),
                 ["labList"] = Labs(a), ["userAsset"] = a.UserAsset()
