@@ -28,14 +28,14 @@ public class LeagueDB
     /// <summary>초식(HERBIVOROUS) 또는 육식(CARNIVOROUS) 리그들.</summary>
     public List<LeagueData> Find(LeagueType leagueType)
     {
-        return _leagues.FindAll(x => x.league.IsHerbivoreLeague() == (leagueType == LeagueType.HERBIVOROUS));
+        return _leagues.FindAll(x => x.league != League.NONE && x.league.IsHerbivoreLeague() == (leagueType == LeagueType.HERBIVOROUS));
     }
 
     /// <summary>점수가 속하는 리그 (League 값).</summary>
     public int GetLeagueByPoint(int point)
     {
-        LeagueData data = _leagues.Find(x => point < x.p_rankPointUpperLimit);
-        return (int)(data ?? _leagues[_leagues.Count - 1]).league;
+        LeagueData data = _leagues.FindLast(x => x.minPoint <= point);
+        return (int)(data ?? _leagues[0]).league;
     }
 
     public string GetLevelMarkSprite(League league)
