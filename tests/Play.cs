@@ -243,13 +243,13 @@ public sealed class Play : IDisposable
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
-	// The host of the observer room seats AI players and starts the room; the observer scene is up once the waiting
-	// room's countdown ends.
+	// The host of the observer room seats AI players and, once its waiting room lists the last, starts the room; the
+	// observer scene is up once the waiting room's countdown ends.
 	public static void Watch(int aiPlayers)
 	{
 		for (int i = 0; i < aiPlayers; i++)
 			Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
-		Until(() => Me.match.Players.Count == aiPlayers + 1);
+		Until(() => All("UIL_GameWaiting/Part_Normal/Grid_User/UIL_GameWaiting_Item").Any(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == "AI_" + aiPlayers)));
 		Press("UIL_GameWaiting/Button_Start/Button_Start");
 		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Observer" && Shown("SpectatorDefaultPanel") != null, 30 * Second);
 	}
