@@ -47,4 +47,22 @@ public class J58_SpectatorCoreTests
 			Play.Until(() => Bgm().SequenceEqual(new[] { "event:/AMB/Lobby" }));
 		}
 	}
+
+	[Fact]
+	public void AMatchOfOneAIIsWonAndTheObserverWhoLeavesHoldsNoMatch()
+	{
+		using (new Play())
+		{
+			Play.ObserverRoom();
+			Play.Watch(1);
+			MatchPlayer winner = Play.Me.match.Players.Single();
+			Play.Until(() => Play.Shown("Observer_EndEffect/SubjectCode") != null && Play.Text("Observer_EndEffect/SubjectCode") != string.Empty, 20 * Play.Second);
+			Assert.Equal(GameDB.character.FindClassDataBySkinType((int)winner.Character["activeCharacterSkinType"]).Code, Play.Text("Observer_EndEffect/SubjectCode"));
+
+			Play.Press("SpectateCommonUI/Btn_GiveUp");
+			Play.Press("Panel_PopUp/Btn_Left");
+			Play.Until(() => Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
+			Assert.Null(Play.Me.match);
+		}
+	}
 }

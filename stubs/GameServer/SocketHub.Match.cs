@@ -148,6 +148,8 @@ namespace GameServer
             {
                 if (s.Match != null && !s.Match.Started)
                     Leave(s.Match, s.Player, s);
+                else if (s.Match != null && s.Match.ObserverUserNum == s.Account?.userNum)
+                    s.Account.match = null;    // the observer is done with the match it watched
                 Detach(s);
                 return Reply(new JObject());
             });
@@ -455,8 +457,14 @@ namespace GameServer
             TeamOut(match, player, requester);
             if (match.PlayMode == MatchState.SCENARIO && !player.IsAI)
                 return;   // practice: the player stands again when its client asks (reviveForPractice)
+            match.Ended = !match.Alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
+            Won(match, requester);
+        }
+
+        // The last one standing (or the last team) wins: the match ends, and its winners and its observer are told.
+        private void Won(MatchState match, SocketSession requester)
+        {
             List<MatchPlayer> alive = match.Alive.ToList();
-            match.Ended = !alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
             if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))
                 return;
             match.Ended = true;

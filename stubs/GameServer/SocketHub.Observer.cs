@@ -224,8 +224,9 @@ namespace GameServer
         // else moves towards the nearest rival.
         private void AITurns(MatchState match, Observation seen)
         {
-            if (!match.Playing || match.Alive.Count() < 2 || match.Alive.Any(x => !x.IsAI))
+            if (!match.Playing || seen.Winner != null || match.Alive.Any(x => !x.IsAI))
                 return;
+            Won(match, null);    // one left standing (a room of one AI player) has won
             foreach (MatchPlayer ai in match.Alive.ToList())
             {
                 if (ai.Dead || match.Alive.Count() < 2)
