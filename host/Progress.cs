@@ -103,7 +103,7 @@ namespace Host
 				"UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Help UIL_GameReadySetting/MatchingSetting/SupplyBox/Btn_Lock UIL_GameReadySetting/MatchingSetting/Perk/Btn_Change" })).ToArray() },
 			{ "UIL_Tournament_SelectMode_Popup", new[] { ":AcUIL_Tournament_SelectMode_Popup,AcFadeControl,UIPanel", "Label_Title:UILabel", "Button_Close", "Select/Label:UILabel" }
 				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "Mode_" + i + ":AcUIL_Tournament_SelectMode_Item", Under("Mode_" + i + "/", "Label_Title", "Label_Desc") + ":UILabel", "Mode_" + i + "/Sprite_Event" })).ToArray() },
-			{ "UIL_Tournament_SecondRound_Item", new[] { ":AcUIL_Tournament_History_Item", "Label_Stage Label_Rank:UILabel" } },
+			{ "UIL_Tournament_SecondRound_Item", new[] { ":AcUIL_Tournament_History_Item", "Label_Stage Label_Rank:UILabel", "Btn_Challenge" } },
 			{ "UIL_Award", new[] { ":Award_Master,UIPanel,Animator", "Champ_0 Champ_1 Champ_2:UITexture,Award_Character", "Vote_0 Vote_1 Vote_2:UILabel", ".voteLabels=Vote_0 Vote_1 Vote_2",
 				"Btn_Close:UIButton", "Btn_Close.onClick=#close" } },
 			{ "UIL_SDRoom", new[] { ":AcUIL_SDRoom,AcFadeControl,AcNotchAnchor", "Room:UITexture,BoxCollider2D,AcUIButton", "BTN_Back", "Anchor_L Anchor_R", "Anchor_R/Btn_Reverse!:AcUIButton",

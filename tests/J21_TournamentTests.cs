@@ -142,12 +142,60 @@ public class J21_TournamentTests
 		}
 	}
 
-	// Another player who entered the dragon league's tournament and took this place in its preliminary.
-	static Account Entrant(string nickname, int place)
+	[Fact]
+	public void TheFoxLeaguesSecondEntersItsFinalFromTheLobbyAndWaitsAmongItsEntrants()
+	{
+		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.tournamentEntries.Add(Entry(1, 2, "FOX")); }))
+		{
+			// The fox league's winner has entered the final; its fifth, out in the preliminary, is not among the final's entrants.
+			Entrant("Hunter", 1, "FOX").tournamentEntries.Add(Entry(2, 0, "FOX"));
+			Entrant("Ranger", 5, "FOX");
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			const string Final = "UIL_Tournament/Part_Final/";
+			Play.Until(() => Play.Shown(Final + "Title") != null);
+			Assert.Equal(new[] { "여우 리그 본선", "1" }, new[] { "Title", "Participant_Number" }.Select(x => Play.Text(Final + x)));
+			Play.Press(Final + "ScrollView_History/Grid/UIL_Tournament_SecondRound_Item(Clone)1/Btn_Challenge");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Me.tournamentEntries.Count == 2);
+			Assert.Equal("FOX", (string)Play.Me.tournamentEntries[1]["leagueBorder"]);
+			const string Info = "UIL_Lobby/TournamentInfo/";
+			Play.Until(() => Play.Shown(Info + "Label_Participant_Count") != null && Play.Text(Info + "Label_Participant_Count") == "2");
+			Assert.Equal(new[] { "여우 리그 본선", "예선 2위" }, new[] { "Label_Title", "Label_UserState" }.Select(x => Play.Text(Info + x)));
+		}
+	}
+
+	[Fact]
+	public void AFinalEntryAfterThePreliminarysPlacesAreRecountedOutOfTheTopThreeIsRefused()
+	{
+		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.tournamentEntries.Add(Entry(1, 3, "FOX")); }))
+		{
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			Play.Until(() => Play.Shown("UIL_Tournament/Part_Final/Start") != null);
+			// The preliminary's places are recounted while the final's screen is open: the player is now fourth.
+			Play.Me.tournamentEntries[0]["ranking"] = 4;
+			Play.Press("UIL_Tournament/Part_Final/Start");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("다음 단계에 진출하지 못했습니다.", Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Single(Play.Me.tournamentEntries);
+		}
+	}
+
+	// Another player who entered a league's tournament (the dragon league's unless named) and took this place in its preliminary.
+	static Account Entrant(string nickname, int place, string league = "DRAGON")
 	{
 		Account account = Play.Server.SignUp((int)AuthProvider.NONE, Guid.NewGuid().ToString("N"));
 		account.nickname = nickname;
-		account.tournamentEntries.Add(new JObject { ["stage"] = 1, ["ranking"] = place, ["leagueBorder"] = "DRAGON", ["tournamentMode"] = 3 });
+		account.tournamentEntries.Add(Entry(1, place, league));
 		return account;
+	}
+
+	static JObject Entry(int stage, int place, string league)
+	{
+		return new JObject { ["stage"] = stage, ["ranking"] = place, ["leagueBorder"] = league, ["tournamentMode"] = 3 };
 	}
 }

@@ -32,6 +32,9 @@ namespace GameServer
         }
 
         private const int TOURNAMENT_ALREADY_JOIN = 84;
+        private const int TOURNAMENT_DO_NOT_PARTICIPATE = 85;
+        private const int TOURNAMENT_INELIGIBLE_LEAGUE = 86;
+        private const int TOURNAMENT_INELIGIBLE_NEXT_STAGE = 87;
         private const int TOURNAMENT_NOT_IN_PROGRESS = 89;
         private const int RACK_OF_TOURNAMENT_TICKET = 81;
         private const int RACK_OF_TOURNAMENT_POINT = 80;
@@ -66,7 +69,7 @@ namespace GameServer
                 ["modeSetting"] = new JObject { ["md"] = schedule["matchingDuration"], ["sd"] = schedule["stageDuration"], ["ms"] = schedule["maxStage"] },
                 ["stateList"] = new JArray(schedule["leagueBorders"].Select(border => new JObject
                 {
-                    ["LeagueBorder"] = border, ["participantCount"] = players.Count(x => (string)x.tournamentEntries[0]["leagueBorder"] == (string)border),
+                    ["LeagueBorder"] = border, ["participantCount"] = players.Count(x => x.tournamentEntries.Any(e => (int)e["stage"] == stage && (string)e["leagueBorder"] == (string)border)),
                     ["totalReward"] = schedule["prize"]
                 })),
                 ["userEntryList"] = account.tournamentEntries, ["rank"] = 0, ["totalParticipant"] = players.Count, ["isFinished"] = false,
@@ -283,6 +286,16 @@ namespace GameServer
                     return Error(TOURNAMENT_NOT_IN_PROGRESS, "no tournament stage now");
                 if (a.tournamentEntries.Any(e => (int)e["stage"] == stage))
                     return Error(TOURNAMENT_ALREADY_JOIN, "already entered");
+                string league = b["leagueBorder"].Type == JTokenType.Integer ? Enum.GetName(typeof(LeagueBorders), (int)b["leagueBorder"]) : (string)b["leagueBorder"];
+                // The preliminary takes the player's league or a higher one; a later stage, the top three of the stage before, in its league.
+                JToken before = a.tournamentEntries.FirstOrDefault(e => (int)e["stage"] == stage - 1);
+                if (stage > 1 && before == null)
+                    return Error(TOURNAMENT_DO_NOT_PARTICIPATE, "not in the tournament");
+                LeagueBorders mine = Enum.Parse<LeagueBorders>(LeagueBorderOf(a.league));
+                if (stage == 1 ? mine == LeagueBorders.NONE || Enum.Parse<LeagueBorders>(league) < mine : league != (string)before["leagueBorder"])
+                    return Error(TOURNAMENT_INELIGIBLE_LEAGUE, "not a league the player may enter");
+                if (stage > 1 && ((int)before["ranking"] < 1 || (int)before["ranking"] > 3))
+                    return Error(TOURNAMENT_INELIGIBLE_NEXT_STAGE, "not in the top three");
                 if (stage == 1)
                 {
                     JToken ticket = a.InvenGoods("TICKET", "TOURNAMENT");
@@ -290,8 +303,7 @@ namespace GameServer
                         return Error(RACK_OF_TOURNAMENT_TICKET, "no ticket");
                     ticket["amount"] = (int)ticket["amount"] - 1;
                 }
-                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = b["leagueBorder"].Type == JTokenType.Integer ? Enum.GetName(typeof(LeagueBorders), (int)b["leagueBorder"]) : (string)b["leagueBorder"],
-                    ["tournamentMode"] = b["tournamentType"] });
+                a.tournamentEntries.Add(new JObject { ["stage"] = stage, ["ranking"] = 0, ["leagueBorder"] = league, ["tournamentMode"] = b["tournamentType"] });
                 return Seat(SocketKind.Matching, a, null);
             });
             On("POST", "/tournament/lastUpdate", (p, a, b) => Ok(a.tournamentEntries.LastOrDefault() ?? new JObject()));
