@@ -9,12 +9,19 @@ namespace Host
 	{
 		static readonly string[] Weapons = { "ALL", "PUNCH", "BLUNT", "BLADE", "STAB", "THROW", "GUN", "BOW" };
 
-		// A skin renderer at a path, as the lobby's main character holds one.
+		// A skin renderer at a path, as the lobby's main character holds one, with its Live2D model's holder.
 		static string[] SkinAt(string at)
 		{
-			return new[] { at + ":SkinRenderer", at + "/Texture_Skin " + at + "/Texture_Overlay:UITexture",
+			return new[] { at + ":SkinRenderer,Rendering.SortingGroup", at + "/Texture_Skin " + at + "/Texture_Overlay:UITexture",
 				string.Join(" ", Enumerable.Range(0, 8).Select(i => at + "/Texture_Skin/SubTex_" + i + " " + at + "/Texture_Overlay/SubTex_" + i)) + ":UITexture",
-				at + ".textureSkin=" + at + "/Texture_Skin", at + ".textureOverlay=" + at + "/Texture_Overlay" };
+				at + ".textureSkin=" + at + "/Texture_Skin", at + ".textureOverlay=" + at + "/Texture_Overlay", at + "/Live2D", at + ".live2DSkin=" + at + "/Live2D", at + ".sortingGroup=" + at };
+		}
+
+		// A skin's Live2D model: the animated character with its drawables, one of them a part the player may hide.
+		static string[] Live2DModel()
+		{
+			return new[] { "AnimationCharacter:Animator,Live2D.Cubism.Rendering.CubismRenderController,Live2D.Cubism.Framework.CubismEyeBlinkController,Live2D_Effect",
+				"AnimationCharacter/Drawables/Accessory", "AnimationCharacter.parts_name=Accessory" };
 		}
 
 		// Tab buttons named prefix+name, each with its labels and the mark it shows when selected.
@@ -213,8 +220,10 @@ namespace Host
 				"Anchor_L/ResearchRoomItemViewer!:AcUIL_ResearchRoomItemViewer", "Anchor_L/ResearchRoomItemViewer/ScrollView:AcUIScrollView,UIPanel", "Anchor_L/ResearchRoomItemViewer/ScrollView/Grid:UIGrid",
 				"Anchor_L/ResearchRoomItemViewer/Btn_Close", "Anchor_L/Live2DViewer!:AcUIL_Live2dViewer", "Anchor_L/Live2DViewer/Btn_Close",
 				string.Join(" ", new[] { "Idle", "Touch", "Surprise", "Success", "Failed", "Attack", "Damaged", "Rest", "Victory" }.Select(b => "Anchor_L/Live2DViewer/Button_" + b + "/Label")) + ":UILabel",
-				"RoomCharacter:LobbyRoomCharacter", "RoomCharacter/Panel!:UIPanel", SkinAt("RoomCharacter/Panel/SkinRenderer"), "RoomCharacter/Panel/SkinRenderer/Live2D",
+				"RoomCharacter:LobbyRoomCharacter", "RoomCharacter/Panel!:UIPanel", SkinAt("RoomCharacter/Panel/SkinRenderer"),
 				"RoomCharacter.characterRenderer=RoomCharacter/Panel/SkinRenderer", "RoomCharacter.widget=RoomCharacter/Panel", ".Live2D=RoomCharacter/Panel/SkinRenderer/Live2D") },
+			{ "L2D_01001", Live2DModel() },
+			{ "L2D_01002", Live2DModel() },
 			{ "UIL_ResearchRoom_Item", new[] { ":AcUIL_BackgroundViewerItem", "Texture_Item:UITexture", "Label_Name:UILabel", "Selected Lock" } },
 			{ "UIL_CharacterDetail_Recover_Ani_Popup", new[] { ":AcUIL_CharacterDetail_Recover_Ani_Popup,AcFadeControl", "Button_Skip",
 				"Sprite_BloodVessel_Arm Sprite_DeadBlood_Arm:UISprite,AcFadeControl", "Syringe:AcFadeControl", "Syringe/RegenerationSyringe/Sprite_Push:UISprite" } },

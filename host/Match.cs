@@ -6,12 +6,12 @@ namespace Host
 	// The prefabs of the way into a match: Game Ready with its parts and popups, the waiting room and its chat.
 	public static partial class Scenes
 	{
-		// A skin renderer as the prefabs hold it: its skin and overlay textures in eight pieces each.
+		// A skin renderer as the prefabs hold it: its skin and overlay textures in eight pieces each, and its Live2D model's holder.
 		static string[] Skin(string path, string component = "SkinRenderer")
 		{
-			return new[] { path + ":" + component, path + "/Texture_Skin " + path + "/Texture_Overlay:UITexture",
+			return new[] { path + ":" + component + ",Rendering.SortingGroup", path + "/Texture_Skin " + path + "/Texture_Overlay:UITexture",
 				string.Join(" ", Enumerable.Range(0, 8).Select(i => path + "/Texture_Skin/SubTex_" + i + " " + path + "/Texture_Overlay/SubTex_" + i)) + ":UITexture",
-				path + ".textureSkin=" + path + "/Texture_Skin", path + ".textureOverlay=" + path + "/Texture_Overlay" };
+				path + ".textureSkin=" + path + "/Texture_Skin", path + ".textureOverlay=" + path + "/Texture_Overlay", path + "/Live2D", path + ".live2DSkin=" + path + "/Live2D", path + ".sortingGroup=" + path };
 		}
 
 		// A chat as the waiting room holds it: the line shown in its input, the log opened by its button.

@@ -18,6 +18,7 @@ public class J22_ResearchRoomTests
 		using (new Play("Survivor", a =>
 		{
 			a.gem = 1000;
+			a.skins[0]["activeLive2D"] = true;
 			a.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "FURNITURE", ["subType"] = "DESK", ["amount"] = 1 });
 		}))
 		{
@@ -26,6 +27,14 @@ public class J22_ResearchRoomTests
 			Assert.Equal("off", Play.Text(Room + "NaviBar/desc"));
 			Play.Press(Room + "NaviBar/Character");
 			Assert.Equal("on", Play.Text(Room + "NaviBar/desc"));
+			// The skin's Live2D model shows, with its part the player may hide.
+			Assert.NotNull(Play.Shown(Room + "RoomCharacter/Panel/SkinRenderer/Live2D/1001/AnimationCharacter/Drawables/Accessory"));
+			Assert.NotNull(Play.Shown(Room + "NaviBar/Parts_On"));
+			Play.Press(Room + "NaviBar/Live2D_Parts");
+			Assert.NotNull(Play.Shown(Room + "NaviBar/Parts_Off"));
+			Assert.Null(Play.Shown(Room + "RoomCharacter/Panel/SkinRenderer/Live2D/1001/AnimationCharacter/Drawables/Accessory"));
+			Play.Press(Room + "NaviBar/Live2D");
+			Play.Press(Room + "Anchor_L/Live2DViewer/Btn_Close");
 
 			Play.Press(Room + "NaviBar/Background");
 			Assert.Equal(new[] { "BASIC", "LAB", "NIGHT" }.Select(x => LocalizationDB.Dynamic("GoodsName/BACKGROUND/" + x)), Names());

@@ -134,7 +134,8 @@ namespace UnityEngine
 				if (child.gameObject._activeSelf) Propagate(child.gameObject, now);
 		}
 
-		internal void DestroyNow()
+		// The objects under a destroyed one stay under it while each is destroyed, as its OnDestroy may read them.
+		internal void DestroyNow(bool under = false)
 		{
 			if (_destroyed) return;
 			if (activeInHierarchy)
@@ -142,9 +143,10 @@ namespace UnityEngine
 				_activeSelf = false;
 				Activate(this, true);
 			}
-			foreach (Transform child in _transform._children.ToList()) child.gameObject.DestroyNow();
+			foreach (Transform child in _transform._children.ToList()) child.gameObject.DestroyNow(true);
 			foreach (Component c in _components.ToList()) c.DestroyNow();
-			_transform.SetParentRaw(null);
+			if (!under)
+				_transform.SetParentRaw(null);
 			_all.Remove(this);
 			_destroyed = true;
 		}
