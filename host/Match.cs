@@ -81,7 +81,7 @@ namespace Host
 			{ "UIL_GameReady_Help", new[] { ":AcUIL_GameReady_Help_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_GameReadySetting_Perk_Popup", new[] { ":AcUIL_GameReadySetting_Perk_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title:UILabel", "Button_Close",
 				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
-			{ "UIL_GameReadySetting_Perk_Item", new[] { ":AcUIL_GameReadySetting_Perk_Item", "Sprite_Selected", "Label_Selected Label_Name:UILabel",
+			{ "UIL_GameReadySetting_Perk_Item", new[] { ":AcUIL_GameReadySetting_Perk_Item", "Sprite_Selected/Label_Selected Label_Name:UILabel",
 				"Sprite_Icon Sprite_Skill_01 Sprite_Skill_02 Sprite_Skill_03:UISprite" } },
 			{ "UIL_GameReadySetting_Potential_Popup", new[] { ":AcUIL_GameReadySetting_Potential_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel",
 				"Button_Close", "ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },

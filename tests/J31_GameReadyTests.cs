@@ -9,9 +9,11 @@ public class J31_GameReadyTests
 {
 	const string Setting = "UIL_GameReady/UIL_GameReadySetting/MatchingSetting/";
 
-	// A player who holds two gold boosters, a potential of every mode and one of the team modes.
+	// A player who holds two gold boosters, a potential of every mode and one of the team modes, and two perk presets.
 	static void Holding(Account account)
 	{
+		account.perkPresets = new JArray(new[] { "A", "B" }.Select((name, i) => new JObject { ["pnm"] = i + 1, ["unm"] = account.userNum, ["pnn"] = name,
+			["cat"] = 1, ["fst"] = 101, ["snd"] = 102, ["act"] = i == 0 }));
 		account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "BOOSTER", ["subType"] = "GOLD", ["amount"] = 2 });
 		foreach (int potential in new[] { 6002, 6301 })
 			account.potentialSkills.Add(new JObject { ["skillId"] = potential, ["expireDtm"] = DateTime.Now.AddDays(1) });
@@ -39,6 +41,18 @@ public class J31_GameReadyTests
 			Assert.Equal(new[] { GameDB.skill.Find(6002).GetIconSprite() }, Play.Shown("UIL_GameReadySetting_Potential_Popup/ScrollView/Grid")
 				.GetComponentsInChildren<UISprite>().Where(x => x.name == "Sprite_Icon").Select(x => x.spriteName));
 			Play.Press("UIL_GameReadySetting_Potential_Popup/Button_Close");
+
+			// Only the chosen perk preset reads as equipped, the one the player then picks once picked.
+			foreach (string preset in new[] { "A", "B" })
+			{
+				Play.Press(Setting + "Perk/Btn_Change");
+				Play.Until(() => Play.Shown("UIL_GameReadySetting_Perk_Popup/ScrollView/Grid")?.GetComponentInChildren<AcUIL_GameReadySetting_Perk_Item>() != null);
+				var presets = Play.Shown("UIL_GameReadySetting_Perk_Popup/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReadySetting_Perk_Item>()
+					.ToDictionary(x => x.transform.Find("Label_Name").GetComponent<UILabel>().text);
+				Assert.Equal(new[] { preset }, presets.Where(x => x.Value.transform.Find("Sprite_Selected/Label_Selected") is UnityEngine.Transform t && t.gameObject.activeInHierarchy
+					&& t.GetComponent<UILabel>().text == LocalizationDB.Dynamic("장착중")).Select(x => x.Key));
+				Play.Press(presets["B"].gameObject);
+			}
 
 			AcUIL_GameReady_Booster_Item[] boosters = Play.Shown(Setting + "Booster/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
 			AcUIL_GameReady_Booster_Item[] boxes = Play.Shown(Setting + "SupplyBox/ScrollView/Grid").GetComponentsInChildren<AcUIL_GameReady_Booster_Item>();
