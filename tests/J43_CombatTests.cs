@@ -59,6 +59,9 @@ public class J43_CombatTests
 			Assert.Equal(rival.Nickname, Play.Text(Enemy + "Obj_Name/Label_Name"));
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Until(() => Play.Shown("GameWinEffect/Message") != null, 10 * Play.Second);
+			// The win's reason reads as a text, not its key.
+			Play.Until(() => !string.IsNullOrEmpty(Play.Text("GameWinEffect/Comment")));
+			Assert.DoesNotContain("우승_", Play.Text("GameWinEffect/Comment"));
 			Assert.True(rival.Dead);
 			Assert.Equal(0, rival.Health);
 			Assert.True(match.Ended);

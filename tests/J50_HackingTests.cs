@@ -44,6 +44,9 @@ public class J50_HackingTests
 			Play.Until(() => match.Ended, 5 * Play.Second);
 			Play.Until(() => Play.Shown("HackObject/Hacking_Camera_Obj") == null, 5 * Play.Second);
 			Play.Until(() => Play.Text("GameWinEffect/Message") == LocalizationDB.Dynamic("실험체가 생존에 성공하였습니다."), 10 * Play.Second);
+			// The win's reason reads as a text, not its key.
+			Play.Until(() => !string.IsNullOrEmpty(Play.Text("GameWinEffect/Comment")));
+			Assert.DoesNotContain("우승_", Play.Text("GameWinEffect/Comment"));
 			Assert.Equal(1, me.Rank);
 			Assert.DoesNotContain(me.Inventory, x => x.Item == SocketHub.SYSTEM_PASSCODE);
 			Assert.All(match.Players.Where(x => x != me), x => Assert.Equal(9, x.DeadReason));
