@@ -6,12 +6,12 @@ namespace Host
 	// The prefabs of the way into a match: Game Ready with its parts and popups, the waiting room and its chat.
 	public static partial class Scenes
 	{
-		// A skin renderer as the prefabs hold it: its skin and overlay textures in eight pieces each.
+		// A skin renderer as the prefabs hold it: its skin and overlay textures in eight pieces each, and its Live2D model's holder.
 		static string[] Skin(string path, string component = "SkinRenderer")
 		{
-			return new[] { path + ":" + component, path + "/Texture_Skin " + path + "/Texture_Overlay:UITexture",
+			return new[] { path + ":" + component + ",Rendering.SortingGroup", path + "/Texture_Skin " + path + "/Texture_Overlay:UITexture",
 				string.Join(" ", Enumerable.Range(0, 8).Select(i => path + "/Texture_Skin/SubTex_" + i + " " + path + "/Texture_Overlay/SubTex_" + i)) + ":UITexture",
-				path + ".textureSkin=" + path + "/Texture_Skin", path + ".textureOverlay=" + path + "/Texture_Overlay" };
+				path + ".textureSkin=" + path + "/Texture_Skin", path + ".textureOverlay=" + path + "/Texture_Overlay", path + "/Live2D", path + ".live2DSkin=" + path + "/Live2D", path + ".sortingGroup=" + path };
 		}
 
 		// A chat as the waiting room holds it: the line shown in its input, the log opened by its button.
@@ -81,7 +81,7 @@ namespace Host
 			{ "UIL_GameReady_Help", new[] { ":AcUIL_GameReady_Help_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_GameReadySetting_Perk_Popup", new[] { ":AcUIL_GameReadySetting_Perk_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title:UILabel", "Button_Close",
 				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
-			{ "UIL_GameReadySetting_Perk_Item", new[] { ":AcUIL_GameReadySetting_Perk_Item", "Sprite_Selected", "Label_Selected Label_Name:UILabel",
+			{ "UIL_GameReadySetting_Perk_Item", new[] { ":AcUIL_GameReadySetting_Perk_Item", "Sprite_Selected/Label_Selected Label_Name:UILabel",
 				"Sprite_Icon Sprite_Skill_01 Sprite_Skill_02 Sprite_Skill_03:UISprite" } },
 			{ "UIL_GameReadySetting_Potential_Popup", new[] { ":AcUIL_GameReadySetting_Potential_Popup,AcFadeControl,UIPanel", "Sprite_Black:UISprite", "Label_Title Label_Desc:UILabel",
 				"Button_Close", "ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
