@@ -72,6 +72,9 @@ public class J56_TeamTests
 			Assert.True(match.Ended);
 			string won = LocalizationDB.StringFormat("{0}팀이 승리했습니다", ((BlackSurvival.Model.TeamNumber)me.TeamNumber).GetTeamName());
 			Play.Until(() => Play.Text("GameWinEffect/Message") == won, 10 * Play.Second);
+			// The team win's reason reads as a text, not its key.
+			Play.Until(() => !string.IsNullOrEmpty(Play.Text("GameWinEffect/Comment")));
+			Assert.DoesNotContain("우승_", Play.Text("GameWinEffect/Comment"));
 		}
 	}
 
