@@ -85,6 +85,26 @@ namespace Host
 				path + ".onClick=#OnClickPlace(" + path + ")" };
 		}
 
+		// The craft panel's search, opened by its button: the item types' buttons, each type's toggles (weapon kinds, armour
+		// slots, foods, others; the blade, chest, health food and material toggles start on), each type a group of its own, and
+		// the listed items, a press on one opening its making.
+		static IEnumerable<string> CraftSearch()
+		{
+			string[] types = { "Weapon", "Armor", "Food", "Miscellany" }, checks = { "Weapon_01", "Weapon_06", "Weapon_04", "Weapon_08", "Weapon_05", "Weapon_02",
+				"Weapon_07", "Weapon_12", "Armor_02", "Armor_03", "Armor_01", "Armor_04", "Armor_05", "Food_06", "Food_07", "Miscellany_09", "Miscellany_14", "Miscellany_13" };
+			string At(string c) => "SearchParent/Check_" + c.Split('_')[0] + "/Check_" + c;
+			return new[] { "MakeParent.from=0", "SearchParent.to=0", "MakeParent/HighRank_Box", "MakeParent/SearchBtn:UISprite,ArchTweenButton,BoxCollider2D",
+				"MakeParent/SearchBtn.onClick=#OnClickSearchPanel", Rows("SearchParent/BigType_0{0}", 1, 4) + ":ButtonProperty,ArchTweenButton,BoxCollider2D",
+				string.Join(" ", checks.Select(c => At(c) + "/Collider")) + ":UIToggle,BoxCollider2D" }
+				.Concat(new[] { "Weapon_02", "Armor_02", "Food_06", "Miscellany_09" }.Select(c => At(c) + "/Collider.value=True"))
+				.Concat(checks.SelectMany(c => new[] { At(c) + "/Collider.group=" + (11 + types.ToList().IndexOf(c.Split('_')[0])),
+					At(c) + "/Collider.onChange=#SetCheckBox(" + At(c) + "," + At(c) + "/Collider.value)" }))
+				.Concat(Enumerable.Range(1, 4).SelectMany(i => new[] { "SearchParent/BigType_0" + i + ".optionNumber=" + i,
+					"SearchParent/BigType_0" + i + ".onClick=#SetupItemDetailType(SearchParent/BigType_0" + i + ")" }))
+				.Concat(Enumerable.Range(1, 12).Select(i => string.Format("SearchParent/SearchList/Grid/SearchItem_{0:00}", i)).SelectMany(x => new[] { x + ":ButtonProperty,ArchTweenButton,BoxCollider2D",
+					x + ".optionNumber=" + int.Parse(x.Substring(x.Length - 2)), x + ".onClick=#OnClickSearchItem(" + x + ")" }));
+		}
+
 		// The navigator's item dictionary: the slots of a page (and of a preset group), the pages, the item types' buttons
 		// and each type's toggles (weapon types, armour slots, foods, others; the first armour, food and other toggle starts
 		// on), the dictionary and preset tabs.
@@ -249,7 +269,7 @@ namespace Host
 					"MakeParent/HighRank/Grid/HighRankItem_" + i + ".onClick=#OnClickHighRankItem(MakeParent/HighRank/Grid/HighRankItem_" + i + ")" }))
 				.Concat(new[] { "Top_ItemSet", "Middle_ItemSet_1", "Middle_ItemSet_2", "Bottom_ItemSet_1", "Bottom_ItemSet_2", "Bottom_ItemSet_3", "Bottom_ItemSet_4" }.Select(x => "MakeParent/MakeTree/" + x)
 					.SelectMany(x => new[] { x + ":ButtonProperty,ArchTweenButton,BoxCollider2D", x + ".optionText=" + x.Split('/').Last().Split('_')[0], x + ".optionNumber=" + (x.Last() == 't' ? "0" : x.Last().ToString()),
-					x + ".onClick=#OnClickTreeItem(" + x + ")" })).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).ToArray() },
+					x + ".onClick=#OnClickTreeItem(" + x + ")" })).Concat(PropertyItems("MakeParent/CurrentItem/Properties", 2)).Concat(CraftSearch()).ToArray() },
 			{ "Ingame_TreeNavigator", new[] { ":Ingame_TreeNavigator", "panel:UIPanel", "target/btn_select target/btn_select/btn_select_bg:UISprite", "TargetDesc:NavigatorTargetDesc", "TargetDesc/Label:UILabel", "TargetDesc.desc=TargetDesc/Label",
 				"ListPanel:NavigatorTreeListPanel", "ListPanel/Arrow:UISprite,UIButton,BoxCollider2D", "ListPanel/Arrow.onClick=ListPanel#OnClickFoldButton", "ListPanel/List/Entries:NavigatorTreeEntries", "ListPanel/List/Entries/Background:UISprite", "ListPanel/List/Entries/Start",
 				"ListPanel/List/Entries/Scroll:UIPanel,UIScrollView", "ListPanel/List/Entries/ScrollBar:UIScrollBar", "ListPanel/List/Entries/Scroll.verticalScrollBar=ListPanel/List/Entries/ScrollBar", "Prefabs!/Entry:NavigatorTreeEntry,UIWidget", "Prefabs/Entry/Desc:UILabel", "Prefabs/Entry/Icon:UISprite",

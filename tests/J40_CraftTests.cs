@@ -4,11 +4,18 @@ using Xunit;
 
 public class J40_CraftTests
 {
-	const string Make = "Ingame_MakeItem/MakeParent/";
+	const string Make = "Ingame_MakeItem/MakeParent/", Type = "Ingame_MakeItem/SearchParent/", Search = Type + "SearchList/Grid/";
 
 	static string Name(int item)
 	{
 		return LocalizationDB.Dynamic("Item/Name/" + item);
+	}
+
+	// The names the search list shows, without their grade's colour and line break.
+	static string[] Listed()
+	{
+		return Enumerable.Range(1, 12).Select(i => Play.Shown(Search + string.Format("SearchItem_{0:00}/Label_Name", i))).Where(x => x != null)
+			.Select(x => System.Text.RegularExpressions.Regex.Replace(x.GetComponent<UILabel>().text, @"^\[\w+\]|\n", "")).ToArray();
 	}
 
 	[Fact]
@@ -63,7 +70,15 @@ public class J40_CraftTests
 			Play.Press(J39_ItemPopupTests.Slot(401));
 			Play.Press(J39_ItemPopupTests.Popup + "Btn_02");
 			Play.Wait(0.5f);
-			Play.Press(Make + "HighRank/Grid/HighRankItem_0");
+			// The search lists by type: an armour slot, then a weapon kind, one of whose items opens its making.
+			Play.Press(Make + "SearchBtn");
+			Play.Press(Type + "BigType_02");
+			Play.Press(Type + "Check_Armor/Check_Armor_03/Collider");
+			Assert.Equal(new[] { 201, 21007, 21008 }.Select(Name), Listed());
+			Play.Press(Type + "BigType_01");
+			Play.Press(Type + "Check_Weapon/Check_Weapon_05/Collider");
+			Assert.Equal(new[] { 102, 103, 12000, 8325, 12001 }.Select(Name), Listed());
+			Play.Press(Search + "SearchItem_02");
 			Assert.Equal(Name(103), Play.Text(Make + "CurrentItem/Name/Label_Name"));
 			Play.Press(Make + "CurrentItem/Btn_Make");
 			Play.Wait(1);
