@@ -41,8 +41,8 @@ public class J51_ChatIngameTests
 
 			// What happened in the match stands there too: the announcement that the way out of the start opened.
 			Assert.Contains(LocalizationDB.Dynamic("통로가 개방되었습니다."), Play.Shown(Lines).GetComponentsInChildren<UILabel>().Select(x => x.text));
-			// The start's shout of a player with no watchword says nothing.
-			Assert.DoesNotContain("Survivor : ", Play.Shown(Lines).GetComponentsInChildren<UILabel>().Where(x => x.name == "Label").Select(x => x.text));
+			// The start's shout says the player's watchword as the server holds it (none set).
+			Assert.Contains("Survivor : " + Play.Me.watchword, Play.Shown(Lines).GetComponentsInChildren<UILabel>().Where(x => x.name == "Label").Select(x => x.text));
 		}
 	}
 

@@ -188,12 +188,10 @@ namespace GameServer
             });
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
                 : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
-            // A line (an empty one is not said) goes to the others in the room; in a team room that waits for its match it comes back to its sender
+            // A line goes to the others in the room; in a team room that waits for its match it comes back to its sender
             // too, whose team waiting room does not write its own line.
             OnBattle("chat", (s, p) =>
             {
-                if (string.IsNullOrEmpty((string)p["message"]))
-                    return Refuse(UNSUPPORTED, "no line to say");
                 foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing))
                     member.Notify("userChat", new JObject { ["userNick"] = s.Account?.nickname, ["message"] = p["message"], ["chatType"] = p["chatType"], ["chatSubType"] = p["chatSubType"] }).Wait();
                 return Reply(new JObject());
