@@ -14,6 +14,7 @@ public class J36_HudTests
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Assert.True(me.Ready);
 			Assert.Equal(SocketHub.MATCH_SIZE, match.Players.Count);
+			Assert.Equal(LocalizationDB.FieldName(me.FieldType), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
 			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/StaminaObject/Label_Point"));
 			Assert.Contains(LocalizationDB.Dynamic("Item/Name/301"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
