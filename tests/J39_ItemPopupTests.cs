@@ -69,6 +69,17 @@ public class J39_ItemPopupTests
 			Assert.DoesNotContain(me.Inventory, x => x.Item == 301);
 			Assert.Contains(match.FieldItems[me.FieldType], x => x.Item == 301);
 			Assert.Null(Slot(301));
+
+			// The trap set: it leaves the bag for the player's area, and the log says where.
+			Play.Press(Slot(501));
+			Press(501, "Btn_01", "Install");
+			Play.Until(() => match.Traps.Any(x => x.Item.Item == 501 && x.FieldType == me.FieldType && x.Owner == me));
+			Assert.DoesNotContain(me.Inventory, x => x.Item == 501);
+			Play.Until(() => Slot(501) == null);
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			Assert.Contains(LocalizationDB.StringFormat("useitem/install_trap", GameDB.item.Find(501).GetItemColorName(), LocalizationDB.FieldName(me.FieldType)),
+				Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text));
 		}
 	}
 

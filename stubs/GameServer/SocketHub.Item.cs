@@ -1,7 +1,8 @@
 // Stand-in for the BlackSurvival game server: what a player does with the items it carries. Food and drink restore
 // health or stamina by the item's active point; a piece of equipment goes on its slot (what was there goes into the
-// bag); an item taken off goes into the bag, one dropped lies in the player's area; crafting spends the two materials
-// the item table names for the item (from the bag, else from what is worn) and puts the made item in the bag.
+// bag); a trap is set in the player's area, where it goes off as the drone's does; an item taken off goes into the bag,
+// one dropped lies in the player's area; crafting spends the two materials the item table names for the item (from the
+// bag, else from what is worn) and puts the made item in the bag.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -102,6 +103,11 @@ namespace GameServer
                     me.Stamina += stamina = Math.Min(point, me.MaxStamina - me.Stamina);
                 if (--item.Quantity <= 0)
                     me.Inventory.Remove(item);
+            }
+            else if (type == "TRAP")
+            {
+                me.Inventory.Remove(item);
+                s.Match.Traps.Add(new MatchTrap { FieldType = me.FieldType, Item = item, Owner = me });
             }
             else
                 return Refuse(UNSUPPORTED, "not usable");
