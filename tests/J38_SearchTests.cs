@@ -58,6 +58,24 @@ public class J38_SearchTests
 			Assert.False(Ingame_Panel<Ingame_Choices>.inst.IsOpened());
 			Assert.False(Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened());
 			Assert.Contains(me.FieldType, me.Clues);
+
+			// Every search tires the player whatever it meets (so far three searches and a move): the lab's terminal, the
+			// system passcode carried, then a rival come to the lab, met at once (as test hooks leave them).
+			const string Stamina = "Basic/CharacterStatus/Container/StaminaObject/Label_Point";
+			Assert.Equal("86 / 100", Play.Text(Stamina));
+			MatchItem passcode = match.NewItem(SocketHub.SYSTEM_PASSCODE, 1);
+			me.Inventory.Add(passcode);
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_Choices>.inst.IsOpened(), 5 * Play.Second);
+			Assert.Equal((83f, "83 / 100"), (me.Stamina, Play.Text(Stamina)));
+			Play.Press("Ingame_Choices/Select_02");
+			Play.Until(() => !Ingame_Panel<Ingame_Choices>.inst.IsOpened());
+			me.Inventory.Remove(passcode);
+			match.Players.First(x => x.IsAI).FieldType = me.FieldType;
+			me.Meeting = 1;
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame.inst.game.gameStatus == GameContext.IngameStatus.Battle, 5 * Play.Second);
+			Assert.Equal((80f, "80 / 100"), (me.Stamina, Play.Text(Stamina)));
 		}
 	}
 }

@@ -62,6 +62,9 @@ namespace GameServer
                             Restrict(match);
             }, null, RESTRICTION_TICK_MS, RESTRICTION_TICK_MS);
 
+            // A search tires the player whatever it meets (an item, an animal, a rival, the lab's terminal).
+            Handler search = _battle["startSearch"];
+            OnBattle("startSearch", (s, p) => Tire(s, SEARCH_STAMINA, search(s, p)));
             Handler move = _battle["moveMap"];
             OnBattle("moveMap", (s, p) =>
             {

@@ -37,7 +37,7 @@ namespace GameServer
 
         partial void SearchHandlers()
         {
-            OnBattle("startSearch", (s, p) => Searcher(s) == null ? Refuse(NOT_ALLOWED_SEARCH, "no one to search") : Tire(s, SEARCH_STAMINA, Search(s)));
+            OnBattle("startSearch", (s, p) => Searcher(s) == null ? Refuse(NOT_ALLOWED_SEARCH, "no one to search") : Search(s));
             OnBattle("startItemSearch", (s, p) =>
             {
                 MatchItem item = Searcher(s) == null ? null : Memory(s.Match, s.Player).FirstOrDefault(x => x.Code == (string)p["fieldItemCode"]);
