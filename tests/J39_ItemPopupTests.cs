@@ -36,8 +36,8 @@ public class J39_ItemPopupTests
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => Slot(201) != null);
 			Assert.Equal(LocalizationDB.StringFormat("방어력 +{0}", 3), Play.Text(Slot(201) + "/Label_Point"));   // the hat's defence in the item table
-			// A trap heals nothing: no recovery in its slot nor its popup.
-			Assert.Equal(string.Empty, Play.Text(Slot(501) + "/Label_Point"));
+			// A trap heals nothing: its slot shows its attack (as the turret's list does), no recovery there nor in its popup.
+			Assert.Equal("공격력 20", Play.Text(Slot(501) + "/Label_Point"));
 			Play.Press(Slot(501));
 			Assert.Equal("설치", Play.Text(Popup + "Btn_01/Label"));
 			Assert.DoesNotContain(Play.Shown("Ingame_ItemPopup").GetComponentsInChildren<UILabel>(), l => l.text.Contains(LocalizationDB.StringFormat("회복량 +{0}", 20)));

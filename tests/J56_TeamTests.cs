@@ -34,6 +34,7 @@ public class J56_TeamTests
 			Assert.Equal("0", Play.Text("Basic/TeamScore/Mine"));
 
 			MatchItem food = me.Inventory[0];
+			me.Inventory.Add(match.NewItem(501, 1));   // a trap found (as a test hook leaves it)
 			Play.Press("Basic/Inventory/InvenScroll/Inven_01");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
 			Play.Until(() => Play.Text(Bag + "Name") != string.Empty);
@@ -48,6 +49,13 @@ public class J56_TeamTests
 			Play.Until(() => Play.Text(Bag + "Name") == string.Empty);
 			Assert.Null(me.Shared);
 			Assert.Contains(food, me.Inventory);
+
+			// A trap shared shows its attack there, as the turret's list does.
+			Play.Press(J39_ItemPopupTests.Slot(501));
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
+			Play.Until(() => Play.Text(Bag + "Name") != string.Empty);
+			Assert.Equal(501, me.Shared.Item);
+			Assert.Equal("공격력 20", Play.Text(Bag + "Point"));
 		}
 	}
 

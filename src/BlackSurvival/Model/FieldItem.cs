@@ -39,6 +39,9 @@ namespace BlackSurvival.Model
             bool weapon = data.itemType == ItemType.WEAPON;
             int basePoint = Mathf.FloorToInt(weapon ? offence : defence);
             int addPoint = Mathf.FloorToInt(weapon ? offenceAdd : defenceAdd);
+            // A trap shows its attack, as the turret's list of traps does
+            if (data.itemType == ItemType.TRAP)
+                return string.Format("{1} {0}", Mathf.FloorToInt(data.properties[0].value), data.properties[0].optionData.GetPropertyName());
             if (!weapon && !data.IsEquipable())
                 return data.GetCompletePoint();
             string point = LocalizationDB.StringFormat(weapon ? "공격력 +{0}" : "방어력 +{0}", basePoint);
