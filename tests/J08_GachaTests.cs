@@ -12,6 +12,7 @@ public class J08_GachaTests
 		using (new Play())
 		{
 			Play.Me.gem = 2000;
+			Play.Me.AddAsset("BEARPOINT", 10000);
 			Play.Press("UIL_Lobby/BTN_Technology");
 			Assert.Equal(T("skinName_01002"), Play.Text(Technology + "Part_Season/ScrollView/Table/UIL_Technology_Item_Group(Clone)0/Table/Grid_Item/UIL_Technology_Item/Label_Name"));
 			Assert.Equal("100", Play.Text(Technology + "Part_Season/Btn_Gacha1/Label_Price"));
@@ -24,6 +25,14 @@ public class J08_GachaTests
 			Play.Until(() => Play.Shown("UIL_TechnologyBearPoint/Result") != null);
 			Assert.Equal(DateTime.Now.Date, Play.Me.lastFreeBpRoulette.Date);
 			Play.Until(() => Play.Text("UIL_TechnologyBearPoint/Btn_Spin/Label_Price") == "100");
+			// Turns for bear points until Angelica comes again: the server gives credit for her, and the result shows it.
+			while (Play.Me.Asset("CREDIT") == 0)
+			{
+				long bearPoint = Play.Me.Asset("BEARPOINT");
+				Play.Press("UIL_TechnologyBearPoint/Btn_Spin");
+				Play.Until(() => Play.Me.Asset("BEARPOINT") < bearPoint && !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
+			}
+			Assert.Equal(T("Goods/ASSET/CREDIT/Name") + " x" + Play.Me.Asset("CREDIT"), Play.Text("UIL_TechnologyBearPoint/Result/Label_Result"));
 			Play.Press("UIL_TechnologyBearPoint/Btn_Close");
 
 			long gem = Play.Me.gem;
@@ -42,6 +51,12 @@ public class J08_GachaTests
 			Assert.Equal("10", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
 			Play.Press(Technology + "Tabs/BTN_Mileage");
 			Assert.Equal("50", Play.Text(Technology + "Part_Mileage/MileageAndCredit/ScrollView/Grid/UIL_Technology_Item(Clone)0/Label_Price"));
+			// Mileage is not sold: lacking it, the box says so and offers no purchase.
+			Play.Press(Technology + "Part_Mileage/MileageAndCredit/ScrollView/Grid/UIL_Technology_Item(Clone)0");
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Assert.Equal("마일리지가 부족합니다.", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_Purchase_Popup/Button_Close");
 
 			// Eleven turns: what the turns won is the player's as the server holds it, its skins (so no longer for sale) and goods.
 			Play.Press(Technology + "Tabs/BTN_Season");
@@ -51,6 +66,24 @@ public class J08_GachaTests
 			AcPlayerInfo info = AcSingleton<AcPlayerInfo>.Instance;
 			Assert.Equal(Play.Me.skins.Select(x => (int)x["characterSkinType"]).OrderBy(x => x), info.p_characterSkins.Select(x => x.characterSkinType).OrderBy(x => x));
 			Assert.All(Play.Me.inven, x => Assert.NotNull(info.p_invenManager.GetInvenGoods(Enum.Parse<BlackSurvival.Model.GoodsType>((string)x["goodsType"]), (string)x["subType"])));
+			// The shop and Nadja's detail show her second skin owned when the server holds it, and not for sale.
+			bool won = Play.Me.skins.Any(x => (int)x["characterSkinType"] == 1002);
+			while (Play.Shown("UIL_TechnologyGacha/Result/Btn_Close") == null)
+				Play.Press("UIL_TechnologyGacha/GachaRoot/ProductQueue");
+			Play.Press("UIL_TechnologyGacha/Result/Btn_Close");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Shop");
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Skin");
+			UILabel[] skin = Play.Shown("UIL_Shop/WrapScrollViewAnchor/ScrollView/Grid").GetComponentsInChildren<AcUIL_ShopItem>()
+				.First(x => x.transform.Find("Label_GoodsName").GetComponent<UILabel>().text == T("skinName_01002")).GetComponentsInChildren<UILabel>();
+			Assert.Equal(won ? T("보유중") : "", skin.First(x => x.name == "Label_Not_Img").text);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Character");
+			Play.Press(Play.Shown("UIL_Character/ScrollView/Grid").GetComponentsInChildren<AcUIL_Character_Item>()
+				.First(x => x.transform.Find("Label_CharacterName").GetComponent<UILabel>().text == T("Character/1/Name")).gameObject);
+			Play.Until(() => Play.Shown("UIL_CharacterDetail/Skin/ScrollView/Grid/UIL_CharacterDetail_Item(Clone)1") != null);
+			Play.Press("UIL_CharacterDetail/Skin/ScrollView/Grid/UIL_CharacterDetail_Item(Clone)1");
+			Assert.Equal(!won, Play.Shown("UIL_CharacterDetail/Button_Purchase") != null);
 		}
 	}
 

@@ -12,7 +12,9 @@ namespace BlackSurvival.Model
 
 		public static string GetAlertText(this PurchaseMethod method)
 		{
-			return Korean.ReplaceJosa(LocalizationDB.StringFormat("{0}(이)가 부족합니다. 구매하시겠습니까?", LocalizationDB.Dynamic("PurchaseMethod/" + method)));
+			// Gems, gold and experiment memory are sold in the shop; the other currencies are only earned.
+			bool sold = method == PurchaseMethod.GEM || method == PurchaseMethod.GOLD || method == PurchaseMethod.EXPERIMENT_MEMORY;
+			return Korean.ReplaceJosa(LocalizationDB.StringFormat(sold ? "{0}(이)가 부족합니다. 구매하시겠습니까?" : "{0}(이)가 부족합니다.", LocalizationDB.Dynamic("PurchaseMethod/" + method)));
 		}
 	}
 }

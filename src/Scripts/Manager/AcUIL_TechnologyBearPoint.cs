@@ -56,7 +56,10 @@ public class AcUIL_TechnologyBearPoint : AcUIScene
         }
         AcSingleton<AcPurchaseManager>.Instance.Purchase(product, result =>
         {
-            RouletteGoods goods = result.provideResult.rouletteGoods;
+            // What the player owns already comes as the credit it turned into.
+            Goods goods = result.provideResult.isDuplication
+                ? new Goods(GoodsType.ASSET, "CREDIT", Mathf.CeilToInt(result.provideResult.rouletteGoods.rouletteGoodsGrade.credit * result.provideResult.creditBonusRate))
+                : result.provideResult.rouletteGoods;
             AcSingleton<AcProductManager>.Instance.UpdateAllProduct(null);
             _resultObj.SetActive(true);
             _resultLabel.text = string.Format("{0} x{1}", goods.GetName(), goods.amount);

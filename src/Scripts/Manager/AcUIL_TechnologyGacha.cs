@@ -51,9 +51,10 @@ public class AcUIL_TechnologyGacha : AcUIScene
             if (result != null && result.provideResult != null)
             {
                 _provideResults = result.provideResult.results ?? new List<ProvideResult> { result.provideResult };
-                // 받은 것은 인벤토리에, 캐릭터와 스킨은 보유 목록을 다시 받아 반영한다
+                // What was won goes to the bag; the owned characters and skins and the full skin list (which the shop and
+                // the character detail read) are fetched again.
                 _provideResults.ForEach(x => AcSingleton<AcPlayerInfo>.Instance.p_invenManager.Update(x.invenGoods, true));
-                AcSingleton<AcProductManager>.Instance.UpdateAllProduct(null);
+                AcSingleton<AcProductManager>.Instance.UpdateAllProduct(all => CharacterApi.RequestAllCharacterSkinList(skins => { }));
                 _productQueue.PlayGacha(_provideResults);
             }
         });
