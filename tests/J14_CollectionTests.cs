@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -13,6 +14,8 @@ public class J14_CollectionTests
 			a.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "BGM", ["subType"] = "BGM_01", ["amount"] = 1, ["isActivated"] = true });
 			a.inven.Add(new JObject { ["num"] = 2, ["goodsType"] = "BGM", ["subType"] = "BGM_02", ["amount"] = 1, ["isActivated"] = false });
 			a.inven.Add(new JObject { ["num"] = 3, ["goodsType"] = "CHARACTER_VOICE", ["subType"] = "VOICE_1001", ["amount"] = 1, ["isActivated"] = false });
+			a.inven.Add(new JObject { ["num"] = 4, ["goodsType"] = "CHARACTER_VOICE", ["subType"] = "VOICE_2001", ["amount"] = 1, ["isActivated"] = false });
+			a.inven.Add(new JObject { ["num"] = 5, ["goodsType"] = "CHARACTER_VOICE", ["subType"] = "VOICE_3001", ["amount"] = 1, ["isActivated"] = false });
 		}))
 		{
 			Play.Press("UIL_Lobby/BTN_Collection");
@@ -35,12 +38,14 @@ public class J14_CollectionTests
 			Assert.Single(Play.Shown(Collection + "ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>());
 			Assert.Equal(LocalizationDB.Dynamic("Goods/ANNOUNCE/TOMAS/Name"), Play.Text(Collection + "ItemInfo/Label_Name"));
 
-			// The voice tab lists Nadja's default voice beside the bought voice pack, each once.
+			// The voice tab lists each character's default voice beside the bought voice pack, each once.
 			Play.Press(Collection + "Grid_Tab/BTN_VoicePack");
-			Assert.Equal(2, Play.Shown(Collection + "ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().Length);
-			Assert.Equal("나쟈 기본 보이스", Play.Text(Collection + "ItemInfo/Label_Name"));
-			Play.Press(Collection + "ScrollView/Grid/UIL_CollectionItem(Clone)1");
-			Assert.Equal("나쟈 보이스팩", Play.Text(Collection + "ItemInfo/Label_Name"));
+			Assert.Equal(6, Play.Shown(Collection + "ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().Length);
+			Assert.Equal(new[] { "나쟈 기본 보이스", "나쟈 보이스팩", "토마스 기본 보이스", "토마스 보이스팩", "안젤리카 기본 보이스", "안젤리카 보이스팩" }, Enumerable.Range(0, 6).Select(i =>
+			{
+				Play.Press(Collection + "ScrollView/Grid/UIL_CollectionItem(Clone)" + i);
+				return Play.Text(Collection + "ItemInfo/Label_Name");
+			}));
 		}
 	}
 }
