@@ -402,7 +402,8 @@ namespace GameServer
             return Reply(RoomInfo(match, player));
         }
 
-        // A room the queue made: each player joins it, and the match starts for it at once.
+        // A room the queue made: each player joins it, and the match starts for it at once. Its list holds every player the
+        // queue seated, and those who joined before were told the start and are past the waiting room: no one is told the join.
         private JObject JoinMatchedRoom(SocketSession session, JToken param)
         {
             session.Account = _server.Api.Find((long?)param["userNum"] ?? 0);
@@ -410,8 +411,6 @@ namespace GameServer
             MatchPlayer player = match?.Player(session.Account?.userNum ?? 0);
             if (player == null || match.Ended)
                 return Refuse(CANNOT_FIND_ROOM, "no such match");
-            foreach (SocketSession member in Room(match))
-                member.Notify("userJoin", Joined(player)).Wait();
             Attach(session, match, player);
             JObject info = RoomInfo(match, player);
             info["myTeamNumber"] = player.TeamNumber;
