@@ -6,13 +6,22 @@ public class J51_ChatIngameTests
 {
 	const string Lines = "Ingame_Chat/Panel_Chat/WrapContent";
 
-	// A team match: what is typed goes to the team (in a solo match the game takes a public line for a field skill's notice).
+	// A team match: what is typed goes to the team (in a solo match the game takes a public line for a field skill's notice),
+	// which a player of the other team does not read.
 	[Fact]
 	public void ASaidLineAndAnEmojiComeBackFromTheServerIntoTheChatWindowBesideTheActionLog()
 	{
 		using (new Play())
+		using (var fox = new OtherPlayer("Fox"))
 		{
-			J56_TeamTests.IntoTeamMatch();
+			MatchState match = J56_TeamTests.IntoTeamMatch(() =>
+			{
+				Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/MatchingUI") != null);
+				fox.Queue(0, MatchState.TEAM);
+				Play.Until(() => Play.Me.match != null, 30 * Play.Second);
+				fox.JoinMatch(Play.Me.match.RoomKey);
+			});
+			Assert.NotEqual(match.Player(Play.Me.userNum).TeamNumber, match.Player(fox.Account.userNum).TeamNumber);
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Wait(0.5f);
 			Play.Type("Ingame_Chat/Label_Input", "over here");
@@ -38,6 +47,8 @@ public class J51_ChatIngameTests
 			Assert.Equal("Survivor : ", Play.Text(Lines + "/00/Macro"));
 			Assert.Equal(Play.Shown<UISprite>("Emoji/SelectEmoji/Emoji_02/Sprite").spriteName, Play.Shown<UISprite>(Lines + "/00/Macro/Sprite").spriteName);
 			Assert.Equal("Survivor : over here", Play.Text(Lines + "/01/Label"));
+			Play.Until(() => fox.Heard("userChat", p => (int)p["chatType"] == (int)BlackSurvival.Model.ChatType.Emoji));
+			Assert.False(fox.Heard("userChat", p => (string)p["message"] == "over here"));
 
 			// What happened in the match stands there too: the announcement that the way out of the start opened.
 			Assert.Contains(LocalizationDB.Dynamic("통로가 개방되었습니다."), Play.Shown(Lines).GetComponentsInChildren<UILabel>().Select(x => x.text));

@@ -4,14 +4,16 @@ using Xunit;
 
 public class J56_TeamTests
 {
-	// From the lobby, Game Ready's team mode, together: the player's team room goes into the team queue alone; the
-	// queue fills both teams with AI players and the battle scene comes up; the intro ends and the match runs.
-	public static MatchState IntoTeamMatch()
+	// From the lobby, Game Ready's team mode, together: the player's team room goes into the team queue alone (where
+	// `queued` may then bring others); the queue fills both teams with AI players and the battle scene comes up; the intro
+	// ends and the match runs.
+	public static MatchState IntoTeamMatch(System.Action queued = null)
 	{
 		Play.TeamRoom();
 		Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
 		Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 		Play.Press("UIG_MessageBox/Button_OK");   // without teammates: AI players fill the team
+		queued?.Invoke();
 		Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 60 * Play.Second);
 		MatchState match = Play.Me.match;
 		Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 20 * Play.Second);

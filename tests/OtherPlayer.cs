@@ -28,10 +28,10 @@ public sealed class OtherPlayer : IDisposable
 		Task.Run(() => Listen(_socket));
 	}
 
-	// Queues for a classic game of this difficulty.
-	public void Queue(int difficulty)
+	// Queues for a classic game (or a game of another mode) of this difficulty.
+	public void Queue(int difficulty, int playMode = MatchState.NORMAL)
 	{
-		Send("EnterMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = MatchState.NORMAL, ["difficulty"] = difficulty } });
+		Send("EnterMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = playMode, ["difficulty"] = difficulty } });
 	}
 
 	// Joins the match the queue made, on the battle socket, and is ready.

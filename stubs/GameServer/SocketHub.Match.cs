@@ -27,6 +27,8 @@ namespace GameServer
         private const int NO_JOIN_AGAIN = BATTLE_ERROR + 42, NO_ROOM_EXISTS = BATTLE_ERROR + 49, ROOM_IS_FULL = BATTLE_ERROR + 57;
         // The client's DeadReasonResult.Type of a player who gave up.
         public const int GIVE_UP = 8;
+        // The client's ChatType of a team line.
+        private const int TEAM_CHAT = 10;
 
         // One who waits in the queue: a player alone, or a team room's host with its party.
         private class Waiter
@@ -189,12 +191,13 @@ namespace GameServer
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
                 : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
             // A line (an empty one is not said) goes to the others in the room; in a team room that waits for its match it comes back to its sender
-            // too, whose team waiting room does not write its own line.
+            // too, whose team waiting room does not write its own line. A team match's team line goes to the sender's team only.
             OnBattle("chat", (s, p) =>
             {
                 if (string.IsNullOrEmpty((string)p["message"]))
                     return Refuse(UNSUPPORTED, "no line to say");
-                foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing))
+                foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing)
+                    .Where(x => !s.Match.IsTeamMode || (int?)p["chatType"] != TEAM_CHAT || x.Player.TeamNumber == s.Player.TeamNumber))
                     member.Notify("userChat", new JObject { ["userNick"] = s.Account?.nickname, ["message"] = p["message"], ["chatType"] = p["chatType"], ["chatSubType"] = p["chatSubType"] }).Wait();
                 return Reply(new JObject());
             });
