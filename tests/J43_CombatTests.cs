@@ -48,6 +48,9 @@ public class J43_CombatTests
 			MatchPlayer rival = rivals.Single(x => x.Nickname == Play.Text(Enemy + "Obj_Name/Label_Name"));
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Until(() => rival.Dead && Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle, 10 * Play.Second);
+			Play.Press("MainCollider");   // a tap beside leaves the corpse, and the answer closes what is open
+			Play.Until(() => me.Corpse == null);
+			Play.Wait(0.2f);
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Wait(0.5f);
 			string weapon = LocalizationDB.Dynamic("Item/Name/" + me.Equipment[MatchState.WEAPON].Item);

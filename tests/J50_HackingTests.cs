@@ -65,6 +65,7 @@ public class J50_HackingTests
 			Assert.Null(me.Hacking);
 			Assert.Null(Play.Shown("HackObject/PanelHacking"));
 
+			Play.Press("MainCollider");   // a tap beside closes the item popup
 			Play.MoveTo(me, Lab);
 			match.NextRestriction = System.DateTime.UtcNow;   // the step's time is up (a test hook): the lake and the start island close
 			Play.Until(() => match.Restricted.Contains(18));

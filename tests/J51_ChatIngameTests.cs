@@ -38,11 +38,11 @@ public class J51_ChatIngameTests
 			Play.Press("MainCollider");
 			Play.Wait(0.5f);
 			Assert.Null(Play.Shown("Ingame_Chat/Label_Input"));
-			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
-			Play.Wait(0.5f);
 
+			// An emoji picked, then the chat window opened beside the picker.
 			Play.Press("Basic/InfoCommand/Buttons/Emoji/Btn_Emoji");
 			Play.Press("Emoji/SelectEmoji/Emoji_02");
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Wait(0.5f);
 			Assert.Equal("Survivor : ", Play.Text(Lines + "/00/Macro"));
 			Assert.Equal(Play.Shown<UISprite>("Emoji/SelectEmoji/Emoji_02/Sprite").spriteName, Play.Shown<UISprite>(Lines + "/00/Macro/Sprite").spriteName);
@@ -54,6 +54,22 @@ public class J51_ChatIngameTests
 			Assert.Contains(LocalizationDB.Dynamic("통로가 개방되었습니다."), Play.Shown(Lines).GetComponentsInChildren<UILabel>().Select(x => x.text));
 			// The start's shout of a player with no watchword says nothing.
 			Assert.DoesNotContain("Survivor : ", Play.Shown(Lines).GetComponentsInChildren<UILabel>().Where(x => x.name == "Label").Select(x => x.text));
+
+			// Escape closes the picker, then the window; the chat button opens it, and a tap on it (on what covers the HUD) closes it.
+			Play.Key(UnityEngine.KeyCode.Escape);
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("Emoji/SelectEmoji"));
+			Assert.NotNull(Play.Shown("Ingame_Chat/Label_Input"));
+			Play.Key(UnityEngine.KeyCode.Escape);
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("Ingame_Chat/Label_Input"));
+			Assert.Null(Play.Shown("PopUp"));
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			Assert.NotNull(Play.Shown("Ingame_Chat/Label_Input"));
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Wait(0.5f);
+			Assert.Null(Play.Shown("Ingame_Chat/Label_Input"));
 		}
 	}
 

@@ -95,6 +95,10 @@ public sealed class Play : IDisposable
 
 	public static void Press(GameObject go)
 	{
+		// The battle's HUD lies under the main collider: while it is up (a panel that a tap beside closes is open), a tap on
+		// the HUD lands on it.
+		if (go.GetComponentInParent<Ingame_Basic>() != null && Shown("MainCollider") != null)
+			go = Shown("MainCollider");
 		object button = Taken(go);
 		if (_pressed.TryGetValue(button, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
 			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
