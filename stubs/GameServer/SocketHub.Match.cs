@@ -27,6 +27,8 @@ namespace GameServer
         private const int NO_JOIN_AGAIN = BATTLE_ERROR + 42, NO_ROOM_EXISTS = BATTLE_ERROR + 49, ROOM_IS_FULL = BATTLE_ERROR + 57;
         // The client's DeadReasonResult.Type of a player who gave up.
         public const int GIVE_UP = 8;
+        // The client's ChatType of a team line.
+        private const int TEAM_CHAT = 10;
 
         // One who waits in the queue: a player alone, or a team room's host with its party.
         private class Waiter
@@ -191,10 +193,11 @@ namespace GameServer
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
                 : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
             // A line goes to the others in the room; in a team room that waits for its match it comes back to its sender
-            // too, whose team waiting room does not write its own line.
+            // too, whose team waiting room does not write its own line. A team match's team line goes to the sender's team only.
             OnBattle("chat", (s, p) =>
             {
-                foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing))
+                foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing)
+                    .Where(x => !s.Match.IsTeamMode || (int?)p["chatType"] != TEAM_CHAT || x.Player.TeamNumber == s.Player.TeamNumber))
                     member.Notify("userChat", new JObject { ["userNick"] = s.Account?.nickname, ["message"] = p["message"], ["chatType"] = p["chatType"], ["chatSubType"] = p["chatSubType"] }).Wait();
                 return Reply(new JObject());
             });
@@ -402,7 +405,8 @@ namespace GameServer
             return Reply(RoomInfo(match, player));
         }
 
-        // A room the queue made: each player joins it, and the match starts for it at once.
+        // A room the queue made: each player joins it, and the match starts for it at once. Its list holds every player the
+        // queue seated, and those who joined before were told the start and are past the waiting room: no one is told the join.
         private JObject JoinMatchedRoom(SocketSession session, JToken param)
         {
             session.Account = _server.Api.Find((long?)param["userNum"] ?? 0);
@@ -410,8 +414,6 @@ namespace GameServer
             MatchPlayer player = match?.Player(session.Account?.userNum ?? 0);
             if (player == null || match.Ended)
                 return Refuse(CANNOT_FIND_ROOM, "no such match");
-            foreach (SocketSession member in Room(match))
-                member.Notify("userJoin", Joined(player)).Wait();
             Attach(session, match, player);
             JObject info = RoomInfo(match, player);
             info["myTeamNumber"] = player.TeamNumber;
