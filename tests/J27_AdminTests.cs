@@ -57,7 +57,9 @@ public class J27_AdminTests
 			Assert.Equal(1000, Play.Me.gem);
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Press("UIL_AdminPopup/Btn_EnterDead");
-			Play.Until(() => (string)Play.Me.ActiveCharacter()["characterStatus"] == "DEAD");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null && Play.Text("UIG_MessageBox/Label_Message") == "출전 캐릭 사망 완료");
+			Assert.Equal("DEAD", (string)Play.Me.ActiveCharacter()["characterStatus"]);
+			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Press("UIL_AdminPopup/Btn_EnterRevival");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null && Play.Text("UIG_MessageBox/Label_Message") == "출전 캐릭 부활 완료");
 			Assert.Equal("NORMAL", (string)Play.Me.ActiveCharacter()["characterStatus"]);
