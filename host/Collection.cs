@@ -9,14 +9,6 @@ namespace Host
 	{
 		static readonly string[] Weapons = { "ALL", "PUNCH", "BLUNT", "BLADE", "STAB", "THROW", "GUN", "BOW" };
 
-		// A skin renderer at a path, as the lobby's main character holds one, with its Live2D model's holder.
-		static string[] SkinAt(string at)
-		{
-			return new[] { at + ":SkinRenderer,Rendering.SortingGroup", at + "/Texture_Skin " + at + "/Texture_Overlay:UITexture",
-				string.Join(" ", Enumerable.Range(0, 8).Select(i => at + "/Texture_Skin/SubTex_" + i + " " + at + "/Texture_Overlay/SubTex_" + i)) + ":UITexture",
-				at + ".textureSkin=" + at + "/Texture_Skin", at + ".textureOverlay=" + at + "/Texture_Overlay", at + "/Live2D", at + ".live2DSkin=" + at + "/Live2D", at + ".sortingGroup=" + at };
-		}
-
 		// A skin's Live2D model: the animated character with its drawables, one of them a part the player may hide.
 		static string[] Live2DModel()
 		{
@@ -56,7 +48,7 @@ namespace Host
 				"Stat/Promotion/Button_Promotion/Sprite_Icon", "Stat/Promotion/Button_Promotion/Label_PromotionDesc Stat/Promotion/Label_PromotionPercent:UILabel",
 				"Skin:AcUIL_CharacterDetail_Skin", "Skin/Label_Title:UILabel", "Skin/ScrollView:AcUIScrollView,UIPanel", "Skin/ScrollView/Grid:UIGrid",
 				"UIL_Share:AcUIL_Share", "UIL_Share/Button_Close UIL_Share/Button_Share UIL_Share/Button_Capture", "UIL_Share/Sprite_QR UIL_Share/Sprite_Title UIL_Share/Sprite_Title_Label:UISprite",
-				"UIL_Share/Label_Name UIL_Share/Label_Skin:UILabel", SkinAt("UIL_Share/SkinRenderer")) },
+				"UIL_Share/Label_Name UIL_Share/Label_Skin:UILabel", Skin("UIL_Share/SkinRenderer")) },
 			{ "UIL_CharacterDetail_Item", new[] { ":AcUIL_CharacterDetail_Item", "Sprite_Live Sprite_PriceIcon Sprite_Bg_SkinGrade Sprite_Bg_SkinGrade_Line:UISprite",
 				"Sprite_Discount NotHave Discount Sprite_Selected", "Texture_Character:UITexture", "Label_State Label_Price Discount/Label_Discount:UILabel" } },
 			{ "UIL_CharacterDetail_Stat_Item", new[] { ":AcUIL_CharacterDetail_Stat_Item", "Label_Name:UILabel", "Slider_MinAbility Slider_MaxAbility:UISlider" } },
@@ -171,7 +163,7 @@ namespace Host
 			{ "UIL_Community_AddFriendItem", new[] { ":AcUIL_Community_AddFriendItem", "Label_NicName Label_FinalConnection:UILabel", "Sprite_TournamentTitle Sprite_Rank:UISprite", "Btn_Cancel" } },
 			{ "UIL_Community_RequestItem", new[] { ":AcUIL_Community_RequestItem", "Label_Desc Label_Tag Label_Time Btn_Y/Label Btn_N/Label:UILabel" } },
 			{ "UIL_Profile", Layout(":AcUIL_Profile,AcFadeControl,AcNotchAnchor", "Btn_Tip", "NoData/Label:UILabel",
-				"Part_Profile:AcUIL_ProfilePart_Profile", "Part_Profile/Title/Label:UILabel", "Part_Profile/Btn_Tip Part_Profile/Btn_Change", SkinAt("Part_Profile/UIL_SkinRenderer"),
+				"Part_Profile:AcUIL_ProfilePart_Profile", "Part_Profile/Title/Label:UILabel", "Part_Profile/Btn_Tip Part_Profile/Btn_Change", Skin("Part_Profile/UIL_SkinRenderer"),
 				"Part_Profile/Label_Name Part_Profile/Label_Lv Part_Profile/Label_Ex Part_Profile/Label_Title Part_Profile/Label_Reward:UILabel", "Part_Profile/Sprite_Lv_L Part_Profile/Sprite_Lv_R:UISprite",
 				"Part_Profile/Table:UITable", "Part_Profile/Table/Sprite_TournamentTitle:UISprite", "Part_Profile/Table/Label_NickName:UILabel", "Part_Profile/Slider_Promotion:UISlider",
 				"Part_Profile/BP_Reward/Label_Count Part_Profile/PlayCharacter/Label_Name Part_Profile/PlayCharacter/Label_Count:UILabel", "Part_Profile/BP_Reward/Sprite_Icon:UISprite",
@@ -200,7 +192,7 @@ namespace Host
 				"Selected:AcUIL_ProfileRecentItemExtension", "Selected/Equipment/Label Selected/Bag/Label:UILabel", "Selected/Grid_Equipment_Big Selected/Grid_Bag_Big:UIGrid",
 				string.Join(" ", new[] { "UserNumber", "DeathLog", "PlayerKill", "WildlifeKill", "PlayerAttackVolume", "WildlifeAttackVolume", "Level", "Attack", "Defense", "Proficiency" }.Select(l => "Selected/Label_" + l)) + ":UILabel") },
 			{ "UIL_Profile_RecentGamesItem_Equipment_Big", new[] { ":AcUIL_ProfileEquipmentItem", "Texture_Icon:UITexture" } },
-			{ "UIL_SeasonalReview", Layout(":AcUIL_SeasonReviewPopup,AcFadeControl", "Sprite_Black Button_Close", SkinAt("SkinRenderer"), "Title/Label:UILabel",
+			{ "UIL_SeasonalReview", Layout(":AcUIL_SeasonReviewPopup,AcFadeControl", "Sprite_Black Button_Close", Skin("SkinRenderer"), "Title/Label:UILabel",
 				string.Join(" ", Enumerable.Range(1, 5).Select(i => "Graph/Label_0" + i)) + " Guide_01/Label Guide_02/Label:UILabel", "TopRight/Tip", "TopRight/TipLabel/Label:UILabel",
 				"TopRight/DetailView/Box:AcUIL_ProfileLeagueHistory", "TopRight/DetailView/Button/Label:UILabel",
 				string.Join(" ", new[] { "Level", "Mastery", "AliveTime", "Damage", "KillMob" }.SelectMany(c => new[] { "TopRight/DetailView/Box/Label_League_" + c, "TopRight/DetailView/Box/Label_My_" + c })) + ":UILabel",
@@ -220,7 +212,7 @@ namespace Host
 				"Anchor_L/ResearchRoomItemViewer!:AcUIL_ResearchRoomItemViewer", "Anchor_L/ResearchRoomItemViewer/ScrollView:AcUIScrollView,UIPanel", "Anchor_L/ResearchRoomItemViewer/ScrollView/Grid:UIGrid",
 				"Anchor_L/ResearchRoomItemViewer/Btn_Close", "Anchor_L/Live2DViewer!:AcUIL_Live2dViewer", "Anchor_L/Live2DViewer/Btn_Close",
 				string.Join(" ", new[] { "Idle", "Touch", "Surprise", "Success", "Failed", "Attack", "Damaged", "Rest", "Victory" }.Select(b => "Anchor_L/Live2DViewer/Button_" + b + "/Label")) + ":UILabel",
-				"RoomCharacter:LobbyRoomCharacter", "RoomCharacter/Panel!:UIPanel", SkinAt("RoomCharacter/Panel/SkinRenderer"),
+				"RoomCharacter:LobbyRoomCharacter", "RoomCharacter/Panel!:UIPanel", Skin("RoomCharacter/Panel/SkinRenderer"),
 				"RoomCharacter.characterRenderer=RoomCharacter/Panel/SkinRenderer", "RoomCharacter.widget=RoomCharacter/Panel", ".Live2D=RoomCharacter/Panel/SkinRenderer/Live2D") },
 			{ "L2D_01001", Live2DModel() },
 			{ "L2D_01002", Live2DModel() },

@@ -18,16 +18,12 @@ namespace Host
 
 		static readonly Dictionary<string, string[]> LobbyPrefabs = new Dictionary<string, string[]>
 		{
-			{ "UIL_Lobby", new[] { ":AcUIL_Lobby,AcFadeControl,AcNotchAnchor",
+			{ "UIL_Lobby", Layout(":AcUIL_Lobby,AcFadeControl,AcNotchAnchor",
 				"BTN_Character/Label BTN_Experiment/Label BTN_Technology/Label BTN_Shop/Label BTN_Quest/Label BTN_MockTest/Label BTN_Dictionary/Label BTN_Collection/Label Btn_GameReady/Label Btn_GameWaiting/Label Btn_Tournament/Label Btn_TeamChat/Label:UILabel",
 				"BTN_Technology/Sprite_RedDot BTN_Shop/Sprite_RedDot BTN_Quest/Sprite_RedDot BTN_MockTest/Sprite_RedDot BTN_MockTest/Sprite_Icon BTN_MockTest/Sprite_Lock:UISprite",
 				"BTN_Shop:LobbyVoteAlertIcon", "BTN_Shop/Sprite_Vote!:UISprite", "BTN_Shop.voteIcon=BTN_Shop/Sprite_Vote",
 				"Btn_Google Btn_Laboratory Btn_Admin Btn_Ban Btn_Tournament/Lock", "Btn_Tournament/TournamentWaiting_Time/Label:UILabel",
-				"MainCharacter:AcUIL_LobbyCharacter", "MainCharacter/UIL_SkinRenderer:SkinRenderer,Rendering.SortingGroup", "MainCharacter/UIL_SkinRenderer/UIL_SkinRenderer MainCharacter/UIL_SkinRenderer/Live2D",
-				"MainCharacter/UIL_SkinRenderer.live2DSkin=MainCharacter/UIL_SkinRenderer/Live2D", "MainCharacter/UIL_SkinRenderer.sortingGroup=MainCharacter/UIL_SkinRenderer",
-				"MainCharacter/UIL_SkinRenderer/Texture_Skin MainCharacter/UIL_SkinRenderer/Texture_Overlay:UITexture",
-				string.Join(" ", Enumerable.Range(0, 8).Select(i => "MainCharacter/UIL_SkinRenderer/Texture_Skin/SubTex_" + i + " MainCharacter/UIL_SkinRenderer/Texture_Overlay/SubTex_" + i)) + ":UITexture",
-				"MainCharacter/UIL_SkinRenderer.textureSkin=MainCharacter/UIL_SkinRenderer/Texture_Skin", "MainCharacter/UIL_SkinRenderer.textureOverlay=MainCharacter/UIL_SkinRenderer/Texture_Overlay",
+				"MainCharacter:AcUIL_LobbyCharacter", Skin("MainCharacter/UIL_SkinRenderer"), "MainCharacter/UIL_SkinRenderer/UIL_SkinRenderer",
 				"MainCharacter/DeadMark/Label_Time MainCharacter/DeadMark/Label_Dead:UILabel", "MainCharacter/DeadMark:AcUIL_DeadMark",
 				"Btn_APass:AcUIL_LobbyApassButton", "Btn_APass/Label_Title Btn_APass/Label:UILabel", "Btn_APass/Btn_APass:AcUIButton",
 				"Btn_APass/APass_Activated/Label_Time:AcUIL_ExpiredTimeLabel", "Btn_APass/APass_Activated/Label_Time/Label_Time:UILabel", "Btn_APass/APass_Activated/Sprite_GaugeBg:UISlider", "Btn_APass/APass_Activated/Label_Count:UILabel",
@@ -37,7 +33,7 @@ namespace Host
 				"TeamChat:AcUIL_LobbyTeamChat", "TeamChat/Label_Title:UILabel", "TeamChat/Btn_Close", "TeamChat/Chat:AcUIL_Chat_Matching", "TeamChat/Chat/ScrollView:AcUIScrollView,UIPanel", "TeamChat/Chat/ScrollView/Grid:UIGrid", "TeamChat/Chat/Input_Chat:UIInput", "TeamChat/Chat/Input_Chat/Label:UILabel", "TeamChat/Chat/Input_Chat.label=TeamChat/Chat/Input_Chat/Label",
 				"TeamChat/User_0 TeamChat/User_1:AcUIL_LobbyTeamChat_User_Item", "TeamChat/User_0/Sprite_League TeamChat/User_0/Sprite_League/Sprite_Tier TeamChat/User_0/Table/Sprite_TournamentTitle TeamChat/User_1/Sprite_League TeamChat/User_1/Sprite_League/Sprite_Tier TeamChat/User_1/Table/Sprite_TournamentTitle:UISprite",
 				"TeamChat/User_0/Texture_Character TeamChat/User_1/Texture_Character:UITexture", "TeamChat/User_0/Table TeamChat/User_1/Table:UITable", "TeamChat/User_0/Table/Label_NicName TeamChat/User_1/Table/Label_NicName:UILabel", "TeamChat/User_0/Sprite_Empty TeamChat/User_1/Sprite_Empty",
-				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid" } },
+				"EventBanner:AcUIL_Lobby_EventBanner", "EventBanner/Grid:UIGrid") },
 			{ "UIL_Lobby_EventBanner_Item", new[] { ":UITexture" } },
 			{ "UIL_LobbyGlobalUI", new[] { ":AcUIL_LobbyGlobalUI,AcNotchAnchor",
 				"NaviBar:AcUIL_LobbyGlobalUI_NaviBar,AcNotchAnchor", "NaviBar/Tb_MainGoods:UITable", string.Join(" ", Enumerable.Range(1, 3).Select(i => "NaviBar/Tb_MainGoods/Goods_" + i)) + ":AcUIL_LobbyGlobalUI_GoodsItem",
