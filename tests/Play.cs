@@ -247,13 +247,15 @@ public sealed class Play : IDisposable
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
-	// The host of the observer room seats AI players and, once its waiting room lists the last, starts the room; the
-	// observer scene is up once the waiting room's countdown ends.
+	// The host of the observer room seats AI players, each once its waiting room lists the one before (the invite button
+	// is off until then), and starts the room; the observer scene is up once the waiting room's countdown ends.
 	public static void Watch(int aiPlayers)
 	{
-		for (int i = 0; i < aiPlayers; i++)
+		for (int i = 1; i <= aiPlayers; i++)
+		{
 			Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
-		Until(() => All("UIL_GameWaiting/Part_Normal/Grid_User/UIL_GameWaiting_Item").Any(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == "AI_" + aiPlayers)));
+			Until(() => All("UIL_GameWaiting/Part_Normal/Grid_User/UIL_GameWaiting_Item").Any(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == "AI_" + i)));
+		}
 		Press("UIL_GameWaiting/Button_Start/Button_Start");
 		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Observer" && Shown("SpectatorDefaultPanel") != null, 30 * Second);
 	}
