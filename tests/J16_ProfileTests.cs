@@ -1,4 +1,5 @@
 using System.Linq;
+using GameServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -75,6 +76,43 @@ public class J16_ProfileTests
 			Assert.Equal(new[] { "시즌 돌아보기", "플레이 횟수", "1킬", "200" }, new[] { "Title/Label", "Box_01/Category/Label_02", "Box_01/Data/Label_03", "Box_02/Data/Label_02" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
 			Assert.Equal(GameDB.league.Find(BlackSurvival.Model.League.ELEPHANT1).name, Play.Text("UIL_SeasonalReview/Box_01/Data/Label_01"));
 			Assert.Equal(new[] { "1킬", "2회", "200" }, new[] { "Label_02", "Label_03", "Label_05" }.Select(l => Play.Text("UIL_SeasonalReview/Box_03/Data_01/" + l)));
+		}
+	}
+
+	[Fact]
+	public void TheSeasonReviewCountsWhatThePlayerDidInItsMatch()
+	{
+		using (new Play())
+		{
+			// The player uses its potential, moves, meets the last rival standing (worn down, in its area) and kills it.
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Potential");
+			Play.Until(() => me.Skills.Count == 1);
+			Play.MoveTo(me, 14);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			MatchPlayer rival = match.Players.First(x => x.IsAI);
+			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI && x != rival))
+				other.Dead = true;
+			rival.FieldType = me.FieldType;
+			rival.Health = 1;
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect")?.alpha == 1f, 10 * Play.Second);
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
+			Play.Press("Ingame_Result/Panel/btn_end");
+			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 20 * Play.Second);
+
+			// A season later, its review counts the attack, the meeting, the two searches the battle stance's find rate took, the
+			// move and the skill.
+			Play.Me.battleHistories.Single()["season"] = 1;
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+			Play.Press(Profile + "Part_SeasonRankStatistics/Btn_Main");
+			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
+			Assert.Equal(new[] { 1, 1, 2, 1, 1 }.Select(n => LocalizationDB.StringFormat("{0}회", n)), new[] { "Box_01/Data/Label_04", "Box_01/Data/Label_05",
+				"Box_02/Data/Label_04", "Box_02/Data/Label_05", "Box_03/Data_01/Label_04" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
 		}
 	}
 }

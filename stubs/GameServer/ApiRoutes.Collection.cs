@@ -231,7 +231,10 @@ namespace GameServer
                 ["monsterKillCount"] = g.Sum(x => (int?)x["monsterKill"] ?? 0), ["totalPlayTime"] = g.Sum(x => (int?)x["playTimeSeconds"] ?? 0),
                 ["gainRankPoint"] = g.Sum(x => (int?)x["gainRankPoint"] ?? 0), ["playerHitDamage"] = g.Sum(x => (int?)x["playerHitDamage"] ?? 0),
                 ["topPlayerKillCount"] = g.Max(x => (int?)x["playerKill"] ?? 0), ["topMonsterKillCount"] = g.Max(x => (int?)x["monsterKill"] ?? 0),
-                ["topPlayerHitDamage"] = g.Max(x => (int?)x["playerHitDamage"] ?? 0)
+                ["topPlayerHitDamage"] = g.Max(x => (int?)x["playerHitDamage"] ?? 0),
+                ["attackEnemyCount"] = g.Sum(x => (int?)x["attackEnemyCount"] ?? 0), ["findEnemyCount"] = g.Sum(x => (int?)x["findEnemyCount"] ?? 0),
+                ["searchCount"] = g.Sum(x => (int?)x["searchCount"] ?? 0), ["shiftFieldCount"] = g.Sum(x => (int?)x["shiftFieldCount"] ?? 0),
+                ["topActiveSkillCombat"] = g.Max(x => (int?)x["activeSkillCombat"] ?? 0), ["topActiveSkillField"] = g.Max(x => (int?)x["activeSkillField"] ?? 0)
             }));
             List<Account> everyone;
             lock (_accounts)

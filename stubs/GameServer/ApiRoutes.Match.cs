@@ -139,7 +139,9 @@ namespace GameServer
                 ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
                 ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
                 ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint,
-                ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint
+                ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint,
+                ["attackEnemyCount"] = player.PlayerAttacks, ["findEnemyCount"] = player.PlayersMet, ["searchCount"] = player.Searches, ["shiftFieldCount"] = player.Moves,
+                ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills
             });
             account.match = null;
             return Ok(new JObject { ["battleResult"] = new JObject

@@ -113,6 +113,7 @@ namespace GameServer
         public int Rank;
         public int Kills, MonsterKills;
         public float DamageToPlayer, DamageToMonster;   // what its blows dealt
+        public int PlayerAttacks, PlayersMet, Searches, Moves, CombatSkills, FieldSkills;   // what it did, as its record counts
         public bool RewardTaken;
         public int Stance = 1;             // the client's CharacterStance (1: avoid, 2: battle)
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone

@@ -74,6 +74,8 @@ namespace GameServer
             if (rival == null && monster == null)
                 return null;
             me.Meeting -= 1;
+            if (rival != null)
+                me.PlayersMet++;
             JObject result = rival != null ? Opponent(rival) : MonsterState(monster);
             result["searchResultType"] = rival != null ? "ENCOUNTER_ENEMY" : "ENCOUNTER_MONSTER";
             result["me"] = me.FieldCharacter();
@@ -232,6 +234,7 @@ namespace GameServer
             }
             else
             {
+                me.PlayerAttacks++;
                 result.Merge(Opponent(rival));
                 SocketSession other = Room(match).FirstOrDefault(x => x.Player == rival);
                 other?.Notify("fight", new JObject

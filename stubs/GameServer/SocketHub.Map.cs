@@ -62,9 +62,16 @@ namespace GameServer
                             Restrict(match);
             }, null, RESTRICTION_TICK_MS, RESTRICTION_TICK_MS);
 
-            // A search tires the player whatever it meets (an item, an animal, a rival, the lab's terminal).
+            // A search tires the player whatever it meets (an item, an animal, a rival, the lab's terminal); the player's
+            // record counts it, and each move.
             Handler search = _battle["startSearch"];
-            OnBattle("startSearch", (s, p) => Tire(s, SEARCH_STAMINA, search(s, p)));
+            OnBattle("startSearch", (s, p) =>
+            {
+                JObject answer = Tire(s, SEARCH_STAMINA, search(s, p));
+                if (answer["result"] != null)
+                    s.Player.Searches++;
+                return answer;
+            });
             Handler move = _battle["moveMap"];
             OnBattle("moveMap", (s, p) =>
             {
@@ -73,6 +80,7 @@ namespace GameServer
                 JObject answer = Tire(s, MOVE_STAMINA, move(s, p));
                 if (!(answer["result"] is JObject result))
                     return answer;
+                s.Player.Moves++;
                 result["restrictRemainSec"] = RemainSec(s.Match);
                 MatchTrap trap = s.Match.Traps.FirstOrDefault(x => x.FieldType == s.Player.FieldType && x.Owner != s.Player && !s.Player.Dead);
                 if (trap != null)

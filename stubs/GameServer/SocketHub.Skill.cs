@@ -75,9 +75,14 @@ namespace GameServer
             return skill.Active || skill.Cooling ? null : skill;
         }
 
-        // The skill runs for its duration, its status effects on the player; with none it cools down at once.
+        // The skill runs for its duration, its status effects on the player; with none it cools down at once. The player's
+        // record counts it, a combat skill apart from the others.
         private void StartSkill(SocketSession session, MatchSkill skill)
         {
+            if ((string)GameRow("skill", "skillId", skill.Id)?["skillActivateType"] == "Combat")
+                session.Player.CombatSkills++;
+            else
+                session.Player.FieldSkills++;
             if (skill.Duration <= 0)
             {
                 skill.CoolUntil = DateTime.UtcNow.AddSeconds(skill.CoolTime);
