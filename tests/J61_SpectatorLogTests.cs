@@ -31,4 +31,26 @@ public class J61_SpectatorLogTests
 				Play.Shown(rows[0] + "/MessageTable/ImageGrid").GetComponentsInChildren<ArchImageRenderer>().Select(x => x.resource.name));
 		}
 	}
+
+	[Fact]
+	public void AMatchOfThreeAIGoesOnPastTheFirstKillToTheLastOneStanding()
+	{
+		using (new Play())
+		{
+			Play.ObserverRoom();
+			Play.Watch(3);
+			MatchState match = Play.Me.match;
+			Play.Until(() => Play.Text("SpectateCommonUI/Label_Alive") == "2/3", 60 * Play.Second);
+			MatchPlayer first = match.Players.Single(x => x.Dead);
+			Assert.False(match.Ended);
+			Assert.Equal(3, first.Rank);
+
+			Play.Until(() => Play.Text("SpectateCommonUI/Label_Alive") == "1/3", 60 * Play.Second);
+			MatchPlayer winner = match.Players.Single(x => !x.Dead), second = match.Players.Single(x => x.Dead && x != first);
+			Assert.True(match.Ended);
+			Assert.Equal(new[] { 1, 2, 3 }, new[] { winner, second, first }.Select(x => x.Rank));
+			Assert.Equal(Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_005", winner.Nickname, second.Nickname)),
+				Play.Text(Rows + "000000/MessageTable/Label_Message"));
+		}
+	}
 }

@@ -457,7 +457,8 @@ namespace GameServer
             TeamOut(match, player, requester);
             if (match.PlayMode == MatchState.SCENARIO && !player.IsAI)
                 return;   // practice: the player stands again when its client asks (reviveForPractice)
-            match.Ended = !match.Alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
+            // A match with humans ends when none of them stands (or comes back); a match of AI players alone, when it is won.
+            match.Ended = match.Players.Any(x => !x.IsAI) && !match.Alive.Any(x => !x.IsAI) && !match.Players.Any(x => x.ComesBack && !x.IsAI);
             Won(match, requester);
         }
 
