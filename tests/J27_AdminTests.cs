@@ -94,6 +94,17 @@ public class J27_AdminTests
 				Assert.Equal(held, Play.Me.league);
 			}
 			Assert.Equal(1000, Play.Me.gem);
+
+			// The lion league's points, its top, are the lion league wherever the game reads a league from points: the profile's best league.
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Btn_LeagueLion");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_AdminPopup/Button_Close");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+			string best = "UIL_Profile/Part_Profile/Grid_RecordItem/UIL_Profile_RecordItem/Label_Count";
+			Play.Until(() => Play.Shown(best) != null && Play.Text(best) != string.Empty);
+			Assert.Equal("사자", Play.Text(best));
 		}
 	}
 }

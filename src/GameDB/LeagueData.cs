@@ -1,7 +1,7 @@
 using BlackSurvival.Model;
 
 /// <summary>
-/// 리그 (GameDB league 테이블의 한 행). 점수가 p_rankPointUpperLimit 미만이면 이 리그.
+/// 리그 (GameDB league 테이블의 한 행). 점수가 minPoint 이상 p_rankPointUpperLimit 이하면 이 리그.
 /// </summary>
 public class LeagueData
 {
@@ -34,6 +34,6 @@ public class LeagueData
 
     public string GetExpRange()
     {
-        return string.Format("{0} ~ {1}", minPoint, p_rankPointUpperLimit - 1);
+        return string.Format("{0} ~ {1}", minPoint, p_rankPointUpperLimit);
     }
 }

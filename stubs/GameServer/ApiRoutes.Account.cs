@@ -216,7 +216,7 @@ namespace GameServer
                 else
                 {
                     int point = int.Parse(edit);
-                    JToken league = Table("league").FirstOrDefault(x => (int)x["minPoint"] < point && point <= (int)x["p_rankPointUpperLimit"]);
+                    JToken league = Table("league").FirstOrDefault(x => (int)x["minPoint"] <= point && point <= (int)x["p_rankPointUpperLimit"]);
                     if (league == null)
                         return Error(ErrorCodes.USER_NOT_REGISTERED, "no league for " + point);
                     a.league = (string)league["league"];
