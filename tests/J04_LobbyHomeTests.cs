@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J04_LobbyHomeTests
@@ -31,6 +32,21 @@ public class J04_LobbyHomeTests
 			Play.Press("UIL_Lobby/BTN_Shop");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
 			Play.Until(() => Play.Shown("UIL_Lobby/BTN_Technology/Sprite_RedDot") == null);
+		}
+	}
+
+	// The active character, dead with its revival 90 minutes away, shows the dead mark counting down from there.
+	[Fact]
+	public void TheDeadActiveCharacterCountsDownToItsRevival()
+	{
+		using (new Play("Survivor", me =>
+		{
+			JToken active = me.characters.First(x => (int)x["characterNum"] == me.activeCharacterNum);
+			active["characterStatus"] = "DEAD";
+			active["reviveDtm"] = DateTimeOffset.Now.AddMinutes(90).ToUnixTimeMilliseconds();
+		}))
+		{
+			Assert.StartsWith("01:29:5", Play.Text("UIL_Lobby/MainCharacter/DeadMark/Label_Time"));
 		}
 	}
 

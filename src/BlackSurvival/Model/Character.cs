@@ -31,10 +31,10 @@ namespace BlackSurvival.Model
             return characterStatus == CharacterStatus.DEAD;
         }
 
-        // 부활까지 남은 시간 (ms)
+        // 부활까지 남은 시간 (초)
         public long GetRemainTimeForFinishRevival()
         {
-            return System.Math.Max(0L, reviveDtm - System.DateTimeOffset.Now.ToUnixTimeMilliseconds());
+            return System.Math.Max(0L, reviveDtm - System.DateTimeOffset.Now.ToUnixTimeMilliseconds()) / 1000;
         }
     }
 }
