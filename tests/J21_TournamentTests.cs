@@ -155,6 +155,10 @@ public class J21_TournamentTests
 			const string Final = "UIL_Tournament/Part_Final/";
 			Play.Until(() => Play.Shown(Final + "Title") != null);
 			Assert.Equal(new[] { "여우 리그 본선", "1" }, new[] { "Title", "Participant_Number" }.Select(x => Play.Text(Final + x)));
+			// The player's place in the preliminary, and what it means, on the final's screen.
+			Assert.Equal("예선 2위", Play.Text(Final + "UserLabel"));
+			Play.Press(Final + "InfoBT");
+			Assert.Equal("예선 2위로 본선에 진출했습니다. 본선에서 우승하면 상금을 받습니다.", Play.Text("UIG_TooltipBox/Label_Message"));
 			Play.Press(Final + "ScrollView_History/Grid/UIL_Tournament_SecondRound_Item(Clone)1/Btn_Challenge");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
 			Play.Press("UIL_Tournament/Btn_StartMatching");

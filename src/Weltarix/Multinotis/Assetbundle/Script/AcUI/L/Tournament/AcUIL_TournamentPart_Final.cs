@@ -101,7 +101,7 @@ public class AcUIL_TournamentPart_Final : AcUIPart
     // 유저 상태
     private void UpdateUserStatus()
     {
-        int stage = AcSingleton<AcTournamentManager>.Instance.GetParticipantStatus() == TournamentParticipantStatus.FINISH ? AcSingleton<AcTournamentManager>.Instance.p_summary.stage - 1 : AcSingleton<AcTournamentManager>.Instance.p_summary.stage;
+        int stage = AcSingleton<AcTournamentManager>.Instance.GetParticipantStatus() == TournamentParticipantStatus.ENTRY ? AcSingleton<AcTournamentManager>.Instance.p_summary.stage - 1 : AcSingleton<AcTournamentManager>.Instance.p_summary.stage;
 
         switch (AcSingleton<AcTournamentManager>.Instance.GetStageRank(stage))
         {
@@ -127,7 +127,7 @@ public class AcUIL_TournamentPart_Final : AcUIPart
 
     void OnClick_Btn_ToolTip()
     {
-        int tempStage = AcSingleton<AcTournamentManager>.Instance.GetParticipantStatus() == TournamentParticipantStatus.FINISH ? AcSingleton<AcTournamentManager>.Instance.p_summary.stage - 1 : AcSingleton<AcTournamentManager>.Instance.p_summary.stage;
+        int tempStage = AcSingleton<AcTournamentManager>.Instance.GetParticipantStatus() == TournamentParticipantStatus.ENTRY ? AcSingleton<AcTournamentManager>.Instance.p_summary.stage - 1 : AcSingleton<AcTournamentManager>.Instance.p_summary.stage;
         switch (AcSingleton<AcTournamentManager>.Instance.GetStageRank(tempStage))
         {
             case 1: AcSingleton<AcUIManager>.Instance.p_tooltipBox.ShowMessageFromGameText("TOURNAMENT_TOOLTIP_04", _tooltipBtnObj, E_DIRECTION.BottomLeft); break;
