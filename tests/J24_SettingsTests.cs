@@ -31,6 +31,12 @@ public class J24_SettingsTests
 			Assert.Equal("Settings", Play.Text("UIL_SettingPopup/Label_SettingTitle"));
 			Assert.Equal("简体中文", Play.Text("UIL_SettingPopup/Setting_Basic/ComboBox_Language/Label_Select"));
 			Assert.Equal("zh_CN", (string)Play.Me.settings["appLanguage"]);
+			// A coupon the server never issued is refused, in the player's language.
+			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_Coupon");
+			Play.Type("UIL_CodeInputPopup/Input", "NOSUCHCODE");
+			Play.Press("UIL_CodeInputPopup/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Assert.Equal("The goods could not be given.", Play.Text("UIG_MessageBox/Label_Message"));
 		}
 	}
 }
