@@ -54,9 +54,15 @@ public class J58_SpectatorCoreTests
 		using (new Play())
 		{
 			Play.ObserverRoom();
+			System.IO.TextWriter log = System.Console.Error;
+			System.IO.StringWriter errors = new System.IO.StringWriter();
+			System.Console.SetError(errors);
 			Play.Watch(1);
 			MatchPlayer winner = Play.Me.match.Players.Single();
 			Play.Until(() => Play.Shown("Observer_EndEffect/SubjectCode") != null && Play.Text("Observer_EndEffect/SubjectCode") != string.Empty, 20 * Play.Second);
+			System.Console.SetError(log);
+			// The observer's start runs through: the door opens and the view fades in.
+			Assert.DoesNotContain("Exception", errors.ToString());
 			Assert.Equal(GameDB.character.FindClassDataBySkinType((int)winner.Character["activeCharacterSkinType"]).Code, Play.Text("Observer_EndEffect/SubjectCode"));
 
 			Play.Press("SpectateCommonUI/Btn_GiveUp");

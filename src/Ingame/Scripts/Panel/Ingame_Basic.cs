@@ -1525,6 +1525,9 @@ public class Ingame_Basic: Ingame_Panel<Ingame_Basic>
 			if (AcSingleton<AcTutorialManager>.Instance.isTutorial == false)
 			{
 				AcSingleton<IngamePanelManager>.Instance.openAllStaticPanel();
+				// The battle opens on the area the player is in, on a start as on a rejoin: the HUD names it.
+				if (Ingame.inst.player.CurrentfieldData != null)
+					SetCurMapPlace(Ingame.inst.player.currentFieldType);
 			}
 
 			if(!fromTitle)

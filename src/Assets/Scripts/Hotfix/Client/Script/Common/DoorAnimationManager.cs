@@ -24,12 +24,9 @@ public class DoorAnimationManager : MonoBehaviour
         _animator.Play("Idle");
     }
 
-    // The door opens on the area the match starts the player in: the HUD names it.
     public void PlayEnd()
     {
         _animator.Play("End");
-        if (Ingame.inst.player.CurrentfieldData != null)
-            Ingame_Panel<Ingame_Basic>.inst.SetCurMapPlace(Ingame.inst.player.currentFieldType);
     }
 
     /// <summary>
