@@ -56,4 +56,26 @@ public class J33_TeamChatTests
 			Play.Until(() => fox.Heard("MatchingComplete", p => (string)p["roomKey"] == match.RoomKey));
 		}
 	}
+
+	[Fact]
+	public void InAPrivateTeamWaitingRoomTheHostsLineReachesAPlayerOfTheOtherTeam()
+	{
+		using (new Play())
+		using (var fox = new OtherPlayer("Fox"))
+		{
+			Play.TeamGame("Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			MatchState room = Play.Me.match;
+			fox.JoinPrivateTeamRoom(room.RoomKey);
+			Play.Until(() => AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_joinedUserCharacters.Count == 2);
+			Assert.NotEqual(room.Player(Play.Me.userNum).TeamNumber, room.Player(fox.Account.userNum).TeamNumber);
+
+			Play.Press("UIL_GameWaiting/UIL_Chat/Button_Chat");
+			Play.Type("UIL_GameWaiting/UIL_Chat/Label_Input", "swap?");
+			Play.Shown<UIInput>("UIL_GameWaiting/UIL_Chat/Label_Input").Submit();
+			Play.Until(() => fox.Heard("userChat", p => (string)p["userNick"] == "Survivor" && (string)p["message"] == "swap?"));
+		}
+	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
@@ -48,6 +49,21 @@ public sealed class OtherPlayer : IDisposable
 	public void JoinTeamRoom(string roomKey)
 	{
 		Send("PrepareMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = 15 }, ["roomKey"] = roomKey });
+	}
+
+	// Joins the private team room with this code, as a friend who was given it: a seat asked of the server, then the room on
+	// the battle socket.
+	public void JoinPrivateTeamRoom(string roomKey)
+	{
+		using (var http = new HttpClient())
+		{
+			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
+			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + MatchState.TEAM_PRIVATE + "/" + roomKey, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
+			_battle = new ClientWebSocket();
+			_battle.ConnectAsync(new Uri(GameServerHost.Current.SocketUrl(SocketKind.Battle)), CancellationToken.None).Wait();
+			Task.Run(() => Listen(_battle));
+			Send("joinRoom", new JObject { ["battleSeatKey"] = JObject.Parse(answer)["rst"]["ingameServerInfo"]["battleSeatKey"], ["roomKey"] = roomKey });
+		}
 	}
 
 	// A line said in the team room, or in a match as the game's chat sends it (ChatType.TEAM).

@@ -193,11 +193,12 @@ namespace GameServer
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
                 : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
             // A line goes to the others in the room; in a team room that waits for its match it comes back to its sender
-            // too, whose team waiting room does not write its own line. A team match's team line goes to the sender's team only.
+            // too, whose team waiting room does not write its own line. A team match's team line goes to the sender's team only,
+            // once the match plays: in the waiting room each line goes to both teams.
             OnBattle("chat", (s, p) =>
             {
                 foreach (SocketSession member in Room(s.Match).Where(x => x != s || s.Match.IsTeamMode && !s.Match.Playing)
-                    .Where(x => !s.Match.IsTeamMode || (int?)p["chatType"] != TEAM_CHAT || x.Player.TeamNumber == s.Player.TeamNumber))
+                    .Where(x => !s.Match.IsTeamMode || !s.Match.Playing || (int?)p["chatType"] != TEAM_CHAT || x.Player.TeamNumber == s.Player.TeamNumber))
                     member.Notify("userChat", new JObject { ["userNick"] = s.Account?.nickname, ["message"] = p["message"], ["chatType"] = p["chatType"], ["chatSubType"] = p["chatSubType"] }).Wait();
                 return Reply(new JObject());
             });

@@ -118,9 +118,8 @@ namespace GameServer
                 MatchPlayer owner = InTeam(s) ? s.Match.TeamOf(s.Player).FirstOrDefault(x => x.Shared?.Code == (string)p["fieldItemCode"]) : null;
                 if (owner == null)
                     return Refuse(NO_TEAM_ITEM_EXISTS, "no such item in the team's bag");
-                if (s.Player.Inventory.Count >= MatchState.BAG_CAPACITY)
+                if (!Bag(s.Player, owner.Shared))
                     return Refuse(INVENTORY_IS_FULL, "the bag is full");
-                s.Player.Inventory.Add(owner.Shared);
                 owner.Shared = null;
                 return TeamBagChanged(s);
             });
