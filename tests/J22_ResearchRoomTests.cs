@@ -62,4 +62,36 @@ public class J22_ResearchRoomTests
 			Assert.Equal("DESK", (string)Play.Me.labs[0]["labComponentList"][0]["subType"]);
 		}
 	}
+	// The night lab bought for gold and put on at once from the purchase's box becomes the lab's background on the
+	// server, which the room draws from the next time the lobby is entered.
+	[Fact]
+	public void ABackgroundPutOnAtOnceWhenBoughtIsTheLabsBackground()
+	{
+		using (new Play("Survivor", a => a.gold = 5000))
+		{
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Press("UIL_Lobby/Btn_Laboratory");
+			Play.Press(Room + "NaviBar/Background");
+			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)2");
+			Play.Press("UIL_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text.StartsWith("배경이 밤의 연구실로") == true);
+			Assert.Equal("배경이 밤의 연구실로 변경되었습니다.\n\n가방에서 바꿀 수 있습니다.", Play.Text("UIG_MessageBox/Label_Message"));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Assert.Equal("NIGHT", (string)Play.Me.labs[0]["bgSubType"]);
+
+			Play.Press(Viewer + "Btn_Close");
+			Play.Press(Room + "NaviBar/BTN_Back");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Setting");
+			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "简体中文");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Restarted();
+			Play.Press("UIL_Lobby/Btn_Laboratory");
+			Assert.Equal("BACKGROUND_NIGHT", Play.Shown<UITexture>("UIL_LobbyGlobalUI/LobbyBackground/LobbyTexture").mainTexture.name);
+		}
+	}
 }

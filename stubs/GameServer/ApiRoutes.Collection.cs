@@ -40,7 +40,12 @@ namespace GameServer
             {
                 foreach (JToken changed in b)
                     if (a.inven.FirstOrDefault(x => (long?)x["num"] == (long)changed["num"]) is JToken held)
+                    {
                         held["isActivated"] = changed["isActivated"];
+                        // A background put on is the lobby's lab's background.
+                        if ((string)held["goodsType"] == "BACKGROUND" && (bool?)changed["isActivated"] == true)
+                            Labs(a).First(x => (string)x["labType"] == "NORMAL")["bgSubType"] = held["subType"];
+                    }
                 return Ok(new JObject { ["invenGoodsList"] = a.inven });
             });
             On("GET", @"/inven/(use|sell)/(\w+)/(\w+)", (p, a, b) =>
