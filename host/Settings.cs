@@ -46,7 +46,7 @@ namespace Host
 			{ "BroadcastPanel", Lines(new[] { ":UIPanel,BroadcastPanel", "Texture_Background:UITexture", "Label_SubViewTitle:UILabel", "Deco_Close Deco_Open",
 				"Btn_Setting:UISprite,UIButton", "Btn_Setting/Label:UILabel", "Btn_Refresh:UIButton", "Btn_Setting.onClick=#SettingButton", "Btn_Refresh.onClick=#RefreshButton",
 				"Tab/Tab_Live:UISprite", "Tab/Tab_Live/Label:UILabel", "Tab/Tab_Live:ArchBroadcastTabButton", "Tab/Tab_Ready:UISprite", "Tab/Tab_Ready/Label:UILabel", "Tab/Tab_Ready:ArchBroadcastTabButton",
-				"Tab/Tab_Live._groupName=Broadcast", "Tab/Tab_Ready._groupName=Broadcast",
+				"Tab/Tab_Live._groupName=Broadcast", "Tab/Tab_Ready._groupName=Broadcast", "Tab/Tab_Live.startSelection=true",
 				"SubView/WhatIs!:BroadcastIs", "SubView/WhatIs/Button_Close" },
 				ArchComboBox("ComboBox_Language"), RoomList("SubView/Live", "BroadcastLive", "Tab/Tab_Live", "BroadcastLiveItem"),
 				RoomList("SubView/Ready!", "BroadcastReady", "Tab/Tab_Ready", "BroadcastReadyRoomItem"),

@@ -1,18 +1,38 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 public class J34_BroadcastTests
 {
 	const string Live = "BroadcastPanel/SubView/Live/ScrollView/Grid/", Ready = "BigPopupControl/BroadcastReadyView/";
 
-	// A streamer opens the broadcasts from the hamburger menu, registers a room in the broadcast settings, and the live
-	// list then shows it under the official banner; the custom games tab creates one.
+	// A streamer opens the broadcasts from the hamburger menu (Escape closes them, and so does going to another screen),
+	// registers a room in the broadcast settings, and the live list then shows it under the official banner; the custom
+	// games tab creates one.
 	[Fact]
 	public void AStreamersRegisteredRoomShowsInTheLiveListAndACustomGameIsListedUnderItsTitle()
 	{
 		using (new Play("Survivor", me => me.streamer = true))
 		{
+			Play.Press("UIL_NoticePopup/Button_Close");
+			Play.Until(() => Play.Shown("UIL_EventBanner_Popup") != null);
+			while (Play.Shown("UIL_EventBanner_Popup") != null)
+				Play.Press("UIL_EventBanner_Popup/Button_Close");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_LiveTV");
+			Play.Until(() => Play.Shown(Live + "Item_0") != null && Play.Shown("UIG_Loading") == null && Play.Shown<UIPanel>("BroadcastPanel").alpha == 1);
+			Play.Key(KeyCode.Escape);
+			Play.Until(() => Play.Shown("BroadcastPanel") == null);
+			Assert.Null(Play.Shown("UIG_MessageBox"));
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_LiveTV");
+			Play.Until(() => Play.Shown(Live + "Item_0") != null && Play.Shown("UIG_Loading") == null && Play.Shown<UIPanel>("BroadcastPanel").alpha == 1);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_Ranking");
+			Play.Until(() => Play.Shown("BroadcastPanel") == null);
+			Assert.NotNull(Play.Shown("UIL_Ranking"));
+
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Hamburger");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/HamburgerWindow/BTN_LiveTV");
 			Play.Wait(2);

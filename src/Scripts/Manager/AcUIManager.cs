@@ -177,6 +177,11 @@ public class AcUIManager : AcSingleton<AcUIManager>
 
         if (AcSingleton<AcUIPopupManager>.Instance.OnBack())
 			return;
+        if (AcSingleton<LobbyPanelManager>.Instance.IsOpenedPopupPanel(true))
+        {
+            AcSingleton<LobbyPanelManager>.Instance.closeAllPopupPanel();
+            return;
+        }
 
         Dictionary<int, AcUIGlobal>.ValueCollection values = new Dictionary<int, AcUIGlobal>(_globalUIDic).Values;
 		foreach(AcUIGlobal ui in values)
@@ -508,6 +513,7 @@ public class AcUIManager : AcSingleton<AcUIManager>
 			}
 			if(_sceneUIDic.ContainsKey(_curUIScene) && _sceneUIDic[_curUIScene] != null)
 				_sceneUIDic[_curUIScene].CloseScene();
+			AcSingleton<LobbyPanelManager>.Instance.closeAllPopupPanel();
 		}
 
 		foreach (AcUIGlobal ui in _globalUIDic.Values)
