@@ -14,6 +14,7 @@ namespace GameServer
         public int Id;
         public float Duration, CoolTime;
         public List<int> Effects = new List<int>();
+        public bool Combat;   // a combat skill (the skill table's activate type), counted apart in the player's record
         public DateTime ActiveUntil, CoolUntil;
 
         public bool Active { get { return ActiveUntil > DateTime.UtcNow; } }
@@ -70,7 +71,8 @@ namespace GameServer
                 player.Skills[skillId] = skill = new MatchSkill
                 {
                     Id = skillId, Duration = (float?)row["duration"] ?? 0, CoolTime = (float?)row["coolTime"] ?? 0,
-                    Effects = row["statusEffects"]?.Values<int>().ToList() ?? new List<int>()
+                    Effects = row["statusEffects"]?.Values<int>().ToList() ?? new List<int>(),
+                    Combat = (string)row["skillActivateType"] == "Combat"
                 };
             return skill.Active || skill.Cooling ? null : skill;
         }
@@ -79,7 +81,7 @@ namespace GameServer
         // record counts it, a combat skill apart from the others.
         private void StartSkill(SocketSession session, MatchSkill skill)
         {
-            if ((string)GameRow("skill", "skillId", skill.Id)?["skillActivateType"] == "Combat")
+            if (skill.Combat)
                 session.Player.CombatSkills++;
             else
                 session.Player.FieldSkills++;
