@@ -10,13 +10,8 @@ public class J35_BattleSessionTests
 		using (new Play())
 		{
 			MatchState running = GameServerHost.Current.Sockets.RunningMatch(Play.Me);
-			// The device went away in a match: choosing a mode, the server says it still runs, and the player goes back in.
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("진행중인 게임으로 재접속합니다."));
-			Play.Press("UIG_MessageBox/Button_OK");
-			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 20 * Play.Second);
-			Play.Until(() => Play.Shown("IntroEffect/Spr_Shade") == null && AcSingleton<AcGameManager>.Instance.p_modeStatus == AcE_GAME_MODE.PLAYING, 20 * Play.Second);
+			// The device went away in a match: the player goes back in.
+			Play.Rejoin();
 			Assert.Equal("100 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 
 			// The connection breaks: the reconnect UI counts while the socket comes back and rejoins the room.

@@ -50,11 +50,7 @@ public class J36_HudTests
 		using (new Play())
 		{
 			MatchState running = GameServerHost.Current.Sockets.RunningMatch(Play.Me);
-			Play.Press("UIL_Lobby/Btn_GameReady");
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
-			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("진행중인 게임으로 재접속합니다."));
-			Play.Press("UIG_MessageBox/Button_OK");
-			Play.Until(() => Play.Shown("IntroEffect/Spr_Shade") == null && AcSingleton<AcGameManager>.Instance.p_modeStatus == AcE_GAME_MODE.PLAYING, 20 * Play.Second);
+			Play.Rejoin();
 			Assert.Equal(LocalizationDB.FieldName(running.Player(Play.Me.userNum).FieldType), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
 		}
 	}

@@ -38,11 +38,17 @@ public sealed class OtherPlayer : IDisposable
 	// Joins the match the queue made, on the battle socket, and is ready.
 	public void JoinMatch(string roomKey)
 	{
+		ConnectBattle();
+		Send("joinMatchedRoom", new JObject { ["userNum"] = Account.userNum, ["roomKey"] = roomKey });
+		Send("ready", new JObject());
+	}
+
+	// The battle socket, heard as the lobby's is.
+	void ConnectBattle()
+	{
 		_battle = new ClientWebSocket();
 		_battle.ConnectAsync(new Uri(GameServerHost.Current.SocketUrl(SocketKind.Battle)), CancellationToken.None).Wait();
 		Task.Run(() => Listen(_battle));
-		Send("joinMatchedRoom", new JObject { ["userNum"] = Account.userNum, ["roomKey"] = roomKey });
-		Send("ready", new JObject());
 	}
 
 	// Joins the team room with this code, as a friend who was given it.
@@ -59,9 +65,7 @@ public sealed class OtherPlayer : IDisposable
 		{
 			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
 			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + MatchState.TEAM_PRIVATE + "/" + roomKey, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
-			_battle = new ClientWebSocket();
-			_battle.ConnectAsync(new Uri(GameServerHost.Current.SocketUrl(SocketKind.Battle)), CancellationToken.None).Wait();
-			Task.Run(() => Listen(_battle));
+			ConnectBattle();
 			Send("joinRoom", new JObject { ["battleSeatKey"] = JObject.Parse(answer)["rst"]["ingameServerInfo"]["battleSeatKey"], ["roomKey"] = roomKey });
 		}
 	}

@@ -194,6 +194,18 @@ public sealed class Play : IDisposable
 		return match;
 	}
 
+	// Back into the running match the server holds for the player: choosing Game Ready's classic game, the server says it
+	// still runs and the player goes back in; the intro ends and the game plays.
+	public static void Rejoin()
+	{
+		Press("UIL_Lobby/Btn_GameReady");
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+		Until(() => Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("진행중인 게임으로 재접속합니다."));
+		Press("UIG_MessageBox/Button_OK");
+		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 20 * Second);
+		Until(() => Shown("IntroEffect/Spr_Shade") == null && AcSingleton<AcGameManager>.Instance.p_modeStatus == AcE_GAME_MODE.PLAYING, 20 * Second);
+	}
+
 	// The player goes to an area on the map: the move's effect is over and the server holds it there.
 	public static void MoveTo(MatchPlayer me, int area)
 	{
