@@ -84,4 +84,49 @@ public class J10_CharacterDetailTests
 			Assert.Equal(owned + 1, Play.Me.characters.Count);
 		}
 	}
+
+	// The daily Confidence Syringe bought for gold is a dose in the bag; the promotion injects the held dose before any
+	// gold, and the bag then holds none.
+	[Fact]
+	public void TheDailySyringeIsADoseInTheBagThatThePromotionUsesBeforeGold()
+	{
+		using (new Play("Survivor", a => a.gold = 1000))
+		{
+			Play.Press("UIL_Lobby/BTN_Shop");
+			Play.Press("UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopCategoryItem/Table/UIL_ShopItem", LocalizationDB.Dynamic("Lobby_LUI/Shop_Item_Name/DCE25"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Assert.Equal(0, Play.Me.gold);
+			Assert.Equal(1, (int)Play.Me.InvenGoods("TICKET", "CHARACTER_EXP_25")["amount"]);
+
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Collection");
+			Play.Press("UIL_Collection/Grid_Tab/BTN_Item");
+			Assert.Equal("자신감 주사", Play.Text("UIL_Collection/ItemInfo/Label_Name"));
+			Assert.Equal(LocalizationDB.Dynamic("GoodsType/Name/TICKET"), Play.Text("UIL_Collection/ItemInfo/Label_Type"));
+			Assert.Equal(LocalizationDB.Dynamic("Goods/TICKET/CHARACTER_EXP_25/Desc"), Play.Text("UIL_Collection/ItemInfo/Label_Desc"));
+
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Character");
+			Play.Press("UIL_Character/ScrollView/Grid/UIL_Character_Item(Clone)0");
+			Play.Until(() => Play.Shown(Detail + "Stat/Promotion/Button_Promotion") != null);
+			Play.Press(Detail + "Stat/Promotion/Button_Promotion");
+			Play.Hold(Promotion + "Use/Button_Plus", 0.1f);
+			Assert.Equal("1", Play.Text(Promotion + "Use/Label_Count"));
+			Assert.Equal(LocalizationDB.Dynamic("투여하기"), Play.Text(Promotion + "Use/Button_Use/Label_Use"));
+			Play.Press(Promotion + "Use/Button_Use");
+			Play.Until(() => Play.Shown(Promotion + "Result") != null);
+			Assert.Equal("25", Play.Text(Promotion + "Result/Label_ToValue"));
+			Assert.Equal(25, (int)Play.Me.Character(1)["enhanceExp"]);
+			Assert.Equal(0, (int)Play.Me.InvenGoods("TICKET", "CHARACTER_EXP_25")["amount"]);
+			Assert.Equal(0, Play.Me.gold);
+
+			Play.Press(Promotion + "Result/Button_Confirm");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Collection");
+			Play.Press("UIL_Collection/Grid_Tab/BTN_Item");
+			Assert.NotNull(Play.Shown("UIL_Collection/Label_NoData"));
+		}
+	}
 }

@@ -408,19 +408,24 @@ namespace GameServer
             return grade == null ? 0 : (int)grade["p_maxExp"];
         }
 
-        // Adaptation bought with gold: the server keeps no exp tickets, so each one used is bought at the product's price.
+        // Adaptation: the doses (exp tickets) the player holds are used first, each one beyond them is bought with gold at
+        // the product's price; the answer brings the doses left.
         private JObject Enhance(Account account, int characterClass, int amount)
         {
             JToken character = account.Character(characterClass);
             JToken product = Table("product").FirstOrDefault(x => (string)x["goods"]?["goodsType"] == "INSTANT" && (string)x["goods"]["subType"] == "CHARACTER_EXP_25");
             if (character == null || product == null || amount <= 0)
                 return Error(ErrorCodes.NOT_PURCHASABLE_GOODS, "not enhanceable");
-            long price = (long)product["price"] * amount;
+            JToken doses = account.InvenGoods("TICKET", "CHARACTER_EXP_25");
+            int used = Math.Min((int?)doses?["amount"] ?? 0, amount);
+            long price = (long)product["price"] * (amount - used);
             if (account.gold < price)
                 return Error(ErrorCodes.RACK_OF_GOLD, "not enough GOLD");
             account.gold -= price;
+            if (doses != null)
+                doses["amount"] = (int)doses["amount"] - used;
             character["enhanceExp"] = Math.Min((int)character["enhanceExp"] + ExpPerTicket * amount, MaxExp(character));
-            return Ok(new JObject { ["character"] = character, ["userAsset"] = account.UserAsset() });
+            return Ok(new JObject { ["character"] = character, ["invenGoods"] = doses?.DeepClone(), ["userAsset"] = account.UserAsset() });
         }
 
         // Promotion: a character whose adaptation is full goes up a grade and starts the next one empty.
