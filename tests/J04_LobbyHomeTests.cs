@@ -50,6 +50,26 @@ public class J04_LobbyHomeTests
 		}
 	}
 
+	// The active character, dead with its revival time passed while the game was off, is alive again: no dead mark, and
+	// Game Ready takes it.
+	[Fact]
+	public void TheActiveCharacterWhoseRevivalTimeHasPassedIsAliveAgain()
+	{
+		using (new Play("Survivor", me =>
+		{
+			JToken active = me.characters.First(x => (int)x["characterNum"] == me.activeCharacterNum);
+			active["characterStatus"] = "DEAD";
+			active["reviveDtm"] = DateTimeOffset.Now.AddMinutes(-1).ToUnixTimeMilliseconds();
+		}))
+		{
+			Assert.Null(Play.Shown("UIL_Lobby/MainCharacter/DeadMark"));
+			Assert.Equal("NORMAL", (string)Play.Me.ActiveCharacter()["characterStatus"]);
+			Play.Press("UIL_Lobby/Btn_GameReady");
+			Play.Until(() => Play.Shown("UIL_GameReady") != null);
+			Assert.Null(Play.Shown("UIG_MessageBox"));
+		}
+	}
+
 	// The text the game's table holds for a key in the player's language.
 	static string T(string key)
 	{

@@ -1,4 +1,5 @@
 // Stand-in for the BlackSurvival game server: one player's account as the server keeps it (a guest made at sign-in).
+using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -60,6 +61,18 @@ namespace GameServer
                     return seated;
                 }
             return null;
+        }
+
+        // A dead character whose revival time has passed is alive again.
+        public void Revive()
+        {
+            long now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
+            foreach (JToken character in characters)
+                if ((string)character["characterStatus"] == "DEAD" && ((long?)character["reviveDtm"] ?? 0) <= now)
+                {
+                    character["characterStatus"] = "NORMAL";
+                    character["reviveDtm"] = 0;
+                }
         }
 
         public JObject ChangeCharacter()

@@ -143,6 +143,8 @@ namespace GameServer
                 if (route.method != method || !match.Success)
                     continue;
                 Account account = route.open ? null : SessionAccount(session);
+                // The server answers with the characters whose revival time has passed alive again.
+                account?.Revive();
                 JObject answer = !route.open && account == null
                     ? Error(ErrorCodes.SESSION_EXPIRED, "session expired", ErrorCodes.ACTION_LOGIN)
                     : route.handler(match, account, string.IsNullOrEmpty(body) ? null : JToken.Parse(body));
