@@ -28,9 +28,8 @@ public class J08_GachaTests
 			// Turns for bear points until Angelica comes again: the server gives credit for her, and the result shows it.
 			while (Play.Me.Asset("CREDIT") == 0)
 			{
-				long bearPoint = Play.Me.Asset("BEARPOINT");
 				Play.Press("UIL_TechnologyBearPoint/Btn_Spin");
-				Play.Until(() => Play.Me.Asset("BEARPOINT") < bearPoint && !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
+				Play.Until(() => Play.Shown("UIL_TechnologyBearPoint/Result") != null);
 			}
 			Assert.Equal(T("Goods/ASSET/CREDIT/Name") + " x" + Play.Me.Asset("CREDIT"), Play.Text("UIL_TechnologyBearPoint/Result/Label_Result"));
 			Play.Press("UIL_TechnologyBearPoint/Btn_Close");
@@ -39,7 +38,8 @@ public class J08_GachaTests
 			Play.Press(Technology + "Tabs/BTN_Season");
 			Play.Press(Technology + "Part_Season/Btn_Gacha1");
 			Play.Hold("UIL_TechnologyGacha/GachaRoot/Lock/Box", 1);
-			Play.Until(() => Play.Me.gem == gem - 100);
+			Play.Until(() => Play.Text("UIL_TechnologyGacha/GachaRoot/MainContent/Product/NameBox/Label") != "");
+			Assert.Equal(gem - 100, Play.Me.gem);
 			for (int i = 0; i < 2; i++)
 				Play.Press("UIL_TechnologyGacha/GachaRoot/ProductQueue");
 			Assert.NotNull(Play.Shown("UIL_TechnologyGacha/Result/One/Item"));
@@ -62,14 +62,14 @@ public class J08_GachaTests
 			Play.Press(Technology + "Tabs/BTN_Season");
 			Play.Press(Technology + "Part_Season/Btn_Gacha11");
 			Play.Hold("UIL_TechnologyGacha/GachaRoot/Lock/Box", 1);
-			Play.Until(() => Play.Me.gem == gem - 1100 && !AcSingleton<AcUIManager>.Instance.p_loading.p_isLoading);
+			while (Play.Shown("UIL_TechnologyGacha/Result/Btn_Close") == null)
+				Play.Press("UIL_TechnologyGacha/GachaRoot/ProductQueue");
+			Assert.Equal(gem - 1100, Play.Me.gem);
 			AcPlayerInfo info = AcSingleton<AcPlayerInfo>.Instance;
 			Assert.Equal(Play.Me.skins.Select(x => (int)x["characterSkinType"]).OrderBy(x => x), info.p_characterSkins.Select(x => x.characterSkinType).OrderBy(x => x));
 			Assert.All(Play.Me.inven, x => Assert.NotNull(info.p_invenManager.GetInvenGoods(Enum.Parse<BlackSurvival.Model.GoodsType>((string)x["goodsType"]), (string)x["subType"])));
 			// The shop and Nadja's detail show her second skin owned when the server holds it, and not for sale.
 			bool won = Play.Me.skins.Any(x => (int)x["characterSkinType"] == 1002);
-			while (Play.Shown("UIL_TechnologyGacha/Result/Btn_Close") == null)
-				Play.Press("UIL_TechnologyGacha/GachaRoot/ProductQueue");
 			Play.Press("UIL_TechnologyGacha/Result/Btn_Close");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
 			Play.Press("UIL_Lobby/BTN_Shop");

@@ -54,6 +54,8 @@ public class AcUIL_TechnologyBearPoint : AcUIScene
             AcLogger.LogError("[AcUIL_TechnologyBearPoint.OnClick_Spin] roulette product is null");
             return;
         }
+        // The last turn's result goes while the wheel turns again.
+        _resultObj.SetActive(false);
         AcSingleton<AcPurchaseManager>.Instance.Purchase(product, result =>
         {
             // What the player owns already comes as the credit it turned into.
