@@ -87,6 +87,28 @@ public class J08_GachaTests
 		}
 	}
 
+	[Fact]
+	public void ABearPointTurnOnTheSupplyBoxesGivesEachOfTheThreeKinds()
+	{
+		using (new Play())
+		{
+			Play.Me.AddAsset("BEARPOINT", 10000);
+			Play.Press("UIL_Lobby/BTN_Technology");
+			Play.Press(Technology + "Tabs/BTN_BearPoint");
+			Play.Press(Technology + "Part_BearPoint/Btn_Roulette");
+			// Turns until the wheel lands on the supply boxes: the result names each of the three kinds, the bag holds that many of each.
+			while (Play.Me.InvenGoods("SUPPLY_BOX", "ICE_BOX") == null)
+			{
+				Play.Press("UIL_TechnologyBearPoint/Btn_Spin");
+				Play.Until(() => Play.Shown("UIL_TechnologyBearPoint/Result") != null);
+			}
+			string[] kinds = { "OFFENSIVE_BOX", "DEFENSIVE_BOX", "ICE_BOX" };
+			int amount = (int)Play.Me.InvenGoods("SUPPLY_BOX", "ICE_BOX")["amount"];
+			Assert.Equal(string.Join("\n", kinds.Select(x => T("Goods/SUPPLY_BOX/" + x + "/Name") + " x" + amount)), Play.Text("UIL_TechnologyBearPoint/Result/Label_Result"));
+			Assert.All(kinds, x => Assert.Equal(amount, (int)Play.Me.InvenGoods("SUPPLY_BOX", x)["amount"]));
+		}
+	}
+
 	// The text the game's table holds for a key in the player's language.
 	static string T(string key)
 	{

@@ -100,6 +100,7 @@ namespace GameServer
         }
 
         private static readonly Regex Persist = new Regex("^(CHARACTER_VOICE|FURNITURE|BACKGROUND|ANNOUNCE|LANTERN|EMOTICON|AVATAR|BGM|MONOLOGUE|RESEARCHER_TITLE)$");
+        private static readonly string[] SupplyBoxes = { "OFFENSIVE_BOX", "DEFENSIVE_BOX", "ICE_BOX" };
         private static readonly Regex PeriodDays = new Regex("^(BOOSTER_DURATION|MEMBERSHIP|EXPERIENCE_SKIN|POWCAMP_DECO)$");
 
         private static int Lack(string method)
@@ -129,6 +130,9 @@ namespace GameServer
                     JObject skin = Skin(int.Parse(subType));
                     account.skins.Add(skin);
                     return new JObject { ["characterSkin"] = skin };
+                case "SUPPLY_BOX" when subType == null:
+                    // A roulette's supply boxes: each of the three kinds, that many each.
+                    return new JObject { ["results"] = new JArray(SupplyBoxes.Select(x => Provide(account, goodsType, x, amount))) };
                 case "ASSET":
                     account.AddAsset(subType, amount);
                     return new JObject { ["invenGoods"] = new JObject { ["goodsType"] = goodsType, ["subType"] = subType, ["amount"] = amount } };

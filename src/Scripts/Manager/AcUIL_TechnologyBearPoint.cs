@@ -62,9 +62,13 @@ public class AcUIL_TechnologyBearPoint : AcUIScene
             Goods goods = result.provideResult.isDuplication
                 ? new Goods(GoodsType.ASSET, "CREDIT", Mathf.CeilToInt(result.provideResult.rouletteGoods.rouletteGoodsGrade.credit * result.provideResult.creditBonusRate))
                 : result.provideResult.rouletteGoods;
+            // The supply boxes come as each of the three kinds, that many each, into the bag.
+            List<ProvideResult> boxes = result.provideResult.results ?? new List<ProvideResult>();
+            boxes.ForEach(x => AcSingleton<AcPlayerInfo>.Instance.p_invenManager.Update(x.invenGoods, true));
             AcSingleton<AcProductManager>.Instance.UpdateAllProduct(null);
             _resultObj.SetActive(true);
-            _resultLabel.text = string.Format("{0} x{1}", goods.GetName(), goods.amount);
+            _resultLabel.text = boxes.Count == 0 ? string.Format("{0} x{1}", goods.GetName(), goods.amount)
+                : string.Join("\n", boxes.ConvertAll(x => string.Format("{0} x{1}", x.invenGoods.GetName(), goods.amount)));
             UpdatePrice();
         }, !_isFree);
     }
