@@ -99,6 +99,11 @@ public class J39_ItemPopupTests
 			Assert.Equal("숙련도 부족", Play.Text("Ingame_ItemPopup/Option_0/Label"));
 			Press(102, "Btn_01", "Equip");
 			Assert.Contains(BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT.GetName(), Play.Text("Ingame_ItemPopup/VeteranAlertPopup/TopLabel"));
+			// The alert names the character's own weapon types (blade, stab) and no other.
+			string suited = string.Join(", ", me.MasteryTypes.Select(x => System.Enum.Parse<BlackSurvival.Model.AcE_WEAPON_TYPE>(x).GetName()));
+			string bottom = Play.Text("Ingame_ItemPopup/VeteranAlertPopup/BottomLabel");
+			Assert.Equal(LocalizationDB.StringFormat("인게임안내문구2_\"현재 캐릭터에 적합한 숙련도는 [D8B31E]{0}[-] 입니다.\"", "[" + suited + "]"), bottom);
+			Assert.DoesNotContain("인게임안내문구", bottom);
 			Assert.Equal(knife, me.Equipment[MatchState.WEAPON].Item);
 
 			Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");

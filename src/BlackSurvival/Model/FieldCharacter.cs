@@ -63,10 +63,11 @@ namespace BlackSurvival.Model
                 found(status);
         }
 
+        // 캐릭터에 맞지 않는 무기 계열 (숙련도 목록에 없는 계열) 은 F 등급 숙련도
         public float GetFamiliarity(AcE_WEAPON_TYPE weaponType)
         {
             FamiliarityStatus status = weaponVeteranGrades == null ? null : weaponVeteranGrades.Find(x => x.weaponType == weaponType);
-            return status != null ? status.GetFamiliarity() : 0f;
+            return status != null ? status.GetFamiliarity() : (float)VeteranGradedValue.F;
         }
 
         public void SetFamilarityValue(AcE_WEAPON_TYPE weaponType, float value)
