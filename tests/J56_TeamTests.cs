@@ -52,17 +52,18 @@ public class J56_TeamTests
 			Assert.Null(me.Shared);
 			Assert.Contains(food, me.Inventory);
 
-			// Part of the food in the team bag, the rest found meanwhile (as a test hook leaves it): taken back, it joins its stack.
+			// Part of the food in the team bag, more found meanwhile (as a test hook leaves it): taken back, it fills its stack
+			// up to the stack limit (5) and the rest takes a slot of its own.
 			Play.Press(J39_ItemPopupTests.Slot(food.Item));
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
 			Play.Until(() => Play.Text(Bag + "Name") != string.Empty);
-			me.Inventory.Add(match.NewItem(food.Item, 2));
+			me.Inventory.Add(match.NewItem(food.Item, 4));
 			Play.Wait(1);
 			Play.Press(Bag + "BG");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");
 			Play.Until(() => Play.Text(Bag + "Name") == string.Empty);
-			Assert.Equal(new[] { 4 }, me.Inventory.Where(x => x.Item == food.Item).Select(x => x.Quantity));
-			Assert.Equal(1, Enumerable.Range(1, 6).Count(i => Play.Shown("Basic/Inventory/InvenScroll/Inven_0" + i + "/Label_Name")?.GetComponent<UILabel>().text
+			Assert.Equal(new[] { 5, 1 }, me.Inventory.Where(x => x.Item == food.Item).Select(x => x.Quantity));
+			Assert.Equal(2, Enumerable.Range(1, 6).Count(i => Play.Shown("Basic/Inventory/InvenScroll/Inven_0" + i + "/Label_Name")?.GetComponent<UILabel>().text
 				.Contains("]" + LocalizationDB.Dynamic("Item/Name/" + food.Item) + "[") == true));
 
 			// A trap shared shows its attack there, as the turret's list does.

@@ -177,15 +177,19 @@ namespace GameServer
             return Reply(new JObject { ["me"] = Mine(session) });
         }
 
+        // A stack of the same item is filled up to the item's stack limit, the rest goes in a free slot (false: no room).
         private bool Bag(MatchPlayer player, MatchItem item)
         {
-            MatchItem same = GameRow("item", "code", item.Item)?["stackable"] != null ? player.Inventory.FirstOrDefault(x => x.Item == item.Item) : null;
-            if (same != null)
-                same.Quantity += item.Quantity;
-            else if (player.Inventory.Count < MatchState.BAG_CAPACITY)
-                player.Inventory.Add(item);
-            else
+            int stackable = (int?)GameRow("item", "code", item.Item)?["stackable"] ?? 0;
+            MatchItem same = player.Inventory.FirstOrDefault(x => x.Item == item.Item && x.Quantity < stackable);
+            int filled = same == null ? 0 : System.Math.Min(stackable - same.Quantity, item.Quantity);
+            if (filled < item.Quantity && player.Inventory.Count >= MatchState.BAG_CAPACITY)
                 return false;
+            if (same != null)
+                same.Quantity += filled;
+            item.Quantity -= filled;
+            if (item.Quantity > 0)
+                player.Inventory.Add(item);
             return true;
         }
 

@@ -28,13 +28,13 @@ namespace BlackSurvival.Model
             return FieldItems.Count < capacity;
         }
 
-        // 빈 칸이 있거나, 같은 아이템에 겹칠 수 있으면 넣을 수 있다
+        // 빈 칸이 있거나, 같은 아이템의 묶음에 한도까지 겹칠 수 있으면 넣을 수 있다
         public bool IsAddableItem(FieldItem item)
         {
             if (hasEmptyInven())
                 return true;
-            FieldItem same = Find(item.item);
-            return same != null && same.ItemData != null && same.ItemData.IsStackableItem();
+            FieldItem same = FieldItems.Find(x => x.item == item.item && x.ItemData != null && x.quantity < x.ItemData.stackable);
+            return same != null && same.quantity + item.quantity <= same.ItemData.stackable;
         }
 
         public bool IsAvailable(FieldItem item)
