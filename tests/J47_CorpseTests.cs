@@ -43,6 +43,36 @@ public class J47_CorpseTests
 	}
 
 	[Fact]
+	public void ARivalKilledInAFightLeavesItsCorpseWithWhatItCarriedAndWhatItWore()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			// A rival, worn down, comes to the player's area; the player meets it and kills it.
+			MatchPlayer rival = match.Players.First(x => x.IsAI);
+			rival.FieldType = me.FieldType;
+			rival.Health = 1;
+			MatchItem bread = rival.Inventory.Single(), weapon = rival.Equipment[MatchState.WEAPON];
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Ingame_Panel<Ingame_Corpse>.inst.IsOpened(), 10 * Play.Second);
+			Assert.True(rival.Dead);
+			Assert.Equal(GameDB.item.GetItemName(bread.Item) + " x" + bread.Quantity, Play.Text("Ingame_Corpse/ItemParent/Inven_01/Label_Name"));
+			Assert.Equal(GameDB.item.GetItemName(weapon.Item) + " x1", Play.Text("Ingame_Corpse/ItemParent/Inven_02/Label_Name"));
+
+			// The weapon it wore, got from the corpse, goes into the player's bag.
+			Play.Press("Ingame_Corpse/ItemParent/Inven_02");
+			Play.Press("Ingame_Corpse/btn_Get");
+			Play.Until(() => !Ingame_Panel<Ingame_Corpse>.inst.IsOpened());
+			Assert.Empty(rival.Equipment);
+			Assert.Contains(weapon, me.Inventory);
+		}
+	}
+
+	[Fact]
 	public void AnAnimalKilledLeavesItsCorpseWhoseDropGetTakesIntoTheBag()
 	{
 		using (new Play())

@@ -246,7 +246,7 @@ namespace GameServer
                 if (killed)
                 {
                     me.Kills++;
-                    result["items"] = new JArray(rival.Inventory.Select(x => x.ToJson()));
+                    result["items"] = new JArray(CorpseItems(rival).Select(x => x.ToJson()));
                     Kill(match, rival, me, session);
                 }
             }
