@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -37,6 +38,32 @@ public class J55_ResultTests
 			// The lobby's currency bar shows what the match brought.
 			Play.Until(() => Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count") == "10");
 			Assert.Equal("2", Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_3/Label_Count"));
+		}
+	}
+
+	[Fact]
+	public void ASecondPlaceOverTheMouseLeaguesTopRisesToTheRabbitLeague()
+	{
+		// A mouse league player at its league's top gives up with one rival left standing: the second place's five points
+		// take it up to the rabbit league, the next league of the ladder.
+		using (new Play("Survivor", a => a.leaguePoint = 100))
+		{
+			MatchState match = Play.IntoMatch();
+			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI).Skip(1))
+				other.Dead = true;
+			Play.Press("Basic/ProfileObject");
+			Play.Press("Ingame_CharInfo/Btn_GiveUp");
+			Play.Press("PopUp/Btn_Left");
+			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
+			Play.Press("GameOverEffect/Button");
+			string up = LocalizationDB.StringFormat("{0}리그로 승급하셨습니다!", "토끼");
+			Play.Until(() => Play.Shown("RankUpEffect/Panel/Label_RankUp_Desc")?.GetComponent<UILabel>().text == up);
+			Play.Until(() => Play.Shown("RankUpEffect/Panel/Btn_RankUp_Confirm") != null);
+			Play.Press("RankUpEffect/Panel/Btn_RankUp_Confirm");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
+			Assert.Equal("5", Play.Text("Ingame_Result/Left/Point/Desc"));
+			Assert.Equal("LeagueIcon_RABBIT1", Play.Shown<UISprite>("Ingame_Result/Left/League").spriteName);
+			Assert.Equal(("RABBIT1", 105), (Play.Me.league, Play.Me.leaguePoint));
 		}
 	}
 }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 
@@ -157,15 +158,18 @@ namespace GameServer
             } });
         }
 
-        // The rank points a match gives the account, which it keeps with the league of the league table they reach: a
-        // queue's match (not a private room's) gives five a place above the middle of its places and five a kill, and takes
-        // five a place below it, twice so in a rank game; the points do not go under zero.
+        // The rank points a match gives the account, which it keeps with the league of the league table they reach (a league
+        // named for its animal and its level, MOUSE1 to DRAGON1; the unplaced league and the bounds League_N are the operator's
+        // alone): a queue's match (not a private room's) gives five a place above the middle of its places and five a kill,
+        // and takes five a place below it, twice so in a rank game; the points do not go under zero.
+        private static readonly Regex Ladder = new Regex("^[A-Z]+[0-9]$");
+
         private int RankPoint(Account account, MatchState match, int rank, int kills)
         {
             int change = !match.Queue ? 0 : ((match.Players.Count + 1 - 2 * rank) * 5 + kills * 5) * (match.PlayMode == MatchState.RANK ? 2 : 1);
             int before = account.leaguePoint;
             account.leaguePoint = Math.Max(0, before + change);
-            JToken league = Table("league").Where(x => (int)x["minPoint"] <= account.leaguePoint).OrderBy(x => (int)x["minPoint"]).LastOrDefault();
+            JToken league = Table("league").Where(x => Ladder.IsMatch((string)x["league"]) && (int)x["minPoint"] <= account.leaguePoint).OrderBy(x => (int)x["minPoint"]).LastOrDefault();
             if (league != null)
                 account.league = (string)league["league"];
             return account.leaguePoint - before;

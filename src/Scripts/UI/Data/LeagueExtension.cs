@@ -31,7 +31,7 @@ public static class LeagueExtension
         return data == null ? 0 : data.GetWinGoldPercent();
     }
 
-    /// <summary>바로 위 리그 (리그 테이블의 다음 행).</summary>
+    /// <summary>바로 위 리그 (점수로 오르는 다음 리그).</summary>
     public static League NextLeague(this League league)
     {
         return GameDB.league.FindNext(league);
