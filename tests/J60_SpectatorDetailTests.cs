@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,32 @@ public class J60_SpectatorDetailTests
 			Assert.True(health < 100 && (100 - health) % 8 == 0 && watched.Health <= health, health + " / 100");
 			Play.Until(() => Play.Shown<ParticleSystem>(Detail + "Center/Target/Fx/Fx_0").isPlaying, Play.Second);
 			Assert.Equal(watched.FieldType, rival.FieldType);
+		}
+	}
+
+	// Another player dies while the one watched lives (and outlasts them): the dead one's icon shows it, and the watched
+	// player's picture stays in colour.
+	[Fact]
+	public void AnotherPlayersDeathLeavesTheWatchedPlayerInColour()
+	{
+		using (new Play())
+		{
+			Play.ObserverRoom();
+			Play.Watch(3);
+			MatchState match = Play.Me.match;
+			MatchPlayer watched = match.Players[1];
+			watched.Health = watched.MaxHealth = 1000;
+
+			Play.Wait(1);
+			Play.Press("SpectateCommonUI/Btn_Toggle");
+			Play.Until(() => Play.Shown("SpectatorDefaultPanel") == null);
+			Play.Press(Detail + "AllPlayerUI/Player_2");
+			Play.Until(() => Play.Text(Detail + "PlayerUI/Profile/Nickname") == watched.Nickname);
+			Play.Until(() => match.Players.Any(x => x.Dead), 60 * Play.Second);
+			int dead = match.Players.FindIndex(x => x.Dead) + 1;
+			Play.Until(() => Play.Shown(Detail + "AllPlayerUI/Player_" + dead + "/Frame/HpStatus") == null, 30 * Play.Second);
+			Assert.False(watched.Dead);
+			Assert.False(Play.Shown<SkinRenderer>(Detail + "Center/Target/Skin").IsGrayScale());
 		}
 	}
 }

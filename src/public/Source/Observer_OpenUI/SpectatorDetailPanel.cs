@@ -124,7 +124,7 @@ public class SpectatorDetailPanel : Ingame_Panel<SpectatorDetailPanel>
 				break;
 			}
 		}
-		if (set.enemyInfoList == null && set.battleActionType == BattleActionType.KILL_CHARACTER)
+		if (set.enemyInfoList == null && set.battleActionType == BattleActionType.KILL_CHARACTER && set.myInfo != null && Spectator.inst.context.IsTargetedPlayer(set.myInfo.userNum))
 		{
 			center.Dead();
 		}
