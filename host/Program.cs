@@ -35,7 +35,23 @@ namespace Host
 			Console.WriteLine("Game server stand-in at " + server);
 			GameServer.Account known = nickname == null ? null : KnownPlayer(nickname);
 			before?.Invoke(known);
+			return Run(nickname, maxFrames);
+		}
 
+		// The player closes the program and starts it again on this device while the server goes on: a fresh engine and
+		// statics, and of the device settings the guest id, as a returning guest's start finds them. Null when the lobby is
+		// up, else why not.
+		public static string Restart(int maxFrames)
+		{
+			string playerId = PlayerPrefs.GetString("GuestPlayerId");
+			FreshRun();
+			PlayerPrefs.SetString("GuestPlayerId", playerId);
+			return Run(string.Empty, maxFrames);
+		}
+
+		// Runs the start scene until the lobby (or the story) is up.
+		static string Run(string nickname, int maxFrames)
+		{
 			string error = null;
 			bool lobbyUp = false;
 			_out.Watch = line => lobbyUp |= line.Contains("LobbyData Request - Complete");

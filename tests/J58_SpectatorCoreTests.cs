@@ -71,4 +71,36 @@ public class J58_SpectatorCoreTests
 			Assert.Null(Play.Me.match);
 		}
 	}
+
+	// The observer's program restarts while its room plays: at the start it goes back into the room as its observer and
+	// watches it to the end, after which it holds no match.
+	[Fact]
+	public void AnObserverWhoseProgramRestartsGoesBackIntoTheRoomItWatches()
+	{
+		const string Terms = "UI_Root/UIS_StartSceneUI/UIS_AccessTerms";
+		using (new Play())
+		{
+			Play.ObserverRoom();
+			Play.Watch(3);
+			Account me = Play.Me;
+			MatchState match = me.match;
+			System.IO.TextWriter log = System.Console.Error;
+			System.IO.StringWriter errors = new System.IO.StringWriter();
+			Host.Program.Restart(1);
+			System.Console.SetError(errors);
+			Play.Until(() => Play.Shown(Terms) != null);
+			Play.Press(Terms + "/BTN_AccessTerms_1");
+			Play.Press(Terms + "/BTN_AccessTerms_2");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Observer" && Play.Shown("SpectatorDefaultPanel") != null, 60 * Play.Second);
+			Assert.Same(match, me.match);
+			Assert.Null(match.Player(me.userNum));
+			Play.Until(() => Play.Shown("Observer_EndEffect/SubjectCode") != null && Play.Text("Observer_EndEffect/SubjectCode") != string.Empty, 60 * Play.Second);
+			System.Console.SetError(log);
+			Assert.DoesNotContain("Exception", errors.ToString());
+			MatchPlayer winner = match.Alive.Single();
+			Assert.Equal(GameDB.character.FindClassDataBySkinType((int)winner.Character["activeCharacterSkinType"]).Code, Play.Text("Observer_EndEffect/SubjectCode"));
+			Assert.Equal("1/3", Play.Text("SpectateCommonUI/Label_Alive"));
+			Assert.Null(me.RunningPlayer());
+		}
+	}
 }

@@ -11,10 +11,12 @@ namespace GameServer
         public List<JToken> battleGoods = new List<JToken>();    // the boosters and supply boxes bought for the next match
         public List<int> battlePerks = new List<int>();          // the perks chosen for the next match
 
-        // The match this account still plays in (seated, not out, not ended).
+        // The match this account still plays in (seated, not out, not ended), or watches as its observer.
         public MatchPlayer RunningPlayer()
         {
             MatchPlayer player = match?.Player(userNum);
+            if (player == null && match?.Observer?.UserNum == userNum && !match.Ended)
+                return match.Observer;
             return player == null || player.Dead || match.Ended ? null : player;
         }
     }

@@ -22,6 +22,7 @@ namespace GameServer
         public bool Queue;                 // made by the matching queue (else a room its host starts)
         public Func<int, JToken> ItemRow;  // an item's row of the game data
         public long ObserverUserNum;       // the host who watches instead of playing (0: none)
+        public MatchPlayer Observer;       // its seat once the room starts, out of the play
         public readonly List<MatchPlayer> Players = new List<MatchPlayer>();
         public bool Started;               // startGame sent: the players are in the battle
         public bool Playing;               // readyGame sent: the match runs

@@ -182,10 +182,12 @@ namespace GameServer
             {
                 Account account = _server.Api.Find((long?)p["userNum"] ?? 0);
                 MatchState match = account?.match;
-                MatchPlayer player = match?.Player(account.userNum);
-                if (player == null || match.Ended || player.Dead)
+                MatchPlayer player = account?.RunningPlayer();
+                if (player == null)
                     return Refuse(CANNOT_FIND_ROOM, "no running match");
                 Attach(s, match, player);
+                if (player == match.Observer)
+                    return Reply(ObserveInfo(match));    // back to the room it watches
                 JObject info = StartInfo(match, player);
                 info["observer"] = false;
                 return Reply(info);

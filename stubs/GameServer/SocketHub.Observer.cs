@@ -5,7 +5,8 @@
 // While no human plays, the AI players act on a timer from the time the observer starts watching (search, move towards
 // a rival, fight it to the death as a player's attack does) until one stands; the observer is told who won. The map the
 // observer sees follows the match too: the wild animals where they stand and those killed, the traps set and gone off,
-// the noise of each fight (a gunshot when a gun strikes) and each step of the restriction.
+// the noise of each fight (a gunshot when a gun strikes) and each step of the restriction. An observer who comes back
+// while the room plays (reJoinRoom) is told the match as it stands and reads its log from the start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,6 +78,7 @@ namespace GameServer
             if (match.ObserverUserNum == 0 || observer == null)
                 return null;
             match.Players.Remove(observer.Player);
+            match.Observer = observer.Player;
             observer.Player.Dead = true;       // out of the play: leaving does not end anyone's match
             var seen = new Observation { Start = DateTime.UtcNow };
             _observations[match] = seen;
