@@ -15,6 +15,7 @@ namespace Neptune.WebSocket
 		private readonly ClientWebSocket _socket = new ClientWebSocket();
 		private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
 		private readonly byte[] _buffer = new byte[8192];
+		private int _run;
 
 		public event Action<WebSocket> OnOpen;
 		public event Action<WebSocket, string> OnMessage;
@@ -31,6 +32,7 @@ namespace Neptune.WebSocket
 			pingHost = uri.Host;
 			State = WebSocketStates.Connecting;
 			WebSocketDispatcher.Ensure();
+			_run = WebSocketDispatcher.Run;
 			Track(Connect(uri));
 		}
 
@@ -78,7 +80,7 @@ namespace Neptune.WebSocket
 				Stopped(e);
 				return;
 			}
-			WebSocketDispatcher.Post(() =>
+			WebSocketDispatcher.Post(_run, () =>
 			{
 				State = WebSocketStates.Open;
 				OnOpen?.Invoke(this);
@@ -111,7 +113,7 @@ namespace Neptune.WebSocket
 				await _socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None);
 				var code = (WebSocketStatusCodes)(int)(result.CloseStatus ?? WebSocketCloseStatus.NormalClosure);
 				var reason = result.CloseStatusDescription;
-				WebSocketDispatcher.Post(() =>
+				WebSocketDispatcher.Post(_run, () =>
 				{
 					State = WebSocketStates.Closed;
 					OnClose?.Invoke(this, true, code, reason);
@@ -119,9 +121,9 @@ namespace Neptune.WebSocket
 				return;
 			}
 			if (result.MessageType == WebSocketMessageType.Text)
-				WebSocketDispatcher.Post(() => OnMessage?.Invoke(this, Encoding.UTF8.GetString(data)));
+				WebSocketDispatcher.Post(_run, () => OnMessage?.Invoke(this, Encoding.UTF8.GetString(data)));
 			else
-				WebSocketDispatcher.Post(() => OnBinary?.Invoke(this, data));
+				WebSocketDispatcher.Post(_run, () => OnBinary?.Invoke(this, data));
 			Track(Receive());
 		}
 
@@ -129,7 +131,7 @@ namespace Neptune.WebSocket
 		private void Stopped(Exception e)
 		{
 			if (_cancel.IsCancellationRequested)
-				WebSocketDispatcher.Post(() => State = WebSocketStates.Closed);
+				WebSocketDispatcher.Post(_run, () => State = WebSocketStates.Closed);
 			else
 				Fail(e);
 		}
@@ -143,7 +145,7 @@ namespace Neptune.WebSocket
 
 		private void Fail(Exception e)
 		{
-			WebSocketDispatcher.Post(() =>
+			WebSocketDispatcher.Post(_run, () =>
 			{
 				State = WebSocketStates.Closed;
 				OnError?.Invoke(this, e);
