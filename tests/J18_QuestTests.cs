@@ -60,4 +60,28 @@ public class J18_QuestTests
 			Assert.True((bool)Play.Me.quests.First(q => (int)q["questId"] == 101)["rewarded"]);
 		}
 	}
+
+	[Fact]
+	public void WithTheBsPassPaidThePassQuestIsSwappedForTenGems()
+	{
+		using (new Play("Survivor", a =>
+		{
+			a.gem = 10;
+			a.passes.Add(new JObject { ["episode"] = 1, ["point"] = 0, ["paid"] = true, ["status"] = 1, ["expireDtm"] = System.DateTime.Today.AddDays(30) });
+		}))
+		{
+			Play.Press("UIL_Lobby/BTN_Quest");
+			Play.Press("UIL_Quest/Btn_TabAglaia");
+			const string grid = "UIL_Quest/Part_Aglaia/Info/ScrollView/Grid/UIL_Quest_Aglaia_Item(Clone)";
+			System.Func<string, string> item = desc => Enumerable.Range(0, 5).Select(i => grid + i)
+				.FirstOrDefault(x => Play.Shown(x) != null && Play.Text(x + "/Label_Quest") == desc);
+			Play.Until(() => item(LocalizationDB.Dynamic("Quest/Desc/404")) != null);
+			Play.Press(item(LocalizationDB.Dynamic("Quest/Desc/404")) + "/Anchor_Difficulty/Btn_Refresh");
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => item(LocalizationDB.Dynamic("Quest/Desc/404")) == null);
+			Assert.Equal(0, Play.Me.gem);
+			Assert.Equal(new[] { 401, 402, 405 }, Play.Me.quests.Where(q => (string)q["renewalType"] == "AGLAIA_PASS").Select(q => (int)q["questId"]).OrderBy(x => x));
+			Assert.NotNull(item(LocalizationDB.StringFormat("Quest/Desc/405", 5)));
+		}
+	}
 }
