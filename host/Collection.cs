@@ -106,7 +106,7 @@ namespace Host
 				"Part_Item/Btn_LeftCursor Part_Item/Btn_RightCursor", "Part_Item/Tab_SubTab:AcUITabButton", "Part_Item/Tab_SubTab/Label:UILabel", "Part_Item/Tab_SubTab/Selected",
 				"Part_Item/SearchItem:AcUIButton", "Part_Item/SearchItem/Texture_Item:UITexture", "Part_Item/SearchItem/Label_Name Part_Item/SearchItem/Label_Desc:UILabel",
 				"Part_Area:AcUIL_DictionaryPart_Area", TabButtons("Part_Area/Tab_", "Seoul", "Lumia"), "Part_Area/SeoulMap",
-				string.Join(" ", new[] { 1, 14, 26 }.Select(f => "Part_Area/LumiaMap/" + f)) + ":AcUIButton", string.Join(" ", new[] { 1, 14, 26 }.Select(f => "Part_Area/LumiaMap/" + f + "/Label_MapName")) + ":UILabel",
+				string.Join(" ", new[] { 1, 14, 26, 15, 17, 18, 23 }.Select(f => "Part_Area/LumiaMap/" + f)) + ":AcUIButton", string.Join(" ", new[] { 1, 14, 26, 15, 17, 18, 23 }.Select(f => "Part_Area/LumiaMap/" + f + "/Label_MapName")) + ":UILabel",
 				"Part_WildAnimals:AcUIL_DictionaryPart_WildAnimals", "Part_WildAnimals/Grid:UIGrid", "Part_WildAnimals/WildAnimalsItem:AcUIButton",
 				"Part_WildAnimals/WildAnimalsItem/Label_CharacterName:UILabel", "Part_WildAnimals/WildAnimalsItem/Texture_Character:UITexture",
 				"Part_Guide:AcUIL_DictionaryPart_Guide", "Part_Guide/Label_Rule Part_Guide/Label_Guide:UILabel", "Part_Guide/Grid_Rule Part_Guide/Grid_Guide:UIGrid",

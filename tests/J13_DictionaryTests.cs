@@ -28,6 +28,10 @@ public class J13_DictionaryTests
 			Play.Press("UIL_Dictionary_AreaDetailPopup/Button_Right");
 			Assert.Equal(LocalizationDB.FieldName(15), Play.Text("UIL_Dictionary_AreaDetailPopup/Label_Title"));
 			Play.Press("UIL_Dictionary_AreaDetailPopup/Button_Close");
+			Play.Press("UIL_Dictionary/Part_Area/LumiaMap/23");
+			Assert.Equal(new[] { LocalizationDB.FieldName(23), LocalizationDB.FieldName(23) },
+				new[] { Play.Text("UIL_Dictionary/Part_Area/LumiaMap/23/Label_MapName"), Play.Text("UIL_Dictionary_AreaDetailPopup/Label_Title") });
+			Play.Press("UIL_Dictionary_AreaDetailPopup/Button_Close");
 
 			Play.Press("UIL_Dictionary/Btn_WildAnimals");
 			Play.Wait(0.1f);
