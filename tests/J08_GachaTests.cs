@@ -93,6 +93,7 @@ public class J08_GachaTests
 		using (new Play())
 		{
 			Play.Me.AddAsset("BEARPOINT", 10000);
+			long gem = Play.Me.gem, gold = Play.Me.gold;
 			Play.Press("UIL_Lobby/BTN_Technology");
 			Play.Press(Technology + "Tabs/BTN_BearPoint");
 			Play.Press(Technology + "Part_BearPoint/Btn_Roulette");
@@ -106,6 +107,28 @@ public class J08_GachaTests
 			int amount = (int)Play.Me.InvenGoods("SUPPLY_BOX", "ICE_BOX")["amount"];
 			Assert.Equal(string.Join("\n", kinds.Select(x => T("Goods/SUPPLY_BOX/" + x + "/Name") + " x" + amount)), Play.Text("UIL_TechnologyBearPoint/Result/Label_Result"));
 			Assert.All(kinds, x => Assert.Equal(amount, (int)Play.Me.InvenGoods("SUPPLY_BOX", x)["amount"]));
+
+			// Turns until the wheel has given gems or gold too: the lobby shows what the server holds; the bag holds no currency
+			// and names each thing it holds.
+			while (Play.Me.gem == gem && Play.Me.gold == gold)
+			{
+				Play.Press("UIL_TechnologyBearPoint/Btn_Spin");
+				Play.Until(() => Play.Shown("UIL_TechnologyBearPoint/Result") != null);
+			}
+			Play.Press("UIL_TechnologyBearPoint/Btn_Close");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Assert.Equal(Play.Me.gem.ToString("#,##0"), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
+			Assert.Equal(Play.Me.gold.ToString("#,##0"), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
+			Play.Press("UIL_Lobby/BTN_Collection");
+			Play.Until(() => Play.Shown("UIL_Collection/ScrollView/Grid/UIL_CollectionItem(Clone)0") != null);
+			string[][] bag = Play.Shown("UIL_Collection/ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().Select(x =>
+			{
+				Play.Press(x.gameObject);
+				return new[] { "Label_Type", "Label_Name", "Label_Desc" }.Select(l => Play.Text("UIL_Collection/ItemInfo/" + l)).ToArray();
+			}).ToArray();
+			Assert.All(bag, x => Assert.DoesNotContain(x, t => t.Contains("/")));
+			Assert.DoesNotContain(bag, x => x[0] == T("GoodsType/Name/ASSET"));
+			Assert.All(kinds, k => Assert.Contains(bag, x => x[1] == T("Goods/SUPPLY_BOX/" + k + "/Name")));
 		}
 	}
 

@@ -135,7 +135,7 @@ namespace GameServer
                     return new JObject { ["results"] = new JArray(SupplyBoxes.Select(x => Provide(account, goodsType, x, amount))) };
                 case "ASSET":
                     account.AddAsset(subType, amount);
-                    return new JObject { ["invenGoods"] = new JObject { ["goodsType"] = goodsType, ["subType"] = subType, ["amount"] = amount } };
+                    return new JObject();
                 case "ROULETTE":
                     JToken[] roulette = Table("rouletteGoods").Where(x => (string)x["rouletteType"] == subType).ToArray();
                     JArray results = new JArray(Enumerable.Range(0, amount).Select(i => Spin(account, roulette[_random.Next(roulette.Length)])));
