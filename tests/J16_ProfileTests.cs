@@ -50,10 +50,10 @@ public class J16_ProfileTests
 			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(row + "/NameLabel"));
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 1), Play.Text(row + "/Grid/PlayLabel/Label"));
 			Assert.Equal(new[] { "3", "7" }, new[] { "Label_CurrentCount", "Label_TargetCount" }.Select(l => Play.Text(Profile + "Part_LeagueInfo/" + l)));
-			// The herbivore tab lists the table's herbivore leagues, the unplaced one not among them.
+			// The herbivore tab lists the herbivore leagues points move through, neither the unplaced one nor the bounds among them.
 			Play.Press(Profile + "Part_LeagueInfo/Grid/UIL_SmallTab_HerbivoreLeague");
-			Assert.Equal(new[] { "쥐", "쥐", "토끼", "토끼", "토끼", "말", "코끼리", "코끼리" }, Play.Shown(Profile + "Part_LeagueInfo/Grid_LeagueItem")
-				.GetComponentsInChildren<AcUIL_ProfileLeagueItem>().Select(x => x.transform.Find("Label_Name").GetComponent<UILabel>().text));
+			Assert.Equal(new[] { "쥐 100", "토끼 400", "코끼리 1,000" }, Play.Shown(Profile + "Part_LeagueInfo/Grid_LeagueItem").GetComponentsInChildren<AcUIL_ProfileLeagueItem>()
+				.Select(x => x.transform.Find("Label_Name").GetComponent<UILabel>().text + " " + x.transform.Find("Label_Point").GetComponent<UILabel>().text));
 			// The row shows the rank points the games gained; the record names its best league and averages the rank games alone.
 			Assert.Equal("획득 RP", Play.Text(row + "/Grid/RPLabel"));
 			Assert.Equal("30 RP", Play.Text(row + "/Grid/RPLabel/Label"));

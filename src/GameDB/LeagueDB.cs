@@ -33,7 +33,7 @@ public class LeagueDB
     /// <summary>초식(HERBIVOROUS) 또는 육식(CARNIVOROUS) 리그들.</summary>
     public List<LeagueData> Find(LeagueType leagueType)
     {
-        return _leagues.FindAll(x => x.league != League.NONE && x.league.IsHerbivoreLeague() == (leagueType == LeagueType.HERBIVOROUS));
+        return _ladder.FindAll(x => x.league.IsHerbivoreLeague() == (leagueType == LeagueType.HERBIVOROUS));
     }
 
     /// <summary>점수가 속하는 리그 (League 값).</summary>
