@@ -1,4 +1,5 @@
 using System.Linq;
+using BlackSurvival.Model;
 using Xunit;
 
 public class J62_ScenarioTests
@@ -66,11 +67,12 @@ public class J62_ScenarioTests
 	}
 
 	// Combat training, open once the tutorial is cleared: its room takes an AI rival and starts; a player who falls
-	// there stands again at full health and the match goes on; its win clears the training on the server, which pays.
+	// there stands again at full health and the match goes on; its win clears the training on the server, which pays
+	// (its points past the mouse league's top taking the player into the rabbit league).
 	[Fact]
 	public void CombatTrainingStartsWithAnAiRivalAPlayerWhoFallsStandsAgainAndTheWinPays()
 	{
-		using (new Play())
+		using (new Play("Survivor", a => a.leaguePoint = 95))
 		{
 			Play.Me.clearedScenarios.Add(10101);
 			Play.Press("UIL_Lobby/Btn_GameReady");
@@ -113,6 +115,12 @@ public class J62_ScenarioTests
 			Play.Until(() => Play.Me.clearedScenarios.Contains(20001), 30 * Play.Second);
 			Assert.True(Play.Me.gold >= gold + 1000);   // the training's reward, beside the match's own gold
 			Assert.Equal(points + 10, Play.Me.leaguePoint);   // and its 10XP
+			Assert.Equal("RABBIT1", Play.Me.league);
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
+			Play.Press("Ingame_Result/Panel/btn_end");
+			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Label_RP") != null, 30 * Play.Second);
+			Assert.Equal("XP : 105", Play.Text("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Label_RP"));
+			Assert.Equal(League.RABBIT1.GetIconName(), Play.Shown<UISprite>("UIL_LobbyGlobalUI/NaviBar/Btn_Profile/Sprite_RankIcon").spriteName);
 		}
 	}
 }

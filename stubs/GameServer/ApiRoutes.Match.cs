@@ -166,7 +166,12 @@ namespace GameServer
 
         private int RankPoint(Account account, MatchState match, int rank, int kills)
         {
-            int change = !match.Queue ? 0 : ((match.Players.Count + 1 - 2 * rank) * 5 + kills * 5) * (match.PlayMode == MatchState.RANK ? 2 : 1);
+            return AddRankPoint(account, !match.Queue ? 0 : ((match.Players.Count + 1 - 2 * rank) * 5 + kills * 5) * (match.PlayMode == MatchState.RANK ? 2 : 1));
+        }
+
+        // Rank points given (a match's or a cleared scenario's), kept with the league they reach.
+        private int AddRankPoint(Account account, int change)
+        {
             int before = account.leaguePoint;
             account.leaguePoint = Math.Max(0, before + change);
             JToken league = Table("league").Where(x => Ladder.IsMatch((string)x["league"]) && (int)x["minPoint"] <= account.leaguePoint).OrderBy(x => (int)x["minPoint"]).LastOrDefault();

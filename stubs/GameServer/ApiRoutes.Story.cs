@@ -49,7 +49,7 @@ namespace GameServer
                     a.clearedScenarios.Add(taskNum);
                     a.gold += (long)reward["gold"];
                     a.gem += (long)reward["gem"];
-                    a.leaguePoint += (int)reward["rankPoint"];
+                    AddRankPoint(a, (int)reward["rankPoint"]);
                 }
                 return Ok(new JObject { ["taskReward"] = reward, ["serverCheck"] = false });
             });

@@ -435,6 +435,7 @@ public class Ingame_Result : Ingame_Panel<Ingame_Result>
 				}
 			}
 			AcSingleton<AcPlayerInfo>.Instance.p_user.leaguePoint += xp;
+			AcSingleton<AcPlayerInfo>.Instance.p_user.league = (League)GameDB.league.GetLeagueByPoint(AcSingleton<AcPlayerInfo>.Instance.p_user.leaguePoint);
 		}
 		if (battleResult != null)
 		{
