@@ -54,6 +54,7 @@ public class J39_ItemPopupTests
 			Assert.Equal("70 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 
 			Play.Press(Slot(201));
+			Assert.Equal("추천", Play.Text("Ingame_ItemPopup/Option_0/Label"));   // no hat on the head yet
 			Press(201, "Btn_01", "Equip");
 			Assert.Equal(201, me.Equipment[(int)BlackSurvival.Model.ItemType.HEAD_PROTECTOR].Item);
 			Assert.Null(Slot(201));
