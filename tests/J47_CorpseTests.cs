@@ -69,6 +69,12 @@ public class J47_CorpseTests
 			Play.Until(() => !Ingame_Panel<Ingame_Corpse>.inst.IsOpened());
 			Assert.Empty(rival.Equipment);
 			Assert.Contains(weapon, me.Inventory);
+
+			// A later search finds the corpse again, named for the player who killed it.
+			Play.Press("Basic/SearchCollider");
+			Play.Until(() => Ingame_Panel<Ingame_Corpse>.inst.IsOpened(), 5 * Play.Second);
+			Assert.Same(rival, me.Corpse);
+			Assert.Equal(LocalizationDB.StringFormat("{1}(이)가 죽인 {0}의 시체", rival.Nickname, me.Nickname), Play.Text("Ingame_Corpse/Label_Name"));
 		}
 	}
 

@@ -275,6 +275,7 @@ namespace GameServer
             foreach (SocketSession member in Room(match))
                 Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason }
                     : new JObject { ["deathInformations"] = new JArray(death) });
+            dead.Killer = killer;
             Out(match, dead, requester, (int)reason["drt"]);
         }
     }

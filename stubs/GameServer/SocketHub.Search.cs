@@ -21,6 +21,7 @@ namespace GameServer
         public readonly List<MatchItem> Remembered = new List<MatchItem>();    // items it found and left lying
         public readonly HashSet<object> LeftCorpses = new HashSet<object>();   // corpses it walked away from
         public object Corpse;              // the corpse its last search found
+        public object Killer;              // who killed it in a fight: a player or an animal
         public readonly HashSet<int> Clues = new HashSet<int>();              // the areas whose clue it found
         public bool StartWeaponChanged, StartEquipTaken;
     }
@@ -94,7 +95,8 @@ namespace GameServer
             object corpse = Corpses(session).FirstOrDefault(x => !me.LeftCorpses.Contains(x));
             me.Corpse = corpse;
             if (corpse is MatchPlayer dead)
-                return Found(session, "FIND_DEAD_ENEMY", new JObject { ["enemyNickname"] = dead.Nickname, ["enemySkinType"] = dead.Character["activeCharacterSkinType"] }, CorpseItems(dead));
+                return Found(session, "FIND_DEAD_ENEMY", new JObject { ["enemyNickname"] = dead.Nickname, ["enemySkinType"] = dead.Character["activeCharacterSkinType"],
+                    ["killerNickname"] = (dead.Killer as MatchPlayer)?.Nickname, ["killerMonsterClass"] = (dead.Killer as MatchMonster)?.Class }, CorpseItems(dead));
             if (corpse is MatchMonster monster)
                 return Found(session, "FIND_DEAD_MONSTER", new JObject { ["monsterClass"] = monster.Class, ["killerNickname"] = monster.Killer }, monster.Items);
             List<MatchItem> items = Area(session.Match, me.FieldType).Where(x => !me.Remembered.Contains(x)).Take(FOUND_AT_ONCE).ToList();
