@@ -52,12 +52,24 @@ public class J56_TeamTests
 			Assert.Null(me.Shared);
 			Assert.Contains(food, me.Inventory);
 
-			// Part of the food in the team bag, more found meanwhile (as a test hook leaves it): taken back, it fills its stack
-			// up to the stack limit (5) and the rest takes a slot of its own.
+			// The food in the team bag, more found meanwhile (as a test hook leaves it): shared too, it fills the box's stack up
+			// to the stack limit (5) and the rest stays in the bag; the full box takes no more.
+			me.Inventory.Add(match.NewItem(food.Item, 4));
 			Play.Press(J39_ItemPopupTests.Slot(food.Item));
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
-			Play.Until(() => Play.Text(Bag + "Name") != string.Empty);
-			me.Inventory.Add(match.NewItem(food.Item, 4));
+			Play.Until(() => Play.Text(Bag + "Name") != string.Empty && Play.Shown("MainCollider") == null);
+			Play.Press(J39_ItemPopupTests.Slot(food.Item));
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
+			Play.Until(() => me.Shared.Quantity == 5 && Play.Shown("MainCollider") == null);
+			Assert.Equal(new[] { 1 }, me.Inventory.Where(x => x.Item == food.Item).Select(x => x.Quantity));
+			Play.Press(J39_ItemPopupTests.Slot(food.Item));
+			Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.getAlpha() == 1);
+			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_04");
+			Assert.Contains(LocalizationDB.Dynamic("더 이상 공유할 수 없어"), Play.Text("Ingame_ItemPopup/Label_Title"));
+			Assert.Equal(5, me.Shared.Quantity);
+			Play.Press("Ingame_ItemPopup/Btn_Close");
+
+			// Taken back, the box's food fills its stack in the bag up to the stack limit and the rest takes a slot of its own.
 			Play.Wait(1);
 			Play.Press(Bag + "BG");
 			Play.Press("Ingame_ItemPopup/ItemFrameBasic/Btn_01");

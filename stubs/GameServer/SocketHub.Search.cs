@@ -182,9 +182,8 @@ namespace GameServer
         // A stack of the same item is filled up to the item's stack limit, the rest goes in a free slot (false: no room).
         private bool Bag(MatchPlayer player, MatchItem item)
         {
-            int stackable = (int?)GameRow("item", "code", item.Item)?["stackable"] ?? 0;
-            MatchItem same = player.Inventory.FirstOrDefault(x => x.Item == item.Item && x.Quantity < stackable);
-            int filled = same == null ? 0 : System.Math.Min(stackable - same.Quantity, item.Quantity);
+            MatchItem same = player.Inventory.FirstOrDefault(x => Filled(x, item) > 0);
+            int filled = Filled(same, item);
             if (filled < item.Quantity && player.Inventory.Count >= MatchState.BAG_CAPACITY)
                 return false;
             if (same != null)
@@ -193,6 +192,13 @@ namespace GameServer
             if (item.Quantity > 0)
                 player.Inventory.Add(item);
             return true;
+        }
+
+        // How much of an item a stack of the same item takes: up to the item's stack limit.
+        private int Filled(MatchItem stack, MatchItem item)
+        {
+            int stackable = (int?)GameRow("item", "code", item.Item)?["stackable"] ?? 0;
+            return stack == null || stack.Item != item.Item ? 0 : System.Math.Max(0, System.Math.Min(stackable - stack.Quantity, item.Quantity));
         }
 
         private JObject TakeFromCorpse(SocketSession session, IEnumerable<object> corpses, string code, int missing)

@@ -104,13 +104,15 @@ namespace GameServer
             OnBattle("uploadTeamItem", (s, p) =>
             {
                 MatchItem item = InTeam(s) ? s.Player.Inventory.FirstOrDefault(x => x.Code == (string)p["fieldItemCode"]) : null;
-                if (item == null || (s.Player.Shared != null && s.Player.Shared.Item != item.Item))
+                int filled = item == null || s.Player.Shared == null ? 0 : Filled(s.Player.Shared, item);
+                if (item == null || (s.Player.Shared != null && filled == 0))
                     return Refuse(NO_ITEM_EXISTS, "no such item to share");
-                s.Player.Inventory.Remove(item);
+                // The box's stack is filled up to the item's stack limit, the rest stays in the bag.
                 if (s.Player.Shared == null)
                     s.Player.Shared = item;
-                else
-                    s.Player.Shared.Quantity += item.Quantity;
+                s.Player.Shared.Quantity += filled;
+                if ((item.Quantity -= filled) == 0 || s.Player.Shared == item)
+                    s.Player.Inventory.Remove(item);
                 return TeamBagChanged(s);
             });
             OnBattle("downloadTeamItem", (s, p) =>

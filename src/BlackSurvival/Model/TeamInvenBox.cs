@@ -21,10 +21,10 @@ namespace BlackSurvival.Model
             return itemCode == 0 || fieldItem == null;
         }
 
-        // 비어 있거나 같은 아이템이면 더 올릴 수 있다
+        // 비어 있거나, 같은 아이템의 묶음이 한도보다 적으면 더 올릴 수 있다
         public bool IsAddable(int code)
         {
-            return IsEmpty() || itemCode == code;
+            return IsEmpty() || itemCode == code && fieldItem.quantity < fieldItem.ItemData.stackable;
         }
     }
 }
