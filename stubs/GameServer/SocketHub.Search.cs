@@ -21,6 +21,7 @@ namespace GameServer
         public readonly List<MatchItem> Remembered = new List<MatchItem>();    // items it found and left lying
         public readonly HashSet<object> LeftCorpses = new HashSet<object>();   // corpses it walked away from
         public object Corpse;              // the corpse its last search found
+        public object Killer;              // who killed it in a fight: a player or an animal
         public readonly HashSet<int> Clues = new HashSet<int>();              // the areas whose clue it found
         public bool StartWeaponChanged, StartEquipTaken;
     }
@@ -94,7 +95,8 @@ namespace GameServer
             object corpse = Corpses(session).FirstOrDefault(x => !me.LeftCorpses.Contains(x));
             me.Corpse = corpse;
             if (corpse is MatchPlayer dead)
-                return Found(session, "FIND_DEAD_ENEMY", new JObject { ["enemyNickname"] = dead.Nickname, ["enemySkinType"] = dead.Character["activeCharacterSkinType"] }, CorpseItems(dead));
+                return Found(session, "FIND_DEAD_ENEMY", new JObject { ["enemyNickname"] = dead.Nickname, ["enemySkinType"] = dead.Character["activeCharacterSkinType"],
+                    ["killerNickname"] = (dead.Killer as MatchPlayer)?.Nickname, ["killerMonsterClass"] = (dead.Killer as MatchMonster)?.Class }, CorpseItems(dead));
             if (corpse is MatchMonster monster)
                 return Found(session, "FIND_DEAD_MONSTER", new JObject { ["monsterClass"] = monster.Class, ["killerNickname"] = monster.Killer }, monster.Items);
             List<MatchItem> items = Area(session.Match, me.FieldType).Where(x => !me.Remembered.Contains(x)).Take(FOUND_AT_ONCE).ToList();
@@ -180,9 +182,8 @@ namespace GameServer
         // A stack of the same item is filled up to the item's stack limit, the rest goes in a free slot (false: no room).
         private bool Bag(MatchPlayer player, MatchItem item)
         {
-            int stackable = (int?)GameRow("item", "code", item.Item)?["stackable"] ?? 0;
-            MatchItem same = player.Inventory.FirstOrDefault(x => x.Item == item.Item && x.Quantity < stackable);
-            int filled = same == null ? 0 : System.Math.Min(stackable - same.Quantity, item.Quantity);
+            MatchItem same = player.Inventory.FirstOrDefault(x => Filled(x, item) > 0);
+            int filled = Filled(same, item);
             if (filled < item.Quantity && player.Inventory.Count >= MatchState.BAG_CAPACITY)
                 return false;
             if (same != null)
@@ -191,6 +192,13 @@ namespace GameServer
             if (item.Quantity > 0)
                 player.Inventory.Add(item);
             return true;
+        }
+
+        // How much of an item a stack of the same item takes: up to the item's stack limit.
+        private int Filled(MatchItem stack, MatchItem item)
+        {
+            int stackable = (int?)GameRow("item", "code", item.Item)?["stackable"] ?? 0;
+            return stack == null || stack.Item != item.Item ? 0 : System.Math.Max(0, System.Math.Min(stackable - stack.Quantity, item.Quantity));
         }
 
         private JObject TakeFromCorpse(SocketSession session, IEnumerable<object> corpses, string code, int missing)
