@@ -56,6 +56,26 @@ public class J01_BootTests
 		}
 	}
 
+	// A program closed in a private team waiting room starts again to the lobby: a room not started is no running match.
+	[Fact]
+	public void AProgramClosedInAPrivateWaitingRoomStartsAgainToTheLobby()
+	{
+		const string Terms = "UI_Root/UIS_StartSceneUI/UIS_AccessTerms";
+		using (new Play())
+		{
+			Play.TeamGame("Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			Host.Program.Restart(1);
+			Play.Until(() => Play.Shown(Terms) != null);
+			Play.Press(Terms + "/BTN_AccessTerms_1");
+			Play.Press(Terms + "/BTN_AccessTerms_2");
+			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.LobbyScene && Play.Shown("UIL_Lobby") != null, 60 * Play.Second);
+			Assert.Null(Play.Me.RunningPlayer());
+		}
+	}
+
 	[Fact]
 	public void WhenTheServerHasEndedTheSessionItsOkStartsTheGameAgain()
 	{

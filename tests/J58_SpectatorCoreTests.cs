@@ -1,6 +1,7 @@
 using System.Linq;
 using FMODUnity;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -69,6 +70,20 @@ public class J58_SpectatorCoreTests
 			Play.Press("Panel_PopUp/Btn_Left");
 			Play.Until(() => Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
 			Assert.Null(Play.Me.match);
+		}
+	}
+
+	// A room of nine AI players: each starts in an area of the match's map, where the others can meet it.
+	[Fact]
+	public void InARoomOfNineAIEachStartsInAnAreaOfTheMap()
+	{
+		using (new Play())
+		{
+			Play.ObserverRoom();
+			Play.Watch(9);
+			MatchState match = Play.Me.match;
+			Assert.All(match.Players, x => Assert.Contains(x.FieldType, Play.Server.Restriction()["closeOrder"].Values<int>()));
+			Assert.Equal("9/9", Play.Text("SpectateCommonUI/Label_Alive"));
 		}
 	}
 

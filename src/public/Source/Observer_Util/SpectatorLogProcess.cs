@@ -130,8 +130,8 @@ public class SpectatorLogProcess : SingletonMonoBehaviour<SpectatorLogProcess>
 		{
 			_nowDateTime = DateTime.UtcNow;
 			_playTime = (result.curDtm - result.startDtm).TotalMilliseconds;
-			Spectator.inst.eventManager.OnUpdateTime?.Invoke(new DateTime().AddMilliseconds(_playTime));
-			Spectator.inst.eventManager.UpdateServerTime(_playTime);
+			Spectator.inst?.eventManager.OnUpdateTime?.Invoke(new DateTime().AddMilliseconds(_playTime));
+			Spectator.inst?.eventManager.UpdateServerTime(_playTime);
 			queueManager.Enqueue(result.battleActionList, startLogProgress, _playTime);
 			if (result.moreData)
 			{
