@@ -114,4 +114,23 @@ public class J39_ItemPopupTests
 			Assert.Null(Slot(102));
 		}
 	}
+
+	[Fact]
+	public void EquippingAWeaponOfTheCharactersOwnTypeShowsNoUnsuitedTooltip()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A stab weapon, the character's other type beside the blade in hand.
+			me.Inventory.Add(match.NewItem(12005, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => Slot(12005) != null);
+			Play.Press(Slot(12005));
+			Press(12005, "Btn_01", "Equip");
+			Play.Until(() => Slot(12005) == null);
+			Assert.Equal(12005, me.Equipment[MatchState.WEAPON].Item);
+			Assert.Null(Play.Shown("HackObject/PanelTooltip/Tooltip"));
+		}
+	}
 }

@@ -40,10 +40,10 @@ public class J44_CharInfoTests
 			Assert.Equal(new[] { LocalizationDB.Dynamic("ItemOption/ITEM_DP"), "3" }, new[] { Play.Text(Stat + "1/Label_Name"), Play.Text(Stat + "1/Label_Value") });
 			Assert.Null(Play.Shown(Stat + "2"));
 
-			// The weapon in hand is a blade, whose mastery (10 points of rank E+'s 50) shows with the next rank's effect.
+			// The weapon in hand is a blade, whose mastery (70 points of rank E+'s 110) shows with the next rank's effect.
 			Assert.Equal("BLADE", me.MasteryTypes[0]);
 			Assert.Equal(BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName(), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
-			Assert.Equal(0.2f, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value, 3);
+			Assert.Equal(70f / 110, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value, 3);
 			Assert.Equal("MasteryRank_E", Play.Shown<UISprite>(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Obj_RankMark/Main").spriteName);
 			Assert.Equal(LocalizationDB.Dynamic("rank_option/2"), Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect"));
 
@@ -52,6 +52,28 @@ public class J44_CharInfoTests
 			Play.Press(Info + "Research/Achievement_01");
 			Assert.Contains(LocalizationDB.Dynamic("Perk/" + me.PerkIds[0] + "/Title_Special"), Play.Text(Info + "Research/Info/TitleLabel"));
 			Assert.Equal(LocalizationDB.Dynamic("Perk/" + me.PerkIds[0] + "/Desc_Special"), Play.Text(Info + "Research/Info/ContentsLabel"));
+		}
+	}
+
+	[Fact]
+	public void TheCharacterInfoNamesTheMasteryOfTheWeaponInHand()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			// A hammer found is put on in the blade's place, the low mastery alert applied.
+			match.Player(Play.Me.userNum).Inventory.Add(match.NewItem(102, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(102) != null);
+			Play.Press(J39_ItemPopupTests.Slot(102));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+			Play.Until(() => Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null);
+			Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");
+			Play.Until(() => J39_ItemPopupTests.Slot(102) == null);
+
+			Play.Press("Basic/ProfileObject");
+			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.Equal(BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT.GetName(), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
 		}
 	}
 }

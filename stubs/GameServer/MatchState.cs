@@ -48,7 +48,8 @@ namespace GameServer
             return new MatchItem
             {
                 Code = RoomKey + "-" + (++_lastItemCode), Item = item, Quantity = quantity,
-                Offence = (float?)row?["baseOffence"] ?? 0, Defence = (float?)row?["defence"] ?? 0, Properties = row?["properties"] as JArray ?? new JArray()
+                Offence = (float?)row?["baseOffence"] ?? 0, Defence = (float?)row?["defence"] ?? 0, Properties = row?["properties"] as JArray ?? new JArray(),
+                WeaponType = (string)row?["weaponType"]
             };
         }
 
@@ -143,7 +144,7 @@ namespace GameServer
                 {
                     ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
                 })),
-                ["myWeaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
+                ["myWeaponType"] = Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.WeaponType : "PUNCH",
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
                 ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount, ["deadCount"] = Deaths,
@@ -214,6 +215,7 @@ namespace GameServer
         public int Quantity;
         public float Offence, Defence;   // the item table's numbers, the points the bag shows
         public JArray Properties = new JArray();   // the item table's properties (what it adds worn)
+        public string WeaponType;        // the item table's weapon type (a weapon's)
 
         public JObject ToJson()
         {
