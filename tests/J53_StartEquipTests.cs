@@ -12,7 +12,7 @@ public class J53_StartEquipTests
 	// The start weapon panel's view that shows the weapon of this code (null: none).
 	static string View(int item)
 	{
-		return Enumerable.Range(0, 3).Select(i => "PanelStartWeapon/Weapon_0" + i).SingleOrDefault(v => Play.Shown(v) != null && Play.Text(v + "/Label_Name") == GameDB.item.GetItemName(item));
+		return Enumerable.Range(0, 6).Select(i => "PanelStartWeapon/Weapon_0" + i).SingleOrDefault(v => Play.Shown(v) != null && Play.Text(v + "/Label_Name") == GameDB.item.GetItemName(item));
 	}
 
 	// The player presses, in the start weapon panel, the weapon of this code.
@@ -53,6 +53,8 @@ public class J53_StartEquipTests
 			Assert.Contains(GameDB.item.GetItemName(me.Equipment[MatchState.WEAPON].Item), Play.Text(Tooltip + "Label_Desc"));
 
 			OpenPanel();
+			// Character 1 holds its blade: its other own type, the stab, is offered in colour.
+			Assert.Equal(Color.white, Play.Shown<UITexture>(View(14000) + "/Texture_Icon").color);
 			PickWeapon(17000);
 			Assert.Equal(17000, me.Equipment[MatchState.WEAPON].Item);
 			Play.Press("Basic/ProfileObject");

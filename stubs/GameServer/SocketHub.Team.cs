@@ -200,6 +200,7 @@ namespace GameServer
             {
                 player.Dead = player.ComesBack = false;
                 player.Rank = player.DeadReason = 0;
+                player.Killer = null;
                 player.Health = player.MaxHealth;
                 player.StayLeft = STAY_CHECKS;
                 if (match.Restricted.Contains(player.FieldType))
