@@ -127,6 +127,8 @@ namespace GameServer
 
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
+        // The type of the weapon in hand (none: PUNCH).
+        public string HeldWeaponType { get { return Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.WeaponType ?? "PUNCH" : "PUNCH"; } }
 
         // What the client's FieldCharacter reads: the character, its numbers, what it carries and its skills.
         public JObject FieldCharacter()
@@ -144,7 +146,7 @@ namespace GameServer
                 {
                     ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
                 })),
-                ["myWeaponType"] = Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.WeaponType : "PUNCH",
+                ["myWeaponType"] = HeldWeaponType,
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
                 ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount, ["deadCount"] = Deaths,
@@ -159,7 +161,7 @@ namespace GameServer
             {
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
                 ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = OffenceNow, ["lastDefence"] = DefenceNow,
-                ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = MasteryTypes.FirstOrDefault() ?? "PUNCH",
+                ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = HeldWeaponType,
                 ["damageToPlayer"] = DamageToPlayer, ["damageToMonster"] = DamageToMonster,
                 ["equipments"] = Equipments(),
                 ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
@@ -202,7 +204,7 @@ namespace GameServer
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
                 ["characterKillCount"] = Kills, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
-                ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH")),
+                ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, HeldWeaponType)),
                 ["equipments"] = Equipments()
             };
         }

@@ -132,7 +132,7 @@ namespace GameServer
 
         private string WeaponTypeOf(MatchPlayer player)
         {
-            return player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? (string)GameRow("item", "code", weapon.Item)?["weaponType"] ?? "PUNCH" : "PUNCH";
+            return player.HeldWeaponType;
         }
 
         private float OffenceOf(MatchPlayer player, string weaponType)

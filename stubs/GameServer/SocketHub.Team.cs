@@ -48,7 +48,7 @@ namespace GameServer
             return new JObject
             {
                 ["nik"] = Nickname, ["unm"] = UserNum, ["ast"] = Character["activeCharacterSkinType"], ["chp"] = Health, ["mhp"] = MaxHealth,
-                ["exp"] = Exp, ["lvl"] = Level, ["ftp"] = FieldType, ["wpt"] = System.Math.Max(0, System.Array.IndexOf(WeaponTypes, MasteryTypes.FirstOrDefault() ?? "PUNCH"))
+                ["exp"] = Exp, ["lvl"] = Level, ["ftp"] = FieldType, ["wpt"] = System.Math.Max(0, System.Array.IndexOf(WeaponTypes, HeldWeaponType))
             };
         }
     }
