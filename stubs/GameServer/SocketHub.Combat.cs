@@ -126,13 +126,8 @@ namespace GameServer
         {
             JObject info = rival.Information();
             info["signedHealth"] = rival.Health;
-            info["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, WeaponTypeOf(rival));
+            info["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, rival.HeldWeaponType);
             return new JObject { ["enemyNickname"] = rival.Nickname, ["enemyInformation"] = info };
-        }
-
-        private string WeaponTypeOf(MatchPlayer player)
-        {
-            return player.HeldWeaponType;
         }
 
         private float OffenceOf(MatchPlayer player, string weaponType)
@@ -156,7 +151,7 @@ namespace GameServer
             var player = (MatchPlayer)side;
             return new JObject
             {
-                ["nickname"] = player.Nickname, ["weaponType"] = weaponType ?? WeaponTypeOf(player), ["charSkinType"] = player.Character["activeCharacterSkinType"],
+                ["nickname"] = player.Nickname, ["weaponType"] = weaponType ?? player.HeldWeaponType, ["charSkinType"] = player.Character["activeCharacterSkinType"],
                 ["weapon"] = player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.Item : 0, ["hitSkillList"] = new JArray()
             };
         }

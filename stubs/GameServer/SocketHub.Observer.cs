@@ -137,7 +137,7 @@ namespace GameServer
         private JArray Masteries(MatchPlayer player)
         {
             JArray ranks = _server.Api.GameTable("masteryRank");
-            return new JArray(player.MasteryTypes.Append(WeaponTypeOf(player)).Distinct().Select(type =>
+            return new JArray(player.MasteryTypes.Append(player.HeldWeaponType).Distinct().Select(type =>
             {
                 int familiarity = (int?)player.Ability?[type.ToLower() + "Familiarity"] ?? 0;
                 JToken rank = ranks.LastOrDefault(x => (string)x["weaponType"] == type && (float)x["minFamiliarity"] <= familiarity);
@@ -203,7 +203,7 @@ namespace GameServer
         // The client's UpdateInfoSet: a player's numbers, weapon, equipment and bag.
         private JObject Numbers(MatchPlayer player, JObject observed)
         {
-            string weapon = WeaponTypeOf(player);
+            string weapon = player.HeldWeaponType;
             JToken mastery = observed["wvg"].FirstOrDefault(x => (string)x["weaponType"] == weapon);
             JObject numbers = player.AbilityNow();
             numbers["weaponType"] = weapon;
@@ -253,7 +253,7 @@ namespace GameServer
         // The AI strikes its rival as a player's attack does, and the rival strikes back if it lives; a killed player is out.
         private void Fight(MatchState match, Observation seen, MatchPlayer attacker, MatchPlayer defender)
         {
-            Heard(match, attacker.FieldType, WeaponTypeOf(attacker));
+            Heard(match, attacker.FieldType, attacker.HeldWeaponType);
             foreach (MatchPlayer[] side in new[] { new[] { attacker, defender }, new[] { defender, attacker } })
             {
                 JObject blow = Blow(side[0], side[1], null, 0);
