@@ -80,6 +80,7 @@ public class J18_QuestTests
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => item(LocalizationDB.Dynamic("Quest/Desc/404")) == null);
 			Assert.Equal(0, Play.Me.gem);
+			Assert.Equal(Play.Me.gem.ToString("#,##0"), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
 			Assert.Equal(new[] { 401, 402, 405 }, Play.Me.quests.Where(q => (string)q["renewalType"] == "AGLAIA_PASS").Select(q => (int)q["questId"]).OrderBy(x => x));
 			Assert.NotNull(item(LocalizationDB.StringFormat("Quest/Desc/405", 5)));
 		}

@@ -187,7 +187,7 @@ namespace GameServer
                     return Ok(new JObject { ["quest"] = false });
                 a.gem -= 10;
                 quest.Replace(a.NewQuest(next));
-                return Ok(new JObject { ["quest"] = true });
+                return Ok(new JObject { ["quest"] = true, ["userAsset"] = a.UserAsset() });
             });
             On("GET", "/quest/gemEvent", (p, a, b) => Ok(new JObject { ["progressList"] = new JArray(a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == "GEM_EVENT")) }));
             On("GET", "/quest/voteEvent", (p, a, b) => Ok(new JObject { ["progressList"] = new JArray(a.Quests(Table("quest")).Where(q => (string)q["renewalType"] == "VOTE_SPEND_EVENT")) }));
