@@ -10,6 +10,9 @@ public class J20_StoryTests
 	[Fact]
 	public void TheStoryRewardOfAReachedPassStepPlaysItsEpisodeInTheAglaiaStoryScene()
 	{
+		System.IO.TextWriter log = Console.Error;
+		System.IO.StringWriter errors = new System.IO.StringWriter();
+		Console.SetError(errors);
 		using (new Play())
 		{
 			// The server holds a running episode whose points reach its last step.
@@ -19,13 +22,13 @@ public class J20_StoryTests
 			Play.Until(() => Play.Shown(episode1 + "/Sprite_Selected") != null || Play.Shown(episode1 + "/Condition/Sprite_Bg_Clear") != null);
 			Play.Press(episode1);
 			string items = "UIL_AglaiaPass/Compensation/ScrollView/WrapContent/UIL_AglaiaPass_Item(Clone)";
-			Func<string> step5 = () => Enumerable.Range(0, 10).Select(i => items + i).FirstOrDefault(p => Play.Shown(p) != null && Play.Text(p + "/Label_Step") == "5");
-			Play.Until(() => step5() != null);
+			Func<int, string> step = n => Enumerable.Range(0, 10).Select(i => items + i).FirstOrDefault(p => Play.Shown(p) != null && Play.Text(p + "/Label_Step") == n.ToString());
+			Play.Until(() => step(5) != null);
 
-			Play.Press(step5() + "/Btn_FreeItem");
-			Play.Until(() => Play.Shown(step5() + "/Btn_FreeItem/Received") != null);
+			Play.Press(step(5) + "/Btn_FreeItem");
+			Play.Until(() => Play.Shown(step(5) + "/Btn_FreeItem/Received") != null);
 			Assert.Contains("1_5", Play.Me.stories);
-			Play.Press(step5() + "/Btn_FreeItem");
+			Play.Press(step(5) + "/Btn_FreeItem");
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Until(() => Engine.GetService<ScriptPlayer>()?.PlayedScript != null);
 			Assert.Equal((int)AcE_GAMESCENE_TYPE.AglaiaStory, SceneManager.GetActiveScene().buildIndex);
@@ -36,9 +39,17 @@ public class J20_StoryTests
 
 			// The script's last line ends the story and the game comes back to the pass's detail in the lobby.
 			Assert.Equal("@endStory", played.Lines.Last());
-			Play.Until(() => step5() != null, 30 * Play.Second);
+			Play.Until(() => step(5) != null, 30 * Play.Second);
 			Assert.Equal((int)AcE_GAMESCENE_TYPE.LobbyScene, SceneManager.GetActiveScene().buildIndex);
 			Assert.Null(Engine.RootObject);
+
+			// Back at the detail, another step's reward is taken.
+			long gold = Play.Me.gold;
+			Play.Press(step(4) + "/Btn_FreeItem");
+			Play.Until(() => Play.Shown(step(4) + "/Btn_FreeItem/Received") != null);
+			Assert.Equal(gold + 400, Play.Me.gold);
+			Console.SetError(log);
+			Assert.DoesNotContain("Exception", errors.ToString());
 		}
 	}
 }

@@ -27,6 +27,12 @@ public class AcUIL_AglaiaPassDetail : AcUIScene
         AcSingleton<AcAglaiaPassManager>.Instance.OnRefreshScene -= SetData;
     }
 
+    // 스토리로 씬이 바뀌면 _CloseScene 없이 화면이 사라지므로, 사라질 때도 패스 정보 갱신을 그만 받는다.
+    private void OnDestroy()
+    {
+        _CloseScene();
+    }
+
     public void SetData(int episode, AcE_AGLAIA_PASS_STATUS status, bool isForce = true, bool isGoLastStep = true)
     {
         AcSingleton<AcAglaiaPassManager>.Instance.RequestAglaiaPassEpisode(episode, (progress, rewardList, err) =>
