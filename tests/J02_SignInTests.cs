@@ -68,7 +68,8 @@ public class J02_SignInTests
 	}
 
 	// On an English device the start scene's own texts are in English before the game text loads: the terms the player
-	// reads and agrees to, and the maintenance box.
+	// reads and agrees to, and the maintenance box, whose community button quits the game and opens the community page
+	// as it closes.
 	[Fact]
 	public void OnAnEnglishDeviceTheTermsAndTheMaintenanceBoxAreInEnglish()
 	{
@@ -87,7 +88,22 @@ public class J02_SignInTests
 				Assert.Equal("Y", PlayerPrefs.GetString("TermsAgree"));
 			});
 
-			string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _);
+			var opened = new StringWriter();
+			string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _, then: () =>
+			{
+				Assert.Equal("Community", Play.Text("UIS_MessageBox/Button_OK/Label"));
+				TextWriter console = Console.Out;
+				Console.SetOut(opened);
+				try
+				{
+					Play.Press("UIS_MessageBox/Button_OK");
+				}
+				finally
+				{
+					Console.SetOut(console);
+				}
+				Assert.EndsWith("Application.Quit\nOpenURL " + AcSingleton<AcGameManager>.Instance.cafeDefault + "\n", opened.ToString());
+			});
 
 			Assert.Equal("the game shows a message: Maintenance: The server is under maintenance.\n" + start + " ~ " + end, shown);
 		}

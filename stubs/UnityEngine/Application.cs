@@ -16,6 +16,6 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
+		public static void Quit() { Debug.Log("Application.Quit"); EngineLoop.Quit(); }
 	}
 }

@@ -24,6 +24,14 @@ namespace UnityEngine
 		internal static readonly List<Task> _pending = new List<Task>();
 		internal static readonly List<(Task task, AsyncOperation op)> _operations = new List<(Task, AsyncOperation)>();
 		static readonly List<(Object obj, float at)> _destroy = new List<(Object, float)>();
+		static bool _quit;
+
+		// The player quits: the live behaviours hear of it (OnApplicationQuit) and no frame runs after this one.
+		internal static void Quit()
+		{
+			Message("OnApplicationQuit");
+			_quit = true;
+		}
 
 		internal static void DestroyLater(Object obj, float delay)
 		{
@@ -32,6 +40,7 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			if (_quit) return;
 			lock (_pending)
 			{
 				_pending.RemoveAll(t => t.IsCompleted);
@@ -103,7 +112,7 @@ namespace UnityEngine
 
 		public static bool RunUntil(Func<bool> done, int maxFrames)
 		{
-			for (int i = 0; i < maxFrames && !done(); i++) Step();
+			for (int i = 0; i < maxFrames && !done() && !_quit; i++) Step();
 			return done();
 		}
 
@@ -127,6 +136,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Input.Reset();
+			_quit = false;
 		}
 	}
 }
