@@ -56,23 +56,27 @@ public class J01_BootTests
 		}
 	}
 
-	// A program closed in a private team waiting room starts again to the lobby: a room not started is no running match.
+	// A program closed in a private team waiting room, or after the queue made its match but before the battle joined it,
+	// starts again to the lobby: a match not started is no running match.
 	[Fact]
-	public void AProgramClosedInAPrivateWaitingRoomStartsAgainToTheLobby()
+	public void AProgramClosedBeforeItsMatchStartedStartsAgainToTheLobby()
 	{
-		const string Terms = "UI_Root/UIS_StartSceneUI/UIS_AccessTerms";
 		using (new Play())
 		{
 			Play.TeamGame("Btn_PrivateMode");
 			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
-			Host.Program.Restart(1);
-			Play.Until(() => Play.Shown(Terms) != null);
-			Play.Press(Terms + "/BTN_AccessTerms_1");
-			Play.Press(Terms + "/BTN_AccessTerms_2");
-			Play.Until(() => Scene == AcE_GAMESCENE_TYPE.LobbyScene && Play.Shown("UIL_Lobby") != null, 60 * Play.Second);
+			Assert.Null(Host.Program.Restart(60 * Play.Second));
 			Assert.Null(Play.Me.RunningPlayer());
+
+			Play.ClassicGame();
+			Play.Press("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01");
+			Account me = Play.Me;
+			Play.Until(() => me.match != null && me.match.Queue && !me.match.Started, 40 * Play.Second);
+			Assert.Null(Host.Program.Restart(60 * Play.Second));
+			Assert.Equal(AcE_GAMESCENE_TYPE.LobbyScene, Scene);
+			Assert.Null(me.RunningPlayer());
 		}
 	}
 

@@ -11,14 +11,14 @@ namespace GameServer
         public List<JToken> battleGoods = new List<JToken>();    // the boosters and supply boxes bought for the next match
         public List<int> battlePerks = new List<int>();          // the perks chosen for the next match
 
-        // The match this account still plays in (seated, not out, not ended, not a room that waits for its start), or
-        // watches as its observer.
+        // The match this account still plays in (seated, not out, not ended, started: not a room that waits for its start
+        // nor a match the queue made that no one has joined yet), or watches as its observer.
         public MatchPlayer RunningPlayer()
         {
             MatchPlayer player = match?.Player(userNum);
             if (player == null && match?.Observer?.UserNum == userNum && !match.Ended)
                 return match.Observer;
-            return player == null || player.Dead || match.Ended || !match.Queue && !match.Started ? null : player;
+            return player == null || player.Dead || match.Ended || !match.Started ? null : player;
         }
     }
 }
