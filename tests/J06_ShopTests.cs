@@ -11,7 +11,7 @@ public class J06_ShopTests
 	{
 		using (new Play())
 		{
-			Play.Me.gem = 1000;
+			Play.Me.gem = 1300;
 			Play.Press("UIL_Lobby/BTN_Shop");
 			Assert.Equal("Banner_BEGINNERS_PACK", Play.Shown<UITexture>("UIL_Shop/TableScrollViewAnchor/ScrollView/Table/UIL_ShopBannerViewer/BannerList/UIL_ShopBannerItem/BannerTexture").mainTexture.name);
 			// The day's free gift: its answer brings the gem the server holds.
@@ -19,9 +19,28 @@ public class J06_ShopTests
 			Assert.Equal(T("무료"), Play.Text("UIL_Simple_Purchase_Popup/Button_Purchase/Table/Label"));
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
-			Assert.Equal("1,000", Play.Text(Gem));
+			Assert.Equal("1,300", Play.Text(Gem));
 			Assert.Equal(3, Play.Me.Asset("EXPERIMENT_MEMORY"));
 			Play.Press("UIG_MessageBox/Button_OK");
+
+			// Research support for 300 gem: the bag names it, and no text key shows for anything it holds.
+			Play.Press("UIL_Shop/Grid_Tab/BTN_Item");
+			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/AR001"));
+			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
+			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Collection");
+			Play.Until(() => Play.Shown("UIL_Collection/ScrollView/Grid/UIL_CollectionItem(Clone)0") != null);
+			string[] bag = Play.Shown("UIL_Collection/ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().SelectMany(x =>
+			{
+				Play.Press(x.gameObject);
+				return new[] { "Label_Type", "Label_Name", "Label_Desc" }.Select(l => Play.Text("UIL_Collection/ItemInfo/" + l));
+			}).ToArray();
+			Assert.DoesNotContain(bag, t => t.Contains("/"));
+			Assert.Contains(T("Goods/MEMBERSHIP/RESEARCH_SUPPORT/Name"), bag);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Press("UIL_Lobby/BTN_Shop");
 
 			Play.Press("UIL_Shop/Grid_Tab/BTN_Skin");
 			const string skin = "UIL_Shop/WrapScrollViewAnchor/ScrollView/Grid/UIL_ShopItem(Clone)0";

@@ -72,6 +72,9 @@ public class J08_GachaTests
 			bool won = Play.Me.skins.Any(x => (int)x["characterSkinType"] == 1002);
 			Play.Press("UIL_TechnologyGacha/Result/Btn_Close");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			// The bag names each thing won: no text key shows.
+			Assert.All(Bag(), x => Assert.DoesNotContain(x, t => t.Contains("/")));
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
 			Play.Press("UIL_Lobby/BTN_Shop");
 			Play.Press("UIL_Shop/Grid_Tab/BTN_Skin");
 			UILabel[] skin = Play.Shown("UIL_Shop/WrapScrollViewAnchor/ScrollView/Grid").GetComponentsInChildren<AcUIL_ShopItem>()
@@ -119,17 +122,23 @@ public class J08_GachaTests
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
 			Assert.Equal(Play.Me.gem.ToString("#,##0"), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_1/Label_Count"));
 			Assert.Equal(Play.Me.gold.ToString("#,##0"), Play.Text("UIL_LobbyGlobalUI/NaviBar/Tb_MainGoods/Goods_2/Label_Count"));
-			Play.Press("UIL_Lobby/BTN_Collection");
-			Play.Until(() => Play.Shown("UIL_Collection/ScrollView/Grid/UIL_CollectionItem(Clone)0") != null);
-			string[][] bag = Play.Shown("UIL_Collection/ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().Select(x =>
-			{
-				Play.Press(x.gameObject);
-				return new[] { "Label_Type", "Label_Name", "Label_Desc" }.Select(l => Play.Text("UIL_Collection/ItemInfo/" + l)).ToArray();
-			}).ToArray();
+			string[][] bag = Bag();
 			Assert.All(bag, x => Assert.DoesNotContain(x, t => t.Contains("/")));
 			Assert.DoesNotContain(bag, x => x[0] == T("GoodsType/Name/ASSET"));
 			Assert.All(kinds, k => Assert.Contains(bag, x => x[1] == T("Goods/SUPPLY_BOX/" + k + "/Name")));
 		}
+	}
+
+	// The bag, opened from the lobby: what each thing it holds shows when pressed (its type, name and description).
+	static string[][] Bag()
+	{
+		Play.Press("UIL_Lobby/BTN_Collection");
+		Play.Until(() => Play.Shown("UIL_Collection/ScrollView/Grid/UIL_CollectionItem(Clone)0") != null);
+		return Play.Shown("UIL_Collection/ScrollView/Grid").GetComponentsInChildren<AcUIL_CollectionItem>().Select(x =>
+		{
+			Play.Press(x.gameObject);
+			return new[] { "Label_Type", "Label_Name", "Label_Desc" }.Select(l => Play.Text("UIL_Collection/ItemInfo/" + l)).ToArray();
+		}).ToArray();
 	}
 
 	// The text the game's table holds for a key in the player's language.
