@@ -23,6 +23,7 @@ public class J07_PurchaseTests
 			Play.Me.gem = 100;
 			Play.Press("UIL_Shop/Grid_Tab/BTN_Item");
 			Play.Press(Items, T("Lobby_LUI/Shop_Item_Name/AR001"));
+			Play.Until(() => Play.Shown("UIL_Simple_Purchase_Popup/Label_Message")?.GetComponent<UILabel>().text.Contains(T("Lobby_LUI/Shop_Item_Name/AR001")) == true);
 			Assert.Equal("300", Play.Text("UIL_Simple_Purchase_Popup/Button_Purchase/Table/Label"));
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
