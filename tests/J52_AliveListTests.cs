@@ -13,6 +13,13 @@ public class J52_AliveListTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A rival come to the player's area is met at the next search (as test hooks leave them) and run from.
+			MatchPlayer met = match.Players.First(x => x.IsAI);
+			met.FieldType = me.FieldType;
+			me.Meeting = 1;
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_03");
+			Play.Until(() => Play.Shown("Basic/SearchCollider") != null);
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Alive");
 			Play.Wait(0.5f);
 
@@ -20,6 +27,10 @@ public class J52_AliveListTests
 			Assert.Equal(rivals.Select(x => x.Nickname).OrderBy(x => x), Enumerable.Range(1, rivals.Length).Select(i => Play.Text(Rows + i + "/Table/Label_Name")).OrderBy(x => x));
 			Assert.Null(Play.Shown(Rows + (rivals.Length + 1)));
 			Assert.Equal(LocalizationDB.StringFormat("{0}명 생존", rivals.Length), Play.Text("Ingame_AliveList/bg_top/classic/aliveCount"));
+			// The rival met shows where, a moment ago; the others were never met.
+			for (int i = 1; i <= rivals.Length; i++)
+				Assert.Equal(Play.Text(Rows + i + "/Table/Label_Name") == met.Nickname ? LocalizationDB.StringFormat("조금전 [{1}]", 0, LocalizationDB.FieldName(me.FieldType))
+					: LocalizationDB.Dynamic("만난적없음"), Play.Text(Rows + i + "/Label_Time"));
 			MatchPlayer first = rivals.Single(x => x.Nickname == Play.Text(Rows + "1/Table/Label_Name"));
 			Assert.Equal("Lv. " + first.Level, Play.Text(Rows + "1/Label_Level"));
 			Assert.Equal("WeaponIcon_" + first.MasteryTypes[0], Play.Shown<UISprite>(Rows + "1/Icon_Mastery").spriteName);

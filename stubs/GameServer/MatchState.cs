@@ -121,6 +121,7 @@ namespace GameServer
         public float Meeting;              // the stance's find rate summed over its searches: at 1 it meets someone
         public readonly Dictionary<int, MatchSkill> Skills = new Dictionary<int, MatchSkill>();    // the skills used, by id
         public readonly HashSet<string> Muted = new HashSet<string>();   // the players whose chat it does not see
+        public readonly Dictionary<MatchPlayer, (int Field, DateTime At)> Met = new Dictionary<MatchPlayer, (int, DateTime)>();   // where and when it last met each rival
 
         // The client's AcE_WEAPON_TYPE, by number.
         public static readonly string[] WeaponTypes = { "NONE", "PUNCH", "BLADE", "BLADE_STAB", "STAB", "BLUNT", "THROW", "BOW", "GUN" };
@@ -195,9 +196,10 @@ namespace GameServer
             }));
         }
 
-        // What another player knows of this one (the alive list, an encounter).
-        public JObject Information()
+        // What another player knows of this one (the alive list, an encounter), with where and when that player last met it.
+        public JObject Information(MatchPlayer viewer)
         {
+            (int Field, DateTime At) met = viewer.Met.GetValueOrDefault(this);
             return new JObject
             {
                 ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
@@ -205,7 +207,7 @@ namespace GameServer
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
                 ["characterKillCount"] = Kills, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
                 ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, HeldWeaponType)),
-                ["equipments"] = Equipments()
+                ["equipments"] = Equipments(), ["lastEncounteredFieldType"] = met.Field, ["lastEncounteredAt"] = met.At
             };
         }
     }

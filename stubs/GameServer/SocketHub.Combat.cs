@@ -76,7 +76,7 @@ namespace GameServer
             me.Meeting -= 1;
             if (rival != null)
                 me.PlayersMet++;
-            JObject result = rival != null ? Opponent(rival) : MonsterState(monster);
+            JObject result = rival != null ? Opponent(rival, me) : MonsterState(monster);
             result["searchResultType"] = rival != null ? "ENCOUNTER_ENEMY" : "ENCOUNTER_MONSTER";
             result["me"] = me.FieldCharacter();
             result["fightInfoList"] = new JArray();
@@ -121,10 +121,11 @@ namespace GameServer
             };
         }
 
-        // What a player sees of a rival it meets: its numbers, weapon and equipment.
-        private JObject Opponent(MatchPlayer rival)
+        // What a player sees of a rival it meets: its numbers, weapon and equipment; here and now is where and when it last met it.
+        private JObject Opponent(MatchPlayer rival, MatchPlayer viewer)
         {
-            JObject info = rival.Information();
+            viewer.Met[rival] = (viewer.FieldType, DateTime.Now);
+            JObject info = rival.Information(viewer);
             info["signedHealth"] = rival.Health;
             info["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, rival.HeldWeaponType);
             return new JObject { ["enemyNickname"] = rival.Nickname, ["enemyInformation"] = info };
@@ -230,11 +231,11 @@ namespace GameServer
             else
             {
                 me.PlayerAttacks++;
-                result.Merge(Opponent(rival));
+                result.Merge(Opponent(rival, me));
                 SocketSession other = Room(match).FirstOrDefault(x => x.Player == rival);
                 other?.Notify("fight", new JObject
                 {
-                    ["enemyNickname"] = me.Nickname, ["enemyInformation"] = Opponent(me)["enemyInformation"], ["fightInfoList"] = fights,
+                    ["enemyNickname"] = me.Nickname, ["enemyInformation"] = Opponent(me, rival)["enemyInformation"], ["fightInfoList"] = fights,
                     ["myFightResult"] = Ref(theirs, 1), ["enemyFightResult"] = Ref(mine, 0), ["characterAbility"] = rival.AbilityNow(),
                     ["characterOffence"] = rival.Offence, ["characterDefence"] = rival.Defence
                 }).Wait();

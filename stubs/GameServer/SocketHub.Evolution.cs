@@ -42,7 +42,7 @@ namespace GameServer
                     ["reconCount"] = me.ReconCount,
                     ["enemyInformations"] = new JArray(s.Match.Alive.Where(x => x != me).Select(x =>
                     {
-                        JObject info = x.Information();
+                        JObject info = x.Information(me);
                         info["mute"] = me.Muted.Contains(x.Nickname);
                         return info;
                     })),
