@@ -49,6 +49,13 @@ namespace Host
 			return new[] { path + ":MasteryUI", path + "/Main " + path + "/Sub:UISprite,Animator", path + ".mainRank=" + path + "/Main", path + ".subRank=" + path + "/Sub" };
 		}
 
+		// A found item's two marks (its options), each a frame sprite and a label, under its frame.
+		static string[] Options(string path)
+		{
+			return new[] { "Option_0", "Option_1" }.Select(o => path + o).SelectMany(o => new[] { o + ":ItemPopup_Option", o + "/Sprite:UISprite", o + "/Label:UILabel",
+				o + ".sprite=" + o + "/Sprite", o + ".label=" + o + "/Label" }).ToArray();
+		}
+
 		static string[] PropertyItems(string path, int count)
 		{
 			return Enumerable.Range(0, count).SelectMany(i => new[] { path + "/Prop_" + i + ":Item_PropertyItem", path + "/Prop_" + i + "/Label_Name " + path + "/Prop_" + i + "/Label_Value:UILabel",
@@ -220,11 +227,11 @@ namespace Host
 				Rows("ItemFrame_0{0}", 1, 3) + ":FindedItemFrame,UISprite", Rows("ItemFrame_0{0}/Info/Tx_Icon", 1, 3) + ":UITexture",
 				Rows("ItemFrame_0{0}/Info/Label_Name", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Desc", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Type", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Point", 1, 3) + ":UILabel",
 				Rows("ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":BoxCollider2D", Rows("ItemFrame_0{0}/Empty", 1, 3), Rows("ItemFrame_0{0} ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":UIButton,ButtonProperty" }
-				.Concat(Enumerable.Range(1, 3).Select(i => "ItemFrame_0" + i).SelectMany(f => new[] { f + ".ParentSpr=" + f, f + ".ItemIcon=" + f + "/Info/Tx_Icon",
+				.Concat(Enumerable.Range(1, 3).Select(i => "ItemFrame_0" + i).SelectMany(f => Options(f + "/").Concat(new[] { f + ".ParentSpr=" + f, f + ".ItemIcon=" + f + "/Info/Tx_Icon",
 					f + ".ItemName=" + f + "/Info/Label_Name", f + ".ItemDesc=" + f + "/Info/Label_Desc", f + ".GetItemType=" + f + "/Info/Label_Type",
 					f + ".GetItemPoint=" + f + "/Info/Label_Point", f + ".BtnGetItem=" + f + "/Info/Btn_Get", f + ".infoObject=" + f + "/Info",
-					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=Option_0 Option_1", f + ".optionNumber=" + f[f.Length - 1], f + ".onClick=#OnClickFocusItem(" + f + ")",
-					f + "/Info/Btn_Get.optionNumber=" + f[f.Length - 1], f + "/Info/Btn_Get.onClick=#OnClickGetFocusItem(" + f + "/Info/Btn_Get)" }))
+					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=" + f + "/Option_0 " + f + "/Option_1", f + ".optionNumber=" + f[f.Length - 1], f + ".onClick=#OnClickFocusItem(" + f + ")",
+					f + "/Info/Btn_Get.optionNumber=" + f[f.Length - 1], f + "/Info/Btn_Get.onClick=#OnClickGetFocusItem(" + f + "/Info/Btn_Get)" })))
 				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
 				.Concat(Enumerable.Range(1, 4).Select(i => "ItemFrameBasic/Btn_0" + i).SelectMany(b => new[] { b + ".optionNumber=" + (b[b.Length - 1] - '1'), b + ".onClick=#OnClickExcute(" + b + ")" })).ToArray() },
 			{ "Ingame_CharInfo", new[] { ":Ingame_CharInfo,UIPanel", "Label_Title:UILabel",

@@ -19,6 +19,8 @@ public class J38_SearchTests
 			{
 				Assert.Equal("[FFFFFF]" + GameDB.item.GetItemName(lying[i].Item) + "[-]", Play.Text("Ingame_ItemPopup/ItemFrame_0" + (i + 1) + "/Info/Label_Name"));
 				Assert.DoesNotContain("Item/Desc/", Play.Text("Ingame_ItemPopup/ItemFrame_0" + (i + 1) + "/Info/Label_Desc"));   // the item's description
+				// Each frame shows its own item's marks: one the player carries too (the weapon in hand) "보유", the trap none.
+				Assert.Equal(lying[i].Item == me.Equipment[MatchState.WEAPON].Item ? "보유" : null, Play.Shown("Ingame_ItemPopup/ItemFrame_0" + (i + 1) + "/Option_0/Label")?.GetComponent<UILabel>().text);
 			}
 
 			Play.Press("Ingame_ItemPopup/ItemFrame_02");
