@@ -22,10 +22,11 @@ namespace Host
 				path + ".labelEffector=" + path + "/LabelEffector", path + ".animationDead=" + path + "/Dead", path + ".equipments=" + path + "/Equipments" };
 		}
 
-		// A teammate's row of the all-team view: its alerts and revival besides.
+		// A teammate's row of the all-team view: its alerts and revival besides, and a press on it moves the player to its area.
 		static string[] TeamPlayerView(string path)
 		{
-			return TeamPlayerRow(path, "TeamPlayerViewEntry").Concat(new[] { path + "/Alert<MyTeamAlert", path + ".alert=" + path + "/Alert",
+			return TeamPlayerRow(path, "TeamPlayerViewEntry").Concat(new[] { path + ":UIButton,BoxCollider2D", path + ".onClick=" + path + "#OnClickMoveMap",
+				path + "/Alert<MyTeamAlert", path + ".alert=" + path + "/Alert",
 				path + "/Revive:TeamReviveView", path + "/Revive/Bar:UIProgressBar", path + "/Revive/Name " + path + "/Revive/Desc " + path + "/ReviveDesc:UILabel", path + "/Revive/Icon:UITexture",
 				path + "/Revive.progressBar=" + path + "/Revive/Bar", path + "/Revive.name=" + path + "/Revive/Name", path + "/Revive.desc=" + path + "/Revive/Desc",
 				path + "/Revive.icon=" + path + "/Revive/Icon", path + ".reviveView=" + path + "/Revive", path + ".reviveDesc=" + path + "/ReviveDesc" }).ToArray();

@@ -50,6 +50,9 @@ public class J42_MiniMapTests
 			Play.Until(() => Play.Shown(Map + "14/Position") != null);
 			Assert.Equal("Ingame_Map_Icon_Enemy", Play.Shown<UISprite>(Map + "14/Position").spriteName);
 			Assert.Equal(match.Alive.Count(x => x.FieldType == 14).ToString(), Play.Text(Map + "14/Position/Label_Count"));
+			// No one started in the POW camp.
+			Assert.DoesNotContain(match.Players, x => x.FieldType == 24);
+			Assert.Null(Play.Shown(Map + "24/Position"));
 			// ... and the animals: the wild dog in the alley, the bear in the hospital.
 			Assert.Equal(new[] { "Ingame_Mob_Abil_Icon_001" }, Icons(1));
 			Assert.Equal(new[] { "Ingame_Mob_Abil_Icon_002" }, Icons(14));

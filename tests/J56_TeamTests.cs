@@ -1,5 +1,6 @@
 using System.Linq;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J56_TeamTests
@@ -148,6 +149,44 @@ public class J56_TeamTests
 			Play.Wait(7);
 			Assert.Equal(left, me.StayLeft);
 			Assert.False(me.Dead);
+		}
+	}
+
+	[Fact]
+	public void AMateRevivedInThePowCampIsNoAreaToMoveTo()
+	{
+		using (new Play())
+		using (var fox = new OtherPlayer("Fox"))
+		{
+			Play.TeamRoom();
+			fox.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
+			Play.Until(() => Play.Text("UIL_GameReady/Part_TeamRoom/User_01/Table_Info/Label") == "Fox");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 60 * Play.Second);
+			MatchState match = Play.Me.match;
+			Play.Until(() => match.Player(Play.Me.userNum).Ready, 20 * Play.Second);
+			fox.JoinMatch(match.RoomKey);
+			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			MatchPlayer me = match.Player(Play.Me.userNum), mate = match.Player(fox.Account.userNum);
+
+			// The mate, worn down, strikes a rival of the other team who strikes back; it comes back in the POW camp and its
+			// client tells the team where it stands. The player goes next to it meanwhile.
+			MatchPlayer rival = match.Players.First(x => x.TeamNumber != me.TeamNumber);
+			rival.FieldType = mate.FieldType;
+			mate.Health = 1;
+			fox.Send("attack", new JObject { ["enemyUserNick"] = rival.Nickname, ["weaponType"] = "PUNCH" });
+			Play.MoveTo(me, 26);
+			Play.Until(() => fox.Heard("revive", p => (int)p["fieldType"] == 24), 10 * Play.Second);
+			fox.Send("updateTeamStatus", new JObject());
+			string row = "PanelAllTeamPlayers/" + (Play.Text("PanelAllTeamPlayers/Player_0/NickName") == "Fox" ? "Player_0" : "Player_1");
+			Play.Until(() => Play.Text(row + "/FieldName") == LocalizationDB.FieldName(24));
+
+			// A press on the mate's row takes the player nowhere: the POW camp is no area to move to.
+			Play.Press(row);
+			Play.Wait(0.5f);
+			Assert.Equal(26, me.FieldType);
+			Assert.NotNull(Play.Shown("Basic/SearchCollider"));
 		}
 	}
 }

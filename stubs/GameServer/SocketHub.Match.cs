@@ -368,10 +368,10 @@ namespace GameServer
             return player;
         }
 
-        // The players start spread over the areas of the match's map (those its restriction closes).
+        // The players start spread over the areas of the match's map (those its restriction closes) but the POW camp.
         private int StartField(MatchState match)
         {
-            List<int> fields = _server.Api.FieldCodes().Intersect(_server.Api.Restriction()?["closeOrder"]?.Values<int>() ?? Enumerable.Empty<int>()).ToList();
+            List<int> fields = _server.Api.FieldCodes().Intersect(_server.Api.Restriction()?["closeOrder"]?.Values<int>() ?? Enumerable.Empty<int>()).Except(new[] { POWCAMP }).ToList();
             return fields.Count == 0 ? 0 : fields[(match.Players.Count - 1) % fields.Count];
         }
 
