@@ -368,10 +368,10 @@ namespace GameServer
             return player;
         }
 
-        // The players start spread over the areas of the match's map (those its restriction closes).
+        // The players start spread over the areas of the match's map (those its restriction closes) but the POW camp.
         private int StartField(MatchState match)
         {
-            List<int> fields = _server.Api.FieldCodes().Intersect(_server.Api.Restriction()?["closeOrder"]?.Values<int>() ?? Enumerable.Empty<int>()).ToList();
+            List<int> fields = _server.Api.FieldCodes().Intersect(_server.Api.Restriction()?["closeOrder"]?.Values<int>() ?? Enumerable.Empty<int>()).Except(new[] { POWCAMP }).ToList();
             return fields.Count == 0 ? 0 : fields[(match.Players.Count - 1) % fields.Count];
         }
 
@@ -571,7 +571,7 @@ namespace GameServer
             {
                 ["mode"] = match.PlayMode, ["userNum"] = player.UserNum, ["userNick"] = player.Nickname, ["teamNumber"] = player.TeamNumber,
                 ["fieldCharacter"] = player.FieldCharacter(), ["fieldType"] = player.FieldType,
-                ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information())),
+                ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information(player))),
                 ["averageLeague"] = "MOUSE1", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
             });
             TeamStart(match, player, info);
