@@ -230,6 +230,9 @@ namespace GameServer
             else
             {
                 me.PlayerAttacks++;
+                Struck(match, me, rival, mine);
+                if (theirs != null)
+                    Struck(match, rival, me, theirs);
                 result.Merge(Opponent(rival));
                 SocketSession other = Room(match).FirstOrDefault(x => x.Player == rival);
                 other?.Notify("fight", new JObject
@@ -240,7 +243,6 @@ namespace GameServer
                 }).Wait();
                 if (killed)
                 {
-                    me.Kills++;
                     result["items"] = new JArray(CorpseItems(rival).Select(x => x.ToJson()));
                     Kill(match, rival, me, session);
                 }

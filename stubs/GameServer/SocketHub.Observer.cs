@@ -1,7 +1,8 @@
 // Stand-in for the BlackSurvival game server: observer rooms. The host of a room made with useObserver watches instead
 // of playing: when the room starts it leaves the players and is told startObserve (every player, where each stands,
 // the areas the restriction closes), and from then on asks observerLog for what happened since it last asked. What it
-// is shown follows the match state: the moves, numbers and deaths the other requests make, and the AI players' turns.
+// is shown follows the match state: the moves, numbers and deaths the other requests make, the hits and kills of each
+// fight between players (a player's attack as an AI's), and the AI players' turns.
 // While no human plays, the AI players act on a timer from the time the observer starts watching (search, move towards
 // a rival, fight it to the death as a player's attack does) until one stands; the observer is told who won. The map the
 // observer sees follows the match too: the wild animals where they stand and those killed, the traps set and gone off,
@@ -193,11 +194,14 @@ namespace GameServer
                 });
         }
 
-        // A fight in an observed match is heard in its area: a gunshot when a gun strikes, else noise.
+        // A fight in an observed match is heard in its area: a gunshot when a gun strikes, else noise. What came before it (a
+        // move into the area) is shown first.
         private void Heard(MatchState match, int field, string weaponType)
         {
-            if (match != null && _observations.TryGetValue(match, out Observation seen))
-                Record(seen, "FIELD_SOUND", null, x => { x["fieldType"] = field; x["Param1"] = weaponType == "GUN" ? GUN_SOUND : NOISY_SOUND; });
+            if (match == null || !_observations.TryGetValue(match, out Observation seen))
+                return;
+            Follow(match, seen);
+            Record(seen, "FIELD_SOUND", null, x => { x["fieldType"] = field; x["Param1"] = weaponType == "GUN" ? GUN_SOUND : NOISY_SOUND; });
         }
 
         // The client's UpdateInfoSet: a player's numbers, weapon, equipment and bag.
@@ -235,7 +239,7 @@ namespace GameServer
                     continue;
                 MatchPlayer rival = match.Alive.FirstOrDefault(x => x != ai && x.FieldType == ai.FieldType && !(match.IsTeamMode && x.TeamNumber == ai.TeamNumber));
                 if (rival != null)
-                    Fight(match, seen, ai, rival);
+                    Fight(match, ai, rival);
                 else if (seen.Searched.Add(ai))
                 {
                     ai.Exp += 10;
@@ -251,29 +255,37 @@ namespace GameServer
         }
 
         // The AI strikes its rival as a player's attack does, and the rival strikes back if it lives; a killed player is out.
-        private void Fight(MatchState match, Observation seen, MatchPlayer attacker, MatchPlayer defender)
+        private void Fight(MatchState match, MatchPlayer attacker, MatchPlayer defender)
         {
             Heard(match, attacker.FieldType, attacker.HeldWeaponType);
             foreach (MatchPlayer[] side in new[] { new[] { attacker, defender }, new[] { defender, attacker } })
             {
                 JObject blow = Blow(side[0], side[1], null, 0);
-                Record(seen, "PLAYER_HIT", side[0], x =>
-                {
-                    x["fieldType"] = side[0].FieldType;
-                    x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = side[1].UserNum });
-                    x["damage"] = blow["tdm"];
-                });
+                Struck(match, side[0], side[1], blow);
                 if ((string)blow["frt"] != "DEAD")
                     continue;
-                side[0].Kills++;
-                Record(seen, "KILL_CHARACTER", side[0], x =>
-                {
-                    x["fieldType"] = side[0].FieldType;
-                    x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = side[1].UserNum });
-                });
                 Kill(match, side[1], side[0], null);
                 return;
             }
+        }
+
+        // A blow of one player on another (an AI's or a player's attack, or the blow back): a kill counts to the striker, and
+        // an observed match records the hit and the kill with the striker and the one it struck.
+        private void Struck(MatchState match, MatchPlayer attacker, MatchPlayer defender, JObject blow)
+        {
+            bool killed = (string)blow["frt"] == "DEAD";
+            if (killed)
+                attacker.Kills++;
+            if (!_observations.TryGetValue(match, out Observation seen))
+                return;
+            foreach (string type in killed ? new[] { "PLAYER_HIT", "KILL_CHARACTER" } : new[] { "PLAYER_HIT" })
+                Record(seen, type, attacker, x =>
+                {
+                    x["fieldType"] = attacker.FieldType;
+                    x["enemyInfoList"] = new JArray(new JObject { ["userNum"] = defender.UserNum });
+                    if (type == "PLAYER_HIT")
+                        x["damage"] = blow["tdm"];
+                });
         }
 
         // The near area on the way to the nearest of the targets' areas.
