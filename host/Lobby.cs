@@ -25,7 +25,7 @@ namespace Host
 				"Btn_Google Btn_Laboratory Btn_Admin Btn_Ban Btn_Tournament/Lock", "Btn_Tournament/TournamentWaiting_Time/Label:UILabel",
 				"MainCharacter:AcUIL_LobbyCharacter", Skin("MainCharacter/UIL_SkinRenderer"), "MainCharacter/UIL_SkinRenderer/UIL_SkinRenderer",
 				"MainCharacter/DeadMark/Label_Time MainCharacter/DeadMark/Label_Dead:UILabel", "MainCharacter/DeadMark:AcUIL_DeadMark",
-				"Btn_APass:AcUIL_LobbyApassButton", "Btn_APass/Label_Title Btn_APass/Label:UILabel", "Btn_APass/Btn_APass:AcUIButton",
+				"Btn_APass:AcUIL_LobbyApassButton", "Btn_APass/Label_Title Btn_APass/Label:UILabel", "Btn_APass/Btn_APass:AcUIButton,BoxCollider2D",
 				"Btn_APass/APass_Activated/Label_Time:AcUIL_ExpiredTimeLabel", "Btn_APass/APass_Activated/Label_Time/Label_Time:UILabel", "Btn_APass/APass_Activated/Sprite_GaugeBg:UISlider", "Btn_APass/APass_Activated/Label_Count:UILabel",
 				"Table_LeftButton:UITable", "TournamentInfo!:AcUIL_Lobby_TournamentInfo", "TournamentInfo/Btn_Tooltip",
 				Under("TournamentInfo/", "Label_Title", "Label_ModeTitle", "Label_ModeReward", "Label_UserState", "Label_Participant", "Label_Participant_Count", "Label_PrizeMoney", "Label_PrizeMoney_Count") + ":UILabel",

@@ -39,7 +39,7 @@ namespace Host
 		{
 			{ "UIL_GameReady", new[] { ":AcUIL_GameReady,AcFadeControl,AcNotchAnchor",
 				"Tab/UIL_Tab_01/Label_Selected Tab/UIL_Tab_01/Label_UnSelected Tab/UIL_Tab_02/Label_Selected Tab/UIL_Tab_02/Label_UnSelected Info/Label:UILabel",
-				"Grid_Btn_Limited:UIGrid", "Grid_Btn_Limited/Btn_Main_01 Grid_Btn_Limited/Btn_Main_02 Grid_Btn_Normal/Btn_Main_01 Grid_Btn_Normal/Btn_Main_02 Grid_Btn_Normal/Btn_Main_03:AcUIButton",
+				"Grid_Btn_Limited:UIGrid", "Grid_Btn_Limited/Btn_Main_01 Grid_Btn_Limited/Btn_Main_02 Grid_Btn_Normal/Btn_Main_01 Grid_Btn_Normal/Btn_Main_02 Grid_Btn_Normal/Btn_Main_03:AcUIButton,BoxCollider2D",
 				"Grid_Btn_Limited/Btn_Main_01/Label Grid_Btn_Limited/Btn_Main_01/Label_Limited Grid_Btn_Limited/Btn_Main_02/Label Grid_Btn_Limited/Btn_Main_02/Label_Limited:UILabel",
 				"Grid_Btn_Normal:UIGrid", "Grid_Btn_Normal/Btn_Main_01/Label Grid_Btn_Normal/Btn_Main_02/Label Grid_Btn_Normal/Btn_Main_03/Label:UILabel",
 				"UIL_GameReadySetting:AcUIL_GameReadySetting", "UIL_GameReadySetting/Title/Label_Title:UILabel", "UIL_GameReadySetting/Title/Label_Title/Btn_Help UIL_GameReadySetting/Title/Label_Title/Btn_Tip",
@@ -88,7 +88,7 @@ namespace Host
 			{ "UIL_GameReadySetting_Potential_Item", new[] { ":AcUIL_GameReadySetting_Potential_Item", "Sprite_Icon:UISprite", "Sprite_Selected", "Label_Equip:UILabel" } },
 			{ "UIG_TooltipBox", new[] { "!", ":AcUIG_ToolTipBox", "Label_Title Label_Message:UILabel", "Sprite_BG:UISprite", "Sprite_Black" } },
 			{ "UIL_GameWaiting", new[] { ":AcUIL_GameWaiting,AcFadeControl,AcNotchAnchor", "Sprite_ObserverOwner/Label_Nickname Label_WaitRoomState RoomInfo/Label_Desc RoomInfo/Label_RoomCode AverageLeague/Label:UILabel",
-				"BroadcastReward Button_Close", "Button_Invite Button_InviteAI Button_Start:AcUIButton", "Button_Invite/Button_Invite Button_InviteAI/Button_InviteAI Button_Start/Button_Start", "Button_Invite/Label Button_InviteAI/Label Button_Start/Label:UILabel",
+				"BroadcastReward Button_Close", "Button_Invite Button_InviteAI Button_Start:AcUIButton", "Button_Invite/Button_Invite Button_InviteAI/Button_InviteAI Button_Start/Button_Start:BoxCollider2D", "Button_Invite/Label Button_InviteAI/Label Button_Start/Label:UILabel",
 				"Part_Normal:AcUIL_GameWaitingPart_Normal", "Part_Team:AcUIL_GameWaitingPart_Team", "Part_TeamRoom:AcUIL_GameWaitingPart_TeamRoom",
 				"Part_Normal/Grid_User Part_Team/Grid_RedTeam Part_Team/Grid_BlueTeam:UIGrid", "Part_Team/Button_TeamSwap Part_Team/Sprite_Versus Part_Team/Sprite_VersusLine",
 				"Part_Team/Button_TeamSwapComplete/Label Part_TeamRoom/Label_Time:UILabel", "Part_TeamRoom/Btn_Ready",

@@ -17,7 +17,7 @@ namespace Host
 		static readonly string[] QuestItem =
 		{
 			"Sprite_Item Sprite_Tag Slider_Progress/Sprite_Foreground:UISprite", "Label_Count Label_Quest Label_Progress Btn_Receive/Label:UILabel",
-			"Slider_Progress:UISlider", "Btn_Receive:AcUIButton", "Clear Sprite_RedDot",
+			"Slider_Progress:UISlider", "Btn_Receive:AcUIButton,BoxCollider2D", "Clear Sprite_RedDot",
 		};
 
 		// A league row of the growth quests.
@@ -61,11 +61,11 @@ namespace Host
 				"Part_Aglaia/NoData/Label_NoData Part_Aglaia/NoData/Button_NoData/Label:UILabel" }).ToArray() },
 			{ "UIL_Quest_Item", new[] { ":AcUIL_Quest_Item", "Sprite_Event", "Label_Desc:UILabel" }.Concat(QuestItem).ToArray() },
 			{ "UIL_Quest_Aglaia_Item", new[] { ":AcUIL_QuestAglaia_Item", "Label_Rank Label_Difficulty:UILabel" }.Concat(QuestItem)
-				.Concat(Enumerable.Range(1, 5).Select(i => "Anchor_Difficulty/Difficulty_" + i + "/Sprite_Difficulty")).Concat(new[] { "Anchor_Difficulty/Btn_Refresh:AcUIButton" }).ToArray() },
+				.Concat(Enumerable.Range(1, 5).Select(i => "Anchor_Difficulty/Difficulty_" + i + "/Sprite_Difficulty")).Concat(new[] { "Anchor_Difficulty/Btn_Refresh:AcUIButton,BoxCollider2D" }).ToArray() },
 			{ "UIL_Quest_Help_Popup", new[] { ":AcUIL_Quest_Help_Popup,AcFadeControl", "Label_Title Label_Desc:UILabel", "Button_Close" } },
 			{ "UIL_AglaiaPass_Archives", new[] { ":AcUIL_AglaiaPassArchive,AcFadeControl,AcNotchAnchor", "Texture_Bg:UITexture", "Label_Title:UILabel",
 				"ScrollView:AcUIScrollView,UIPanel", "ScrollView/Grid:UIGrid" } },
-			{ "UIL_AglaiaPass_Archive_Item", new[] { ":UITexture,AcUIButton,AcUIL_AglaiaPassArchiveItem", "Sprite_Selected", "Label_Title:UILabel",
+			{ "UIL_AglaiaPass_Archive_Item", new[] { ":UITexture,AcUIButton,AcUIL_AglaiaPassArchiveItem,BoxCollider2D", "Sprite_Selected", "Label_Title:UILabel",
 				Under("Condition/", "Sprite_Bg_Clear", "Sprite_Clear", "Sprite_Bg_Expiration", "Sprite_Expiration"), "Condition/Label_Time:UILabel,AcUIL_ExpiredTimeLabel" } },
 			{ "UIL_AglaiaPass_Popup", new[] { ":AcUIL_AglaiaPassArchivePopup,AcFadeControl,UIPanel", "Texture_Skin:UITexture", "Label_Title Label_Desc Label_Info Label_Name Button_Action/Label:UILabel", "Button_Close" } },
 			{ "UIL_AglaiaPass", new[] { ":AcUIL_AglaiaPassDetail,AcFadeControl,AcNotchAnchor", "Compensation:AcUIL_AglaiaPassCompensation",
@@ -106,7 +106,7 @@ namespace Host
 			{ "UIL_Tournament_SecondRound_Item", new[] { ":AcUIL_Tournament_History_Item", "Label_Stage Label_Rank:UILabel", "Btn_Challenge" } },
 			{ "UIL_Award", new[] { ":Award_Master,UIPanel,Animator", "Champ_0 Champ_1 Champ_2:UITexture,Award_Character", "Vote_0 Vote_1 Vote_2:UILabel", ".voteLabels=Vote_0 Vote_1 Vote_2",
 				"Btn_Close:UIButton", "Btn_Close.onClick=#close" } },
-			{ "UIL_SDRoom", new[] { ":AcUIL_SDRoom,AcFadeControl,AcNotchAnchor", "Room:UITexture,BoxCollider2D,AcUIButton", "BTN_Back", "Anchor_L Anchor_R", "Anchor_R/Btn_Reverse!:AcUIButton",
+			{ "UIL_SDRoom", new[] { ":AcUIL_SDRoom,AcFadeControl,AcNotchAnchor", "Room:UITexture,BoxCollider2D,AcUIButton", "BTN_Back", "Anchor_L Anchor_R", "Anchor_R/Btn_Reverse!:AcUIButton,BoxCollider2D",
 				"NaviBar/Avatar NaviBar/Furniture NaviBar/Screenshot", "NaviBar/RoomComboBox:AcUIL_SimpleComboBox", "NaviBar/RoomComboBox/Button_DropDown/Label_DropDown:UILabel",
 				"NaviBar/RoomComboBox/UIL_DropDown_View:AcUIL_DropDown_Panel", "NaviBar/RoomComboBox/UIL_DropDown_View/Grid:UIGrid",
 				"Anchor_L/SDRoomItemViwer!:AcUIL_ResearchRoomItemViewer", "Anchor_L/SDRoomItemViwer/ScrollView:AcUIScrollView,UIPanel", "Anchor_L/SDRoomItemViwer/ScrollView/Grid:UIGrid",

@@ -118,7 +118,7 @@ namespace Host
 		{
 			return new[] { path + "/Label_Select:UILabel", path + "/Arrow", path + "/Btn_SeletedBox", path + "/ListBox/ScrollView:UIPanel,AcUIScrollView",
 				path + "/ListBox/ScrollView/Grid:UIGrid", path + "/ListBox/ListItem/Sprite_SelectBG:UISprite", path + "/ListBox/ListItem/Label_Type:UILabel",
-				path + "/ListBox/ListItem:AcUIButton", path + ":AcUIComboBox" };
+				path + "/ListBox/ListItem:AcUIButton,BoxCollider2D", path + ":AcUIComboBox" };
 		}
 
 		// An ArchComboBox: the box showing the choice, which opens the list (Container) the items are made in.

@@ -77,6 +77,7 @@ public class J18_QuestTests
 				.FirstOrDefault(x => Play.Shown(x) != null && Play.Text(x + "/Label_Quest") == desc);
 			Play.Until(() => item(LocalizationDB.Dynamic("Quest/Desc/404")) != null);
 			Play.Press(item(LocalizationDB.Dynamic("Quest/Desc/404")) + "/Anchor_Difficulty/Btn_Refresh");
+			Assert.DoesNotContain("SB_AP_05", Play.Text("UIL_Simple_Purchase_Popup/Label_Message"));
 			Play.Press("UIL_Simple_Purchase_Popup/Button_Purchase");
 			Play.Until(() => item(LocalizationDB.Dynamic("Quest/Desc/404")) == null);
 			Assert.Equal(0, Play.Me.gem);

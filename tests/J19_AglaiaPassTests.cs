@@ -35,9 +35,8 @@ public class J19_AglaiaPassTests
 			Assert.Equal(LocalizationDB.Dynamic("Quest/Desc/401"), Play.Text(login + "/Label_Quest"));
 			Play.Press(login + "/Btn_Receive");
 			Play.Until(() => (int)Play.Me.ActivePass()["point"] == 100);
-			Play.Press("UIL_Quest/Part_Aglaia/Info/ScrollView/Grid/UIL_Quest_Aglaia_Item(Clone)0/Anchor_Difficulty/Btn_Refresh");
-			Assert.DoesNotContain("SB_AP_05", Play.Text("UIL_Simple_Purchase_Popup/Label_Message"));
-			Play.Press("UIL_Simple_Purchase_Popup/Button_Close");
+			// With the BS pass unpaid, the pass's quests are not swapped: their swap shows grey and takes no press.
+			Assert.True(Play.Shown<AcUIButton>("UIL_Quest/Part_Aglaia/Info/ScrollView/Grid/UIL_Quest_Aglaia_Item(Clone)0/Anchor_Difficulty/Btn_Refresh").IsGrayScale());
 			Play.Press("UIL_Quest/Part_Aglaia/Info/Btn_ApassInfo");
 			Play.Until(() => Play.Shown(Detail + "Panel_Level") != null && Play.Text(Detail + "Panel_Level/Label_CurrentLv") == "1");
 

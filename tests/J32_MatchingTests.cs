@@ -98,25 +98,28 @@ public class J32_MatchingTests
 			Assert.NotEqual("SB_FM_020", Play.Text("UIG_MessageBox/Label_Message"));
 			Play.Press("UIG_MessageBox/Button_OK");
 			Say("teams?");
-			for (int i = 0; i < 5; i++)
-				Play.Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
+			// No AI is invited to a private team room: five players join it by its code.
+			Assert.True(Play.Shown<AcUIButton>("UIL_GameWaiting/Button_InviteAI").IsGrayScale());
+			OtherPlayer[] others = Play.Join(5, PlayMode.TEAM_PRIVATE);
 			MatchState room = Play.Me.match;
-			Play.Until(() => room.Players.Count == 6 && AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_joinedUserCharacters.Count == 6);   // the room has seen them all
+			Assert.Equal(6, room.Players.Count);
 			Assert.Equal(1, room.Player(Play.Me.userNum).TeamNumber);
 
 			Play.Press("UIL_GameWaiting/Part_Team/Button_TeamSwap");
 			Play.Press("UIL_GameWaiting/Part_Team/Grid_RedTeam/UIL_GameWaiting_Item", "Survivor", "Team/Btn_ChangeTeam");
-			Play.Press("UIL_GameWaiting/Part_Team/Grid_BlueTeam/UIL_GameWaiting_Item", "AI_1", "Team/Btn_ChangeTeam");
+			Play.Press("UIL_GameWaiting/Part_Team/Grid_BlueTeam/UIL_GameWaiting_Item", "Player_1", "Team/Btn_ChangeTeam");
 			Play.Press("UIL_GameWaiting/Part_Team/Button_TeamSwapComplete");
 			Play.Until(() => room.Player(Play.Me.userNum).TeamNumber == 2);
 			Assert.Equal(1, Said("Survivor : teams?"));
-			Assert.Equal(1, room.Players.Single(x => x.Nickname == "AI_1").TeamNumber);
-			Assert.Equal(new[] { "AI_1", "AI_2", "AI_4" }, Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>()
+			Assert.Equal(1, room.Players.Single(x => x.Nickname == "Player_1").TeamNumber);
+			Assert.Equal(new[] { "Player_1", "Player_2", "Player_4" }, Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>()
 				.Select(x => x.p_character.userNickname).OrderBy(x => x));
 
 			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			foreach (OtherPlayer other in others)
+				other.Ready();
 			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame" && room.Playing, 30 * Play.Second);
-			Assert.Equal(1, Ingame.inst.game.Casting<TeamGameContext>().GetTeamNumber("AI_1"));
+			Assert.Equal(1, Ingame.inst.game.Casting<TeamGameContext>().GetTeamNumber("Player_1"));
 		}
 	}
 }

@@ -68,7 +68,7 @@ public class J33_TeamChatTests
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
 			MatchState room = Play.Me.match;
-			fox.JoinPrivateTeamRoom(room.RoomKey);
+			fox.JoinPrivateRoom(room.RoomKey, PlayMode.TEAM_PRIVATE);
 			Play.Until(() => AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_joinedUserCharacters.Count == 2);
 			Assert.NotEqual(room.Player(Play.Me.userNum).TeamNumber, room.Player(fox.Account.userNum).TeamNumber);
 

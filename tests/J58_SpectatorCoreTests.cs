@@ -23,11 +23,12 @@ public class J58_SpectatorCoreTests
 			Assert.Equal(Play.Me.userNum, match.ObserverUserNum);
 			Assert.Equal("Survivor", Play.Text("UIL_GameWaiting/Sprite_ObserverOwner/Label_Nickname"));
 
-			Play.Watch(2);
+			OtherPlayer[] others = Play.Watch(2);
 			Assert.Null(match.Player(Play.Me.userNum));
-			Assert.Equal(new[] { "AI_1", "AI_2" }, match.Players.Select(x => x.Nickname));
+			Assert.Equal(new[] { "Player_1", "Player_2" }, match.Players.Select(x => x.Nickname));
 			Assert.Equal("2/2", Play.Text("SpectateCommonUI/Label_Alive"));
-
+			// The second goes to the first's area, meets it and they fight until one stands.
+			OtherPlayer.FightItOut(others);
 			Play.Until(() => Play.Shown("Observer_EndEffect/ResultMessage") != null && Play.Text("Observer_EndEffect/ResultMessage") != string.Empty, 60 * Play.Second);
 			MatchPlayer winner = match.Alive.Single();
 			Assert.Equal(LocalizationDB.Dynamic("실험체가 생존에 성공하였습니다."), Play.Text("Observer_EndEffect/ResultMessage"));
@@ -49,8 +50,9 @@ public class J58_SpectatorCoreTests
 		}
 	}
 
+	// One of the two players gives up: the other has won.
 	[Fact]
-	public void AMatchOfOneAIIsWonAndTheObserverWhoLeavesHoldsNoMatch()
+	public void AMatchWhoseRivalGivesUpIsWonAndTheObserverWhoLeavesHoldsNoMatch()
 	{
 		using (new Play())
 		{
@@ -58,8 +60,9 @@ public class J58_SpectatorCoreTests
 			System.IO.TextWriter log = System.Console.Error;
 			System.IO.StringWriter errors = new System.IO.StringWriter();
 			System.Console.SetError(errors);
-			Play.Watch(1);
-			MatchPlayer winner = Play.Me.match.Players.Single();
+			OtherPlayer[] others = Play.Watch(2);
+			MatchPlayer winner = others[0].Player;
+			others[1].Ask("gameExit", new JObject());
 			Play.Until(() => Play.Shown("Observer_EndEffect/SubjectCode") != null && Play.Text("Observer_EndEffect/SubjectCode") != string.Empty, 20 * Play.Second);
 			System.Console.SetError(log);
 			// The observer's start runs through: the door opens and the view fades in.
@@ -73,9 +76,9 @@ public class J58_SpectatorCoreTests
 		}
 	}
 
-	// A room of nine AI players: each starts in an area of the match's map, where the others can meet it.
+	// A room of nine players: each starts in an area of the match's map, where the others can meet it.
 	[Fact]
-	public void InARoomOfNineAIEachStartsInAnAreaOfTheMap()
+	public void InARoomOfNinePlayersEachStartsInAnAreaOfTheMap()
 	{
 		using (new Play())
 		{
@@ -96,7 +99,7 @@ public class J58_SpectatorCoreTests
 		using (new Play())
 		{
 			Play.ObserverRoom();
-			Play.Watch(3);
+			OtherPlayer[] others = Play.Watch(3);
 			Account me = Play.Me;
 			MatchState match = me.match;
 			System.IO.TextWriter log = System.Console.Error;
@@ -109,6 +112,7 @@ public class J58_SpectatorCoreTests
 			Play.Until(() => SceneManager.GetActiveScene().name == "Observer" && Play.Shown("SpectatorDefaultPanel") != null, 60 * Play.Second);
 			Assert.Same(match, me.match);
 			Assert.Null(match.Player(me.userNum));
+			OtherPlayer.FightItOut(others);
 			Play.Until(() => Play.Shown("Observer_EndEffect/SubjectCode") != null && Play.Text("Observer_EndEffect/SubjectCode") != string.Empty, 60 * Play.Second);
 			System.Console.SetError(log);
 			Assert.DoesNotContain("Exception", errors.ToString());

@@ -22,7 +22,7 @@ public class J59_SpectatorMapTests
 		using (new Play())
 		{
 			Play.ObserverRoom();
-			Play.Watch(2);
+			OtherPlayer[] others = Play.Watch(2);
 			MatchState match = Play.Me.match;
 			MatchPlayer first = match.Players[0], second = match.Players[1];
 			Assert.NotNull(Play.Shown(Zone(first.FieldType) + "OnePlayer"));
@@ -38,6 +38,8 @@ public class J59_SpectatorMapTests
 			match.Traps.Add(new MatchTrap { FieldType = 15, Item = match.NewItem(501, 1), Owner = first });
 
 			// The first moves into the second's area: its mark there counts both, and their fight is heard there.
+			others[0].GoTo(second.FieldType);
+			others[0].Strike();
 			Play.Until(() => Play.Shown(Zone(second.FieldType) + "Players") != null, 30 * Play.Second);
 			Assert.Equal(second.FieldType, first.FieldType);
 			Assert.Equal("2", Play.Text(Zone(second.FieldType) + "Players/PlayersLabel"));
@@ -47,7 +49,7 @@ public class J59_SpectatorMapTests
 			Play.Until(() => Play.Shown(Area(second.FieldType) + "MapIcons/Fx/Situation") != null, 3 * Play.Second);
 
 			// The first areas closed, the next marked; the animals where they stand and the trap, each shown by its button.
-			Assert.Matches("^2:(30|2)", Play.Text("SpectateCommonUI/RestrictionTime/Label_Time"));
+			Play.Until(() => System.Text.RegularExpressions.Regex.IsMatch(Play.Text("SpectateCommonUI/RestrictionTime/Label_Time"), "^2:(30|2)"));
 			Assert.True(Play.Shown<UISprite>(Area(18) + "Zone").IsGrayScale());
 			Assert.Null(Play.Shown(Area(18) + "Zone/Spr_Warning"));
 			Assert.NotNull(Play.Shown(Area(1) + "Zone/Spr_Warning"));
@@ -61,7 +63,7 @@ public class J59_SpectatorMapTests
 
 			Play.Press("SpectateCommonUI/Btn_Alive");
 			Play.Until(() => Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_02") != null);
-			Assert.Equal(new[] { "AI_1", "AI_2" }, new[] { "01", "02" }.Select(i => Play.Text("Spectator_AliveList/ListScroll/Grid/UserListInfo_" + i + "/Table/Label_Name")).OrderBy(x => x));
+			Assert.Equal(new[] { "Player_1", "Player_2" }, new[] { "01", "02" }.Select(i => Play.Text("Spectator_AliveList/ListScroll/Grid/UserListInfo_" + i + "/Table/Label_Name")).OrderBy(x => x));
 			Assert.Null(Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_03"));
 
 			// A tap beside the list closes it; Escape asks whether to stop watching.

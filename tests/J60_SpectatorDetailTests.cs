@@ -13,7 +13,7 @@ public class J60_SpectatorDetailTests
 		using (new Play())
 		{
 			Play.ObserverRoom();
-			Play.Watch(2);
+			OtherPlayer[] others = Play.Watch(2);
 			MatchState match = Play.Me.match;
 			MatchPlayer watched = match.Players[0], rival = match.Players[1];
 
@@ -30,12 +30,16 @@ public class J60_SpectatorDetailTests
 
 			// The rival comes into the watched player's area and strikes: the fight view shows the blow with the rival's weapon,
 			// the profile the health it leaves (the server's, or more while the log has not caught up).
+			others[1].GoTo(watched.FieldType);
+			others[1].Strike();
 			string mark = Detail + "Center/Target/ActionPanel/DamageMark/Damage";
 			Play.Until(() => Play.Shown(mark) != null, 30 * Play.Second);
-			Assert.Equal("8", Play.Text(mark));
+			int blow = (int)(watched.MaxHealth - watched.Health);
+			Assert.Equal(blow.ToString(), Play.Text(mark));
 			int health = int.Parse(Play.Text(Detail + "PlayerUI/Profile/HP/Label_Point").Replace(" / 100", ""));
-			Assert.True(health < 100 && (100 - health) % 8 == 0 && watched.Health <= health, health + " / 100");
-			Play.Until(() => Play.Shown<ParticleSystem>(Detail + "Center/Target/Fx/Fx_0").isPlaying, Play.Second);
+			Assert.True(health < 100 && (100 - health) % blow == 0 && watched.Health <= health, health + " / 100");
+			int fx = System.Array.IndexOf(new[] { "BLUNT", "BOW", "BLADE", "GUN", "PUNCH", "STAB", "THROW" }, rival.HeldWeaponType);
+			Play.Until(() => Play.Shown<ParticleSystem>(Detail + "Center/Target/Fx/Fx_" + fx).isPlaying, Play.Second);
 			Assert.Equal(watched.FieldType, rival.FieldType);
 		}
 	}
@@ -48,17 +52,16 @@ public class J60_SpectatorDetailTests
 		using (new Play())
 		{
 			Play.ObserverRoom();
-			Play.Watch(3);
+			OtherPlayer[] others = Play.Watch(3);
 			MatchState match = Play.Me.match;
 			MatchPlayer watched = match.Players[1];
-			watched.Health = watched.MaxHealth = 1000;
 
 			Play.Wait(1);
 			Play.Press("SpectateCommonUI/Btn_Toggle");
 			Play.Until(() => Play.Shown("SpectatorDefaultPanel") == null);
 			Play.Press(Detail + "AllPlayerUI/Player_2");
 			Play.Until(() => Play.Text(Detail + "PlayerUI/Profile/Nickname") == watched.Nickname);
-			Play.Until(() => match.Players.Any(x => x.Dead), 60 * Play.Second);
+			OtherPlayer.FightItOut(others[0], others[2]);
 			int dead = match.Players.FindIndex(x => x.Dead) + 1;
 			Play.Until(() => Play.Shown(Detail + "AllPlayerUI/Player_" + dead + "/Frame/HpStatus") == null, 30 * Play.Second);
 			Assert.False(watched.Dead);

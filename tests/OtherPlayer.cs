@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using GameServer;
 using Newtonsoft.Json.Linq;
+using Xunit;
 
 // Another player, on a device of its own: an account on the server stand-in, and the matching socket (then, in a match,
 // the battle socket) it speaks on as the game's client does (requests with an id, method and param; the server's
@@ -57,17 +58,77 @@ public sealed class OtherPlayer : IDisposable
 		Send("PrepareMatching", new JObject { ["matchingParam"] = new JObject { ["userNum"] = Account.userNum, ["playMode"] = 15 }, ["roomKey"] = roomKey });
 	}
 
-	// Joins the private team room with this code, as a friend who was given it: a seat asked of the server, then the room on
-	// the battle socket.
-	public void JoinPrivateTeamRoom(string roomKey)
+	// Joins the private room (a team room, a normal or an observer room) with this code, as a friend who was given it types
+	// it in Game Ready: a seat asked of the server for the room's mode, then the room on the battle socket.
+	public void JoinPrivateRoom(string roomKey, PlayMode playMode = PlayMode.NORMAL)
 	{
 		using (var http = new HttpClient())
 		{
 			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
-			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + MatchState.TEAM_PRIVATE + "/" + roomKey, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
+			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + playMode + "/" + roomKey, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
 			ConnectBattle();
 			Send("joinRoom", new JObject { ["battleSeatKey"] = JObject.Parse(answer)["rst"]["ingameServerInfo"]["battleSeatKey"], ["roomKey"] = roomKey });
 		}
+	}
+
+	// Told its room's match starts, the player is ready, as its client is once the battle scene is up.
+	public void Ready()
+	{
+		Play.Until(() => Heard("startGame", p => true), 30 * Play.Second);
+		Send("ready", new JObject());
+	}
+
+	// The player in its match, as the server holds it.
+	public MatchPlayer Player { get { return Account.match.Player(Account.userNum); } }
+
+	// The player goes to the area, a near area at a time on the shortest way.
+	public void GoTo(int area)
+	{
+		while (Player.FieldType != area)
+		{
+			int at = Player.FieldType;
+			var first = new Dictionary<int, int>();    // each area reached: the first step on the way to it
+			for (var queue = new Queue<int>(new[] { at }); !first.ContainsKey(area); )
+			{
+				int field = queue.Dequeue();
+				foreach (int near in Play.Server.Field(field)["nearField"].Values<int>().Where(x => x != at && !first.ContainsKey(x)))
+				{
+					first[near] = field == at ? near : first[field];
+					queue.Enqueue(near);
+				}
+			}
+			Assert.NotNull(Ask("moveMap", new JObject { ["fieldType"] = first[area] })["result"]);
+		}
+	}
+
+	// The player searches its area in the battle stance until it meets a rival there, and strikes it with the weapon in
+	// hand (the rival strikes back if it lives). The answer to the strike: the rival (enemyNickname) and the blows.
+	public JToken Strike()
+	{
+		Ask("changeStance", new JObject { ["stance"] = 2 });
+		JToken met = null;
+		for (int i = 0; i < 5 && (string)met?["searchResultType"] != "ENCOUNTER_ENEMY"; i++)
+			met = Ask("startSearch", new JObject())["result"];
+		Assert.Equal("ENCOUNTER_ENEMY", (string)met?["searchResultType"]);
+		JToken fought = Ask("attack", new JObject { ["enemyUserNick"] = met["enemyNickname"], ["weaponType"] = Player.HeldWeaponType })["result"];
+		Assert.NotNull(fought);
+		return fought;
+	}
+
+	// The player fights the rivals it meets in its area until it falls or none stands there.
+	public void Fight()
+	{
+		while (!Player.Dead && Account.match.Alive.Any(x => x != Player && x.FieldType == Player.FieldType))
+			Strike();
+	}
+
+	// The players go to the first one's area and fight there, each in turn, until one of them stands.
+	public static void FightItOut(params OtherPlayer[] players)
+	{
+		foreach (OtherPlayer other in players.Skip(1))
+			other.GoTo(players[0].Player.FieldType);
+		foreach (OtherPlayer other in players.Skip(1))
+			other.Fight();
 	}
 
 	// A line said in the team room, or in a match as the game's chat sends it (ChatType.TEAM).
@@ -76,11 +137,22 @@ public sealed class OtherPlayer : IDisposable
 		Send("chat", new JObject { ["message"] = message, ["chatType"] = _battle == null ? 0 : 10, ["chatSubType"] = 0 });
 	}
 
-	// On the battle socket once in a match, else on the matching socket.
-	public void Send(string method, JObject param)
+	// On the battle socket once in a match, else on the matching socket. The request's id.
+	public int Send(string method, JObject param)
 	{
-		string text = new JObject { ["id"] = Interlocked.Increment(ref _lastId), ["method"] = method, ["param"] = param }.ToString();
+		int id = Interlocked.Increment(ref _lastId);
+		string text = new JObject { ["id"] = id, ["method"] = method, ["param"] = param }.ToString();
 		(_battle ?? _socket).SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+		return id;
+	}
+
+	// A request and the server's answer to it.
+	public JObject Ask(string method, JObject param)
+	{
+		int id = Send(method, param);
+		JObject answer = null;
+		Assert.True(SpinWait.SpinUntil(() => { lock (_heard) return (answer = _heard.FirstOrDefault(x => (int?)x["id"] == id)) != null; }, 10000), method + " had no answer");
+		return answer;
 	}
 
 	// Whether a notification of this method came whose param passes the check.

@@ -99,6 +99,9 @@ public sealed class Play : IDisposable
 		// the HUD lands on it.
 		if (go.GetComponentInParent<Ingame_Basic>() != null && Shown("MainCollider") != null)
 			go = Shown("MainCollider");
+		// NGUI hits only an enabled collider: a button the game switched off (AcUIButton.Enable(false)) takes no press.
+		Collider2D collider = go.GetComponent<Collider2D>();
+		Assert.True(collider == null || collider.enabled, go.name + " is switched off");
 		object button = Taken(go);
 		if (_pressed.TryGetValue(button, out DateTime last) && last.AddSeconds(0.6) > DateTime.Now)
 			System.Threading.Thread.Sleep(last.AddSeconds(0.6) - DateTime.Now);
@@ -259,22 +262,41 @@ public sealed class Play : IDisposable
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
-	// The host of the observer room seats AI players, each once its waiting room lists the one before (the invite button
-	// is off until then), and starts the room; the observer scene is up once the waiting room's countdown ends.
-	public static void Watch(int aiPlayers)
+	// Players join the private room the player is in by its code, as friends who were given it, each once the room has seen
+	// the one before. The players, on their own devices (gone with the run).
+	public static OtherPlayer[] Join(int players, PlayMode playMode = PlayMode.NORMAL)
 	{
-		for (int i = 1; i <= aiPlayers; i++)
+		OtherPlayer[] others = Enumerable.Range(1, players).Select(i => new OtherPlayer("Player_" + i)).ToArray();
+		_others.AddRange(others);
+		foreach (OtherPlayer other in others)
 		{
-			Press("UIL_GameWaiting/Button_InviteAI/Button_InviteAI");
-			Until(() => All("UIL_GameWaiting/Part_Normal/Grid_User/UIL_GameWaiting_Item").Any(g => g.GetComponentsInChildren<UILabel>().Any(l => l.text == "AI_" + i)));
+			other.JoinPrivateRoom(Me.match.RoomKey, playMode);
+			Until(() => AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_joinedUserCharacters.Any(x => x.userNickname == other.Account.nickname));
 		}
-		Press("UIL_GameWaiting/Button_Start/Button_Start");
-		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Observer" && Shown("SpectatorDefaultPanel") != null, 30 * Second);
+		return others;
 	}
+
+	// Players join the observer room by its code (no AI is invited to it); its host starts the room, the players are ready
+	// once told, and the observer scene is up once the waiting room's countdown ends, the match plays and its log tells the
+	// start. The players.
+	public static OtherPlayer[] Watch(int players)
+	{
+		OtherPlayer[] others = Join(players);
+		Press("UIL_GameWaiting/Button_Start/Button_Start");
+		foreach (OtherPlayer other in others)
+			other.Ready();
+		Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Observer" && Shown("SpectatorDefaultPanel/LogPanel/ScrollView/Table/000000") != null
+			&& Me.match.Playing, 30 * Second);
+		return others;
+	}
+
+	static readonly System.Collections.Generic.List<OtherPlayer> _others = new System.Collections.Generic.List<OtherPlayer>();
 
 	public void Dispose()
 	{
 		_pressed.Clear();
+		_others.ForEach(x => x.Dispose());
+		_others.Clear();
 		GameServerHost.Stop();
 		Host.Program.FreshRun();
 	}
