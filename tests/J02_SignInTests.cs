@@ -10,6 +10,23 @@ public class J02_SignInTests
 {
 	const int Frames = 180 * Play.Second;
 
+	// The player presses the start scene's box's OK: what the game printed meanwhile (the pages it opened, a quit).
+	static string PressOk()
+	{
+		var printed = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(printed);
+		try
+		{
+			Play.Press("UIS_MessageBox/Button_OK");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
+	}
+
 	// Starts the program with the server holding what `before` sets, for so many frames at most, and goes on as `then`
 	// says; what the game shows, and the accounts the server then holds.
 	static string Start(string nickname, Action<Account> before, out int accounts, int frames = Frames, Action then = null)
@@ -34,22 +51,9 @@ public class J02_SignInTests
 	{
 		DateTime until = DateTime.Now.AddDays(3);
 		Account blocked = null;
-		var opened = new StringWriter();
 
 		string shown = Start("Survivor", me => (blocked = me).Block(until), out _, then: () =>
-		{
-			TextWriter console = Console.Out;
-			Console.SetOut(opened);
-			try
-			{
-				Play.Press("UIS_MessageBox/Button_OK");
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Contains("OpenURL " + GameServerHost.Current.Url + "/support?nickname=Survivor&userNum=" + blocked.userNum, opened.ToString());
-		});
+			Assert.Contains("OpenURL " + GameServerHost.Current.Url + "/support?nickname=Survivor&userNum=" + blocked.userNum, PressOk()));
 
 		Assert.Equal("the game shows a message: 정지 계정: 사용 정지된 아이디입니다.\n ~ " + until, shown);
 	}
@@ -88,21 +92,10 @@ public class J02_SignInTests
 				Assert.Equal("Y", PlayerPrefs.GetString("TermsAgree"));
 			});
 
-			var opened = new StringWriter();
 			string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _, then: () =>
 			{
 				Assert.Equal("Community", Play.Text("UIS_MessageBox/Button_OK/Label"));
-				TextWriter console = Console.Out;
-				Console.SetOut(opened);
-				try
-				{
-					Play.Press("UIS_MessageBox/Button_OK");
-				}
-				finally
-				{
-					Console.SetOut(console);
-				}
-				Assert.EndsWith("Application.Quit\nOpenURL " + AcSingleton<AcGameManager>.Instance.cafeDefault + "\n", opened.ToString());
+				Assert.EndsWith("Application.Quit\nOpenURL " + AcSingleton<AcGameManager>.Instance.cafeDefault + "\n", PressOk());
 			});
 
 			Assert.Equal("the game shows a message: Maintenance: The server is under maintenance.\n" + start + " ~ " + end, shown);

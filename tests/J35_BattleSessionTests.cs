@@ -1,5 +1,4 @@
 using GameServer;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class J35_BattleSessionTests
@@ -36,16 +35,7 @@ public class J35_BattleSessionTests
 		using (new Play())
 		using (var fox = new OtherPlayer("Fox"))
 		{
-			Play.TeamRoom();
-			fox.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
-			Play.Until(() => Play.Text("UIL_GameReady/Part_TeamRoom/User_01/Table_Info/Label") == "Fox");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
-			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame", 60 * Play.Second);
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Player(Play.Me.userNum).Ready, 20 * Play.Second);
-			fox.JoinMatch(match.RoomKey);
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 20 * Play.Second);
+			Play.TeamMatch(fox);
 			System.Console.SetError(log);
 			Assert.DoesNotContain("Exception", errors.ToString());
 			Assert.Contains("Fox", new[] { Play.Text("PanelTeamStatus/Player_0/NickName"), Play.Text("PanelTeamStatus/Player_1/NickName") });

@@ -158,16 +158,7 @@ public class J56_TeamTests
 		using (new Play())
 		using (var fox = new OtherPlayer("Fox"))
 		{
-			Play.TeamRoom();
-			fox.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
-			Play.Until(() => Play.Text("UIL_GameReady/Part_TeamRoom/User_01/Table_Info/Label") == "Fox");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
-			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 60 * Play.Second);
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Player(Play.Me.userNum).Ready, 20 * Play.Second);
-			fox.JoinMatch(match.RoomKey);
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			MatchState match = Play.TeamMatch(fox);
 			MatchPlayer me = match.Player(Play.Me.userNum), mate = match.Player(fox.Account.userNum);
 
 			// The mate, worn down, strikes a rival of the other team who strikes back; it comes back in the POW camp and its

@@ -251,6 +251,23 @@ public sealed class Play : IDisposable
 		Play.Until(() => Play.Shown("UIL_GameReady/Part_TeamRoom/Label_RoomCode") != null);
 	}
 
+	// From the lobby, a team match with a mate: the player's team room is made, the mate joins it by its code, the player
+	// starts the team's queue and both join the match it made; the intro ends and the match runs.
+	public static MatchState TeamMatch(OtherPlayer mate)
+	{
+		TeamRoom();
+		mate.JoinTeamRoom(AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
+		Until(() => Text("UIL_GameReady/Part_TeamRoom/User_01/Table_Info/Label") == mate.Account.nickname);
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01/Label")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("SB_FM_031"));
+		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
+		Until(() => SceneManager.GetActiveScene().name == "Ingame", 60 * Second);
+		MatchState match = Me.match;
+		Until(() => match.Player(Me.userNum).Ready, 20 * Second);
+		mate.JoinMatch(match.RoomKey);
+		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 30 * Second);
+		return match;
+	}
+
 	// The player hosts a private room to watch a match in: Game Ready, classic, private, the observer room. The waiting
 	// room is up.
 	public static void ObserverRoom()
