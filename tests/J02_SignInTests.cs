@@ -72,8 +72,8 @@ public class J02_SignInTests
 	}
 
 	// On an English device the start scene's own texts are in English before the game text loads: the terms the player
-	// reads and agrees to, and the maintenance box, whose community button quits the game and opens the community page
-	// as it closes.
+	// reads and agrees to, and the maintenance box, whose community button quits the game and opens the server's community
+	// page, which tells the maintenance, as it closes.
 	[Fact]
 	public void OnAnEnglishDeviceTheTermsAndTheMaintenanceBoxAreInEnglish()
 	{
@@ -95,7 +95,9 @@ public class J02_SignInTests
 			string shown = Start("Survivor", me => Play.Server.Maintenance(start, end), out _, then: () =>
 			{
 				Assert.Equal("Community", Play.Text("UIS_MessageBox/Button_OK/Label"));
-				Assert.EndsWith("Application.Quit\nOpenURL " + AcSingleton<AcGameManager>.Instance.cafeDefault + "\n", PressOk());
+				Assert.EndsWith("Application.Quit\nOpenURL " + GameServerHost.Current.Url + "/community\n", PressOk());
+				using (var http = new System.Net.Http.HttpClient())
+					Assert.Equal(end, (DateTime)Newtonsoft.Json.Linq.JObject.Parse(http.GetStringAsync(GameServerHost.Current.Url + "/community").Result)["rst"]["serverCheckEnd"]);
 			});
 
 			Assert.Equal("the game shows a message: Maintenance: The server is under maintenance.\n" + start + " ~ " + end, shown);

@@ -1,5 +1,5 @@
 // Stand-in for the BlackSurvival game server: the account's routes (sign-in state, settings, the operator's tools, bans,
-// broadcast rooms, the support page) and the server's maintenance.
+// broadcast rooms, the support and community pages) and the server's maintenance.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,6 +79,8 @@ namespace GameServer
                     return Error(ErrorCodes.NO_USER_EXISTS, "no such player");
                 return Ok(new JObject { ["nickname"] = asking.nickname, ["userNum"] = asking.userNum, ["userStatus"] = asking.Status(), ["userRestrictionEndDtm"] = asking.restrictionEnd });
             });
+            // The community page the game opens as it closes (the maintenance box's 커뮤니티): the server's maintenance.
+            Open("GET", "/community", (p, a, b) => Ok(new JObject { ["serverCheck"] = serverCheck, ["serverCheckStart"] = serverCheckStart, ["serverCheckEnd"] = serverCheckEnd }));
             // Device transfer: the old device is handed a code; the new device that gives it takes that account over
             // (its sign-in finds that account from then on) and leaves its own.
             On("GET", @"/users/(\d+)/sendValidationCode", (p, a, b) =>

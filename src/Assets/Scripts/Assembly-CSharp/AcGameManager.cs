@@ -12,8 +12,9 @@ public class AcGameManager : AcSingleton<AcGameManager>
 	// 고객 문의 페이지: 게임 서버가 내어 준다 (버전 정보의 help_shift가 있으면 그것).
 	public string helpShift = ApiConstants.Url("/support");
 	public string cafeQQ = string.Empty;
-	public string cafeJapan = string.Empty;
-	public string cafeDefault = string.Empty;
+	// 커뮤니티 페이지: 게임 서버가 내어 준다 (버전 정보의 cafe_japan, cafe_default가 있으면 그것).
+	public string cafeJapan = ApiConstants.Url("/community");
+	public string cafeDefault = ApiConstants.Url("/community");
 	public string dmmTermPage = string.Empty;
 
 	// 종료할 때 커뮤니티를 연다.
