@@ -30,6 +30,7 @@ public class J32_MatchingTests
 	public void PrivateRoomInvitesAFriendAndAnAiBansTheAiAndItsHostStartsTheCountdownIntoTheBattle()
 	{
 		using (new Play())
+		using (var bear = new OtherPlayer("Bear"))
 		{
 			Play.ClassicGame();
 			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
@@ -44,7 +45,26 @@ public class J32_MatchingTests
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
 			Play.Until(() => Play.Shown("UIG_MessageBox_Input/Input") != null);
-			Play.Press("UIG_MessageBox_Input/Button_Cancel");
+			// A code in full-width digits has none of the digits 0-9 codes are made of: the game says so and asks for a code
+			// again, where the code of a friend's room takes the player into that room, which it leaves.
+			Play.Type("UIG_MessageBox_Input/Input", "１２３");
+			Play.Press("UIG_MessageBox_Input/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox/Label_Message")?.GetComponent<UILabel>().text == LocalizationDB.Dynamic("최소 1글자 이상의 숫자 코드가 필요합니다."));
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIG_MessageBox_Input/Input") != null);
+			string code = bear.HostPrivateRoom();
+			Play.Type("UIG_MessageBox_Input/Input", code);
+			Play.Press("UIG_MessageBox_Input/Button_OK");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Close") != null && Users() == 2);
+			Assert.Equal(code, Play.Me.match.RoomKey);
+			Play.Press("UIL_GameWaiting/Button_Close");
+			Play.Press("UIG_MessageBox/Button_OK");
+			Play.Until(() => Play.Shown("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Limited/Btn_Main_01") != null);
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Assert.Single(bear.Account.match.Players);
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
 			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start") != null);
 			MatchState room = Play.Me.match;

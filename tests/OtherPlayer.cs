@@ -62,12 +62,28 @@ public sealed class OtherPlayer : IDisposable
 	// it in Game Ready: a seat asked of the server for the room's mode, then the room on the battle socket.
 	public void JoinPrivateRoom(string roomKey, PlayMode playMode = PlayMode.NORMAL)
 	{
+		JToken seat = Seat(playMode, "/" + roomKey);
+		ConnectBattle();
+		Send("joinRoom", new JObject { ["battleSeatKey"] = seat, ["roomKey"] = roomKey });
+	}
+
+	// Makes a private room of classic play (Game Ready's 방 만들기) and hosts it: a seat asked of the server, then the room
+	// on the battle socket. Its code.
+	public string HostPrivateRoom()
+	{
+		JToken seat = Seat(PlayMode.HIDDEN, string.Empty);
+		ConnectBattle();
+		return (string)Ask("createRoom", new JObject { ["battleSeatKey"] = seat, ["playMode"] = (int)PlayMode.HIDDEN })["result"]["roomKey"];
+	}
+
+	// A seat on the battle socket, asked of the server for a private room of the mode (the path's end names the room).
+	JToken Seat(PlayMode playMode, string room)
+	{
 		using (var http = new HttpClient())
 		{
 			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
-			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + playMode + "/" + roomKey, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
-			ConnectBattle();
-			Send("joinRoom", new JObject { ["battleSeatKey"] = JObject.Parse(answer)["rst"]["ingameServerInfo"]["battleSeatKey"], ["roomKey"] = roomKey });
+			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + playMode + room, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
+			return JObject.Parse(answer)["rst"]["ingameServerInfo"]["battleSeatKey"];
 		}
 	}
 

@@ -24,9 +24,10 @@ public static class StringUtil
 		return number.ToString("F" + decimalPlace, CultureInfo.InvariantCulture);
 	}
 
+	// 숫자 0-9만 (전각 숫자는 뺀다)
 	public static string ExtractNumb(string text)
 	{
-		return new string((text ?? string.Empty).Where(char.IsDigit).ToArray());
+		return new string((text ?? string.Empty).Where(c => c >= '0' && c <= '9').ToArray());
 	}
 
 	// 이름 끝의 "_번호"
