@@ -61,6 +61,7 @@ public class J62_ScenarioTests
 			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect").alpha == 1f, 30 * Play.Second);
 			Play.Press("GameWinEffect/Button");
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
+			Assert.Equal("시나리오", Play.Text("Ingame_Result/Left/Mode"));
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)AcE_GAMESCENE_TYPE.LobbyScene, 30 * Play.Second);
 		}
