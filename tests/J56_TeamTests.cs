@@ -88,6 +88,18 @@ public class J56_TeamTests
 		}
 	}
 
+	// The player, in its attack stance, meets the rival, worn down, in its area and strikes it down.
+	static void KillWornDown(MatchPlayer me, MatchPlayer rival)
+	{
+		Play.Press("Basic/FieldCommand/Button_03");
+		Play.Until(() => me.Stance == 2);
+		rival.FieldType = me.FieldType;
+		rival.Health = 1;
+		Play.SearchUntilMet();
+		Play.Press("Basic/CombatCommand/Button_01");
+		Play.Until(() => rival.Dead, 10 * Play.Second);
+	}
+
 	[Fact]
 	public void KillingTheLastRivalOfTheOtherTeamScoresAndWinsTheTeamMatch()
 	{
@@ -95,23 +107,52 @@ public class J56_TeamTests
 		{
 			MatchState match = IntoTeamMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => me.Stance == 2);
 			// The other team's last player standing, worn down, comes to the player's area.
 			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
 			rivals[1].Dead = rivals[2].Dead = true;
-			rivals[0].FieldType = me.FieldType;
-			rivals[0].Health = 1;
-			Play.SearchUntilMet();
-			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => rivals[0].Dead, 10 * Play.Second);
+			KillWornDown(me, rivals[0]);
 			Assert.Equal(1, match.Score(me.TeamNumber));
 			Assert.True(match.Ended);
-			string won = LocalizationDB.StringFormat("{0}팀이 승리했습니다", ((BlackSurvival.Model.TeamNumber)me.TeamNumber).GetTeamName());
-			Play.Until(() => Play.Text("GameWinEffect/Message") == won, 10 * Play.Second);
+			// The player's team is team 1, the red team.
+			Assert.Equal(1, me.TeamNumber);
+			Play.Until(() => Play.Text("GameWinEffect/Message") == "레드팀이 승리했습니다", 10 * Play.Second);
 			// The team win's reason reads as a text, not its key.
 			Play.Until(() => !string.IsNullOrEmpty(Play.Text("GameWinEffect/Comment")));
 			Assert.DoesNotContain("우승_", Play.Text("GameWinEffect/Comment"));
+		}
+	}
+
+	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
+	// the others are ready. The other team has lost one player short of the goal (as a test hook leaves it): the player
+	// strikes one of them down and the red team wins by the goal, the other team still standing.
+	[Fact]
+	public void APrivateTeamMatchsTeamThatReachesTheGoalWinsIt()
+	{
+		using (new Play())
+		{
+			Play.TeamGame("Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			OtherPlayer[] others = Play.Join(5, PlayMode.TEAM_PRIVATE);
+			Assert.Contains("Survivor", Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>().Select(x => x.p_character.userNickname));
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			foreach (OtherPlayer other in others)
+				other.Ready();
+			MatchState match = Play.Me.match;
+			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			Assert.Equal(SocketHub.TEAM_GOAL.ToString(), Play.Text("Basic/TeamScore/Goal"));
+
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
+			rivals[1].Deaths = SocketHub.TEAM_GOAL - 1;
+			KillWornDown(me, rivals[0]);
+			Assert.Equal(SocketHub.TEAM_GOAL, match.Score(me.TeamNumber));
+			Assert.True(match.Ended);
+			Assert.Equal(1, me.Rank);
+			Assert.False(rivals[1].Dead || rivals[2].Dead);
+			Play.Until(() => Play.Text("GameWinEffect/Message") == "레드팀이 승리했습니다", 10 * Play.Second);
+			Assert.Equal(SocketHub.TEAM_GOAL.ToString(), Play.Text("Basic/TeamScore/Mine"));
 		}
 	}
 

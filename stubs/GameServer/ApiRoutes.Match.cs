@@ -114,7 +114,7 @@ namespace GameServer
             if (player == null || !(player.Dead || match.Ended) || player.RewardTaken)
                 return Error(ErrorCodes.NO_RUNNING_BATTLE_EXISTS, "no finished battle");
             player.RewardTaken = true;
-            int rank = player.Dead ? player.Rank : 1;
+            int rank = player.Rank > 0 ? player.Rank : 1;   // a player standing at the end: first, or after the team that reached the goal
             int players = match.Players.Count;
             int gold = (players - rank + 1) * 10 + player.Kills * 5;
             int boostGold = player.Boosters.Contains("GOLD") ? gold / 2 : 0;

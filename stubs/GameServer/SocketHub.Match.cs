@@ -465,11 +465,20 @@ namespace GameServer
             Won(match, requester);
         }
 
-        // The last one standing (or the last team) wins: the match ends, and its winners and its observer are told.
+        // The last one standing (or the last team, or the team that reached the goal) wins: the match ends, and its winners
+        // and its observer are told.
         private void Won(MatchState match, SocketSession requester)
         {
             List<MatchPlayer> alive = match.Alive.ToList();
-            if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))
+            int goal = match.IsTeamMode ? new[] { 1, 2 }.FirstOrDefault(x => match.Score(x) >= TEAM_GOAL) : 0;
+            if (goal != 0)
+            {
+                // the other team's players still standing take the places after the winners
+                foreach (MatchPlayer loser in alive.Where(x => x.TeamNumber != goal))
+                    loser.Rank = alive.Count(x => x.TeamNumber == goal) + 1;
+                alive = alive.Where(x => x.TeamNumber == goal).ToList();
+            }
+            else if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))
                 return;
             match.Ended = true;
             foreach (MatchPlayer winner in alive)

@@ -62,6 +62,8 @@ namespace GameServer
         // In a team match a dead player whose team still stands comes back this long after, and its revival takes this long.
         public const int REVIVE_MS = 5000;
         private const float REVIVE_SECONDS = 3;
+        // A team match's goal: the team whose score reaches it wins, as the client's score board shows it (20).
+        public const int TEAM_GOAL = 20;
         // The dead of a team match are taken to the underground passage (the POW camp, the client's FieldType 24); a
         // revived player who stays there past its checks (the client asks every 3 seconds) dies of no action.
         private const int POWCAMP = 24, STAY_CHECKS = 6, DEAD_BY_NO_ACTION = 7;
@@ -213,7 +215,8 @@ namespace GameServer
             return revived;
         }
 
-        // A team match ends when one team is left: every client is told which team won (none: -1) and the score.
+        // A team match ends when one team is left or reaches the goal: every client is told which team won (none: -1) and
+        // the score.
         partial void TeamEnd(MatchState match, List<MatchPlayer> alive, SocketSession requester, ref bool told)
         {
             if (!match.IsTeamMode)

@@ -3,7 +3,7 @@ namespace BlackSurvival.Model
 	public enum TeamNumber
 	{
 		NONE,
-		BLUE,
-		RED
+		RED,
+		BLUE
 	}
 }
