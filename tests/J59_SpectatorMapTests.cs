@@ -75,4 +75,32 @@ public class J59_SpectatorMapTests
 			Assert.Null(Play.Shown("Panel_PopUp"));
 		}
 	}
+	// The observer's program restarts after a kill: back in the room, the alive list counts the killer's kill as the server
+	// holds it, and the log shows the match's rows from its start.
+	[Fact]
+	public void AfterARestartTheAliveListCountsEachKillOnce()
+	{
+		using (new Play())
+		{
+			Play.ObserverRoom();
+			OtherPlayer[] others = Play.Watch(3);
+			MatchState match = Play.Me.match;
+			others[1].GoTo(others[0].Player.FieldType);
+			others[1].Fight();
+			MatchPlayer killer = match.Players.Single(x => !x.Dead && x != others[2].Player), killed = match.Players.Single(x => x.Dead);
+			Host.Program.Restart(1);
+			Play.Until(() => Play.Shown("UI_Root/UIS_StartSceneUI/UIS_AccessTerms") != null);
+			Play.Press("UI_Root/UIS_StartSceneUI/UIS_AccessTerms/BTN_AccessTerms_1");
+			Play.Press("UI_Root/UIS_StartSceneUI/UIS_AccessTerms/BTN_AccessTerms_2");
+			string log = "SpectatorDefaultPanel/LogPanel/ScrollView/Table/";
+			Play.Until(() => Play.Shown(log + "000000") != null && Play.Text(log + "000000/MessageTable/Label_Message") == Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_005", killer.Nickname, killed.Nickname)), 60 * Play.Second);
+			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), Enumerable.Range(0, 30).Select(i => log + i.ToString("000000")).Where(r => Play.Shown(r) != null).Select(r => Play.Text(r + "/MessageTable/Label_Message")).Last());
+			Assert.Equal("2/3", Play.Text("SpectateCommonUI/Label_Alive"));
+			Play.Press("SpectateCommonUI/Btn_Alive");
+			Play.Until(() => Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_03") != null);
+			GameObject row = Enumerable.Range(1, 3).Select(i => Play.Shown("Spectator_AliveList/ListScroll/Grid/UserListInfo_0" + i)).Single(x => x.transform.Find("Table/Label_Name").GetComponent<UILabel>().text == killer.Nickname);
+			Assert.Equal(LocalizationDB.Dynamic("플레이어 킬") + ": " + killer.Kills, row.transform.Find("Label_KillCount").GetComponent<UILabel>().text);
+			Assert.Equal(1, killer.Kills);
+		}
+	}
 }

@@ -7,7 +7,8 @@
 // a rival, fight it to the death as a player's attack does) until one stands; the observer is told who won. The map the
 // observer sees follows the match too: the wild animals where they stand and those killed, the traps set and gone off,
 // the noise of each fight (a gunshot when a gun strikes) and each step of the restriction. An observer who comes back
-// while the room plays (reJoinRoom) is told the match as it stands and reads its log from the start.
+// while the room plays (reJoinRoom) is told the match as it stands, its kill counts as before the log, and reads its log
+// from the start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,16 +108,24 @@ namespace GameServer
         }
 
         // What startObserve tells: the mode, the areas (closed, closing next), where the wild animals stand (one area a
-        // kind) and every player as the observer sees them.
+        // kind) and every player as the observer sees them. An observer who comes back reads the log from the start, which
+        // counts each kill again: the kills it is told are those before the log.
         private JObject ObserveInfo(MatchState match)
         {
             JObject info = Restrictions(match);
+            _observations.TryGetValue(match, out Observation seen);
             info.Merge(new JObject
             {
                 ["mode"] = match.PlayMode, ["observer"] = true, ["observerRoom"] = true,
                 ["monsterLocation"] = new JObject(Monsters(match).Where(x => !x.Dead).GroupBy(x => x.Class)
                     .Select(x => new JProperty(x.Key.ToString(), x.First().FieldType))),
-                ["observerPlayers"] = new JArray(match.Players.Select(Observed))
+                ["observerPlayers"] = new JArray(match.Players.Select(x =>
+                {
+                    JObject player = Observed(x);
+                    player["ckc"] = x.Kills - (seen?.Actions.Count(a => (string)a["battleActionType"] == "KILL_CHARACTER" && a["enemyInfoList"] != null
+                        && (long?)a["myInfo"]?["userNum"] == x.UserNum) ?? 0);
+                    return player;
+                }))
             });
             return info;
         }
