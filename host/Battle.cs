@@ -222,8 +222,6 @@ namespace Host
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Icon", 0, 4) + ":UITexture", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Name", 0, 4) + " " + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Point", 0, 4) + ":UILabel",
 				Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background", 0, 4) + ":UISprite", Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}/Background/Focus", 0, 4),
 				".makeItem=" + Rows("ItemFrameBasic/MakeItemList/Container/MakeItem_{0}", 0, 4),
-				"Option_0 Option_1:ItemPopup_Option", "Option_0/Sprite Option_1/Sprite:UISprite", "Option_0/Label Option_1/Label:UILabel",
-				"Option_0.sprite=Option_0/Sprite", "Option_0.label=Option_0/Label", "Option_1.sprite=Option_1/Sprite", "Option_1.label=Option_1/Label", ".itemPopup_Options=Option_0 Option_1",
 				Rows("ItemFrame_0{0}", 1, 3) + ":FindedItemFrame,UISprite", Rows("ItemFrame_0{0}/Info/Tx_Icon", 1, 3) + ":UITexture",
 				Rows("ItemFrame_0{0}/Info/Label_Name", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Desc", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Type", 1, 3) + " " + Rows("ItemFrame_0{0}/Info/Label_Point", 1, 3) + ":UILabel",
 				Rows("ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":BoxCollider2D", Rows("ItemFrame_0{0}/Empty", 1, 3), Rows("ItemFrame_0{0} ItemFrame_0{0}/Info/Btn_Get", 1, 3) + ":UIButton,ButtonProperty" }
@@ -232,7 +230,7 @@ namespace Host
 					f + ".GetItemPoint=" + f + "/Info/Label_Point", f + ".BtnGetItem=" + f + "/Info/Btn_Get", f + ".infoObject=" + f + "/Info",
 					f + ".sprEmpty=" + f + "/Empty", f + ".optionObjects=" + f + "/Option_0 " + f + "/Option_1", f + ".optionNumber=" + f[f.Length - 1], f + ".onClick=#OnClickFocusItem(" + f + ")",
 					f + "/Info/Btn_Get.optionNumber=" + f[f.Length - 1], f + "/Info/Btn_Get.onClick=#OnClickGetFocusItem(" + f + "/Info/Btn_Get)" })))
-				.Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
+				.Concat(Options("ItemFrameBasic/")).Concat(new[] { ".FindedItemInfoObj=ItemFrame_01 ItemFrame_02 ItemFrame_03", ".itemPopup_Options=ItemFrameBasic/Option_0 ItemFrameBasic/Option_1" }).Concat(PropertyItems("ItemFrameBasic/Properties", 2))
 				.Concat(Enumerable.Range(1, 4).Select(i => "ItemFrameBasic/Btn_0" + i).SelectMany(b => new[] { b + ".optionNumber=" + (b[b.Length - 1] - '1'), b + ".onClick=#OnClickExcute(" + b + ")" })).ToArray() },
 			{ "Ingame_CharInfo", new[] { ":Ingame_CharInfo,UIPanel", "Label_Title:UILabel",
 				string.Join(" ", new[] { "Spr_NameBox/Label_UserName", "Spr_NameBox/Label_UserLevel", "StatusInfo/Label_ValueAtk", "StatusInfo/Label_ValueDfn", "StatusInfo/Label_ValueStance",

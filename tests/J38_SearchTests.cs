@@ -11,6 +11,11 @@ public class J38_SearchTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
+			// A lone item, the ration in the bag, shows its own marks.
+			Play.Until(() => J39_ItemPopupTests.Slot(301) != null);
+			Play.Press(J39_ItemPopupTests.Slot(301));
+			Assert.Equal("보유", Play.Text(J39_ItemPopupTests.Popup + "Option_0/Label"));
+			Play.Press("MainCollider");
 			Play.Press("Basic/SearchCollider");
 			Play.Until(() => Ingame_Panel<Ingame_ItemPopup>.inst.IsOpened(), 5 * Play.Second);
 			MatchItem[] lying = match.FieldItems[me.FieldType].ToArray();
@@ -22,6 +27,8 @@ public class J38_SearchTests
 				// Each frame shows its own item's marks: one the player carries too (the weapon in hand) "보유", the trap none.
 				Assert.Equal(lying[i].Item == me.Equipment[MatchState.WEAPON].Item ? "보유" : null, Play.Shown("Ingame_ItemPopup/ItemFrame_0" + (i + 1) + "/Option_0/Label")?.GetComponent<UILabel>().text);
 			}
+			// Only the frames show marks: the ration's stay hidden with the lone item's frame.
+			Assert.All(Play.Shown("Ingame_ItemPopup").GetComponentsInChildren<ItemPopup_Option>(), x => Assert.StartsWith("ItemFrame_0", x.transform.parent.name));
 
 			Play.Press("Ingame_ItemPopup/ItemFrame_02");
 			Play.Press("Ingame_ItemPopup/ItemFrame_02/Info/Btn_Get");

@@ -54,7 +54,7 @@ public class J39_ItemPopupTests
 			Assert.Equal("70 / 100", Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));
 
 			Play.Press(Slot(201));
-			Assert.Equal("추천", Play.Text("Ingame_ItemPopup/Option_0/Label"));   // no hat on the head yet
+			Assert.Equal("추천", Play.Text(Popup + "Option_0/Label"));   // no hat on the head yet
 			Press(201, "Btn_01", "Equip");
 			Assert.Equal(201, me.Equipment[(int)BlackSurvival.Model.ItemType.HEAD_PROTECTOR].Item);
 			Assert.Null(Slot(201));
@@ -97,7 +97,7 @@ public class J39_ItemPopupTests
 			Play.Until(() => Slot(102) != null);
 
 			Play.Press(Slot(102));
-			Assert.Equal("숙련도 부족", Play.Text("Ingame_ItemPopup/Option_0/Label"));
+			Assert.Equal("숙련도 부족", Play.Text(Popup + "Option_0/Label"));
 			Press(102, "Btn_01", "Equip");
 			Assert.Contains(BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT.GetName(), Play.Text("Ingame_ItemPopup/VeteranAlertPopup/TopLabel"));
 			// The alert names the character's own weapon types (blade, stab) and no other.
