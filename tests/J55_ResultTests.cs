@@ -1,6 +1,5 @@
 using System.Linq;
 using GameServer;
-using Newtonsoft.Json.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -65,33 +64,6 @@ public class J55_ResultTests
 			Assert.Equal("5", Play.Text("Ingame_Result/Left/Point/Desc"));
 			Assert.Equal("LeagueIcon_RABBIT1", Play.Shown<UISprite>("Ingame_Result/Left/League").spriteName);
 			Assert.Equal(("RABBIT1", 105), (Play.Me.league, Play.Me.leaguePoint));
-		}
-	}
-
-	// A private team match whose other team leaves it: the player's team stands alone and wins, and the result names the
-	// match's mode.
-	[Fact]
-	public void APrivateTeamMatchsResultNamesItsMode()
-	{
-		using (new Play())
-		{
-			Play.TeamGame("Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
-			OtherPlayer[] others = Play.Join(5, PlayMode.TEAM_PRIVATE);
-			MatchState match = Play.Me.match;
-			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
-			foreach (OtherPlayer other in others)
-				other.Ready();
-			Play.Until(() => SceneManager.GetActiveScene().name == "Ingame" && match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
-
-			foreach (OtherPlayer rival in others.Where(x => x.Player.TeamNumber != match.Player(Play.Me.userNum).TeamNumber))
-				rival.Send("gameExit", new JObject());
-			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect").alpha == 1f, 30 * Play.Second);
-			Play.Press("GameWinEffect/Button");
-			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
-			Assert.Equal("사설 팀 대전", Play.Text("Ingame_Result/Left/Mode"));
 		}
 	}
 }

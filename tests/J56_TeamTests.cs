@@ -124,7 +124,7 @@ public class J56_TeamTests
 
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
 	// the others are ready. The other team has lost one player short of the goal (as a test hook leaves it): the player
-	// strikes one of them down and the red team wins by the goal, the other team still standing.
+	// strikes one of them down and the red team wins by the goal, the other team still standing, and the result names the mode.
 	[Fact]
 	public void APrivateTeamMatchsTeamThatReachesTheGoalWinsIt()
 	{
@@ -153,6 +153,11 @@ public class J56_TeamTests
 			Assert.False(rivals[1].Dead || rivals[2].Dead);
 			Play.Until(() => Play.Text("GameWinEffect/Message") == "레드팀이 승리했습니다", 10 * Play.Second);
 			Assert.Equal(SocketHub.TEAM_GOAL.ToString(), Play.Text("Basic/TeamScore/Mine"));
+			// The result names the match's mode.
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect").alpha == 1f, 30 * Play.Second);
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
+			Assert.Equal("사설 팀 대전", Play.Text("Ingame_Result/Left/Mode"));
 		}
 	}
 
