@@ -124,7 +124,8 @@ public class J56_TeamTests
 
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
 	// the others are ready. The other team has lost one player short of the goal (as a test hook leaves it): the player
-	// strikes one of them down and the red team wins by the goal, the other team still standing, and the result names the mode.
+	// strikes one of them down and the red team wins by the goal, the other team still standing, the result names the mode and
+	// the profile records the win.
 	[Fact]
 	public void APrivateTeamMatchsTeamThatReachesTheGoalWinsIt()
 	{
@@ -158,6 +159,14 @@ public class J56_TeamTests
 			Play.Press("GameWinEffect/Button");
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
 			Assert.Equal("사설 팀 대전", Play.Text("Ingame_Result/Left/Mode"));
+			// Back in the lobby, the profile's recent games show the team match as the red team's win by its score.
+			Play.Press("Ingame_Result/Panel/btn_end");
+			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 30 * Play.Second);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+			string recent = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Grid_RankLabel/";
+			Play.Until(() => Play.Shown(recent + "Label_Rank") != null);
+			Assert.Equal(LocalizationDB.Dynamic("승리"), Play.Text(recent + "Label_Rank"));
+			Assert.Equal("[B24142]20[-] : [0D7B90]00[-]", Play.Text(recent + "Label_Team"));
 		}
 	}
 

@@ -142,7 +142,8 @@ namespace GameServer
                 ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint,
                 ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint,
                 ["attackEnemyCount"] = player.PlayerAttacks, ["findEnemyCount"] = player.PlayersMet, ["searchCount"] = player.Searches, ["shiftFieldCount"] = player.Moves,
-                ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills
+                ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills,
+                ["redTeamScore"] = match.Score(1), ["blueTeamScore"] = match.Score(2)
             });
             account.match = null;
             return Ok(new JObject { ["battleResult"] = new JObject
