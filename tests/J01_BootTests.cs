@@ -63,10 +63,7 @@ public class J01_BootTests
 	{
 		using (new Play())
 		{
-			Play.TeamGame("Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			Play.PrivateTeamRoom();
 			Assert.Null(Host.Program.Restart(60 * Play.Second));
 			Assert.Null(Play.Me.RunningPlayer());
 

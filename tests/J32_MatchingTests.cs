@@ -108,10 +108,7 @@ public class J32_MatchingTests
 	{
 		using (new Play())
 		{
-			Play.TeamGame("Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			Play.PrivateTeamRoom();
 			// The room starts only with six players in two teams of three.
 			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
 			Assert.Equal(LocalizationDB.Dynamic("SB_FM_020"), Play.Text("UIG_MessageBox/Label_Message"));

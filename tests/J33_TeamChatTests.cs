@@ -63,10 +63,7 @@ public class J33_TeamChatTests
 		using (new Play())
 		using (var fox = new OtherPlayer("Fox"))
 		{
-			Play.TeamGame("Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			Play.PrivateTeamRoom();
 			MatchState room = Play.Me.match;
 			fox.JoinPrivateRoom(room.RoomKey, PlayMode.TEAM_PRIVATE);
 			Play.Until(() => AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_joinedUserCharacters.Count == 2);

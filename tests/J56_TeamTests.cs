@@ -131,10 +131,7 @@ public class J56_TeamTests
 	{
 		using (new Play())
 		{
-			Play.TeamGame("Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-			Play.Until(() => Play.Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+			Play.PrivateTeamRoom();
 			OtherPlayer[] others = Play.Join(5, PlayMode.TEAM_PRIVATE);
 			Assert.Contains("Survivor", Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>().Select(x => x.p_character.userNickname));
 			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");

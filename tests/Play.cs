@@ -279,6 +279,15 @@ public sealed class Play : IDisposable
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
+	// The player hosts a private team room: Game Ready, team, private, the room made. The waiting room's teams are up.
+	public static void PrivateTeamRoom()
+	{
+		TeamGame("Btn_PrivateMode");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+		Until(() => Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+	}
+
 	// Players join the private room the player is in by its code, as friends who were given it, each once the room has seen
 	// the one before. The players, on their own devices (gone with the run).
 	public static OtherPlayer[] Join(int players, PlayMode playMode = PlayMode.NORMAL)
