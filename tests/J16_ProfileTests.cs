@@ -42,7 +42,8 @@ public class J16_ProfileTests
 			Assert.Equal(new[] { "2", "1", "0.5" }, Play.Shown(Profile + "Part_Profile/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>()
 				.Skip(1).Select(x => x.transform.Find("Label_Count").GetComponent<UILabel>().text));
 			UILabel[] labels = Play.Shown(Profile + "Part_RecentGames/ScrollView/Table").GetComponentsInChildren<UILabel>();
-			Assert.Equal(new[] { 3, 1, 2 }.Select(r => LocalizationDB.StringFormat("최종 {0}위", r)), labels.Where(x => x.name == "Label_Rank").Select(x => x.text));
+			// The newest game first.
+			Assert.Equal(new[] { 2, 1, 3 }.Select(r => LocalizationDB.StringFormat("최종 {0}위", r)), labels.Where(x => x.name == "Label_Rank").Select(x => x.text));
 			Assert.Equal(new[] { "랭크", "일반", "랭크" }.Select(LocalizationDB.Dynamic), labels.Where(x => x.name == "Label" && x.transform.parent.name == "Tag").Select(x => x.text));
 
 			// The rank record lists this season's rank game by its character; the league info counts the placement games.
@@ -105,10 +106,16 @@ public class J16_ProfileTests
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 20 * Play.Second);
 
+			// The recent games show the time the player lived in the match, as the server holds it.
+			int lived = (int)Play.Me.battleHistories.Single()["playTimeSeconds"];
+			Assert.True(lived > 0);
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+			Play.Until(() => Play.Shown(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Label_Time") != null);
+			Assert.Equal(LocalizationDB.StringFormat("{0}분 {1}초 생존", lived / 60, lived % 60), Play.Text(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Label_Time"));
+
 			// A season later, its review counts the attack, the meeting, the two searches the battle stance's find rate took, the
 			// move and the skill.
 			Play.Me.battleHistories.Single()["season"] = 1;
-			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
 			Play.Press(Profile + "Part_SeasonRankStatistics/Btn_Main");
 			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
 			Assert.Equal(new[] { 1, 1, 2, 1, 1 }.Select(n => LocalizationDB.StringFormat("{0}회", n)), new[] { "Box_01/Data/Label_04", "Box_01/Data/Label_05",

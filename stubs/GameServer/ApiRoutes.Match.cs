@@ -140,7 +140,7 @@ namespace GameServer
                 ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
                 ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
                 ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint,
-                ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint,
+                ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint, ["playTimeSeconds"] = Math.Max(0, (int)(player.OutAt - match.PlayingSince).TotalSeconds),
                 ["attackEnemyCount"] = player.PlayerAttacks, ["findEnemyCount"] = player.PlayersMet, ["searchCount"] = player.Searches, ["shiftFieldCount"] = player.Moves,
                 ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills,
                 ["redTeamScore"] = match.Score(1), ["blueTeamScore"] = match.Score(2)

@@ -91,7 +91,7 @@ namespace GameServer
                 a.nickname = nickname;
                 return Ok(new JObject { ["nickname"] = nickname });
             });
-            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray(Find(long.Parse(p.Groups[1].Value))?.battleHistories ?? new List<JObject>()) }));
+            On("GET", @"/users/(\d+)/histories", (p, a, b) => Ok(new JObject { ["battleHistories"] = new JArray((Find(long.Parse(p.Groups[1].Value))?.battleHistories ?? new List<JObject>()).AsEnumerable().Reverse()) }));   // the newest first
             On("GET", "/users/potentialSkills", (p, a, b) => Ok(new JObject { ["potentialSkills"] = PotentialSkills(a), ["perkPresets"] = PerkPresets(a) }));
             On("PUT", @"/users/potentialSkills/(\d+)", (p, a, b) =>
             {

@@ -25,7 +25,12 @@ namespace GameServer
         public MatchPlayer Observer;       // its seat once the room starts, out of the play
         public readonly List<MatchPlayer> Players = new List<MatchPlayer>();
         public bool Started;               // startGame sent: the players are in the battle
-        public bool Playing;               // readyGame sent: the match runs
+        public bool Playing                // readyGame sent: the match runs
+        {
+            get { return PlayingSince != default(DateTime); }
+            set { PlayingSince = value ? (Playing ? PlayingSince : DateTime.UtcNow) : default(DateTime); }
+        }
+        public DateTime PlayingSince;
         public bool Ended;
         public readonly Dictionary<int, List<MatchItem>> FieldItems = new Dictionary<int, List<MatchItem>>();
         public readonly List<MatchMonster> Monsters = new List<MatchMonster>();   // the wild animals of the areas
@@ -113,6 +118,7 @@ namespace GameServer
         public bool Dead;
         public int DeadReason;             // the client's DeadReasonResult.Type
         public int Rank;
+        public DateTime OutAt;             // when it went out of the match (its last death, or the end it stood to)
         public int Kills, MonsterKills;
         public float DamageToPlayer, DamageToMonster;   // what its blows dealt
         public int PlayerAttacks, PlayersMet, Searches, Moves, CombatSkills, FieldSkills;   // what it did, as its record counts

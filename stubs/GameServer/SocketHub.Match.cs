@@ -455,6 +455,7 @@ namespace GameServer
         {
             player.Rank = match.Alive.Count();
             player.Dead = true;
+            player.OutAt = DateTime.UtcNow;
             player.DeadReason = deadReason;
             player.Health = 0;
             TeamOut(match, player, requester);
@@ -481,7 +482,10 @@ namespace GameServer
             else if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))
                 return;
             match.Ended = true;
-            foreach (MatchPlayer winner in alive)
+            foreach (MatchPlayer standing in match.Alive)
+                standing.OutAt = DateTime.UtcNow;
+            // every player of the winning team wins, one down waiting to come back too
+            foreach (MatchPlayer winner in match.IsTeamMode ? match.Players.Where(x => x.TeamNumber == alive.FirstOrDefault()?.TeamNumber) : alive)
                 winner.Rank = 1;
             bool told = false;
             TeamEnd(match, alive, requester, ref told);
