@@ -41,6 +41,35 @@ public class J55_ResultTests
 		}
 	}
 
+	// A private room of seven: six friends join it by its code, its host starts it and they are ready. The player gives up
+	// first and takes the seventh place: the game over tells the defeat of the places 5 to 7 in words.
+	[Fact]
+	public void GivingUpSeventhOfSevenTellsTheDefeatOfTheMiddlePlaces()
+	{
+		using (new Play())
+		{
+			Play.ClassicGame();
+			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
+			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+			OtherPlayer[] others = Play.Join(6);
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			foreach (OtherPlayer other in others)
+				other.Ready();
+			MatchState match = Play.Me.match;
+			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+
+			Play.Press("Basic/ProfileObject");
+			Play.Press("Ingame_CharInfo/Btn_GiveUp");
+			Play.Press("PopUp/Btn_Left");
+			Play.Until(() => !string.IsNullOrEmpty(Play.Shown("GameOverEffect/Message")?.GetComponent<UILabel>().text), 10 * Play.Second);
+			Assert.Equal(7, match.Player(Play.Me.userNum).Rank);
+			Assert.Contains(Play.Text("GameOverEffect/Message"), Enumerable.Range(1, 7).Select(i => LocalizationDB.Dynamic(string.Format("5~7위 패배_{0:00}", i))));
+			Assert.DoesNotContain("패배_", Play.Text("GameOverEffect/Message"));
+		}
+	}
+
 	[Fact]
 	public void ASecondPlaceOverTheMouseLeaguesTopRisesToTheRabbitLeague()
 	{

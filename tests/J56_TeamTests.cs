@@ -122,6 +122,65 @@ public class J56_TeamTests
 		}
 	}
 
+	// The player, worn down, strikes the other team's last player standing, who strikes back; while the player waits to come
+	// back its mate strikes that rival down (worn down, as a test hook leaves it): the team wins, and so does the player down.
+	[Fact]
+	public void APlayerDownWhenItsTeamWinsWinsWithIt()
+	{
+		using (new Play())
+		using (var fox = new OtherPlayer("Fox"))
+		{
+			MatchState match = Play.TeamMatch(fox);
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
+			rivals[1].Dead = rivals[2].Dead = true;
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			me.Health = 1;
+			rivals[0].FieldType = me.FieldType;
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => me.Dead);
+			rivals[0].Health = 1;
+			rivals[0].FieldType = fox.Player.FieldType;
+			fox.Send("attack", new JObject { ["enemyUserNick"] = rivals[0].Nickname, ["weaponType"] = "PUNCH" });
+			Play.Until(() => match.Ended);
+			Assert.True(me.Dead);
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect")?.alpha == 1f, 30 * Play.Second);
+			Assert.Equal("레드팀이 승리했습니다", Play.Text("GameWinEffect/Message"));
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
+			JObject record = Play.Me.battleHistories.Last();
+			Assert.Equal((1, true), ((int)record["rank"], (bool)record["isWin"]));
+		}
+	}
+
+	// The player's mates are down for good and the other team has lost three players (as a test hook leaves it): the player,
+	// worn down, meets a rival who strikes back, and its team is out. Its game over tells the defeat by its team's score.
+	[Fact]
+	public void ATeamOutLosesAndItsGameOverTellsTheDefeatByItsScore()
+	{
+		using (new Play())
+		{
+			MatchState match = IntoTeamMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			foreach (MatchPlayer mate in match.TeamOf(me).Where(x => x != me))
+				mate.Dead = true;
+			MatchPlayer rival = match.Players.First(x => x.TeamNumber != me.TeamNumber);
+			rival.Deaths = 3;
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			me.Health = 1;
+			rival.FieldType = me.FieldType;
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => !string.IsNullOrEmpty(Play.Shown("GameOverEffect/Message")?.GetComponent<UILabel>().text), 10 * Play.Second);
+			Assert.True(match.Ended);
+			Assert.Contains(Play.Text("GameOverEffect/Message"), Enumerable.Range(1, 6).Select(i => LocalizationDB.Dynamic(string.Format("팀_1~5킬 패배_{0:00}", i))));
+			Assert.DoesNotContain("패배_", Play.Text("GameOverEffect/Message"));
+		}
+	}
+
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
 	// the others are ready. The other team has lost one player short of the goal (as a test hook leaves it): the player
 	// strikes one of them down and the red team wins by the goal, the other team still standing, the result names the mode and
