@@ -30,6 +30,10 @@ public class J21_TournamentTests
 			Assert.EndsWith("참가권 1장", Play.Text("UIL_Tournament_SelectMode_Popup/Mode_3/Label_Desc"));
 			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_3");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			// The game's settings name the league and stage entered, and their tip tells how the tournament is played.
+			Assert.Equal("여우 리그 예선", Play.Text("UIL_Tournament/UIL_GameReadySetting/Title/Label_Title"));
+			Play.Press("UIL_Tournament/UIL_GameReadySetting/Title/Btn_Tip");
+			Assert.StartsWith("같은 리그의 참가자끼리 겨룹니다.", Play.Text("UIG_TooltipBox/Label_Message"));
 			// Without a ticket the server refuses the entry and the game says so once; with a ticket bought, the entry queues.
 			Play.Press("UIL_Tournament/Btn_StartMatching");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);

@@ -15,6 +15,10 @@ public class J25_SupportTests
 		using (new Play())
 		{
 			OpenSettings();
+			// In Korean the help offers its pages, a translation suggestion first.
+			Play.Press("UIL_SettingPopup/Setting_Basic/Btn_Help");
+			Assert.Equal("번역 개선 제안", Play.Text("UIL_ButtonPopup/Grid/UIL_ButtonPopup_Item/Label"));
+			Play.Press("UIL_ButtonPopup/Button_Close");
 			Play.Choose("UIL_SettingPopup/Setting_Basic/ComboBox_Language", "简体中文");
 			Play.Press("UIG_MessageBox/Button_OK");
 			Play.Until(() => Play.Shown("UIG_MessageBox") != null);
