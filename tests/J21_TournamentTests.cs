@@ -58,6 +58,18 @@ public class J21_TournamentTests
 				new[] { "Label_Title", "Label_ModeTitle", "Label_Participant", "Label_PrizeMoney", "Label_UserState" }.Select(x => Play.Text(Info + x)));
 			Play.Press(Info + "Btn_Tooltip");
 			Assert.Equal("예선에서 3위 안에 들면 본선에 진출합니다.", Play.Text("UIG_TooltipBox/Label_Message"));
+
+			// The entry's match comes; the player gives it up first and is out of the tournament, and the result counts the
+			// kill bonus among its gems.
+			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
+			Play.Until(() => Play.Me.match?.Playing == true && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			Play.Press("Basic/ProfileObject");
+			Play.Press("Ingame_CharInfo/Btn_GiveUp");
+			Play.Press("PopUp/Btn_Left");
+			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
+			Play.Press("GameOverEffect/Button");
+			Play.Until(() => Play.Shown("PopUp/Label_Desc")?.GetComponent<UILabel>().text == "3위 안에 들지 못해 토너먼트에서 탈락했습니다.", 30 * Play.Second);
+			Assert.Equal("킬 보너스", Play.Text("Ingame_Result/Right/Entry_2_0/Title"));
 		}
 	}
 

@@ -40,6 +40,14 @@ public class J36_HudTests
 			Play.Press("MainCollider");
 			Play.Wait(0.5f);
 			Assert.False(Ingame_Panel<Ingame_AliveList>.inst.IsOpened());
+
+			// The bag turned to its quick slot: bread tapped at full health is not eaten, and the action log says why.
+			Assert.Equal("퀵슬롯", Play.Text("Basic/FieldCommand/Buttons/Button_Quick/Label"));
+			Play.Press("Basic/FieldCommand/Buttons/Button_Quick");
+			Play.Press("Basic/Inventory/InvenScroll/Inven_01");
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			Play.Until(() => Play.Shown("Ingame_Chat/Panel_Chat/WrapContent")?.GetComponentsInChildren<UILabel>().Any(x => x.text == "체력이 이미 가득 찼다.") == true);
+			Assert.Equal(2, me.Inventory.Single(x => x.Item == 301).Quantity);
 		}
 	}
 
