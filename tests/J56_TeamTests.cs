@@ -88,16 +88,30 @@ public class J56_TeamTests
 		}
 	}
 
-	// The player, in its attack stance, meets the rival, worn down, in its area and strikes it down.
-	static void KillWornDown(MatchPlayer me, MatchPlayer rival)
+	// The player, in its attack stance, meets the rival in its area and strikes it.
+	static void Strike(MatchPlayer me, MatchPlayer rival)
 	{
 		Play.Press("Basic/FieldCommand/Button_03");
 		Play.Until(() => me.Stance == 2);
 		rival.FieldType = me.FieldType;
-		rival.Health = 1;
 		Play.SearchUntilMet();
 		Play.Press("Basic/CombatCommand/Button_01");
+	}
+
+	// The player strikes the rival, worn down, and strikes it down.
+	static void KillWornDown(MatchPlayer me, MatchPlayer rival)
+	{
+		rival.Health = 1;
+		Strike(me, rival);
 		Play.Until(() => rival.Dead, 10 * Play.Second);
+	}
+
+	// The player, worn down, strikes the rival, who strikes back and takes it down.
+	static void StruckDown(MatchPlayer me, MatchPlayer rival)
+	{
+		me.Health = 1;
+		Strike(me, rival);
+		Play.Until(() => me.Dead);
 	}
 
 	[Fact]
@@ -134,13 +148,7 @@ public class J56_TeamTests
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
 			rivals[1].Dead = rivals[2].Dead = true;
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => me.Stance == 2);
-			me.Health = 1;
-			rivals[0].FieldType = me.FieldType;
-			Play.SearchUntilMet();
-			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => me.Dead);
+			StruckDown(me, rivals[0]);
 			rivals[0].Health = 1;
 			rivals[0].FieldType = fox.Player.FieldType;
 			fox.Send("attack", new JObject { ["enemyUserNick"] = rivals[0].Nickname, ["weaponType"] = "PUNCH" });
@@ -168,12 +176,7 @@ public class J56_TeamTests
 				mate.Dead = true;
 			MatchPlayer rival = match.Players.First(x => x.TeamNumber != me.TeamNumber);
 			rival.Deaths = 3;
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => me.Stance == 2);
-			me.Health = 1;
-			rival.FieldType = me.FieldType;
-			Play.SearchUntilMet();
-			Play.Press("Basic/CombatCommand/Button_01");
+			StruckDown(me, rival);
 			Play.Until(() => !string.IsNullOrEmpty(Play.Shown("GameOverEffect/Message")?.GetComponent<UILabel>().text), 10 * Play.Second);
 			Assert.True(match.Ended);
 			Assert.Contains(Play.Text("GameOverEffect/Message"), Enumerable.Range(1, 6).Select(i => LocalizationDB.Dynamic(string.Format("팀_1~5킬 패배_{0:00}", i))));
@@ -233,14 +236,8 @@ public class J56_TeamTests
 		{
 			MatchState match = IntoTeamMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => me.Stance == 2);
 			// The player, worn down, meets a rival of the other team who strikes back.
-			me.Health = 1;
-			match.Players.First(x => x.TeamNumber != me.TeamNumber).FieldType = me.FieldType;
-			Play.SearchUntilMet();
-			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => me.Dead);
+			StruckDown(me, match.Players.First(x => x.TeamNumber != me.TeamNumber));
 			Play.Until(() => Play.Text("Basic/TeamScore/Other") == "1");
 			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") != null, 10 * Play.Second);
 			Assert.False(me.Dead);
