@@ -105,8 +105,8 @@ namespace GameServer
         }
 
         // The result of the account's finished match, once: its place, kills and rewards (gold, bear points, character exp,
-        // the boosters' share), the researcher's exp (the match's exp added) and its rank points with the league they reach,
-        // kept on the account with the match's record.
+        // the boosters' share), the researcher's exp (the match's exp added) and its rank points with the league they reach
+        // (a tournament match's: its entry's place, points and gems instead), kept on the account with the match's record.
         private JObject BattleResult(Account account)
         {
             MatchState match = account.match;
@@ -146,7 +146,7 @@ namespace GameServer
                 ["redTeamScore"] = match.Score(1), ["blueTeamScore"] = match.Score(2)
             });
             account.match = null;
-            return Ok(new JObject { ["battleResult"] = new JObject
+            var result = new JObject
             {
                 ["rank"] = rank, ["showRank"] = rank, ["playerCount"] = players, ["playerKillCount"] = player.Kills, ["monsterKillCount"] = player.MonsterKills,
                 ["beforeLeague"] = beforeLeague, ["afterLeague"] = account.league, ["gainedRankPoint"] = rankPoint,
@@ -156,17 +156,23 @@ namespace GameServer
                 ["maxExp"] = (int?)Table("characterGrade").ElementAtOrDefault(grade)?["p_maxExp"] ?? 0,
                 ["beforeResearcherExp"] = account.researcherExp - exp, ["researcherExp"] = account.researcherExp,
                 ["carnivBattleTenCount"] = account.carnivBattle, ["cleardDiaries"] = new JArray()
-            } });
+            };
+            if (match.PlayMode == MatchState.TOURNAMENT)
+                result.Merge(TournamentResult(account, rank, players, player.Kills));
+            return Ok(new JObject { ["battleResult"] = result });
         }
 
         // The rank points a match gives the account, which it keeps with the league of the league table they reach (a league
         // named for its animal and its level, MOUSE1 to DRAGON1; the unplaced league and the bounds League_N are the operator's
         // alone): a queue's match (not a private room's) gives five a place above the middle of its places and five a kill,
-        // and takes five a place below it, twice so in a rank game; the points do not go under zero.
+        // and takes five a place below it, twice so in a rank game; the points do not go under zero. A tournament's match
+        // moves none.
         private static readonly Regex Ladder = new Regex("^[A-Z]+[0-9]$");
 
         private int RankPoint(Account account, MatchState match, int rank, int kills)
         {
+            if (match.PlayMode == MatchState.TOURNAMENT)
+                return 0;
             return AddRankPoint(account, !match.Queue ? 0 : ((match.Players.Count + 1 - 2 * rank) * 5 + kills * 5) * (match.PlayMode == MatchState.RANK ? 2 : 1));
         }
 

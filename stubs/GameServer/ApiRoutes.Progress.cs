@@ -31,6 +31,14 @@ namespace GameServer
             TournamentStart = start;
         }
 
+        // The day the server's calendar reads (the weekend, when the Tomas mode's preliminary is free, is its): the machine's
+        // unless a test's own call sets one.
+        public DateTime? Today;
+
+        private DateTime ServerTime { get { return (Today?.Date + DateTime.Now.TimeOfDay) ?? DateTime.Now; } }
+
+        private bool Weekend { get { return ServerTime.DayOfWeek == DayOfWeek.Saturday || ServerTime.DayOfWeek == DayOfWeek.Sunday; } }
+
         private const int TOURNAMENT_ALREADY_JOIN = 84;
         private const int TOURNAMENT_DO_NOT_PARTICIPATE = 85;
         private const int TOURNAMENT_INELIGIBLE_LEAGUE = 86;
@@ -65,7 +73,7 @@ namespace GameServer
             return new JObject
             {
                 ["tournament"] = new JObject { ["md"] = schedule["mode"], ["sd"] = Micros(start) },
-                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? LeagueBorderOf(account.league), ["stage"] = stage, ["serverTime"] = Micros(DateTime.Now),
+                ["leagueBorder"] = account.tournamentEntries.FirstOrDefault()?["leagueBorder"] ?? LeagueBorderOf(account.league), ["stage"] = stage, ["serverTime"] = Micros(ServerTime),
                 ["modeSetting"] = new JObject { ["md"] = schedule["matchingDuration"], ["sd"] = schedule["stageDuration"], ["ms"] = schedule["maxStage"] },
                 ["stateList"] = new JArray(schedule["leagueBorders"].Select(border => new JObject
                 {
@@ -82,6 +90,24 @@ namespace GameServer
         {
             JToken state = TournamentSummary(account)["stateList"].FirstOrDefault(x => (string)x["LeagueBorder"] == (string)account.tournamentEntries.FirstOrDefault()?["leagueBorder"]);
             return new JObject { ["count"] = state?["participantCount"] ?? 0, ["reward"] = state?["totalReward"] ?? 0 };
+        }
+
+        // A tournament match's place, kept on its stage's entry, and what it gives, kept on the account: ten tournament points
+        // for each place from the last up to its own (twice so in the final, the schedule's last stage), and five gems a kill.
+        private JObject TournamentResult(Account account, int rank, int players, int kills)
+        {
+            JToken entry = account.tournamentEntries.LastOrDefault();
+            if (entry != null)
+                entry["ranking"] = rank;
+            bool final = (int?)entry?["stage"] == (int)Table("tournament").First()["maxStage"];
+            int points = (players - rank + 1) * 10 * (final ? 2 : 1);
+            int gems = kills * 5;
+            account.AddAsset("TOURNAMENT_POINT", points);
+            account.gem += gems;
+            return new JObject
+            {
+                ["tournamentleagueBorder"] = entry?["leagueBorder"] ?? "NONE", ["tournamentFinalStage"] = final, ["tournamentBonusTP"] = points, ["tournamentKillBonusGem"] = gems
+            };
         }
 
         // The client's TournamentMode in its order.
@@ -296,7 +322,8 @@ namespace GameServer
                     return Error(TOURNAMENT_INELIGIBLE_LEAGUE, "not a league the player may enter");
                 if (stage > 1 && ((int)before["ranking"] < 1 || (int)before["ranking"] > 3))
                     return Error(TOURNAMENT_INELIGIBLE_NEXT_STAGE, "not in the top three");
-                if (stage == 1)
+                // The preliminary takes a ticket, but for the Tomas mode on the server's weekend.
+                if (stage == 1 && !(Weekend && (int?)b["tournamentType"] == (int)TournamentModes.Tomas))
                 {
                     JToken ticket = a.InvenGoods("TICKET", "TOURNAMENT");
                     if (ticket == null || (int)ticket["amount"] < 1)
