@@ -12,6 +12,7 @@ public class J21_TournamentTests
 		using (new Play("Survivor", account =>
 		{
 			account.league = "FOX1";
+			account.leaguePoint = 1300;
 			account.carnivBattle = 10;
 		}))
 		{
@@ -63,8 +64,9 @@ public class J21_TournamentTests
 			Play.Press(Info + "Btn_Tooltip");
 			Assert.Equal("예선에서 3위 안에 들면 본선에 진출합니다.", Play.Text("UIG_TooltipBox/Label_Message"));
 
-			// The entry's match comes; the player gives it up first and is out of the tournament, and the result counts the
-			// kill bonus among its gems.
+			// The entry's match comes; the player gives it up first and is out of the tournament. The result names the entry's
+			// league, the tournament points the last place gave and the kill bonus among its gems, as the server keeps them
+			// on the account and the entry; the league points stay.
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
 			Play.Until(() => Play.Me.match?.Playing == true && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
 			Play.Press("Basic/ProfileObject");
@@ -74,7 +76,124 @@ public class J21_TournamentTests
 			Play.Press("GameOverEffect/Button");
 			Play.Until(() => Play.Shown("PopUp/Label_Desc")?.GetComponent<UILabel>().text == "3위 안에 들지 못해 토너먼트에서 탈락했습니다.", 30 * Play.Second);
 			Assert.Equal("킬 보너스", Play.Text("Ingame_Result/Right/Entry_2_0/Title"));
+			Assert.Equal(new[] { "여우 리그 토너먼트", "10", "0", "상금 x10" },
+				new[] { "Ingame_Result/Left/Mode", "Ingame_Result/Left/Point/Desc", "Ingame_Result/Right/Entry_2_0/Desc", "PopUp/Reward/Label" }.Select(Play.Text));
+			Assert.Equal((10L, 0L, 4), (Play.Me.Asset("TOURNAMENT_POINT"), Play.Me.gem, (int)Play.Me.tournamentEntries[0]["ranking"]));
+			Assert.Equal(("FOX1", 1300), (Play.Me.league, Play.Me.leaguePoint));
 		}
+	}
+
+	// On the server's weekend the Tomas mode's preliminary is free. Three other wolf league players enter it from their own
+	// devices: one, worn down, strikes the player and falls to its blow back, the others give up. The player wins: the win
+	// panel, then its popup, and the end button goes back to the lobby; once the final runs, the player enters it.
+	[Fact]
+	public void OnTheServersWeekendAWolfWinsTheFreeTomasPreliminaryFirstAndEntersTheFinal()
+	{
+		var ticket = new JObject { ["num"] = 1, ["goodsType"] = "TICKET", ["subType"] = "TOURNAMENT", ["amount"] = 2 };
+		using (new Play("Survivor", account => { account.league = "WOLF1"; account.leaguePoint = 1450; account.carnivBattle = 10; account.inven.Add(ticket); }))
+		using (var hunter = new OtherPlayer("Hunter"))
+		using (var ranger = new OtherPlayer("Ranger"))
+		using (var scout = new OtherPlayer("Scout"))
+		{
+			Play.Server.Today = DateTime.Today.AddDays(DayOfWeek.Saturday - DateTime.Today.DayOfWeek);
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-1));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			string wolf = "UIL_Tournament/Part_Preliminary/FirstRound/League_2";
+			Play.Until(() => Play.Shown(wolf) != null);
+			Play.Press(wolf);
+			Assert.EndsWith("주말 무료 참가", Play.Text("UIL_Tournament_SelectMode_Popup/Mode_2/Label_Desc"));
+			Play.Press("UIL_Tournament_SelectMode_Popup/Mode_2");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Me.tournamentEntries.Count == 1);
+			Assert.Equal(2, (int)ticket["amount"]);
+
+			MatchState match = Entered(1, hunter, ranger, scout);
+			hunter.GoTo(match.Player(Play.Me.userNum).FieldType);
+			hunter.Player.Health = 1;
+			hunter.Strike();
+			ranger.Ask("gameExit", new JObject());
+			scout.Ask("gameExit", new JObject());
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect")?.alpha == 1f, 10 * Play.Second);
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Shown("Tournament_Win_Panel/Text/Label_Win")?.GetComponent<UILabel>().text == "다음 단계 진출", 30 * Play.Second);
+			Play.Until(() => Play.Shown("PopUp/Label_Desc")?.GetComponent<UILabel>().text == "1위로 다음 단계에 진출했습니다!");
+			Assert.Null(Play.Shown("Tournament_Win_Panel"));
+			Assert.Equal(new[] { "늑대 리그 토너먼트", "40", "5" },
+				new[] { "Ingame_Result/Left/Mode", "Ingame_Result/Left/Point/Desc", "Ingame_Result/Right/Entry_2_0/Desc" }.Select(Play.Text));
+			Assert.Equal((40L, 5L, 1), (Play.Me.Asset("TOURNAMENT_POINT"), Play.Me.gem, (int)Play.Me.tournamentEntries[0]["ranking"]));
+			Assert.Equal(("WOLF1", 1450), (Play.Me.league, Play.Me.leaguePoint));
+			Play.Press("PopUp/Btn_Left");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
+			Play.Press("Ingame_Result/Panel/btn_end");
+			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_Tournament") != null);
+
+			// The preliminary's time is over and the final runs: its first enters it.
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			Play.Until(() => Play.Shown("UIL_Tournament/Part_Final/Start") != null);
+			Play.Press("UIL_Tournament/Part_Final/Start");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Me.tournamentEntries.Count == 2);
+			Assert.Null(Play.Shown("UIG_MessageBox"));
+		}
+	}
+
+	// The wolf league's final: the player, second in its preliminary, and three others who placed in theirs enter it. Two
+	// give up, then the player: second, the runner-up's panel, then the final's place with the tournament points it gave.
+	[Fact]
+	public void TheFinalGivenUpWithOneRivalStandingShowsTheRunnerUpsPanelAndTheFinalsPlace()
+	{
+		using (new Play("Survivor", account => { account.league = "WOLF1"; account.leaguePoint = 1450; account.carnivBattle = 10; account.tournamentEntries.Add(Entry(1, 2, "WOLF")); }))
+		using (var hunter = new OtherPlayer("Hunter"))
+		using (var ranger = new OtherPlayer("Ranger"))
+		using (var scout = new OtherPlayer("Scout"))
+		{
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			Play.Until(() => Play.Shown("UIL_Tournament/Part_Final/Start") != null);
+			Play.Press("UIL_Tournament/Part_Final/Start");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Me.tournamentEntries.Count == 2);
+			Entered(2, hunter, ranger, scout);
+			hunter.Ask("gameExit", new JObject());
+			ranger.Ask("gameExit", new JObject());
+			Play.Press("Basic/ProfileObject");
+			Play.Press("Ingame_CharInfo/Btn_GiveUp");
+			Play.Press("PopUp/Btn_Left");
+			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
+			Play.Press("GameOverEffect/Button");
+			Play.Until(() => Play.Shown("Tournament_Win_Panel/Text/Label_Win")?.GetComponent<UILabel>().text == "준우승", 30 * Play.Second);
+			Play.Until(() => Play.Shown("PopUp/Label_Desc")?.GetComponent<UILabel>().text == "본선 2위로 토너먼트를 마쳤습니다.");
+			Assert.Equal(new[] { "늑대 리그 토너먼트", "60", "상금 x60" }, new[] { "Ingame_Result/Left/Mode", "Ingame_Result/Left/Point/Desc", "PopUp/Reward/Label" }.Select(Play.Text));
+			Assert.Equal((60L, 2), (Play.Me.Asset("TOURNAMENT_POINT"), (int)Play.Me.tournamentEntries[1]["ranking"]));
+			Assert.Equal(("WOLF1", 1450), (Play.Me.league, Play.Me.leaguePoint));
+		}
+	}
+
+	// While the player's entry waits in the lobby, other wolf league players enter the stage from their own devices (the
+	// preliminary with a ticket, the final as the firsts of their preliminaries): they join the match their entries made,
+	// and it plays.
+	static MatchState Entered(int stage, params OtherPlayer[] others)
+	{
+		Play.Until(() => Play.Shown("UIL_Lobby/TournamentInfo") != null);
+		foreach (OtherPlayer other in others)
+		{
+			other.Account.league = "WOLF1";
+			if (stage == 1)
+				other.Account.inven.Add(new JObject { ["num"] = 1, ["goodsType"] = "TICKET", ["subType"] = "TOURNAMENT", ["amount"] = 1 });
+			else
+				other.Account.tournamentEntries.Add(Entry(1, 1, "WOLF"));
+			other.EnterTournament(stage, "WOLF");
+		}
+		Play.Until(() => Play.Me.match != null, 30 * Play.Second);
+		MatchState match = Play.Me.match;
+		foreach (OtherPlayer other in others)
+			other.JoinMatch(match.RoomKey);
+		Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame" && match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 40 * Play.Second);
+		return match;
 	}
 
 	[Fact]

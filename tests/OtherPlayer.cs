@@ -147,6 +147,20 @@ public sealed class OtherPlayer : IDisposable
 			other.Fight();
 	}
 
+	// Enters the running tournament's stage in the league in the Angelica mode, as its client's start does, and queues for
+	// the stage's match.
+	public void EnterTournament(int stage, string league)
+	{
+		using (var http = new HttpClient())
+		{
+			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
+			JObject entry = new JObject { ["tournamentType"] = 3, ["leagueBorder"] = league, ["stage"] = stage };
+			string answer = http.PostAsync(GameServerHost.Current.Url + "/tournament/enter", new StringContent(entry.ToString())).Result.Content.ReadAsStringAsync().Result;
+			Assert.NotNull(JObject.Parse(answer)["rst"]);
+		}
+		Queue(0, MatchState.TOURNAMENT);
+	}
+
 	// A line said in the team room, or in a match as the game's chat sends it (ChatType.TEAM).
 	public void Say(string message)
 	{
