@@ -87,4 +87,52 @@ public class J40_CraftTests
 			Assert.Null(J39_ItemPopupTests.Slot(401));
 		}
 	}
+
+	[Fact]
+	public void MakingWithNoRoomInTheBagIsRefusedAndSpendsNothingUntilASlotIsFreed()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			// The hammer in hand; two nails and four hats found fill the bag's six slots beside the rations.
+			me.Equipment[MatchState.WEAPON] = match.NewItem(102, 1);
+			me.Inventory.Add(match.NewItem(401, 2));
+			for (int i = 0; i < 4; i++)
+				me.Inventory.Add(match.NewItem(201, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(401) != null);
+
+			// The nail's making: the nailed hammer made of it and the hammer in hand has no room, so the panel says the bag is full.
+			Play.Press(J39_ItemPopupTests.Slot(401));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_02");
+			Play.Until(() => Ingame_Panel<Ingame_MakeItem>.inst.IsOpened() && !Ingame_Panel<Ingame_MakeItem>.inst.IsFading());
+			Play.Press(Make + "HighRank/Grid/HighRankItem_0");
+			Assert.Equal(Name(103), Play.Text(Make + "CurrentItem/Name/Label_Name"));
+			Play.Press(Make + "CurrentItem/Btn_Make");
+			string full = "[FF0000]" + LocalizationDB.Dynamic("인벤토리가 가득 찼어") + "[-]";
+			Play.Until(() => Play.Text("Ingame_MakeItem/TitleLabel") == full);
+			Assert.True(Ingame_Panel<Ingame_MakeItem>.inst.IsOpened());
+			Assert.Equal(102, me.Equipment[MatchState.WEAPON].Item);
+			Assert.Equal(new[] { 301, 401, 201, 201, 201, 201 }, me.Inventory.Select(x => x.Item));
+			Assert.Equal(2, me.Inventory.Single(x => x.Item == 401).Quantity);
+			Assert.DoesNotContain(me.Inventory.Concat(me.Equipment.Values).Concat(match.FieldItems.Values.SelectMany(x => x)), x => x.Item == 103);
+
+			// A hat dropped frees a slot: the nailed hammer is made.
+			Play.Press("MainCollider");
+			Play.Until(() => !Ingame_Panel<Ingame_MakeItem>.inst.IsOpened());
+			Play.Press(J39_ItemPopupTests.Slot(201));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_03");
+			Play.Until(() => me.Inventory.Count(x => x.Item == 201) == 3);
+			Play.Press(J39_ItemPopupTests.Slot(401));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_02");
+			Play.Until(() => Ingame_Panel<Ingame_MakeItem>.inst.IsOpened() && !Ingame_Panel<Ingame_MakeItem>.inst.IsFading());
+			Play.Press(Make + "HighRank/Grid/HighRankItem_0");
+			Play.Press(Make + "CurrentItem/Btn_Make");
+			Play.Until(() => J39_ItemPopupTests.Slot(103) != null);
+			Assert.False(me.Equipment.ContainsKey(MatchState.WEAPON));
+			Assert.Equal(new[] { 301, 401, 201, 201, 201, 103 }, me.Inventory.Select(x => x.Item));
+			Assert.Equal(1, me.Inventory.Single(x => x.Item == 401).Quantity);
+		}
+	}
 }

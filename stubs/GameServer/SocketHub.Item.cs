@@ -2,7 +2,7 @@
 // health or stamina by the item's active point; a piece of equipment goes on its slot (what was there goes into the
 // bag); a trap is set in the player's area, where it goes off as the drone's does; an item taken off goes into the bag,
 // one dropped lies in the player's area; crafting spends the two materials the item table names for the item (from the
-// bag, else from what is worn) and puts the made item in the bag.
+// bag, else from what is worn) and puts the made item in the bag, refused where the bag has no room for it.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -125,9 +125,17 @@ namespace GameServer
                 return Refuse(UNSUPPORTED, "no such combination");
             if (first == second ? me.Holds(first) < 2 : me.Holds(first) < 1 || me.Holds(second) < 1)
                 return Refuse(UNSUPPORTED, "no material");
+            // The made item goes in the bag as the materials leave it: with no room there, nothing is spent.
+            var left = me.Inventory.ToDictionary(x => x, x => x.Quantity);
+            foreach (int material in new[] { first, second })
+                if (left.Keys.FirstOrDefault(x => x.Item == material && left[x] > 0) is MatchItem used)
+                    left[used]--;
+            int made = (int)row["code"], quantity = (int?)row["initialBundleQty"] ?? 1, stackable = (int?)row["stackable"] ?? 0;
+            if (left.Count(x => x.Value > 0) >= MatchState.BAG_CAPACITY && !me.Inventory.Any(x => x.Item == made && x.Quantity + quantity <= stackable))
+                return Refuse(INVENTORY_IS_FULL, "the bag is full");
             me.Spend(first);
             me.Spend(second);
-            me.PutInBag(s.Match.NewItem((int)row["code"], (int?)row["initialBundleQty"] ?? 1), (int?)row["stackable"] ?? 0);
+            me.PutInBag(s.Match.NewItem(made, quantity), stackable);
             return Reply(new JObject { ["me"] = Me(s) });
         }
     }
