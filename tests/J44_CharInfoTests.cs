@@ -56,24 +56,37 @@ public class J44_CharInfoTests
 	}
 
 	[Fact]
-	public void TheCharacterInfoNamesTheMasteryOfTheWeaponInHand()
+	public void TheCharacterInfoNamesTheMasteryOfTheWeaponInHandAndItsRanksEffects()
 	{
 		using (new Play())
 		{
 			MatchState match = Play.IntoMatch();
-			// A hammer found is put on in the blade's place, the low mastery alert applied.
-			match.Player(Play.Me.userNum).Inventory.Add(match.NewItem(102, 1));
+			// A hammer, gloves, a spike, a pebble and a bow found are put on in turn, in the blade's place (the low mastery alert applied
+			// where the character is not suited to the weapon); each one's mastery shows its rank's effect and the next one's. A bow with
+			// no arrow loaded strikes as a blunt weapon.
+			var found = new[] { (102, "BLUNT", 11), (11000, "PUNCH", 21), (14000, "STAB", 31), (16000, "THROW", 41), (17000, "BLUNT", 11) };
+			foreach (var (item, _, _) in found)
+				match.Player(Play.Me.userNum).Inventory.Add(match.NewItem(item, 1));
 			Play.Press("Basic/FieldCommand/Button_03");
 			Play.Until(() => J39_ItemPopupTests.Slot(102) != null);
-			Play.Press(J39_ItemPopupTests.Slot(102));
-			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
-			Play.Until(() => Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null);
-			Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");
-			Play.Until(() => J39_ItemPopupTests.Slot(102) == null);
+			foreach (var (item, type, mastery) in found)
+			{
+				Play.Press(J39_ItemPopupTests.Slot(item));
+				Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+				Play.Until(() => Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null || J39_ItemPopupTests.Slot(item) == null);
+				if (Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null)
+					Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");
+				Play.Until(() => J39_ItemPopupTests.Slot(item) == null);
 
-			Play.Press("Basic/ProfileObject");
-			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
-			Assert.Equal(BlackSurvival.Model.AcE_WEAPON_TYPE.BLUNT.GetName(), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
+				Play.Press("Basic/ProfileObject");
+				Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+				Assert.Equal(LocalizationDB.Dynamic("WeaponType/Name/" + type), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
+				string current = Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect"), next = Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect");
+				Assert.Equal(new[] { LocalizationDB.Dynamic("rank_option/" + mastery), LocalizationDB.Dynamic("rank_option/" + (mastery + 1)) }, new[] { current, next });
+				Assert.DoesNotContain("rank_option/", current + next);
+				Play.Press("MainCollider");
+				Play.Until(() => !Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			}
 		}
 	}
 }

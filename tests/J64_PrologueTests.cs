@@ -56,6 +56,8 @@ public class J64_PrologueTests
 			var stories = new System.Collections.Generic.List<string>();
 			GameObject pressed = null;
 			bool metInAFight = false;
+			string[] option = null;
+			System.Collections.Generic.List<string> log = null;
 			for (int i = 0; i < 800 && SceneManager.GetActiveScene().buildIndex != (int)AcE_GAMESCENE_TYPE.LobbyScene; i++)
 			{
 				// Half a second, the story each frame plays kept.
@@ -69,9 +71,25 @@ public class J64_PrologueTests
 				FollowTheGuide(ref pressed);
 				// The enemy met in a fight stands on the screen.
 				metInAFight |= Play.Shown("BattleCharacter") != null && Ingame.inst?.game?.gameStatus == GameContext.IngameStatus.Battle;
+				// The character info the guide opens shows the weapon's stats, the first of them the damage a hit takes off, and the
+				// effects of the punch mastery's rank and the next.
+				const string Info = "Ingame_CharInfo/Info/", Stat = Info + "AbilityInfo/Scroll/Wrap/Stat_0";
+				if (option == null && Play.Shown(Stat) != null)
+					option = new[] { Play.Text(Stat + "/Label_Name"), Play.Text(Stat + "/Label_Value"), Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect"),
+						Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect") };
+				// The log the game writes (its chat window, which the prologue keeps shut, holds it).
+				if (log == null && Ingame.inst != null)
+				{
+					log = new System.Collections.Generic.List<string>();
+					Ingame.inst.eventManager.OnActionLog += (type, message, emoji) => log.Add(message);
+				}
 			}
 			Assert.Equal(new[] { "E01S06", "E01S11" }, stories);
 			Assert.True(metInAFight);
+			Assert.Equal(new[] { LocalizationDB.Dynamic("ItemOption/DMGED_BY_ONHIT"), "-6", LocalizationDB.Dynamic("rank_option/21"), LocalizationDB.Dynamic("rank_option/22") }, option);
+			Assert.Contains(LocalizationDB.StringFormat("actionlog/notice/fuss", LocalizationDB.FieldName(4)), log);
+			Assert.Contains(LocalizationDB.StringFormat("actionlog/notice/gunshot", LocalizationDB.FieldName(7)), log);
+			Assert.DoesNotContain(option.Concat(log), x => x.Contains("ItemOption/") || x.Contains("rank_option/") || x.Contains("actionlog/"));
 			Assert.Equal(LocalizationDB.Dynamic("Item/Name/11022"), Ingame.inst.player.GetEquipedFieldItem(BlackSurvival.Model.ItemType.WEAPON).ItemData.GetItemName());
 			Play.Until(() => Play.Shown("UIL_Lobby") != null, 30 * Play.Second);
 		}
