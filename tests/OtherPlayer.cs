@@ -79,11 +79,16 @@ public sealed class OtherPlayer : IDisposable
 	// A seat on the battle socket, asked of the server for a private room of the mode (the path's end names the room).
 	JToken Seat(PlayMode playMode, string room)
 	{
+		return Post("/ingame/private/" + playMode + room, new JObject())["rst"]["ingameServerInfo"]["battleSeatKey"];
+	}
+
+	// The server's answer to a request the player's client sends with its session.
+	JObject Post(string path, JObject body)
+	{
 		using (var http = new HttpClient())
 		{
 			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
-			string answer = http.PostAsync(GameServerHost.Current.Url + "/ingame/private/" + playMode + room, new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
-			return JObject.Parse(answer)["rst"]["ingameServerInfo"]["battleSeatKey"];
+			return JObject.Parse(http.PostAsync(GameServerHost.Current.Url + path, new StringContent(body.ToString())).Result.Content.ReadAsStringAsync().Result);
 		}
 	}
 
@@ -151,13 +156,7 @@ public sealed class OtherPlayer : IDisposable
 	// the stage's match.
 	public void EnterTournament(int stage, string league)
 	{
-		using (var http = new HttpClient())
-		{
-			http.DefaultRequestHeaders.Add("X-Bs-Session", Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["sessionKey"] = Account.sessionKey }.ToString())));
-			JObject entry = new JObject { ["tournamentType"] = 3, ["leagueBorder"] = league, ["stage"] = stage };
-			string answer = http.PostAsync(GameServerHost.Current.Url + "/tournament/enter", new StringContent(entry.ToString())).Result.Content.ReadAsStringAsync().Result;
-			Assert.NotNull(JObject.Parse(answer)["rst"]);
-		}
+		Assert.NotNull(Post("/tournament/enter", new JObject { ["tournamentType"] = 3, ["leagueBorder"] = league, ["stage"] = stage })["rst"]);
 		Queue(0, MatchState.TOURNAMENT);
 	}
 
