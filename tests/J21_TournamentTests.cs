@@ -128,14 +128,8 @@ public class J21_TournamentTests
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_Tournament") != null);
 
-			// The preliminary's time is over and the final runs: its first enters it.
-			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
-			Play.Press("UIL_Lobby/Btn_Tournament");
-			Play.Until(() => Play.Shown("UIL_Tournament/Part_Final/Start") != null);
-			Play.Press("UIL_Tournament/Part_Final/Start");
-			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
-			Play.Press("UIL_Tournament/Btn_StartMatching");
-			Play.Until(() => Play.Me.tournamentEntries.Count == 2);
+			// Its first enters the final.
+			EnterTheFinal();
 			Assert.Null(Play.Shown("UIG_MessageBox"));
 		}
 	}
@@ -150,13 +144,7 @@ public class J21_TournamentTests
 		using (var ranger = new OtherPlayer("Ranger"))
 		using (var scout = new OtherPlayer("Scout"))
 		{
-			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
-			Play.Press("UIL_Lobby/Btn_Tournament");
-			Play.Until(() => Play.Shown("UIL_Tournament/Part_Final/Start") != null);
-			Play.Press("UIL_Tournament/Part_Final/Start");
-			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
-			Play.Press("UIL_Tournament/Btn_StartMatching");
-			Play.Until(() => Play.Me.tournamentEntries.Count == 2);
+			EnterTheFinal();
 			Entered(2, hunter, ranger, scout);
 			hunter.Ask("gameExit", new JObject());
 			ranger.Ask("gameExit", new JObject());
@@ -171,6 +159,18 @@ public class J21_TournamentTests
 			Assert.Equal((60L, 2), (Play.Me.Asset("TOURNAMENT_POINT"), (int)Play.Me.tournamentEntries[1]["ranking"]));
 			Assert.Equal(("WOLF1", 1450), (Play.Me.league, Play.Me.leaguePoint));
 		}
+	}
+
+	// The preliminary's time is over and the final runs: the player enters it from the lobby, and the server takes the entry.
+	static void EnterTheFinal()
+	{
+			Play.Server.StartTournament(DateTime.Now.AddMinutes(-62));
+			Play.Press("UIL_Lobby/Btn_Tournament");
+			Play.Until(() => Play.Shown("UIL_Tournament/Part_Final/Start") != null);
+			Play.Press("UIL_Tournament/Part_Final/Start");
+			Play.Until(() => Play.Shown("UIL_Tournament/Btn_StartMatching") != null);
+			Play.Press("UIL_Tournament/Btn_StartMatching");
+			Play.Until(() => Play.Me.tournamentEntries.Count == 2);
 	}
 
 	// While the player's entry waits in the lobby, other wolf league players enter the stage from their own devices (the
