@@ -123,12 +123,11 @@ public class J21_TournamentTests
 				new[] { "Ingame_Result/Left/Mode", "Ingame_Result/Left/Point/Desc", "Ingame_Result/Right/Entry_2_0/Desc" }.Select(Play.Text));
 			Assert.Equal((40L, 5L, 1), (Play.Me.Asset("TOURNAMENT_POINT"), Play.Me.gem, (int)Play.Me.tournamentEntries[0]["ranking"]));
 			Assert.Equal(("WOLF1", 1450), (Play.Me.league, Play.Me.leaguePoint));
-			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
-			Play.Press("Ingame_Result/Panel/btn_end");
-			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_Tournament") != null);
+			Assert.Equal("토너먼트 예선", RecentGame());
 
 			// Its first enters the final.
+			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Home");
+			Play.Until(() => Play.Shown("UIL_Lobby/Btn_Tournament") != null);
 			EnterTheFinal();
 			Assert.Null(Play.Shown("UIG_MessageBox"));
 		}
@@ -158,7 +157,21 @@ public class J21_TournamentTests
 			Assert.Equal(new[] { "늑대 리그 토너먼트", "60", "상금 x60" }, new[] { "Ingame_Result/Left/Mode", "Ingame_Result/Left/Point/Desc", "PopUp/Reward/Label" }.Select(Play.Text));
 			Assert.Equal((60L, 2), (Play.Me.Asset("TOURNAMENT_POINT"), (int)Play.Me.tournamentEntries[1]["ranking"]));
 			Assert.Equal(("WOLF1", 1450), (Play.Me.league, Play.Me.leaguePoint));
+			Assert.Equal("토너먼트 본선", RecentGame());
 		}
+	}
+
+	// From the result's popup back to the lobby, where the profile's recent games list the match: what its row names.
+	static string RecentGame()
+	{
+		Play.Press("PopUp/Btn_Left");
+		Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
+		Play.Press("Ingame_Result/Panel/btn_end");
+		Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_Tournament") != null);
+		Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+		const string Stage = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Grid_RankLabel/Label_Team";
+		Play.Until(() => Play.Shown(Stage) != null);
+		return Play.Text(Stage);
 	}
 
 	// The preliminary's time is over and the final runs: the player enters it from the lobby, and the server takes the entry.
@@ -211,16 +224,17 @@ public class J21_TournamentTests
 		}
 	}
 
+	// The player, fourth in the fox league's preliminary, holds more tournament points than the hunter who took second.
 	[Fact]
 	public void TheFinalsRankingShowsTheServersRowsAndTheShopSellsASkinForTournamentPoints()
 	{
-		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.AddAsset("TOURNAMENT_POINT", 500); }))
+		using (new Play("Survivor", account => { account.league = "FOX1"; account.carnivBattle = 10; account.AddAsset("TOURNAMENT_POINT", 500); account.tournamentEntries.Add(Entry(1, 4, "FOX")); }))
 		{
-			Entrant("Hunter", 2);
-			// The ranger won the final too, taking the league's prize, and holds tournament points.
-			Account ranger = Entrant("Ranger", 1);
-			ranger.tournamentEntries.Add(new JObject { ["stage"] = 2, ["ranking"] = 1, ["leagueBorder"] = "DRAGON", ["tournamentMode"] = 3 });
-			ranger.AddAsset("TOURNAMENT_POINT", 120);
+			Entrant("Hunter", 2, "FOX");
+			// The ranger won the final too, taking the league's prize, and holds the most tournament points.
+			Account ranger = Entrant("Ranger", 1, "FOX");
+			ranger.tournamentEntries.Add(Entry(2, 1, "FOX"));
+			ranger.AddAsset("TOURNAMENT_POINT", 620);
 			Play.Server.StartTournament(DateTime.Now.AddMinutes(-70));
 			Play.Press("UIL_NoticePopup/Button_Close");
 			Play.Press("UIL_Lobby/Btn_Tournament");
@@ -228,14 +242,16 @@ public class J21_TournamentTests
 			Play.Press("UIL_Tournament/Btn_Rank");
 			string rows = "UIL_TournamentRank/RankInfo/Grid_RankItem";
 			Play.Until(() => Play.Shown(rows + "/UIL_TournamentRank_Item") != null);
-			Assert.Equal(new[] { "Ranger", "Hunter" }, Play.Shown(rows).GetComponentsInChildren<AcUIL_TournamentRank_Item>().Where(x => x.gameObject.activeInHierarchy)
-				.Select(x => x.transform.Find("UserName").GetComponent<UILabel>().text).ToArray());
+			Assert.Equal(new[] { "Ranger", "Hunter", "Survivor" }, Rows(rows, "UserName"));
 			Assert.Equal("5,000,000", Play.Text(rows + "/UIL_TournamentRank_Item/RealTime_info/PrizeMoney"));
 
+			// The accrued ranking goes from the most tournament points down, and the player's own rank is its row's.
 			Play.Press("UIL_TournamentRank/Tab_Accumulate");
 			Play.Until(() => Play.Shown(rows + "/UIL_TournamentRank_Item/Accumulate_info") != null);
 			Assert.Equal(LocalizationDB.StringFormat("TOURNAMENT_41", "2"), Play.Text(rows + "/UIL_TournamentRank_Item/Accumulate_info/Win"));
-			Assert.Equal("120", Play.Text(rows + "/UIL_TournamentRank_Item/Accumulate_info/TP"));
+			Assert.Equal(new[] { "Ranger", "Survivor", "Hunter" }, Rows(rows, "UserName"));
+			Assert.Equal(new[] { "620", "500", "0" }, Rows(rows, "Accumulate_info/TP"));
+			Assert.Equal(new[] { "2위", "500" }, new[] { "Label_Rank_Number", "TP_Win_Number/Label_TP_Number" }.Select(x => Play.Text("UIL_TournamentRank/RankInfo/Participation/" + x)));
 
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
 			Play.Until(() => Play.Shown("UIL_Tournament/Btn_Shop") != null);
@@ -322,6 +338,13 @@ public class J21_TournamentTests
 			Assert.Equal("다음 단계에 진출하지 못했습니다.", Play.Text("UIG_MessageBox/Label_Message"));
 			Assert.Single(Play.Me.tournamentEntries);
 		}
+	}
+
+	// What the ranking's rows shown read at a path under each, in their order.
+	static string[] Rows(string rows, string label)
+	{
+		return Play.Shown(rows).GetComponentsInChildren<AcUIL_TournamentRank_Item>().Where(x => x.gameObject.activeInHierarchy)
+			.Select(x => x.transform.Find(label).GetComponent<UILabel>().text).ToArray();
 	}
 
 	// Another player who entered a league's tournament (the dragon league's unless named) and took this place in its preliminary.

@@ -106,7 +106,8 @@ namespace GameServer
 
         // The result of the account's finished match, once: its place, kills and rewards (gold, bear points, character exp,
         // the boosters' share), the researcher's exp (the match's exp added) and its rank points with the league they reach
-        // (a tournament match's: its entry's place, points and gems instead), kept on the account with the match's record.
+        // (a tournament match's: its entry's place, points and gems instead), kept on the account with the match's record (a
+        // tournament match's names its entry's stage).
         private JObject BattleResult(Account account)
         {
             MatchState match = account.match;
@@ -143,7 +144,8 @@ namespace GameServer
                 ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint, ["playTimeSeconds"] = Math.Max(0, (int)(player.OutAt - match.PlayingSince).TotalSeconds),
                 ["attackEnemyCount"] = player.PlayerAttacks, ["findEnemyCount"] = player.PlayersMet, ["searchCount"] = player.Searches, ["shiftFieldCount"] = player.Moves,
                 ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills,
-                ["redTeamScore"] = match.Score(1), ["blueTeamScore"] = match.Score(2)
+                ["redTeamScore"] = match.Score(1), ["blueTeamScore"] = match.Score(2),
+                ["tournamentStage"] = match.PlayMode == MatchState.TOURNAMENT ? account.tournamentEntries.LastOrDefault()?["stage"] ?? 0 : 0
             });
             account.match = null;
             var result = new JObject

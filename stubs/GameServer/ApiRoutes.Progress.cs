@@ -130,8 +130,10 @@ namespace GameServer
             List<Account> players;
             lock (_accounts)
                 players = _accounts.Where(x => x.tournamentEntries.Count > 0 && which(x)).ToList();
-            // Ranked by the stage reached, then by the place taken at it (a place not yet decided last).
-            players = players.OrderByDescending(x => x.tournamentEntries.Count).ThenBy(x => (uint)((int)x.tournamentEntries.Last()["ranking"] - 1)).ToList();
+            // Ranked by the stage reached, then by the place taken at it (a place not yet decided last); the accrued ranking by
+            // its score, the most points first.
+            players = accrued ? players.OrderByDescending(x => x.Asset("TOURNAMENT_POINT")).ToList()
+                : players.OrderByDescending(x => x.tournamentEntries.Count).ThenBy(x => (uint)((int)x.tournamentEntries.Last()["ranking"] - 1)).ToList();
             return new JArray(players.Select((x, i) => new JObject
             {
                 ["un"] = x.userNum, ["nn"] = x.nickname, ["lg"] = x.tournamentEntries[0]["leagueBorder"], ["rk"] = i + 1,
