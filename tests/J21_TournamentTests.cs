@@ -69,11 +69,7 @@ public class J21_TournamentTests
 			// on the account and the entry; the league points stay.
 			Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Ingame", 40 * Play.Second);
 			Play.Until(() => Play.Me.match?.Playing == true && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
-			Play.Press("Basic/ProfileObject");
-			Play.Press("Ingame_CharInfo/Btn_GiveUp");
-			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
-			Play.Press("GameOverEffect/Button");
+			Play.GiveUp();
 			Play.Until(() => Play.Shown("PopUp/Label_Desc")?.GetComponent<UILabel>().text == "3위 안에 들지 못해 토너먼트에서 탈락했습니다.", 30 * Play.Second);
 			Assert.Equal("킬 보너스", Play.Text("Ingame_Result/Right/Entry_2_0/Title"));
 			Assert.Equal(new[] { "여우 리그 토너먼트", "10", "0", "상금 x10" },
@@ -147,11 +143,7 @@ public class J21_TournamentTests
 			Entered(2, hunter, ranger, scout);
 			hunter.Ask("gameExit", new JObject());
 			ranger.Ask("gameExit", new JObject());
-			Play.Press("Basic/ProfileObject");
-			Play.Press("Ingame_CharInfo/Btn_GiveUp");
-			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
-			Play.Press("GameOverEffect/Button");
+			Play.GiveUp();
 			Play.Until(() => Play.Shown("Tournament_Win_Panel/Text/Label_Win")?.GetComponent<UILabel>().text == "준우승", 30 * Play.Second);
 			Play.Until(() => Play.Shown("PopUp/Label_Desc")?.GetComponent<UILabel>().text == "본선 2위로 토너먼트를 마쳤습니다.");
 			Assert.Equal(new[] { "늑대 리그 토너먼트", "60", "상금 x60" }, new[] { "Ingame_Result/Left/Mode", "Ingame_Result/Left/Point/Desc", "PopUp/Reward/Label" }.Select(Play.Text));

@@ -80,11 +80,7 @@ public class J55_ResultTests
 			MatchState match = Play.IntoMatch();
 			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI).Skip(1))
 				other.Dead = true;
-			Play.Press("Basic/ProfileObject");
-			Play.Press("Ingame_CharInfo/Btn_GiveUp");
-			Play.Press("PopUp/Btn_Left");
-			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
-			Play.Press("GameOverEffect/Button");
+			Play.GiveUp();
 			string up = LocalizationDB.StringFormat("{0}리그로 승급하셨습니다!", "토끼");
 			Play.Until(() => Play.Shown("RankUpEffect/Panel/Label_RankUp_Desc")?.GetComponent<UILabel>().text == up);
 			Play.Until(() => Play.Shown("RankUpEffect/Panel/Btn_RankUp_Confirm") != null);

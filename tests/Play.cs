@@ -197,6 +197,16 @@ public sealed class Play : IDisposable
 		return match;
 	}
 
+	// In a match, the player gives up from its character info and leaves the game over once it is shown.
+	public static void GiveUp()
+	{
+		Press("Basic/ProfileObject");
+		Press("Ingame_CharInfo/Btn_GiveUp");
+		Press("PopUp/Btn_Left");
+		Until(() => Shown("GameOverEffect/Button") != null && Shown<UIPanel>("GameOverEffect").alpha == 1);
+		Press("GameOverEffect/Button");
+	}
+
 	// Back into the running match the server holds for the player: choosing Game Ready's classic game, the server says it
 	// still runs and the player goes back in; the intro ends and the game plays.
 	public static void Rejoin()
