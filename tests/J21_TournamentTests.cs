@@ -153,7 +153,8 @@ public class J21_TournamentTests
 		}
 	}
 
-	// From the result's popup back to the lobby, where the profile's recent games list the match: what its row names.
+	// From the result's popup back to the lobby, where the profile's recent games list the match: the stage its row names.
+	// Its tag names the tournament in the tournament's colour.
 	static string RecentGame()
 	{
 		Play.Press("PopUp/Btn_Left");
@@ -163,6 +164,8 @@ public class J21_TournamentTests
 		Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
 		const string Stage = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Grid_RankLabel/Label_Team";
 		Play.Until(() => Play.Shown(Stage) != null);
+		Assert.Equal("토너먼트", Play.Text("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Tag/Label"));
+		Assert.Equal(new UnityEngine.Color32(255, 184, 54, 255), (UnityEngine.Color32)Play.Shown<UISprite>("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Tag/Sprite_Bg").color);
 		return Play.Text(Stage);
 	}
 

@@ -24,6 +24,10 @@ public class J55_ResultTests
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
 
 			Assert.Equal(LocalizationDB.StringFormat("{0}위", SocketHub.MATCH_SIZE), Play.Text("Ingame_Result/Panel/bg_top/labelTitle"));
+			// The match ended with no human standing: the three others have no place yet.
+			var places = Places();
+			Assert.Equal("4위", places[Play.Me.nickname]);
+			Assert.Equal(new[] { "게임중", "게임중", "게임중" }, places.Where(x => x.Key != Play.Me.nickname).Select(x => x.Value));
 			Assert.Equal("-30", Play.Text("Ingame_Result/Left/Point/Desc"));
 			Assert.Equal(10, Play.Me.gold);
 			Assert.Equal(2, Play.Me.bearPoint);
@@ -89,6 +93,22 @@ public class J55_ResultTests
 			Assert.Equal("5", Play.Text("Ingame_Result/Left/Point/Desc"));
 			Assert.Equal("LeagueIcon_RABBIT1", Play.Shown<UISprite>("Ingame_Result/Left/League").spriteName);
 			Assert.Equal(("RABBIT1", 105), (Play.Me.league, Play.Me.leaguePoint));
+			// The last one standing won it.
+			var places = Places();
+			Assert.Equal("2위", places[Play.Me.nickname]);
+			Assert.Equal("1위", places[match.Alive.Single().Nickname]);
 		}
+	}
+
+	// The result's player list, opened from the result and closed again: the place each player's row reads ("게임중" for one
+	// still in the game), by nickname.
+	static System.Collections.Generic.Dictionary<string, string> Places()
+	{
+		Play.Press("Ingame_Result/Panel/btn_players");
+		Play.Until(() => Play.Shown<UIPanel>("Ingame_Result_Players").alpha == 1);
+		var places = Play.Shown("Ingame_Result_Players/Panel_Rank/Grid").GetComponentsInChildren<ResultPlayerItem>().ToDictionary(x => x.GetNickName(),
+			x => x.transform.Find("ParentView2/WinLose/LabelWin").GetComponent<UILabel>().text + x.transform.Find("ParentView2/WinLose/LabelLose").GetComponent<UILabel>().text);
+		Play.Press("Ingame_Result_Players/Btn_Close");
+		return places;
 	}
 }

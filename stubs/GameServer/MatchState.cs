@@ -167,7 +167,7 @@ namespace GameServer
             return new JObject
             {
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
-                ["rank"] = Dead ? Rank : match.Ended ? 1 : 0, ["level"] = Level, ["lastOffence"] = OffenceNow, ["lastDefence"] = DefenceNow,
+                ["rank"] = Rank, ["level"] = Level, ["lastOffence"] = OffenceNow, ["lastDefence"] = DefenceNow,
                 ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = HeldWeaponType,
                 ["damageToPlayer"] = DamageToPlayer, ["damageToMonster"] = DamageToMonster,
                 ["equipments"] = Equipments(),

@@ -87,6 +87,8 @@ namespace BlackSurvival.Model
                     return (LocalizationDB.Dynamic("비공개"), new Color(145f / 255f, 145f / 255f, 145f / 255f));
                 case PlayMode.RANK:
                     return (LocalizationDB.Dynamic("랭크"), new Color(216f / 255f, 30f / 255f, 38f / 255f));
+                case PlayMode.TOURNURMENT:
+                    return (PlayMode.TOURNURMENT.GetName(), new Color32(255, 184, 54, 255));
                 default:
                     return (LocalizationDB.Dynamic("일반"), new Color(243f / 255f, 143f / 255f, 91f / 255f));
             }
