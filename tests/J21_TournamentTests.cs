@@ -162,11 +162,11 @@ public class J21_TournamentTests
 		Play.Press("Ingame_Result/Panel/btn_end");
 		Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby/Btn_Tournament") != null);
 		Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
-		const string Stage = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Grid_RankLabel/Label_Team";
-		Play.Until(() => Play.Shown(Stage) != null);
-		Assert.Equal("토너먼트", Play.Text("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Tag/Label"));
-		Assert.Equal(new UnityEngine.Color32(255, 184, 54, 255), (UnityEngine.Color32)Play.Shown<UISprite>("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Tag/Sprite_Bg").color);
-		return Play.Text(Stage);
+		const string Row = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/";
+		Play.Until(() => Play.Shown(Row + "Grid_RankLabel/Label_Team") != null);
+		Assert.Equal("토너먼트", Play.Text(Row + "Tag/Label"));
+		Assert.Equal(new UnityEngine.Color32(255, 184, 54, 255), (UnityEngine.Color32)Play.Shown<UISprite>(Row + "Tag/Sprite_Bg").color);
+		return Play.Text(Row + "Grid_RankLabel/Label_Team");
 	}
 
 	// The preliminary's time is over and the final runs: the player enters it from the lobby, and the server takes the entry.

@@ -162,7 +162,7 @@ namespace GameServer
         }
 
         // Where the player stands at the end, as the result's player list shows it.
-        public JObject Status(MatchState match)
+        public JObject Status()
         {
             return new JObject
             {

@@ -193,7 +193,7 @@ namespace GameServer
                 return Reply(info);
             });
             OnBattle("battleStatus", (s, p) => s.Match == null ? Refuse(UNSUPPORTED, "not in a match")
-                : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status(s.Match))) }));
+                : Reply(new JObject { ["fieldCharacterStatus"] = new JArray(s.Match.Players.Select(x => x.Status())) }));
             // A line goes to the others in the room; in a team room that waits for its match it comes back to its sender
             // too, whose team waiting room does not write its own line. A team match's team line goes to the sender's team only,
             // once the match plays: in the waiting room each line goes to both teams.
