@@ -87,7 +87,7 @@ public class J42_MiniMapTests
 			StepEnds(match);
 			Play.Until(() => Play.Shown("GameOverEffect/DeadReason") != null, 10 * Play.Second);
 			Assert.True(me.Dead);
-			Assert.Equal(4, me.DeadReason);
+			Assert.Equal(4, (int)me.DeadReason["drt"]);
 			Assert.StartsWith(me.Nickname, Play.Text("GameOverEffect/DeadReason"));
 			Assert.Equal(Korean.ReplaceJosa(string.Format(LocalizationDB.DeadReason("player_dead", "restrictedfield"), me.Nickname)), Play.Text("GameOverEffect/DeadReason"));
 		}

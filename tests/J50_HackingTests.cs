@@ -49,7 +49,7 @@ public class J50_HackingTests
 			Assert.DoesNotContain("우승_", Play.Text("GameWinEffect/Comment"));
 			Assert.Equal(1, me.Rank);
 			Assert.DoesNotContain(me.Inventory, x => x.Item == SocketHub.SYSTEM_PASSCODE);
-			Assert.All(match.Players.Where(x => x != me), x => Assert.Equal(9, x.DeadReason));
+			Assert.All(match.Players.Where(x => x != me), x => Assert.Equal(9, (int)x.DeadReason["drt"]));
 		}
 	}
 

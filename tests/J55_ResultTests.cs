@@ -24,10 +24,10 @@ public class J55_ResultTests
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
 
 			Assert.Equal(LocalizationDB.StringFormat("{0}위", SocketHub.MATCH_SIZE), Play.Text("Ingame_Result/Panel/bg_top/labelTitle"));
-			// The match ended with no human standing: the three others have no place yet.
+			// The match ended with no human standing: the three others have no place yet, nor a reason.
 			var places = Places();
-			Assert.Equal("4위", places[Play.Me.nickname]);
-			Assert.Equal(new[] { "게임중", "게임중", "게임중" }, places.Where(x => x.Key != Play.Me.nickname).Select(x => x.Value));
+			Assert.Equal(("4위", "Survivor은(는) 게임을 포기했다."), places[Play.Me.nickname]);
+			Assert.Equal(new[] { ("게임중", ""), ("게임중", ""), ("게임중", "") }, places.Where(x => x.Key != Play.Me.nickname).Select(x => x.Value));
 			Assert.Equal("-30", Play.Text("Ingame_Result/Left/Point/Desc"));
 			Assert.Equal(10, Play.Me.gold);
 			Assert.Equal(2, Play.Me.bearPoint);
@@ -45,10 +45,12 @@ public class J55_ResultTests
 		}
 	}
 
-	// A private room of seven: six friends join it by its code, its host starts it and they are ready. The player gives up
-	// first and takes the seventh place: the game over tells the defeat of the places 5 to 7 in words.
+	// A private room of seven: six friends join it by its code, its host starts it and they are ready. Two of them fight
+	// until one falls; the first areas close on one who stays in them (the step's time up, as a test hook leaves it). The
+	// player gives up then and takes the fifth place: the game over tells the defeat of the places 5 to 7 in words, and the
+	// result's player list each one's place and why it went out.
 	[Fact]
-	public void GivingUpSeventhOfSevenTellsTheDefeatOfTheMiddlePlaces()
+	public void GivingUpFifthOfSevenTellsTheDefeatOfTheMiddlePlacesAndWhyTheOthersWentOut()
 	{
 		using (new Play())
 		{
@@ -63,14 +65,30 @@ public class J55_ResultTests
 				other.Ready();
 			MatchState match = Play.Me.match;
 			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			// The last one in the first areas to close leaves them; the one who stays there dies when they close.
+			others[5].GoTo(17);
+			OtherPlayer.FightItOut(others[0], others[1]);
+			MatchPlayer fallen = others[0].Player.Dead ? others[0].Player : others[1].Player;
+			MatchPlayer killer = others[0].Player.Dead ? others[1].Player : others[0].Player;
+			Assert.Contains(others[2].Player.FieldType, match.WillRestrict);
+			match.NextRestriction = System.DateTime.UtcNow;
+			Play.Until(() => others[2].Player.Dead);
 
 			Play.Press("Basic/ProfileObject");
 			Play.Press("Ingame_CharInfo/Btn_GiveUp");
 			Play.Press("PopUp/Btn_Left");
 			Play.Until(() => !string.IsNullOrEmpty(Play.Shown("GameOverEffect/Message")?.GetComponent<UILabel>().text), 10 * Play.Second);
-			Assert.Equal(7, match.Player(Play.Me.userNum).Rank);
+			Assert.Equal(5, match.Player(Play.Me.userNum).Rank);
 			Assert.Contains(Play.Text("GameOverEffect/Message"), Enumerable.Range(1, 7).Select(i => LocalizationDB.Dynamic(string.Format("5~7위 패배_{0:00}", i))));
 			Assert.DoesNotContain("패배_", Play.Text("GameOverEffect/Message"));
+			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
+			Play.Press("GameOverEffect/Button");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
+			var places = Places();
+			Assert.Equal(("5위", "Survivor은(는) 게임을 포기했다."), places[Play.Me.nickname]);
+			Assert.Equal(("7위", fallen.Nickname + "은(는) " + killer.Nickname + "의 식칼에 맞아 죽었다."), places[fallen.Nickname]);
+			Assert.Equal(("6위", others[2].Player.Nickname + "은(는) 금지구역에 남아 죽었다."), places[others[2].Player.Nickname]);
+			Assert.Equal(("게임중", ""), places[killer.Nickname]);
 		}
 	}
 
@@ -95,19 +113,20 @@ public class J55_ResultTests
 			Assert.Equal(("RABBIT1", 105), (Play.Me.league, Play.Me.leaguePoint));
 			// The last one standing won it.
 			var places = Places();
-			Assert.Equal("2위", places[Play.Me.nickname]);
-			Assert.Equal("1위", places[match.Alive.Single().Nickname]);
+			Assert.Equal("2위", places[Play.Me.nickname].Place);
+			Assert.Equal("1위", places[match.Alive.Single().Nickname].Place);
 		}
 	}
 
 	// The result's player list, opened from the result and closed again: the place each player's row reads ("게임중" for one
-	// still in the game), by nickname.
-	static System.Collections.Generic.Dictionary<string, string> Places()
+	// still in the game) and the reason under it, by nickname.
+	static System.Collections.Generic.Dictionary<string, (string Place, string Reason)> Places()
 	{
 		Play.Press("Ingame_Result/Panel/btn_players");
 		Play.Until(() => Play.Shown<UIPanel>("Ingame_Result_Players").alpha == 1);
+		string Text(ResultPlayerItem row, string label) => row.transform.Find("ParentView2/WinLose/" + label).GetComponent<UILabel>().text;
 		var places = Play.Shown("Ingame_Result_Players/Panel_Rank/Grid").GetComponentsInChildren<ResultPlayerItem>().ToDictionary(x => x.GetNickName(),
-			x => x.transform.Find("ParentView2/WinLose/LabelWin").GetComponent<UILabel>().text + x.transform.Find("ParentView2/WinLose/LabelLose").GetComponent<UILabel>().text);
+			x => (Text(x, "LabelWin") + Text(x, "LabelLose"), Text(x, "LabelDeadReason")));
 		Play.Press("Ingame_Result_Players/Btn_Close");
 		return places;
 	}

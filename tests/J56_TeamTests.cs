@@ -185,9 +185,9 @@ public class J56_TeamTests
 	}
 
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
-	// the others are ready. The other team has lost one player short of the goal (as a test hook leaves it): the player
-	// strikes one of them down and the red team wins by the goal, the other team still standing, the result names the mode and
-	// the profile records the win.
+	// the others are ready. The other team has lost one player short of the goal and a mate of the player is down (as a test
+	// hook leaves them): the player strikes one of them down and the red team wins by the goal, the other team's players still
+	// standing take the place after all three winners, the result names the mode and the profile records the win.
 	[Fact]
 	public void APrivateTeamMatchsTeamThatReachesTheGoalWinsIt()
 	{
@@ -206,11 +206,16 @@ public class J56_TeamTests
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
 			rivals[1].Deaths = SocketHub.TEAM_GOAL - 1;
+			match.TeamOf(me).First(x => x != me).Dead = true;
 			KillWornDown(me, rivals[0]);
 			Assert.Equal(SocketHub.TEAM_GOAL, match.Score(me.TeamNumber));
 			Assert.True(match.Ended);
 			Assert.Equal(1, me.Rank);
 			Assert.False(rivals[1].Dead || rivals[2].Dead);
+			// A rival still standing asks its result: the fourth place's record and gold.
+			OtherPlayer standing = others.Single(x => x.Player == rivals[1]);
+			JToken result = standing.Post("/battle/result", new JObject())["rst"]["battleResult"];
+			Assert.Equal((4, 4, 30), ((int)result["rank"], (int)standing.Account.battleHistories.Last()["rank"], (int)result["gainedGold"]));
 			Play.Until(() => Play.Text("GameWinEffect/Message") == "레드팀이 승리했습니다", 10 * Play.Second);
 			Assert.Equal(SocketHub.TEAM_GOAL.ToString(), Play.Text("Basic/TeamScore/Mine"));
 			// The result names the match's mode.

@@ -42,6 +42,9 @@ public class J58_SpectatorCoreTests
 			Assert.Equal(winner.Nickname, Play.Text("Ingame_Result_Players/Panel_Rank/Grid/UserListInfo_01/Table/Label_Name"));
 			Assert.True(winner.DamageToPlayer > 0);
 			Assert.Equal(LocalizationDB.Dynamic("플레이어 데미지") + " " + (int)winner.DamageToPlayer, Play.Text("Ingame_Result_Players/Panel_Rank/Grid/UserListInfo_01/ParentView2/PlayerDamage"));
+			// The other's row reads why it went out: the winner's blow.
+			MatchPlayer fallen = match.Players.Single(x => x != winner);
+			Assert.Equal(fallen.Nickname + "은(는) " + winner.Nickname + "의 식칼에 맞아 죽었다.", Play.Text("Ingame_Result_Players/Panel_Rank/Grid/UserListInfo_02/ParentView2/WinLose/LabelDeadReason"));
 
 			Play.Press("Ingame_Result_Players/Btn_Left");
 			Play.Until(() => SceneManager.GetActiveScene().name == "LobbyScene" && Play.Shown("UIL_Lobby") != null, 30 * Play.Second);

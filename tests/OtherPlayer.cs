@@ -83,7 +83,7 @@ public sealed class OtherPlayer : IDisposable
 	}
 
 	// The server's answer to a request the player's client sends with its session.
-	JObject Post(string path, JObject body)
+	public JObject Post(string path, JObject body)
 	{
 		using (var http = new HttpClient())
 		{

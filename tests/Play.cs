@@ -289,13 +289,14 @@ public sealed class Play : IDisposable
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
-	// The player hosts a private team room: Game Ready, team, private, the room made. The waiting room's teams are up.
+	// The player hosts a private team room: Game Ready, team, private, the room made. The waiting room's teams are up and
+	// the player is the room's owner, who can start it.
 	public static void PrivateTeamRoom()
 	{
 		TeamGame("Btn_PrivateMode");
 		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
 		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-		Until(() => Shown("UIL_GameWaiting/Part_Team/Button_TeamSwap") != null);
+		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
 	// Players join the private room the player is in by its code, as friends who were given it, each once the room has seen

@@ -116,7 +116,7 @@ namespace GameServer
         public readonly List<MatchItem> Inventory = new List<MatchItem>();
         public readonly Dictionary<int, MatchItem> Equipment = new Dictionary<int, MatchItem>();   // key: the client's ItemType number
         public bool Dead;
-        public int DeadReason;             // the client's DeadReasonResult.Type
+        public JObject DeadReason;         // the client's DeadReasonResult, as its dead notice told it
         public int Rank;
         public DateTime OutAt;             // when it went out of the match (its last death, or the end it stood to)
         public int Kills, MonsterKills;
@@ -171,7 +171,7 @@ namespace GameServer
                 ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = HeldWeaponType,
                 ["damageToPlayer"] = DamageToPlayer, ["damageToMonster"] = DamageToMonster,
                 ["equipments"] = Equipments(),
-                ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? new JObject { ["type"] = DeadReason } : null
+                ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? DeadReason : null
             };
         }
 

@@ -274,7 +274,7 @@ namespace GameServer
                 Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason }
                     : new JObject { ["deathInformations"] = new JArray(death) });
             dead.Killer = killer;
-            Out(match, dead, requester, (int)reason["drt"]);
+            Out(match, dead, requester, reason);
         }
     }
 }

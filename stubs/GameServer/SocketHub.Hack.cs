@@ -103,7 +103,7 @@ namespace GameServer
                 var death = new JObject { ["nickname"] = other.Nickname, ["characterSkinType"] = other.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
                 foreach (SocketSession member in Room(match))
                     Tell(member, s, "dead", member.Player == other ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });
-                Out(match, other, s, SYSTEM_SHUTDOWN);
+                Out(match, other, s, reason);
             }
         }
 

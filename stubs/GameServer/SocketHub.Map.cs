@@ -248,7 +248,7 @@ namespace GameServer
             foreach (SocketSession member in Room(match))
                 Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });
             if (!match.Ended)
-                Out(match, dead, requester, type);
+                Out(match, dead, requester, reason);
         }
     }
 }

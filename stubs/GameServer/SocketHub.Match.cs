@@ -175,7 +175,7 @@ namespace GameServer
                 if (s.Match == null || s.Player == null)
                     return Refuse(UNSUPPORTED, "not in a match");
                 if (!s.Player.Dead)
-                    Out(s.Match, s.Player, s, GIVE_UP);
+                    Out(s.Match, s.Player, s, new JObject { ["drt"] = GIVE_UP });
                 return Reply(new JObject());
             });
             OnBattle("reJoinRoom", (s, p) =>
@@ -451,7 +451,7 @@ namespace GameServer
         }
 
         // A player is out of the match (gave up or died): it takes the lowest place left, and the last one standing wins.
-        private void Out(MatchState match, MatchPlayer player, SocketSession requester, int deadReason = 0)
+        private void Out(MatchState match, MatchPlayer player, SocketSession requester, JObject deadReason)
         {
             player.Rank = match.Alive.Count();
             player.Dead = true;
@@ -476,7 +476,7 @@ namespace GameServer
             {
                 // the other team's players still standing take the places after the winners
                 foreach (MatchPlayer loser in alive.Where(x => x.TeamNumber != goal))
-                    loser.Rank = alive.Count(x => x.TeamNumber == goal) + 1;
+                    loser.Rank = match.Players.Count(x => x.TeamNumber == goal) + 1;
                 alive = alive.Where(x => x.TeamNumber == goal).ToList();
             }
             else if (alive.Count > 1 && !(match.IsTeamMode && alive.All(x => x.TeamNumber == alive[0].TeamNumber)))

@@ -180,7 +180,7 @@ namespace GameServer
                 if (!JToken.DeepEquals(before["cha"], now["cha"]) || !JToken.DeepEquals(before["ivn"], now["ivn"]) || !JToken.DeepEquals(before["eqp"], now["eqp"]))
                     Record(seen, "UPDATE_STATUS", player, x => x["updateInfoSet"] = Numbers(player, now));
                 if (!(bool)before["ded"] && player.Dead)
-                    Record(seen, "KILL_CHARACTER", player, x => { x["fieldType"] = player.FieldType; x["Param1"] = player.DeadReason; });
+                    Record(seen, "KILL_CHARACTER", player, x => { x["fieldType"] = player.FieldType; x["Param1"] = player.DeadReason?["drt"] ?? 0; });
             }
             foreach (MatchTrap trap in match.Traps.Where(seen.Traps.Add).ToList())
                 Record(seen, "ITEM_USE", trap.Owner, x => { x["fieldType"] = trap.FieldType; x["Param1"] = trap.Item.Item; });

@@ -201,7 +201,8 @@ namespace GameServer
             if (player.Dead)
             {
                 player.Dead = player.ComesBack = false;
-                player.Rank = player.DeadReason = 0;
+                player.Rank = 0;
+                player.DeadReason = null;
                 player.Killer = null;
                 player.Health = player.MaxHealth;
                 player.StayLeft = STAY_CHECKS;
