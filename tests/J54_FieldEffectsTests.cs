@@ -60,4 +60,38 @@ public class J54_FieldEffectsTests
 				Play.Shown("Ingame_Chat/Panel_Chat/WrapContent").GetComponentsInChildren<UILabel>().Select(x => x.text));
 		}
 	}
+
+	// A private room of two: a friend joins it by its code, the player starts it and the friend is ready. The player sets a
+	// trap found in its bag (as a test hook leaves it) in its area, and the friend, worn down, walks in on it: the last rival
+	// fell to the player's trap, the win comment says so, and the result's player list reads the friend's trap death.
+	[Fact]
+	public void TheLastRivalWhoWalksIntoThePlayersTrapMakesItATrapWin()
+	{
+		using (new Play())
+		{
+			Play.PrivateRoom();
+			OtherPlayer friend = Play.Join(1)[0];
+			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
+			friend.Ready();
+			MatchState match = Play.Me.match;
+			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			me.Inventory.Add(match.NewItem(501, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(501) != null);
+			Play.Press(J39_ItemPopupTests.Slot(501));
+			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+			Play.Until(() => match.Traps.Any(x => x.Owner == me));
+
+			friend.Player.Health = 1;
+			friend.GoTo(me.FieldType);
+			Assert.True(match.Ended && friend.Player.Dead);
+			Play.Until(() => !string.IsNullOrEmpty(Play.Shown("GameWinEffect/Comment")?.GetComponent<UILabel>().text), 10 * Play.Second);
+			Assert.Contains(Play.Text("GameWinEffect/Comment"), Enumerable.Range(1, 7).Select(i => LocalizationDB.Dynamic(string.Format("트랩 킬 우승_{0:00}", i))));
+			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect").alpha == 1f, 30 * Play.Second);
+			Play.Press("GameWinEffect/Button");
+			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
+			Assert.Equal(("2위", friend.Account.nickname + "은(는) 덫에 걸려 죽었다."), J55_ResultTests.Places()[friend.Account.nickname]);
+		}
+	}
 }

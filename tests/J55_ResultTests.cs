@@ -54,11 +54,7 @@ public class J55_ResultTests
 	{
 		using (new Play())
 		{
-			Play.ClassicGame();
-			Play.Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
-			Play.Until(() => Play.Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
-			Play.Until(() => Play.Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+			Play.PrivateRoom();
 			OtherPlayer[] others = Play.Join(6);
 			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
 			foreach (OtherPlayer other in others)
@@ -120,7 +116,7 @@ public class J55_ResultTests
 
 	// The result's player list, opened from the result and closed again: the place each player's row reads ("게임중" for one
 	// still in the game) and the reason under it, by nickname.
-	static System.Collections.Generic.Dictionary<string, (string Place, string Reason)> Places()
+	public static System.Collections.Generic.Dictionary<string, (string Place, string Reason)> Places()
 	{
 		Play.Press("Ingame_Result/Panel/btn_players");
 		Play.Until(() => Play.Shown<UIPanel>("Ingame_Result_Players").alpha == 1);

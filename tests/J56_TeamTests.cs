@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Newtonsoft.Json.Linq;
@@ -91,7 +92,8 @@ public class J56_TeamTests
 	// The player, in its attack stance, meets the rival in its area and strikes it.
 	static void Strike(MatchPlayer me, MatchPlayer rival)
 	{
-		Play.Press("Basic/FieldCommand/Button_03");
+		if (me.Stance != 2)
+			Play.Press("Basic/FieldCommand/Button_03");
 		Play.Until(() => me.Stance == 2);
 		rival.FieldType = me.FieldType;
 		Play.SearchUntilMet();
@@ -184,10 +186,25 @@ public class J56_TeamTests
 		}
 	}
 
+	// The counts a row of the list shows (the alive list's, the result's), by nickname.
+	static Dictionary<string, string> Counts<T>(string grid) where T : PlayerListItem
+	{
+		string Text(T row, string label) => row.transform.Find(label).GetComponent<UILabel>().text;
+		return Play.Shown(grid).GetComponentsInChildren<T>().ToDictionary(x => x.GetNickName(),
+			x => Text(x, "Label_KillCount") + " " + Text(x, "Label_DeathCount") + " " + Text(x, "Label_AssistCount"));
+	}
+
+	static string Counts(MatchPlayer player)
+	{
+		return "처치: " + player.Kills + " 사망: " + player.Deaths + " 도움: " + player.Assists;
+	}
+
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
-	// the others are ready. The other team has lost one player short of the goal and a mate of the player is down (as a test
-	// hook leaves them): the player strikes one of them down and the red team wins by the goal, the other team's players still
-	// standing take the place after all three winners, the result names the mode and the profile records the win.
+	// the others are ready. The player strikes a rival, whom a mate strikes down (worn down, as a test hook leaves it): the
+	// alive list reads the mate's kill and the rival's death. The other team has lost one player short of the goal and the
+	// other mate is down (as a test hook leaves them): the player strikes one of them down and the red team wins by the goal,
+	// the other team's players still standing take the place after all three winners, the result names the mode and reads
+	// each player's counts, the player's assist among them, and the profile records the win.
 	[Fact]
 	public void APrivateTeamMatchsTeamThatReachesTheGoalWinsIt()
 	{
@@ -205,13 +222,26 @@ public class J56_TeamTests
 
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			MatchPlayer[] rivals = match.Players.Where(x => x.TeamNumber != me.TeamNumber).ToArray();
-			rivals[1].Deaths = SocketHub.TEAM_GOAL - 1;
-			match.TeamOf(me).First(x => x != me).Dead = true;
-			KillWornDown(me, rivals[0]);
+			OtherPlayer[] mates = others.Where(x => x.Player.TeamNumber == me.TeamNumber).ToArray();
+			Strike(me, rivals[0]);
+			Play.Until(() => Play.Shown("Basic/SearchCollider") != null);
+			rivals[0].Health = 1;
+			rivals[0].FieldType = mates[0].Player.FieldType;
+			mates[0].Send("attack", new JObject { ["enemyUserNick"] = rivals[0].Nickname, ["weaponType"] = "PUNCH" });
+			Play.Until(() => rivals[0].Dead);
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Alive");
+			Play.Until(() => Counts<AliveListItem>("Ingame_AliveList/ListScroll/Grid").GetValueOrDefault(rivals[0].Nickname) == Counts(rivals[0]));
+			Assert.Equal("처치: 1 사망: 0 도움: 0", Counts<AliveListItem>("Ingame_AliveList/ListScroll/Grid")[mates[0].Account.nickname]);
+			Assert.Equal("처치: 0 사망: 1 도움: 0", Counts(rivals[0]));
+			Play.Press("MainCollider");
+
+			rivals[1].Deaths = SocketHub.TEAM_GOAL - 2;
+			mates[1].Player.Dead = true;
+			KillWornDown(me, rivals[2]);
 			Assert.Equal(SocketHub.TEAM_GOAL, match.Score(me.TeamNumber));
 			Assert.True(match.Ended);
 			Assert.Equal(1, me.Rank);
-			Assert.False(rivals[1].Dead || rivals[2].Dead);
+			Assert.False(rivals[1].Dead);
 			// A rival still standing asks its result: the fourth place's record and gold.
 			OtherPlayer standing = others.Single(x => x.Player == rivals[1]);
 			JToken result = standing.Post("/battle/result", new JObject())["rst"]["battleResult"];
@@ -223,6 +253,11 @@ public class J56_TeamTests
 			Play.Press("GameWinEffect/Button");
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
 			Assert.Equal("사설 팀 대전", Play.Text("Ingame_Result/Left/Mode"));
+			Play.Press("Ingame_Result/Panel/btn_players");
+			Play.Until(() => Play.Shown<UIPanel>("Ingame_Result_Players").alpha == 1);
+			Assert.Equal(match.Players.ToDictionary(x => x.Nickname, Counts), Counts<ResultPlayerItem>("Ingame_Result_Players/Panel_Rank/Grid"));
+			Assert.Equal(1, me.Assists);
+			Play.Press("Ingame_Result_Players/Btn_Close");
 			// Back in the lobby, the profile's recent games show the team match as the red team's win by its score.
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 30 * Play.Second);

@@ -9,22 +9,30 @@ public class J61_SpectatorLogTests
 	const string Rows = "SpectatorDefaultPanel/LogPanel/ScrollView/Table/";
 	const string Detail = "SpectatorDetailPanel/";
 
+	// Three players join the observer room; the first areas close on one who went into them (the step's time up, as a test
+	// hook leaves it), and the other two fight it out.
 	[Fact]
 	public void TheLiveLogTellsTheStartTheFightsNoiseAndTheKillNewestFirst()
 	{
 		using (new Play())
 		{
 			Play.ObserverRoom();
-			OtherPlayer[] others = Play.Watch(2);
+			OtherPlayer[] others = Play.Watch(3);
 			Assert.Equal("[00:00]", Play.Text(Rows + "000000/Label_Time"));
 			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), Play.Text(Rows + "000000/MessageTable/Label_Message"));
 
 			MatchState match = Play.Me.match;
-			OtherPlayer.FightItOut(others);
-			Play.Until(() => Play.Text("SpectateCommonUI/Label_Alive") == "1/2", 60 * Play.Second);
-			MatchPlayer killer = match.Players.Single(x => !x.Dead), killed = match.Players.Single(x => x.Dead);
+			MatchPlayer caught = others[2].Player;
+			others[2].GoTo(match.WillRestrict[0]);
+			match.NextRestriction = System.DateTime.UtcNow;
+			Play.Until(() => Play.Text("SpectateCommonUI/Label_Alive") == "2/3", 60 * Play.Second);
+			Play.Until(() => Play.Text(Rows + "000000/MessageTable/Label_Message") == Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_004", caught.Nickname)));
+			Assert.StartsWith(caught.Nickname, Play.Text(Rows + "000000/MessageTable/Label_Message"));   // in words, not the text's key
+			OtherPlayer.FightItOut(others[0], others[1]);
+			Play.Until(() => Play.Text("SpectateCommonUI/Label_Alive") == "1/3", 60 * Play.Second);
+			MatchPlayer killer = match.Players.Single(x => !x.Dead), killed = match.Players.Single(x => x.Dead && x != caught);
 			Assert.Equal(1, killer.Kills);
-			string[] rows = Enumerable.Range(0, 22).Select(i => Rows + i.ToString("000000")).Where(r => Play.Shown(r) != null).ToArray();
+			string[] rows = Enumerable.Range(0, 40).Select(i => Rows + i.ToString("000000")).Where(r => Play.Shown(r) != null).ToArray();
 			string[] messages = rows.Select(r => Play.Text(r + "/MessageTable/Label_Message")).ToArray();
 			Assert.Equal(Korean.ReplaceJosa(LocalizationDB.StringFormat("observer_log_005", killer.Nickname, killed.Nickname)), messages.First());
 			Assert.Equal(LocalizationDB.Dynamic("observer_log_013"), messages.Last());

@@ -289,6 +289,17 @@ public sealed class Play : IDisposable
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
 	}
 
+	// The player hosts a private room: Game Ready, classic, private, the room made. The waiting room is up and the player is
+	// the room's owner, who can start it.
+	public static void PrivateRoom()
+	{
+		ClassicGame();
+		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
+		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+	}
+
 	// The player hosts a private team room: Game Ready, team, private, the room made. The waiting room's teams are up and
 	// the player is the room's owner, who can start it.
 	public static void PrivateTeamRoom()

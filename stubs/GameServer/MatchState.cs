@@ -156,7 +156,7 @@ namespace GameServer
                 ["myWeaponType"] = HeldWeaponType,
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
-                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount, ["deadCount"] = Deaths,
+                ["perkIdList"] = new JArray(PerkIds), ["characterKillCount"] = Kills, ["reconCount"] = ReconCount, ["deadCount"] = Deaths, ["assistKillCount"] = Assists,
                 ["muteList"] = new JArray(Muted.Select(x => new JObject { ["userName"] = x, ["mute"] = true }))
             };
         }
@@ -169,7 +169,7 @@ namespace GameServer
                 ["userNum"] = UserNum, ["userNickname"] = Nickname, ["characterSkinType"] = Character["activeCharacterSkinType"], ["teamNumber"] = TeamNumber,
                 ["rank"] = Rank, ["level"] = Level, ["lastOffence"] = OffenceNow, ["lastDefence"] = DefenceNow,
                 ["playerKillCount"] = Kills, ["monsterKillCount"] = MonsterKills, ["weaponType"] = HeldWeaponType,
-                ["damageToPlayer"] = DamageToPlayer, ["damageToMonster"] = DamageToMonster,
+                ["damageToPlayer"] = DamageToPlayer, ["damageToMonster"] = DamageToMonster, ["deadCount"] = Deaths, ["assistCount"] = Assists,
                 ["equipments"] = Equipments(),
                 ["potentialSkillId"] = PotentialSkillId, ["deadReasonResult"] = Dead ? DeadReason : null
             };
@@ -211,7 +211,7 @@ namespace GameServer
                 ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
-                ["characterKillCount"] = Kills, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
+                ["characterKillCount"] = Kills, ["deadCount"] = Deaths, ["assistKillCount"] = Assists, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
                 ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, HeldWeaponType)),
                 ["equipments"] = Equipments(), ["lastEncounteredFieldType"] = met.Field, ["lastEncounteredAt"] = met.At
             };

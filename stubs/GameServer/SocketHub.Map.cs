@@ -90,7 +90,7 @@ namespace GameServer
                     s.Player.Health = Math.Max(0, s.Player.Health - damage);
                     s.NotifyAfterReply("trapBomb", new JObject { ["fieldType"] = trap.FieldType, ["trap"] = trap.Item.Item, ["damage"] = damage });
                     if (s.Player.Health <= 0)
-                        Die(s.Match, s.Player, DEAD_BY_TRAP, s);
+                        Die(s.Match, s.Player, DEAD_BY_TRAP, s, trap.Owner);
                 }
                 return answer;
             });
@@ -240,10 +240,12 @@ namespace GameServer
                 Die(match, caught, DEAD_BY_RESTRICTION, null);
         }
 
-        // A player dies of the area (closed, a trap): every player is told, and it is out of the match.
-        private void Die(MatchState match, MatchPlayer dead, int type, SocketSession requester)
+        // A player dies of the area (closed, a trap, named by its owner): every player is told, and it is out of the match.
+        private void Die(MatchState match, MatchPlayer dead, int type, SocketSession requester, MatchPlayer owner = null)
         {
             var reason = new JObject { ["drt"] = type };
+            if (owner != null)
+                reason["knn"] = owner.Nickname;
             var death = new JObject { ["nickname"] = dead.Nickname, ["characterSkinType"] = dead.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
             foreach (SocketSession member in Room(match))
                 Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });

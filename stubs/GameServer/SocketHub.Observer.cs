@@ -283,6 +283,7 @@ namespace GameServer
         private void Struck(MatchState match, MatchPlayer attacker, MatchPlayer defender, JObject blow)
         {
             bool killed = (string)blow["frt"] == "DEAD";
+            defender.StruckBy.Add(attacker);
             if (killed)
                 attacker.Kills++;
             if (!_observations.TryGetValue(match, out Observation seen))

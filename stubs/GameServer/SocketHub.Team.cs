@@ -39,6 +39,8 @@ namespace GameServer
         public MatchItem Shared;           // what it put in its team's bag (its own box)
         public readonly List<JObject> Alerts = new List<JObject>();   // the alerts it sent its team
         public int Deaths;                 // how often it died in a team match
+        public int Assists;                // the deaths of rivals it struck that a mate of its finished
+        public readonly HashSet<MatchPlayer> StruckBy = new HashSet<MatchPlayer>();   // who struck it since it last came back
         public bool ComesBack;             // dead in a team match whose team stands: it is revived soon
         public int StayLeft;               // the checks a revived player may still stay in the underground passage
 
@@ -160,16 +162,28 @@ namespace GameServer
             return Reply(new JObject { ["me"] = Me(session) });
         }
 
-        // A player out of a team match scores for the other team: every client is told the score. While its team stands,
-        // the player comes back after a while.
+        // A player out of a team match scores for the other team, and its killer's mates who struck it since it came back
+        // assist: every client is told the score and each player's counts (its mates' where they stand, as at the start).
+        // While its team stands, the player comes back after a while.
         partial void TeamOut(MatchState match, MatchPlayer player, SocketSession requester)
         {
             if (!match.IsTeamMode)
                 return;
             player.Deaths++;
+            if (player.Killer is MatchPlayer killer)
+                foreach (MatchPlayer mate in player.StruckBy.Where(x => x != killer && x.TeamNumber == killer.TeamNumber))
+                    mate.Assists++;
             var score = new JObject { ["scoreRed"] = match.Score(1), ["scoreBlue"] = match.Score(2) };
             foreach (SocketSession member in Room(match))
+            {
                 Tell(member, requester, "updateTeamScore", score);
+                if (member.Player == null)
+                    continue;
+                var all = new JArray(match.Players.Where(x => x != member.Player).Select(x => x.Information(member.Player)));
+                foreach (JObject other in all.Where(x => (int)x["teamNumber"] == member.Player.TeamNumber))
+                    other["lastEncounteredFieldType"] = other["currentFildType"];
+                Tell(member, requester, "informationAll", new JObject { ["enemyInfomationList"] = all });
+            }
             if (!match.Alive.Any(x => x.TeamNumber == player.TeamNumber && x != player))
                 return;
             player.ComesBack = true;
@@ -204,6 +218,7 @@ namespace GameServer
                 player.Rank = 0;
                 player.DeadReason = null;
                 player.Killer = null;
+                player.StruckBy.Clear();
                 player.Health = player.MaxHealth;
                 player.StayLeft = STAY_CHECKS;
                 if (match.Restricted.Contains(player.FieldType))
