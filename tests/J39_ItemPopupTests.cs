@@ -13,6 +13,17 @@ public class J39_ItemPopupTests
 			Play.Shown(slot + "/Label_Name")?.GetComponent<UILabel>().text.Contains("]" + LocalizationDB.Dynamic("Item/Name/" + item) + "[") == true);
 	}
 
+	// An item found (as a test hook puts it; a change of stance brings it to the bag) is put to its first use (wear, set)
+	// from its popup.
+	public static void FoundAndUsed(MatchState match, MatchPlayer me, int item)
+	{
+		me.Inventory.Add(match.NewItem(item, 1));
+		Play.Press("Basic/FieldCommand/Button_03");
+		Play.Until(() => Slot(item) != null);
+		Play.Press(Slot(item));
+		Play.Press(Popup + "Btn_01");
+	}
+
 	// The popup shows the item and the button reads so; the player presses it.
 	static void Press(int item, string button, string use)
 	{

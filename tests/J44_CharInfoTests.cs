@@ -12,13 +12,8 @@ public class J44_CharInfoTests
 		{
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			// A hat found (as a test hook puts it; a change of stance brings it to the bag) is put on: the HUD's attack and
-			// defence count the weapon in hand and the hat.
-			me.Inventory.Add(match.NewItem(201, 1));
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => J39_ItemPopupTests.Slot(201) != null);
-			Play.Press(J39_ItemPopupTests.Slot(201));
-			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+			// A hat found is put on: the HUD's attack and defence count the weapon in hand and the hat.
+			J39_ItemPopupTests.FoundAndUsed(match, me, 201);
 			Play.Until(() => me.Equipment.ContainsKey((int)BlackSurvival.Model.ItemType.HEAD_PROTECTOR));
 			Play.Wait(0.5f);
 			string atk = (me.Offence + me.Equipment[MatchState.WEAPON].Offence).ToString(), dfn = (me.Defence + 3).ToString();

@@ -71,16 +71,9 @@ public class J54_FieldEffectsTests
 		{
 			Play.PrivateRoom();
 			OtherPlayer friend = Play.Join(1)[0];
-			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
-			friend.Ready();
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			MatchState match = Play.StartRoom(friend);
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			me.Inventory.Add(match.NewItem(501, 1));
-			Play.Press("Basic/FieldCommand/Button_03");
-			Play.Until(() => J39_ItemPopupTests.Slot(501) != null);
-			Play.Press(J39_ItemPopupTests.Slot(501));
-			Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+			J39_ItemPopupTests.FoundAndUsed(match, me, 501);
 			Play.Until(() => match.Traps.Any(x => x.Owner == me));
 
 			friend.Player.Health = 1;

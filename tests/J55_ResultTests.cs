@@ -56,11 +56,7 @@ public class J55_ResultTests
 		{
 			Play.PrivateRoom();
 			OtherPlayer[] others = Play.Join(6);
-			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
-			foreach (OtherPlayer other in others)
-				other.Ready();
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			MatchState match = Play.StartRoom(others);
 			// The last one in the first areas to close leaves them; the one who stays there dies when they close.
 			others[5].GoTo(17);
 			OtherPlayer.FightItOut(others[0], others[1]);

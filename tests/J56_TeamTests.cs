@@ -213,11 +213,7 @@ public class J56_TeamTests
 			Play.PrivateTeamRoom();
 			OtherPlayer[] others = Play.Join(5, PlayMode.TEAM_PRIVATE);
 			Assert.Contains("Survivor", Play.Shown("UIL_GameWaiting/Part_Team/Grid_RedTeam").GetComponentsInChildren<AcUIL_GameWaiting_Item>().Select(x => x.p_character.userNickname));
-			Play.Press("UIL_GameWaiting/Button_Start/Button_Start");
-			foreach (OtherPlayer other in others)
-				other.Ready();
-			MatchState match = Play.Me.match;
-			Play.Until(() => match.Playing && Play.Shown("IntroEffect/Spr_Shade") == null, 30 * Play.Second);
+			MatchState match = Play.StartRoom(others);
 			Assert.Equal(SocketHub.TEAM_GOAL.ToString(), Play.Text("Basic/TeamScore/Goal"));
 
 			MatchPlayer me = match.Player(Play.Me.userNum);

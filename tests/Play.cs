@@ -282,22 +282,29 @@ public sealed class Play : IDisposable
 	// room is up.
 	public static void ObserverRoom()
 	{
-		ClassicGame();
-		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
-		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_03") != null);
-		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_03");
-		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+		PrivateRoom("Btn_Main_03");
 	}
 
-	// The player hosts a private room: Game Ready, classic, private, the room made. The waiting room is up and the player is
-	// the room's owner, who can start it.
-	public static void PrivateRoom()
+	// The player hosts a private room: Game Ready, classic, private, the room made (or, by its button, the observer room).
+	// The waiting room is up and the player is the room's owner, who can start it.
+	public static void PrivateRoom(string button = "Btn_Main_02")
 	{
 		ClassicGame();
 		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_ClassicGame/Grid_Btns/Btn_PrivateMode");
-		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02") != null);
-		Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_02");
+		Until(() => Shown("UIL_GameReady/Grid_Btn_Normal/" + button) != null);
+		Press("UIL_GameReady/Grid_Btn_Normal/" + button);
 		Until(() => Shown("UIL_GameWaiting/Button_Start/Button_Start") != null);
+	}
+
+	// The room's host starts it and the players who joined it are ready once told; the intro ends and the match runs.
+	public static MatchState StartRoom(params OtherPlayer[] others)
+	{
+		Press("UIL_GameWaiting/Button_Start/Button_Start");
+		foreach (OtherPlayer other in others)
+			other.Ready();
+		MatchState match = Me.match;
+		Until(() => match.Playing && Shown("IntroEffect/Spr_Shade") == null, 30 * Second);
+		return match;
 	}
 
 	// The player hosts a private team room: Game Ready, team, private, the room made. The waiting room's teams are up and

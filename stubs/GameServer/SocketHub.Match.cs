@@ -584,7 +584,7 @@ namespace GameServer
             {
                 ["mode"] = match.PlayMode, ["userNum"] = player.UserNum, ["userNick"] = player.Nickname, ["teamNumber"] = player.TeamNumber,
                 ["fieldCharacter"] = player.FieldCharacter(), ["fieldType"] = player.FieldType,
-                ["allInformations"] = new JArray(match.Players.Where(x => x != player).Select(x => x.Information(player))),
+                ["allInformations"] = match.Informations(player),
                 ["averageLeague"] = "MOUSE1", ["memoryItemSize"] = 5, ["observerRoom"] = match.ObserverUserNum != 0
             });
             TeamStart(match, player, info);

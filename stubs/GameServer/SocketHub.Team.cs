@@ -16,6 +16,15 @@ namespace GameServer
             return Players.Where(x => x.TeamNumber != teamNumber).Sum(x => x.Deaths);
         }
 
+        // What the player knows of the others (the start's allInformations): in a team match, its mates where they stand.
+        public JArray Informations(MatchPlayer viewer)
+        {
+            var all = new JArray(Players.Where(x => x != viewer).Select(x => x.Information(viewer)));
+            foreach (JObject mate in all.Where(x => IsTeamMode && (int)x["teamNumber"] == viewer.TeamNumber))
+                mate["lastEncounteredFieldType"] = mate["currentFildType"];
+            return all;
+        }
+
         public IEnumerable<MatchPlayer> TeamOf(MatchPlayer player)
         {
             return Players.Where(x => x.TeamNumber == player.TeamNumber);
@@ -163,7 +172,7 @@ namespace GameServer
         }
 
         // A player out of a team match scores for the other team, and its killer's mates who struck it since it came back
-        // assist: every client is told the score and each player's counts (its mates' where they stand, as at the start).
+        // assist: every client is told the score and what it knows of the others, their counts with it.
         // While its team stands, the player comes back after a while.
         partial void TeamOut(MatchState match, MatchPlayer player, SocketSession requester)
         {
@@ -177,12 +186,8 @@ namespace GameServer
             foreach (SocketSession member in Room(match))
             {
                 Tell(member, requester, "updateTeamScore", score);
-                if (member.Player == null)
-                    continue;
-                var all = new JArray(match.Players.Where(x => x != member.Player).Select(x => x.Information(member.Player)));
-                foreach (JObject other in all.Where(x => (int)x["teamNumber"] == member.Player.TeamNumber))
-                    other["lastEncounteredFieldType"] = other["currentFildType"];
-                Tell(member, requester, "informationAll", new JObject { ["enemyInfomationList"] = all });
+                if (member.Player != null)
+                    Tell(member, requester, "informationAll", new JObject { ["enemyInfomationList"] = match.Informations(member.Player) });
             }
             if (!match.Alive.Any(x => x.TeamNumber == player.TeamNumber && x != player))
                 return;
@@ -243,7 +248,7 @@ namespace GameServer
                 Tell(member, requester, "winTeam", end);
         }
 
-        // What a team match's start adds for a player: its team's bag, the score, where its teammates were last seen.
+        // What a team match's start adds for a player: its team's bag, the score.
         partial void TeamStart(MatchState match, MatchPlayer player, JObject info)
         {
             if (!match.IsTeamMode)
@@ -251,8 +256,6 @@ namespace GameServer
             info["teamInven"] = match.TeamBag(player);
             info["scoreRed"] = match.Score(1);
             info["scoreBlue"] = match.Score(2);
-            foreach (JObject other in info["allInformations"].Where(x => (int)x["teamNumber"] == player.TeamNumber))
-                other["lastEncounteredFieldType"] = other["currentFildType"];
         }
     }
 }
