@@ -80,12 +80,33 @@ public class J16_ProfileTests
 		}
 	}
 
+	const string Row = Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/";
+
+	// The names of the item icons a grid of the recent game shows.
+	static string[] Icons(string grid)
+	{
+		return Play.Shown(Row + grid).GetComponentsInChildren<UITexture>().Where(x => x.name == "Texture_Icon").Select(x => x.mainTexture.name).ToArray();
+	}
+
+	// The match over, the player leaves its result for the lobby and opens the detail of its recent game.
+	static void RecentGame()
+	{
+		Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
+		Play.Press("Ingame_Result/Panel/btn_end");
+		Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 20 * Play.Second);
+		Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
+		Play.Until(() => Play.Shown(Row + "Btn_Default") != null);
+		Play.Press(Row + "Btn_Default");
+		Play.Until(() => Play.Shown(Row + "Selected/Label_DeathLog") != null);
+	}
+
+	// The player, worn down, strikes the last rival standing, which strikes it down.
 	[Fact]
-	public void TheSeasonReviewCountsWhatThePlayerDidInItsMatch()
+	public void TheSeasonReviewCountsWhatThePlayerDidInItsMatchAndTheRecentGameWhatItHadAndWhoKilledIt()
 	{
 		using (new Play())
 		{
-			// The player uses its potential, moves, meets the last rival standing (worn down, in its area) and kills it.
+			// The player uses its potential, moves, meets the last rival (in its area) and falls to it.
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Play.Press("Basic/FieldCommand/Potential");
@@ -97,21 +118,25 @@ public class J16_ProfileTests
 			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI && x != rival))
 				other.Dead = true;
 			rival.FieldType = me.FieldType;
-			rival.Health = 1;
+			me.Health = 1;
 			Play.SearchUntilMet();
 			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect")?.alpha == 1f, 10 * Play.Second);
-			Play.Press("GameWinEffect/Button");
-			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
-			Play.Press("Ingame_Result/Panel/btn_end");
-			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 20 * Play.Second);
+			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1, 10 * Play.Second);
+			Play.Press("GameOverEffect/Button");
+			RecentGame();
 
-			// The recent games show the time the player lived in the match, as the server holds it.
+			// The recent game shows the time the player lived in the match, its killer, what it wore and carried, its mastery
+			// and its perk, as the server holds them.
 			int lived = (int)Play.Me.battleHistories.Single()["playTimeSeconds"];
 			Assert.True(lived > 0);
-			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
-			Play.Until(() => Play.Shown(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Label_Time") != null);
-			Assert.Equal(LocalizationDB.StringFormat("{0}분 {1}초 생존", lived / 60, lived % 60), Play.Text(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Label_Time"));
+			Assert.Equal(LocalizationDB.StringFormat("{0}분 {1}초 생존", lived / 60, lived % 60), Play.Text(Row + "Label_Time"));
+			Assert.Equal(LocalizationDB.StringFormat("유저 {0}에게 사망", rival.Nickname), Play.Text(Row + "Selected/Label_DeathLog"));
+			string[] weapon = { "ItemIcon_" + me.Equipment[MatchState.WEAPON].Item };
+			Assert.Equal(weapon, Icons("Grid_Equipment"));
+			Assert.Equal(weapon, Icons("Selected/Grid_Equipment_Big"));
+			Assert.Equal(me.Inventory.Select(x => "ItemIcon_" + x.Item), Icons("Selected/Grid_Bag_Big"));
+			Assert.Equal(LocalizationDB.Dynamic("숙련도") + "  " + BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName() + " " + BlackSurvival.Model.VeteranGrade.E_PLUS.GetName(), Play.Text(Row + "Selected/Label_Proficiency"));
+			Assert.Equal(GameDB.perk.GetPerkData(me.PerkIds[0]).GetPerkIconName_Main(), Play.Shown<UISprite>(Row + "Sprite_Perk").spriteName);
 
 			// A season later, its review counts the attack, the meeting, the two searches the battle stance's find rate took, the
 			// move and the skill.
@@ -120,6 +145,28 @@ public class J16_ProfileTests
 			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
 			Assert.Equal(new[] { 1, 1, 2, 1, 1 }.Select(n => LocalizationDB.StringFormat("{0}회", n)), new[] { "Box_01/Data/Label_04", "Box_01/Data/Label_05",
 				"Box_02/Data/Label_04", "Box_02/Data/Label_05", "Box_03/Data_01/Label_04" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
+		}
+	}
+
+	// The player, worn down, strikes the animal of its area, which strikes it down.
+	[Fact]
+	public void TheRecentGameNamesTheAnimalThatKilledThePlayerAndTheDamageDealtIt()
+	{
+		using (new Play())
+		{
+			MatchState match = Play.IntoMatch();
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			me.Health = 1;
+			Play.SearchUntilMet();
+			MatchMonster monster = match.Monsters.Single(x => x.FieldType == me.FieldType);
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1, 10 * Play.Second);
+			Play.Press("GameOverEffect/Button");
+			RecentGame();
+			Assert.Equal(LocalizationDB.StringFormat("몬스터 {0}에게 사망", LocalizationDB.Dynamic("Monster/" + monster.Class + "/Name")), Play.Text(Row + "Selected/Label_DeathLog"));
+			Assert.Equal(LocalizationDB.StringFormat("야생동물에게 가한 데미지: {0}", (int)(monster.MaxHealth - monster.Health)), Play.Text(Row + "Selected/Label_WildlifeAttackVolume"));
 		}
 	}
 }

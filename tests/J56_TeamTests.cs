@@ -202,9 +202,10 @@ public class J56_TeamTests
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
 	// the others are ready. The player strikes a rival, whom a mate strikes down (worn down, as a test hook leaves it): the
 	// alive list reads the mate's kill and the rival's death. The other team has lost one player short of the goal and the
-	// other mate is down (as a test hook leaves them): the player strikes one of them down and the red team wins by the goal,
-	// the other team's players still standing take the place after all three winners, the result names the mode and reads
-	// each player's counts, the player's assist among them, and the profile records the win.
+	// other mate is down, and the player has died once (as a test hook leaves them): the player strikes one of them down and
+	// the red team wins by the goal, the other team's players still standing take the place after all three winners, the
+	// result names the mode, the player's assist and each player's counts, and the profile records the win with the player's
+	// assist and death.
 	[Fact]
 	public void APrivateTeamMatchsTeamThatReachesTheGoalWinsIt()
 	{
@@ -232,6 +233,7 @@ public class J56_TeamTests
 			Play.Press("MainCollider");
 
 			rivals[1].Deaths = SocketHub.TEAM_GOAL - 2;
+			me.Deaths = 1;
 			mates[1].Player.Dead = true;
 			KillWornDown(me, rivals[2]);
 			Assert.Equal(SocketHub.TEAM_GOAL, match.Score(me.TeamNumber));
@@ -249,6 +251,7 @@ public class J56_TeamTests
 			Play.Press("GameWinEffect/Button");
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
 			Assert.Equal("사설 팀 대전", Play.Text("Ingame_Result/Left/Mode"));
+			Play.Until(() => Play.Text("Ingame_Result/Left/Assists/Desc") == "1");
 			Play.Press("Ingame_Result/Panel/btn_players");
 			Play.Until(() => Play.Shown<UIPanel>("Ingame_Result_Players").alpha == 1);
 			Assert.Equal(match.Players.ToDictionary(x => x.Nickname, Counts), Counts<ResultPlayerItem>("Ingame_Result_Players/Panel_Rank/Grid"));
@@ -261,7 +264,10 @@ public class J56_TeamTests
 			string recent = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Grid_RankLabel/";
 			Play.Until(() => Play.Shown(recent + "Label_Rank") != null);
 			Assert.Equal(LocalizationDB.Dynamic("승리"), Play.Text(recent + "Label_Rank"));
-			Assert.Equal("[B24142]20[-] : [0D7B90]00[-]", Play.Text(recent + "Label_Team"));
+			Assert.Equal("[B24142]20[-] : [0D7B90]01[-]", Play.Text(recent + "Label_Team"));
+			// Its detail reads the player's assist and death.
+			Play.Press("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Btn_Default");
+			Assert.Equal("도움 : 1\n데스 : 1", Play.Text("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Selected/Label_DeathLog"));
 		}
 	}
 

@@ -106,8 +106,9 @@ namespace GameServer
 
         // The result of the account's finished match, once: its place, kills and rewards (gold, bear points, character exp,
         // the boosters' share), the researcher's exp (the match's exp added) and its rank points with the league they reach
-        // (a tournament match's: its entry's place, points and gems instead), kept on the account with the match's record (a
-        // tournament match's names its entry's stage).
+        // (a tournament match's: its entry's place, points and gems instead), kept on the account with the match's record: its
+        // killer, its counts, what the player wore and carried at the end, its main perk and its masteries (a tournament
+        // match's names its entry's stage).
         private JObject BattleResult(Account account)
         {
             MatchState match = account.match;
@@ -145,12 +146,18 @@ namespace GameServer
                 ["attackEnemyCount"] = player.PlayerAttacks, ["findEnemyCount"] = player.PlayersMet, ["searchCount"] = player.Searches, ["shiftFieldCount"] = player.Moves,
                 ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills,
                 ["redTeamScore"] = match.Score(1), ["blueTeamScore"] = match.Score(2),
+                ["killerNickname"] = player.Killer is MatchMonster monster ? $"Monster/{monster.Class}/Name" : (player.Killer as MatchPlayer)?.Nickname,
+                ["killerUnitType"] = player.Killer is MatchPlayer ? "PLAYER" : "MONSTER", ["monsterHitDamage"] = player.DamageToMonster,
+                ["assistCount"] = player.Assists, ["deadCount"] = player.Deaths, ["perkId"] = player.PerkIds.FirstOrDefault(),
+                ["weapon"] = EquippedCode(player, MatchState.WEAPON), ["head"] = EquippedCode(player, 3), ["arm"] = EquippedCode(player, 1),
+                ["chest"] = EquippedCode(player, 2), ["leg"] = EquippedCode(player, 4), ["trinket"] = EquippedCode(player, 5),
+                ["inventoryItems"] = new JArray(player.Inventory.Select(x => x.Item)), ["familiarities"] = _server.Sockets.Masteries(player),
                 ["tournamentStage"] = match.PlayMode == MatchState.TOURNAMENT ? account.tournamentEntries.LastOrDefault()?["stage"] ?? 0 : 0
             });
             account.match = null;
             var result = new JObject
             {
-                ["rank"] = rank, ["showRank"] = rank, ["playerCount"] = players, ["playerKillCount"] = player.Kills, ["monsterKillCount"] = player.MonsterKills,
+                ["rank"] = rank, ["showRank"] = rank, ["playerCount"] = players, ["playerKillCount"] = player.Kills, ["monsterKillCount"] = player.MonsterKills, ["assistKillCount"] = player.Assists,
                 ["beforeLeague"] = beforeLeague, ["afterLeague"] = account.league, ["gainedRankPoint"] = rankPoint,
                 ["gainedGold"] = gold + boostGold, ["boostBonusGold"] = boostGold,
                 ["bearpoint"] = bearpoint + boostBear, ["boostBonusBearpoint"] = boostBear,
@@ -162,6 +169,12 @@ namespace GameServer
             if (match.PlayMode == MatchState.TOURNAMENT)
                 result.Merge(TournamentResult(account, rank, players, player.Kills));
             return Ok(new JObject { ["battleResult"] = result });
+        }
+
+        // The item table code of what the player wears in the slot of the client's ItemType number (none: 0).
+        private static int EquippedCode(MatchPlayer player, int slot)
+        {
+            return player.Equipment.TryGetValue(slot, out MatchItem item) ? item.Item : 0;
         }
 
         // The rank points a match gives the account, which it keeps with the league of the league table they reach (a league

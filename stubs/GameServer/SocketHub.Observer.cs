@@ -144,7 +144,7 @@ namespace GameServer
         }
 
         // The player's weapon masteries with their rank (the client's FamiliarityStatus), the weapon in hand's among them.
-        private JArray Masteries(MatchPlayer player)
+        public JArray Masteries(MatchPlayer player)
         {
             JArray ranks = _server.Api.GameTable("masteryRank");
             return new JArray(player.MasteryTypes.Append(player.HeldWeaponType).Distinct().Select(type =>

@@ -2,6 +2,7 @@ namespace BlackSurvival.Model
 {
 	public enum UnitType
 	{
-		MONSTER
+		MONSTER,
+		PLAYER
 	}
 }
