@@ -34,7 +34,8 @@ public class J19_AglaiaPassTests
 			Play.Until(() => Play.Shown(login) != null);
 			Assert.Equal(LocalizationDB.Dynamic("Quest/Desc/401"), Play.Text(login + "/Label_Quest"));
 			Play.Press(login + "/Btn_Receive");
-			Play.Until(() => (int)Play.Me.ActivePass()["point"] == 100);
+			Play.Until(() => Play.Text("UIL_Quest/Part_Aglaia/Info/Btn_ApassInfo/Sprite_Condition/Label_Lv") == "1");
+			Assert.Equal(100, (int)Play.Me.ActivePass()["point"]);
 			// With the BS pass unpaid, the pass's quests are not swapped: their swap shows grey and takes no press.
 			Assert.True(Play.Shown<AcUIButton>("UIL_Quest/Part_Aglaia/Info/ScrollView/Grid/UIL_Quest_Aglaia_Item(Clone)0/Anchor_Difficulty/Btn_Refresh").IsGrayScale());
 			Play.Press("UIL_Quest/Part_Aglaia/Info/Btn_ApassInfo");
