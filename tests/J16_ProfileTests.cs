@@ -121,8 +121,7 @@ public class J16_ProfileTests
 			me.Health = 1;
 			Play.SearchUntilMet();
 			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1, 10 * Play.Second);
-			Play.Press("GameOverEffect/Button");
+			Play.LeaveGameOver();
 			RecentGame();
 
 			// The recent game shows the time the player lived in the match, its killer, what it wore and carried, its mastery
@@ -162,8 +161,7 @@ public class J16_ProfileTests
 			Play.SearchUntilMet();
 			MatchMonster monster = match.Monsters.Single(x => x.FieldType == me.FieldType);
 			Play.Press("Basic/CombatCommand/Button_01");
-			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1, 10 * Play.Second);
-			Play.Press("GameOverEffect/Button");
+			Play.LeaveGameOver();
 			RecentGame();
 			Assert.Equal(LocalizationDB.StringFormat("몬스터 {0}에게 사망", LocalizationDB.Dynamic("Monster/" + monster.Class + "/Name")), Play.Text(Row + "Selected/Label_DeathLog"));
 			Assert.Equal(LocalizationDB.StringFormat("야생동물에게 가한 데미지: {0}", (int)(monster.MaxHealth - monster.Health)), Play.Text(Row + "Selected/Label_WildlifeAttackVolume"));

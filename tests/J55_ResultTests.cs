@@ -73,8 +73,7 @@ public class J55_ResultTests
 			Assert.Equal(5, match.Player(Play.Me.userNum).Rank);
 			Assert.Contains(Play.Text("GameOverEffect/Message"), Enumerable.Range(1, 7).Select(i => LocalizationDB.Dynamic(string.Format("5~7위 패배_{0:00}", i))));
 			Assert.DoesNotContain("패배_", Play.Text("GameOverEffect/Message"));
-			Play.Until(() => Play.Shown("GameOverEffect/Button") != null && Play.Shown<UIPanel>("GameOverEffect").alpha == 1);
-			Play.Press("GameOverEffect/Button");
+			Play.LeaveGameOver();
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null);
 			var places = Places();
 			Assert.Equal(("5위", "Survivor은(는) 게임을 포기했다."), places[Play.Me.nickname]);

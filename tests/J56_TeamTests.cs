@@ -261,13 +261,13 @@ public class J56_TeamTests
 			Play.Press("Ingame_Result/Panel/btn_end");
 			Play.Until(() => Play.Shown("UIL_LobbyGlobalUI/NaviBar/Btn_Profile") != null, 30 * Play.Second);
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
-			string recent = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Grid_RankLabel/";
+			string row = "UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/", recent = row + "Grid_RankLabel/";
 			Play.Until(() => Play.Shown(recent + "Label_Rank") != null);
 			Assert.Equal(LocalizationDB.Dynamic("승리"), Play.Text(recent + "Label_Rank"));
 			Assert.Equal("[B24142]20[-] : [0D7B90]01[-]", Play.Text(recent + "Label_Team"));
 			// Its detail reads the player's assist and death.
-			Play.Press("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Btn_Default");
-			Assert.Equal("도움 : 1\n데스 : 1", Play.Text("UIL_Profile/Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem/Selected/Label_DeathLog"));
+			Play.Press(row + "Btn_Default");
+			Assert.Equal("도움 : 1\n데스 : 1", Play.Text(row + "Selected/Label_DeathLog"));
 		}
 	}
 

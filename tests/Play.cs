@@ -203,6 +203,12 @@ public sealed class Play : IDisposable
 		Press("Basic/ProfileObject");
 		Press("Ingame_CharInfo/Btn_GiveUp");
 		Press("PopUp/Btn_Left");
+		LeaveGameOver();
+	}
+
+	// The player out of the match leaves the game over once it is shown.
+	public static void LeaveGameOver()
+	{
 		Until(() => Shown("GameOverEffect/Button") != null && Shown<UIPanel>("GameOverEffect").alpha == 1);
 		Press("GameOverEffect/Button");
 	}
