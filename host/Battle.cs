@@ -78,7 +78,7 @@ namespace Host
 
 		static string[] RewardEntry(string path, int group, bool title, bool gage)
 		{
-			return new[] { path + ":IngameRewardEntry", path + "/Title " + path + "/Desc:UILabel", path + "/Icon " + path + "/Up:UISprite",
+			return new[] { path + "!:IngameRewardEntry", path + "/Title " + path + "/Desc:UILabel", path + "/Icon " + path + "/Up:UISprite",
 				path + ".title=" + path + "/Title", path + ".desc=" + path + "/Desc", path + ".rewardIcon=" + path + "/Icon", path + ".upIcon=" + path + "/Up",
 				path + ".groupNumber=" + group, path + ".isGroupTitle=" + title }
 				.Concat(gage ? new[] { path + "/Bar:UIProgressBar", path + ".progressBar=" + path + "/Bar" } : new string[0]).ToArray();

@@ -19,13 +19,20 @@ public class J16_ProfileTests
 	[Fact]
 	public void TheProfileCountsTheSeasonFromTheMatchesTheServerRanAndListsThemAsRecentGames()
 	{
-		// A carnivore player three games into the league's placement, with a rank game this season and one the last.
+		// A carnivore player three games into the league's placement, with a rank game and a team game this season and a rank
+		// game the last.
 		using (new Play("Survivor", a => { a.league = "FOX2"; a.leaguePoint = 1120; a.carnivBattle = 3; }))
 		{
 			JObject lastSeason = Match(3, 1, 100, PlayMode.RANK);
 			lastSeason["season"] = 1;
 			lastSeason["playerHitDamage"] = 200;
 			lastSeason["leaguePoint"] = 900;
+			JObject teamGame = Match(1, 2, 300, PlayMode.TEAM);
+			teamGame["teamNumber"] = 1;
+			teamGame["redTeamScore"] = 20;
+			teamGame["assistCount"] = 3;
+			teamGame["deadCount"] = 2;
+			Play.Me.battleHistories.Add(teamGame);
 			Play.Me.battleHistories.Add(lastSeason);
 			Play.Me.battleHistories.Add(Match(1, 1, 300));
 			JObject rankGame = Match(2, 0, 200, PlayMode.RANK);
@@ -38,13 +45,17 @@ public class J16_ProfileTests
 				&& Play.Text(Profile + "Part_LeagueInfo/Label_CurrentCount") != string.Empty);
 
 			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Name"));
-			Assert.Equal(LocalizationDB.StringFormat("{0}회", 2), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count"));
+			Assert.Equal(LocalizationDB.StringFormat("{0}회", 3), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count"));
 			Assert.Equal(new[] { "2", "1", "0.5" }, Play.Shown(Profile + "Part_Profile/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>()
 				.Skip(1).Select(x => x.transform.Find("Label_Count").GetComponent<UILabel>().text));
 			UILabel[] labels = Play.Shown(Profile + "Part_RecentGames/ScrollView/Table").GetComponentsInChildren<UILabel>();
 			// The newest game first.
-			Assert.Equal(new[] { 2, 1, 3 }.Select(r => LocalizationDB.StringFormat("최종 {0}위", r)), labels.Where(x => x.name == "Label_Rank").Select(x => x.text));
-			Assert.Equal(new[] { "랭크", "일반", "랭크" }.Select(LocalizationDB.Dynamic), labels.Where(x => x.name == "Label" && x.transform.parent.name == "Tag").Select(x => x.text));
+			Assert.Equal(new[] { 2, 1, 3 }.Select(r => LocalizationDB.StringFormat("최종 {0}위", r)).Append(LocalizationDB.Dynamic("승리")), labels.Where(x => x.name == "Label_Rank").Select(x => x.text));
+			Assert.Equal(new[] { "랭크", "일반", "랭크", "팀대전" }.Select(LocalizationDB.Dynamic), labels.Where(x => x.name == "Label" && x.transform.parent.name == "Tag").Select(x => x.text));
+			// The team tab reads the team game's kills and assists over its deaths.
+			Play.Press(Profile + "Part_Profile/Grid/UIL_SmallTab_Team");
+			Play.Until(() => Play.Shown(Profile + "Part_Profile/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>()
+				.Select(x => x.transform.Find("Label_Count").GetComponent<UILabel>().text).SequenceEqual(new[] { "1", "1", "2.5" }));
 
 			// The rank record lists this season's rank game by its character; the league info counts the placement games.
 			string row = Profile + "Part_RankRecord/ScrollView/Grid/UIL_Profile_RankRecord_CharacterItem(Clone)0";
@@ -136,14 +147,29 @@ public class J16_ProfileTests
 			Assert.Equal(me.Inventory.Select(x => "ItemIcon_" + x.Item), Icons("Selected/Grid_Bag_Big"));
 			Assert.Equal(LocalizationDB.Dynamic("숙련도") + "  " + BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName() + " " + BlackSurvival.Model.VeteranGrade.E_PLUS.GetName(), Play.Text(Row + "Selected/Label_Proficiency"));
 			Assert.Equal(GameDB.perk.GetPerkData(me.PerkIds[0]).GetPerkIconName_Main(), Play.Shown<UISprite>(Row + "Sprite_Perk").spriteName);
+			// Its attack and defence are what it had at the end, its weapon's attack with the character's.
+			Assert.True(me.OffenceNow > me.Offence);
+			Assert.Equal(new[] { "공격 " + me.OffenceNow.ToString("N0"), "방어 " + me.DefenceNow.ToString("N0") }, new[] { "Attack", "Defense" }.Select(l => Play.Text(Row + "Selected/Label_" + l)));
 
 			// A season later, its review counts the attack, the meeting, the two searches the battle stance's find rate took, the
-			// move and the skill.
+			// move and the skill. Two more games that season and one in this: the league's average and the player's count the
+			// season's three alike.
 			Play.Me.battleHistories.Single()["season"] = 1;
+			for (int i = 0; i < 2; i++)
+			{
+				JObject more = Match(1, 0, 100);
+				more["season"] = 1;
+				more["characterLevel"] = me.Level + 1;
+				Play.Me.battleHistories.Add(more);
+			}
+			Play.Me.battleHistories.Add(Match(1, 0, 100));
 			Play.Press(Profile + "Part_SeasonRankStatistics/Btn_Main");
 			Play.Until(() => Play.Shown("UIL_SeasonalReview") != null);
 			Assert.Equal(new[] { 1, 1, 2, 1, 1 }.Select(n => LocalizationDB.StringFormat("{0}회", n)), new[] { "Box_01/Data/Label_04", "Box_01/Data/Label_05",
 				"Box_02/Data/Label_04", "Box_02/Data/Label_05", "Box_03/Data_01/Label_04" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
+			Play.Press("UIL_SeasonalReview/TopRight/DetailView/Button");
+			string level = ((me.Level + 2 * (me.Level + 1)) / 3f).ToString("0.##");
+			Assert.Equal((level, level), (Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_League_Level"), Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_My_Level")));
 		}
 	}
 

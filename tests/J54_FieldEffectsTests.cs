@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GameServer;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class J54_FieldEffectsTests
@@ -63,7 +64,8 @@ public class J54_FieldEffectsTests
 
 	// A private room of two: a friend joins it by its code, the player starts it and the friend is ready. The player sets a
 	// trap found in its bag (as a test hook leaves it) in its area, and the friend, worn down, walks in on it: the last rival
-	// fell to the player's trap, the win comment says so, and the result's player list reads the friend's trap death.
+	// fell to the player's trap, the win comment says so, and the result's player list reads the friend's trap death. The
+	// kill is the player's, in its result (whose entries unused by a solo match stay hidden) and in both records.
 	[Fact]
 	public void TheLastRivalWhoWalksIntoThePlayersTrapMakesItATrapWin()
 	{
@@ -85,6 +87,12 @@ public class J54_FieldEffectsTests
 			Play.Press("GameWinEffect/Button");
 			Play.Until(() => Play.Shown("Ingame_Result/Panel/btn_end") != null, 30 * Play.Second);
 			Assert.Equal(("2위", friend.Account.nickname + "은(는) 덫에 걸려 죽었다."), J55_ResultTests.Places()[friend.Account.nickname]);
+			Play.Until(() => Play.Text("Ingame_Result/Left/Kills/Desc") == "1");
+			Assert.Null(Play.Shown("Ingame_Result/Left/Assists"));
+			Assert.DoesNotContain(Play.Shown("Ingame_Result").GetComponentsInChildren<IngameRewardEntry>(), x => x.title.text == string.Empty);
+			Assert.Equal(1, (int)Play.Me.battleHistories.Last()["playerKill"]);
+			friend.Post("/battle/result", new JObject());
+			Assert.Equal((Play.Me.nickname, "PLAYER"), ((string)friend.Account.battleHistories.Last()["killerNickname"], (string)friend.Account.battleHistories.Last()["killerUnitType"]));
 		}
 	}
 }

@@ -201,8 +201,9 @@ public class J56_TeamTests
 
 	// A private team room: five players join it by its code, the player's team is the red grid's; its host starts it and
 	// the others are ready. The player strikes a rival, whom a mate strikes down (worn down, as a test hook leaves it): the
-	// alive list reads the mate's kill and the rival's death. The other team has lost one player short of the goal and the
-	// other mate is down, and the player has died once (as a test hook leaves them): the player strikes one of them down and
+	// alive list reads the mate's kill and the rival's death. Worn down, the player falls to another rival and comes back:
+	// its alive list reads every row as the server holds it. The other team has lost one player short of the goal and the
+	// other mate is down (as a test hook leaves them): the player strikes one of them down and
 	// the red team wins by the goal, the other team's players still standing take the place after all three winners, the
 	// result names the mode, the player's assist and each player's counts, and the profile records the win with the player's
 	// assist and death.
@@ -232,18 +233,28 @@ public class J56_TeamTests
 			Assert.Equal("처치: 0 사망: 1 도움: 0", Counts(rivals[0]));
 			Play.Press("MainCollider");
 
+			me.Health = 1;
+			rivals[1].FieldType = me.FieldType;
+			others.Single(x => x.Player == rivals[1]).Send("attack", new JObject { ["enemyUserNick"] = me.Nickname, ["weaponType"] = "PUNCH" });
+			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") != null, 10 * Play.Second);
+			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") == null, 10 * Play.Second);
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Alive");
+			Play.Until(() => Play.Shown("Ingame_AliveList/ListScroll/Grid") != null);
+			Assert.Equal(match.Players.Where(x => x != me).ToDictionary(x => x.Nickname, Counts), Counts<AliveListItem>("Ingame_AliveList/ListScroll/Grid"));
+			Play.Press("MainCollider");
+			Play.MoveTo(me, 26);
+
 			rivals[1].Deaths = SocketHub.TEAM_GOAL - 2;
-			me.Deaths = 1;
 			mates[1].Player.Dead = true;
 			KillWornDown(me, rivals[2]);
 			Assert.Equal(SocketHub.TEAM_GOAL, match.Score(me.TeamNumber));
 			Assert.True(match.Ended);
 			Assert.Equal(1, me.Rank);
 			Assert.False(rivals[1].Dead);
-			// A rival still standing asks its result: the fourth place's record and gold.
+			// A rival still standing asks its result: the fourth place's record and gold, with its kill's.
 			OtherPlayer standing = others.Single(x => x.Player == rivals[1]);
 			JToken result = standing.Post("/battle/result", new JObject())["rst"]["battleResult"];
-			Assert.Equal((4, 4, 30), ((int)result["rank"], (int)standing.Account.battleHistories.Last()["rank"], (int)result["gainedGold"]));
+			Assert.Equal((4, 4, 35), ((int)result["rank"], (int)standing.Account.battleHistories.Last()["rank"], (int)result["gainedGold"]));
 			Play.Until(() => Play.Text("GameWinEffect/Message") == "레드팀이 승리했습니다", 10 * Play.Second);
 			Assert.Equal(SocketHub.TEAM_GOAL.ToString(), Play.Text("Basic/TeamScore/Mine"));
 			// The result names the match's mode.

@@ -233,6 +233,7 @@ namespace GameServer
             {
                 ["battleMode"] = g.Key.Item1, ["characterClass"] = g.Key.Item2, ["characterSkinType"] = g.Last()["characterSkinType"],
                 ["playCount"] = g.Count(), ["winCount"] = g.Count(x => (bool?)x["isWin"] == true), ["playerKillCount"] = g.Sum(x => (int?)x["playerKill"] ?? 0),
+                ["assistCount"] = g.Sum(x => (int?)x["assistCount"] ?? 0), ["deadCount"] = g.Sum(x => (int?)x["deadCount"] ?? 0),
                 ["monsterKillCount"] = g.Sum(x => (int?)x["monsterKill"] ?? 0), ["totalPlayTime"] = g.Sum(x => (int?)x["playTimeSeconds"] ?? 0),
                 ["gainRankPoint"] = g.Sum(x => (int?)x["gainRankPoint"] ?? 0), ["playerHitDamage"] = g.Sum(x => (int?)x["playerHitDamage"] ?? 0),
                 ["topPlayerKillCount"] = g.Max(x => (int?)x["playerKill"] ?? 0), ["topMonsterKillCount"] = g.Max(x => (int?)x["monsterKill"] ?? 0),
@@ -257,7 +258,7 @@ namespace GameServer
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
-                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories), g.Key, 0)))
+                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(h => ((int?)h["season"] ?? Season) == season)), g.Key, 0)))
             };
         }
 

@@ -141,7 +141,7 @@ namespace GameServer
                 ["characterClass"] = player.CharacterClass, ["gameMode"] = match.PlayMode, ["battleDtm"] = DateTime.UtcNow, ["rank"] = rank, ["isWin"] = rank == 1, ["teamNumber"] = player.TeamNumber,
                 ["players"] = players, ["playerKill"] = player.Kills, ["monsterKill"] = player.MonsterKills,
                 ["characterSkinType"] = player.Character["activeCharacterSkinType"], ["characterLevel"] = player.Level,
-                ["offence"] = player.Offence, ["defence"] = player.Defence, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint,
+                ["offence"] = player.OffenceNow, ["defence"] = player.DefenceNow, ["potentialSkill"] = player.PotentialSkillId, ["gainRankPoint"] = rankPoint,
                 ["playerHitDamage"] = player.DamageToPlayer, ["leaguePoint"] = account.leaguePoint, ["playTimeSeconds"] = Math.Max(0, (int)(player.OutAt - match.PlayingSince).TotalSeconds),
                 ["attackEnemyCount"] = player.PlayerAttacks, ["findEnemyCount"] = player.PlayersMet, ["searchCount"] = player.Searches, ["shiftFieldCount"] = player.Moves,
                 ["activeSkillCombat"] = player.CombatSkills, ["activeSkillField"] = player.FieldSkills,

@@ -240,7 +240,7 @@ namespace GameServer
                 {
                     ["enemyNickname"] = me.Nickname, ["enemyInformation"] = Opponent(me, rival)["enemyInformation"], ["fightInfoList"] = fights,
                     ["myFightResult"] = Ref(theirs, 1), ["enemyFightResult"] = Ref(mine, 0), ["characterAbility"] = rival.AbilityNow(),
-                    ["characterOffence"] = rival.Offence, ["characterDefence"] = rival.Defence
+                    ["characterOffence"] = rival.OffenceNow, ["characterDefence"] = rival.DefenceNow
                 }).Wait();
                 if (killed)
                 {

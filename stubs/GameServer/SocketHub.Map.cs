@@ -240,12 +240,17 @@ namespace GameServer
                 Die(match, caught, DEAD_BY_RESTRICTION, null);
         }
 
-        // A player dies of the area (closed, a trap, named by its owner): every player is told, and it is out of the match.
+        // A player dies of the area (closed, a trap, named by its owner, whose kill it is): every player is told, and it is
+        // out of the match.
         private void Die(MatchState match, MatchPlayer dead, int type, SocketSession requester, MatchPlayer owner = null)
         {
             var reason = new JObject { ["drt"] = type };
             if (owner != null)
+            {
                 reason["knn"] = owner.Nickname;
+                owner.Kills++;
+                dead.Killer = owner;
+            }
             var death = new JObject { ["nickname"] = dead.Nickname, ["characterSkinType"] = dead.Character["activeCharacterSkinType"], ["deadReasonResult"] = reason };
             foreach (SocketSession member in Room(match))
                 Tell(member, requester, "dead", member.Player == dead ? new JObject { ["deadReasonResult"] = reason } : new JObject { ["deathInformations"] = new JArray(death) });

@@ -211,6 +211,8 @@ namespace GameServer
             JObject revived = Revived(match, player, session);
             revived["reviveTime"] = REVIVE_SECONDS;
             session?.Notify("revive", revived).Wait();
+            // what it knows of the others: the counts told while it was down went unheard
+            session?.Notify("informationAll", new JObject { ["enemyInfomationList"] = match.Informations(player) }).Wait();
         }
 
         // A dead player stands again with full health, in an open area; what its client is told of it and the map (a

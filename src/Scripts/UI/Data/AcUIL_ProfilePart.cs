@@ -33,6 +33,8 @@ public abstract class AcUIL_ProfilePart : AcUIPart
         int play = _cachingRecordDetailList.Sum(x => x.playCount);
         int win = _cachingRecordDetailList.Sum(x => x.winCount);
         int kill = _cachingRecordDetailList.Sum(x => x.playerKillCount);
+        int assist = _cachingRecordDetailList.Sum(x => x.assistCount);
+        int dead = _cachingRecordDetailList.Sum(x => x.deadCount);
         string rankIcon = string.Empty;
         string rankNumber = string.Empty;
         string count;
@@ -49,7 +51,7 @@ public abstract class AcUIL_ProfilePart : AcUIPart
             case AcE_PROFILE_RECORD_ITEM_TYPE.TOTAL_KILL: count = kill.ToString(); break;
             case AcE_PROFILE_RECORD_ITEM_TYPE.AVERAGE_KILL: count = (play > 0 ? (float)kill / play : 0f).ToString("0.##"); break;
             case AcE_PROFILE_RECORD_ITEM_TYPE.AVERAGE_RANK: count = _cachingBattleRecord.averageRank.ToString("0.##"); break;
-            default: count = ((float)kill / Mathf.Max(1, play - win)).ToString("0.##"); break;
+            default: count = ((float)(kill + assist) / Mathf.Max(1, dead)).ToString("0.##"); break;
         }
         item.SetData((rankIcon, rankNumber, count, LocalizationDB.Dynamic("PROFILE_RECORD_" + gameMode + "_" + type)));
         item.gameObject.SetActive(true);

@@ -10,6 +10,8 @@ public class BattleRecordDetail
     public int winCount;
     public int totalPlayTime;
     public int playerKillCount;
+    public int assistCount;
+    public int deadCount;
     public int monsterKillCount;
     public int attackEnemyCount;
     public int findEnemyCount;

@@ -33,8 +33,8 @@ public class AcUIL_ProfileLeagueHistory : UnityEngine.MonoBehaviour
         Init();
         foreach (var label in _labels)
         {
-            label.Value.league.text = leagueInfo.GetValue(label.Key).ToString();
-            label.Value.my.text = myInfo.GetValue(label.Key).ToString();
+            label.Value.league.text = leagueInfo.GetValue(label.Key).ToString("0.##");
+            label.Value.my.text = myInfo.GetValue(label.Key).ToString("0.##");
         }
     }
 
