@@ -92,7 +92,8 @@ public class J54_FieldEffectsTests
 			Assert.DoesNotContain(Play.Shown("Ingame_Result").GetComponentsInChildren<IngameRewardEntry>(), x => x.title.text == string.Empty);
 			Assert.Equal(1, (int)Play.Me.battleHistories.Last()["playerKill"]);
 			friend.Post("/battle/result", new JObject());
-			Assert.Equal((Play.Me.nickname, "PLAYER"), ((string)friend.Account.battleHistories.Last()["killerNickname"], (string)friend.Account.battleHistories.Last()["killerUnitType"]));
+			JObject fallen = friend.Account.battleHistories.Last();
+			Assert.Equal((Play.Me.nickname, "PLAYER"), ((string)fallen["killerNickname"], (string)fallen["killerUnitType"]));
 		}
 	}
 }

@@ -108,6 +108,13 @@ public class J56_TeamTests
 		Play.Until(() => rival.Dead, 10 * Play.Second);
 	}
 
+	// The other player goes to the rival's area and strikes it with its fists (the rival strikes back if it lives).
+	static void Punch(OtherPlayer striker, MatchPlayer rival)
+	{
+		striker.Player.FieldType = rival.FieldType;
+		striker.Send("attack", new JObject { ["enemyUserNick"] = rival.Nickname, ["weaponType"] = "PUNCH" });
+	}
+
 	// The player, worn down, strikes the rival, who strikes back and takes it down.
 	static void StruckDown(MatchPlayer me, MatchPlayer rival)
 	{
@@ -152,8 +159,7 @@ public class J56_TeamTests
 			rivals[1].Dead = rivals[2].Dead = true;
 			StruckDown(me, rivals[0]);
 			rivals[0].Health = 1;
-			rivals[0].FieldType = fox.Player.FieldType;
-			fox.Send("attack", new JObject { ["enemyUserNick"] = rivals[0].Nickname, ["weaponType"] = "PUNCH" });
+			Punch(fox, rivals[0]);
 			Play.Until(() => match.Ended);
 			Assert.True(me.Dead);
 			Play.Until(() => Play.Shown<UIPanel>("GameWinEffect")?.alpha == 1f, 30 * Play.Second);
@@ -224,8 +230,7 @@ public class J56_TeamTests
 			Strike(me, rivals[0]);
 			Play.Until(() => Play.Shown("Basic/SearchCollider") != null);
 			rivals[0].Health = 1;
-			rivals[0].FieldType = mates[0].Player.FieldType;
-			mates[0].Send("attack", new JObject { ["enemyUserNick"] = rivals[0].Nickname, ["weaponType"] = "PUNCH" });
+			Punch(mates[0], rivals[0]);
 			Play.Until(() => rivals[0].Dead);
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Alive");
 			Play.Until(() => Counts<AliveListItem>("Ingame_AliveList/ListScroll/Grid").GetValueOrDefault(rivals[0].Nickname) == Counts(rivals[0]));
@@ -234,8 +239,7 @@ public class J56_TeamTests
 			Play.Press("MainCollider");
 
 			me.Health = 1;
-			rivals[1].FieldType = me.FieldType;
-			others.Single(x => x.Player == rivals[1]).Send("attack", new JObject { ["enemyUserNick"] = me.Nickname, ["weaponType"] = "PUNCH" });
+			Punch(others.Single(x => x.Player == rivals[1]), me);
 			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") != null, 10 * Play.Second);
 			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") == null, 10 * Play.Second);
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Alive");
@@ -325,9 +329,8 @@ public class J56_TeamTests
 			// The mate, worn down, strikes a rival of the other team who strikes back; it comes back in the POW camp and its
 			// client tells the team where it stands. The player goes next to it meanwhile.
 			MatchPlayer rival = match.Players.First(x => x.TeamNumber != me.TeamNumber);
-			rival.FieldType = mate.FieldType;
 			mate.Health = 1;
-			fox.Send("attack", new JObject { ["enemyUserNick"] = rival.Nickname, ["weaponType"] = "PUNCH" });
+			Punch(fox, rival);
 			Play.MoveTo(me, 26);
 			Play.Until(() => fox.Heard("revive", p => (int)p["fieldType"] == 24), 10 * Play.Second);
 			fox.Send("updateTeamStatus", new JObject());

@@ -228,7 +228,8 @@ namespace GameServer
         // of the player and of each league's players.
         private JObject SeasonRecord(int season, Account account, int? battleMode)
         {
-            List<JObject> played = account != null ? account.battleHistories.Where(x => ((int?)x["season"] ?? Season) == season && (battleMode == null || BattleMode(x) == battleMode)).ToList() : new List<JObject>();
+            Func<JObject, bool> inSeason = x => ((int?)x["season"] ?? Season) == season;
+            List<JObject> played = account != null ? account.battleHistories.Where(x => inSeason(x) && (battleMode == null || BattleMode(x) == battleMode)).ToList() : new List<JObject>();
             var details = new JArray(played.GroupBy(x => (BattleMode(x), (int?)x["characterClass"] ?? 0)).Select(g => new JObject
             {
                 ["battleMode"] = g.Key.Item1, ["characterClass"] = g.Key.Item2, ["characterSkinType"] = g.Last()["characterSkinType"],
@@ -246,7 +247,7 @@ namespace GameServer
             lock (_accounts)
                 everyone = _accounts.ToList();
             // The season's best: the points its games left (and this season's, the points held now).
-            int bestLeaguePoint = Math.Max(season == Season ? account?.leaguePoint ?? 0 : 0, account?.battleHistories.Where(x => ((int?)x["season"] ?? Season) == season).Select(x => (int?)x["leaguePoint"] ?? 0).DefaultIfEmpty().Max() ?? 0);
+            int bestLeaguePoint = Math.Max(season == Season ? account?.leaguePoint ?? 0 : 0, account?.battleHistories.Where(inSeason).Select(x => (int?)x["leaguePoint"] ?? 0).DefaultIfEmpty().Max() ?? 0);
             return new JObject
             {
                 ["recordDetailList"] = details,
@@ -258,7 +259,7 @@ namespace GameServer
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
-                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(h => ((int?)h["season"] ?? Season) == season)), g.Key, 0)))
+                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(inSeason)), g.Key, 0)))
             };
         }
 
