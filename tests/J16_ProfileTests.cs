@@ -16,6 +16,12 @@ public class J16_ProfileTests
 		};
 	}
 
+	// A mastery a game's record keeps, with the rank its familiarity reached.
+	static JObject Mastery(string weaponType, int familiarity, int masteryRank)
+	{
+		return new JObject { ["weaponType"] = weaponType, ["baseFamiliarity"] = familiarity, ["masteryRank"] = masteryRank };
+	}
+
 	[Fact]
 	public void TheProfileCountsTheSeasonFromTheMatchesTheServerRanAndListsThemAsRecentGames()
 	{
@@ -37,6 +43,7 @@ public class J16_ProfileTests
 			Play.Me.battleHistories.Add(Match(1, 1, 300));
 			JObject rankGame = Match(2, 0, 200, PlayMode.RANK);
 			rankGame["gainRankPoint"] = 30;
+			rankGame["familiarities"] = new JArray(Mastery("BLADE", 50, 1), Mastery("BLUNT", 120, 12));
 			Play.Me.battleHistories.Add(rankGame);
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/Btn_Profile");
 			Play.Until(() => Play.Shown(Profile + "Part_RecentGames/ScrollView/Table/UIL_Profile_RecentGamesItem") != null
@@ -69,6 +76,8 @@ public class J16_ProfileTests
 			// The row shows the rank points the games gained; the record names its best league and averages the rank games alone.
 			Assert.Equal("획득 RP", Play.Text(row + "/Grid/RPLabel"));
 			Assert.Equal("30 RP", Play.Text(row + "/Grid/RPLabel/Label"));
+			// Its mastery is the grade of the game's top one.
+			Assert.Equal("D+", Play.Text(row + "/Grid/ProficiencyLabel/Label"));
 			AcUIL_ProfileRecordItem[] rankRecord = Play.Shown(Profile + "Part_RankRecord/Record/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>();
 			Assert.Equal("최고 리그", rankRecord[0].transform.Find("Label_Title").GetComponent<UILabel>().text);
 			Assert.Equal("2", rankRecord[3].transform.Find("Label_Count").GetComponent<UILabel>().text);
@@ -160,6 +169,7 @@ public class J16_ProfileTests
 				JObject more = Match(1, 0, 100);
 				more["season"] = 1;
 				more["characterLevel"] = me.Level + 1;
+				more["familiarities"] = new JArray(Mastery("BLUNT", 120, 12));
 				Play.Me.battleHistories.Add(more);
 			}
 			Play.Me.battleHistories.Add(Match(1, 0, 100));
@@ -170,6 +180,8 @@ public class J16_ProfileTests
 			Play.Press("UIL_SeasonalReview/TopRight/DetailView/Button");
 			string level = ((me.Level + 2 * (me.Level + 1)) / 3f).ToString("0.##");
 			Assert.Equal((level, level), (Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_League_Level"), Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_My_Level")));
+			// Their mastery averages the blade's E+ of the match and the blunt weapon's D+ of the two.
+			Assert.Equal(("1.67", "1.67"), (Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_League_Mastery"), Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_My_Mastery")));
 		}
 	}
 

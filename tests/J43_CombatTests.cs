@@ -25,6 +25,10 @@ public class J43_CombatTests
 			SearchUntilMet();
 			MatchMonster monster = match.Monsters.Single(x => x.FieldType == me.FieldType);
 			Assert.Equal(LocalizationDB.Dynamic("Monster/" + monster.Class + "/Name"), Play.Text(Enemy + "Obj_Name/Label_Name"));
+			// The animal's battle word reads in words, not its key.
+			Play.Until(() => Play.Shown("BattleCharacter/BattleWord_AppearChar") != null);
+			Assert.Equal(LocalizationDB.Dynamic("Monster/" + monster.Class + "/Watchword"), Play.Text("BattleCharacter/BattleWord_AppearChar/Label_BattleWord"));
+			Assert.DoesNotContain("Watchword", Play.Text("BattleCharacter/BattleWord_AppearChar/Label_BattleWord"));
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.Wait(0.5f);
 			Assert.True(monster.Health < monster.MaxHealth);

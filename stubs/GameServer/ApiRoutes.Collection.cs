@@ -213,13 +213,26 @@ namespace GameServer
             }
         }
 
-        private static JObject RadarInfo(IEnumerable<JObject> played, string league, int characterClass)
+        // The mastery grades in the client's order (VeteranGrade): a grade counts as its place.
+        private static readonly string[] Grades = { "NONE", "E_PLUS", "D_PLUS", "C", "C_PLUS", "B_PLUS", "A_PLUS", "SS", "SEVEN", "NINE", "ELEVEN" };
+
+        // A game's mastery grade: the grade of the rank its top mastery (the first of the highest familiarity) had.
+        private int MasteryGrade(JObject history)
+        {
+            Func<JToken, double> familiarity = x => ((double?)x["baseFamiliarity"] ?? 0) + ((double?)x["addFamiliarity"] ?? 0);
+            JToken top = ((JArray)history["familiarities"] ?? new JArray()).Where(x => familiarity(x) > 0).OrderByDescending(familiarity).FirstOrDefault();
+            JToken rank = top == null ? null : GameRow("masteryRank", "masteryId", (int?)top["masteryRank"] ?? 0);
+            return rank == null ? 0 : Array.IndexOf(Grades, (string)rank["grade"]);
+        }
+
+        private JObject RadarInfo(IEnumerable<JObject> played, string league, int characterClass)
         {
             List<JObject> list = played.ToList();
             Func<string, double> average = field => list.Count == 0 ? 0 : list.Average(x => (double?)x[field] ?? 0);
             return new JObject
             {
-                ["league"] = league, ["characterClass"] = characterClass, ["level"] = average("characterLevel"), ["aliveTime"] = average("playTimeSeconds"),
+                ["league"] = league, ["characterClass"] = characterClass, ["level"] = average("characterLevel"), ["mastery"] = list.Count == 0 ? 0 : list.Average(MasteryGrade),
+                ["aliveTime"] = average("playTimeSeconds"),
                 ["damage"] = average("playerHitDamage"), ["killMob"] = average("monsterKill"), ["avgPlaySec"] = average("playTimeSeconds")
             };
         }
@@ -241,7 +254,8 @@ namespace GameServer
                 ["topPlayerHitDamage"] = g.Max(x => (int?)x["playerHitDamage"] ?? 0),
                 ["attackEnemyCount"] = g.Sum(x => (int?)x["attackEnemyCount"] ?? 0), ["findEnemyCount"] = g.Sum(x => (int?)x["findEnemyCount"] ?? 0),
                 ["searchCount"] = g.Sum(x => (int?)x["searchCount"] ?? 0), ["shiftFieldCount"] = g.Sum(x => (int?)x["shiftFieldCount"] ?? 0),
-                ["topActiveSkillCombat"] = g.Max(x => (int?)x["activeSkillCombat"] ?? 0), ["topActiveSkillField"] = g.Max(x => (int?)x["activeSkillField"] ?? 0)
+                ["topActiveSkillCombat"] = g.Max(x => (int?)x["activeSkillCombat"] ?? 0), ["topActiveSkillField"] = g.Max(x => (int?)x["activeSkillField"] ?? 0),
+                ["averageMastery"] = g.Average(MasteryGrade)
             }));
             List<Account> everyone;
             lock (_accounts)
