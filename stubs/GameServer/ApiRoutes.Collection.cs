@@ -216,22 +216,23 @@ namespace GameServer
         // The mastery grades in the client's order (VeteranGrade): a grade counts as its place.
         private static readonly string[] Grades = { "NONE", "E_PLUS", "D_PLUS", "C", "C_PLUS", "B_PLUS", "A_PLUS", "SS", "SEVEN", "NINE", "ELEVEN" };
 
-        // A game's mastery grade: the grade of the rank its top mastery (the first of the highest familiarity) had.
-        private int MasteryGrade(JObject history)
+        // A game's mastery grade: the grade of the rank (a masteryRank row) its top mastery (the first of the highest familiarity) had.
+        private static int MasteryGrade(JObject history, JArray ranks)
         {
             Func<JToken, double> familiarity = x => ((double?)x["baseFamiliarity"] ?? 0) + ((double?)x["addFamiliarity"] ?? 0);
             JToken top = ((JArray)history["familiarities"] ?? new JArray()).Where(x => familiarity(x) > 0).OrderByDescending(familiarity).FirstOrDefault();
-            JToken rank = top == null ? null : GameRow("masteryRank", "masteryId", (int?)top["masteryRank"] ?? 0);
+            JToken rank = top == null ? null : ranks.FirstOrDefault(x => (int?)x["masteryId"] == (int?)top["masteryRank"]);
             return rank == null ? 0 : Array.IndexOf(Grades, (string)rank["grade"]);
         }
 
-        private JObject RadarInfo(IEnumerable<JObject> played, string league, int characterClass)
+        private static JObject RadarInfo(IEnumerable<JObject> played, string league, int characterClass, Func<JObject, int> masteryGrade)
         {
             List<JObject> list = played.ToList();
-            Func<string, double> average = field => list.Count == 0 ? 0 : list.Average(x => (double?)x[field] ?? 0);
+            Func<Func<JObject, double>, double> mean = value => list.Count == 0 ? 0 : list.Average(value);
+            Func<string, double> average = field => mean(x => (double?)x[field] ?? 0);
             return new JObject
             {
-                ["league"] = league, ["characterClass"] = characterClass, ["level"] = average("characterLevel"), ["mastery"] = list.Count == 0 ? 0 : list.Average(MasteryGrade),
+                ["league"] = league, ["characterClass"] = characterClass, ["level"] = average("characterLevel"), ["mastery"] = mean(x => masteryGrade(x)),
                 ["aliveTime"] = average("playTimeSeconds"),
                 ["damage"] = average("playerHitDamage"), ["killMob"] = average("monsterKill"), ["avgPlaySec"] = average("playTimeSeconds")
             };
@@ -242,6 +243,8 @@ namespace GameServer
         private JObject SeasonRecord(int season, Account account, int? battleMode)
         {
             Func<JObject, bool> inSeason = x => ((int?)x["season"] ?? Season) == season;
+            JArray ranks = Table("masteryRank");
+            Func<JObject, int> masteryGrade = x => MasteryGrade(x, ranks);
             List<JObject> played = account != null ? account.battleHistories.Where(x => inSeason(x) && (battleMode == null || BattleMode(x) == battleMode)).ToList() : new List<JObject>();
             var details = new JArray(played.GroupBy(x => (BattleMode(x), (int?)x["characterClass"] ?? 0)).Select(g => new JObject
             {
@@ -255,7 +258,7 @@ namespace GameServer
                 ["attackEnemyCount"] = g.Sum(x => (int?)x["attackEnemyCount"] ?? 0), ["findEnemyCount"] = g.Sum(x => (int?)x["findEnemyCount"] ?? 0),
                 ["searchCount"] = g.Sum(x => (int?)x["searchCount"] ?? 0), ["shiftFieldCount"] = g.Sum(x => (int?)x["shiftFieldCount"] ?? 0),
                 ["topActiveSkillCombat"] = g.Max(x => (int?)x["activeSkillCombat"] ?? 0), ["topActiveSkillField"] = g.Max(x => (int?)x["activeSkillField"] ?? 0),
-                ["averageMastery"] = g.Average(MasteryGrade)
+                ["averageMastery"] = g.Average(masteryGrade)
             }));
             List<Account> everyone;
             lock (_accounts)
@@ -271,9 +274,9 @@ namespace GameServer
                     ["characterKill"] = played.Sum(x => (int?)x["playerKill"] ?? 0), ["averageRank"] = played.Where(x => BattleMode(x) == 30).Select(x => (int?)x["rank"] ?? 0).DefaultIfEmpty().Average(),
                     ["bestLeaguePoint"] = bestLeaguePoint, ["carnivBattle"] = account?.carnivBattle ?? 0
                 },
-                ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0)),
+                ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0, masteryGrade)),
                 ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
-                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(inSeason)), g.Key, 0)))
+                    .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(inSeason)), g.Key, 0, masteryGrade)))
             };
         }
 
