@@ -22,6 +22,14 @@ public class J16_ProfileTests
 		return new JObject { ["weaponType"] = weaponType, ["baseFamiliarity"] = familiarity, ["masteryRank"] = masteryRank };
 	}
 
+	// A radar chart draws each axis (level, mastery, alive time, damage, animals killed) as its value over the league's max in
+	// the radar chart table, at the season charts' size.
+	static void Drawn(RadarChart chart, BlackSurvival.Model.League league, params float[] values)
+	{
+		int[] expected = values.Select((v, i) => (int)(200 * UnityEngine.Mathf.Clamp(v / GameDB.radarChart.GetData(league, ((BlackSurvival.Model.UserRadarInfo.ChartCategory)i).ToString()).GetMax(), 0, 1.375f))).ToArray();
+		Play.Until(() => expected.Select((w, i) => System.Math.Abs(chart.transform.Find("Texture_" + i).GetComponent<UITexture>().width - w)).All(x => x <= 1));
+	}
+
 	[Fact]
 	public void TheProfileCountsTheSeasonFromTheMatchesTheServerRanAndListsThemAsRecentGames()
 	{
@@ -52,6 +60,10 @@ public class J16_ProfileTests
 				&& Play.Text(Profile + "Part_LeagueInfo/Label_CurrentCount") != string.Empty);
 
 			Assert.Equal(LocalizationDB.Dynamic("Character/1/Name"), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Name"));
+			// The season's charts: the averages of the league the player's points reached, and its own, over their leagues' maxima.
+			float[] season = { 4, 2 / 3f, 800 / 3f, 0, 2 };
+			Drawn(Play.Shown<RadarChart>(Profile + "Part_SeasonRankStatistics/UIL_RadarChart_League"), BlackSurvival.Model.League.FOX2, season);
+			Drawn(Play.Shown<RadarChart>(Profile + "Part_SeasonRankStatistics/UIL_RadarChart_My"), BlackSurvival.Model.League.NONE, season);
 			Assert.Equal(LocalizationDB.StringFormat("{0}회", 3), Play.Text(Profile + "Part_Profile/PlayCharacter/Label_Count"));
 			Assert.Equal(new[] { "2", "1", "0.5" }, Play.Shown(Profile + "Part_Profile/Grid_RecordItem").GetComponentsInChildren<AcUIL_ProfileRecordItem>()
 				.Skip(1).Select(x => x.transform.Find("Label_Count").GetComponent<UILabel>().text));
@@ -97,6 +109,9 @@ public class J16_ProfileTests
 			Assert.Equal(new[] { "시즌 돌아보기", "플레이 횟수", "1킬", "200" }, new[] { "Title/Label", "Box_01/Category/Label_02", "Box_01/Data/Label_03", "Box_02/Data/Label_02" }.Select(l => Play.Text("UIL_SeasonalReview/" + l)));
 			Assert.Equal(GameDB.league.Find(BlackSurvival.Model.League.ELEPHANT1).name, Play.Text("UIL_SeasonalReview/Box_01/Data/Label_01"));
 			Assert.Equal(new[] { "1킬", "2회", "200" }, new[] { "Label_02", "Label_03", "Label_05" }.Select(l => Play.Text("UIL_SeasonalReview/Box_03/Data_01/" + l)));
+			RadarChart[] charts = Play.Shown("UIL_SeasonalReview/Graph").GetComponentsInChildren<RadarChart>();
+			Drawn(charts[0], BlackSurvival.Model.League.ELEPHANT1, 4, 0, 100, 200, 2);
+			Drawn(charts[1], BlackSurvival.Model.League.NONE, 4, 0, 100, 200, 2);
 		}
 	}
 
@@ -138,14 +153,18 @@ public class J16_ProfileTests
 			foreach (MatchPlayer other in match.Players.Where(x => x.IsAI && x != rival))
 				other.Dead = true;
 			rival.FieldType = me.FieldType;
+			// Worn down, nine tenths into its level and a point short of the blade's rank D+ (as a test hook leaves them): its
+			// blow takes it a level higher and makes its blade D+.
 			me.Health = 1;
+			me.Exp = 90;
+			me.Gained["BLADE"] = 39;
 			Play.SearchUntilMet();
 			Play.Press("Basic/CombatCommand/Button_01");
 			Play.LeaveGameOver();
 			RecentGame();
 
-			// The recent game shows the time the player lived in the match, its killer, what it wore and carried, its mastery
-			// and its perk, as the server holds them.
+			// The recent game shows the time the player lived in the match, its killer, what it wore and carried, the level
+			// and mastery it ended with and its perk, as the server holds them.
 			int lived = (int)Play.Me.battleHistories.Single()["playTimeSeconds"];
 			Assert.True(lived > 0);
 			Assert.Equal(LocalizationDB.StringFormat("{0}분 {1}초 생존", lived / 60, lived % 60), Play.Text(Row + "Label_Time"));
@@ -154,7 +173,8 @@ public class J16_ProfileTests
 			Assert.Equal(weapon, Icons("Grid_Equipment"));
 			Assert.Equal(weapon, Icons("Selected/Grid_Equipment_Big"));
 			Assert.Equal(me.Inventory.Select(x => "ItemIcon_" + x.Item), Icons("Selected/Grid_Bag_Big"));
-			Assert.Equal(LocalizationDB.Dynamic("숙련도") + "  " + BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName() + " " + BlackSurvival.Model.VeteranGrade.E_PLUS.GetName(), Play.Text(Row + "Selected/Label_Proficiency"));
+			Assert.Equal(LocalizationDB.Dynamic("숙련도") + "  " + BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName() + " " + BlackSurvival.Model.VeteranGrade.D_PLUS.GetName(), Play.Text(Row + "Selected/Label_Proficiency"));
+			Assert.Equal("2 " + LocalizationDB.Dynamic("레벨"), Play.Text(Row + "Selected/Label_Level"));
 			Assert.Equal(GameDB.perk.GetPerkData(me.PerkIds[0]).GetPerkIconName_Main(), Play.Shown<UISprite>(Row + "Sprite_Perk").spriteName);
 			// Its attack and defence are what it had at the end, its weapon's attack with the character's.
 			Assert.True(me.OffenceNow > me.Offence);
@@ -180,8 +200,8 @@ public class J16_ProfileTests
 			Play.Press("UIL_SeasonalReview/TopRight/DetailView/Button");
 			string level = ((me.Level + 2 * (me.Level + 1)) / 3f).ToString("0.##");
 			Assert.Equal((level, level), (Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_League_Level"), Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_My_Level")));
-			// Their mastery averages the blade's E+ of the match and the blunt weapon's D+ of the two.
-			Assert.Equal(("1.67", "1.67"), (Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_League_Mastery"), Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_My_Mastery")));
+			// Their mastery averages the blade's D+ of the match and the blunt weapon's D+ of the two.
+			Assert.Equal(("2", "2"), (Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_League_Mastery"), Play.Text("UIL_SeasonalReview/TopRight/DetailView/Box/Label_My_Mastery")));
 		}
 	}
 

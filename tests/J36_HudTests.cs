@@ -48,6 +48,18 @@ public class J36_HudTests
 			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
 			Play.Until(() => Play.Shown("Ingame_Chat/Panel_Chat/WrapContent")?.GetComponentsInChildren<UILabel>().Any(x => x.text == "체력이 이미 가득 찼다.") == true);
 			Assert.Equal(2, me.Inventory.Single(x => x.Item == 301).Quantity);
+			Play.Key(KeyCode.Escape);
+
+			// Nine tenths into its level (as a test hook leaves it), the player meets what its area holds and strikes it: the
+			// blow's fifth of a level takes it a level higher, and the HUD's level and exp bar follow.
+			me.Exp = 90;
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => Play.Text("Basic/CharacterStatus/Container/LevelObject/Label_Level") == "2");
+			Play.Until(() => Play.Shown<UIProgressBar>("Basic/CharacterStatus/Container/ExpObject").value == 0.1f);
+			Assert.Equal((2, 10), (me.Level, me.Exp));
 		}
 	}
 

@@ -76,4 +76,26 @@ public class J43_CombatTests
 			Assert.Equal(2, me.Kills);
 		}
 	}
+
+	// A friend who set its watchword joins the player's private room by its code and comes to the player's area: met, the
+	// battle word above it is its watchword.
+	[Fact]
+	public void ARivalPlayerMetSpeaksItsOwnWatchword()
+	{
+		using (new Play())
+		{
+			Play.PrivateRoom();
+			OtherPlayer friend = Play.Join(1)[0];
+			friend.Account.watchword = "Nobody leaves this island.";
+			MatchState match = Play.StartRoom(friend);
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			friend.GoTo(me.FieldType);
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => me.Stance == 2);
+			SearchUntilMet();
+			Assert.Equal(friend.Account.nickname, Play.Text(Enemy + "Obj_Name/Label_Name"));
+			Play.Until(() => Play.Shown("BattleCharacter/BattleWord_AppearChar") != null);
+			Assert.Equal(friend.Account.watchword, Play.Text("BattleCharacter/BattleWord_AppearChar/Label_BattleWord"));
+		}
+	}
 }

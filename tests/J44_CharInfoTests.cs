@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -47,6 +48,30 @@ public class J44_CharInfoTests
 			Play.Press(Info + "Research/Achievement_01");
 			Assert.Contains(LocalizationDB.Dynamic("Perk/" + me.PerkIds[0] + "/Title_Special"), Play.Text(Info + "Research/Info/TitleLabel"));
 			Assert.Equal(LocalizationDB.Dynamic("Perk/" + me.PerkIds[0] + "/Desc_Special"), Play.Text(Info + "Research/Info/ContentsLabel"));
+			Play.Press("MainCollider");
+			Play.Until(() => !Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+
+			// A point short of the blade's rank D+ (as a test hook leaves it), the player is told the familiarity of the weapon
+			// in hand with the next restriction step, and the HUD's mastery bar shows it.
+			const string Bar = "Basic/CharacterStatus/Container/MasteryBox/Obj_MasteryExp";
+			me.Gained["BLADE"] = 39;
+			match.NextRestriction = System.DateTime.UtcNow;
+			Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 109f / 110) < 1e-4);
+			// Its blow at what its area holds makes the blade D+: the log says so in words, the HUD's bar starts rank D+'s and the
+			// character info shows it.
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => me.Familiarity("BLADE") == 110 && Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle);
+			Play.Press("Basic/InfoCommand/Buttons/Btn_Chat");
+			string veteran = LocalizationDB.StringFormat("veteran/D_PLUS", BlackSurvival.Model.AcE_WEAPON_TYPE.BLADE.GetName(), BlackSurvival.Model.VeteranGrade.D_PLUS.GetName());
+			Play.Until(() => Play.Shown("Ingame_Chat/Panel_Chat/WrapContent")?.GetComponentsInChildren<UILabel>().Any(x => x.text.Contains(veteran)) == true);
+			Assert.DoesNotContain("veteran/", veteran);
+			Play.Key(UnityEngine.KeyCode.Escape);
+			Play.Until(() => Play.Shown<UIProgressBar>(Bar).value == 0);
+			Play.Press("Basic/ProfileObject");
+			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.Equal(0, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value);
+			Assert.Equal(LocalizationDB.Dynamic("rank_option/2"), Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect"));
 		}
 	}
 

@@ -214,7 +214,7 @@ namespace GameServer
         }
 
         // The mastery grades in the client's order (VeteranGrade): a grade counts as its place.
-        private static readonly string[] Grades = { "NONE", "E_PLUS", "D_PLUS", "C", "C_PLUS", "B_PLUS", "A_PLUS", "SS", "SEVEN", "NINE", "ELEVEN" };
+        public static readonly string[] Grades = { "NONE", "E_PLUS", "D_PLUS", "C", "C_PLUS", "B_PLUS", "A_PLUS", "SS", "SEVEN", "NINE", "ELEVEN" };
 
         // A game's mastery grade: the grade of the rank (a masteryRank row) its top mastery (the first of the highest familiarity) had.
         private static int MasteryGrade(JObject history, JArray ranks)
@@ -239,7 +239,7 @@ namespace GameServer
         }
 
         // A season's records of a player (all battle modes, or one): per mode and character, the whole, and the radar averages
-        // of the player and of each league's players.
+        // of the player and of each league's players (by the league their best of the season reached).
         private JObject SeasonRecord(int season, Account account, int? battleMode)
         {
             Func<JObject, bool> inSeason = x => ((int?)x["season"] ?? Season) == season;
@@ -263,8 +263,9 @@ namespace GameServer
             List<Account> everyone;
             lock (_accounts)
                 everyone = _accounts.ToList();
-            // The season's best: the points its games left (and this season's, the points held now).
-            int bestLeaguePoint = Math.Max(season == Season ? account?.leaguePoint ?? 0 : 0, account?.battleHistories.Where(inSeason).Select(x => (int?)x["leaguePoint"] ?? 0).DefaultIfEmpty().Max() ?? 0);
+            // A player's best of the season: the points its games left (and this season's, the points held now).
+            Func<Account, int> best = x => Math.Max(season == Season ? x.leaguePoint : 0, x.battleHistories.Where(inSeason).Select(y => (int?)y["leaguePoint"] ?? 0).DefaultIfEmpty().Max());
+            int bestLeaguePoint = account == null ? 0 : best(account);
             return new JObject
             {
                 ["recordDetailList"] = details,
@@ -275,7 +276,7 @@ namespace GameServer
                     ["bestLeaguePoint"] = bestLeaguePoint, ["carnivBattle"] = account?.carnivBattle ?? 0
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0, masteryGrade)),
-                ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => (string)x.User()["league"])
+                ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => LeagueAt(best(x)))
                     .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(inSeason)), g.Key, 0, masteryGrade)))
             };
         }

@@ -196,10 +196,14 @@ namespace GameServer
         {
             int before = account.leaguePoint;
             account.leaguePoint = Math.Max(0, before + change);
-            JToken league = Table("league").Where(x => Ladder.IsMatch((string)x["league"]) && (int)x["minPoint"] <= account.leaguePoint).OrderBy(x => (int)x["minPoint"]).LastOrDefault();
-            if (league != null)
-                account.league = (string)league["league"];
+            account.league = LeagueAt(account.leaguePoint) ?? account.league;
             return account.leaguePoint - before;
+        }
+
+        // The league points reach: the highest of the leagues points move through whose least points they hold.
+        private string LeagueAt(int point)
+        {
+            return (string)Table("league").Where(x => Ladder.IsMatch((string)x["league"]) && (int)x["minPoint"] <= point).OrderBy(x => (int)x["minPoint"]).LastOrDefault()?["league"];
         }
 
         // What a player carries into the match: two rations, and in hand the first weapon of its character's mastery.

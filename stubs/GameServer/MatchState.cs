@@ -104,13 +104,14 @@ namespace GameServer
         public bool Host;
         public bool Ready;
         public int FieldType;
-        public int Level = 1, Exp;
+        public int Level = 1, Exp;         // Exp: the share of the level reached, in hundredths
         public float Health, MaxHealth, Stamina, MaxStamina, Offence, Defence;
         public List<int> SkillIds = new List<int>();
         public int PotentialSkillId;
         public List<int> PerkIds = new List<int>();
         public List<string> MasteryTypes = new List<string>();
         public JToken Ability;             // the character's ability row (familiarities)
+        public readonly Dictionary<string, int> Gained = new Dictionary<string, int>();   // the familiarity its blows added, by weapon type
         public List<string> Boosters = new List<string>();
         public List<string> SupplyBoxes = new List<string>();
         public readonly List<MatchItem> Inventory = new List<MatchItem>();
@@ -132,6 +133,12 @@ namespace GameServer
         // The client's AcE_WEAPON_TYPE, by number.
         public static readonly string[] WeaponTypes = { "NONE", "PUNCH", "BLADE", "BLADE_STAB", "STAB", "BLUNT", "THROW", "BOW", "GUN" };
 
+        // A weapon type as the client sends it (its AcE_WEAPON_TYPE number, or name), by name.
+        public static string WeaponTypeName(string sent)
+        {
+            return int.TryParse(sent, out int number) && number >= 0 && number < WeaponTypes.Length ? WeaponTypes[number] : sent;
+        }
+
         public bool IsAI { get { return Account == null; } }
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
         // The type of the weapon in hand (none: PUNCH).
@@ -149,10 +156,7 @@ namespace GameServer
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = OffenceNow, ["CharacterDefence"] = DefenceNow, ["properties"] = Properties(),
                 ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
                 ["equipments"] = Equipments(),
-                ["weaponVeteranGrades"] = new JArray(MasteryTypes.Select(x => new JObject
-                {
-                    ["weaponType"] = x, ["baseFamiliarity"] = (int?)Ability?[x.ToLower() + "Familiarity"] ?? 0
-                })),
+                ["weaponVeteranGrades"] = new JArray(MasteryTypes.Select(Mastery)),
                 ["myWeaponType"] = HeldWeaponType,
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
@@ -184,9 +188,21 @@ namespace GameServer
         {
             return new JObject
             {
-                ["level"] = Level, ["exp"] = Exp, ["health"] = Health, ["maxHealth"] = MaxHealth, ["inherentMaxHealth"] = MaxHealth,
+                ["level"] = Level, ["exp"] = Exp / 100f, ["health"] = Health, ["maxHealth"] = MaxHealth, ["inherentMaxHealth"] = MaxHealth,
                 ["stamina"] = Stamina, ["maxStamina"] = MaxStamina, ["offence"] = OffenceNow, ["defence"] = DefenceNow
             };
+        }
+
+        // A weapon type's familiarity: the character's and what its blows added (the client's FamiliarityStatus).
+        public int Familiarity(string weaponType)
+        {
+            return ((int?)Ability?[weaponType.ToLower() + "Familiarity"] ?? 0) + Gained.GetValueOrDefault(weaponType);
+        }
+
+        public JObject Mastery(string weaponType)
+        {
+            int gained = Gained.GetValueOrDefault(weaponType);
+            return new JObject { ["weaponType"] = weaponType, ["baseFamiliarity"] = Familiarity(weaponType) - gained, ["addFamiliarity"] = gained };
         }
 
         // The character's attack and defence with what it wears: its own and its equipment's item table numbers.
@@ -208,7 +224,7 @@ namespace GameServer
             (int Field, DateTime At) met = viewer.Met.GetValueOrDefault(this);
             return new JObject
             {
-                ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["teamNumber"] = TeamNumber,
+                ["userNumber"] = UserNum, ["userNickname"] = Nickname, ["userWatchword"] = Account?.watchword, ["teamNumber"] = TeamNumber,
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
                 ["characterKillCount"] = Kills, ["deadCount"] = Deaths, ["assistKillCount"] = Assists, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),

@@ -1,7 +1,8 @@
 // Stand-in for the BlackSurvival game server: fights in a match. A search meets what its area holds (a rival, else a
 // wild animal) once the stance's find rate, summed over the searches, reaches one; an attack strikes with the
 // character's offence and the weapon in hand against the other's defence and armour, the other strikes back if it
-// lives, and the exchange ends the meeting. A killed player is out of the match (the last one standing wins); a
+// lives, and the exchange ends the meeting. Each blow a player strikes raises its exp and the familiarity of the weapon
+// type it struck with. A killed player is out of the match (the last one standing wins); a
 // killed animal leaves its items to its killer.
 using System;
 using System.Collections.Generic;
@@ -42,13 +43,13 @@ namespace GameServer
             OnBattle("attack", (s, p) =>
             {
                 MatchPlayer rival = Rival(s, (string)p["enemyUserNick"]);
-                return rival == null ? Refuse(UNSUPPORTED, "no such player here") : Strike(s, rival, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
+                return rival == null ? Refuse(UNSUPPORTED, "no such player here") : Strike(s, rival, MatchPlayer.WeaponTypeName((string)p["weaponType"]), (int?)p["skillId"] ?? 0);
             });
             OnBattle("attackMonster", (s, p) =>
             {
                 MatchMonster monster = s.Player == null || s.Player.Dead ? null
                     : Monsters(s.Match).FirstOrDefault(x => x.FieldType == s.Player.FieldType && !x.Dead && x.Class == (int?)p["monsterClass"]);
-                return monster == null ? Refuse(UNSUPPORTED, "no such animal here") : Strike(s, monster, (string)p["weaponType"], (int?)p["skillId"] ?? 0);
+                return monster == null ? Refuse(UNSUPPORTED, "no such animal here") : Strike(s, monster, MatchPlayer.WeaponTypeName((string)p["weaponType"]), (int?)p["skillId"] ?? 0);
             });
             OnBattle("runaway", (s, p) => s.Player == null ? Refuse(UNSUPPORTED, "not in a match") : Reply(new JObject { ["me"] = Me(s) }));
             OnBattle("targetingEnemy", (s, p) => Rival(s, (string)p["nickname"]) != null ? Reply(new JObject()) : Refuse(UNSUPPORTED, "no such player here"));
@@ -212,8 +213,11 @@ namespace GameServer
                 StartSkill(session, skill);
             Heard(match, me.FieldType, weaponType);
             JObject mine = Blow(me, target, weaponType, skillId);
+            Grow(session, me, weaponType ?? me.HeldWeaponType);
             bool killed = (string)mine["frt"] == "DEAD";
             JObject theirs = killed ? null : Blow(target, me, null, 0);
+            if (theirs != null && target is MatchPlayer striker)
+                Grow(session, striker, striker.HeldWeaponType);
             // The results stand in the list once; the client finds who struck first by their place in it.
             var fights = new JArray(new[] { mine, theirs }.Where(x => x != null).Select((x, i) => new JObject(new JProperty("$id", "f" + i), x.Properties())));
             var result = new JObject { ["fightInfoList"] = fights, ["myFightResult"] = Ref(mine, 0), ["enemyFightResult"] = Ref(theirs, 1) };
@@ -254,6 +258,25 @@ namespace GameServer
             if (me.Dead)
                 result["deadReasonResult"] = DeadReason(target);
             return Reply(result);
+        }
+
+        // A blow a player strikes raises its exp by a fifth of a level (a whole level makes it a level higher) and the
+        // familiarity of the weapon type it struck with by one; a familiarity reaching a rank of a higher grade is told to it.
+        private void Grow(SocketSession session, MatchPlayer striker, string weaponType)
+        {
+            striker.Exp += 20;
+            striker.Level += striker.Exp / 100;
+            striker.Exp %= 100;
+            JArray ranks = _server.Api.GameTable("masteryRank");
+            string grade = (string)Rank(ranks, weaponType, striker.Familiarity(weaponType))?["grade"];
+            striker.Gained[weaponType] = striker.Gained.GetValueOrDefault(weaponType) + 1;
+            JToken rank = Rank(ranks, weaponType, striker.Familiarity(weaponType));
+            SocketSession told = Room(session.Match).FirstOrDefault(x => x.Player == striker);
+            if (rank != null && (string)rank["grade"] != grade && told != null)
+                Tell(told, session, "veteranUpdated", new JObject
+                {
+                    ["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, weaponType), ["veteranGrade"] = Array.IndexOf(ApiRoutes.Grades, (string)rank["grade"])
+                });
         }
 
         private static JToken Ref(JObject fight, int place)

@@ -149,10 +149,16 @@ namespace GameServer
             JArray ranks = _server.Api.GameTable("masteryRank");
             return new JArray(player.MasteryTypes.Append(player.HeldWeaponType).Distinct().Select(type =>
             {
-                int familiarity = (int?)player.Ability?[type.ToLower() + "Familiarity"] ?? 0;
-                JToken rank = ranks.LastOrDefault(x => (string)x["weaponType"] == type && (float)x["minFamiliarity"] <= familiarity);
-                return new JObject { ["weaponType"] = type, ["baseFamiliarity"] = familiarity, ["masteryRank"] = rank?["masteryId"] ?? 0 };
+                JObject mastery = player.Mastery(type);
+                mastery["masteryRank"] = Rank(ranks, type, player.Familiarity(type))?["masteryId"] ?? 0;
+                return mastery;
             }));
+        }
+
+        // The rank (a masteryRank row) a weapon type's familiarity reached.
+        private static JToken Rank(JArray ranks, string weaponType, int familiarity)
+        {
+            return ranks.LastOrDefault(x => (string)x["weaponType"] == weaponType && (float)x["minFamiliarity"] <= familiarity);
         }
 
         // What changed in the match since the observer was last shown it: a step of the restriction; a move, new numbers,

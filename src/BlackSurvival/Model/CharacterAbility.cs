@@ -6,7 +6,7 @@ namespace BlackSurvival.Model
     public class CharacterAbility
     {
         public int level;
-        public int exp;
+        public float exp;
         public float health;
         public float maxHealth;
         public float inherentMaxHealth;

@@ -6,7 +6,7 @@ namespace BlackSurvival.Model.Spectator
     public class UpdateInfoSet
     {
         public int level;
-        public int exp;
+        public float exp;
         public float health;
         public float maxHealth;
         public float stamina;

@@ -240,6 +240,8 @@ public class PlayerContext
 				}
 			}
 
+			this.fieldCharacter = fieldCharacter;
+
 			if (this.topFamiliarityType != fieldCharacter.GetTopFamiliarityType())
 			{
 				this.topFamiliarityType = fieldCharacter.GetTopFamiliarityType();
@@ -250,8 +252,6 @@ public class PlayerContext
 
 			myWeaponType = fieldCharacter.myWeaponType;
 			UpdateFamiliarity(GetEquipFamiliarity(), GetFamiliarity(GetEquipFamiliarity()));
-
-			this.fieldCharacter = fieldCharacter;
 
 			lastAttackTarget = fieldCharacter.lastFightUserNickName;
 		}
