@@ -266,6 +266,7 @@ namespace GameServer
             // A player's best of the season: the points its games left (and this season's, the points held now).
             Func<Account, int> best = x => Math.Max(season == Season ? x.leaguePoint : 0, x.battleHistories.Where(inSeason).Select(y => (int?)y["leaguePoint"] ?? 0).DefaultIfEmpty().Max());
             int bestLeaguePoint = account == null ? 0 : best(account);
+            JArray leagues = Table("league");
             return new JObject
             {
                 ["recordDetailList"] = details,
@@ -276,7 +277,7 @@ namespace GameServer
                     ["bestLeaguePoint"] = bestLeaguePoint, ["carnivBattle"] = account?.carnivBattle ?? 0
                 },
                 ["myRadarInfoList"] = played.Count == 0 ? null : new JArray(RadarInfo(played, "NONE", 0, masteryGrade)),
-                ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => LeagueAt(best(x)))
+                ["userRadarInfoList"] = played.Count == 0 ? null : new JArray(everyone.GroupBy(x => LeagueAt(leagues, best(x)))
                     .Select(g => RadarInfo(g.SelectMany(x => x.battleHistories.Where(inSeason)), g.Key, 0, masteryGrade)))
             };
         }

@@ -196,14 +196,14 @@ namespace GameServer
         {
             int before = account.leaguePoint;
             account.leaguePoint = Math.Max(0, before + change);
-            account.league = LeagueAt(account.leaguePoint) ?? account.league;
+            account.league = LeagueAt(Table("league"), account.leaguePoint) ?? account.league;
             return account.leaguePoint - before;
         }
 
-        // The league points reach: the highest of the leagues points move through whose least points they hold.
-        private string LeagueAt(int point)
+        // The league points reach (of the league table): the highest of the leagues points move through whose least points they hold.
+        private static string LeagueAt(JArray leagues, int point)
         {
-            return (string)Table("league").Where(x => Ladder.IsMatch((string)x["league"]) && (int)x["minPoint"] <= point).OrderBy(x => (int)x["minPoint"]).LastOrDefault()?["league"];
+            return (string)leagues.Where(x => Ladder.IsMatch((string)x["league"]) && (int)x["minPoint"] <= point).OrderBy(x => (int)x["minPoint"]).LastOrDefault()?["league"];
         }
 
         // What a player carries into the match: two rations, and in hand the first weapon of its character's mastery.

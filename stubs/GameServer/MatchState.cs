@@ -193,16 +193,21 @@ namespace GameServer
             };
         }
 
-        // A weapon type's familiarity: the character's and what its blows added (the client's FamiliarityStatus).
+        // A weapon type's familiarity: the character's (its ability row's) and what its blows added.
         public int Familiarity(string weaponType)
         {
-            return ((int?)Ability?[weaponType.ToLower() + "Familiarity"] ?? 0) + Gained.GetValueOrDefault(weaponType);
+            return BaseFamiliarity(weaponType) + Gained.GetValueOrDefault(weaponType);
         }
 
+        private int BaseFamiliarity(string weaponType)
+        {
+            return (int?)Ability?[weaponType.ToLower() + "Familiarity"] ?? 0;
+        }
+
+        // The two parts, as the client's FamiliarityStatus has them.
         public JObject Mastery(string weaponType)
         {
-            int gained = Gained.GetValueOrDefault(weaponType);
-            return new JObject { ["weaponType"] = weaponType, ["baseFamiliarity"] = Familiarity(weaponType) - gained, ["addFamiliarity"] = gained };
+            return new JObject { ["weaponType"] = weaponType, ["baseFamiliarity"] = BaseFamiliarity(weaponType), ["addFamiliarity"] = Gained.GetValueOrDefault(weaponType) };
         }
 
         // The character's attack and defence with what it wears: its own and its equipment's item table numbers.
