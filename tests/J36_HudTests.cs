@@ -20,6 +20,7 @@ public class J36_HudTests
 			Assert.Contains(LocalizationDB.Dynamic("Item/Name/301"), Play.Text("Basic/Inventory/InvenScroll/Inven_01/Label_Name"));
 			Assert.Null(Play.Shown("Basic/Inventory/InvenSlots/Inven_02/Spr_InvenFull"));
 			Assert.Equal("1", Play.Text("Basic/CharacterStatus/Container/LevelObject/Label_Level"));
+			Assert.Null(Play.Shown("EffectManager/HighDepth/LevelUp"));
 			Assert.Equal(((int)me.OffenceNow).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint"));
 			Assert.Equal(((int)me.DefenceNow).ToString(), Play.Text("Basic/CharacterStatus/Container/StatBox/Label_DfnPoint"));
 			Assert.Equal(LocalizationDB.StringFormat("{0}명", match.Players.Count - 1), Play.Text("Basic/InfoCommand/Buttons/Btn_Alive/label"));
@@ -63,15 +64,18 @@ public class J36_HudTests
 		}
 	}
 
-	// Back into a running match from Game Ready: the HUD names the area the player is in before any move.
+	// Back into a running match from Game Ready: the HUD names the area the player is in before any move, and the level
+	// it reached there.
 	[Fact]
 	public void ARejoinedMatchNamesThePlayersAreaOnTheHud()
 	{
 		using (new Play())
 		{
 			MatchState running = GameServerHost.Current.Sockets.RunningMatch(Play.Me);
+			running.Player(Play.Me.userNum).Level = 2;
 			Play.Rejoin();
 			Assert.Equal(LocalizationDB.FieldName(running.Player(Play.Me.userNum).FieldType), Play.Text("Basic/InfoCommand/LeftTime/Label_Place"));
+			Assert.Equal("2", Play.Text("Basic/CharacterStatus/Container/LevelObject/Label_Level"));
 		}
 	}
 }

@@ -17,6 +17,8 @@ public class J43_CombatTests
 	{
 		using (new Play())
 		{
+			// Character 4, its gloves in hand.
+			Play.PlayAs(4);
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Play.Press("Basic/FieldCommand/Button_03");
@@ -33,6 +35,8 @@ public class J43_CombatTests
 			Play.Wait(0.5f);
 			Assert.True(monster.Health < monster.MaxHealth);
 			Assert.Equal(((int)(monster.MaxHealth - monster.Health)).ToString(), Play.Text("DamageEffect/Attack/Label_Damage"));
+			// The blow counts the attack the HUD shows, the gloves' with the character's.
+			Assert.Equal(int.Parse(Play.Text("Basic/CharacterStatus/Container/StatBox/Label_AtkPoint")) - monster.Defence, monster.MaxHealth - monster.Health);
 			Play.Wait(3);
 			Assert.True(me.Health < me.MaxHealth);
 			Assert.Equal(me.Health + " / " + me.MaxHealth, Play.Text("Basic/CharacterStatus/Container/HealthObject/Label_Point"));

@@ -72,6 +72,14 @@ public class J44_CharInfoTests
 			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
 			Assert.Equal(0, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value);
 			Assert.Equal(LocalizationDB.Dynamic("rank_option/2"), Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect"));
+			// A press on the mastery opens its tooltip: each weapon type's grade as the server holds it. A second press closes it.
+			Play.Press(Info + "SkillInfo/Obj_Familiarity");
+			string[] types = { "PUNCH", "THROW", "BLUNT", "BOW", "BLADE", "GUN", "STAB" };
+			Assert.Equal(types.Select(x => ((BlackSurvival.Model.VeteranGrade)me.Grade(x)).GetName()),
+				Enumerable.Range(1, 7).Select(i => Play.Text(Info + "SkillInfo/Tooltip_Veteran/Mastery/Label_TypeStat_0" + i)));
+			Assert.Equal(BlackSurvival.Model.VeteranGrade.D_PLUS.GetName(), Play.Text(Info + "SkillInfo/Tooltip_Veteran/Mastery/Label_TypeStat_05"));
+			Play.Press(Info + "SkillInfo/Obj_Familiarity");
+			Assert.Null(Play.Shown(Info + "SkillInfo/Tooltip_Veteran"));
 		}
 	}
 
@@ -107,6 +115,27 @@ public class J44_CharInfoTests
 				Play.Press("MainCollider");
 				Play.Until(() => !Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
 			}
+
+			// The bow in hand, the player strikes what its area holds: the blow adds to the blunt familiarity (grade F's 55 for
+			// the character), which the HUD's bar shows, the next restriction step tells (with more gained, as a test hook leaves
+			// it), the character info shows, and the match's record keeps.
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			const string Bar = "Basic/CharacterStatus/Container/MasteryBox/Obj_MasteryExp";
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => me.Familiarity("BLUNT") == 56 && Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle);
+			Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 56f / 110) < 1e-4);
+			me.Gained["BLUNT"] = 20;
+			match.NextRestriction = System.DateTime.UtcNow;
+			Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 75f / 110) < 1e-4);
+			Play.Press("Basic/ProfileObject");
+			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.Equal(75f / 110, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value, 3);
+			Play.Press("Ingame_CharInfo/Btn_GiveUp");
+			Play.Press("PopUp/Btn_Left");
+			Play.LeaveGameOver();
+			Play.Until(() => Play.Me.battleHistories.Count > 0);
+			Assert.Contains(Play.Me.battleHistories.Last()["familiarities"], x => (string)x["weaponType"] == "BLUNT" && (int)x["baseFamiliarity"] == 55 && (int)x["addFamiliarity"] == 20);
 		}
 	}
 }

@@ -63,11 +63,8 @@ public class J46_FieldSkillTests
 	{
 		using (new Play())
 		{
-			// Character 2 owned and chosen (as the server holds the account) before the match.
-			int num = Play.Me.characters.Count + 1;
-			Play.Me.characters.Add(new JObject { ["characterNum"] = num, ["characterClass"] = 2, ["characterGrade"] = 1, ["enhanceExp"] = 0,
-				["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "PURCHASED", ["activeCharacterSkinType"] = 2001 });
-			Play.Me.activeCharacterNum = num;
+			// Character 2 owned and chosen before the match.
+			Play.PlayAs(2);
 			MatchState match = Play.IntoMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			// A Dragon's Tooth lies in the school.

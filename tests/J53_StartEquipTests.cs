@@ -68,11 +68,8 @@ public class J53_StartEquipTests
 	{
 		using (new Play())
 		{
-			// Character 3 (gun and bow) owned and chosen, as the server holds the account.
-			int num = Play.Me.characters.Count + 1;
-			Play.Me.characters.Add(new JObject { ["characterNum"] = num, ["characterClass"] = 3, ["characterGrade"] = 1, ["enhanceExp"] = 0,
-				["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "PURCHASED", ["activeCharacterSkinType"] = 3001 });
-			Play.Me.activeCharacterNum = num;
+			// Character 3 (gun and bow) owned and chosen.
+			Play.PlayAs(3);
 			// A spike in hand: the panel offers the gun and the bow in colour, and not the spike.
 			IntoStartRoom(14000);
 			OpenPanel();

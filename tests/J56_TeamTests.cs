@@ -35,6 +35,10 @@ public class J56_TeamTests
 			Assert.Equal(2, mates.Length);
 			Assert.Equal(mates, new[] { Play.Text("PanelTeamStatus/Player_0/NickName"), Play.Text("PanelTeamStatus/Player_1/NickName") });
 			Assert.Equal(mates, new[] { Play.Text("PanelAllTeamPlayers/Player_0/NickName"), Play.Text("PanelAllTeamPlayers/Player_1/NickName") });
+			// Each mate's weapon in hand with its grade as the server holds it.
+			Assert.Equal(match.TeamOf(me).Where(x => x != me).Select(x => System.Enum.Parse<BlackSurvival.Model.AcE_WEAPON_TYPE>(x.HeldWeaponType).GetName() + " "
+				+ ((BlackSurvival.Model.VeteranGrade)x.Grade(x.HeldWeaponType)).GetName()),
+				new[] { Play.Text("PanelTeamStatus/Player_0/TopMastery"), Play.Text("PanelTeamStatus/Player_1/TopMastery") });
 			Assert.Equal("0", Play.Text("Basic/TeamScore/Mine"));
 
 			MatchItem food = me.Inventory[0];
@@ -293,9 +297,14 @@ public class J56_TeamTests
 		{
 			MatchState match = IntoTeamMatch();
 			MatchPlayer me = match.Player(Play.Me.userNum);
-			// The player, worn down, meets a rival of the other team who strikes back.
+			// A mate has reached level 3 (as a test hook leaves it). The player, worn down, meets a rival of the other team who
+			// strikes back; the team panel still shows the mate's level.
+			MatchPlayer mate = match.TeamOf(me).First(x => x != me);
+			mate.Level = 3;
 			StruckDown(me, match.Players.First(x => x.TeamNumber != me.TeamNumber));
 			Play.Until(() => Play.Text("Basic/TeamScore/Other") == "1");
+			string row = "PanelTeamStatus/" + (Play.Text("PanelTeamStatus/Player_0/NickName") == mate.Nickname ? "Player_0" : "Player_1");
+			Play.Until(() => Play.Text(row + "/Level") == "Lv.3");
 			Play.Until(() => Play.Shown("HackObject/PanelReviveGage") != null, 10 * Play.Second);
 			Assert.False(me.Dead);
 			Assert.StartsWith(LocalizationDB.Dynamic("부활중"), Play.Text("HackObject/PanelReviveGage/Label"));
@@ -336,6 +345,9 @@ public class J56_TeamTests
 			fox.Send("updateTeamStatus", new JObject());
 			string row = "PanelAllTeamPlayers/" + (Play.Text("PanelAllTeamPlayers/Player_0/NickName") == "Fox" ? "Player_0" : "Player_1");
 			Play.Until(() => Play.Text(row + "/FieldName") == LocalizationDB.FieldName(24));
+			// Its status names its weapon's grade as the server holds it.
+			Assert.Equal(System.Enum.Parse<BlackSurvival.Model.AcE_WEAPON_TYPE>(mate.HeldWeaponType).GetName() + " " + ((BlackSurvival.Model.VeteranGrade)mate.Grade(mate.HeldWeaponType)).GetName(),
+				Play.Text(row + "/TopMastery"));
 
 			// A press on the mate's row takes the player nowhere: the POW camp is no area to move to.
 			Play.Press(row);

@@ -176,6 +176,15 @@ public sealed class Play : IDisposable
 		EngineLoop.RunFor(seconds);
 	}
 
+	// The character of this class (its default skin) owned and chosen, as the server holds the account.
+	public static void PlayAs(int characterClass)
+	{
+		int num = Me.characters.Count + 1;
+		Me.characters.Add(new Newtonsoft.Json.Linq.JObject { ["characterNum"] = num, ["characterClass"] = characterClass, ["characterGrade"] = 1, ["enhanceExp"] = 0,
+			["characterStatus"] = "NORMAL", ["characterPurchaseType"] = "PURCHASED", ["activeCharacterSkinType"] = characterClass * 1000 + 1 });
+		Me.activeCharacterNum = num;
+	}
+
 	// From the lobby, Game Ready's classic game: its start buttons are up.
 	public static void ClassicGame()
 	{

@@ -21,6 +21,7 @@ namespace GameServer
         public int PlayMode;
         public bool Queue;                 // made by the matching queue (else a room its host starts)
         public Func<int, JToken> ItemRow;  // an item's row of the game data
+        public JArray MasteryRanks = new JArray();   // the masteryRank table: each weapon type's grades by familiarity
         public long ObserverUserNum;       // the host who watches instead of playing (0: none)
         public MatchPlayer Observer;       // its seat once the room starts, out of the play
         public readonly List<MatchPlayer> Players = new List<MatchPlayer>();
@@ -54,7 +55,7 @@ namespace GameServer
             {
                 Code = RoomKey + "-" + (++_lastItemCode), Item = item, Quantity = quantity,
                 Offence = (float?)row?["baseOffence"] ?? 0, Defence = (float?)row?["defence"] ?? 0, Properties = row?["properties"] as JArray ?? new JArray(),
-                WeaponType = (string)row?["weaponType"]
+                WeaponType = (string)row?["weaponType"], Loadable = row?["loadableType"] != null
             };
         }
 
@@ -71,7 +72,7 @@ namespace GameServer
                 Offence = (float?)ability["offence"] ?? 0, Defence = (float?)ability["defence"] ?? 0,
                 SkillIds = classRow?["skillIds"]?.Values<int>().ToList() ?? new List<int>(),
                 MasteryTypes = classRow?["randomMasteryType"]?.Values<string>().ToList() ?? new List<string>(),
-                Ability = ability
+                Ability = ability, Ranks = MasteryRanks
             };
             player.Character["userNum"] = userNum;
             player.Character["userNickname"] = nickname;
@@ -111,6 +112,7 @@ namespace GameServer
         public List<int> PerkIds = new List<int>();
         public List<string> MasteryTypes = new List<string>();
         public JToken Ability;             // the character's ability row (familiarities)
+        public JArray Ranks;               // the match's masteryRank table
         public readonly Dictionary<string, int> Gained = new Dictionary<string, int>();   // the familiarity its blows added, by weapon type
         public List<string> Boosters = new List<string>();
         public List<string> SupplyBoxes = new List<string>();
@@ -143,6 +145,8 @@ namespace GameServer
         public int CharacterClass { get { return (int?)Character["characterClass"] ?? 0; } }
         // The type of the weapon in hand (none: PUNCH).
         public string HeldWeaponType { get { return Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) ? weapon.WeaponType ?? "PUNCH" : "PUNCH"; } }
+        // The type it strikes with: a bow or gun holds no load here, so it strikes as a blunt weapon (as the client's GetEquipFamiliarity has it).
+        public string StrikeType { get { return Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon) && weapon.Loadable ? "BLUNT" : HeldWeaponType; } }
 
         // What the client's FieldCharacter reads: the character, its numbers, what it carries and its skills.
         public JObject FieldCharacter()
@@ -156,7 +160,7 @@ namespace GameServer
                 ["characterAbility"] = AbilityNow(), ["CharacterOffence"] = OffenceNow, ["CharacterDefence"] = DefenceNow, ["properties"] = Properties(),
                 ["inventory"] = new JObject { ["capacity"] = MatchState.BAG_CAPACITY, ["FieldItems"] = new JArray(Inventory.Select(x => x.ToJson())) },
                 ["equipments"] = Equipments(),
-                ["weaponVeteranGrades"] = new JArray(MasteryTypes.Select(Mastery)),
+                ["weaponVeteranGrades"] = new JArray(FamiliarTypes.Select(Mastery)),
                 ["myWeaponType"] = HeldWeaponType,
                 ["skillStatusList"] = new JArray(SkillIds.Append(PotentialSkillId).Where(x => x != 0)
                     .Select(x => Skills.TryGetValue(x, out MatchSkill skill) ? skill.Status() : new JObject { ["skillId"] = x })),
@@ -199,9 +203,35 @@ namespace GameServer
             return BaseFamiliarity(weaponType) + Gained.GetValueOrDefault(weaponType);
         }
 
+        // A type its ability row does not name is grade F's (55), as the client takes a type missing from its list.
         private int BaseFamiliarity(string weaponType)
         {
-            return (int?)Ability?[weaponType.ToLower() + "Familiarity"] ?? 0;
+            return (int?)Ability?[weaponType.ToLower() + "Familiarity"] ?? 55;
+        }
+
+        // The types it has a familiarity in: its masteries, those its ability row names and those its blows added to.
+        public IEnumerable<string> FamiliarTypes
+        {
+            get { return MasteryTypes.Concat(WeaponTypes.Where(x => Ability?[x.ToLower() + "Familiarity"] != null || Gained.ContainsKey(x))).Distinct(); }
+        }
+
+        // The rank (a masteryRank row) a weapon type's familiarity reached, and its grade as the client's VeteranGrade number.
+        public JToken MasteryRank(string weaponType)
+        {
+            return Ranks?.LastOrDefault(x => (string)x["weaponType"] == weaponType && (float)x["minFamiliarity"] <= Familiarity(weaponType));
+        }
+
+        public int Grade(string weaponType)
+        {
+            return Math.Max(0, Array.IndexOf(ApiRoutes.Grades, (string)MasteryRank(weaponType)?["grade"]));
+        }
+
+        // Exp in hundredths of a level: each whole level raises the level.
+        public void AddExp(int hundredths)
+        {
+            Exp += hundredths;
+            Level += Exp / 100;
+            Exp %= 100;
         }
 
         // The two parts, as the client's FamiliarityStatus has them.
@@ -233,7 +263,7 @@ namespace GameServer
                 ["activeCharacterSkinType"] = Character["activeCharacterSkinType"], ["level"] = Level,
                 ["health"] = Health, ["maxHealth"] = MaxHealth, ["currentFildType"] = FieldType,
                 ["characterKillCount"] = Kills, ["deadCount"] = Deaths, ["assistKillCount"] = Assists, ["Dead"] = Dead, ["potentialSkillId"] = PotentialSkillId, ["perkIdList"] = new JArray(PerkIds),
-                ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, HeldWeaponType)),
+                ["weaponType"] = Math.Max(0, Array.IndexOf(WeaponTypes, HeldWeaponType)), ["veteranGrade"] = Grade(HeldWeaponType),
                 ["equipments"] = Equipments(), ["lastEncounteredFieldType"] = met.Field, ["lastEncounteredAt"] = met.At
             };
         }
@@ -247,6 +277,7 @@ namespace GameServer
         public float Offence, Defence;   // the item table's numbers, the points the bag shows
         public JArray Properties = new JArray();   // the item table's properties (what it adds worn)
         public string WeaponType;        // the item table's weapon type (a weapon's)
+        public bool Loadable;            // a weapon that takes arrows or bullets
 
         public JObject ToJson()
         {

@@ -132,10 +132,9 @@ namespace GameServer
             return new JObject { ["enemyNickname"] = rival.Nickname, ["enemyInformation"] = info };
         }
 
-        private float OffenceOf(MatchPlayer player, string weaponType)
+        private float OffenceOf(MatchPlayer player)
         {
-            MatchItem weapon = null;
-            bool armed = weaponType != "PUNCH" && player.Equipment.TryGetValue(MatchState.WEAPON, out weapon);
+            bool armed = player.Equipment.TryGetValue(MatchState.WEAPON, out MatchItem weapon);
             return player.Offence + (armed ? (float?)GameRow("item", "code", weapon.Item)?["baseOffence"] ?? 0 : 0);
         }
 
@@ -161,7 +160,7 @@ namespace GameServer
         // One blow: the damage it deals (at least one point) and what the defender keeps.
         private JObject Blow(object attacker, object defender, string weaponType, int skillId)
         {
-            float offence = attacker is MatchMonster beast ? beast.Attack : OffenceOf((MatchPlayer)attacker, weaponType);
+            float offence = attacker is MatchMonster beast ? beast.Attack : OffenceOf((MatchPlayer)attacker);
             if (skillId != 0)
                 offence += ((MatchPlayer)attacker).Offence;
             float defence = defender is MatchMonster animal ? animal.Defence : DefenceOf((MatchPlayer)defender);
@@ -217,7 +216,7 @@ namespace GameServer
             bool killed = (string)mine["frt"] == "DEAD";
             JObject theirs = killed ? null : Blow(target, me, null, 0);
             if (theirs != null && target is MatchPlayer striker)
-                Grow(session, striker, striker.HeldWeaponType);
+                Grow(session, striker, striker.StrikeType);
             // The results stand in the list once; the client finds who struck first by their place in it.
             var fights = new JArray(new[] { mine, theirs }.Where(x => x != null).Select((x, i) => new JObject(new JProperty("$id", "f" + i), x.Properties())));
             var result = new JObject { ["fightInfoList"] = fights, ["myFightResult"] = Ref(mine, 0), ["enemyFightResult"] = Ref(theirs, 1) };
@@ -264,18 +263,14 @@ namespace GameServer
         // familiarity of the weapon type it struck with by one; a familiarity reaching a rank of a higher grade is told to it.
         private void Grow(SocketSession session, MatchPlayer striker, string weaponType)
         {
-            striker.Exp += 20;
-            striker.Level += striker.Exp / 100;
-            striker.Exp %= 100;
-            JArray ranks = _server.Api.GameTable("masteryRank");
-            string grade = (string)Rank(ranks, weaponType, striker.Familiarity(weaponType))?["grade"];
+            striker.AddExp(20);
+            int grade = striker.Grade(weaponType);
             striker.Gained[weaponType] = striker.Gained.GetValueOrDefault(weaponType) + 1;
-            JToken rank = Rank(ranks, weaponType, striker.Familiarity(weaponType));
             SocketSession told = Room(session.Match).FirstOrDefault(x => x.Player == striker);
-            if (rank != null && (string)rank["grade"] != grade && told != null)
+            if (striker.Grade(weaponType) != grade && told != null)
                 Tell(told, session, "veteranUpdated", new JObject
                 {
-                    ["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, weaponType), ["veteranGrade"] = Array.IndexOf(ApiRoutes.Grades, (string)rank["grade"])
+                    ["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, weaponType), ["veteranGrade"] = striker.Grade(weaponType)
                 });
         }
 

@@ -234,8 +234,8 @@ namespace GameServer
                 told["characterAbility"] = member.Player.AbilityNow();
                 told["characterOffence"] = member.Player.OffenceNow;
                 told["characterDefence"] = member.Player.DefenceNow;
-                told["weaponType"] = member.Player.HeldWeaponType;
-                told["weaponValue"] = member.Player.Familiarity(member.Player.HeldWeaponType);
+                told["weaponType"] = member.Player.StrikeType;
+                told["weaponValue"] = member.Player.Familiarity(member.Player.StrikeType);
                 member.Notify("restrictField", told).Wait();
             }
             foreach (MatchPlayer caught in match.Alive.Where(x => match.Restricted.Contains(x.FieldType)).ToList())

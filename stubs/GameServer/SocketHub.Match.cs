@@ -333,7 +333,8 @@ namespace GameServer
 
         private MatchState NewMatch(int playMode, bool queue)
         {
-            var match = new MatchState { RoomKey = (++_lastRoom).ToString(), PlayMode = playMode, Queue = queue, ItemRow = x => _server.Api.GameRow("item", "code", x) };
+            var match = new MatchState { RoomKey = (++_lastRoom).ToString(), PlayMode = playMode, Queue = queue, ItemRow = x => _server.Api.GameRow("item", "code", x),
+                MasteryRanks = _server.Api.GameTable("masteryRank") };
             _matches[match.RoomKey] = match;
             return match;
         }

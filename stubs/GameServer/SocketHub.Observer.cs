@@ -146,19 +146,12 @@ namespace GameServer
         // The player's weapon masteries with their rank (the client's FamiliarityStatus), the weapon in hand's among them.
         public JArray Masteries(MatchPlayer player)
         {
-            JArray ranks = _server.Api.GameTable("masteryRank");
-            return new JArray(player.MasteryTypes.Append(player.HeldWeaponType).Distinct().Select(type =>
+            return new JArray(player.FamiliarTypes.Append(player.HeldWeaponType).Distinct().Select(type =>
             {
                 JObject mastery = player.Mastery(type);
-                mastery["masteryRank"] = Rank(ranks, type, player.Familiarity(type))?["masteryId"] ?? 0;
+                mastery["masteryRank"] = player.MasteryRank(type)?["masteryId"] ?? 0;
                 return mastery;
             }));
-        }
-
-        // The rank (a masteryRank row) a weapon type's familiarity reached.
-        private static JToken Rank(JArray ranks, string weaponType, int familiarity)
-        {
-            return ranks.LastOrDefault(x => (string)x["weaponType"] == weaponType && (float)x["minFamiliarity"] <= familiarity);
         }
 
         // What changed in the match since the observer was last shown it: a step of the restriction; a move, new numbers,
@@ -184,7 +177,7 @@ namespace GameServer
                 if ((int)before["cft"] != player.FieldType)
                     Record(seen, "SHIFT_FIELD", player, x => x["fieldType"] = player.FieldType);
                 if (!JToken.DeepEquals(before["cha"], now["cha"]) || !JToken.DeepEquals(before["ivn"], now["ivn"]) || !JToken.DeepEquals(before["eqp"], now["eqp"]))
-                    Record(seen, "UPDATE_STATUS", player, x => x["updateInfoSet"] = Numbers(player, now));
+                    Record(seen, "UPDATE_STATUS", player, x => x["updateInfoSet"] = Numbers(player));
                 if (!(bool)before["ded"] && player.Dead)
                     Record(seen, "KILL_CHARACTER", player, x => { x["fieldType"] = player.FieldType; x["Param1"] = player.DeadReason?["drt"] ?? 0; });
             }
@@ -220,13 +213,12 @@ namespace GameServer
         }
 
         // The client's UpdateInfoSet: a player's numbers, weapon, equipment and bag.
-        private JObject Numbers(MatchPlayer player, JObject observed)
+        private JObject Numbers(MatchPlayer player)
         {
             string weapon = player.HeldWeaponType;
-            JToken mastery = observed["wvg"].FirstOrDefault(x => (string)x["weaponType"] == weapon);
             JObject numbers = player.AbilityNow();
             numbers["weaponType"] = weapon;
-            numbers["veteranGrade"] = _server.Api.GameTable("masteryRank").FirstOrDefault(x => (int)x["masteryId"] == (int?)mastery?["masteryRank"])?["grade"] ?? "NONE";
+            numbers["veteranGrade"] = player.MasteryRank(weapon)?["grade"] ?? "NONE";
             numbers["equipmentItems"] = new JArray(player.Equipment.Values.Select(x => x.ToJson()));
             numbers["inventoryItems"] = new JArray(player.Inventory.Select(x => x.ToJson()));
             return numbers;
@@ -257,7 +249,7 @@ namespace GameServer
                     Fight(match, ai, rival);
                 else if (seen.Searched.Add(ai))
                 {
-                    ai.Exp += 10;
+                    ai.AddExp(10);
                     Record(seen, "SEARCH", ai, x => { x["fieldType"] = ai.FieldType; x["subParam1"] = "EXP_ACQUISITION"; });
                 }
                 else

@@ -59,7 +59,7 @@ namespace GameServer
             return new JObject
             {
                 ["nik"] = Nickname, ["unm"] = UserNum, ["ast"] = Character["activeCharacterSkinType"], ["chp"] = Health, ["mhp"] = MaxHealth,
-                ["exp"] = Exp / 100f, ["lvl"] = Level, ["ftp"] = FieldType, ["wpt"] = System.Math.Max(0, System.Array.IndexOf(WeaponTypes, HeldWeaponType))
+                ["exp"] = Exp / 100f, ["lvl"] = Level, ["ftp"] = FieldType, ["wpt"] = System.Math.Max(0, System.Array.IndexOf(WeaponTypes, HeldWeaponType)), ["vgr"] = Grade(HeldWeaponType)
             };
         }
     }

@@ -68,6 +68,7 @@ public class TeamGameContext : GameContext
             fieldType = info.lastEncounteredFieldType,
             activeSkinType = info.activeCharacterSkinType,
             exp = info.exp,
+            level = info.level,
             weaponType = info.weaponType,
             veteranGrade = info.veteranGrade,
             isSlayer = info.isSlayer,
