@@ -206,19 +206,25 @@ namespace GameServer
         // A type its ability row does not name is grade F's (55), as the client takes a type missing from its list.
         private int BaseFamiliarity(string weaponType)
         {
-            return (int?)Ability?[weaponType.ToLower() + "Familiarity"] ?? 55;
+            return (int?)RowFamiliarity(weaponType) ?? 55;
+        }
+
+        private JToken RowFamiliarity(string weaponType)
+        {
+            return Ability?[weaponType.ToLower() + "Familiarity"];
         }
 
         // The types it has a familiarity in: its masteries, those its ability row names and those its blows added to.
         public IEnumerable<string> FamiliarTypes
         {
-            get { return MasteryTypes.Concat(WeaponTypes.Where(x => Ability?[x.ToLower() + "Familiarity"] != null || Gained.ContainsKey(x))).Distinct(); }
+            get { return MasteryTypes.Concat(WeaponTypes.Where(x => RowFamiliarity(x) != null || Gained.ContainsKey(x))).Distinct(); }
         }
 
         // The rank (a masteryRank row) a weapon type's familiarity reached, and its grade as the client's VeteranGrade number.
         public JToken MasteryRank(string weaponType)
         {
-            return Ranks?.LastOrDefault(x => (string)x["weaponType"] == weaponType && (float)x["minFamiliarity"] <= Familiarity(weaponType));
+            int familiarity = Familiarity(weaponType);
+            return Ranks?.LastOrDefault(x => (string)x["weaponType"] == weaponType && (float)x["minFamiliarity"] <= familiarity);
         }
 
         public int Grade(string weaponType)

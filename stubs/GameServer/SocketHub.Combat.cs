@@ -264,14 +264,12 @@ namespace GameServer
         private void Grow(SocketSession session, MatchPlayer striker, string weaponType)
         {
             striker.AddExp(20);
-            int grade = striker.Grade(weaponType);
+            int before = striker.Grade(weaponType);
             striker.Gained[weaponType] = striker.Gained.GetValueOrDefault(weaponType) + 1;
+            int grade = striker.Grade(weaponType);
             SocketSession told = Room(session.Match).FirstOrDefault(x => x.Player == striker);
-            if (striker.Grade(weaponType) != grade && told != null)
-                Tell(told, session, "veteranUpdated", new JObject
-                {
-                    ["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, weaponType), ["veteranGrade"] = striker.Grade(weaponType)
-                });
+            if (grade != before && told != null)
+                Tell(told, session, "veteranUpdated", new JObject { ["weaponType"] = Array.IndexOf(MatchPlayer.WeaponTypes, weaponType), ["veteranGrade"] = grade });
         }
 
         private static JToken Ref(JObject fight, int place)
