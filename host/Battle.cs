@@ -238,7 +238,7 @@ namespace Host
 					"SkillInfo/Obj_Familiarity/Label_Veteran", "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect", "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect" }.Select(l => "Info/" + l)) + ":UILabel",
 				"Info:UIPanel", "Info/StatusInfo/Spr_IconStance Info/SkillInfo/Obj_Familiarity/Spr_FamiliarityType:UISprite", "Info/SkillInfo/Obj_Familiarity/Obj_ExpProgress:UIProgressBar",
 				"Info/SkillInfo/Obj_Familiarity:UIButton,BoxCollider2D", "Info/SkillInfo/Obj_Familiarity.onClick=#OnClickVeteranTooltip",
-				Rows("Info/SkillInfo/Tooltip_Veteran/Mastery/Label_TypeStat_0{0}", 1, 7) + " " + Rows("Info/SkillInfo/Tooltip_Veteran/Mastery/Label_Type_0{0}", 1, 7) + ":UILabel",
+				Rows("Info/SkillInfo/Tooltip_Veteran/Mastery/Label_TypeStat_0{0}", 1, 7) + ":UILabel", Rows("Info/SkillInfo/Tooltip_Veteran/Mastery/Label_Type_0{0}", 1, 7) + ":UILabel,Host.TextKey",
 				"Info/AbilityInfo:Ingame_CharInfo_Stat", "Info/AbilityInfo/Scroll:UIPanel,UIScrollView", "Info/AbilityInfo/Scroll.movement=Vertical", "Info/AbilityInfo/Scroll/Wrap:UIWrapContent",
 				"Info/AbilityInfo/Scroll/Wrap.cullContent=false", "Info/AbilityInfo/Scroll/Wrap.hideInactive=true",
 				"Info/AbilityInfo.scrollView=Info/AbilityInfo/Scroll", "Info/AbilityInfo.wrapContent=Info/AbilityInfo/Scroll/Wrap",
@@ -252,7 +252,8 @@ namespace Host
 				.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ":Item_PropertyItem", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value:UILabel",
 					"Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".prop_nameLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Name", "Info/AbilityInfo/Scroll/Wrap/Stat_" + i + ".valueLabel=Info/AbilityInfo/Scroll/Wrap/Stat_" + i + "/Label_Value" }))
 				.Concat(new[] { "Info/AbilityInfo.items=" + Rows("Info/AbilityInfo/Scroll/Wrap/Stat_{0}", 0, 2) })
-				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Info/Equip_" + i + ".optionNumber=" + i, "Info/Equip_" + i + ".onClick=#OnClickEquipedItem(Info/Equip_" + i + ")" })).ToArray() },
+				.Concat(Enumerable.Range(1, 6).SelectMany(i => new[] { "Info/Equip_" + i + ".optionNumber=" + i, "Info/Equip_" + i + ".onClick=#OnClickEquipedItem(Info/Equip_" + i + ")" }))
+				.Concat(System.Enum.GetNames(typeof(BlackSurvival.Model.WeaponType_GameObject_Index)).Select((t, i) => "Info/SkillInfo/Tooltip_Veteran/Mastery/Label_Type_0" + (i + 1) + ".key=WeaponType/Name/" + t)).ToArray() },
 			{ "Ingame_MakeItem", new[] { ":Ingame_MakeItem,UIPanel", "TitleLabel:UILabel", "MakeParent SearchParent:UIWidget,TweenAlpha", Rows("SearchParent/BigType_0{0}", 1, 4) + ":UISprite",
 				"SearchParent/Check_Weapon SearchParent/Check_Armor SearchParent/Check_Food SearchParent/Check_Miscellany", "SearchParent/SearchList/Grid:UIGrid",
 				Rows("SearchParent/SearchList/Grid/SearchItem_{0:00}/Tx_Icon", 1, 12) + ":UITexture", Rows("SearchParent/SearchList/Grid/SearchItem_{0:00}/Label_Name", 1, 12) + " " + Rows("SearchParent/SearchList/Grid/SearchItem_{0:00}/Label_Point", 1, 12) + ":UILabel",
