@@ -255,14 +255,16 @@ public sealed class Play : IDisposable
 		}
 	}
 
-	// From the lobby, Game Ready's team game: the player picks one of its modes (a button of its Grid_Btns).
+	// From the lobby, Game Ready's team game: the player picks one of its modes (a button of its Grid_Btns), once the
+	// mode chosen first (normal) is selected, and it is selected in turn (each choice asks the server first).
 	public static void TeamGame(string mode)
 	{
 		ClassicGame();
 		Press("UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame");
-		string button = "UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/" + mode;
-		Until(() => Shown(button) != null);
-		Press(button);
+		const string Grid = "UIL_GameReady/Part_MultiPlay/Table_MultiPlay/Btn_TeamGame/Grid_Btns/";
+		Until(() => Shown(Grid + "Btn_NormalMode/Sprite_Selected_Bg") != null);
+		Press(Grid + mode);
+		Until(() => Shown(Grid + mode + "/Sprite_Selected_Bg") != null);
 	}
 
 	// From the lobby, Game Ready's team mode, together: the player's team room is made (the team queue's grade notice
