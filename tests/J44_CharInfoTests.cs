@@ -90,70 +90,61 @@ public class J44_CharInfoTests
 		return Enumerable.Range(1, 7).Select(i => Play.Text(Info + "SkillInfo/Tooltip_Veteran/Mastery/Label_Type_0" + i)).ToArray();
 	}
 
-	// On an English device.
 	[Fact]
 	public void TheCharacterInfoNamesTheMasteryOfTheWeaponInHandAndItsRanksEffects()
 	{
-		UnityEngine.Application.systemLanguage = UnityEngine.SystemLanguage.English;
-		try
+		using (new Play(language: UnityEngine.SystemLanguage.English))
 		{
-			using (new Play())
+			MatchState match = Play.IntoMatch();
+			// A hammer, gloves, a spike, a pebble and a bow found are put on in turn, in the blade's place (the low mastery alert applied
+			// where the character is not suited to the weapon); each one's mastery shows its rank's effect and the next one's. A bow with
+			// no arrow loaded strikes as a blunt weapon.
+			var found = new[] { (102, "BLUNT", 11), (11000, "PUNCH", 21), (14000, "STAB", 31), (16000, "THROW", 41), (17000, "BLUNT", 11) };
+			foreach (var (item, _, _) in found)
+				match.Player(Play.Me.userNum).Inventory.Add(match.NewItem(item, 1));
+			Play.Press("Basic/FieldCommand/Button_03");
+			Play.Until(() => J39_ItemPopupTests.Slot(102) != null);
+			foreach (var (item, type, mastery) in found)
 			{
-				MatchState match = Play.IntoMatch();
-				// A hammer, gloves, a spike, a pebble and a bow found are put on in turn, in the blade's place (the low mastery alert applied
-				// where the character is not suited to the weapon); each one's mastery shows its rank's effect and the next one's. A bow with
-				// no arrow loaded strikes as a blunt weapon.
-				var found = new[] { (102, "BLUNT", 11), (11000, "PUNCH", 21), (14000, "STAB", 31), (16000, "THROW", 41), (17000, "BLUNT", 11) };
-				foreach (var (item, _, _) in found)
-					match.Player(Play.Me.userNum).Inventory.Add(match.NewItem(item, 1));
-				Play.Press("Basic/FieldCommand/Button_03");
-				Play.Until(() => J39_ItemPopupTests.Slot(102) != null);
-				foreach (var (item, type, mastery) in found)
-				{
-					Play.Press(J39_ItemPopupTests.Slot(item));
-					Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
-					Play.Until(() => Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null || J39_ItemPopupTests.Slot(item) == null);
-					if (Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null)
-						Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");
-					Play.Until(() => J39_ItemPopupTests.Slot(item) == null);
+				Play.Press(J39_ItemPopupTests.Slot(item));
+				Play.Press(J39_ItemPopupTests.Popup + "Btn_01");
+				Play.Until(() => Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null || J39_ItemPopupTests.Slot(item) == null);
+				if (Play.Shown("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply") != null)
+					Play.Press("Ingame_ItemPopup/VeteranAlertPopup/Btn_Apply");
+				Play.Until(() => J39_ItemPopupTests.Slot(item) == null);
 
-					Play.Press("Basic/ProfileObject");
-					Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
-					Assert.Equal(LocalizationDB.Dynamic("WeaponType/Name/" + type), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
-					string current = Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect"), next = Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect");
-					Assert.Equal(new[] { LocalizationDB.Dynamic("rank_option/" + mastery), LocalizationDB.Dynamic("rank_option/" + (mastery + 1)) }, new[] { current, next });
-					Assert.DoesNotContain("rank_option/", current + next);
-					Play.Press("MainCollider");
-					Play.Until(() => !Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
-				}
-
-				// The bow in hand, the player strikes what its area holds: the blow adds to the blunt familiarity (grade F's 55 for
-				// the character), which the HUD's bar shows, the next restriction step tells (with more gained, as a test hook leaves
-				// it), the character info shows, and the match's record keeps.
-				MatchPlayer me = match.Player(Play.Me.userNum);
-				const string Bar = "Basic/CharacterStatus/Container/MasteryBox/Obj_MasteryExp";
-				Play.SearchUntilMet();
-				Play.Press("Basic/CombatCommand/Button_01");
-				Play.Until(() => me.Familiarity("BLUNT") == 56 && Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle);
-				Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 56f / 110) < 1e-4);
-				me.Gained["BLUNT"] = 20;
-				match.NextRestriction = System.DateTime.UtcNow;
-				Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 75f / 110) < 1e-4);
 				Play.Press("Basic/ProfileObject");
 				Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
-				Assert.Equal(75f / 110, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value, 3);
-				Play.Press(Info + "SkillInfo/Obj_Familiarity");
-				Assert.Equal(new[] { "Punch", "Throw", "Blunt", "Bow", "Blade", "Gun", "Stab" }, TypeNames());
-				Play.Press("Ingame_CharInfo/Btn_GiveUp");
-				Play.Press("PopUp/Btn_Left");
-				Play.LeaveGameOver();
-				Play.Until(() => Play.Me.battleHistories.Count > 0);
-				Assert.Contains(Play.Me.battleHistories.Last()["familiarities"], x => (string)x["weaponType"] == "BLUNT" && (int)x["baseFamiliarity"] == 55 && (int)x["addFamiliarity"] == 20);
+				Assert.Equal(LocalizationDB.Dynamic("WeaponType/Name/" + type), Play.Text(Info + "SkillInfo/Obj_Familiarity/Label_Veteran"));
+				string current = Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_CurrentRank/Pn_Scroll/Label_Effect"), next = Play.Text(Info + "SkillInfo/Obj_MasteryRank/Spr_NextRank/Pn_Scroll/Label_Effect");
+				Assert.Equal(new[] { LocalizationDB.Dynamic("rank_option/" + mastery), LocalizationDB.Dynamic("rank_option/" + (mastery + 1)) }, new[] { current, next });
+				Assert.DoesNotContain("rank_option/", current + next);
+				Play.Press("MainCollider");
+				Play.Until(() => !Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
 			}
-			}
-		finally
-		{
-			UnityEngine.Application.systemLanguage = UnityEngine.SystemLanguage.Korean;
+
+			// The bow in hand, the player strikes what its area holds: the blow adds to the blunt familiarity (grade F's 55 for
+			// the character), which the HUD's bar shows, the next restriction step tells (with more gained, as a test hook leaves
+			// it), the character info shows, and the match's record keeps.
+			MatchPlayer me = match.Player(Play.Me.userNum);
+			const string Bar = "Basic/CharacterStatus/Container/MasteryBox/Obj_MasteryExp";
+			Play.SearchUntilMet();
+			Play.Press("Basic/CombatCommand/Button_01");
+			Play.Until(() => me.Familiarity("BLUNT") == 56 && Ingame.inst.game.gameStatus == GameContext.IngameStatus.Idle);
+			Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 56f / 110) < 1e-4);
+			me.Gained["BLUNT"] = 20;
+			match.NextRestriction = System.DateTime.UtcNow;
+			Play.Until(() => System.Math.Abs(Play.Shown<UIProgressBar>(Bar).value - 75f / 110) < 1e-4);
+			Play.Press("Basic/ProfileObject");
+			Play.Until(() => Ingame_Panel<Ingame_CharInfo>.inst.IsOpened());
+			Assert.Equal(75f / 110, Play.Shown<UIProgressBar>(Info + "SkillInfo/Obj_Familiarity/Obj_ExpProgress").value, 3);
+			Play.Press(Info + "SkillInfo/Obj_Familiarity");
+			Assert.Equal(new[] { "Punch", "Throw", "Blunt", "Bow", "Blade", "Gun", "Stab" }, TypeNames());
+			Play.Press("Ingame_CharInfo/Btn_GiveUp");
+			Play.Press("PopUp/Btn_Left");
+			Play.LeaveGameOver();
+			Play.Until(() => Play.Me.battleHistories.Count > 0);
+			Assert.Contains(Play.Me.battleHistories.Last()["familiarities"], x => (string)x["weaponType"] == "BLUNT" && (int)x["baseFamiliarity"] == 55 && (int)x["addFamiliarity"] == 20);
 		}
 	}
 }

@@ -16,8 +16,10 @@ public sealed class Play : IDisposable
 
 	// Starts the program (Host.Program.Start) for a returning player with this nickname, or a new one (null), up to
 	// the lobby (or the new player's story); `before` may first set what the server holds for the player's account.
-	public Play(string nickname = "Survivor", Action<Account> before = null)
+	// The device speaks `language` (Korean, the devices' own, again after the run).
+	public Play(string nickname = "Survivor", Action<Account> before = null, SystemLanguage language = SystemLanguage.Korean)
 	{
+		Application.systemLanguage = language;
 		string failure = Host.Program.Start(nickname, 180 * Second, before);
 		Assert.True(failure == null, failure);
 	}
@@ -370,6 +372,7 @@ public sealed class Play : IDisposable
 		_others.ForEach(x => x.Dispose());
 		_others.Clear();
 		GameServerHost.Stop();
+		Application.systemLanguage = SystemLanguage.Korean;
 		Host.Program.FreshRun();
 	}
 }
