@@ -228,7 +228,7 @@ public class Ingame_MiniMap : Ingame_Panel<Ingame_MiniMap>
             //020139: [로컬][인게임] 휴식중 싸우기를 출발지에 카르 설치하고 어셈블테스트에서(리스폰이슈) 맵 선택 시 에러 로그 출력 현상
             if (MonoBehaviourInstance<CastingUI>.inst.GetRestStatus())
             {
-                Ingame_Socket.Instance.EndRest();
+                MonoBehaviourInstance<CastingUI>.inst.OnEventEndRest();
             }
 
             if (Ingame.inst.player.currentFieldType != fieldType.code)
@@ -469,7 +469,7 @@ public class Ingame_MiniMap : Ingame_Panel<Ingame_MiniMap>
 
         public bool ExistsTimeTrail(TimeTrailStatus status)
         {
-            return icons.Exists((MinimapIcon data) => data.timeTrailStatus != TimeTrailStatus.NONE);
+            return icons.Exists((MinimapIcon data) => data.skilltype == MapIconType.TimeTrail && data.timeTrailStatus != TimeTrailStatus.NONE);
         }
 
         public void Add(MapIconType skillType, FieldMapSkillIcon icon, TimeTrailStatus timeTrailStatus, int monsterClass)

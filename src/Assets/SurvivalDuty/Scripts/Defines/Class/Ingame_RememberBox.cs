@@ -213,7 +213,12 @@ public class Ingame_RememberBox : Ingame_Panel<Ingame_RememberBox>
         AcLogger.Debug("[OnClickRemmeberItem]");
 
         if (MonoBehaviourInstance<CastingUI>.inst.GetRestStatus(false))
-            Ingame_Socket.Instance.EndRest();
+        {
+            if (Ingame_Socket.Instance != null)
+                Ingame_Socket.Instance.EndRest();
+            else
+                MonoBehaviourInstance<CastingUI>.inst.OnEventEndRest();
+        }
 
         RememberSearch(property.optionNumber);
         close();
