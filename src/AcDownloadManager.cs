@@ -74,7 +74,7 @@ public sealed class AcDownloadManager : MonoBehaviour
         if (_dicResultDown.TryGetValue(strFileNameUpper, out prevResultInfo))
         {
             if (downInfo._callBackFunc != null)
-                downInfo._callBackFunc(prevResultInfo, true);
+                downInfo._callBackFunc(prevResultInfo, false);
 
             return;
         }
