@@ -80,7 +80,7 @@ public class AcFurnitureInstnace
 				Type componentType = furniture.p_interactType.Interaction();
 				_interactComponent = _interactObject.AddComponent(componentType);
 				
-				_interactComponent.GetComponent<SDInteraction>().SetPosition(furniture.p_interactPosX, furniture.p_interactPosY);
+				((SDInteraction)_interactComponent).SetPosition(furniture.p_interactPosX, furniture.p_interactPosY);
 				_interactObject.transform.parent = _uiTexture.transform;
 			}
 		}
