@@ -60,6 +60,12 @@ public class J22_ResearchRoomTests
 			Play.Press(Viewer + "Btn_Close");
 			Play.Until(() => ((JArray)Play.Me.labs[0]["labComponentList"]).Count == 1);
 			Assert.Equal("DESK", (string)Play.Me.labs[0]["labComponentList"][0]["subType"]);
+
+			// Going back to the basic background draws the lab's furniture again in place of the old: one desk stands.
+			Play.Press(Room + "NaviBar/Background");
+			Play.Press(Viewer + "ScrollView/Grid/UIL_ResearchRoom_Item(Clone)0");
+			Play.Until(() => Play.Shown<UITexture>("UIL_LobbyGlobalUI/LobbyBackground/LobbyTexture").mainTexture.name == "BACKGROUND_BASIC");
+			Assert.Single(Play.Shown("UIL_LobbyGlobalUI/LobbyBackground/Furnitures").GetComponentsInChildren<UITexture>(true), x => x.mainTexture != null);
 		}
 	}
 	// The night lab bought for gold and put on at once from the purchase's box becomes the lab's background on the

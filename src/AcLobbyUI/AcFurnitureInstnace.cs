@@ -88,6 +88,8 @@ public class AcFurnitureInstnace
 	
 	public void Release()
 	{
+		if (_uiTexture == null) // 씬 전환으로 이미 파괴됨
+			return;
 		_uiTexture.mainTexture = null;
 		_uiTexture.name = FREE_INST;
 		if(_interactObject != null && _interactObject.activeSelf)

@@ -21,6 +21,7 @@ public class AcFurnitureManager
 	
 	public void InitThemeFurniture()
 	{
+		_usingFurnitureList.ForEach(x => x.Release());
 		_usingFurnitureList.Clear();
 		_freeFurnitureQueue.Clear();
 		onFurnitureListUpdate.Clear();
