@@ -368,6 +368,8 @@ public sealed class AcResourceManager : AcSingleton<AcResourceManager>
     public Sprite LoadSprite(string fileName, bool setPreload = true)
     {
         var texture = LoadTexture2D(fileName, setPreload) as Texture2D;
+        if (texture == null)
+            return null;
 
         Rect rect = new Rect(0, 0, texture.width, texture.height);
         return Sprite.Create(texture, rect, new Vector2(0, 0), 0.01f);
