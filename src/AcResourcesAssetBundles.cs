@@ -169,6 +169,7 @@ public class AcResourcesAssetBundles : MonoBehaviour, AcResource
                                 _currentAsyncInfo._paramList[i]);
                         }
                     }
+                    _currentAsyncInfo = null;
                 }
             }
 
