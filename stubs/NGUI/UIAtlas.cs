@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIAtlas: an atlas component holding sprite names (a loaded atlas is a blank one, no sprites).
+// Stand-in for NGUI's UIAtlas: an atlas component holding sprite names (a loaded atlas is a blank one, no texture, no sprites).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,4 +12,11 @@ public class UIAtlas : MonoBehaviour, INGUIAtlas
 	}
 
 	public ArchSprite GetArchSprite(string spriteName) { return new ArchSprite(this, spriteName); }
+
+	public Texture texture { get; set; }
+
+	public UISpriteData GetSprite(string name)
+	{
+		return spriteNames.Contains(name) ? new UISpriteData { name = name } : null;
+	}
 }

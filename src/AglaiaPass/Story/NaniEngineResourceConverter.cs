@@ -17,11 +17,17 @@ namespace AglaiaPass.Story
                 return null;
             }
 
-            if (!_spriteCache.TryGetValue(spriteName, out Sprite sprite))
+            string cacheKey = atlas.GetHashCode() + "/" + spriteName;
+            if (!_spriteCache.TryGetValue(cacheKey, out Sprite sprite))
             {
-                Texture2D texture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(spriteName);
-                sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100f);
-                _spriteCache.Add(spriteName, sprite);
+                Texture2D texture = atlas.texture as Texture2D;
+                UISpriteData data = atlas.GetSprite(spriteName);
+                if (texture == null || data == null)
+                {
+                    return null;
+                }
+                sprite = Sprite.Create(texture, new Rect(data.x, texture.height - data.y - data.height, data.width, data.height), new Vector2(0.5f, 0.5f), 100f);
+                _spriteCache.Add(cacheKey, sprite);
             }
             return sprite;
         }
