@@ -78,6 +78,12 @@ public class J12_ExperimentTests
 			Play.Press("UIL_Experiment_Preset_Popup/Grid_SearchItem/SearchItem_0");
 			Play.Until(() => Play.Shown(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Detail") != null);
 			Assert.Equal(101, (int)Play.Me.navPresetGroups[0]["presets"][0]["item"]);
+			// A favourite taken out leaves its slot empty, and the group's tab shows it empty again without resetting the group.
+			Play.Press(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Close");
+			Play.Until(() => Play.Shown(Lab + "Part_Preset/Grid_Item/UIL_Experiment_Preset_Item/Btn_Add") != null);
+			Play.Press(Lab + "Part_Preset/Table_Tab/UIL_SmallTab_01");
+			Assert.NotEqual(T("아이템이 존재하지 않아 즐겨찾기 페이지를 초기화합니다."), Play.Text("UIG_MessageBox/Label_Message"));
+			Assert.Equal(0, (int)Play.Me.navPresetGroups[0]["presets"][0]["item"]);
 
 			// A second favourites group is bought for gold under a name: an empty name is asked again, the bought group
 			// closes the name box and the gold shown is what the server holds.

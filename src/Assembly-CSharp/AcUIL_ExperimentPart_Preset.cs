@@ -193,7 +193,7 @@ public class AcUIL_ExperimentPart_Preset : AcUIPart
 		for (int idx = 0; idx < presets.Count; ++idx)
 		{
 			ItemData itemData = presets[idx].item == 0 ? null : GameDB.item.Find(presets[idx].item);
-			if (itemData == null && !isDeleteItem)
+			if (itemData == null && presets[idx].item != 0 && !isDeleteItem)
 			{
 				AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("아이템이 존재하지 않아 즐겨찾기 페이지를 초기화합니다.", "알림", AcE_MESSAGE_BOX_TYPE.ERROR_OK,
 					type =>
@@ -235,7 +235,7 @@ public class AcUIL_ExperimentPart_Preset : AcUIPart
 	{
 		NavPreset preset = new NavPreset();
 		var presetGroup = _presetGroupList.Find(x => x.groupNum == _selectedGroupIndex);
-		if (presetGroup.presets != null && presetGroup.presets.Exists(x => x.slotNum == _selectedSlotIndex) && !presetGroup.presets.Exists(x => x.item == 0))
+		if (presetGroup.presets != null && presetGroup.presets.Exists(x => x.slotNum == _selectedSlotIndex))
 		{
 			preset = presetGroup.presets.Find(x => x.slotNum == _selectedSlotIndex);
 		}
