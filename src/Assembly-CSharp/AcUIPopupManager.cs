@@ -110,6 +110,15 @@ public class AcUIPopupManager : AcSingleton<AcUIPopupManager>
 			{
 				_listActivePopup.Pop();
 			}
+			else
+			{
+				List<AcUIPopup> remain = new List<AcUIPopup>(_listActivePopup);
+				if (remain.Remove(popup))
+				{
+					remain.Reverse();
+					_listActivePopup = new Stack<AcUIPopup>(remain);
+				}
+			}
 		}
 	}
 
