@@ -27,10 +27,16 @@ public class ActionNoticeLogUI : MonoBehaviour
 	private void OnEnable()
 	{
 		Ingame.inst.eventManager.OnSendNotiMsg += this.ShowLog;
+		if (!this.moveEnd && this.queLog.Count > 0)
+		{
+			this.moveEnd = true;
+			base.StartCoroutine(this.UpdateLog());
+		}
 	}
 
 	private void OnDisable()
 	{
+		this.moveEnd = false;
 		if (Ingame.inst != null)
 		{
 			Ingame.inst.eventManager.OnSendNotiMsg -= this.ShowLog;

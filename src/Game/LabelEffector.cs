@@ -14,6 +14,11 @@ public class LabelEffector : MonoBehaviour
 		}
 	}
 	
+	private void OnDisable()
+	{
+		isDone = true;
+	}
+
 	public void ShowText(string damage, Action callback = null)
 	{
 		if (!isActiveAndEnabled)
