@@ -93,6 +93,7 @@ public class PanelStatusIcon : MonoBehaviourInstance<PanelStatusIcon>
 			Ingame.inst.eventManager.OnItemSkillUpdated -= ItemSkillUpdated;
 			Ingame.inst.eventManager.OnItemSkillDeactivated -= ItemSkillDeactivated;
 			Ingame.inst.eventManager.OnEquipmentsUpdated -= UpdateEquipments;
+			Ingame.inst.eventManager.OnEquipmentsUpdated -= UpdateWeaponStatus;
 			Ingame.inst.eventManager.OnStatusEffectActivated -= StatusEffectActivated;
 			Ingame.inst.eventManager.OnStatusEffectUpdated -= StatusEffectUpdate;
 			Ingame.inst.eventManager.OnStatusEffectDeactivated -= StatusEffectDeactivated;
@@ -457,7 +458,7 @@ public class PanelStatusIcon : MonoBehaviourInstance<PanelStatusIcon>
 			{
 				sortingGroup = IconGroup.StatusBuff;
 			}
-			statusIcon = CreateIcon(ctx.GetSkillIcon(), (int)sortingGroup, data.GetFrameColor(), ctx.GetSkillName(), 0, data.GetDesc(), data.GetDescAdd(), data.GetAtlas(), ctx.GetRenewType());
+			statusIcon = statusEffects[data.skillId] = CreateIcon(ctx.GetSkillIcon(), (int)sortingGroup, data.GetFrameColor(), ctx.GetSkillName(), 0, data.GetDesc(), data.GetDescAdd(), data.GetAtlas(), ctx.GetRenewType());
 		}
 		statusIcon.SetStack(ctx.stackCount, ctx.maxStackCount);
 		if (ctx.duration > 0f)

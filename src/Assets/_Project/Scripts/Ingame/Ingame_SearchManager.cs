@@ -55,6 +55,16 @@ public class SearchManager : MonoBehaviourInstance<SearchManager>
         currentSequence = SequenceSearch.None;
     }
 
+    protected override void _OnDestroy()
+    {
+        if (Ingame.inst != null)
+        {
+            Ingame.inst.eventManager.OnStatusEffectActivated -= SlowSearchTime;
+            Ingame.inst.eventManager.OnStatusEffectUpdated -= SlowSearchTime;
+            Ingame.inst.eventManager.OnStatusEffectDeactivated -= ReturnSearchTime;
+        }
+    }
+
     private void SlowSearchTime(StatusEffectContext context)
     {
         if (context == null || context.data == null)
