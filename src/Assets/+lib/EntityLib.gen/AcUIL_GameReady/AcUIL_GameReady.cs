@@ -505,7 +505,7 @@ public class AcUIL_GameReady : AcUIScene
 
             if (AcSingleton<AcPlayerInfo>.Instance.p_PlayMode == PlayMode.TEAM)
             {
-                JoinTeamMatchingPrepareRoom((int)_selectedNormalMatchingMode, roomKey);
+                JoinTeamMatchingPrepareRoom((int)NormalMatchingMode.Normal5, roomKey);
             }
             else
             {
@@ -699,7 +699,7 @@ public class AcUIL_GameReady : AcUIScene
                     {
                         AcSingleton<AcUIManager>.Instance.p_gameWaitingUI.p_isInvited = true;
 
-                        JoinTeamMatchingPrepareRoom((int)_selectedNormalMatchingMode, AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
+                        JoinTeamMatchingPrepareRoom(param != null ? (int)param.normalMatchingMode : (int)_selectedNormalMatchingMode, AcSingleton<AcNetworkManager>.Instance.secretRoomKey);
                     }
                     else
                     {
