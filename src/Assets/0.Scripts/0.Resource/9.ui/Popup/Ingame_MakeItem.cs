@@ -1032,8 +1032,8 @@ public class Ingame_MakeItem : Ingame_Panel<Ingame_MakeItem>
         MapType mapType = Ingame.inst.game.PlayMode == PlayMode.TEAM || Ingame.inst.game.PlayMode == PlayMode.TEAM_PRIVATE ? MapType.TEAM : MapType.MAIN;
         var placedItemData = GameDB.fieldType.FindPlacedItemData(mapType, itemData.code);
 
-        var entry1 = placedItemData.AtIndexExclude(0, Ingame.inst.game.GetRestrictedFieldTypes());
-        var entry2 = placedItemData.AtIndexExclude(1, Ingame.inst.game.GetRestrictedFieldTypes());
+        var entry1 = placedItemData != null ? placedItemData.AtIndexExclude(0, Ingame.inst.game.GetRestrictedFieldTypes()) : null;
+        var entry2 = placedItemData != null ? placedItemData.AtIndexExclude(1, Ingame.inst.game.GetRestrictedFieldTypes()) : null;
 
         if (placedItemData != null)
         {
@@ -1080,7 +1080,7 @@ public class Ingame_MakeItem : Ingame_Panel<Ingame_MakeItem>
 
         List<string> _DropFields = new List<string>();
 
-        int count = placedItemData.Count;
+        int count = placedItemData != null ? placedItemData.Count : 0;
         if (count > 2)
         {
             for (int i = 2; i < count; i++)
