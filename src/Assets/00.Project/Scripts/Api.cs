@@ -124,6 +124,7 @@ public static class LobbyApi
 
 	public class LobbyTutorialClearResult
 	{
+		[JsonProperty]
 		public readonly TaskReward taskReward;
 	}
 }
