@@ -341,6 +341,8 @@ public class BattleManager : SingletonMonoBehaviour<BattleManager> {
 		if (currentSequence == Sequence.None)
 			return;
 
+		StopAllCoroutines();
+
 		if (currentSequence < Sequence.PostProcess) {
 			PostProcessBattle(savedMyResult, savedEnemyResult);
 		}
