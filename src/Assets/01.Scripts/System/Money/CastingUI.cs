@@ -105,6 +105,10 @@ public class CastingUI : MonoBehaviourInstance<CastingUI>
     {
         Ingame_Panel<EffectManager>.inst.StopRestEffect();
         castingType = CastingType.DURATION_POTENTIAL;
+        if (RestStatusFlag)
+        {
+            ResetProgress();
+        }
         RestStatusFlag = true;
         remainRestTime = duration;
         needTime = duration;
