@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
 	public class Tweener
 	{
-		internal readonly object target;
+		internal object target;
 		private readonly float _duration;
 		private readonly Func<Action<float>> _begin;
 		private Action<float> _apply;
@@ -27,6 +27,12 @@ namespace DG.Tweening
 		public Tweener SetEase(Ease ease)
 		{
 			_ease = ease;
+			return this;
+		}
+
+		public Tweener SetTarget(object target)
+		{
+			this.target = target;
 			return this;
 		}
 

@@ -230,13 +230,16 @@ public class IngameRewardEntry : MonoBehaviour
     {
         StopAllCoroutines();
 
-        SetReward(reward);
+        if (rewardEntryType == RewardEntryType.Count) { SetReward(reward); }
 
         if (boosterIconType != BoosterIconType.NONE)
         {
-            upIcon.gameObject.SetActive(true);
-            upIcon.DOKill();
-            upIcon.transform.localScale = Vector3.one;
+            if (upIcon != null)
+            {
+                upIcon.gameObject.SetActive(true);
+                upIcon.DOKill();
+                upIcon.transform.localScale = Vector3.one;
+            }
 
             SetGage(boostGageValue, maxGageValue, false);
         }
@@ -257,6 +260,7 @@ public class IngameRewardEntry : MonoBehaviour
             DOTween.To(() => { return progressBar.value; },
                 v => progressBar.value = v,
                 barGage, 0.3f)
+                .SetTarget(progressBar)
                 .OnComplete(() =>
                 {
                     desc.text = string.Format("{0} ({1:F1}%)", boostGageValue, barGage * 100);

@@ -90,6 +90,7 @@ public class IngameUserInfo : MonoBehaviour
     public void Skip()
     {
         StopAllCoroutines();
+        silderExp.DOKill();
         UpdateLevel(currentLevel);
         silderExp.value = currentExpValue;
     }
@@ -99,6 +100,7 @@ public class IngameUserInfo : MonoBehaviour
         float currentExp = 0 < upCount ? 1f : currentExpValue;
         float duration = 0 < upCount ? fastDuration : normalDuration;
         DOTween.To(() => silderExp.value,  (v) => silderExp.value = v, currentExp, duration)
+            .SetTarget(silderExp)
             .OnComplete(() =>
             {
                 if (0 < upCount)
