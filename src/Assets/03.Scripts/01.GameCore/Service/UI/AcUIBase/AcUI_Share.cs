@@ -185,7 +185,7 @@ public abstract class AcUI_Share : MonoBehaviour
 
         string time = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
         string imageName = "BsScreenshot_" + time + ".jpg";
-        UnityEngine.ScreenCapture.CaptureScreenshot(imageName);
+        UnityEngine.ScreenCapture.CaptureScreenshot(Path.Combine(Application.dataPath, imageName));
 
         yield return waitForSecondsRealtime;
 
