@@ -11,6 +11,8 @@ namespace Naninovel
 
 		public static GameObject RootObject { get; private set; }
 
+		public static bool Initialized { get { return RootObject != null; } }
+
 		static Engine()
 		{
 			EngineLoop.Stopped += Destroy;

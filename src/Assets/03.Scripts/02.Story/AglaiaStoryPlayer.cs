@@ -57,10 +57,9 @@ public class AglaiaStoryPlayer : SingletonMonoBehaviour<AglaiaStoryPlayer>
                     }
                 }
 
-                LocalizationDB.isMerging = true;
-
                 if(line.Length > 0)
                 {
+                    LocalizationDB.isMerging = true;
                     LocalizationDB.Merge(line);
                 }
 
@@ -75,6 +74,8 @@ public class AglaiaStoryPlayer : SingletonMonoBehaviour<AglaiaStoryPlayer>
         }
 
         InitNaniNovel();
+
+        yield return new WaitUntil(() => Engine.Initialized);
 
         stateManager = Engine.GetService<StateManager>();
         scriptPlayer = Engine.GetService<ScriptPlayer>();
@@ -137,7 +138,14 @@ public class AglaiaStoryPlayer : SingletonMonoBehaviour<AglaiaStoryPlayer>
             else
             {
                 AllFormDeququ(deque, writer);
-                writer.WriteLine(originReader.ReadLine());
+                string originLine = originReader.ReadLine();
+                if (originLine == null && !string.IsNullOrEmpty(line))
+                {
+                    AcLogger.LogError("[AglaiaStoryManager.ReformScriptLocalization] formScript and reformScript is Not Matched Line. Start Engine Destroy and Return Lobby Scene");
+
+                    return null;
+                }
+                writer.WriteLine(originLine);
             }
         }
 

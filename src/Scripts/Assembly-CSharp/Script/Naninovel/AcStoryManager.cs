@@ -113,6 +113,11 @@ public class AcStoryManager<T> : AcSingleton<T> where T : class, new()
             // 폼을 만들어주는 문자가 아니면 
             // Queue 에 빌때까지 넣어주고 써본다.
             string reformScript = textReader.ReadLine();
+            if (reformScript == null && !string.IsNullOrEmpty(formLine))
+            {
+                AcLogger.LogError("[AglaiaStoryManager.ReformScriptLocalization] formScript and reformScript is Not Matched Line. Start Engine Destroy and Return Lobby Scene");
+                return null;
+            }
             sWriter.WriteLine(reformScript);
         }
 
