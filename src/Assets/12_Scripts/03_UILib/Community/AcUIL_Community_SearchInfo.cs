@@ -160,9 +160,10 @@ public class AcUIL_Community_SearchInfo : MonoBehaviour
                 AcSingleton<AcPlayerInfo>.Instance.p_listSendRequests.Exists(x => x.recieveUserNum == data.friendUserNum));
             }
             AcSingleton<AcUIManager>.Instance.p_communityUI.p_partAddFriend.SendListUI();
+            Callback call = _call;
             UpdateUI(null);
-            if (_call != null)
-                _call();
+            if (call != null)
+                call();
         });
     }
 
