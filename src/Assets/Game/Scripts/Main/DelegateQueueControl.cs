@@ -76,11 +76,11 @@ public class DelegateQueueControl : MonoBehaviour
 
 	public void EnqueByTimeTable(){
 
-		if (IsEndExcute && queue.Count > 0)
+		if (IsEndExcute && queue != null && queue.Count > 0)
 		{
-			IsEndExcute = false;
 			if (isActiveAndEnabled)
 			{
+				IsEndExcute = false;
 				StartCoroutine(ExcuteEnqueByTimeTable());
 			}
 		}
@@ -123,11 +123,17 @@ public class DelegateQueueControl : MonoBehaviour
 		{
 			StartCoroutine(ExcuteEnqueByTimeTable());
 		}
+		else
+			IsEndExcute = true;
     }
 
 	// 큐 클리어
 	public void ClearQueue()
 	{
-		queue.Clear();
+		if (queue != null)
+			queue.Clear();
+		StopAllCoroutines();
+		currentDelayTime = 0;
+		IsEndExcute = true;
 	}
 }
