@@ -76,7 +76,7 @@ public class PlayerMapMark : MonoBehaviour
         {
             _playerTwTime -= Time.deltaTime;
 
-            if (_playerTwTime < 0)
+            if (_playerTwTime <= 0)
             {
                 ShowDeadPlayers(false);
             }

@@ -102,7 +102,7 @@ namespace BlackSurvival.Model.Spectator {
         {
             if (leftTime > 0) {
                 leftTime -= tick;
-                if (leftTime < 0) {
+                if (leftTime <= 0) {
                     id = 0;
                     isFree = true;
                     sprite.gameObject.SetActive(false);

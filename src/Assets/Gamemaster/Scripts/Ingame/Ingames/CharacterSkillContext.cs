@@ -250,7 +250,7 @@ public class CharacterSkillContext
         if (isCooltimeRunning && cooltime > 0)
         {
             cooltime -= tick;
-            if (cooltime < 0)
+            if (cooltime <= 0)
             {
                 cooltime = 0;
                 OnFinishCooltime();
@@ -260,7 +260,7 @@ public class CharacterSkillContext
         if (isDurationRunning && duration > 0)
         {
             duration -= tick;
-            if (duration < 0)
+            if (duration <= 0)
             {
                 duration = 0;
                 OnFinishDuration();

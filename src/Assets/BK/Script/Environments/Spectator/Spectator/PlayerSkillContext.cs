@@ -47,7 +47,7 @@ public class PlayerSkillContext {
 		if(duration > 0) {
 			duration -= tick;
 			
-			if(duration < 0) {
+			if(duration <= 0) {
 				duration = 0;
 				//버프스킬 지속시간 끝났거나 약화 해제될 경우 Remove 
 				if(data.skillType == SkillType.EFFECT) {

@@ -52,14 +52,14 @@ public class MiniMapIconZone : MonoBehaviour
         if(_monTwTime > 0)
         {
             _monTwTime -= Time.deltaTime;
-            if (_monTwTime < 0)
+            if (_monTwTime <= 0)
                 ShowMonster(false);
         }
 
         if (_trapTwTime > 0)
         {
             _trapTwTime -= Time.deltaTime;
-            if (_trapTwTime < 0)
+            if (_trapTwTime <= 0)
                 ShowTrap(false);
         }
     }
