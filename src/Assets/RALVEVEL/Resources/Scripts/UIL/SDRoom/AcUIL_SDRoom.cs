@@ -110,8 +110,11 @@ public class AcUIL_SDRoom : AcUIScene
         {
             AcSingleton<AcSoundManager>.Instance.PlayBgm(AcE_LOBBY_BGM_TYPE.AVATAR);
         }
-        InitLab(_cacheLabGoodsList[0]);
-        SetViewerInfoList();
+        if (_cacheLabGoodsList.Count > 0)
+        {
+            InitLab(_cacheLabGoodsList[0]);
+            SetViewerInfoList();
+        }
     }
 
     private void SetGoodsList()
