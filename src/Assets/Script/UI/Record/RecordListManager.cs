@@ -58,8 +58,7 @@ public class RecordListManager : MonoBehaviour
 		itemObjMap.Clear();
 		battleHistory.ForEach(x => itemList.Add(new RecordItem(x)));
 		
-		if (battleHistory.Count < ROW_COUNT)
-			needWraping = false;
+		needWraping = battleHistory.Count >= ROW_COUNT;
 
 		index = 0;
 		for (int i = 0; i < objList.Count && i < itemList.Count; i++)
@@ -67,6 +66,8 @@ public class RecordListManager : MonoBehaviour
 			itemObjMap.Add(objList[i], itemList[i]);
 			objList[i].LoadData(itemList[i].GetBattleHistory(), itemList[i].isExtened);
 		}
+		for (int i = itemList.Count; i < objList.Count; i++)
+			objList[i].gameObject.SetActive(false);
 		uiTable.Reposition();
 		scrollView.ResetPosition();
 	}
