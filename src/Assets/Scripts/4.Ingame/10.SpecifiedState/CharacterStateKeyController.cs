@@ -111,6 +111,7 @@ internal class CharacterStateKeyController : BaseKeyController
                 if (state == InnerState.GIVEUP_POPUP)
                 {
                     PopUpControl.inst.ClosePopUp();
+                    state = InnerState.CHARACTER;
                     MonoBehaviourInstance<Ingame_Cursor>.inst.Show();
                 }
                 else
