@@ -630,8 +630,9 @@ public class AcTutorialUI : MonoBehaviour
         {
             if (_endCallBack != null)
             {
-                _endCallBack();
+                Action cb = _endCallBack;
                 _endCallBack = null;
+                cb();
             }
         }
     }
