@@ -230,8 +230,8 @@ public class AcTutorialUI_Dialogue : MonoBehaviour
     /// <param name="dir">Dir.</param>
     public void SetPositionSide(E_DIRECTION dir)
     {
-        float height = UnityEngine.Screen.height;
-        float width = UnityEngine.Screen.width;
+        float height = AcSingleton<AcUIManager>.Instance.UI_SCREEN_HEIGHT;
+        float width = AcSingleton<AcUIManager>.Instance.UI_SCREEN_WIDTH;
 
         switch (dir)
         {
