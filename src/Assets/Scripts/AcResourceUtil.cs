@@ -54,7 +54,7 @@ public class AcResourceUtil {
         }
 
         if (nCount > 1)
-            throw new Exception("Error byte format");
+            return false;
 
         return true;
     }
