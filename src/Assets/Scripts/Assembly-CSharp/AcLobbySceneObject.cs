@@ -70,6 +70,7 @@ public class AcLobbySceneObject : MonoBehaviour, IHelpshiftCampaignsDelegate
 					if (err != null)
 					{
 						AcLogger.LogError(err.message);
+						cb(false);
 						return;
 					}
 					AcSingleton<AcTutorialManager>.Instance.isTutorial = false;
