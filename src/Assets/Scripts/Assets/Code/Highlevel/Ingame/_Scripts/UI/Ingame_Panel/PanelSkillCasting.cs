@@ -123,6 +123,7 @@ public class PanelSkillCasting : Ingame_Panel<PanelSkillCasting>
     public void StartProgress(int skillId, float duration, string icon, string text, Action endCallback)
     {
         // 이펙트 처리
+        this.skillId = skillId;
         if(skillId != 0) {
             if(OnPlayEffectStart != null) {
                 this.skillId = skillId;
