@@ -78,13 +78,13 @@ public class Ingame_Result_Players : Ingame_Panel<Ingame_Result_Players>
                 {
                     return game.IsSameTeam(y.teamNumber).CompareTo(game.IsSameTeam(x.teamNumber));
                 }
-                else if (game != null && game.GetTeamResult(x.teamNumber) == TeamGameContext.TeamResult.WIN)
+                else if (game != null)
                 {
-                    return -1;
+                    return (game.GetTeamResult(y.teamNumber) == TeamGameContext.TeamResult.WIN).CompareTo(game.GetTeamResult(x.teamNumber) == TeamGameContext.TeamResult.WIN);
                 }
                 else
                 {
-                    return 1;
+                    return 0;
                 }
             });
         }

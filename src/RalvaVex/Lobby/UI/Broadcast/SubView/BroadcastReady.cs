@@ -78,7 +78,7 @@ public class BroadcastReady : BroadcastRoomListSubView<BroadcastReadyRoom>
         }
 
         // 최신의 방이 맨 위로
-        filteringItemList.Sort((BroadcastReadyRoom x, BroadcastReadyRoom y) => { return x.createdAT <= y.createdAT ? 1 : -1; });
+        filteringItemList.Sort((BroadcastReadyRoom x, BroadcastReadyRoom y) => { return y.createdAT.CompareTo(x.createdAT); });
 
         base.ListFiltering();
     }

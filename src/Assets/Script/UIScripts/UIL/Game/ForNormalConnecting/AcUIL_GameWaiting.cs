@@ -355,7 +355,7 @@ public class AcUIL_GameWaiting : AcUIScene
                     List<Character> teamMy = _joinedUserCharacters.FindAll(x => x.teamNumber == myTeamNumber);
                     teamMy.Sort((x, y) =>
                     {
-                        return (x.userNum == AcSingleton<AcPlayerInfo>.Instance.p_user.userNum) ? -1 : 1;
+                        return (y.userNum == AcSingleton<AcPlayerInfo>.Instance.p_user.userNum).CompareTo(x.userNum == AcSingleton<AcPlayerInfo>.Instance.p_user.userNum);
                     });
                     p_partTeamRoom.SetData(teamMy, myTeamNumber, _perkDic, _titleDic);
                 }
