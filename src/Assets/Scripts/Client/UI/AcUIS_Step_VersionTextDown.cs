@@ -74,7 +74,7 @@ public class AcUIS_Step_VersionTextDown : AcUIS_StepBase
                 continue;
             }
 
-            mapVersionInfo.Add(keyString, value);
+            mapVersionInfo.Add(keyString, RemoveChar(value));
         }
 
 		// Game Scene Info
