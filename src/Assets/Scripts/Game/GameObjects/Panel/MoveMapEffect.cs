@@ -57,7 +57,7 @@ public class MoveMapEffect : Ingame_Panel<MoveMapEffect>
 
         if (_Target != null && _SendMsg != "")
         {
-            SendMessage(_SendMsg, _Target);
+            _Target.SendMessage(_SendMsg);
         }
     }
 
