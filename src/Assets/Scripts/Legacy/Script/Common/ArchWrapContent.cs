@@ -93,7 +93,10 @@ public class ArchWrapContent : UIWrapContent
         if (scrollView.movement == UIScrollView.Movement.Vertical)
             minIndex = -(realitemCount - 1);
         else
-            minIndex = realitemCount - 1;
+        {
+            minIndex = 0;
+            maxIndex = realitemCount - 1;
+        }
 
         Reset();
     }
