@@ -493,7 +493,7 @@ public class Ingame_CharInfo : Ingame_Panel<Ingame_CharInfo>
 
         for (int i = 14; i > (int)ItemType.NONE; i--)
         {
-            if (Equipitems[(ItemType)i].IsEquip())
+            if (Equipitems.ContainsKey((ItemType)i) && Equipitems[(ItemType)i].IsEquip())
             {
                 FieldItem data = new FieldItem();
                 Equipitems[(ItemType)i].SetItemInfo(data, true);
