@@ -84,7 +84,7 @@ public class AcSocialManager : AcSingleton<AcSocialManager>
         if (!IsConnectable())
             return;
 
-        AuthTokenAcquirer.Create(AcSingleton<AcNetworkManager>.Instance.GetAuthProvider());
+        StartAssignSocialAccount(AuthTokenAcquirer.Create(AcSingleton<AcNetworkManager>.Instance.GetAuthProvider()));
     }
 
     private void StartAssignSocialAccount(AuthTokenAcquirer auth)
@@ -250,7 +250,10 @@ public class AcSocialManager : AcSingleton<AcSocialManager>
                     AcLogger.Log("[RequestLogin] Error: {0}", err.message);
                     AcSingleton<EventLogger>.Instance.LogLogin(authProvider.ToString(), false, err.message);
 
-                    RequestLogin(provider, userNum);
+                    BlockingTouch(false);
+                    AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessage(err.message,
+                        LocalizationDB.Dynamic("연결에 실패하였습니다\\n인터넷 상태를 확인하고\\n다시 시도해 주세요"), AcE_MESSAGE_BOX_TYPE.ERROR_OK);
+                    UpdateUI();
                     return;
                 }
 
