@@ -230,7 +230,7 @@ namespace Scenario
                 return Vector2.zero;
             }
 
-            return (isLocal) ? target.localPosition : target.TransformPoint(target.position);
+            return (isLocal) ? target.localPosition : target.position;
         }
 
         protected override void _OnDestroy()

@@ -79,7 +79,7 @@ namespace Scenario.ScenarioMethods.Tutorial
 						{
 							case "fieldBtn1":
 								{
-									pos = cursorUI.transform.InverseTransformPoint(fieldBtn1.transform.TransformPoint(fieldBtn1.transform.position));
+									pos = cursorUI.transform.InverseTransformPoint(fieldBtn1.transform.position);
 									cursorUI.SetSize(fieldBtn1.width, fieldBtn1.height);
 									break;
 								}
