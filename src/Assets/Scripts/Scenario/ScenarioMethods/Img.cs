@@ -39,11 +39,11 @@ namespace Scenario.ScenarioMethods
                 switch (category)
                 {
                     case "CharFull":
-                        uITexture.mainTexture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("CharFull_{0:00000}", starr[1]), true);
+                        uITexture.mainTexture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("CharFull_{0:00000}", starr[1].PadLeft(5, '0')), true);
                         uITexture.material = null;
                         break;
                     case "MobFull":
-                        uITexture.mainTexture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("MobFull_{0:000}", starr[1]), true);
+                        uITexture.mainTexture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("MobFull_{0:000}", starr[1].PadLeft(3, '0')), true);
                         uITexture.material = null;
                         break;
                     case "Background":
@@ -51,7 +51,7 @@ namespace Scenario.ScenarioMethods
                         uITexture.material = null;
                         break;
                     case "Scenario":
-                        uITexture.mainTexture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("Scenario_Cut_{0:0000}", starr[2]), true);
+                        uITexture.mainTexture = AcSingleton<AcResourceManager>.Instance.LoadTexture2D(string.Format("Scenario_Cut_{0:0000}", starr[2].PadLeft(4, '0')), true);
                         uITexture.material = null;
                         break;
                     case "Resource":
@@ -78,7 +78,7 @@ namespace Scenario.ScenarioMethods
                         screenCapture.Capture(uITexture);
                         uITexture.alpha = context.GetValue<float>("a");
                         uITexture.depth = context.GetValue<int>("z");
-                        uITexture.color = new Color(255, 255, 255);
+                        uITexture.color = new Color(1, 1, 1, uITexture.alpha);
                         Vector3 position = MonoBehaviourInstance<ScenarioManager>.Instance.GetTargetPosition(context.GetValue("target"), true);
                         uITexture.transform.localPosition = new Vector3(position.x + context.GetValue<float>("x"), position.y - context.GetValue<float>("y"));
 
