@@ -145,7 +145,7 @@ public class AcTutorialManager : AcSingleton<AcTutorialManager>
                 continue;
             if (item.Update())
             {
-                if (Run(item))
+                if (Run(item) || null != _curTutorial)
                     break;
             }
         }
