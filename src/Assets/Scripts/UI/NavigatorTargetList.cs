@@ -153,7 +153,7 @@ public class NavigatorTargetList : MonoBehaviour {
             return;
         }
 
-        List<NavPreset> presets = presetGroups.Find(x => x.groupNum == selectedGroupIndex).presets;
+        List<NavPreset> presets = GetGroupPresets(selectedGroupIndex);
         if (presets == null)
         {
             AcLogger.LogError("[NavigatorTargetList.InitPreset] presets is null");
@@ -203,6 +203,11 @@ public class NavigatorTargetList : MonoBehaviour {
                     itemList[i].SetupInfo(item, isSelected, IsMakeable(item, materials, haveItems), IsRandomDrop(materials));
                     itemList[i].SetActiveRandomIcon(!CheckUsableItem(Ingame.inst.game.GetMapType, itemCode));
                 }
+                else
+                {
+                    itemList[i].SetupInfo(null, false, false, false);
+                    itemList[i].SetWidgetAlpha(1);
+                }
             }
             else
             {
@@ -245,7 +250,7 @@ public class NavigatorTargetList : MonoBehaviour {
     public void OnClickGroupTab(ButtonProperty property)
     {
         selectedGroupIndex = property.optionNumber;
-        List<NavPreset> presets = presetGroups.Find(x => x.groupNum == selectedGroupIndex).presets;
+        List<NavPreset> presets = GetGroupPresets(selectedGroupIndex);
         if (presets == null)
         {
             AcLogger.LogError("[NavigatorTargetList.OnClickGroupTab] presets is null");
@@ -317,7 +322,7 @@ public class NavigatorTargetList : MonoBehaviour {
 
         if (presetGroups != null)
         {
-            List<NavPreset> presets = presetGroups.Find(x => x.groupNum == selectedGroupIndex).presets;
+            List<NavPreset> presets = GetGroupPresets(selectedGroupIndex);
             if (presets == null)
             {
                 AcLogger.LogError("[NavigatorTargetList.OnClickTypeButton] presets is null");
@@ -651,7 +656,7 @@ public class NavigatorTargetList : MonoBehaviour {
 
     public void OnClickPresetItem(ButtonProperty property)
     {
-        List<NavPreset> presets = presetGroups.Find(x => x.groupNum == selectedGroupIndex).presets;
+        List<NavPreset> presets = GetGroupPresets(selectedGroupIndex);
         if (presets == null)
         {
             return;
@@ -676,6 +681,12 @@ public class NavigatorTargetList : MonoBehaviour {
         }
     }
 
+    private List<NavPreset> GetGroupPresets(int groupNum)
+    {
+        NavPresetGroup group = presetGroups.Find(x => x.groupNum == groupNum);
+        return group != null ? group.presets : null;
+    }
+
     private bool CheckUsableItem(MapType mapType, int itemCode)
     {
         bool isUsable = true;
@@ -683,11 +694,11 @@ public class NavigatorTargetList : MonoBehaviour {
         {
             case MapType.LUMIA:
                 // 루미아에서 서울에서만 만들어지는 아이템 차단
-                isUsable = GameDB.item.Find(itemCode).mapType != MapType.SEOUL ? true : false;
+                isUsable = GameDB.item.Find(itemCode) != null && GameDB.item.Find(itemCode).mapType != MapType.SEOUL;
                 break;
             case MapType.SEOUL:
                 // 서울에서 루미아에서만 만들어지는 아이템 차단
-                isUsable = GameDB.item.Find(itemCode).mapType != MapType.LUMIA ? true : false;
+                isUsable = GameDB.item.Find(itemCode) != null && GameDB.item.Find(itemCode).mapType != MapType.LUMIA;
                 break;
         }
         return isUsable;
