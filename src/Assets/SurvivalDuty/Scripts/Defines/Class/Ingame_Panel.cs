@@ -72,7 +72,6 @@ public class Ingame_Panel<T> : MonoBehaviour, Ingame_Panel_Interface where T : I
         {
             AcLogger.LogError("MonoBehaviourInstance could not make duplicated instance. name = {0}", _instance.name);
 
-            _instance = this as T;
             return; // Destroy안하고 그냥 return
         }
 

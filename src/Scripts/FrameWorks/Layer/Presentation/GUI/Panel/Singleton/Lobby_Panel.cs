@@ -94,7 +94,6 @@ public class Lobby_Panel<T> : MonoBehaviour, Lobby_Panel_Interface where T : Lob
 			_instance = this as T;
 		} else if (_instance != this) {
 			AcLogger.LogError("MonoBehaviourInstance could not make duplicated instance");
-			_instance = this as T;
 			return;
 		}
         AcSingleton<LobbyPanelManager>.Instance.addPanel(this);
