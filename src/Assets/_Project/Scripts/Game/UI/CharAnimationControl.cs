@@ -39,7 +39,7 @@ public class CharAnimationControl : MonoBehaviour
         if (MaxIdleCount == 1)
             return 1;
 
-        return UnityEngine.Random.Range(1, MaxIdleCount);
+        return UnityEngine.Random.Range(1, MaxIdleCount + 1);
     }
 
 }
