@@ -112,6 +112,11 @@ public class AcBroadcastManager : AcSingleton<AcBroadcastManager>
         if (p_savedMyRoom == null)
         {
             LoadMyBroadcastRoom(()=> {
+                if (p_savedMyRoom == null)
+                {
+                    AcLogger.LogError("[BroadcastManager.CreateRoom] savedMyRoom is Null");
+                    return;
+                }
                 CreateRoom(p_savedMyRoom.CopyBroadcastRoom());
             });
             return;
@@ -395,6 +400,13 @@ public class AcBroadcastManager : AcSingleton<AcBroadcastManager>
                 return;
             }
 
+            if (res.ingameServerInfo == null)
+            {
+                AcSingleton<AcUIManager>.Instance.p_loading.Show(false, 10f);
+                AcLogger.LogError("[BroadcastManager.RequestCreateReadyRoom] ingameServerInfo is Null");
+                return;
+            }
+
             if (string.IsNullOrEmpty(res.ingameServerInfo.address))
                 AcSingleton<AcUIManager>.Instance.p_loading.Show(false, 10f);
 
@@ -432,8 +444,9 @@ public class AcBroadcastManager : AcSingleton<AcBroadcastManager>
                 return;
             }
 
-            if (res == null)
+            if (res == null || res.ingameServerInfo == null)
             {
+                AcSingleton<AcUIManager>.Instance.p_loading.Show(false, 10f);
                 AcLogger.LogError("[BroadcastManager.RequestJoinReadyRoom] res is Null");
                 return;
             }
