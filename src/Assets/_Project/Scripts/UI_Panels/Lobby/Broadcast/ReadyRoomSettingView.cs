@@ -158,7 +158,9 @@ public class ReadyRoomSettingView : BigPopUpView
 
     public void SubmitRankReward(UIInput input, int rank)
     {
-        rankReward[rank] = int.Parse(input.value);
+        int value;
+        int.TryParse(input.value, out value);
+        rankReward[rank] = value;
         int gemSumValue = GemCount();
         needGemLable.text = needGem.ToString();
     }
@@ -184,6 +186,7 @@ public class ReadyRoomSettingView : BigPopUpView
         observerCode = observerComboBox.SelectedItemIndex;
 
         needGem = GemCount();
+        haveGem = AcSingleton<AcPlayerInfo>.Instance.p_user.gem;
 
         //해당 popup에서의 data 처리
         if (SingletonMonoBehaviour<SwearWordManager>.Instance.IsSwearWordChat(title) || title.Equals(string.Empty))
@@ -193,7 +196,7 @@ public class ReadyRoomSettingView : BigPopUpView
             return;
         }
 
-        if (rewardCode == (int)Reward.Gem && needGem < haveGem)
+        if (rewardCode == (int)Reward.Gem && needGem > haveGem)
         {
             AcLogger.LogError("[ReadRoomSettingView.OnClickCreateRoomButton] Gem is Not Enought");
             AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("보석이 부족합니다.", AcE_MESSAGE_BOX_TYPE.OK);
