@@ -84,6 +84,7 @@ public class AcUIButton : MonoBehaviour
 
     Callback       _onClick;
     bool      _isPress = false;
+    Coroutine _pressCoroutine;
     Action< bool > _onPress;
 
     void OnPress( bool bPress )
@@ -95,7 +96,9 @@ public class AcUIButton : MonoBehaviour
 
         if ( _isPress )
         {
-            StartCoroutine( Press() );
+            if ( _pressCoroutine != null )
+                StopCoroutine( _pressCoroutine );
+            _pressCoroutine = StartCoroutine( Press() );
             if ( _sound != AcE_SOUND_FX_TYPE.NONE )
             {
                 AcSingleton< AcSoundManager >.Instance.PlayFx( _sound );
