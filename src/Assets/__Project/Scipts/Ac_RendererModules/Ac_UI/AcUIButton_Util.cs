@@ -124,7 +124,7 @@ public class AcUIButton_Util : MonoBehaviour
     {
         this.transform.localScale = Vector3.one;
         var widget = gameObject.GetComponent< UIWidget >();
-        if ( widget != null )
+        if ( widget != null && _colorTween != null )
             widget.color = _originalColor;
 
         //ColorTween 처리
