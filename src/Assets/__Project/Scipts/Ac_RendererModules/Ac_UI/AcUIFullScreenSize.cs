@@ -35,7 +35,7 @@ public class AcUIFullScreenSize : MonoBehaviour
             return;
         }
 
-        gameObject.transform.localScale = new Vector2(1f, gameObject.transform.localScale.y + heightRate);
+        gameObject.transform.localScale = new Vector3(1f, gameObject.transform.localScale.y * heightRate, gameObject.transform.localScale.z);
     }
 
 
