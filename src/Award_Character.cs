@@ -70,7 +70,7 @@ public class Award_Character : MonoBehaviour {
         Lobby_Panel<Award_Master>.inst.UpdateAwardVoteLabel_Simple (idx, myvote.ToString ());
 		switch (idx) {
 		case 0:
-			Lobby_Panel<Award_Master>.inst.SetVote (1, (int)myvote);
+			Lobby_Panel<Award_Master>.inst.SetVote (0, (int)myvote);
 			break;
 		case 1:
 			Lobby_Panel<Award_Master>.inst.SetVote (1, (int)myvote);
