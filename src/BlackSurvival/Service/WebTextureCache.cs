@@ -64,6 +64,7 @@ namespace BlackSurvival.Service
                         texture = new Texture2D(2, 2) { name = url },
                         hash = BitConverter.ToString(md5.ComputeHash(bytes)).Replace("-", string.Empty),
                     };
+                    webTexture.texture.LoadImage(bytes);
                 }
             }
 
