@@ -238,6 +238,8 @@ public class PlayerContext
 						UpdateMemoryFieldItem(fieldCharacter.memoryFieldItem);
 					}
 				}
+
+				UpdateMemoryFieldItem(fieldCharacter.memoryFieldItem);
 			}
 
 			this.fieldCharacter = fieldCharacter;
@@ -278,7 +280,7 @@ public class PlayerContext
 
 	public void UpdateCharacterHealth(float current, float max)
 	{
-		float prevHealth = current;
+		float prevHealth = ability.health;
 		ability.health = current;
 		ability.maxHealth = max;
 		eventManager.UpdateCharacterHealth(prevHealth - this.ability.health, this.ability.health, this.ability.maxHealth);
@@ -286,7 +288,7 @@ public class PlayerContext
 
 	public void UpdateCharacterStamina(float current, float max)
 	{
-		float perStamina = current;
+		float perStamina = this.ability.stamina;
 		this.ability.stamina = current;
 		this.ability.maxStamina = max;
 		eventManager.UpdateCharacterStamina(perStamina - this.ability.stamina, this.ability.stamina, this.ability.maxStamina);
