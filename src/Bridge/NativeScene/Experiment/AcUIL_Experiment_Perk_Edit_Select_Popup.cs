@@ -69,7 +69,9 @@ public class AcUIL_Experiment_Perk_Edit_Select_Popup : AcUIPopup
 
                 for (int i = 0; i < _perkNormalItems.Count; ++i)
                 {
-                    _perkNormalItems[i].SetData(new AcUIL_Experiment_Perk_Edit_Select_Item.PerkDataInfo { perkData = datas[i], isLock = false });
+                    _perkNormalItems[i].gameObject.SetActive(i < datas.Count);
+                    if (i < datas.Count)
+                        _perkNormalItems[i].SetData(new AcUIL_Experiment_Perk_Edit_Select_Item.PerkDataInfo { perkData = datas[i], isLock = false });
                 }
 
                 _perkNormalGrid.Reposition();
