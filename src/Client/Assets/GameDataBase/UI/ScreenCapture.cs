@@ -6,6 +6,10 @@ public class ScreenCapture : MonoBehaviour
 	public int width;
 	public int height;
 
+	private Material lastMat;
+	private Texture2D lastTex;
+	private UITexture lastTarget;
+
 	public void Capture(UITexture texture)
 	{
 		StartCoroutine(RenderToTexture(texture));
@@ -30,6 +34,14 @@ public class ScreenCapture : MonoBehaviour
 		Material mat = new Material(shader);
 		mat.mainTexture = sumTex;
 		texture.material = mat;
+		if (lastMat != null && (lastTarget == null || lastTarget.material != lastMat))
+		{
+			Destroy(lastMat);
+			Destroy(lastTex);
+		}
+		lastMat = mat;
+		lastTex = sumTex;
+		lastTarget = texture;
 
 		RenderTexture.active = null;
 		Camera.main.targetTexture = null;
