@@ -94,7 +94,8 @@ internal class AcSoundBgm : AcSoundBase {
 
         //인게임에서 한번 들어갔던 지역으로 왔을 때 사운드가 끊어진 경우
         if (this._currentFieldType == type && this._bgm.isValid() == false) {
-            this.PlaySound(this.GetIngameFieldBgm(type), false, 5.0f);
+            this._bgm = this.GetIngameFieldBgm(type);
+            this.PlaySound(this._bgm, false, 5.0f);
             return;
         }
 
