@@ -72,7 +72,7 @@ public class AcUIWrapContent : UIWrapContent
         {
             extents = viewSize;
         }
-        else if (_grid && mChildren.Count > _grid.maxPerLine) // wrapContent는 1줄만 생성중이고, 데이터가 2줄 넘는 경우
+        else if (_grid && _grid.maxPerLine > 0 && mChildren.Count > _grid.maxPerLine) // wrapContent는 1줄만 생성중이고, 데이터가 2줄 넘는 경우
         {
             extents = Mathf.Ceil((float)mChildren.Count / (float)_grid.maxPerLine) * itemSize * 0.5f; // 2줄이면 '0.5f'
         }
