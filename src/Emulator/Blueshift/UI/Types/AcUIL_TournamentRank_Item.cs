@@ -97,7 +97,7 @@ public class AcUIL_TournamentRank_Item : MonoBehaviour
             bool isFinalStage = AcSingleton<AcTournamentManager>.Instance.IsFinalStage(lastEntry.stage);
             string stageName = isFinalStage ? LocalizationDB.Dynamic("TOURNAMENT_FINAL") : LocalizationDB.Dynamic("TOURNAMENT_PRELIMINARY");
 
-            if (!AcSingleton<AcTournamentManager>.Instance.IsEnd() && isFinalStage && lastEntry.ranking == 0)
+            if (entry.Count > 1 && !AcSingleton<AcTournamentManager>.Instance.IsEnd() && isFinalStage && lastEntry.ranking == 0)
             {
                 SetState(new System.Collections.Generic.List<BlackSurvival.Model.TournamentEntry>() { entry[0] });
             }
