@@ -8,6 +8,7 @@ public class LabelEffector : MonoBehaviour
 	private void Awake()
 	{
 		contents = new Queue<string>();
+		callbacks = new Queue<Action>();
 		foreach (var label in labels)
 		{
 			label.SetActive(false);
@@ -26,6 +27,7 @@ public class LabelEffector : MonoBehaviour
 			return;
 		}
 		contents.Enqueue(damage);
+		callbacks.Enqueue(callback);
 		if (!isDone)
 		{
 			StartCoroutine(WaitingUsableLabel(callback));
@@ -83,7 +85,7 @@ public class LabelEffector : MonoBehaviour
 				{
 					label.AddComponent<LabelEffectorEntry>();
 				}
-				label.GetComponent<LabelEffectorEntry>().MoveY(moveDuration, movePostionY, true, callback);
+				label.GetComponent<LabelEffectorEntry>().MoveY(moveDuration, movePostionY, true, callbacks.Dequeue());
 			}
 		}
 		isDone = true;
@@ -111,6 +113,7 @@ public class LabelEffector : MonoBehaviour
 	public GameObject[] labels;
 	private float showInterval = 0.2f;
 	private Queue<string> contents;
+	private Queue<Action> callbacks;
 	private Action callbackMoveEnd;
 	private float movePostionY = 40f;
 	private float moveDuration = 2f;
