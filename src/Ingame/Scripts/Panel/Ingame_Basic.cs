@@ -681,6 +681,12 @@ public class Ingame_Basic: Ingame_Panel<Ingame_Basic>
 			Ingame.inst.eventManager.OnAnimationUpdate    -= this.PlayMotion;
 			Ingame.inst.eventManager.OnAnimationSetTrigger    -= this.PlayTrigger;
 			Ingame.inst.eventManager.OnEnemyUpdated -= this.SetSlayer;
+			Ingame.inst.eventManager.OnStatusEffectActivated  -= this.CheckDebugEffect;
+			Ingame.inst.eventManager.OnStatusEffectDeactivated -= this.RemoveDebufMsg;
+			Ingame.inst.eventManager.OnFieldStatusActivated -= this.CheckFieldDebugEffect;
+			Ingame.inst.eventManager.OnFieldStatusDeactivated -= this.RemoveFieldDebufMsg;
+			Ingame.inst.eventManager.OnFieldEffectForceDeactivated -= this.RemoveForceFieldDebufMsg;
+			Ingame.inst.eventManager.OnResetStatus -= this.RemoveMsgAll;
 		}
 	}
 
