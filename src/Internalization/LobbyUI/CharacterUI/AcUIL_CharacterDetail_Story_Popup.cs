@@ -110,13 +110,14 @@ public class AcUIL_CharacterDetail_Story_Popup : AcUIPopup {
             if (_isDebugMode) {
                 this.EnableRecordTab(true);
             } else {
-                this.EnableRecordTab(_popupData.isUnlockRecord);
+                this.EnableRecordTab(false);
             }
 
             if (_popupData.isUnlockRecord) {
                 CharacterApi.RequestCharacterRecord(_popupData.characterClass, (res) => {
                     _characterRecord = res;
                     _characterRecord.createRecord();
+                    this.EnableRecordTab(true);
                 });
             }
         }
