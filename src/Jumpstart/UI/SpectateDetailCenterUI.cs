@@ -447,7 +447,7 @@ public class SpectateDetailCenterUI : MonoBehaviour
         bool isGuard = BlackSurvival.Model.FightAddtionalEffect.GUARD_ATTACK == effect;
         bool isNone = weaponType == BlackSurvival.Model.AcE_WEAPON_TYPE.NONE;
 
-        this.enemy.SetDamage(damage, isCritical, isGuard, weaponType, isNone);
+        this.target.SetDamage(damage, isCritical, isGuard, weaponType, isNone);
     }
     /**
     * B의 추적 실패
