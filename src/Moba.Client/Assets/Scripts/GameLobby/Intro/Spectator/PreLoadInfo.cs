@@ -94,9 +94,9 @@ public class MapInformation
     {
         var xData = GameDB.item.Find(x);
         var yData = GameDB.item.Find(y);
-        if (xData != null && yData != null && xData.itemGrade > yData.itemGrade)
+        if (xData != null && yData != null && xData.itemGrade != yData.itemGrade)
         {
-            return xData.itemGrade.CompareTo(yData.itemGrade);
+            return yData.itemGrade.CompareTo(xData.itemGrade);
         }
 
         return x.CompareTo(y);
