@@ -88,6 +88,13 @@ public static class NGUITools
 		for (int i = 0; i < go.transform.childCount; ++i) SetLayer(go.transform.GetChild(i).gameObject, layer);
 	}
 
+	// Takes the object out of its parent at once (so the parent's children no longer list it), then destroys it.
+	public static void Destroy(Object obj)
+	{
+		if (obj is GameObject go) go.transform.parent = null;
+		Object.Destroy(obj);
+	}
+
 	public static void DestroyChildren(Transform t)
 	{
 		for (int i = t.childCount - 1; i >= 0; --i) Object.Destroy(t.GetChild(i).gameObject);

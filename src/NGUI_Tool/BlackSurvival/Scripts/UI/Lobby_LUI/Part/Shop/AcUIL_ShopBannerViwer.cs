@@ -238,7 +238,9 @@ public class AcUIL_ShopBannerViewer : AcUIL_ShopCategoryItem
 
             for (var i = 0; i < removeCount; i++)
             {
+                var lastDot = _dotList[_dotList.Count - 1];
                 _dotList.RemoveLastItem();
+                NGUITools.Destroy(lastDot.gameObject);
             }
         }
         
