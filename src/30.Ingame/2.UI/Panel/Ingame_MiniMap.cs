@@ -725,6 +725,7 @@ public class Ingame_MiniMap : Ingame_Panel<Ingame_MiniMap>
             this = default(FieldObject);
             hoverAnimation = gameObj.GetComponent<UIPlayAnimation>();
             mapName = gameObj.transform.Find("Nameback/Label_MapName").GetComponent<UILabel>();
+            namePosition = mapName.transform.localPosition;
             nameback = AcGameObject.FindComponent<UISprite>(gameObj.transform, "Nameback");
 
             name = GameDB.fieldType.Find((int)fieldType).Name;

@@ -31,6 +31,7 @@ public class MapFieldObject : MonoBehaviour
     {
         button = gameObject.GetComponent<ArchTweenButton>();
         mapName = AcGameObject.FindComponent<UILabel>(transform, "Nameback/Label_MapName");
+        namePosition = mapName.transform.localPosition;
         nameback = AcGameObject.FindComponent<UISprite>(transform, "Nameback");
         MapImg = GetComponent<UISprite>();
         Warning = transform.Find("Spr_Warning").gameObject;

@@ -37,6 +37,7 @@ public class FieldSkillPanelField : MonoBehaviour
     this.WarningTransform = this.transform.Find("Spr_Warning/Spr_WarningIcon");
     this.mapName.effectStyle = UILabel.Effect.Outline8;
     Bounds bounds = this.mapName.CalculateBounds();
+    this.namePosition = this.mapName.transform.localPosition;
     if ((double) bounds.extents.x > 50.0)
     {
       this.panelAppend = (int) bounds.extents.x - 40;
@@ -97,6 +98,7 @@ public class FieldSkillPanelField : MonoBehaviour
         this.mapCollider.enabled = false;
         break;
     }
-    this.normalColor = this.button.color;
+    if (!this.isSelected || _Status == FieldStatus.Ban)
+      this.normalColor = this.button.color;
   }
 }
