@@ -693,7 +693,7 @@ public class BroadcastReadyView : BigPopUpView
             return;
         }
 
-        AcSingleton<AcBroadcastManager>.Instance.SetReadyRoomInfo((inputTitle, passInput.value, observer, playMode, rewardList, setOptionList[1] == 1));
+        AcSingleton<AcBroadcastManager>.Instance.SetReadyRoomInfo((inputTitle, setOptionList[3] == 1 ? passInput.value : string.Empty, observer, playMode, rewardList, setOptionList[1] == 1));
         AcSingleton<AcPlayerInfo>.Instance.p_PlayMode = playMode;
         AcSingleton<AcNetworkManager>.Instance.secretRoomKey = string.Empty;
 
