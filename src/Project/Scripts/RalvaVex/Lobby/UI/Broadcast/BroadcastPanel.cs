@@ -148,7 +148,7 @@ public class BroadcastPanel : Lobby_Panel<BroadcastPanel>
 
     public void SetComboBoxIndex(int index)
     {
-        languageComboBox.SelectItem(0);
+        languageComboBox.SelectItem(index);
     }
 
     public delegate void onClickSettingButtonHandler();
