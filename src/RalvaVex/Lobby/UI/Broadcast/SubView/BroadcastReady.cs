@@ -74,7 +74,7 @@ public class BroadcastReady : BroadcastRoomListSubView<BroadcastReadyRoom>
 
         if (!AcSingleton<AcBroadcastManager>.Instance.p_readyRoomEmpty)
         {
-            filteringItemList = AcSingleton<AcBroadcastManager>.Instance.p_readyRoomList;
+            filteringItemList.AddRange(AcSingleton<AcBroadcastManager>.Instance.p_readyRoomList);
         }
 
         // 최신의 방이 맨 위로
