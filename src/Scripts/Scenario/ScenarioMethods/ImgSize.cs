@@ -36,6 +36,11 @@ namespace Scenario.ScenarioMethods
 				width = uITexture.mainTexture.width * context.GetValue<int>("width") / 100;
 				height = uITexture.mainTexture.height * context.GetValue<int>("height") / 100;
 			}
+			else
+			{
+				width = context.GetValue<int>("width");
+				height = context.GetValue<int>("height");
+			}
 
 			startTime = Time.time;
 			endTime = Time.time + ms;
@@ -44,9 +49,12 @@ namespace Scenario.ScenarioMethods
 		public override bool Update(JobContext context)
 		{
 			if (endTime <= Time.time)
+			{
+				MonoBehaviourInstance<UITexturePool>.inst.GetTexture(context.GetValue("id")).SetDimensions((int)width, (int)height);
 				return true;
+			}
 
-			float t = Time.time - startTime;
+			float t = (Time.time - startTime) / (endTime - startTime);
 
 			MonoBehaviourInstance<UITexturePool>.inst.GetTexture(context.GetValue("id")).SetDimensions(
 				(int)Mathf.Lerp(oriWidth, width, t),
