@@ -26,7 +26,8 @@ public class DamageNumber : MonoBehaviour
         {
             miss.SetActive(true);
             critical.SetActive(false);
-            guard.SetActive(false);
+            if (guard != null)
+                guard.SetActive(false);
 
             damageLabel.text = "";
             if (damageSprite != null)
@@ -36,7 +37,8 @@ public class DamageNumber : MonoBehaviour
         {
             miss.SetActive(false);
             critical.SetActive(isCritical);
-            guard.SetActive(false);
+            if (guard != null)
+                guard.SetActive(false);
 
             damageLabel.text = isHit ? (-nDam).ToString() : nDam.ToString();
             if (damageSprite != null)
