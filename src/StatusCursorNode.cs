@@ -27,7 +27,7 @@ public class StatusCursorNode : CursorNode {
 	public override CursorNode MoveNode(CursorMover mover) {
 
 		var list = this.grid.GetChildList();
-		if (list.Count < 0) {
+		if (list.Count <= 0) {
 			return base.MoveNode(mover);
 		} else {
 			switch (mover) {
