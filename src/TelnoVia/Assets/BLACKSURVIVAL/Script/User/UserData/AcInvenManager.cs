@@ -116,6 +116,8 @@ public class AcInvenManager
         if(characterVoiceType != null)
         {
             CharacterClassData defaultData = GameDB.character.FindClassDataBySkinType(characterVoiceType.p_skinCode);
+            if (defaultData == null)
+                return;
             //Default Goods
             CharacterVoiceType defaultVoiceType = GameDB.product.FindCharacterVoiceBySkinCode(defaultData.defaultSkinCode);
 
@@ -126,7 +128,7 @@ public class AcInvenManager
             }
 
             if (invenGoodsList.Exists(x => x.goodsType == GoodsType.CHARACTER_VOICE
-            && GameDB.character.FindClassDataBySkinType(GameDB.product.FindCharacterVoice(x.subType).p_skinCode).characterNum == defaultData.characterNum && x.isActivated))
+            && GameDB.character.FindClassDataBySkinType(GameDB.product.FindCharacterVoice(x.subType).p_skinCode)?.characterNum == defaultData.characterNum && x.isActivated))
                 defaultGoodsDic[defaultData.defaultSkinCode].isActivated = false;
             else
                 defaultGoodsDic[defaultData.defaultSkinCode].isActivated = true;
