@@ -140,7 +140,7 @@ public class AcUIScrollView : UIScrollView
                 _wrapContents.maxIndex = _dataList.Count - 1;
 
                 // UIGrid사용시 maxPerLine으로 나눠주어야 계산이 맞춰짐 ==> UIGrid의 Sort로직에 의해유추됨
-                if (_uiGrid)
+                if (_uiGrid && _uiGrid.maxPerLine > 0)
                 {
                     _wrapContents.maxIndex /= _uiGrid.maxPerLine;
                 }
@@ -214,7 +214,7 @@ public class AcUIScrollView : UIScrollView
             else
             {
                 float add = viewSize / _wrapContents.itemSize;
-                if (add < Mathf.RoundToInt(add))
+                if (add > Mathf.FloorToInt(add))
                 {
                     return Mathf.CeilToInt(add) + 2;        // 소숫점이하 케이스요인 추가
                                                             // ex. panel 크기가 2800으로 1개의 아이템 size 1000 /
@@ -334,16 +334,20 @@ public class AcUIScrollView : UIScrollView
                 pos.y = 0;
                 break;
             case UIWidget.Pivot.Right:
+                pos.y = 0;
                 break;
             case UIWidget.Pivot.Bottom:
+                pos.x = 0;
                 pos.y *= -1;
                 break;
             case UIWidget.Pivot.BottomLeft:
                 pos *= -1;
                 break;
             case UIWidget.Pivot.BottomRight:
+                pos.y *= -1;
                 break;
             case UIWidget.Pivot.Center:
+                pos = Vector2.zero;
                 break;
         }
         return pos;
@@ -485,7 +489,7 @@ public class AcUIScrollView : UIScrollView
         }
         else
         {
-            return -_defaultLocalPos + new Vector3(0f, _wrapContents.itemSize * _dataList.Count - (int)mPanel.GetViewSize().y, 0f);
+            return _defaultLocalPos + new Vector3(0f, _wrapContents.itemSize * _dataList.Count - (int)mPanel.GetViewSize().y, 0f);
         }
     }
 #endregion
