@@ -323,9 +323,10 @@ public class AcUIL_AglaiaPassCompensation : MonoBehaviour
 		}
 		if (normal != null && paid != null && _currentShowStep != normal.step)
 		{
-			AglaiaPassReward passReward = rewardList.Find((AglaiaPassReward x) => x.step == normal.episode);
+			AglaiaPassReward passReward = rewardList.Find((AglaiaPassReward x) => x.step == normal.step && !x.paid);
+			AglaiaPassReward paidReward = rewardList.Find((AglaiaPassReward x) => x.step == paid.step && x.paid);
 			_specialReward.SetData(passReward, normal, normal.step < currentStep);
-			_specialPaidReward.SetData(passReward, paid, paid.step < currentStep, isPaid: true);
+			_specialPaidReward.SetData(paidReward, paid, paid.step < currentStep, isPaid: true);
 			_specialLevelLabel.text = LocalizationDB.StringFormat("AGLAIAPASS_MAIN_03", normal.step);
 			_currentShowStep = normal.step;
 		}
