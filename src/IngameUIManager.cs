@@ -30,11 +30,13 @@ public class IngameUIManager : MonoBehaviourInstance<IngameUIManager>
         }
     }
 
+    private Coroutine timeProcessCoroutine;
     public void Update() {
         if (Ingame_Socket.Instance != null && Ingame_Socket.Instance.p_isTimerStart == false)
         {
-            StopCoroutine(Ingame_Socket.Instance.TimeProcess());
-            StartCoroutine(Ingame_Socket.Instance.TimeProcess());
+            if (timeProcessCoroutine != null)
+                StopCoroutine(timeProcessCoroutine);
+            timeProcessCoroutine = StartCoroutine(Ingame_Socket.Instance.TimeProcess());
         }
     }
 

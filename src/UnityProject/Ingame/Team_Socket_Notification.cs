@@ -9,6 +9,7 @@ public class Team_Socket_Notification : Ingame_Socket_Notification {
 
     #region Notificaion Event
     private const float MAX_WAIT_REVIVE_TIME = 5f;
+    private Coroutine timeProcessCoroutine;
     protected override object DeserializeParam(WebSocketMessage webSocketMsg) {
         switch (webSocketMsg.method) {
             case "winTeam":
@@ -439,8 +440,10 @@ public class Team_Socket_Notification : Ingame_Socket_Notification {
         }
         Action callback = () => {
             AcSingleton<AcGameManager>.Instance.p_modeStatus = AcE_GAME_MODE.PLAYING;
-            StopCoroutine(Ingame_Socket.Instance.TimeProcess());
-            StartCoroutine(Ingame_Socket.Instance.TimeProcess());
+            if (timeProcessCoroutine != null) {
+                StopCoroutine(timeProcessCoroutine);
+            }
+            timeProcessCoroutine = StartCoroutine(Ingame_Socket.Instance.TimeProcess());
             MakeActionLog(LocalizationDB.Dynamic("사망하여 지하통로로 옮겨졌습니다."));
             if (AcSingleton<IngamePanelManager>.Instance != null) {
                 AcSingleton<IngamePanelManager>.Instance.closeAllPopupPanel(Ingame_Panel<PanelReviveGage>.inst);

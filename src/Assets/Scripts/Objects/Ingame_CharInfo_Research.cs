@@ -57,7 +57,8 @@ public class Ingame_CharInfo_Research : MonoBehaviour
         if (perkIds == null || perkIds.Count <= 0)
             return;
 
-        StopCoroutine(CheckToolTip());
+        if (toolTipCoroutine != null)
+            StopCoroutine(toolTipCoroutine);
 
         if (showing_info_index == i)
         {
@@ -114,8 +115,10 @@ public class Ingame_CharInfo_Research : MonoBehaviour
         }
         _sprBG.width = maxWidth + 25;
 
-        StartCoroutine(CheckToolTip());
+        toolTipCoroutine = StartCoroutine(CheckToolTip());
     }
+
+    private Coroutine toolTipCoroutine;
 
     IEnumerator CheckToolTip()
     {

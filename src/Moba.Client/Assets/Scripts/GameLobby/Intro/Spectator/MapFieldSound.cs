@@ -68,9 +68,7 @@ public class MapFieldSound : MonoBehaviour
 
     public void Reset()
     {
-        StopCoroutine(WaitSeconds(gun));
-        StopCoroutine(WaitSeconds(noisy));
-        StopCoroutine(WaitSeconds(scream));
+        StopAllCoroutines();
 
         scream.gameObject.SetActive(false);
         gun.gameObject.SetActive(false);
