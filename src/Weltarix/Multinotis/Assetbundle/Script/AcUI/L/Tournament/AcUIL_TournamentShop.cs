@@ -108,7 +108,7 @@ public class AcUIL_TournamentShop : AcUIScene
 
         CreateDropBoxItems();
 
-        SelectCategory(AcUIL_Tournament_Shop_DropBox_Item.AcE_TYPE.All);
+        ApplyCategory(AcUIL_Tournament_Shop_DropBox_Item.AcE_TYPE.All);
     }
 
     void SetBannerData(List<string> bannerProductIdList)
@@ -318,11 +318,11 @@ public class AcUIL_TournamentShop : AcUIScene
 
         updateList.Sort(delegate(Product x, Product y)
         {
-            if (x.goods.goodsType == GoodsType.OFFLINE)
+            if (x.goods.goodsType == GoodsType.OFFLINE && y.goods.goodsType != GoodsType.OFFLINE)
             {
                 return -1;
             }
-            if (y.goods.goodsType == GoodsType.OFFLINE)
+            if (y.goods.goodsType == GoodsType.OFFLINE && x.goods.goodsType != GoodsType.OFFLINE)
             {
                 return 1;
             }
@@ -344,6 +344,11 @@ public class AcUIL_TournamentShop : AcUIScene
             return;
         }
 
+        ApplyCategory(type);
+    }
+
+    void ApplyCategory(AcUIL_Tournament_Shop_DropBox_Item.AcE_TYPE type)
+    {
         _selectCategory = type;
 
         foreach (KeyValuePair<AcUIL_Tournament_Shop_DropBox_Item.AcE_TYPE, AcUIL_Tournament_Shop_DropBox_Item> temp in _dropBoxItemDic)
