@@ -123,7 +123,7 @@ public class IngameClient : MonoBehaviour
             waited += Time.deltaTime;
             if (waited >= next && State == IngameClientStates.Closed)
             {
-                next = waited + RECONNECT_INTERVAL;
+                next = waited + Mathf.Max(RECONNECT_INTERVAL, CONNECT_TIMEOUT);
                 Connect(_address, () => GetComponent<Ingame_Socket>().ReJoinRoom(false, AcSingleton<AcPlayerInfo>.Instance.p_IsChatRestricted));
             }
         }
