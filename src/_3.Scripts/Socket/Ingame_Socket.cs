@@ -1170,7 +1170,7 @@ public class Ingame_Socket : MonoBehaviour
                 colorAttackName = _Data.enemyCast.GetColorAttackName();
                 totalDamage = (int)_Data.enemyCast.totalDamage;
                 healthStatus = _Data.enemyCast.defenderInfo.healthStatus;
-                isHit = _Data.enemyFightResult.hitSuccess;
+                isHit = null == _Data.enemyFightResult || _Data.enemyFightResult.hitSuccess;
                 isShow = true;
             }
 
@@ -1282,6 +1282,11 @@ public class Ingame_Socket : MonoBehaviour
     {
         ingameClientComp.SelectRobotField(fieldType, fieldItemCode, (req, result) =>
         {
+            if (null == result)
+            {
+                IngameRequestFailed.DebugIngameRequestFailed(this, req, "SelectRobotField");
+                return;
+            }
             UpdateMe(result.me);
             if (CastingUI.inst.GetRestStatus(false))
             {
@@ -2369,6 +2374,7 @@ public class Ingame_Socket : MonoBehaviour
         {
             if (null == result)
             {
+                SetMovingMap(false);
                 IngameRequestFailed.DebugIngameRequestFailed(this, req, "reviveForPractice");
                 return;
             }
