@@ -570,11 +570,11 @@ public class AcUIL_QuestPart_Aglaia : AcUIPart
 		{
 			QuestData questData = GameDB.quest.Find(x.questId);
 			QuestData questData2 = GameDB.quest.Find(y.questId);
-			if (questData.questTarget == QuestTarget.AGLAIA_PAID)
+			if (questData.questTarget == QuestTarget.AGLAIA_PAID && questData2.questTarget != QuestTarget.AGLAIA_PAID)
 			{
 				return -1;
 			}
-			if (questData2.questTarget == QuestTarget.AGLAIA_PAID)
+			if (questData2.questTarget == QuestTarget.AGLAIA_PAID && questData.questTarget != QuestTarget.AGLAIA_PAID)
 			{
 				return 1;
 			}
