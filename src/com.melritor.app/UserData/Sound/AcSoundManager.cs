@@ -481,6 +481,7 @@ public class AcSoundManager : AcSingleton<AcSoundManager>
         if (_soundQueueCoroutine != null && _soundQueue.Count > 0)
         {
             AcGlobalObject.Instance.StopCoroutine(_soundQueueCoroutine);
+            _soundQueueCoroutine = null;
             _soundQueue.ForEach(x => x.Stop());
             _soundQueue.Clear();
         }
