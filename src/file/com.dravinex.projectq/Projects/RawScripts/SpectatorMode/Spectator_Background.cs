@@ -79,8 +79,10 @@ public class Spectator_Background : MonoBehaviourInstance<Spectator_Background>
 
     void OnGUI()
     {
+#if UNITY_EDITOR
         if (GUI.Button(GetRectPos(0, 0, 200f, 100f), "Search"))
             Search(0.9f);
+#endif
     }
 
     protected override void _Awake()
