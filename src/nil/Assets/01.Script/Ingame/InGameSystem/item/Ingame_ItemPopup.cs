@@ -156,7 +156,7 @@ public class Ingame_ItemPopup : Ingame_Panel<Ingame_ItemPopup>
         if (!this.scrollviewMakeItemList.restrictWithinPanel)
             this.scrollviewMakeItemList.restrictWithinPanel = true;
 
-        if (Ingame_Panel<Ingame_CharInfo>.inst.IsOpened())
+        if (Ingame_Panel<Ingame_CharInfo>.inst != null && Ingame_Panel<Ingame_CharInfo>.inst.IsOpened())
             this.Spr_Shade.gameObject.SetActive(true);
 
         this.scrollviewMakeItemList.ResetPosition();
@@ -957,6 +957,7 @@ public class Ingame_ItemPopup : Ingame_Panel<Ingame_ItemPopup>
             return;
         }
 
+        this.SetItemPopUpStatus(ItemPopupStatus.CALL);
         this.SetItemPopUpStatus(ItemPopupStatus.SUCCESS);
         MonoBehaviourInstance<Ingame_MainCollider>.Instance.Close();
         MonoBehaviourInstance<IngameUIManager>.inst.ShowCastingUI(0, castingTime: 5f, icon: "Ingame_Skill_Icon_06002", text: "보급아이템 줍기! 두근두근..", callback: (Action)(() =>
@@ -1291,7 +1292,7 @@ public class Ingame_ItemPopup : Ingame_Panel<Ingame_ItemPopup>
     
     public void OnClickClosePopup()
     {
-        if (Ingame_Panel<Ingame_CharInfo>.inst.IsOpened())
+        if (Ingame_Panel<Ingame_CharInfo>.inst != null && Ingame_Panel<Ingame_CharInfo>.inst.IsOpened())
         {
             FadeOut();
             onfinishedFadeOut();
