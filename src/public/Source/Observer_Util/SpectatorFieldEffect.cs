@@ -69,6 +69,8 @@ public class SpectatorFieldEffect : MonoBehaviour
 
 		public void ForceStop()
 		{
+			_timer = -1.0;
+			_timerValue = null;
 			if (_obj != null)
 			{
 				_isPlaying = false;
