@@ -708,12 +708,12 @@ public class Ingame_MiniMap : Ingame_Panel<Ingame_MiniMap>
         private UISprite nameback;
         private UISprite warningback;
         private UISprite redEffect;
-        private UISprite hca;
-        private TweenAlpha hcb;
+        private UISprite safetyEffect;
+        private TweenAlpha safetyTweenAlpha;
 
         private Vector3 namePosition;
-        public UISprite SafetyEffect { get { return hca; } set { hca = value; } }
-        public TweenAlpha SafetyTweenAlpha { get { return hcb; } set { hcb = value; } }
+        public UISprite SafetyEffect { get { return safetyEffect; } set { safetyEffect = value; } }
+        public TweenAlpha SafetyTweenAlpha { get { return safetyTweenAlpha; } set { safetyTweenAlpha = value; } }
 
         private int panelAppend;
 
