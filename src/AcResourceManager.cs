@@ -367,7 +367,7 @@ public sealed class AcResourceManager : AcSingleton<AcResourceManager>
 
     public Sprite LoadSprite(string fileName, bool setPreload = true)
     {
-        var texture = LoadTexture2D(fileName, setPreload) as Texture2D;
+        var texture = LoadTexture2D(fileName, setPreload);
         if (texture == null)
             return null;
 

@@ -639,7 +639,7 @@ public class Ingame_MiniMap : Ingame_Panel<Ingame_MiniMap>
     {
         if (aiCharacters.Count == 0)
         {
-            UIAtlas atlas = AcSingleton<AcResourceManager>.Instance.LoadPrefab("IngameUI_2nd").GetComponent<UIAtlas>() as UIAtlas;
+            UIAtlas atlas = AcSingleton<AcResourceManager>.Instance.LoadPrefab("IngameUI_2nd").GetComponent<UIAtlas>();
 
             GameObject rootMap = AcGameObject.FindComponent<Transform>(Ingame_Panel<Ingame_MiniMap>.inst.transform, "Map").gameObject;
 
@@ -661,7 +661,7 @@ public class Ingame_MiniMap : Ingame_Panel<Ingame_MiniMap>
                 newTarget.transform.localPosition = new Vector3(mapImage.Find("Position").localPosition.x, mapImage.Find("Position").localPosition.y + 20, 0);
                 newTarget.name = "ai";
 
-                UISprite userMark = (UISprite)newTarget.AddComponent<UISprite>();
+                UISprite userMark = newTarget.AddComponent<UISprite>();
 
                 aiCharacters.Add(userMark);
 

@@ -205,7 +205,7 @@ public class LeagueViewTotalRecord : MonoBehaviour
         if (record.characterKill != 0 && record.totalBattle != 0)
             killAvg = ((float)record.characterKill / (float)record.totalBattle).ToString("0.##");
 
-        System.TimeSpan ts = new System.TimeSpan(0, (int)0, averageSurvivalTime);
+        System.TimeSpan ts = new System.TimeSpan(0, 0, averageSurvivalTime);
 
         lbTotalGameCount.text = LocalizationDB.StringFormat("Rank_Record_Total_Play_2", record.totalBattle, record.averageRank.ToString("0.##"), ts.Minutes, ts.Seconds);
         lbWinCount.text = LocalizationDB.StringFormat("우승 {0}회({1:F0}%)   해킹 {2:F0}회({3:F0}%)", record.rankWin, winPer, record.hackingSuccess, hackingPer);

@@ -11,7 +11,7 @@ public class ArchComboBox : MonoBehaviour, ComboBoxInterface
 
         public static ComboBoxItem Create(Transform parent)
         {
-            var obj = (GameObject)GameObject.Instantiate(prefab);
+            var obj = GameObject.Instantiate(prefab);
 
             if (obj == null)
             {

@@ -149,7 +149,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         SetTargetFocusUI(Ingame_Panel<Ingame_Basic>.inst.FieldBtn1, delegate
         {
             p_goStep.SetActive(false);
-            WaitActiveGameObject(((Component)Ingame_Panel<Ingame_MiniMap>.inst).gameObject, active: true, delegate
+            WaitActiveGameObject(Ingame_Panel<Ingame_MiniMap>.inst.gameObject, active: true, delegate
             {
                 NextStep(Step_11, null);
             });
@@ -158,7 +158,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_11()
     {
-        GameObject taget = FindUI(((Component)Ingame_Panel<Ingame_MiniMap>.inst).gameObject, 17.ToString());
+        GameObject taget = FindUI(Ingame_Panel<Ingame_MiniMap>.inst.gameObject, 17.ToString());
         SetTargetFocusUI(taget, delegate
         {
             SetStamina(-5f);
@@ -189,7 +189,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_14()
     {
-        SetTargetFocusUI(FindUI(((Component)Ingame_Panel<Ingame_Rest>.inst).gameObject, "Btn_02"), delegate
+        SetTargetFocusUI(FindUI(Ingame_Panel<Ingame_Rest>.inst.gameObject, "Btn_02"), delegate
         {
             p_goStep.SetActive(false);
             SetSystemMessage("ingame_guide_006");
@@ -339,7 +339,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_29()
     {
-        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(((Component)MonoBehaviourInstance<InventoryRotate>.inst).gameObject, "Inven_04"));
+        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(MonoBehaviourInstance<InventoryRotate>.inst.gameObject, "Inven_04"));
         WaitActiveGameObject(p_goItemInfo, active: true, delegate
         {
             SetItemPopupMakeButtonTarget(delegate
@@ -368,7 +368,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_32()
     {
-        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(((Component)MonoBehaviourInstance<InventoryRotate>.inst).gameObject, "Inven_04"));
+        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(MonoBehaviourInstance<InventoryRotate>.inst.gameObject, "Inven_04"));
         WaitActiveGameObject(p_goItemInfo, active: true, delegate
         {
             SetTargetFocusUI(FindUI(p_goItemInfo, "Btn_01"), delegate
@@ -426,7 +426,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_38()
     {
-        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(((Component)MonoBehaviourInstance<InventoryRotate>.inst).gameObject, "Inven_05"));
+        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(MonoBehaviourInstance<InventoryRotate>.inst.gameObject, "Inven_05"));
         WaitActiveGameObject(p_goItemInfo, active: true, delegate
         {
             SetTargetFocusUI(FindUI(p_goItemInfo, "Btn_01"), delegate
@@ -454,11 +454,11 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_40()
     {
-        SetTargetFocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.myCharacter).gameObject, delegate
+        SetTargetFocusUI(Ingame_Panel<Ingame_Basic>.inst.myCharacter.gameObject, delegate
         {
             NextStep(Step_41, null);
         }, "ingame_guide_017", touchPanelEndActive: true);
-        UIPanel component = FocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.InfoStatusTween).gameObject, deleteCollider: true).GetComponent<UIPanel>();
+        UIPanel component = FocusUI(Ingame_Panel<Ingame_Basic>.inst.InfoStatusTween.gameObject, deleteCollider: true).GetComponent<UIPanel>();
         component.sortingOrder = (int)component.depth;
         component.sortingLayerName = "Top";
         SetCursorPosition(0f, 120f);
@@ -471,7 +471,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         list.Add(new ItemBaseStat(ItemBaseAbility.ITEM_DP, 63f));
         list.Add(new ItemBaseStat(ItemBaseAbility.DMGED_BY_ONHIT, -6f));
         Ingame_Panel<Ingame_CharInfo>.inst.stat.UpdateStat(list);
-        GameObject gameObject = SetTargetFocusUI(FindUI(((Component)Ingame_Panel<Ingame_CharInfo>.inst).gameObject, "Equip_1"), delegate
+        GameObject gameObject = SetTargetFocusUI(FindUI(Ingame_Panel<Ingame_CharInfo>.inst.gameObject, "Equip_1"), delegate
         {
             NextStep(Step_42, null);
         }, "ingame_guide_018", touchPanelEndActive: true);
@@ -510,7 +510,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_45()
     {
-        SetTargetFocusUI(FindUI(((Component)Ingame_Panel<Ingame_MakeItem>.inst).gameObject, "Btn_Target"), delegate
+        SetTargetFocusUI(FindUI(Ingame_Panel<Ingame_MakeItem>.inst.gameObject, "Btn_Target"), delegate
         {
             NextStep(Step_46, null, 0.3f);
         }, "ingame_guide_019", touchPanelEndActive: true);
@@ -531,13 +531,13 @@ public class AcTutorialUI_Prologue : AcTutorialUI
             12,
             17
         }, null, 3);
-        UIPanel component = AcGameObject.FindChild(FocusUI(((Component)MonoBehaviourInstance<Ingame_TreeNavigator>.inst).gameObject, deleteCollider: true), "panel").GetComponent<UIPanel>();
+        UIPanel component = AcGameObject.FindChild(FocusUI(MonoBehaviourInstance<Ingame_TreeNavigator>.inst.gameObject, deleteCollider: true), "panel").GetComponent<UIPanel>();
         component.sortingOrder = (int)component.depth;
         component.sortingLayerName = "Top";
         SetTargetFocusUI(Ingame_Panel<Ingame_Basic>.inst.FieldBtn1, delegate
         {
             p_goStep.SetActive(false);
-            WaitActiveGameObject(((Component)Ingame_Panel<Ingame_MiniMap>.inst).gameObject, active: true, delegate
+            WaitActiveGameObject(Ingame_Panel<Ingame_MiniMap>.inst.gameObject, active: true, delegate
             {
                 NextStep(Step_47, null);
             });
@@ -546,7 +546,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_47()
     {
-        GameObject taget = FindUI(((Component)Ingame_Panel<Ingame_MiniMap>.inst).gameObject, 15.ToString());
+        GameObject taget = FindUI(Ingame_Panel<Ingame_MiniMap>.inst.gameObject, 15.ToString());
         SetTargetFocusUI(taget, delegate
         {
             SetStamina(-5f);
@@ -606,7 +606,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_54()
     {
-        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(((Component)MonoBehaviourInstance<InventoryRotate>.inst).gameObject, "Inven_05"));
+        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(MonoBehaviourInstance<InventoryRotate>.inst.gameObject, "Inven_05"));
         WaitActiveGameObject(p_goItemInfo, active: true, delegate
         {
             SetTargetFocusUI(FindUI(p_goItemInfo, "Btn_01"), delegate
@@ -753,7 +753,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_65()
     {
-        GameObject inven = FindUI(((Component)Ingame_Panel<Ingame_Corpse>.inst).gameObject, "Inven_04");
+        GameObject inven = FindUI(Ingame_Panel<Ingame_Corpse>.inst.gameObject, "Inven_04");
         inven.SetActive(false);
         SetTargetFocusUI(inven, delegate
         {
@@ -764,7 +764,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_66()
     {
-        SetTargetFocusUI(FindUI(((Component)Ingame_Panel<Ingame_Corpse>.inst).gameObject, "btn_Get"), delegate
+        SetTargetFocusUI(FindUI(Ingame_Panel<Ingame_Corpse>.inst.gameObject, "btn_Get"), delegate
         {
             NextStep(Step_67, null, 0.3f);
         }, "ingame_guide_023");
@@ -780,7 +780,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void Step_68()
     {
-        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(((Component)MonoBehaviourInstance<InventoryRotate>.inst).gameObject, "Inven_05"));
+        Ingame_Panel<Ingame_Basic>.inst.OnClickHaveItem(FindUI(MonoBehaviourInstance<InventoryRotate>.inst.gameObject, "Inven_05"));
         WaitActiveGameObject(p_goItemInfo, active: true, delegate
         {
             SetTargetFocusUI(FindUI(p_goItemInfo, "Btn_01"), delegate
@@ -939,7 +939,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
     {
         p_touchBG.SetDefaultAlpha();
         string name = "Inven_0" + index;
-        GameObject gameObject = FocusUI(FindUI(((Component)MonoBehaviourInstance<InventoryRotate>.inst).gameObject, name), delegate
+        GameObject gameObject = FocusUI(FindUI(MonoBehaviourInstance<InventoryRotate>.inst.gameObject, name), delegate
         {
             p_touchBG.SetBackgroundAlpha(0.01f);
             if (onClickCall != null)
@@ -971,7 +971,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void SetItemMakePopupHighRankButtonTaget(int index, Callback onClickCall, string message = "", bool touchPanelEndActive = false)
     {
-        SetTargetFocusUI(FindUI(((Component)Ingame_Panel<Ingame_MakeItem>.inst).gameObject, "HighRankItem_" + (index - 1)), delegate
+        SetTargetFocusUI(FindUI(Ingame_Panel<Ingame_MakeItem>.inst.gameObject, "HighRankItem_" + (index - 1)), delegate
         {
             if (onClickCall != null)
             {
@@ -983,7 +983,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
 
     private void SetItemMakePopupMakeButtonTarget(Callback onClickCall, string message = "", bool touchPanelEndActive = false)
     {
-        SetTargetFocusUI(FindUI(((Component)Ingame_Panel<Ingame_MakeItem>.inst).gameObject, "Btn_Make"), delegate
+        SetTargetFocusUI(FindUI(Ingame_Panel<Ingame_MakeItem>.inst.gameObject, "Btn_Make"), delegate
         {
             if (onClickCall != null)
             {
@@ -1000,14 +1000,14 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         });
         if (!_setMessageBoxPos)
         {
-            GameObject gameObject = FindUI(((Component)Ingame_Panel<Ingame_Basic>.inst).gameObject, "SkinRenderer");
-            ((Component)p_messageBox).gameObject.transform.position = gameObject.transform.position;
+            GameObject gameObject = FindUI(Ingame_Panel<Ingame_Basic>.inst.gameObject, "SkinRenderer");
+            p_messageBox.gameObject.transform.position = gameObject.transform.position;
             BoxCollider2D component = gameObject.GetComponent<BoxCollider2D>();
-            Vector3 localPosition = ((Component)p_messageBox).gameObject.transform.localPosition;
+            Vector3 localPosition = p_messageBox.gameObject.transform.localPosition;
             _messageBoxPos = new Vector3(localPosition.x + (component.size.x / 2f + 100f), localPosition.y + (component.size.y / 2f - 50f), 0f);
             _setMessageBoxPos = true;
         }
-        ((Component)p_messageBox).gameObject.transform.localPosition = _messageBoxPos;
+        p_messageBox.gameObject.transform.localPosition = _messageBoxPos;
     }
 
     private void SetProfileMessageBoxUI(List<AcTutorialUI.MessageInfo> messages, Callback endCall, bool touchPanelEndActive = false)
@@ -1024,7 +1024,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
                 endCall();
             }
         });
-        FocusUI(((Component)Ingame_Panel<Ingame_Basic>.inst.myCharacter).gameObject, deleteCollider: true);
+        FocusUI(Ingame_Panel<Ingame_Basic>.inst.myCharacter.gameObject, deleteCollider: true);
     }
 
     private void ShowEnemyAttack(int damage)
@@ -1092,7 +1092,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         {
             if (_goSearchCollider == null)
             {
-                _goSearchCollider = FindUI(((Component)Ingame_Panel<Ingame_Basic>.inst).gameObject, "SearchCollider");
+                _goSearchCollider = FindUI(Ingame_Panel<Ingame_Basic>.inst.gameObject, "SearchCollider");
             }
             return _goSearchCollider;
         }
@@ -1104,7 +1104,7 @@ public class AcTutorialUI_Prologue : AcTutorialUI
         {
             if (_goItemInfo == null)
             {
-                _goItemInfo = ((Component)Ingame_Panel<Ingame_ItemPopup>.inst).gameObject;
+                _goItemInfo = Ingame_Panel<Ingame_ItemPopup>.inst.gameObject;
             }
             return _goItemInfo;
         }

@@ -516,7 +516,7 @@ public class AcUIL_Setting_Basic : AcUIL_SettingBase
         {
             if (type == AcE_MESSAGE_BOX_CONFIRM_TYPE.OK)
             {
-                AcLogger.DebugHighlight("[SettingVIew.SetLanguage] toLanague = {0}", ((object)language).ToString());
+                AcLogger.DebugHighlight("[SettingVIew.SetLanguage] toLanague = {0}", language.ToString());
                 LocalizationDB.SetLanguage(toLangugae);
                 _comboLanguage.SetSelectItem(language);
                 this.RequestUserSetting(UserSettingType.AppLanguage, toLangugae.FromAppLanguage(), () => AcSingleton<AcUIManager>.Instance.p_messageBox.ShowMessageFromGameText("언어가 변경되었습니다.", "알림", AcE_MESSAGE_BOX_TYPE.ERROR_OK, (AcE_MESSAGE_BOX_CONFIRM_TYPE confirm) => { AcSingleton<AcSoundManager>.Instance.StopBgm();

@@ -13,7 +13,7 @@ public class CharAnimationControl : MonoBehaviour
 
     public void Initialize()
     {
-        AniController = (Animator)transform.Find("Char_Anim").GetComponent<Animator>();
+        AniController = transform.Find("Char_Anim").GetComponent<Animator>();
     }
 
     public void SetHit()

@@ -36,10 +36,10 @@ public class EnemyStatusGrid : UIGrid
           icon.SetImage(status[index].GetWoundType().GetIconSprite());
           icon.sprite.SetDimensions(58, 58);
         }
-        ((Component) icon).gameObject.SetActive(true);
+        icon.gameObject.SetActive(true);
       }
       else
-        ((Component) icon).gameObject.SetActive(false);
+        icon.gameObject.SetActive(false);
     }
     this.Reposition();
   }
@@ -47,6 +47,6 @@ public class EnemyStatusGrid : UIGrid
   public void Reset()
   {
     for (int index = 0; index < this.icons.Count; ++index)
-      ((Component) this.icons[index]).gameObject.SetActive(false);
+      this.icons[index].gameObject.SetActive(false);
   }
 }

@@ -26,7 +26,7 @@ public class CallOfCadmusSubPanelItem : FieldSkillSubPanel
   {
     this.selectAction = (System.Action) null;
     this.skillInfoPanel.gameObject.SetActive(false);
-    ((Component) this.skillIconSprite).gameObject.SetActive(false);
+    this.skillIconSprite.gameObject.SetActive(false);
   }
 
   public void SetItemData(
@@ -71,10 +71,10 @@ public class CallOfCadmusSubPanelItem : FieldSkillSubPanel
           this.skillIconSprite.atlas = AcSingleton<AcResourceManager>.Instance.LoadINGUIAtlas(AcE_ATLAS_TYPE.StatusIcons);
           this.skillIconSprite.spriteName = skillData.GetIconSprite();
           this.skillInfoLabel.text = skillData.GetDescAdd();
-          ((Component) this.skillIconSprite).gameObject.SetActive(true);
+          this.skillIconSprite.gameObject.SetActive(true);
         }
         else
-          ((Component) this.skillIconSprite).gameObject.SetActive(false);
+          this.skillIconSprite.gameObject.SetActive(false);
         this.selectButton.isEnable(false);
         Ingame_Socket.Instance.CheckEvolutionCondition(motherItemCode, childItemCode, (System.Action) (() => this.selectButton.isEnable(true)));
         this.selectAction = selectAction;

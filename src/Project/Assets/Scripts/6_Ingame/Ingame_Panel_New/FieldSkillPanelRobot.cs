@@ -32,7 +32,7 @@ public class FieldSkillPanel : Ingame_Panel<FieldSkillPanel>
       return;
     this.currentOpenSubPanel.OnSetLabel -= new FieldSkillSubPanel.SetLabelHandler(this.SetLable);
     this.currentOpenSubPanel.OnAddOption -= new FieldSkillSubPanel.AddOptionHandler(this.AddOptionParam);
-    ((Component) this.currentOpenSubPanel).gameObject.SetActive(false);
+    this.currentOpenSubPanel.gameObject.SetActive(false);
   }
 
   protected override void OnInit() => this.OnOpen();
@@ -67,7 +67,7 @@ public class FieldSkillPanel : Ingame_Panel<FieldSkillPanel>
         this.currentOpenSubPanel.SetBindSkillContext(skillContext);
         this.currentOpenSubPanel.OnSetLabel += new FieldSkillSubPanel.SetLabelHandler(this.SetLable);
         this.currentOpenSubPanel.OnAddOption += new FieldSkillSubPanel.AddOptionHandler(this.AddOptionParam);
-        ((Component) this.currentOpenSubPanel).gameObject.SetActive(true);
+        this.currentOpenSubPanel.gameObject.SetActive(true);
       }
     }
   }

@@ -80,7 +80,7 @@ public class AcUIL_LobbyGlobalUI_NaviBar : MonoBehaviour
             if (type == AcUIL_LobbyGlobalUI_GoodsItem.AcE_GOODS_TYPE.None)
                 continue;
 
-            GameObject cloner = GameObject.Instantiate(btnObj) as GameObject;
+            GameObject cloner = GameObject.Instantiate(btnObj);
             AcUIUtill.SetParent(cloner, tb.gameObject.transform, AcUIUtill.AcE_InitializeType.ZeroPositionStays);
 
             AcUIL_LobbyGlobalUI_GoodsItem goodsItem = cloner.GetComponent<AcUIL_LobbyGlobalUI_GoodsItem>();

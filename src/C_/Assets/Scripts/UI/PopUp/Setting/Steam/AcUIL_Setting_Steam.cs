@@ -310,12 +310,12 @@ public class AcUIL_Setting_Steam : AcUIL_SettingBase
             GameObject go = null;
             if (_listCatagoryInfo.Exists(x => x.p_index == i))
             {
-                go = (GameObject)Instantiate(_goOrgCatagoryItem);
+                go = Instantiate(_goOrgCatagoryItem);
                 AcSingleton<AcUIManager>.Instance.SetUILabel(go, "Label_Title", _listCatagoryInfo.Find(x => x.p_index == i).p_name, false);
             }
             else
             {
-                go = (GameObject)Instantiate(_goOrgSettingItem);
+                go = Instantiate(_goOrgSettingItem);
                 _listKeySettingItem.Add(go.GetComponent<AcUIL_Setting_SteamKeyItem>());
             }
 
