@@ -690,15 +690,16 @@ public class NavigatorTargetList : MonoBehaviour {
     private bool CheckUsableItem(MapType mapType, int itemCode)
     {
         bool isUsable = true;
+        ItemData item = GameDB.item.Find(itemCode);
         switch (mapType)
         {
             case MapType.LUMIA:
                 // 루미아에서 서울에서만 만들어지는 아이템 차단
-                isUsable = GameDB.item.Find(itemCode) != null && GameDB.item.Find(itemCode).mapType != MapType.SEOUL;
+                isUsable = item != null && item.mapType != MapType.SEOUL;
                 break;
             case MapType.SEOUL:
                 // 서울에서 루미아에서만 만들어지는 아이템 차단
-                isUsable = GameDB.item.Find(itemCode) != null && GameDB.item.Find(itemCode).mapType != MapType.LUMIA;
+                isUsable = item != null && item.mapType != MapType.LUMIA;
                 break;
         }
         return isUsable;
