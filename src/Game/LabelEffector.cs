@@ -30,22 +30,22 @@ public class LabelEffector : MonoBehaviour
 		callbacks.Enqueue(callback);
 		if (!isDone)
 		{
-			StartCoroutine(WaitingUsableLabel(callback));
+			StartCoroutine(WaitingUsableLabel());
 			return;
 		}
-		StartCoroutine(ShowLabel(callback));
+		StartCoroutine(ShowLabel());
 	}
 	
-	private IEnumerator WaitingUsableLabel(Action callback)
+	private IEnumerator WaitingUsableLabel()
 	{
 		while (!isDone)
 		{
 			yield return null;
 		}
-		StartCoroutine(ShowLabel(callback));
+		StartCoroutine(ShowLabel());
 	}
 	
-	private IEnumerator ShowLabel(Action callback)
+	private IEnumerator ShowLabel()
 	{
 		if (!isDone)
 		{
@@ -92,7 +92,7 @@ public class LabelEffector : MonoBehaviour
 		if (contents.Count > 0)
 		{
 			yield return new WaitForSeconds(showInterval);
-			StartCoroutine(ShowLabel(callback));
+			StartCoroutine(ShowLabel());
 		}
 		yield break;
 	}

@@ -151,30 +151,6 @@ public class AglaiaStoryPlayer : SingletonMonoBehaviour<AglaiaStoryPlayer>
 
         AllFormDeququ(deque, writer);
 
-        reformReader = new StringReader(form.ScriptText);
-        StringReader strRead = new StringReader(writer.ToString());
-
-        string reformReaderLine;
-        string writerLine = string.Empty;
-
-        while ((reformReaderLine = reformReader.ReadLine()) != null)
-        {
-            string strReadLine = strRead.ReadLine();
-            writerLine = strReadLine;
-
-            // 널 값 검사
-            if (strReadLine == null)
-            {
-                // 현재 비어있는 라인이고 리폼된 라인이랑 StringReader 값이 NULL이라면 빈라인의 엔터 처리 과정이라고 판단하여 예외처리 해줌
-                if (string.IsNullOrEmpty(reformReaderLine) != string.IsNullOrEmpty(writerLine))
-                {
-                    AcLogger.LogError("[AglaiaStoryManager.ReformScriptLocalization] formScript and reformScript is Not Matched Line. Start Engine Destroy and Return Lobby Scene");
-
-                    return null;
-                }
-            }
-        }
-
         return writer.ToString();
     }
 

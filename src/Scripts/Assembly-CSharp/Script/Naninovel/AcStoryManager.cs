@@ -124,27 +124,6 @@ public class AcStoryManager<T> : AcSingleton<T> where T : class, new()
         //폼이 들어가 있는지 검사하여 Queue 에 값이 있으면 넣어준다.
         AllFormDequeue(formQueue, sWriter);
 
-
-        // ------------------------------검사해보자---------------------------------
-        formReader = new StringReader(form.ScriptText);
-        StringReader reformReader = new StringReader(sWriter.ToString());
-        string reformScript2 = string.Empty;
-        while ((formLine = formReader.ReadLine()) != null)
-        {
-            string reformScript = reformReader.ReadLine();
-            reformScript2 = reformScript;
-
-            if (reformScript == null)
-            {
-                if (string.IsNullOrEmpty(formLine) != string.IsNullOrEmpty(reformScript2))
-                {
-                    AcLogger.LogError(
-                        "[AglaiaStoryManager.ReformScriptLocalization] formScript and reformScript is Not Matched Line. Start Engine Destroy and Return Lobby Scene");
-                    return null;
-                }
-            }
-        }
-
         return sWriter.ToString();
     }
 

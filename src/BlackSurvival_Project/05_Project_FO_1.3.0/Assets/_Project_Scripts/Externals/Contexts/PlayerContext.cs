@@ -230,15 +230,6 @@ public class PlayerContext
 			if ((fieldCharacter != null && fieldCharacter.memoryFieldItem != null) &&
 				(null != this.fieldCharacter && null != this.fieldCharacter.memoryFieldItem))
 			{
-				foreach (FieldItem fieldItem in this.fieldCharacter.memoryFieldItem)
-				{
-					FieldItem item = fieldCharacter.memoryFieldItem.Find((target) => target.fieldItemCode == fieldItem.fieldItemCode);
-					if (item == null)
-					{
-						UpdateMemoryFieldItem(fieldCharacter.memoryFieldItem);
-					}
-				}
-
 				UpdateMemoryFieldItem(fieldCharacter.memoryFieldItem);
 			}
 

@@ -126,8 +126,6 @@ public class PanelSkillCasting : Ingame_Panel<PanelSkillCasting>
         this.skillId = skillId;
         if(skillId != 0) {
             if(OnPlayEffectStart != null) {
-                this.skillId = skillId;
-
                 SkillData data = GameDB.skill.Find(skillId);
 
                 // 인게임에서 스킬로그를 캐스팅 이펙트 시작할 때 보여주게 하는 옵션이라면
