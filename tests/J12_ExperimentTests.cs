@@ -12,6 +12,13 @@ public class J12_ExperimentTests
 		return LocalizationDB.Dynamic(key);
 	}
 
+	// The player picks a perk in the select popup; its black backdrop takes the presses until the popup has faded out.
+	static void Pick(string item)
+	{
+		Play.Press(Select + item);
+		Play.Until(() => Play.Shown(Select.TrimEnd('/')) == null);
+	}
+
 	[Fact]
 	public void APerkSetIsKeptByTheServerANewPresetIsBoughtWithGoldAndAFavouriteItemIsKept()
 	{
@@ -27,11 +34,11 @@ public class J12_ExperimentTests
 			Assert.Equal(T("Perk/1/Title_Main"), Play.Text(Lab + "Part_Perk/Label_PerkName_Main"));
 			Play.Press(Lab + "Part_Perk/Button_Edit");
 			Play.Press(Edit + "Anchor_C/LeftInfo/Button_PerkIcon");
-			Play.Press(Select + "Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)1");
+			Pick("Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)1");
 			Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_1/Button_Icon");
-			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+			Pick("Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
 			Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_2/Button_Icon");
-			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+			Pick("Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
 			Assert.Equal(T("Perk/202/Title_Normal"), Play.Text(Edit + "Anchor_C/RightInfo/Perk_Normal_2/Label_Name"));
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
 			Play.Until(() => Play.Shown(Lab + "Part_Perk") != null);
@@ -46,14 +53,14 @@ public class J12_ExperimentTests
 			for (int i = 0; i < mains.Length; i++)
 			{
 				Play.Press(Edit + "Anchor_C/LeftInfo/Button_PerkIcon");
-				Play.Press(Select + "Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)" + (i + 2));
+				Pick("Perk_Main/ScrollView/Grid/UIL_Experiment_Perk_Edit_Select_Item(Clone)" + (i + 2));
 				Assert.Equal(T("Perk/" + mains[i] + "/Title_Main"), Play.Text(Edit + "Anchor_C/LeftInfo/Label_PerkName"));
 				Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_1/Button_Icon");
-				Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+				Pick("Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
 				Assert.Equal(T("Perk/" + (mains[i] * 100 + 1) + "/Title_Normal"), Play.Text(Edit + "Anchor_C/RightInfo/Perk_Normal_1/Label_Name"));
 			}
 			Play.Press(Edit + "Anchor_C/RightInfo/Perk_Normal_2/Button_Icon");
-			Play.Press(Select + "Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
+			Pick("Perk_Normal/Grid/UIL_Experiment_Perk_Edit_Select_Item");
 			Play.Press("UIL_LobbyGlobalUI/NaviBar/BTN_Back");
 			Play.Until(() => Play.Shown(Lab + "Part_Perk/Label_PerkName_Main")?.GetComponent<UILabel>().text == T("Perk/10201/Title_Main"));
 			Assert.Equal(new[] { 10201, 1020101, 1020102 }, new[] { "cat", "fst", "snd" }.Select(x => (int)Play.Me.perkPresets[0][x]));
