@@ -78,7 +78,8 @@ public class J62_ScenarioTests
 			Play.Me.clearedScenarios.Add(10101);
 			Play.Press("UIL_Lobby/Btn_GameReady");
 			Play.Press("UIL_GameReady/Tab/UIL_Tab_02");
-			Play.Until(() => Play.Shown("UIL_GameReady/Part_SinglePlay/Btn_Combat") != null);
+			// The part opens on the basic tutorial once the server's tasks are in; then the player picks combat training.
+			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "기본 튜토리얼");
 			Play.Press("UIL_GameReady/Part_SinglePlay/Btn_Combat");
 			Play.Until(() => Label("UIL_GameReady/Part_SinglePlay/TutorialInfo/Label_Main") == "전투 훈련");
 			Play.Press("UIL_GameReady/Grid_Btn_Normal/Btn_Main_01");
