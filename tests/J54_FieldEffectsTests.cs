@@ -17,11 +17,12 @@ public class J54_FieldEffectsTests
 			MatchPlayer me = match.Player(Play.Me.userNum);
 			Assert.Null(Play.Shown(Alert));
 
-			// The step's time is up (a test hook): the server announces the player's area next.
+			// The step's time is up (a test hook): the server announces the player's area next. No restriction of it is left
+			// to come after this one, so it closes for good.
 			match.NextRestriction = DateTime.UtcNow;
 			Play.Until(() => match.WillRestrict.Contains(me.FieldType));
 			Play.Until(() => Play.Shown(Alert) != null);
-			Assert.Equal(LocalizationDB.Dynamic("곧 금지구역이 됩니다."), Play.Text(Alert));
+			Assert.Equal(LocalizationDB.Dynamic("곧 영구 금지구역이 됩니다."), Play.Text(Alert));
 			Assert.NotNull(Play.Shown("EffectManager/Siren"));
 
 			// A rival's trap lies in the next area (as a test hook leaves it): coming in, the player steps on it.

@@ -738,7 +738,7 @@ public class GameContext : IGameContext
 
     public bool IsForeverRestriction(int field) => fieldInformation.IsForeverRestriction(field);
 
-    public bool IsReservedForeverRestriction(int field) => fieldInformation.IsForeverRestriction(field);
+    public bool IsReservedForeverRestriction(int field) => IsSameFieldStatus(field, FieldStatus.PreBan) && fieldInformation.fieldInfos[field].remainRestrictionCount == 0;
 
     public T Casting<T>() where T : GameContext
     {

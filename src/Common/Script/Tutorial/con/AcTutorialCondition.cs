@@ -71,7 +71,7 @@ public class TC_PlayerLevel : AcTutorialCondition
 
 	public override bool Update()
 	{
-		if (p_data.p_intParam <= 10) // 테스트 하기 위해서 레벨 조건을 10으로 낮춰둠
+		if (AcSingleton<AcPlayerInfo>.Instance.p_user != null && GameDB.researcherLevel.GetLevel(AcSingleton<AcPlayerInfo>.Instance.p_user.researcherExp) >= p_data.p_intParam)
 			return true;
 		return false;
 	}

@@ -115,14 +115,14 @@ public class AcSoundVoice : AcSoundBase
             return;
         }
 
+        StopSound(_skill);
+        
+        _skill = CreateInstance("event:/Character/" + characterClass + "/" + characterClass);
+
         if(IsEmptySkill((int)situation))
         {
             return;
         }
-
-        StopSound(_skill);
-        
-        _skill = CreateInstance("event:/Character/" + characterClass + "/" + characterClass);
 
         if (_skill.isValid())
         {
@@ -139,14 +139,14 @@ public class AcSoundVoice : AcSoundBase
             return;
         }
 
+        StopSound(_skill);
+        
+        _skill = CreateInstance(string.Format("event:/Character/{0:000}.{1}/{2}", characterCode, characterClass, characterClass));
+
         if(IsEmptySkill((int)situation))
         {
             return;
         }
-
-        StopSound(_skill);
-        
-        _skill = CreateInstance(string.Format("event:/Character/{0:000}.{1}/{2}", characterCode, characterClass, characterClass));
 
         if (_skill.isValid())
         {

@@ -71,11 +71,11 @@ public class AcUIS_Step_Login : AcUIS_StepBase
             cb(false);
             return;
         }
-        AcSingleton<AcUserConfig>.Instance.RemoveUserNum();
-
         RequestDelegate.request<UserApi.UserIdentityResult>(UserApi.checkUserNum(tempUserNum), false,
             (error, res) =>
             {
+                if (error == null || error.type != RequestDelegateError.ErrorType.Http)
+                    AcSingleton<AcUserConfig>.Instance.RemoveUserNum();
                 if (error != null)
                 {
                     this.DelayCall(_Excute, 1f);
